@@ -1,0 +1,446 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.Linq;
+using System.Threading.Tasks;
+using Draravo.LiMA_NG.Business.AppLogger;
+using Draravo.LiMA_NG.Business.Instrumentation;
+using Draravo.LiMA_NG.Business.Master;
+using Draravo.LiMA_NG.Business.Process;
+using Draravo.LiMA_NG.Business.Utils;
+using Draravo.LiMA_NG.Common;
+using Draravo.LiMA_NG.Controllers;
+using Draravo.LiMA_NG.DataAccess;
+using Draravo.LiMA_NG.Model;
+using Draravo.LiMA_NG.Controllers.Configuration;
+using Draravo.LiMA_NG.Controllers.Configuration.ProcessStepConfig.Parameters;
+using Draravo.LiMA_NG.Controllers.Localization;
+using Draravo.LiMA_NG.HardwareAbstraction;
+using Draravo.LiMA_NG.HardwareAbstraction.FileHandling;
+using Draravo.LiMA_NG.HardwareAbstraction.Localization;
+using Draravo.LiMA_NG.Integration.SAP;
+using Draravo.LiMA_NG.IntegrationLayer;
+using Draravo.LiMA_NG.NewBackendIntegration;
+using Draravo.LiMA_NG.Serial;
+using Draravo.LiMA_NG.Utilities.Exceptions;
+using Draravo.LiMA_NG.Utilities.Licensing;
+using Draravo.LiMA_NG.Utilities.Security;
+
+namespace Draravo.LiMA_NG
+{
+    public partial class SingleDeliveryController : LNGControllerBase
+    {
+        #region Class Variables and Constructors
+
+        protected Business.Process.SingleDeliveryProcess process;
+        protected DataAccess.SingleDeliveryDA dataAccess;
+        private BatchManagementController batchController;
+        private DataAccessManager dataAccessManager;
+        private bool isProcessing;
+        private bool isSingleDelivery;
+
+        private string deliveryNumber;
+
+        private Business.Delivery.Delivery getSerialDelivery;
+        private const string ownerAllowUnknownMaterial = "AllowUnknownMaterial";
+        private const string ownerIDGetSerials = "GetSerials";
+        private const string ownerIDShowDifot = "ShowDifot";
+
+        public SingleDeliveryController()
+        {
+            this.dataAccess = new SingleDeliveryDA();
+            this.process = new Business.Process.SingleDeliveryProcess();
+            this.batchController = new BatchManagementController();
+            dataAccessManager = new DataAccessManager();
+        }
+
+        #endregion Class Variables and Constructors
+
+        public static ILNGController CreateInstance()
+        {
+            // Each call replaces the shared base-class instance with a new controller, which drops
+            // any delivery number and flags held by the previous one.
+            LNGControllerBase.instance = new SingleDeliveryController();
+            return LNGControllerBase.instance;
+        }
+        public override async Task<Dictionary<string, object>> GetInteractionData(object data, int who, int what)
+        {
+            if (who == (int)ControllerInteraction.SingleDeliveryPreProcessing)
+            {
+                // data is turned into a bool, so a null or a "true"/"false" string both work. A
+                // string that cannot be parsed throws. Opening this screen also clears
+                // isProcessing.
+                isSingleDelivery = Convert.ToBoolean(data);
+                isProcessing = false;
+                // True when the "DeliveryNbrType" setting in the "DeliverCylinder" section equals
+                // "Num". The page uses this to choose its input type.
+                bool inputtype = Business.ConfigurationManager.Instance.checkByKeyInSection("DeliverCylinder", "DeliveryNbrType", "Num");// connfiguration to check barcode or delivery number used for input
+
+                return new Dictionary<string, object>
+                {
+                    {"DeliveryNumber", string.IsNullOrWhiteSpace(this.deliveryNumber) ? string.Empty : this.deliveryNumber},
+                    {"IsSingleDelivery", this.isSingleDelivery},
+                     {"InputType", inputtype}
+                };
+            }
+            else if (who == (int)ControllerInteraction.LoadCustomerPreview)
+            {
+                List<Delivery> Deliveries = new List<Delivery>();
+
+                if (ConfigurationController.ConfiguredBackendType.IsIntouch) 
+                {
+                    Deliveries.Add(this.process.GetDeliveryDataforNIPP(deliveryNumber,""));
+                }
+                else
+                {
+                    Deliveries.Add(this.process.GetSingleDelivery(deliveryNumber));
+                }
+
+                return new Dictionary<string, object>
+                {
+                    {"Delivery", Deliveries },
+                    {"IsProcessing", this.isProcessing},
+                    {"IsSingleDelivery", this.isSingleDelivery}
+                };
+            }
+
+            else if (who == (int)ControllerInteraction.LoadDeliveryDetails)
+            {
+                float NICCSupply = 0;
+                float NICCReturn = 0;
+                float plannedSupply, plannedReturn, actualSupply, actualReturn, iccSupply, iccReturn;
+
+                Dictionary<string, object> returnData = new Dictionary<string, object>();
+                // Check if the delivery has handling units.
+                SingleDeliveryInfo.Instance.DeliveryHasPalletInfo = this.dataAccessManager.HasHandlingUnits(SingleDeliveryInfo.Instance.DeliveryNumber);
+
+                Delivery delivery = ConfigurationController.ConfiguredBackendType.IsIntouch ? this.process.GetDeliveryDataforNIPP(deliveryNumber,"") : this.process.GetSingleDelivery(deliveryNumber);
+
+                // When no delivery is found, an empty dictionary is returned rather than null, so
+                // callers look up keys instead of checking for null.
+                if (delivery != null)
+                {
+                    // Sums delivered quantities only (is_return 0). quantity_actual holds strings,
+                    // so DefaultIfEmpty("0") makes an empty list give 0 rather than an empty sum,
+                    // and each value is parsed with the invariant culture, so "2.5" is read the
+                    // same whatever the device language is.
+                    actualSupply =
+                        (from x in delivery.DeliveryItemActual where x.is_return == 0 select x.quantity_actual).DefaultIfEmpty("0").Sum(
+                            z => Convert.ToSingle(z, CultureInfo.InvariantCulture));
+                    actualReturn =
+                        (from x in delivery.DeliveryItemActual where x.is_return == 1 select x.quantity_actual).DefaultIfEmpty("0").Sum(
+                            z => Convert.ToSingle(z, CultureInfo.InvariantCulture));
+                    // Planned quantities are summed the same way but the default is the number 0,
+                    // since the quantity field is not the string field used for actuals. Each
+                    // value still goes through Convert.ToSingle with the invariant culture.
+                    plannedSupply =
+                        (from x in delivery.DeliveryItemPlanned where x.is_return == 0 select x.quantity).DefaultIfEmpty(0).Sum(
+                            z => Convert.ToSingle(z, CultureInfo.InvariantCulture));
+                    plannedReturn =
+                        (from x in delivery.DeliveryItemPlanned where x.is_return == 1 select x.quantity).DefaultIfEmpty(0).Sum(
+                            z => Convert.ToSingle(z, CultureInfo.InvariantCulture));
+
+                    // ICC totals count only planned items of material type "i". With planned
+                    // supply items of type i=3, n=2 and h=1, ICCSupply is 3, NICCSupply is 3 and
+                    // PlannedSupply is 6.
+                    iccSupply =
+                         (from x in delivery.DeliveryItemPlanned where x.material_type == "i" && x.is_return == 0 select x.quantity).DefaultIfEmpty(0).Sum(
+                           z => Convert.ToSingle(z, CultureInfo.InvariantCulture));
+                    iccReturn =
+                        (from x in delivery.DeliveryItemPlanned where x.material_type == "i" && x.is_return == 1 select x.quantity).DefaultIfEmpty(0).Sum(
+                            z => Convert.ToSingle(z, CultureInfo.InvariantCulture));
+
+                    // NICC puts types "n" and "h" together. The "i" and "n"/"h" totals only cover
+                    // planned items with those types, so ICC plus NICC can be smaller than the
+                    // planned total.
+                    NICCSupply =
+                        (from x in delivery.DeliveryItemPlanned where (x.material_type == "n" || x.material_type == "h") && x.is_return == 0 select x.quantity).DefaultIfEmpty(0).Sum(
+                            z => Convert.ToSingle(z, CultureInfo.InvariantCulture));
+                    NICCReturn =
+                       (from x in delivery.DeliveryItemPlanned
+                        where (x.material_type == "n" || x.material_type == "h") && x.is_return == 1
+                        select x.quantity).DefaultIfEmpty(0).Sum(
+                           z => Convert.ToSingle(z, CultureInfo.InvariantCulture));
+
+
+                    returnData = new Dictionary<string, object>
+                    {
+                        {"Delivery", delivery},
+                        {"ActualSupply", actualSupply},
+                        {"ActualReturn", actualReturn},
+                        {"PlannedSupply", plannedSupply},
+                        {"PlannedReturn", plannedReturn},
+                        {"ICCSupply", iccSupply},
+                        {"ICCReturn", iccReturn},
+                        { "NICCSupply",NICCSupply},
+                        {"NICCReturn", NICCReturn },
+                    };
+                }
+
+                return returnData;
+            }
+            else if (who == (int)ControllerInteraction.SingleDeliveryProcessingPrepare)
+            {
+                return new Dictionary<string, object>
+                       {
+                           { "IsSingleDelivery", true}
+                       };
+            }
+            else if (who == (int)ControllerInteraction.LoadDIFOTSummarys)
+            {
+                List<ReasonCodeModel> reasonCodelist = this.process.GetAllReasonCodes();
+
+                return new Dictionary<string, object>
+                {
+                    {"dataModel", reasonCodelist},
+                    {"difotItems", SingleDeliveryInfo.Instance.DifotItems},
+                    {"MostUsed", reasonCodelist.Where(x => x.reasonCodetype == "002" && x.usage > 0).OrderByDescending(x => x.usage).Take(5).ToList()},
+                };
+            }
+            else if (who == (int)ControllerInteraction.SelectDelivery)
+            {
+                #region Statement Attempted to Move Code to Controller Layer..
+
+                List<Delivery> deliveryItems = process.GetDeliveryItems();
+                List<ItemModel> modelItems = GetDeliveryDueList(deliveryItems);
+                // Sorting is to display the item in the same order as it is displayed in SAP
+                modelItems = SortData(modelItems);
+
+                return new Dictionary<string, object>
+                {
+                    {"DeliveryItems", deliveryItems},
+                    {"ModelItems", modelItems}
+                };
+
+                #endregion
+            }
+            else if (who == (int) ControllerInteraction.SelectSingleDeliveryProcessing)
+            {
+                // Set before the mode is read, so it stays true even when the mode is not
+                // recognized.
+                isProcessing = true;
+                Dictionary<string, object> dataObject = data as Dictionary<string, object>;
+
+                // Any mode other than "Processing" or "Finalize" falls out of the switch and
+                // returns null below. A missing "Mode" key throws KeyNotFoundException.
+                switch (dataObject["Mode"] as string)
+                {
+                    case "Processing":
+
+                        #region OnLoad of SingleDeliveryProcessingPage
+
+                        //  actual quantity to materialnumber mapping based on whether it is delivery or return
+                        return GetSingleDeliveryProcessingOnLoad();
+
+                        #endregion
+                    case "Finalize":
+
+                        #region OnLoad of SingleDeliveryFinalizePage
+
+                        return GetSingleDeliveryFinalizeOnLoad(dataObject);
+
+                        #endregion
+                }
+            }
+            // Interaction codes that are not handled above return null instead of a dictionary.
+            return null;
+        }
+
+        private LNGControllerResult ProcessDeleteListItems(object data)
+        {
+            Dictionary<string, object> deleteItemData = data as Dictionary<string, object>;
+            List<SingleDeliveryModel> items = deleteItemData["Items"] as List<SingleDeliveryModel>;
+            List<string> barcodeList = deleteItemData["barcodeList"] as List<string>;
+            List<SingleDeliveryModel> palletList = new List<SingleDeliveryModel>();
+            List<string> nonPalletList = new List<string>();
+            foreach (var item in barcodeList)
+            {
+                // A barcode that does not match any item is skipped and ends up in neither list.
+                // When barcodes are duplicated, only the first matching item is used.
+                var itemModel = items.Where(x => x.barcode == item).FirstOrDefault();
+                if (itemModel != null)
+                {
+                    // Only is_palletized == 1 counts as a pallet, and the whole model is returned
+                    // for it. For non-pallets only the barcode string is returned.
+                    if (itemModel.is_palletized == 1)
+                    {
+                        palletList.Add(itemModel);
+                    }
+                    else
+                    {
+                        nonPalletList.Add(item);
+                    }
+                }
+            }
+            var returnData = new Dictionary<String, object>
+            {
+                { "PalletList", palletList},
+                { "NonPalletList", nonPalletList}
+            };
+
+            return GetControllerResult(LNGControllerResult.ResultCode.Ok, string.Empty, returnData);
+        }
+
+        public override Task<object> GetModel(object key)
+        {
+            return null;
+        }
+
+        protected override string GetName()
+        {
+            return "SingleDeliveryController";
+        }
+        public static Dictionary<string, object> IsDupilicatePalletBarcode(string barcode, string delNo)
+        {
+            return DataAccessManager.IsDuplicatePalletBarcode(barcode, delNo);
+        }
+
+        public override async Task<LNGControllerResult> ProcessUserEvent(int who, int what, object data)
+        {
+
+            if (who == (int)Interaction.DownloadDelivery)
+            {
+                return await ProcessDownloadDelivery(what,data);
+            }
+            else if (who == (int)Interaction.ProcessCustomerPreview)
+            {
+                return ProcessCustomerPreview(what, data);
+            }
+            else if (who == (int)Interaction.ProcessDeliveryFreeze)
+            {
+                return ProcessCustomerDeliveryDetails(what, data);
+            }
+            else if (who == (int)Interaction.SingleDeliveryProcessing)
+            {
+                return await SingleDeliveryProcessing(what, data);
+            }
+            else if (who == (int)Interaction.MultipleDeliveryDueList)
+            {
+                return await ProcessMultipleDeliveryDueList(what, data);
+            }
+            else if (who == (int)Interaction.ProcessDIFOTSummary)
+            {
+                 return ProcessDIFOTSummery(what, data);
+            }
+            else if (who == (int)Interaction.ProcessSelectMaterial)
+            {
+                return ProcessSelectMaterial(what, data);
+            }
+            // User events that are not handled return null instead of a result.
+            return null;
+        }
+
+        public override LNGControllerResult ValidateUserInput(int who, object what)
+        {
+            if (who == (int)ControllerInteraction.SingleDeliveryProcessing)
+            {
+                Dictionary<string, object> dataObject = what as Dictionary<string, object>;
+                string mode = dataObject["Mode"] as string;
+
+                #region  Check for Batch Entry before  performing ActualQty Increment
+
+                // This check comes before the quantity check, so the batch modes return their own
+                // result and never reach CheckQuantity.
+                if (mode == "CheckForBatchEntry")
+                {
+                    return ProcessCheckForBatchEntry(what as Dictionary<string, object>);
+                }
+                #endregion
+                // Check if batch-identification is necessary for the material
+                if (mode == "CheckIfMaterialIsBatchManaged")
+                {
+                    return ProcessCheckIfMaterialIsBatchManaged(what as Dictionary<string, object>);
+                }
+                if (mode == "CheckQuantity")
+                {
+                    #region Moved code to Validate Controller Layer..
+                    // The -1 starting values make the warning below not fire on Intouch return
+                    // scans, which skip both sums.
+                    float total = -1;
+                    float planned = -1;
+                    bool isReturn = Convert.ToBoolean(dataObject["IsReturn"]);
+
+                    string materialNumber = dataObject["MaterialNumber"] as string;
+
+                    List<SingleDeliveryModel> items = dataObject["CurrentItems"] as List<SingleDeliveryModel>;
+                    if (ConfigurationController.ConfiguredBackendType.IsIntouch)
+                    {
+                         // On Intouch backends only supply scans are checked against the plan, so
+                         // returns are never warned about.
+                         if(!isReturn)
+                            {
+                            // The + 1 counts the item about to be scanned. With 4 already scanned
+                            // and 5 planned, total is 5 and no warning is shown. At 5 scanned,
+                            // total is 6 and the warning is shown.
+                            total = items.Where(s => s.material_number == materialNumber && (s.material_type == "i" && s.is_return ==0)).Sum(s => Convert.ToSingle(s.quantityActual)) + Convert.ToSingle(1);
+                            planned = items.Where(s => s.material_number == materialNumber && (s.material_type == "i" && s.is_return == 0)).Sum(s => Convert.ToSingle(s.quantityPlanned));
+                        }
+                    }
+                    else
+                    {
+                        // Other backends check both directions, comparing is_return with the
+                        // IsReturn flag turned into 0 or 1.
+                        total = items.Where(s => s.material_number == materialNumber && (s.material_type == "i" && s.is_return == Convert.ToInt32(isReturn))).Sum(s => Convert.ToSingle(s.quantityActual)) + Convert.ToSingle(1);
+                        planned = items.Where(s => s.material_number == materialNumber && (s.material_type == "i" && s.is_return == Convert.ToInt32(isReturn))).Sum(s => Convert.ToSingle(s.quantityPlanned));
+                    }
+
+                    // When planned is 0, for a material that is not planned or not of type "i",
+                    // there is never a warning, so extra unplanned scans are allowed.
+                    if (planned > 0 && total > planned)
+                    {
+                        // This check to provide warning popup to user when total exceeds planned.
+                        return
+                            GetControllerResult(LNGControllerResult.ResultCode.ShowMessage, null,
+                                LNGResourceManager.Instance.GetString("QuantityMismatch"));
+                    }
+                    #endregion
+                }
+                else
+                {
+                    // Modes other than the three known ones return null, not an Ok result.
+                    return null;
+                }
+                return GetControllerResult(LNGControllerResult.ResultCode.Ok, null, null);
+            }
+
+            if (who == (int)ControllerInteraction.MultipleDeliveryDueList)
+            {
+                return ValidateMultipleDeliveryDueList(what as Dictionary<string, object>);
+            }
+
+            if (who == (int)ControllerInteraction.ValidateAddNewMaterial)
+            {
+                return ValidateAddMaterial(what as Dictionary<string, object>);
+            }
+
+            if (who == (int)ControllerInteraction.ValidateIccAddItems)
+            {
+                return ValidateAddMaterialForIcc(what as Dictionary<string, object>);
+            }
+            if (who == (int)Interaction.ProcessSelectMaterial)
+            {
+                return ValidateSelectedMaterial(what as Dictionary<string, object>);
+            }
+            if (who == (int)ControllerInteraction.CheckDIFOTListEmpty)
+            {
+                return ValidateDIFOTSummery(what as List<DifotItem>);
+            }
+            if (who == (int)ControllerInteraction.BatchManagement)
+            {
+                return ProcessBatchManagement(what as Dictionary<string, object>);
+            }
+            if (who == (int)ControllerInteraction.UpdateMaterialDetails)
+            {
+                return UpdateBarcodedMaterialDetails(what as Dictionary<string, object>);
+            }
+            if (who == (int)ControllerInteraction.NICCMaterialControl)
+            {
+                return ValidateNICCMaterial(what as Dictionary<string, object>);
+            }
+            // Anything not handled by this controller is passed on to the base class default
+            // validation.
+            return ValidateUserInputDefault(who, what);
+        }
+    }
+}

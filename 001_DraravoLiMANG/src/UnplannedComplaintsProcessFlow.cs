@@ -1,0 +1,63 @@
+using System;
+using Android.OS;
+using Draravo.LiMA_NG.Common;
+using Draravo.LiMA_NG.HardwareAbstraction;
+
+namespace Draravo.LiMA_NG
+{
+    /// <summary>
+    /// Opens the unplanned complaint screen under request code 17100. There is no override for
+    /// routing results, so they all go to the base handler.
+    /// </summary>
+    class InitiateUnplannedComplaintProcessState : SimpleState
+    {
+        public InitiateUnplannedComplaintProcessState(Common.IStateMachine ownerMachine) : base(ownerMachine) { }
+
+        public String Name { get { return "UnplannedComplaintProcessMainFlow"; } }
+
+        public override void Enter(Common.StateMachineEventArgs arg)
+        {
+            base.Enter(arg);
+            try
+            {
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.InitiateUnplannedComplaintActivity", 17100, 6, arg != null ? arg.args : null);
+            }
+            catch (Exception e)
+            {
+                Common.NGLog.Logger().Error(e, "Exception");
+            }
+        }
+        public override void Leave()
+        {
+
+        }
+    }
+
+    /// <summary>
+    /// Unplanned complaint processing screen under request code 17200. It has no result routing of
+    /// its own, so every result goes to the base handler.
+    /// </summary>
+    class UnplannedComplaintProcessState : SimpleState
+    {
+        public UnplannedComplaintProcessState(Common.IStateMachine ownerMachine) : base(ownerMachine) { }
+
+        public String Name { get { return "UnplannedComplaintProcessMainFlow"; } }
+
+        public override void Enter(Common.StateMachineEventArgs arg)
+        {
+            base.Enter(arg);
+            try
+            {
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.UnplannedComplaintsProcessingActivity", 17200, 6, arg != null ? arg.args : null);
+            }
+            catch (Exception e)
+            {
+                Common.NGLog.Logger().Error(e, "Exception");
+            }
+        }
+        public override void Leave()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,121 @@
+using Draravo.LiMA_NG.Common;
+using Draravo.LiMA_NG.DataAccess;
+using Draravo.LiMA_NG.Integration;
+using Draravo.LiMA_NG.Model;
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Threading.Tasks;
+using System.Xml.Linq;
+using Serilog;
+
+namespace Draravo.LiMA_NG.Business
+{
+    /// <summary>
+    /// This class contains server methods for NIPP backend
+    /// </summary>
+    public class ServerManagerNIPP : ServerManagerBase
+    {
+        /// <inheritdoc/>
+        public override async Task<Others.SyncResult> Sync(bool fullSync)
+        {
+            CoreBusinessProcessNIPP businessprocess = new CoreBusinessProcessNIPP();
+            Others.RegisterManagerNIPP registerManagerNIPP = new Others.RegisterManagerNIPP();
+            DataAccessManager das = new DataAccessManager();
+            IntegrationManager im = new IntegrationManager();
+            Others.SyncResult sr = new Others.SyncResult();
+
+            //UPLOAD TRANSACTIONS (IF ANY THERE)
+            Others.TransactionsUploadResult upr = await UploadTransactions();
+            sr.RegisterTransactionUploadResult(upr);
+            await ProcessTransactionUploadResult(upr);
+
+            Others.RegistersSyncResult rsr = new Others.RegistersSyncResult();
+            sr.RegisterRegistersSyncResult(rsr);
+            string languageCode = await businessprocess.ProcessLanguageData();
+            CommonBase.DefaultLanguageCode = languageCode;
+            Int32 defaultLanugageId = await DataAccessManager.GetLanguageId(languageCode);
+
+            if (ConfigurationManager.Instance.ConfiguredBackendType.IsImpress)
+            {
+                await businessprocess.ProcessProductDownload();
+                await businessprocess.ProcessConfigGas();
+                await businessprocess.ProcessUnDescription();
+            }
+
+            await businessprocess.ProcessCylinderOnDownload(fullSync);
+
+            if (fullSync)
+            {
+                await registerManagerNIPP.ProcessRegisterMediatorForPlant(fullSync, rsr);
+            }
+            await registerManagerNIPP.ProcessRegisterMediator(fullSync, defaultLanugageId);
+
+            await registerManagerNIPP.ProcessPrinterLayoutMediator(fullSync, defaultLanugageId);
+
+            DateTime sNow = DateTime.Now;
+            ConfigurationManager.Instance.LastSyncTime = sNow.ToString("yyyyMMdd hh:mm:ss", CultureInfo.InvariantCulture);
+
+            // save dates that matters to configManager
+            await ConfigurationManager.Instance.Serialize(); 
+            NGLog.SetLogLevel(ConfigurationManager.Instance.checkByKeyInSection("Common", "LogLevel"));
+            return sr;
+        }
+
+        /// <inheritdoc/>
+       public async override Task ValidateUser(string userID, string plantID, string pwd)
+        {
+            Uri uriUpdate = GenerateURI(URIGenerator.QueryType.UserValidation, "", "");
+            UriBuilder uriBuilder = new UriBuilder(uriUpdate);
+            uriBuilder.Query = string.Format("UserName={0}&Password={1}&Plant={2}",
+                Uri.EscapeDataString(userID), WebUtility.UrlEncode(HashAndUriEscapeUserPasword(pwd)), Uri.EscapeDataString(plantID));
+
+            string strRes;
+            try
+            {
+                strRes = await (new IntegrationManager()).LaunchURLForUpdate(uriBuilder.Uri);
+            }
+            catch (Exception e)
+            {
+                NGLog.Logger("ValidateUser").Error(e, "Failed to send the user validation request");
+                throw new UserValidationException(UserValidationException.FailureReason.RequestFailed, "HTTP request failed", e);
+            }
+
+            string code, message;
+            try
+            {
+                XElement root = XElement.Parse(strRes);
+                code = root.DescendantsAndSelf("code").First().Value;
+                message = root.DescendantsAndSelf("message").First().Value;
+            }
+            catch (Exception e)
+            {
+                NGLog.Logger("ValidateUser").Error("Exception while parsing user validation server response", e);
+                throw new UserValidationException(UserValidationException.FailureReason.RequestFailed, "Exception while parsing user validation server response", e);
+            }
+
+            switch (code)
+            {
+                case "0":   // success
+                    return;
+                case "1":
+                    throw new UserValidationException(UserValidationException.FailureReason.InvalidCredentials, "Invalid user credentials");
+                case "2":
+                    throw new UserValidationException(UserValidationException.FailureReason.InvalidPlant, "User is not assigned to the plant");
+                case "3":
+                    throw new UserValidationException(UserValidationException.FailureReason.InternalServerError, message);
+                default:
+                    throw new UserValidationException(UserValidationException.FailureReason.RequestFailed, "Unknown response code " + code);
+            }
+        }
+
+        /// <inheritdoc/>
+        public async override Task<Dictionary<string, string>> GetDeviceSettings(string userID, string plantID)
+        {
+            return null;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Draravo.LiMA_NG.HardwareAbstraction
+{
+    /// <summary>
+    /// Device-native scanning and printing.
+    /// </summary>
+    public interface IPlatform
+    {
+        string NativeScan();
+
+        void NativePrint();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Draravo.LiMA_NG.Integration
+{
+    /// <summary>
+    /// Common base for integration classes; it adds no members.
+    /// </summary>
+    public class IntegrationBase
+    {
+    }
+}

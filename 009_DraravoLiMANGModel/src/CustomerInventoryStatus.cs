@@ -1,0 +1,12 @@
+namespace Draravo.LiMA_NG.Model
+{
+    /// <summary>
+    /// Here Approved is 0, while ShipmentStatus uses 1 for Approved, so the two enums cannot be
+    /// cast into each other.
+    /// </summary>
+    public enum CustomerInventoryStatus
+    {
+        Approved = 0,
+        Created = 1
+    }
+}

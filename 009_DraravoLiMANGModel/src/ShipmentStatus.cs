@@ -1,0 +1,11 @@
+namespace Draravo.LiMA_NG.Model
+{
+    /// <summary>
+    /// Starts at 1; an unset value of 0 is not a defined status.
+    /// </summary>
+    public enum ShipmentStatus
+    {
+        Approved = 1,
+        Created = 2
+    }
+}
