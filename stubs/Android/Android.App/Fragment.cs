@@ -1,0 +1,21 @@
+// Stand-in for the Android host (Mono.Android): a piece of a screen.
+using Android.Content;
+using Android.OS;
+using Android.Views;
+
+namespace Android.App
+{
+    public partial class Fragment : Java.Lang.Object
+    {
+        public virtual void OnAttach(Context context) { }
+        public virtual void OnCreate(Bundle savedInstanceState) { }
+        public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) { return null; }
+        public virtual void OnActivityCreated(Bundle savedInstanceState) { }
+        public virtual void OnStart() { }
+        public virtual void OnResume() { }
+        public virtual void OnPause() { }
+        public virtual void OnStop() { }
+        public virtual void OnDestroy() { }
+        public virtual void OnHiddenChanged(bool hidden) { }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the Android host (Mono.Android): the base of list and grid views.
+using Android.Content;
+
+namespace Android.Widget
+{
+    public partial class AbsListView : AdapterView<IListAdapter>
+    {
+        public AbsListView(Context context) : base(context) { }
+    }
+}

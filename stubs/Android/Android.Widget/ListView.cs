@@ -1,0 +1,10 @@
+// Stand-in for the Android host (Mono.Android): a vertical list.
+using Android.Content;
+
+namespace Android.Widget
+{
+    public partial class ListView : AbsListView
+    {
+        public ListView(Context context) : base(context) { }
+    }
+}

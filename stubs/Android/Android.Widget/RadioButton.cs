@@ -1,0 +1,10 @@
+// Stand-in for the Android host (Mono.Android): a radio button.
+using Android.Content;
+
+namespace Android.Widget
+{
+    public partial class RadioButton : CompoundButton
+    {
+        public RadioButton(Context context) : base(context) { }
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for the Android host (Mono.Android): a layout of views placed relative to each other.
+using Android.Content;
+using Android.Views;
+
+namespace Android.Widget
+{
+    public partial class RelativeLayout : ViewGroup
+    {
+        public RelativeLayout(Context context) : base(context) { }
+    }
+}

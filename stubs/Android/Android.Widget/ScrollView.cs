@@ -1,0 +1,10 @@
+// Stand-in for the Android host (Mono.Android): a scrolling frame.
+using Android.Content;
+
+namespace Android.Widget
+{
+    public partial class ScrollView : FrameLayout
+    {
+        public ScrollView(Context context) : base(context) { }
+    }
+}
