@@ -5,18 +5,15 @@ using Android.App;
 using Android.Content;
 using Android.Locations;
 using Android.OS;
-using Android.Runtime;
 using Android.Util;
 using Newtonsoft.Json;
 
 using Draravo.LiMA_NG.Model;
 using System.Collections.Generic;
 using System.Text;
-using Android.Hardware;
 using Android.Graphics;
 using Android.Media;
 using System.Linq;
-using Android.Telephony;
 using System.Net.NetworkInformation;
 using System.IO;
 using System.Net.Sockets;
