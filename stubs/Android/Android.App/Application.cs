@@ -1,4 +1,4 @@
-// Stand-in for the Android host (Mono.Android): the app's process-wide object.
+// Stand-in for the Android host (Mono.Android): Android.App.Application, the app's process-wide context.
 using System;
 using Android.Content;
 using Android.Runtime;

@@ -1,4 +1,4 @@
-// Stand-in for the Android host (Mono.Android): a Context that hands on to another.
+// Stand-in for the Android host (Mono.Android): Android.Content.ContextWrapper.
 namespace Android.Content
 {
     public partial class ContextWrapper : Context

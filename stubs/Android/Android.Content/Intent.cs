@@ -1,4 +1,4 @@
-// Stand-in for the Android host (Mono.Android): a message that starts an activity or service or is broadcast.
+// Stand-in for the Android host (Mono.Android): Android.Content.Intent.
 using System;
 
 namespace Android.Content

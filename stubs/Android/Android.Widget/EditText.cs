@@ -1,4 +1,4 @@
-// Stand-in for the Android host (Mono.Android): an editable text view.
+// Stand-in for the Android host (Mono.Android): Android.Widget.EditText.
 using Android.Content;
 
 namespace Android.Widget

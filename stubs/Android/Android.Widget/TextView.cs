@@ -1,10 +1,9 @@
-// Stand-in for the Android host (Mono.Android): a view that shows text.
+// Stand-in for the Android host (Mono.Android): Android.Widget.TextView.
 using Android.Content;
-using Android.Views;
 
 namespace Android.Widget
 {
-    public partial class TextView : View
+    public partial class TextView : Android.Views.View
     {
         public TextView(Context context) : base(context) { }
     }

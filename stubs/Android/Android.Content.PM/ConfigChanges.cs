@@ -1,0 +1,12 @@
+// Stand-in for the Android host (Mono.Android): the configuration changes an activity handles itself.
+using System;
+
+namespace Android.Content.PM
+{
+    [Flags]
+    public enum ConfigChanges
+    {
+        Orientation = 128,
+        ScreenSize = 1024,
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the Android host (Mono.Android): turns HTML into styled text.
+namespace Android.Text
+{
+    public partial class Html : Java.Lang.Object
+    {
+    }
+}

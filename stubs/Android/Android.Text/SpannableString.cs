@@ -1,0 +1,9 @@
+// Stand-in for the Android host (Mono.Android): text with spans.
+namespace Android.Text
+{
+    public partial class SpannableString : Java.Lang.Object, Java.Lang.ICharSequence, ISpannable
+    {
+        public SpannableString(string source) { }
+        public SpannableString(Java.Lang.ICharSequence source) { }
+    }
+}

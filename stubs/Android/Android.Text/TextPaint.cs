@@ -1,0 +1,7 @@
+// Stand-in for the Android host (Mono.Android): the paint text is drawn with.
+namespace Android.Text
+{
+    public partial class TextPaint : Android.Graphics.Paint
+    {
+    }
+}
