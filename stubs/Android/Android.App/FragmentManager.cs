@@ -1,0 +1,7 @@
+// Stand-in for the Android host (Mono.Android): manages the fragments of an activity.
+namespace Android.App
+{
+    public abstract partial class FragmentManager : Java.Lang.Object
+    {
+    }
+}

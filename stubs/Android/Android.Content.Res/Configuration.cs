@@ -1,0 +1,7 @@
+// Stand-in for the Android host (Mono.Android): the device configuration.
+namespace Android.Content.Res
+{
+    public sealed partial class Configuration : Java.Lang.Object
+    {
+    }
+}

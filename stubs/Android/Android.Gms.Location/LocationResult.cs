@@ -1,0 +1,7 @@
+// Stand-in for Google Play services location (Android-only library): a batch of locations.
+namespace Android.Gms.Location
+{
+    public sealed partial class LocationResult : Java.Lang.Object
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for Android Support Library v4 (Android-only library): an activity that hosts support fragments.
+namespace Android.Support.V4.App
+{
+    public partial class FragmentActivity : Android.App.Activity
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the Android host (Mono.Android): a touch event.
+namespace Android.Views
+{
+    public sealed partial class MotionEvent : Java.Lang.Object
+    {
+    }
+}
