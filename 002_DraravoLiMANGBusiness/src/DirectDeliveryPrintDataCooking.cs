@@ -51,7 +51,7 @@ namespace Draravo.LiMA_NG.Business
         /// Header, supplied, returned and complaint sections are filled into one object in
         /// sequence, and the finished object is wrapped as DirectDelivery.
         /// </summary>
-        private DirectDeliveryDataCookingModel MapDirectDeliveryPrintDataCooking(Delivery directdelivery)
+        private DirectDeliveryDataCookingModel MapDirectDeliveryPrintDataCooking(Model.Delivery directdelivery)
         {
             DirectDeliveryCooking directDeliveryCooking = new DirectDeliveryCooking();
             DirectDeliveryDataCookingModel directDeliveryDataCookingModel = new DirectDeliveryDataCookingModel();
@@ -63,7 +63,7 @@ namespace Draravo.LiMA_NG.Business
             return directDeliveryDataCookingModel;
         }
 
-        private DirectDeliveryCooking GetMappedDeliveryHeader(DirectDeliveryCooking objDirectdeliveryCooking, Delivery objDeliveryModel)
+        private DirectDeliveryCooking GetMappedDeliveryHeader(DirectDeliveryCooking objDirectdeliveryCooking, Model.Delivery objDeliveryModel)
         {
             objDirectdeliveryCooking.CurrentDate = GetItemValue("$CURRENTDATE", objDeliveryModel, null);
             objDirectdeliveryCooking.CurrentTime = GetItemValue("$CURRENTTIME", objDeliveryModel, null);
@@ -75,7 +75,7 @@ namespace Draravo.LiMA_NG.Business
         }
 
 
-        private DirectDeliveryCooking GetMappedSupplyItem(DirectDeliveryCooking objDirectdeliveryCooking, Delivery objDeliveryModel)
+        private DirectDeliveryCooking GetMappedSupplyItem(DirectDeliveryCooking objDirectdeliveryCooking, Model.Delivery objDeliveryModel)
         {
             List<SuppliedItem> lstSuppliedItems = new List<SuppliedItem>();
             // Supplied items with material type "i" are mapped first so they appear ahead of all
@@ -98,7 +98,7 @@ namespace Draravo.LiMA_NG.Business
         }
 
 
-        private DirectDeliveryCooking GetMappedReturnItem(DirectDeliveryCooking objDirectdeliveryCooking, Delivery objDeliveryModel)
+        private DirectDeliveryCooking GetMappedReturnItem(DirectDeliveryCooking objDirectdeliveryCooking, Model.Delivery objDeliveryModel)
         {
             List<ReturnedItem> lstReturnedItem = new List<ReturnedItem>();
             // Returns list type "i" first, then only "n" and "h"; returned rows of any other type
@@ -118,7 +118,7 @@ namespace Draravo.LiMA_NG.Business
         /// Looks up one English reason per delivery row, so rows sharing a reason code add
         /// duplicate entries.
         /// </summary>
-        private DirectDeliveryCooking GetMappedComplaintReason(DirectDeliveryCooking objDirectdeliveryCooking, Delivery objDeliveryModel)
+        private DirectDeliveryCooking GetMappedComplaintReason(DirectDeliveryCooking objDirectdeliveryCooking, Model.Delivery objDeliveryModel)
         {
             List<DeliveryItemActual> complaintReasonList = objDeliveryModel.DeliveryItemActual;
             if (complaintReasonList != null && complaintReasonList.Count > 0)
@@ -143,7 +143,7 @@ namespace Draravo.LiMA_NG.Business
 
 
         #region helper method
-        private string GetItemValue(string item, Delivery directDelivery, DeliveryItemActual materialItem )
+        private string GetItemValue(string item, Model.Delivery directDelivery, DeliveryItemActual materialItem )
         {
             
             DataAccessManager objDataAccessManager = new DataAccessManager("/storage/emulated/0/LiMA-NG/DB/ng_global.db");
@@ -233,7 +233,7 @@ namespace Draravo.LiMA_NG.Business
         /// Appends one entry per distinct material_id to the list passed in, keeping earlier
         /// entries so two passes can share a list.
         /// </summary>
-        private List<SuppliedItem> GetSupplyMappedDetails(List<SuppliedItem> lstSuppliedItems, List<DeliveryItemActual> supplyItemList, Delivery objDeliveryModel)
+        private List<SuppliedItem> GetSupplyMappedDetails(List<SuppliedItem> lstSuppliedItems, List<DeliveryItemActual> supplyItemList, Model.Delivery objDeliveryModel)
         {
             int counter = 1;
             Dictionary<string, string> dictSupplySerials;
@@ -320,7 +320,7 @@ namespace Draravo.LiMA_NG.Business
         /// Mirrors the supplied mapping for rows flagged is_return 1, with the same id-0,
         /// serial-count and summed-quantity rules.
         /// </summary>
-        private List<ReturnedItem> GetReturnMappedDetails(List<ReturnedItem> lstReturnedItem, List<DeliveryItemActual> returnItemList, Delivery objDeliveryModel)
+        private List<ReturnedItem> GetReturnMappedDetails(List<ReturnedItem> lstReturnedItem, List<DeliveryItemActual> returnItemList, Model.Delivery objDeliveryModel)
         {
             int counter = 1;
             List<int> lstMaterial = new List<int>();

@@ -13,10 +13,8 @@ using Android.Content.Res;
 using Android.OS;
 
 using Draravo.LiMA_NG.Model;
-using Draravo.LiMA_NG.Model.Classes;
 using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.DataAccess;
-using Draravo.LiMA_NG.DataAccess.Classes;
 using Draravo.LiMA_NG.HardwareAbstraction.Printing;
 using Draravo.LiMA_NG.Business.PrintAndDataCooking;
 

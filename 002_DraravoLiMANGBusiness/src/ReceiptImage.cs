@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 
 using Draravo.LiMA_NG.Model;
 using Draravo.LiMA_NG.DataAccess;
+using Draravo.LiMA_NG.Business.Transaction;
 
 using Serilog;
 

@@ -5,19 +5,17 @@ using System.Xml.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 using System.Net;
-using Javax.Xml.Datatype;
 using System.Linq;
 using Serilog;
 using Java.IO;
 using Draravo.LiMA_NG.Model;
 using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.DataAccess;
+using Draravo.LiMA_NG.Integration.Communication;
 using Draravo.LiMA_NG.Business.DataObjects;
-using Draravo.LiMA_NG.Business.DataTransformation;
 using Draravo.LiMA_NG.HardwareAbstraction;
 using Draravo.LiMA_NG.Business.Transaction;
 using Draravo.LiMA_NG.Business.Others;
-using Draravo.LiMA_NG.Business.Parameters;
 using Draravo.LiMA_NG.Business.Process;
 
 namespace Draravo.LiMA_NG.Business
@@ -1182,6 +1180,16 @@ namespace Draravo.LiMA_NG.Business
             
          }
         #endregion URL format
+
+        /// <summary>
+        /// Uploads the captured paragon events through the backend session of the Communicator and
+        /// returns the server's answer.
+        /// </summary>
+        public virtual async Task<string> UploadEvent(List<ParagonEvent> paragonEventList)
+        {
+            UserDecriptor user = ConfigurationManager.Instance.CurrentUser;
+            return await Communicator.Instance.OpenSession().SendParagonEvents(paragonEventList, user.userId, ConfigurationManager.Instance.DeviceID);
+        }
 
         protected void FireProgressUpdate(object data)
         {

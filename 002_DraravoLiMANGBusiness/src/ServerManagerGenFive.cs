@@ -239,6 +239,15 @@ namespace Draravo.LiMA_NG.Business
             }
         }
 
+        /// <summary>
+        /// Cylinder status pushes come from Impress backends only; a LiMA backend has none to
+        /// register for.
+        /// </summary>
+        public override Task RegisterDeviceForCylinderStatusPush(bool isDisconnected = false)
+        {
+            return Task.CompletedTask;
+        }
+
         /// <inheritdoc/>
         public async override Task<Dictionary<string, string>> GetDeviceSettings(string userID, string plantID)
         {

@@ -11,6 +11,11 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using Serilog;
+using System.IO;
+using System.Xml.Serialization;
+using Draravo.LiMA_NG.Integration.Communication;
+using Microsoft.AspNet.SignalR.Client;
+using Newtonsoft.Json;
 
 namespace Draravo.LiMA_NG.Business
 {
@@ -110,6 +115,89 @@ namespace Draravo.LiMA_NG.Business
                 default:
                     throw new UserValidationException(UserValidationException.FailureReason.RequestFailed, "Unknown response code " + code);
             }
+        }
+
+        /// <summary>
+        /// The push connection of this device, kept across calls so a re-registration replaces it.
+        /// </summary>
+        private static HubConnection cylinderStatusConnection;
+
+        /// <summary>
+        /// Impress backends push cylinder status changes; each push carries a JSON list of
+        /// cylinder master records that is stored at once. A connection that is still up is kept,
+        /// unless the network changed under it (isDisconnected). A failed connection is logged and
+        /// retried on the next registration.
+        /// </summary>
+        public override async Task RegisterDeviceForCylinderStatusPush(bool isDisconnected = false)
+        {
+            if (!ConfigurationManager.Instance.ConfiguredBackendType.IsImpress)
+            {
+                return;
+            }
+
+            if (cylinderStatusConnection != null)
+            {
+                if (!isDisconnected && cylinderStatusConnection.State == ConnectionState.Connected)
+                {
+                    return;
+                }
+                cylinderStatusConnection.Stop();
+            }
+
+            UserDecriptor user = ConfigurationManager.Instance.CurrentUser;
+            cylinderStatusConnection = Communicator.Instance.OpenSession().SendSignalRRequest(new Dictionary<string, string>
+            {
+                { "did", ConfigurationManager.Instance.DeviceID },
+                { "userId", user.userId },
+                { "plantId", user.plantId }
+            });
+            IHubProxy cylinderStatusHub = cylinderStatusConnection.CreateHubProxy("CylinderStatusHub");
+            cylinderStatusHub.On<string>("CylinderStatusChanged", payload =>
+                new DataAccessManager().ProcessCylinderStatus(JsonConvert.DeserializeObject<List<CylinderMaster>>(payload)));
+            try
+            {
+                await cylinderStatusConnection.Start();
+            }
+            catch (Exception e)
+            {
+                NGLog.Logger().Error(e, "Failed to register the device for cylinder status push");
+            }
+        }
+
+        /// <inheritdoc/>
+        public override async Task<string> UpdateUserPassword(string newPwd)
+        {
+            UserDecriptor ud = ConfigurationManager.Instance.CurrentUser;
+            return await Communicator.Instance.OpenSession().SendChangePasswordRequest(ud.userId, ud.userpwd, newPwd);
+        }
+
+        /// <inheritdoc/>
+        public override async Task<bool> UploadUGC(string payload)
+        {
+            string response = await Communicator.Instance.OpenSession().SendSendUGCRequest(ConfigurationManager.Instance.CurrentUser.userId, ConfigurationManager.Instance.DeviceID, payload);
+            return !string.IsNullOrEmpty(response);
+        }
+
+        /// <summary>
+        /// Looks the barcodes up in the cylinder master of the backend. The answer is a
+        /// CylinderLookupResponse; an empty answer leaves it unsynchronized.
+        /// </summary>
+        public override async Task<object> GetSerialMaterials(SerialMaterialRequest barcodes)
+        {
+            UserDecriptor user = ConfigurationManager.Instance.CurrentUser;
+            string payload = new GetSerialMaterialManager().GenerateXMLData(barcodes);
+            string response = await Communicator.Instance.OpenSession().SendCylinderLookupRequest(user.userId, user.plantId, payload);
+
+            var result = new CylinderLookupResponse { IsSAPSynchronized = false, Response = new DT_CylinderResponse() };
+            if (!string.IsNullOrEmpty(response))
+            {
+                using (TextReader reader = new StringReader(response))
+                {
+                    result.Response = (DT_CylinderResponse)new XmlSerializer(typeof(DT_CylinderResponse)).Deserialize(reader);
+                }
+                result.IsSAPSynchronized = true;
+            }
+            return result;
         }
 
         /// <inheritdoc/>

@@ -1,5 +1,4 @@
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.Common.Messaging;
 using Draravo.LiMA_NG.DataAccess;
 using Draravo.LiMA_NG.Model;
 using Draravo.LiMA_NG.Model.Product_0;

@@ -1,6 +1,5 @@
 using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.DataAccess;
-using Draravo.LiMA_NG.HardwareAbstraction.PrinterManager;
 using Draravo.LiMA_NG.Model;
 using System;
 using System.IO;

@@ -5,11 +5,9 @@ using System.Text;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 
-using Draravo.LiMA.Integration.DataContracts;
 using Draravo.LiMA_NG.DataAccess;
 using Draravo.LiMA_NG.Business.DataObjects;
 using Draravo.LiMA_NG.Model;
-using Draravo.LiMA_NG.HardwareAbstraction.PrinterSDK;
 using Draravo.LiMA_NG.HardwareAbstraction;
 
 

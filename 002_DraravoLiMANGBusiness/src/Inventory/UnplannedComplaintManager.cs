@@ -4,10 +4,10 @@ using Draravo.LiMA_NG.Model;
 using Draravo.LiMA_NG.Common;
 using System.Collections.Generic;
 using Draravo.LiMA_NG.Business.Others;
-using Draravo.LiMA_NG.Common.CommonBase;
 
 namespace Draravo.LiMA_NG.Business.Inventory
 {
+    using Delivery = Draravo.LiMA_NG.Model.Delivery;
     /// <summary>
     /// Class for Unplanned Complaint
     /// </summary>

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Draravo.LiMA_NG.DataAccess;
-using Draravo.LiMA_NG.Common.CommonBase;
+using static Draravo.LiMA_NG.Common.CommonBase;
 using Android.OS;
 using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.Model;

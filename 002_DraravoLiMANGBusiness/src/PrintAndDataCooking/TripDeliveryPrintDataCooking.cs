@@ -7,11 +7,11 @@ using System;
 using System.Text;
 using System.Globalization;
 using System.IO;
-using Draravo.LiMA_NG.Business.PrintDataCookingFactory;
 using Draravo.LiMA_NG.Common;
 
 namespace Draravo.LiMA_NG.Business.PrintAndDataCooking
 {
+    using Delivery = Draravo.LiMA_NG.Model.Delivery;
     public class TripDeliveryPrintDataCooking : PrintDataCooking, IPrintDataCooking
     {
         /// <summary>

@@ -6,6 +6,7 @@ using Draravo.LiMA_NG.Model;
 
 namespace Draravo.LiMA_NG.Business.Process
 {
+    using Delivery = Draravo.LiMA_NG.Model.Delivery;
     /// <summary>
     /// Base for DIFOT checks (delivered in full and on time); the virtual checks all answer false
     /// and no items are produced until a subclass overrides them.

@@ -10,6 +10,7 @@ using Draravo.LiMA_NG.Model;
 
 namespace Draravo.LiMA_NG.Business.Process
 {
+    using Delivery = Draravo.LiMA_NG.Model.Delivery;
     public class DifotProcessGenFive : BaseDifotProcess
     {
         #region Fields

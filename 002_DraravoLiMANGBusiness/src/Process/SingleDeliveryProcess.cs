@@ -16,6 +16,7 @@ using Product = Draravo.LiMA_NG.Model.Product;
 
 namespace Draravo.LiMA_NG.Business.Process
 {
+    using Delivery = Draravo.LiMA_NG.Model.Delivery;
     /// <summary>
     /// Process class for all single delivery operations
     /// </summary>

@@ -17,6 +17,7 @@ using System.Threading.Tasks;
 
 namespace Draravo.LiMA_NG.Business.Process
 {
+    using Delivery = Draravo.LiMA_NG.Model.Delivery;
     /// <summary>
     /// Business operations for the trip delivery screens; every database call goes through the data
     /// access manager opened on the global database file.

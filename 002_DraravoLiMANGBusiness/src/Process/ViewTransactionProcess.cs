@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 
 namespace Draravo.LiMA_NG.Business.Process
 {
+    using Delivery = Draravo.LiMA_NG.Model.Delivery;
     /// <summary>
     /// Encapsulates the business logic of Reports process
     /// </summary>

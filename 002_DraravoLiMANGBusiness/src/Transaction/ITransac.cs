@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 
-using Draravo.LiMA_NG.Model.Customer;
 
 namespace Draravo.LiMA_NG.Business.Transaction
 {

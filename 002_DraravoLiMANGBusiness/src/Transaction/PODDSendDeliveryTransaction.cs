@@ -11,6 +11,7 @@ using Draravo.LiMA_NG.HardwareAbstraction;
 
 namespace Draravo.LiMA_NG.Business.Transaction
 {
+    using Delivery = Draravo.LiMA_NG.Model.Delivery;
     /// <summary>
     /// Builds the proof-of-delivery transaction (type 2124) for one delivery. Instances come only
     /// from Create, which builds the XML, or Load, which reads back a stored one, because the

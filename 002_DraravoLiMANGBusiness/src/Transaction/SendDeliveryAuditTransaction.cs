@@ -7,6 +7,7 @@ using Draravo.LiMA_NG.DataAccess;
 
 namespace Draravo.LiMA_NG.Business.Transaction
 {
+    using Delivery = Draravo.LiMA_NG.Model.Delivery;
     public class SendDeliveryAuditTransaction : TransactionBase
     {
                

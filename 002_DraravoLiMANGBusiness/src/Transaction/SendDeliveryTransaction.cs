@@ -10,6 +10,7 @@ using System.Globalization;
 
 namespace Draravo.LiMA_NG.Business.Transaction
 {
+    using Delivery = Draravo.LiMA_NG.Model.Delivery;
     public class SendDeliveryTransaction : TransactionBase
     {
         private SendDeliveryTransaction(string path) : base(path)

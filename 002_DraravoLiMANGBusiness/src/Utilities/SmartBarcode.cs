@@ -10,6 +10,7 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Draravo.LiMA_NG.DataAccess;
 using Draravo.LiMA_NG.Common;
+using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
 
 namespace Draravo.LiMA_NG.Business.Utilities
 {
