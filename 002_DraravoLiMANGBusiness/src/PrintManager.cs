@@ -225,14 +225,14 @@ namespace Draravo.LiMA_NG.Business
 			Dictionary<string, object> pars = new Dictionary<string, object> ();
 
 			// Fill bluetooth address for the underlying printer driver
-			if (conf.Transport == PrinterFactory.TransportType.Bluetooth)
+			if (conf.Transport == PrinterFactory.TransportType.BluetoothRFCOMM)
 			{
 				// The driver receives the address only for Bluetooth. Other transports get an
 				// empty parameter set.
 				pars["btaddress"] = conf.BTAddress;
 			}
 
-			if (conf.Type == PrinterFactory.PrinterType.Zebra)
+			if (conf.Type == PrinterFactory.PrinterType.ZebraZQ)
 			{
 				// Zebra printers read their print mode from Common\PrintModeZebra, and ZPL is used
 				// when that key is not set.
@@ -261,7 +261,7 @@ namespace Draravo.LiMA_NG.Business
 				if (isPrintRequired)
 				{
     				IPrinter printer;
-    				printer = PrinterFactory.Instance.CreatePrinter (PrinterFactory.PrinterType.Image, PrinterFactory.TransportType.Image, null);
+    				printer = PrinterFactory.Instance.CreatePrinter (PrinterFactory.PrinterType.ImageFilePrinter, PrinterFactory.TransportType.Dummy, null);
     				await printer.Print (pl);
     				
 					btbytes = printer.GetPrintedImageStream();

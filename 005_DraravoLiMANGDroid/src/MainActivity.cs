@@ -254,7 +254,7 @@ namespace Draravo.LiMA_NG.Droid
 
                 LNGFileManagerDroid.Initialize(this);
 
-                if (platformInformationService.CurrentDeviceManufacturer == PlatformInformationService.DeviceManufacturer.ZEBRA)
+                if (platformInformationService.CurrentDeviceManufacturer == PlatformInformationService.DeviceManufacturer.Zebra)
                 {
                     try
                     {
