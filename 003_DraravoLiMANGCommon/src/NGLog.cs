@@ -98,6 +98,22 @@ namespace Draravo.LiMA_NG.Common
             }
         }
 
+        /// <summary>
+        /// The source file of the caller, for the file name that Logger records.
+        /// </summary>
+        public static string GetCurrentClassFile([CallerFilePath] string filePath = "")
+        {
+            return filePath;
+        }
+
+        /// <summary>
+        /// The source line of the caller, for the line number that Logger records.
+        /// </summary>
+        public static int GetCurrentLineNumber([CallerLineNumber] int lineNumber = 0)
+        {
+            return lineNumber;
+        }
+
         #region Private Methods
 
         private static void CreateLogFile(string logfilePath, string uniqieDeviceID, string logLevel)

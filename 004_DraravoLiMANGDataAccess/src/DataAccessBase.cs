@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using Draravo.LiMA_NG.Database;
+using Draravo.LiMA_NG.Model;
 using SQLite.Net;
 
 namespace Draravo.LiMA_NG.DataAccess
@@ -23,6 +25,22 @@ namespace Draravo.LiMA_NG.DataAccess
         public static SQLiteConnection ProductDB
         {
             get { return DatabaseManager.ProductDB; }
+        }
+
+        /// <summary>
+        /// The tables that hold a user's transactions: trips with their deliveries, material
+        /// movements and the shipment, plant and customer inventories.
+        /// </summary>
+        protected static IEnumerable<IEnumerable<object>> TableStores
+        {
+            get
+            {
+                return new IEnumerable<object>[]
+                {
+                    Db.Table<Trip>(), Db.Table<Delivery>(), Db.Table<MaterialMovement>(),
+                    Db.Table<ShipmentInventory>(), Db.Table<PlantInventory>(), Db.Table<CustomerInventory>()
+                };
+            }
         }
 
         public static void BeginDBTransaction()

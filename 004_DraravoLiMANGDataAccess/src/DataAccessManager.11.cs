@@ -614,8 +614,8 @@ namespace Draravo.LiMA_NG.DataAccess
         /// </summary>
         public List<Delivery> GetDirectDeliveryDetails()
         {
-            var ddList = Db.Table<Delivery>().ToList().Where(dd => dd.delivery_type_id == Convert.ToInt32(CommonBase.DeliveryType.DD) || 
-                dd.delivery_type_id == Convert.ToInt32(CommonBase.DeliveryType.DDSTO)).ToList();
+            var ddList = Db.Table<Delivery>().ToList().Where(dd => dd.delivery_type_id == Convert.ToInt32(CommonBase.DeliveryType.DirectDelivery) || 
+                dd.delivery_type_id == Convert.ToInt32(CommonBase.DeliveryType.DirectDeliverySTO)).ToList();
             GetActualPlannedDeliveryItemList(ddList);
             return ddList.ToList();
         }

@@ -514,7 +514,7 @@ namespace Draravo.LiMA_NG.DataAccess
                 // catch here, so an exception reaches the awaiting caller.
                 BeginDBTransaction();
                 if (toDel.Count > 0)
-                    Db.Execute("DELETE FROM Configuration where LOWER(name) in (" + string.Join(",", toDel.Select(config => "?")) + ")", toDel.Select(config => (object)config.name?.ToLower()).ToArray());
+                    Db.Execute("DELETE FROM Configuration where LOWER(key_code) in (" + string.Join(",", toDel.Select(config => "?")) + ")", toDel.Select(config => (object)config.key_code?.ToLower()).ToArray());
 
                 if (toAdd.Count > 0)
                 {
@@ -524,9 +524,9 @@ namespace Draravo.LiMA_NG.DataAccess
 
                     foreach (var itemToAdd in toAdd)
                     {
-                        // A match on name (case-insensitive) only copies value and isencrypted
+                        // A match on group and key (key case-insensitive) only copies the value
                         // onto the stored row, keeping its id.
-                        var existItem = fromDB.Find(config => config.name.ToLower() == itemToAdd.name.ToLower());
+                        var existItem = fromDB.Find(config => config.group_code == itemToAdd.group_code && config.key_code.ToLower() == itemToAdd.key_code.ToLower());
                         if (existItem == null)
                         {
                             // Clearing the id lets the row be stored as a new record instead of
@@ -536,8 +536,7 @@ namespace Draravo.LiMA_NG.DataAccess
                         }
                         else
                         {
-                            existItem.value = itemToAdd.value;
-                            existItem.isencrypted = itemToAdd.isencrypted;
+                            existItem.key_value = itemToAdd.key_value;
                         }
                     }
 

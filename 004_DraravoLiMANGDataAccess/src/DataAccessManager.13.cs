@@ -436,12 +436,12 @@ namespace Draravo.LiMA_NG.DataAccess
                     "select * from product where productcode = ?", productcode);
                     if (product == null)
                     {
-                        throw new MaterialNotFoundException(string.Format("Product [{0}] is not found.", key), MaterialNotFoundException.Reason.SearchByCode);
+                        throw new MaterialNotFoundException(string.Format("Product [{0}] is not found.", key), MaterialNotFoundException.Reason.NotFoundByMaterialNumber);
                     }
                 }
                 else
                 {
-                    throw new MaterialNotFoundException(string.Format("Product [{0}] is not found.", key), MaterialNotFoundException.Reason.SearchByCode);
+                    throw new MaterialNotFoundException(string.Format("Product [{0}] is not found.", key), MaterialNotFoundException.Reason.NotFoundByMaterialNumber);
                 }
             }
             // All localized names for the product are attached to it.
@@ -471,7 +471,7 @@ namespace Draravo.LiMA_NG.DataAccess
             {
                 throw new MaterialNotFoundException(
                     string.Format("Product [{0}] is not found.", key),
-                    MaterialNotFoundException.Reason.SearchByCode);
+                    MaterialNotFoundException.Reason.NotFoundByMaterialNumber);
             }
             Product result = products[0];
             result.descriptions = new Dictionary<string, string>();
@@ -534,7 +534,7 @@ namespace Draravo.LiMA_NG.DataAccess
             List<Material> mat = Db.Query<Material>(query, key);
             if (mat == null || mat.Count == 0)
             {
-                throw new MaterialNotFoundException(string.Format("Product [{0}] is not found.", key), MaterialNotFoundException.Reason.SearchByCode);
+                throw new MaterialNotFoundException(string.Format("Product [{0}] is not found.", key), MaterialNotFoundException.Reason.NotFoundByMaterialNumber);
             }
             Material result = mat.FirstOrDefault();
 
@@ -549,7 +549,7 @@ namespace Draravo.LiMA_NG.DataAccess
             List<Material> mat = Db.Query<Material>(query, key);
             if (mat == null || mat.Count == 0)
             {
-                throw new MaterialNotFoundException(string.Format("Product [{0}] is not found.", key), MaterialNotFoundException.Reason.SearchById);
+                throw new MaterialNotFoundException(string.Format("Product [{0}] is not found.", key), MaterialNotFoundException.Reason.NotFoundByMaterialId);
             }
             Material result = mat.FirstOrDefault();
             result.description = Db.ExecuteScalar<string>("SELECT description FROM MaterialText WHERE material_id = ?", result.id);

@@ -436,7 +436,7 @@ namespace Draravo.LiMA_NG.DataAccess
             {
                 // The method never returns null. A missing product raises
                 // MaterialNotFoundException.
-                throw new LiMA_NGExceptions.MaterialNotFoundException("Product [" + key + "] is not found.");
+                throw new Common.LiMA_NGExceptions.MaterialNotFoundException("Product [" + key + "] is not found.", keyIsID ? Common.LiMA_NGExceptions.MaterialNotFoundException.Reason.NotFoundByMaterialId : Common.LiMA_NGExceptions.MaterialNotFoundException.Reason.NotFoundByMaterialNumber);
             }
             return results[0];
         }

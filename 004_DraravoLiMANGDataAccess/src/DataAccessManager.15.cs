@@ -105,7 +105,7 @@ namespace Draravo.LiMA_NG.DataAccess
         {
             // The "000000" placeholder product is inserted only when the lookup finds no row, so
             // repeated calls add no duplicate.
-            if (DataAccessBase.ProductDB.Table<Model.Product>().Where(x => x.product_code == "000000").FirstOrDefault() == null)
+            if (DataAccessBase.ProductDB.Table<Model.Product_0.Product>().Where(x => x.productcode == "000000").FirstOrDefault() == null)
             {
                 // indfollowup is set to 1 on the placeholder. Every other field keeps its default.
                 DataAccessBase.ProductDB.InsertOrReplace(new Model.Product_0.Product() { productcode = "000000", indfollowup = 1});
@@ -321,7 +321,7 @@ namespace Draravo.LiMA_NG.DataAccess
                 // Failures are signalled to the user with a rumble and logged, not rethrown. A
                 // partial run leaves the Material table unchanged because the single DELETE is
                 // either issued or not.
-                CommonBase.playRumble(CommonBase.Sound.Failure);
+                CommonBase.playRumble(CommonBase.Sound.FAILURE);
                 NGLog.Logger("DeleteUnknownMaterial").Error(ex, "Exception while delete unknown material in DeleteUnknownMaterialsNG method");
             }
         }

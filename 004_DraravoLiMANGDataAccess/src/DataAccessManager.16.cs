@@ -61,7 +61,7 @@ namespace Draravo.LiMA_NG.DataAccess
 			{
 				// A failure plays a sound and is logged, and the exception is not rethrown to the
 				// caller.
-				CommonBase.playRumble(CommonBase.Sound.TripSignatureLogoIndo);
+				CommonBase.playRumble(CommonBase.Sound.FAILURE);
 				NGLog.Logger(
 				   MethodBase.GetCurrentMethod().Name,
 				   NGLog.GetCurrentClassFile(),

@@ -190,22 +190,22 @@ namespace Draravo.LiMA_NG.DataAccess
 					deliveryText =
 					Db.Table<DeliveryText>()
 						.ToList()
-						.Where(x => x.delivery_number == delivery.delivery_number).ToList();
+						.Where(x => x.delivery_id == delivery.id).ToList();
 				}
 				else
 				{
-					// Only the non-Impress branch orders by value. The other branches keep table
+					// Only the non-Impress branch orders by line number. The other branches keep table
 					// order.
 					deliveryText =
 					Db.Table<DeliveryText>()
 						.ToList()
-						.Where(x => x.delivery_number == delivery.delivery_number).OrderBy(x => x.value).ToList();
+						.Where(x => x.delivery_id == delivery.id).OrderBy(x => x.line_number).ToList();
 				}
 
 			}
 			else
 			{
-				foreach (var text in Db.Table<DeliveryText>().ToList().Where(x => x.delivery_number == delivery.delivery_number))
+				foreach (var text in Db.Table<DeliveryText>().ToList().Where(x => x.delivery_id == delivery.id))
 				{
 					deliveryText.Add(text);
 				}

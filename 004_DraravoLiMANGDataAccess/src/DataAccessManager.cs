@@ -8,9 +8,8 @@ using System.Threading.Tasks;
 using Draravo.LiMA_NG.Database;
 using SQLite.Net;
 using static Draravo.LiMA_NG.Database.DatabaseManager;
-using Draravo.LiMA_NG.Common.LogMessage;
 using static Draravo.LiMA_NG.Common.NGLog;
-using Draravo.LiMA_NG.Common.Helpers;
+using CylinderBatch = Draravo.LiMA_NG.Model.CylinderBatch;
 
 namespace Draravo.LiMA_NG.DataAccess
 {
@@ -496,7 +495,7 @@ namespace Draravo.LiMA_NG.DataAccess
             if (list == null || list.Count == 0)
             {
                 // A missing product is reported by an exception rather than by null.
-                throw new MaterialNotFoundException($"Product [{key}] is not found.", MaterialNotFoundException.Reason.EMPTY_POSITION);
+                throw new MaterialNotFoundException($"Product [{key}] is not found.", MaterialNotFoundException.Reason.NotFoundByMaterialId);
             }
             Product prod = list[0];
             // Descriptions are keyed by languageCode alone. This relies on the id query returning

@@ -18,7 +18,7 @@ namespace Draravo.LiMA_NG.DataAccess
                 // such as "012345", will not match "12345".
                 string productCode = productId == 0 ? "000000" : Convert.ToString(productId);
                 Product product = new Product();
-                Model.Product.Product cachedProduct = Database.DatabaseManager.ProductDB.Table<Draravo.LiMA_NG.Model.Product.Product>().Where(s => s.productcode == productCode).FirstOrDefault();
+                Model.Product_0.Product cachedProduct = Database.DatabaseManager.ProductDB.Table<Draravo.LiMA_NG.Model.Product_0.Product>().Where(s => s.productcode == productCode).FirstOrDefault();
                 if (cachedProduct != null)
                 {
                     // The reserved code "000000" is shown as "UNKNOWN". pk_id below still parses
@@ -28,7 +28,7 @@ namespace Draravo.LiMA_NG.DataAccess
                     product.gascode_type = cachedProduct.gascodetype;
                     product.pk_id = Convert.ToInt32(cachedProduct.productcode);
                     product.indo_follow_up = cachedProduct.indfollowup;
-                    var productName = Database.DatabaseManager.ProductDB.Table<Draravo.LiMA_NG.Model.Product.productname>().Where(s => s.productcode == cachedProduct.productcode && s.languageid == languageCode).FirstOrDefault();
+                    var productName = Database.DatabaseManager.ProductDB.Table<Draravo.LiMA_NG.Model.Product_0.productname>().Where(s => s.productcode == cachedProduct.productcode && s.languageid == languageCode).FirstOrDefault();
                     if (productName != null)
                     {
                         product.product_name = productName.ProductName;
@@ -68,14 +68,14 @@ namespace Draravo.LiMA_NG.DataAccess
         {
             if (isImpress)
             {
-                Model.Product.Product cacheProdObj = new Model.Product.Product();
-                cacheProdObj = Database.DatabaseManager.ProductDB.Table<Draravo.LiMA_NG.Model.Product.Product>().Where(s => s.productcode == productNumber.ToUpper()).FirstOrDefault();
+                Model.Product_0.Product cacheProdObj = new Model.Product_0.Product();
+                cacheProdObj = Database.DatabaseManager.ProductDB.Table<Draravo.LiMA_NG.Model.Product_0.Product>().Where(s => s.productcode == productNumber.ToUpper()).FirstOrDefault();
                 if (cacheProdObj == null)
                 {
-                    var cachedAltcode = Database.DatabaseManager.ProductDB.Table<Draravo.LiMA_NG.Model.Product.altprodcode>().Where(s => s.alt_productcode == productNumber.ToUpper()).FirstOrDefault();
+                    var cachedAltcode = Database.DatabaseManager.ProductDB.Table<Draravo.LiMA_NG.Model.Product_0.altprodcode>().Where(s => s.alt_productcode == productNumber.ToUpper()).FirstOrDefault();
                     if (cachedAltcode != null)
                     {
-                        cacheProdObj = Database.DatabaseManager.ProductDB.Table<Draravo.LiMA_NG.Model.Product.Product>().Where(s => s.productcode == cachedAltcode.productcode).FirstOrDefault();
+                        cacheProdObj = Database.DatabaseManager.ProductDB.Table<Draravo.LiMA_NG.Model.Product_0.Product>().Where(s => s.productcode == cachedAltcode.productcode).FirstOrDefault();
                     }
                 }
 
@@ -122,14 +122,14 @@ namespace Draravo.LiMA_NG.DataAccess
         {
             if (isImpress)
             {
-                Model.Product.Product prod = new Model.Product.Product();
-                prod = Database.DatabaseManager.ProductDB.Table<Draravo.LiMA_NG.Model.Product.Product>().Where(s => s.productcode == productNumber.ToUpper()).FirstOrDefault();
+                Model.Product_0.Product prod = new Model.Product_0.Product();
+                prod = Database.DatabaseManager.ProductDB.Table<Draravo.LiMA_NG.Model.Product_0.Product>().Where(s => s.productcode == productNumber.ToUpper()).FirstOrDefault();
                 if (prod == null)
                 {
-                    Model.Product.altprodcode alt = Database.DatabaseManager.ProductDB.Table<Draravo.LiMA_NG.Model.Product.altprodcode>().Where(s => s.alt_productcode == productNumber.ToUpper()).FirstOrDefault();
+                    Model.Product_0.altprodcode alt = Database.DatabaseManager.ProductDB.Table<Draravo.LiMA_NG.Model.Product_0.altprodcode>().Where(s => s.alt_productcode == productNumber.ToUpper()).FirstOrDefault();
                     if (alt != null)
                     {
-                        prod = Database.DatabaseManager.ProductDB.Table<Draravo.LiMA_NG.Model.Product.Product>().Where(s => s.productcode == alt.productcode).FirstOrDefault();
+                        prod = Database.DatabaseManager.ProductDB.Table<Draravo.LiMA_NG.Model.Product_0.Product>().Where(s => s.productcode == alt.productcode).FirstOrDefault();
                     }
                 }
 
@@ -137,7 +137,7 @@ namespace Draravo.LiMA_NG.DataAccess
                 {
                     Product productObj = new Product();
 
-                    var productName = Database.DatabaseManager.ProductDB.Table<Draravo.LiMA_NG.Model.Product.productname>().Where(s => s.productcode == prod.productcode && s.languageid == languageCode).FirstOrDefault();
+                    var productName = Database.DatabaseManager.ProductDB.Table<Draravo.LiMA_NG.Model.Product_0.productname>().Where(s => s.productcode == prod.productcode && s.languageid == languageCode).FirstOrDefault();
                     productObj.product_code = prod.productcode.ToUpper();
                     productObj.unit = prod.unit;
                     productObj.pk_id = Convert.ToInt32(prod.productcode);

@@ -34,7 +34,7 @@ namespace Draravo.LiMA_NG.DataAccess
         {
             item.delivery_date = GetDateInCurrentStringFormat();
             item.sequence_number = GetCurSequenceNum() + 1;
-            item.delivery_type_id = GetDeliveryType(CommonBase.DeliveryType.StreetFilling.ToString());
+            item.delivery_type_id = GetDeliveryType(CommonBase.DeliveryType.StreetFillingDelivery.ToString());
             // "U" keeps the delivery open for adding items; UpdateDeliveryStatus later sets it to
             // "D".
             item.delivery_status = "U"; // we should update delivery items into this delivery. Status should be u if street fill are not do be copied in htist.
@@ -73,7 +73,7 @@ namespace Draravo.LiMA_NG.DataAccess
         /// <returns>yes if delivery does exist, no otherwise</returns>
         public bool CheckIfDeliveryExist(string deliveryNumber)
         {
-            int deliveryTypeId = GetDeliveryType(CommonBase.DeliveryType.StreetFilling.ToString());
+            int deliveryTypeId = GetDeliveryType(CommonBase.DeliveryType.StreetFillingDelivery.ToString());
 
             // ExecuteScalar yields 0 when no row matches, so 0 means "not found"; this relies on
             // ids being positive.
@@ -89,7 +89,7 @@ namespace Draravo.LiMA_NG.DataAccess
         /// <returns>delivery id</returns>
         public int GetDeliveryIdByNumber(string deliveryNumber)
         {
-            int deliveryTypeId = GetDeliveryType(CommonBase.DeliveryType.StreetFilling.ToString());
+            int deliveryTypeId = GetDeliveryType(CommonBase.DeliveryType.StreetFillingDelivery.ToString());
 
             // Returns 0 when no street-filling delivery has this number; callers then match no
             // rows instead of failing.

@@ -7,6 +7,13 @@ namespace Draravo.LiMA_NG.Model
     public enum CustomerInventoryStatus
     {
         Approved = 0,
-        Created = 1
+        Created = 1,
+        // the statuses below are stored by name (record_state)
+        Pending,
+        Planned,
+        Completed,
+        Finalized,
+        Submitted,
+        New
     }
 }

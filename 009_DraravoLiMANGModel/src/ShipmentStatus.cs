@@ -6,6 +6,13 @@ namespace Draravo.LiMA_NG.Model
     public enum ShipmentStatus
     {
         Approved = 1,
-        Created = 2
+        Created = 2,
+        // the statuses below are stored by name (record_state)
+        ShipmentOpen,
+        InProcess,
+        Saved,
+        Calculated,
+        Loaded,
+        Completed
     }
 }

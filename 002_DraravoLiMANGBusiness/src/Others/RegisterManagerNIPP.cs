@@ -313,7 +313,7 @@ namespace Draravo.LiMA_NG.Business.Others
                                             toDel.Add(new Model.Configuration()
                                             {
                                                 group_code = elementData.Name.LocalName,
-                                                key_value = element1.Attribute("KeyCode").Value.ToString()
+                                                key_code = element1.Attribute("KeyCode").Value.ToString()
                                             });
                                         }
 									}

@@ -124,7 +124,7 @@ namespace Draravo.LiMA_NG.Database
 
                 if (!exists)
                 {
-                    MainDB = CreateDatabase(localDBPath, true, MainTableTypes(), mainTablesWithoutModel);
+                    MainDB = CreateDatabase(localDBPath, MainTableTypes(), mainTablesWithoutModel);
                     mainDatabasePath = localDBPath;
                     NGLog.Logger().Information("Main local database created: " + localDBPath);
                     return;
@@ -134,7 +134,7 @@ namespace Draravo.LiMA_NG.Database
                 int storedVersion;
                 try
                 {
-                    connection = Open(localDBPath, true);
+                    connection = Open(localDBPath);
                     storedVersion = connection.ExecuteScalar<int>("PRAGMA user_version");
                 }
                 catch (Exception exc)
@@ -257,7 +257,7 @@ namespace Draravo.LiMA_NG.Database
                     }
                     else if (mainDatabasePath != null && File.Exists(mainDatabasePath))
                     {
-                        SQLiteConnection connection = Open(mainDatabasePath, true);
+                        SQLiteConnection connection = Open(mainDatabasePath);
                         try
                         {
                             DeleteAllRows(connection);
@@ -303,17 +303,17 @@ namespace Draravo.LiMA_NG.Database
                 File.Delete(localDBPath);
             }
 
-            SQLiteConnection connection = Open(localDBPath, false);
+            SQLiteConnection connection = Open(localDBPath);
             CreateTables(connection, tableTypes, new string[0]);
             return connection;
         }
 
-        private static SQLiteConnection CreateDatabase(string localDBPath, bool isMain, IEnumerable<Type> tableTypes, string[] statements)
+        private static SQLiteConnection CreateDatabase(string localDBPath, IEnumerable<Type> tableTypes, string[] statements)
         {
             SQLiteConnection connection = null;
             try
             {
-                connection = Open(localDBPath, isMain);
+                connection = Open(localDBPath);
                 connection.RunInTransaction(() => CreateTables(connection, tableTypes, statements));
                 return connection;
             }
@@ -342,10 +342,10 @@ namespace Draravo.LiMA_NG.Database
         }
 
         /// <summary>
-        /// Opens the database file (creating it when missing). The main database is keyed with
-        /// the database encryption key received with the device settings.
+        /// Opens the database file, creating it and its folder when missing. (The native SQLite
+        /// served here carries no cipher, so the databases are not encrypted.)
         /// </summary>
-        private static SQLiteConnection Open(string localDBPath, bool isMain)
+        private static SQLiteConnection Open(string localDBPath)
         {
             string folder = Path.GetDirectoryName(localDBPath);
             if (!string.IsNullOrEmpty(folder))
@@ -353,12 +353,7 @@ namespace Draravo.LiMA_NG.Database
                 Directory.CreateDirectory(folder);
             }
 
-            SQLiteConnection connection = new SQLiteConnection(new SQLitePlatformAndroid(), localDBPath);
-            if (isMain && !string.IsNullOrEmpty(CommonBase.Cypher_DB))
-            {
-                connection.SetKey(CommonBase.GetCypherDBValue(CommonBase.Cypher_DB));
-            }
-            return connection;
+            return new SQLiteConnection(new SQLitePlatformAndroid(), localDBPath);
         }
 
         private static void DeleteAllRows(SQLiteConnection connection)
