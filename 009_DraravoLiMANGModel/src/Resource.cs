@@ -18,6 +18,7 @@ namespace Draravo.LiMA_NG.Model
         /// <summary>
         /// Returns 0 while ID is null, so 0 cannot tell "no key" apart from a real key of 0.
         /// </summary>
+        [Ignore]
         public int id {
 			get
 			{

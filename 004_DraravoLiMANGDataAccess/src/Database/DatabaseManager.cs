@@ -52,6 +52,9 @@ namespace Draravo.LiMA_NG.Database
             "CREATE TABLE IF NOT EXISTS UserPlant (id INTEGER PRIMARY KEY, user_id INTEGER, plant_id INTEGER)",
             "CREATE TABLE IF NOT EXISTS Price (id INTEGER PRIMARY KEY, surcharge_id VARCHAR, surcharge_code VARCHAR, is_tax INTEGER)",
             "CREATE TABLE IF NOT EXISTS PriceText (id INTEGER PRIMARY KEY, price_id INTEGER, language_code VARCHAR, description VARCHAR)",
+            // Batch marks all of its columns as the primary key, which sqlite-net cannot create
+            "CREATE TABLE IF NOT EXISTS Batch (id INTEGER, batch_type VARCHAR, batch_number VARCHAR, batch_expiry_date VARCHAR, vendor_serial_number VARCHAR, vendor_batch_number VARCHAR, is_vendor INTEGER, is_blocked INTEGER, quantity FLOAT, " +
+                "PRIMARY KEY (id, batch_type, batch_number, batch_expiry_date, vendor_serial_number, vendor_batch_number, is_vendor, is_blocked, quantity))",
             // a configuration key is stored once per group, so that INSERT OR REPLACE replaces it
             "CREATE UNIQUE INDEX IF NOT EXISTS Configuration_group_key ON Configuration (group_code, key_code)"
         };
@@ -282,12 +285,13 @@ namespace Draravo.LiMA_NG.Database
 
         /// <summary>
         /// The Model classes of the main database: every [Table] class of the Model's namespace
-        /// (its sub-namespaces hold the other databases) and Memo, which maps under its class name.
+        /// (its sub-namespaces hold the other databases) but Batch, which is created by SQL, and
+        /// Memo, which maps under its class name.
         /// </summary>
         private static IEnumerable<Type> MainTableTypes()
         {
             return typeof(Delivery).Assembly.GetTypes()
-                .Where(type => type.Namespace == typeof(Delivery).Namespace && type.GetCustomAttribute<SQLite.TableAttribute>() != null)
+                .Where(type => type.Namespace == typeof(Delivery).Namespace && type.GetCustomAttribute<SQLite.TableAttribute>() != null && type != typeof(Batch))
                 .Concat(new[] { typeof(Memo) });
         }
 
