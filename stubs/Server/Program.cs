@@ -407,7 +407,8 @@ namespace LiMANG.StubServer
 
         /// <summary>
         /// System information for a user at a plant; with a password (plain or hashed) the User
-        /// element tells whether the credentials are valid.
+        /// element tells whether the credentials are valid (and, when a plant is named, whether the
+        /// user is assigned to it).
         /// </summary>
         private Answer SysInfo(RequestParameters request)
         {
@@ -422,7 +423,7 @@ namespace LiMANG.StubServer
             userElement.Add(new XAttribute("plant", plantCode));
             if (password != null)
             {
-                bool valid = user != null && plant != null && user.IsAssignedTo(plantCode) && PasswordMatches(password, store.CurrentPassword(user));
+                bool valid = user != null && (plantCode.Length == 0 || (plant != null && user.IsAssignedTo(plantCode))) && PasswordMatches(password, store.CurrentPassword(user));
                 userElement.Add(new XAttribute("validation", valid ? "TRUE" : "FALSE"));
             }
             root.Add(userElement);

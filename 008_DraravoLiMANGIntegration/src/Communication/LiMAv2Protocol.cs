@@ -933,6 +933,41 @@ namespace Draravo.LiMA_NG.Integration.Communication
 
 			return xml;
 		}
+
+		/// <summary>
+		/// Asks the server for the serial numbers that stand more than once in its cylinder
+		/// register. The interface returns no content, so the answer is only awaited.
+		/// </summary>
+		public async Task SendDuplicatesRequest()
+		{
+			var myUriBuilder = GetUriBuilder ();
+			myUriBuilder.Path += "/api/Duplicates";
+
+			// Prepare the parameters required by the protocol
+			var requestBody = new Dictionary<string,string> (1) {
+				{ "Protocol", configurationPack.Get("Protocol", "")}
+			};
+
+			await SendRequestForString (myUriBuilder.Uri, requestBody);
+		}
+
+		/// <summary>
+		/// Requests the product register of the LiMA backend (the NIPP variant is
+		/// SendProductMediatorNippRequest). The interface returns no content, so the answer is only
+		/// awaited.
+		/// </summary>
+		public async Task SendProductMediatorRequest()
+		{
+			var myUriBuilder = GetUriBuilder ();
+			myUriBuilder.Path += "/api/ProductMediator";
+
+			// Prepare the parameters required by the protocol
+			var requestBody = new Dictionary<string,string> (1) {
+				{ "Protocol", configurationPack.Get("Protocol", "")}
+			};
+
+			await SendRequestForString (myUriBuilder.Uri, requestBody);
+		}
 	}
 
 

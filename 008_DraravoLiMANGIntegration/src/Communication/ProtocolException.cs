@@ -13,7 +13,15 @@ namespace Draravo.LiMA_NG.Integration.Communication
             InternalError,
             AuthenticationError,
             HTTPError,
-            ConfigurationError
+            ConfigurationError,
+            /// <summary>
+            /// The server could not be reached.
+            /// </summary>
+            NoConnection,
+            /// <summary>
+            /// The server refuses the user's login.
+            /// </summary>
+            LOGINHASBEENDISABLED
         }
 
         public Reason ExceptionReason { get; private set; }
