@@ -5,4 +5,14 @@ namespace Android.Util
     {
         Default = 0
     }
+
+    public enum ComplexUnitType
+    {
+        Px = 0,
+        Dip = 1,
+        Sp = 2,
+        Pt = 3,
+        In = 4,
+        Mm = 5
+    }
 }

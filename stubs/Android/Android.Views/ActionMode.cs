@@ -3,5 +3,12 @@ namespace Android.Views
 {
     public abstract partial class ActionMode : Java.Lang.Object
     {
+        public partial interface ICallback : Android.Runtime.IJavaObject
+        {
+            bool OnActionItemClicked(ActionMode mode, IMenuItem item);
+            bool OnCreateActionMode(ActionMode mode, IMenu menu);
+            void OnDestroyActionMode(ActionMode mode);
+            bool OnPrepareActionMode(ActionMode mode, IMenu menu);
+        }
     }
 }
