@@ -3,5 +3,11 @@ namespace Android.App
 {
     public abstract partial class ActionBar : Java.Lang.Object
     {
+        public virtual void SetHomeAsUpIndicator(int resId) { }
+        public virtual void SetDisplayShowTitleEnabled(bool showTitle) { }
+        public virtual void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) { }
+        public virtual void SetHomeButtonEnabled(bool enabled) { }
+        public virtual void SetDisplayUseLogoEnabled(bool useLogo) { }
+        public virtual void SetDisplayShowHomeEnabled(bool showHome) { }
     }
 }

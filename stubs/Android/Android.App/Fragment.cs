@@ -7,6 +7,15 @@ namespace Android.App
 {
     public partial class Fragment : Java.Lang.Object
     {
+        public Activity Activity { get; }
+        public Context Context { get; }
+        public Bundle Arguments { get; set; }
+        public View View { get; }
+        public FragmentManager FragmentManager { get; }
+        public Android.Content.Res.Resources Resources { get; }
+        public bool IsVisible { get; }
+        public bool IsAdded { get; }
+
         public virtual void OnAttach(Context context) { }
         public virtual void OnCreate(Bundle savedInstanceState) { }
         public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) { return null; }
@@ -17,5 +26,6 @@ namespace Android.App
         public virtual void OnStop() { }
         public virtual void OnDestroy() { }
         public virtual void OnHiddenChanged(bool hidden) { }
+        public string GetString(int resId) { return null; }
     }
 }

@@ -3,5 +3,7 @@ namespace Android.App
 {
     public abstract partial class FragmentManager : Java.Lang.Object
     {
+        public abstract FragmentTransaction BeginTransaction();
+        public abstract Fragment FindFragmentByTag(string tag);
     }
 }

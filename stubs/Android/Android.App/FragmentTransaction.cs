@@ -3,5 +3,11 @@ namespace Android.App
 {
     public abstract partial class FragmentTransaction : Java.Lang.Object
     {
+        public abstract FragmentTransaction Add(int containerViewId, Fragment fragment, string tag);
+        public abstract FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag);
+        public abstract FragmentTransaction Remove(Fragment fragment);
+        public abstract FragmentTransaction AddToBackStack(string name);
+        public abstract FragmentTransaction SetCustomAnimations(int enter, int exit, int popEnter, int popExit);
+        public abstract int Commit();
     }
 }

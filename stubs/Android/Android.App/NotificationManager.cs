@@ -3,5 +3,8 @@ namespace Android.App
 {
     public partial class NotificationManager : Java.Lang.Object
     {
+        public virtual void Notify(int id, Notification notification) { }
+        public virtual void Cancel(int id) { }
+        public virtual void CreateNotificationChannel(NotificationChannel channel) { }
     }
 }

@@ -12,5 +12,8 @@ namespace Android.App
         public virtual IBinder OnBind(Intent intent) { return null; }
         [return: GeneratedEnum]
         public virtual StartCommandResult OnStartCommand(Intent intent, [GeneratedEnum] StartCommandFlags flags, int startId) { return StartCommandResult.Sticky; }
+        public void StartForeground(int id, Notification notification) { }
+        public void StopForeground(bool removeNotification) { }
+        public void StopSelf() { }
     }
 }

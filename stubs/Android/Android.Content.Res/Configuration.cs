@@ -3,5 +3,7 @@ namespace Android.Content.Res
 {
     public sealed partial class Configuration : Java.Lang.Object
     {
+        public Java.Util.Locale Locale { get; set; }
+        public void SetLocale(Java.Util.Locale loc) { }
     }
 }

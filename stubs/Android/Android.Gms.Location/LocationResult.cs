@@ -3,5 +3,6 @@ namespace Android.Gms.Location
 {
     public sealed partial class LocationResult : Java.Lang.Object
     {
+        public Android.Locations.Location LastLocation { get; }
     }
 }

@@ -3,5 +3,8 @@ namespace Android.Gms.Tasks
 {
     public abstract partial class Task : Java.Lang.Object
     {
+        public virtual Task AddOnCompleteListener(IOnCompleteListener listener) { return this; }
+        public virtual bool IsSuccessful { get; }
+        public virtual Java.Lang.Object Result { get; }
     }
 }

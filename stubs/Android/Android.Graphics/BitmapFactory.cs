@@ -7,5 +7,7 @@ namespace Android.Graphics
         {
             return null;
         }
+
+        public static Bitmap DecodeResource(Android.Content.Res.Resources res, int id) { return null; }
     }
 }

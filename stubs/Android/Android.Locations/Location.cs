@@ -5,5 +5,8 @@ namespace Android.Locations
     {
         public virtual double Latitude { get; set; }
         public virtual double Longitude { get; set; }
+
+        public virtual float Accuracy { get; set; }
+        public virtual float DistanceTo(Location dest) { return 0; }
     }
 }

@@ -7,6 +7,11 @@ namespace Android.Support.V4.App
 {
     public partial class Fragment : Java.Lang.Object
     {
+        public FragmentActivity Activity { get; }
+        public Context Context { get; }
+        public Bundle Arguments { get; set; }
+        public Android.Views.View View { get; }
+
         public virtual void OnAttach(Context context) { }
         public virtual void OnCreate(Bundle savedInstanceState) { }
         public virtual Android.Views.View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) { return null; }

@@ -3,5 +3,6 @@ namespace Android.Support.V4.App
 {
     public partial class FragmentActivity : Android.App.Activity
     {
+        public virtual FragmentManager SupportFragmentManager { get; }
     }
 }

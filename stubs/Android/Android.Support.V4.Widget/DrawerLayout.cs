@@ -7,5 +7,8 @@ namespace Android.Support.V4.Widget
     public partial class DrawerLayout : ViewGroup
     {
         public DrawerLayout(Context context) : base(context) { }
+        public virtual void OpenDrawer(Android.Views.View drawerView) { }
+        public virtual void CloseDrawer(Android.Views.View drawerView) { }
+        public virtual bool IsDrawerOpen(Android.Views.View drawer) { return false; }
     }
 }

@@ -3,5 +3,6 @@ namespace Android.Text
 {
     public partial class Html : Java.Lang.Object
     {
+        public static ISpanned FromHtml(string source) { return null; }
     }
 }

@@ -5,5 +5,7 @@ namespace Android.Text
     {
         public SpannableString(string source) { }
         public SpannableString(Java.Lang.ICharSequence source) { }
+        public int Length() { return 0; }
+        public void SetSpan(Java.Lang.Object what, int start, int end, SpanTypes flags) { }
     }
 }

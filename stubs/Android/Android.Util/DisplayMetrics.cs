@@ -3,5 +3,9 @@ namespace Android.Util
 {
     public partial class DisplayMetrics : Java.Lang.Object
     {
+        public int WidthPixels { get; set; }
+        public int HeightPixels { get; set; }
+        public float Density { get; set; }
+        public float ScaledDensity { get; set; }
     }
 }

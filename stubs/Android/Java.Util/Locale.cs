@@ -4,5 +4,9 @@ namespace Java.Util
     public partial class Locale : Java.Lang.Object
     {
         public static Locale Default { get; set; }
+
+        public Locale(string language) { }
+        public Locale(string language, string country) { }
+        public string GetDisplayLanguage(Locale locale) { return null; }
     }
 }

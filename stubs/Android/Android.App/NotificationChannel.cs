@@ -1,0 +1,9 @@
+// Stand-in for the Android host (Mono.Android): a channel that notifications are posted to.
+namespace Android.App
+{
+    public sealed partial class NotificationChannel : Java.Lang.Object
+    {
+        public NotificationChannel(string id, string name, NotificationImportance importance) { }
+        public string Description { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the Android host (Mono.Android): names an activity or service.
+namespace Android.Content
+{
+    public sealed partial class ComponentName : Java.Lang.Object
+    {
+    }
+}

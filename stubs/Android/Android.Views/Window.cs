@@ -1,0 +1,10 @@
+// Stand-in for the Android host (Mono.Android): the window of an activity or dialog.
+namespace Android.Views
+{
+    public abstract partial class Window : Java.Lang.Object
+    {
+        public abstract View DecorView { get; }
+        public virtual void SetSoftInputMode(SoftInput mode) { }
+        public virtual void SetLayout(int width, int height) { }
+    }
+}
