@@ -5,5 +5,7 @@ namespace Android.App
     {
         public NotificationChannel(string id, string name, NotificationImportance importance) { }
         public string Description { get; set; }
+        public void EnableVibration(bool vibration) { }
+        public void SetSound(Android.Net.Uri sound, Android.Media.AudioAttributes audioAttributes) { }
     }
 }

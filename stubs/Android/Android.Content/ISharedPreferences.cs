@@ -4,5 +4,7 @@ namespace Android.Content
     public partial interface ISharedPreferences
     {
         string GetString(string key, string defValue);
+
+        ISharedPreferencesEditor Edit();
     }
 }

@@ -8,5 +8,6 @@ namespace Android.Support.V7.Widget
         public const int Vertical = 1;
         public const int Horizontal = 0;
         public LinearLayoutManager(Context context) { }
+        public LinearLayoutManager(Context context, int orientation, bool reverseLayout) { }
     }
 }

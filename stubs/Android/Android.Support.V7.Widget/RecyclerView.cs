@@ -7,6 +7,10 @@ namespace Android.Support.V7.Widget
     public partial class RecyclerView : ViewGroup
     {
         public RecyclerView(Context context) : base(context) { }
+        public virtual bool HasFixedSize { get; set; }
+        public virtual void SetAdapter(Adapter adapter) { }
+        public virtual void SwapAdapter(Adapter adapter, bool removeAndRecycleExistingViews) { }
+        public virtual void SetLayoutManager(LayoutManager layout) { }
 
         public abstract partial class Adapter : Java.Lang.Object
         {
@@ -14,12 +18,16 @@ namespace Android.Support.V7.Widget
             public virtual void OnBindViewHolder(ViewHolder holder, int position) { }
             public virtual ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType) { return null; }
             public void NotifyDataSetChanged() { }
+            public void NotifyItemChanged(int position) { }
+            public void NotifyItemRemoved(int position) { }
         }
 
         public abstract partial class ViewHolder : Java.Lang.Object
         {
-            public ViewHolder(View itemView) { ItemView = itemView; }
-            public View ItemView { get; set; }
+            public ViewHolder(Android.Views.View itemView) { ItemView = itemView; }
+            public Android.Views.View ItemView { get; set; }
+            public int AdapterPosition { get; }
+            public int LayoutPosition { get; }
         }
 
         public abstract partial class LayoutManager : Java.Lang.Object

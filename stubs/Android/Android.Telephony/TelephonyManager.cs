@@ -3,5 +3,6 @@ namespace Android.Telephony
 {
     public partial class TelephonyManager : Java.Lang.Object
     {
+        public virtual string DeviceId { get; }
     }
 }

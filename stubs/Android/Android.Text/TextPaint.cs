@@ -3,5 +3,7 @@ namespace Android.Text
 {
     public partial class TextPaint : Android.Graphics.Paint
     {
+        public TextPaint() { }
+        public TextPaint(Android.Graphics.PaintFlags flags) : base(flags) { }
     }
 }

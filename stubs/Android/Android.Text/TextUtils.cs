@@ -5,6 +5,10 @@ namespace Android.Text
     {
         public sealed partial class TruncateAt : Java.Lang.Object
         {
+            public static TruncateAt End { get; } = new TruncateAt();
+            public static TruncateAt Start { get; } = new TruncateAt();
+            public static TruncateAt Middle { get; } = new TruncateAt();
+            public static TruncateAt Marquee { get; } = new TruncateAt();
         }
     }
 }

@@ -3,5 +3,9 @@ namespace Android.Views
 {
     public partial interface IMenu : Android.Runtime.IJavaObject
     {
+        int Size();
+        IMenuItem GetItem(int index);
+        IMenuItem FindItem(int id);
+        IMenuItem Add(int groupId, int itemId, int order, string title);
     }
 }

@@ -3,5 +3,10 @@ namespace Android.Views
 {
     public partial interface IMenuItem : Android.Runtime.IJavaObject
     {
+        int ItemId { get; }
+        Java.Lang.ICharSequence TitleFormatted { get; }
+        IMenuItem SetTitle(string title);
+        IMenuItem SetIcon(int iconRes);
+        IMenuItem SetVisible(bool visible);
     }
 }

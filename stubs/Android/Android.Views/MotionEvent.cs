@@ -3,5 +3,10 @@ namespace Android.Views
 {
     public sealed partial class MotionEvent : Java.Lang.Object
     {
+        public MotionEventActions Action { get; }
+        public float RawX { get; }
+        public float RawY { get; }
+        public float GetX() { return 0; }
+        public float GetY() { return 0; }
     }
 }

@@ -3,8 +3,13 @@ namespace Android.Views
 {
     public abstract partial class Window : Java.Lang.Object
     {
-        public abstract View DecorView { get; }
+        public virtual View DecorView { get; }
+        public virtual WindowManagerLayoutParams Attributes { get; set; }
         public virtual void SetSoftInputMode(SoftInput mode) { }
         public virtual void SetLayout(int width, int height) { }
+        public virtual void SetGravity(GravityFlags gravity) { }
+        public virtual void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) { }
+        public virtual void AddFlags(WindowManagerFlags flags) { }
+        public virtual void ClearFlags(WindowManagerFlags flags) { }
     }
 }

@@ -7,5 +7,11 @@ namespace Android.Webkit
     public partial class WebView : AbsoluteLayout
     {
         public WebView(Context context) : base(context) { }
+        public virtual WebSettings Settings { get; } = new WebSettings();
+        public virtual bool ScrollbarFadingEnabled { get; set; }
+        public static void EnableSlowWholeDocumentDraw() { }
+        public virtual void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl) { }
+        public virtual void LoadUrl(string url) { }
+        public virtual void EvaluateJavascript(string script, IValueCallback resultCallback) { }
     }
 }

@@ -6,5 +6,6 @@ namespace Android.Widget
     public partial class AbsSpinner : AdapterView<ISpinnerAdapter>
     {
         public AbsSpinner(Context context) : base(context) { }
+        public virtual void SetSelection(int position) { }
     }
 }

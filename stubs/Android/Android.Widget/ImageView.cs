@@ -1,5 +1,6 @@
 // Stand-in for the Android host (Mono.Android): a view that shows an image.
 using Android.Content;
+using Android.Graphics;
 using Android.Views;
 
 namespace Android.Widget
@@ -7,5 +8,17 @@ namespace Android.Widget
     public partial class ImageView : View
     {
         public ImageView(Context context) : base(context) { }
+        public virtual void SetImageResource(int resId) { }
+        public virtual void SetImageBitmap(Bitmap bm) { }
+        public virtual void SetScaleType(ScaleType scaleType) { }
+
+        public sealed partial class ScaleType : Java.Lang.Object
+        {
+            public static ScaleType Center { get; } = new ScaleType();
+            public static ScaleType CenterCrop { get; } = new ScaleType();
+            public static ScaleType CenterInside { get; } = new ScaleType();
+            public static ScaleType FitCenter { get; } = new ScaleType();
+            public static ScaleType FitXy { get; } = new ScaleType();
+        }
     }
 }

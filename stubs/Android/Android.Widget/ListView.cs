@@ -6,5 +6,6 @@ namespace Android.Widget
     public partial class ListView : AbsListView
     {
         public ListView(Context context) : base(context) { }
+        public virtual void SetAdapter(IListAdapter adapter) { Adapter = adapter; }
     }
 }

@@ -6,5 +6,15 @@ namespace Android.Widget
     public partial class NumberPicker : LinearLayout
     {
         public NumberPicker(Context context) : base(context) { }
+        public virtual int MinValue { get; set; }
+        public virtual int MaxValue { get; set; }
+        public virtual int Value { get; set; }
+        public virtual void SetDisplayedValues(string[] displayedValues) { }
+        public virtual void SetOnValueChangedListener(IOnValueChangeListener onValueChangedListener) { }
+
+        public partial interface IOnValueChangeListener : Android.Runtime.IJavaObject
+        {
+            void OnValueChange(NumberPicker picker, int oldVal, int newVal);
+        }
     }
 }

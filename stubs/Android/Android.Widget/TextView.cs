@@ -68,5 +68,7 @@ namespace Android.Widget
             public ImeAction ActionId { get; }
             public KeyEvent Event { get; }
         }
+
+        public Android.Text.Layout Layout { get; }
     }
 }

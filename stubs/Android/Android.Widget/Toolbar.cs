@@ -14,5 +14,6 @@ namespace Android.Widget
         public event EventHandler NavigationOnClick;
         public virtual void SetTitleTextColor(Color color) { }
         public virtual void SetNavigationIcon(int resId) { }
+        public virtual void SetNavigationOnClickListener(View.IOnClickListener listener) { }
     }
 }

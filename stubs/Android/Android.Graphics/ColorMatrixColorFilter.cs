@@ -1,0 +1,9 @@
+// Stand-in for the Android host (Mono.Android): a colour filter from a colour matrix.
+namespace Android.Graphics
+{
+    public partial class ColorMatrixColorFilter : ColorFilter
+    {
+        public ColorMatrixColorFilter(ColorMatrix matrix) { }
+        public ColorMatrixColorFilter(float[] array) { }
+    }
+}
