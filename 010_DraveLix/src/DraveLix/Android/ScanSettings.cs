@@ -209,10 +209,10 @@ namespace DraveLix.Android {
             get {
                 if (mSettings_jfieldId == IntPtr.Zero)
                     mSettings_jfieldId = JNIEnv.GetFieldID (class_ref, "mSettings", "Lcom/evsanix/recognition/BarcodeScannerSettings;");
-                IntPtr field = JNIEnv.GetObjectField (Handle, mSettings_jfieldId);
+                IntPtr @field = JNIEnv.GetObjectField (Handle, mSettings_jfieldId);
                 // TransferLocalRef hands the local reference from GetObjectField to the wrapper,
                 // so it is not deleted here.
-                return Java.Lang.Object.GetObject<BarcodeScannerSettings> (field, JniHandleOwnership.TransferLocalRef);
+                return Java.Lang.Object.GetObject<BarcodeScannerSettings> (@field, JniHandleOwnership.TransferLocalRef);
             }
             set {
                 if (mSettings_jfieldId == IntPtr.Zero)

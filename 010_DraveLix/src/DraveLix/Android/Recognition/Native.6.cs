@@ -8,7 +8,6 @@ using System;
 #pragma warning disable 1591
 
 namespace DraveLix.Android.Recognition {
-  [global::Android.Runtime.Register("com/evsanix/recognition/Native", DoNotGenerateAcw=true)]
   public partial class Native : global::Java.Lang.Object {
     [global::Android.Runtime.Register("ScQuadrilateral_top_right_set", "(JJ)V", "")]
     public static unsafe void ScQuadrilateral_top_right_set(long p0, long p1)

@@ -6,7 +6,6 @@ namespace DraveLix.Android.Recognition
     /// <summary>
     /// Native wrapper.
     /// </summary>
-    [global::Android.Runtime.Register("com/evsanix/recognition/Native", DoNotGenerateAcw=true)]
     public partial class Native : global::Java.Lang.Object {
 
         [global::Android.Runtime.Register("sc_symbology_settings_set_enabled", "(JI)V", "")]

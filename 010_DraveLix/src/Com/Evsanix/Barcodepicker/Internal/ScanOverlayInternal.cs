@@ -6,7 +6,6 @@ using Android.Runtime;
 using Android.Graphics;
 using Android.OS;
 using Android.Views;
-using Android.Content.Res;
 
 using Android.Content;
 using DraveLix.Android;

@@ -5,7 +5,7 @@ namespace Com.Evsanix.Barcodepicker.Internal.Gui
 {
 	// Metadata.xml XPath class reference: path="/api/package[@name='com.evsanix.barcodepicker.internal.gui']/class[@name='ScanOverlayImpl']"
 	[global::Android.Runtime.Register ("com/evsanix/barcodepicker/internal/gui/ScanOverlayImpl", DoNotGenerateAcw=true)]
-	public class ScanOverlayImpl : global::Com.Evsanix.Barcodepicker.Internal.Gui.ScanOverlayInternal
+	public class ScanOverlayImpl : global::Com.Evsanix.Barcodepicker.Internal.ScanOverlayInternal
 	{
 		/// <summary>
 		/// ScanOverlayImpl wraps an existing Java class, so the runtime generates no Java wrapper

@@ -1,0 +1,19 @@
+// Stand-in for the Android host (Mono.Android): one JNI call argument.
+using System;
+
+namespace Android.Runtime
+{
+    public partial struct JValue
+    {
+        public JValue(bool value) { }
+        public JValue(sbyte value) { }
+        public JValue(char value) { }
+        public JValue(short value) { }
+        public JValue(int value) { }
+        public JValue(long value) { }
+        public JValue(float value) { }
+        public JValue(double value) { }
+        public JValue(IntPtr value) { }
+        public JValue(IJavaObject value) { }
+    }
+}

@@ -1,0 +1,5 @@
+// Stand-in for the Evsanix barcode SDK's bound Java types: a device that is not here.
+namespace DraveLix.Android.Ocr
+{
+    public delegate int TextRecognitionHandler(RecognizedText p0);
+}
