@@ -10,6 +10,9 @@ namespace Android.App
 {
     public partial class Activity : ContextThemeWrapper
     {
+        public Activity() { }
+        protected Activity(IntPtr javaReference, JniHandleOwnership transfer) { }
+
         public virtual Intent Intent { get; set; }
         public virtual FragmentManager FragmentManager { get; }
         public virtual View CurrentFocus { get; }
