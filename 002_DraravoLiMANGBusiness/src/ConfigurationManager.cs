@@ -726,11 +726,11 @@ namespace Draravo.LiMA_NG.Business
             var validationCode = this.IsEligibleforValidations(keyCode);
 
 
-            if (validationCode.Equals(CommonBase.ConfigKeyValidationResultCode.NOT_ELIGIBLE))
+            if (validationCode.Equals(CommonBase.ConfigKeyValidationResultCode.NotRequired))
             {
                return false;
             }
-            else if (validationCode.Equals(CommonBase.ConfigKeyValidationResultCode.VALIDATION_REQ))
+            else if (validationCode.Equals(CommonBase.ConfigKeyValidationResultCode.RequiredAndValidate))
             {
                 if (keyCode == "ValidSerialChar" || keyCode == "ValidSerialCharLDB")
                 {
@@ -1076,7 +1076,7 @@ namespace Draravo.LiMA_NG.Business
                 case BackendType.BackendTypes.BACKEMD_NIPP_INTOUCH:
                     if (keyCode == "UseTempTag" || keyCode == "UseTempTagDirectDelivery")
                     {
-                        return CommonBase.ConfigKeyValidationResultCode.NOT_ELIGIBLE;
+                        return CommonBase.ConfigKeyValidationResultCode.NotRequired;
                     }
 
                     break;
@@ -1085,26 +1085,26 @@ namespace Draravo.LiMA_NG.Business
                     {
                         case "AskForQuantityReturn":
                         case "AskForQuantityDelivery":
-                            return CommonBase.ConfigKeyValidationResultCode.DEFAULT;
+                            return CommonBase.ConfigKeyValidationResultCode.RequiredAndNotValidate;
                         case "UseTempTag":
                         case "UseTempTagDirectDelivery":
                         case "DeliveryNbrType":
-                            return CommonBase.ConfigKeyValidationResultCode.NOT_ELIGIBLE;
+                            return CommonBase.ConfigKeyValidationResultCode.NotRequired;
                     }
 
                     break;
                 case BackendType.BackendTypes.BACKEND_LIMA_LT2:
                     if (keyCode == "DirectDelSignatureEnabled")
                     {
-                        return CommonBase.ConfigKeyValidationResultCode.DEFAULT;
+                        return CommonBase.ConfigKeyValidationResultCode.RequiredAndNotValidate;
                     }
 
                     break;
                 default:
-                    return CommonBase.ConfigKeyValidationResultCode.VALIDATION_REQ;
+                    return CommonBase.ConfigKeyValidationResultCode.RequiredAndValidate;
             }
 
-            return CommonBase.ConfigKeyValidationResultCode.VALIDATION_REQ;
+            return CommonBase.ConfigKeyValidationResultCode.RequiredAndValidate;
         }
 
 		/// <summary>

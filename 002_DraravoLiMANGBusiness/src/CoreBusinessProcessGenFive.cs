@@ -36,9 +36,9 @@ namespace Draravo.LiMA_NG.Business
             try
             {
                 dataString = EscapeCharSingleQuote(dataString);
-                Delivery deliveryItem = new Delivery();
+                Model.Delivery deliveryItem = new Model.Delivery();
                 Customer custItem = new Customer();
-                List<Delivery> returnList = new List<Delivery>();
+                List<Model.Delivery> returnList = new List<Model.Delivery>();
                 XDocument xDoc = XDocument.Parse(dataString);
                 XMLDataAccess dataAccess = new XMLDataAccess();
 
@@ -87,9 +87,9 @@ namespace Draravo.LiMA_NG.Business
             try
             {
                 dataString = EscapeCharSingleQuote(dataString);
-                Delivery deliveryItem = new Delivery();
+                Model.Delivery deliveryItem = new Model.Delivery();
                 Customer custItem = new Customer();
-                List<Delivery> returnList = new List<Delivery>();
+                List<Model.Delivery> returnList = new List<Model.Delivery>();
                 XDocument xDoc = XDocument.Parse(dataString);
                 XMLDataAccess dataAccess = new XMLDataAccess();
 
@@ -219,7 +219,7 @@ namespace Draravo.LiMA_NG.Business
 
         private async Task GenerateSendDeliveryAudit(List<string> deliveryNumbers, bool isPaperlessDelivery)
         {
-            var deliveryInfo = new List<Delivery>();
+            var deliveryInfo = new List<Model.Delivery>();
             foreach (var deliveryNumber in deliveryNumbers)
             {
                 var item = dataAccessManager.GetDeliveryDataByNumber(deliveryNumber, isPaperlessDelivery);
@@ -241,7 +241,7 @@ namespace Draravo.LiMA_NG.Business
         /// </summary>
         private void SaveMemoItems(XElement RestxElement)
         {
-            var memo = new Memo();
+            var memo = new Model.Memo();
             foreach (var e1 in RestxElement.Elements())
             {
                 if (e1.Name.LocalName == "CustomerMemoList")
@@ -614,7 +614,7 @@ namespace Draravo.LiMA_NG.Business
         {
             try
             {
-                Delivery deliveryItem = new Delivery();
+                Model.Delivery deliveryItem = new Model.Delivery();
                 var elements = from el in xe.Elements() select el;
                 foreach (var e1 in elements)
                 {
@@ -641,7 +641,7 @@ namespace Draravo.LiMA_NG.Business
                         {
                             if (e2.Name.LocalName == "HeaderExtension")
                             {
-                                Delivery deliveryItemEXT = new Delivery();
+                                Model.Delivery deliveryItemEXT = new Model.Delivery();
                                 var deliveryResult = dataAccessManager.GetDeliveryDataByNumber(e2.Attribute("DeliveryNumber").Value);
                                 if (deliveryResult != null)
                                 {
@@ -884,7 +884,7 @@ namespace Draravo.LiMA_NG.Business
                 }
                 else
                 {
-                    CommonBase.playRumble(CommonBase.Sound.EMERGENCY);
+                    CommonBase.playRumble(CommonBase.Sound.FAILURE);
                     return ex.Message;
                 }
             }
@@ -1453,7 +1453,7 @@ namespace Draravo.LiMA_NG.Business
         /// </summary>
         private void UpdateMemoItems(XElement RestxElement, List<string> existingCustomers)
         {
-            var memo = new Memo();
+            var memo = new Model.Memo();
             StringBuilder customerNbrBuilder = new StringBuilder();
             foreach (var existingcustomer in existingCustomers)
             {

@@ -169,7 +169,7 @@ public class CoreDeliveryProcess : BusinessBase
     {
         var deliveryData = new List<Tuple<DeliveryUploadData, ImageUploadData>>();
 
-        List<Delivery> deliveries = dataAccessManager.GetDirectDeliveryUpload().ToList();
+        List<Model.Delivery> deliveries = dataAccessManager.GetDirectDeliveryUpload().ToList();
 
         if (deliveries.Count == 0)
             return deliveryData;

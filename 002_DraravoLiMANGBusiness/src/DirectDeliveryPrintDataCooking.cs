@@ -20,7 +20,7 @@ namespace Draravo.LiMA_NG.Business
         public string Process(Dictionary<string, object> data)
         {
             string json = string.Empty;
-             if (data != null && data["dataobject"] is Delivery)
+             if (data != null && data["dataobject"] is Model.Delivery)
              {
                     json = GetDirectDeliveryJson(data);
              }
@@ -31,7 +31,7 @@ namespace Draravo.LiMA_NG.Business
         {
             string result = string.Empty;
            
-                DirectDeliveryDataCookingModel objDirectDeliveryDataCookingModel = MapDirectDeliveryPrintDataCooking(data["dataobject"] as Delivery);
+                DirectDeliveryDataCookingModel objDirectDeliveryDataCookingModel = MapDirectDeliveryPrintDataCooking(data["dataobject"] as Model.Delivery);
                 // The signature is optional; without it CustomerSignature keeps whatever the model
                 // defaults it to.
                 if (data.ContainsKey("signature") && data["signature"] != null)

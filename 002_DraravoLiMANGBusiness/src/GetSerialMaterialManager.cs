@@ -56,7 +56,7 @@ namespace Draravo.LiMA_NG.Business
 
         private HttpContent GenerateXmlPostData(SerialMaterialRequest serialMaterialRequest)
         {
-            var curUser = Model.ConfigurationManager.Instance.CurrentUser;
+            var curUser = ConfigurationManager.Instance.CurrentUser;
             // The server reads these fields by their key names, so the keys must stay as written.
             // localTime is six digits, so 14:05:09 is sent as 140509.
             var toFormUrlEncoded = new FormUrlEncodedContent(new[]
@@ -64,7 +64,7 @@ namespace Draravo.LiMA_NG.Business
                 new KeyValuePair<string, string>("clientXML", GenerateXMLData(serialMaterialRequest)),
                 new KeyValuePair<string, string>("version", CommonBase.VersionNumber),
                 new KeyValuePair<string, string>("did",
-                    Model.ConfigurationManager.Instance.DeviceID),
+                    ConfigurationManager.Instance.DeviceID),
                 new KeyValuePair<string, string>("didpwd", curUser.userpwd),
                 new KeyValuePair<string, string>("userId", curUser.userId),
                 new KeyValuePair<string, string>("plantId", curUser.plantId),
@@ -79,7 +79,7 @@ namespace Draravo.LiMA_NG.Business
         {
             try
             {
-                var backEnd = Model.ConfigurationManager.Instance.ConfiguredBackend;
+                var backEnd = ConfigurationManager.Instance.ConfiguredBackend;
                 var uriBuilder = new UriBuilder();
                 // Any value other than "1" keeps the UriBuilder default scheme, which is http.
                 if (backEnd.usehttps == "1")

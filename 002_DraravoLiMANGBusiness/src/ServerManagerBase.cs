@@ -17,6 +17,7 @@ using Draravo.LiMA_NG.HardwareAbstraction;
 using Draravo.LiMA_NG.Business.Transaction;
 using Draravo.LiMA_NG.Business.Others;
 using Draravo.LiMA_NG.Business.Process;
+using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
 
 namespace Draravo.LiMA_NG.Business
 {
@@ -66,7 +67,7 @@ namespace Draravo.LiMA_NG.Business
             }
             catch (Exception e)
             {
-                NGLog.Error(e,  "Exception while retriving unsent transactions!");
+                NGLog.Logger().Error(e,  "Exception while retriving unsent transactions!");
             }
 
             List<IReceiptImage> unsentReceiptImages = null;
@@ -77,7 +78,7 @@ namespace Draravo.LiMA_NG.Business
             }
             catch (Exception e)
             {
-                NGLog.Error(e, "Exception while retriving unsent receipt images");
+                NGLog.Logger().Error(e, "Exception while retriving unsent receipt images");
             }
 
             List<IQuestionnaireImage> unsentQuestionnaireImages = null;
@@ -87,13 +88,13 @@ namespace Draravo.LiMA_NG.Business
             }
             catch (Exception e)
             {
-                NGLog.Error(e, "Exception while retriving unsent questionnaire images");
+                NGLog.Logger().Error(e, "Exception while retriving unsent questionnaire images");
             }
 
             // If there are any unsent transactions we will send them
             if (unsentTransactions != null && unsentTransactions.Count > 0)
             {
-                NGLog.Information(string.Format("Found {0} transactions to upload", unsentTransactions.Count));
+                NGLog.Logger().Information(string.Format("Found {0} transactions to upload", unsentTransactions.Count));
                 // Transactions are uploaded one at a time, in the order returned. A failure is
                 // recorded and the loop continues with the next one.
                 foreach (ITransaction t in unsentTransactions)
@@ -123,7 +124,7 @@ namespace Draravo.LiMA_NG.Business
                 }
 
                 Uri url = FormatImageUploadURL();
-                NGLog.Information(string.Format("Found {0} receipt images to upload", unsentReceiptImages.Count));
+                NGLog.Logger().Information(string.Format("Found {0} receipt images to upload", unsentReceiptImages.Count));
 
                 foreach (IReceiptImage ri in unsentReceiptImages)
                 {
@@ -134,7 +135,7 @@ namespace Draravo.LiMA_NG.Business
                         if (response.IsSuccessStatusCode)
                         {
                             ret.UploadedReceiptImages.Add(ri);
-                            NGLog.Information("Receipt image uploaded " + ri.ToString());
+                            NGLog.Logger().Information("Receipt image uploaded " + ri.ToString());
                             // A receipt image row is deleted from the database as soon as its
                             // upload succeeds. Failed images stay and are picked up on the next
                             // run.
@@ -143,12 +144,12 @@ namespace Draravo.LiMA_NG.Business
                         else
                         {
                             ret.FailedImages.Add(new TransactionsUploadResult.ImageFailureInfo(ri, TransactionsUploadResult.FailureReason.ServerError));
-                            NGLog.Error("HTTP post request failed with message " + response.ReasonPhrase);
+                            NGLog.Logger().Error("HTTP post request failed with message " + response.ReasonPhrase);
                         }
                     }
                     catch (Exception e)
                     {
-                        NGLog.Error(e, "Exception while trying to upload the receipt image " + ri.ToString());
+                        NGLog.Logger().Error(e, "Exception while trying to upload the receipt image " + ri.ToString());
                         ret.FailedImages.Add(new TransactionsUploadResult.ImageFailureInfo(ri, TransactionsUploadResult.FailureReason.OtherException));
                     }
                 }
@@ -163,7 +164,7 @@ namespace Draravo.LiMA_NG.Business
                 }
 
                 Uri url = FormatImageUploadURL();
-                NGLog.Information(string.Format("Found {0} questinnaiare images to upload", unsentQuestionnaireImages.Count));
+                NGLog.Logger().Information(string.Format("Found {0} questinnaiare images to upload", unsentQuestionnaireImages.Count));
 
                 foreach (IQuestionnaireImage ri in unsentQuestionnaireImages)
                 {
@@ -174,7 +175,7 @@ namespace Draravo.LiMA_NG.Business
                         if (response.IsSuccessStatusCode)
                         {
                             ret.UploadedQuestionnaireImages.Add(ri);
-                            NGLog.Information("Questionnaire image uploaded " + ri.ToString());
+                            NGLog.Logger().Information("Questionnaire image uploaded " + ri.ToString());
                             await DataAccessManager.DeleteQuestionnaireImage(ri.GetID());
                         }
                         else
@@ -182,12 +183,12 @@ namespace Draravo.LiMA_NG.Business
                             // Questionnaire failures pass null for the receipt image and carry the
                             // questionnaire image in the third argument.
                             ret.FailedImages.Add(new TransactionsUploadResult.ImageFailureInfo(null, TransactionsUploadResult.FailureReason.ServerError, ri));
-                            NGLog.Error("HTTP post request failed with message " + response.ReasonPhrase);
+                            NGLog.Logger().Error("HTTP post request failed with message " + response.ReasonPhrase);
                         }
                     }
                     catch (Exception e)
                     {
-                        NGLog.Error(e, "Exception while trying to upload the questionnaire image " + ri.ToString());
+                        NGLog.Logger().Error(e, "Exception while trying to upload the questionnaire image " + ri.ToString());
                         ret.FailedImages.Add(new TransactionsUploadResult.ImageFailureInfo(null, TransactionsUploadResult.FailureReason.OtherException, ri));
                     }
                 }
@@ -214,7 +215,7 @@ namespace Draravo.LiMA_NG.Business
                 await i.Delete();
 
                 // Deleting signature transaction
-                Delivery d = DataAccessManager.GetDeliveryByNumber(i.GetDeliveryNumber());
+                Model.Delivery d = DataAccessManager.GetDeliveryByNumber(i.GetDeliveryNumber());
                 if (d != null)
                 {
                     // After its receipt image is uploaded, a delivery whose reference number is
@@ -273,17 +274,17 @@ namespace Draravo.LiMA_NG.Business
                 if (response.IsSuccessStatusCode == true)
                 {
                     ret.UploadedTransactions.Add(tr);
-                    NGLog.Information("Transaction uploaded " + tr.ToString());
+                    NGLog.Logger().Information("Transaction uploaded " + tr.ToString());
                 }
                 else
                 {
                     ret.FailedTransactions.Add(new TransactionsUploadResult.TransactionFailureInfo(tr, TransactionsUploadResult.FailureReason.ServerError));
-                    NGLog.Error("HTTP post request failed with message " + response.ReasonPhrase);
+                    NGLog.Logger().Error("HTTP post request failed with message " + response.ReasonPhrase);
                 }
             }
             catch (Exception e)
             {
-                NGLog.Error(e, "Exception while trying to sent the transaction " + tr.ToString());
+                NGLog.Logger().Error(e, "Exception while trying to sent the transaction " + tr.ToString());
                 ret.FailedTransactions.Add(new TransactionsUploadResult.TransactionFailureInfo(tr, TransactionsUploadResult.FailureReason.OtherException));
             }
 
@@ -306,7 +307,7 @@ namespace Draravo.LiMA_NG.Business
             Uri URL = null;
             // TripByNumberDownload builds its URL with MakeTripURLbyDate, so for this type param
             // is used as the trip date.
-            if (t == TripRequestType.TripByNumberDownload)
+            if (t == TripRequestType.TripByDate)
             {
                 URL = MakeTripURLbyDate(param);
 
@@ -407,7 +408,7 @@ namespace Draravo.LiMA_NG.Business
         {
             if (String.IsNullOrEmpty(dataString))
             {
-                NGLog.Warning("Empty trip download response");
+                NGLog.Logger().Warning("Empty trip download response");
                 return new TripDownloadResultPack(TripDownloadResultPack.TripDownloadResult.InvalidResponse, "", "");
             }
 
@@ -420,7 +421,7 @@ namespace Draravo.LiMA_NG.Business
             // Check to see if format was valid
             if (statusAttribute == null || rootElement == null || respElement == null)
             {
-                NGLog.Warning("Invalid trip response format: " + dataString);
+                NGLog.Logger().Warning("Invalid trip response format: " + dataString);
                 return new TripDownloadResultPack(TripDownloadResultPack.TripDownloadResult.InvalidResponse, "", "");
             }
 
@@ -430,13 +431,13 @@ namespace Draravo.LiMA_NG.Business
             foreach (XElement detail in respElement.Elements())
             {
                 message.Add(detail.Attribute("MessageNumber")?.Value + ":" + detail.Attribute("MessageText")?.Value);
-                NGLog.Information("Return details: Message number=" + detail.Attribute("MessageNumber")?.Value + " Message text=\"" + detail.Attribute("MessageText")?.Value + "\"");
+                NGLog.Logger().Information("Return details: Message number=" + detail.Attribute("MessageNumber")?.Value + " Message text=\"" + detail.Attribute("MessageText")?.Value + "\"");
             }
 
             // Check status to see if OK
             if (statusAttribute.Value != "0000")
             {
-                NGLog.Warning("Trip response status not OK! Status=" + statusAttribute.Value + ", back end message=" + doc.Attribute("Message")?.Value);
+                NGLog.Logger().Warning("Trip response status not OK! Status=" + statusAttribute.Value + ", back end message=" + doc.Attribute("Message")?.Value);
                 return new TripDownloadResultPack(TripDownloadResultPack.TripDownloadResult.StatusNotOK, statusAttribute.Value, doc.Attribute("Message")?.Value, message);
             }
 
@@ -461,13 +462,13 @@ namespace Draravo.LiMA_NG.Business
                 }
                 else
                 {
-                    NGLog.Warning("Trip download code is not OK -> " + returnStatus.Value);
+                    NGLog.Logger().Warning("Trip download code is not OK -> " + returnStatus.Value);
                     return new TripDownloadResultPack(TripDownloadResultPack.TripDownloadResult.ReturnCodeNotOK, string.Empty, TripDownloadResultPack.TripDownloadResult.ReturnCodeNotOK.ToString(), message);
                 }
             }
             else
             {
-                NGLog.Warning("Invalid trip response format: " + dataString);
+                NGLog.Logger().Warning("Invalid trip response format: " + dataString);
                 return new TripDownloadResultPack(TripDownloadResultPack.TripDownloadResult.InvalidResponse, "", "");
             }
         }
@@ -480,7 +481,7 @@ namespace Draravo.LiMA_NG.Business
         {
             if (String.IsNullOrEmpty(dataString))
             {
-                NGLog.Warning("Empty trip download response");
+                NGLog.Logger().Warning("Empty trip download response");
                 return new TripDownloadResultPack(TripDownloadResultPack.TripDownloadResult.InvalidResponse, "", "");
             }
 
@@ -493,14 +494,14 @@ namespace Draravo.LiMA_NG.Business
             // Check to see if format was valid
             if (statusAttribute == null || rootElement == null )
             {
-                NGLog.Warning("Invalid trip response format: " + dataString);
+                NGLog.Logger().Warning("Invalid trip response format: " + dataString);
                 return new TripDownloadResultPack(TripDownloadResultPack.TripDownloadResult.InvalidResponse, "", "");
             }
 
             // Check status to see if OK
             if (statusAttribute.Value != "0000")
             {
-                NGLog.Warning("Trip response status not OK! Status=" + statusAttribute.Value + ", back end message=" + doc.Attribute("Message")?.Value);
+                NGLog.Logger().Warning("Trip response status not OK! Status=" + statusAttribute.Value + ", back end message=" + doc.Attribute("Message")?.Value);
                 return new TripDownloadResultPack(TripDownloadResultPack.TripDownloadResult.StatusNotOK, statusAttribute.Value, doc.Attribute("Message")?.Value, message);
             }
 
@@ -694,7 +695,7 @@ namespace Draravo.LiMA_NG.Business
                             };
 
             await DataAccess.MaterialDAGenFive.UpsertMaterialData(materials);
-            NGLog.Information("Processed " + materials.Count<Material>().ToString() + " material records");
+            NGLog.Logger().Information("Processed " + materials.Count<Material>().ToString() + " material records");
             return materials.Count<Material>();
         }
 
@@ -729,7 +730,7 @@ namespace Draravo.LiMA_NG.Business
             // UpdateMaterialID runs after the upsert, so the rows written with MaterialID "0"
             // already exist when it is called.
             descDA.UpdateMaterialID();
-            NGLog.Information($"Processed {materialDescs.Count()} material description records");
+            NGLog.Logger().Information($"Processed {materialDescs.Count()} material description records");
             return materialDescs.Count();
         }
 
@@ -761,7 +762,7 @@ namespace Draravo.LiMA_NG.Business
 
             if (hazardousMaterials.Count() == 0) return 0;
             await DataAccess.HazardousMaterialDAGenFive.UpsertHazardousMaterialData(hazardousMaterials);
-            NGLog.Information("Processed " + hazardousMaterials.Count<HazardousGood>().ToString() + " hazardous material records");
+            NGLog.Logger().Information("Processed " + hazardousMaterials.Count<HazardousGood>().ToString() + " hazardous material records");
             return hazardousMaterials.Count<HazardousGood>();
         }
 
@@ -800,7 +801,7 @@ namespace Draravo.LiMA_NG.Business
             // HazardousGoodID is written as 0, and UpdateHazardousMaterialID runs only after the
             // descriptions have been upserted.
             haDesc.UpdateHazardousMaterialID();
-            NGLog.Information($"Processed {hazardousMaterialDescriptions.Count()} hazardous material description records");
+            NGLog.Logger().Information($"Processed {hazardousMaterialDescriptions.Count()} hazardous material description records");
             return hazardousMaterialDescriptions.Count();
         }
 
@@ -846,7 +847,7 @@ namespace Draravo.LiMA_NG.Business
                 return 0;
             }
             await DataAccess.DangerousGoodsDAGenFive.UpsertDangerousGoodsData(dangerousGoodsMaterials);
-            NGLog.Information($"Processed {dangerousGoodsMaterials.Count()} dangerous materials records");
+            NGLog.Logger().Information($"Processed {dangerousGoodsMaterials.Count()} dangerous materials records");
             return dangerousGoodsMaterials.Count();
         }
 
@@ -883,7 +884,7 @@ namespace Draravo.LiMA_NG.Business
             // through a configured location.
             dgDesc.UpsertDangerousGoodsDescData("/storage/emulated/0/LiMA-NG/DB/ng_global.db", dangerousMaterialDescriptions.ToList());
             dgDesc.UpdateDangerousGoodsID("/storage/emulated/0/LiMA-NG/DB/ng_global.db");
-            NGLog.Information($"Processed {dangerousMaterialDescriptions.Count()} dangerous material descriptions records");
+            NGLog.Logger().Information($"Processed {dangerousMaterialDescriptions.Count()} dangerous material descriptions records");
             return dangerousMaterialDescriptions.Count();
         }
 
@@ -916,7 +917,7 @@ namespace Draravo.LiMA_NG.Business
                 return 0;
             }
            new UOMDAGenFive().UpsertUOMData(uomInfo.ToList());
-            NGLog.Information("Processed " + uomInfo.Count<UOMModel>().ToString() + " UOM records");
+            NGLog.Logger().Information("Processed " + uomInfo.Count<UOMModel>().ToString() + " UOM records");
             return uomInfo.Count<UOMModel>();
         }
 
@@ -958,7 +959,7 @@ namespace Draravo.LiMA_NG.Business
 
             await DataAccess.MaterialBarcodeDAGenFive.UpsertMaterialBarcodeData(barcodes);
 
-            NGLog.Information("Processed " + barcodes.Count<MaterialBarcode>().ToString() + " material barcode records");
+            NGLog.Logger().Information("Processed " + barcodes.Count<MaterialBarcode>().ToString() + " material barcode records");
             return barcodes.Count<MaterialBarcode>();
         }
         #endregion content processing
@@ -1072,7 +1073,7 @@ namespace Draravo.LiMA_NG.Business
             catch (Exception e)
             {
                 ret = "Error occured while sending log file(s)!";
-                NGLog.Error(e, ret);
+                NGLog.Logger().Error(e, ret);
             }
 
             return ret;

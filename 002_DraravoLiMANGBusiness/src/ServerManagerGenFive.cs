@@ -132,7 +132,7 @@ namespace Draravo.LiMA_NG.Business
         {
             UserDecriptor ud = ConfigurationManager.Instance.CurrentUser;
             
-            Uri uriUpdate = GenerateURI(Common.URIGenerator.QueryType.PasswordChange);
+            Uri uriUpdate = GenerateURI(URIGenerator.QueryType.PasswordChange);
             UriBuilder uriBuilder = new UriBuilder(uriUpdate);
 
             uriBuilder.Query = string.Format("userId={0}&oldpassword={1}&newpassword={2}", 
@@ -192,7 +192,7 @@ namespace Draravo.LiMA_NG.Business
         /// <inheritdoc/>
         public async override Task<object> GetSerialMaterials(SerialMaterialRequest barcodes)
         {
-            var result = await new Others.GetSerialMaterialManager().InitiateSerialMaterialSAPSync(barcodes);
+            var result = await new GetSerialMaterialManager().InitiateSerialMaterialSAPSync(barcodes);
             return result; // sending as string
         }
         /// <inheritdoc/>

@@ -62,11 +62,11 @@ namespace Draravo.LiMA_NG.Business
             List<UnplannedComplaintUploadData> lstOfRequest = new List<UnplannedComplaintUploadData>();
             UserDecriptor userData = ConfigurationManager.Instance.CurrentUser;
 
-            List<Delivery> lstDeliveryData = dataAccess.GetUnplannedComplaintDeliveryDataForSync();
+            List<Model.Delivery> lstDeliveryData = dataAccess.GetUnplannedComplaintDeliveryDataForSync();
 
             if (lstDeliveryData != null && lstDeliveryData.Count != 0)
             {
-                foreach (Delivery deliveryItem in lstDeliveryData)
+                foreach (Model.Delivery deliveryItem in lstDeliveryData)
                 {
                     // customer_id is converted to int here; a value that is not numeric throws and
                     // stops the whole batch.

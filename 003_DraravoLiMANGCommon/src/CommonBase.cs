@@ -823,6 +823,7 @@ namespace Draravo.LiMA_NG.Common
 		public enum IccTextId
 		{
 			DEHD = 0,
+			DEDC,
 		}
 
 		/// <summary>

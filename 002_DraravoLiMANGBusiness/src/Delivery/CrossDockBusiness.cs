@@ -499,7 +499,7 @@ namespace Draravo.LiMA_NG.Business.Delivery
 
         public async Task<SerialMaterialResponse> GetSerialMaterial(SerialMaterialRequest serialMaterial)
         {
-            var material = await new Draravo.LiMA_NG.Business.Others.GetSerialMaterialManager().InitiateSerialMaterialSAPSync(serialMaterial);
+            var material = await new Draravo.LiMA_NG.Business.GetSerialMaterialManager().InitiateSerialMaterialSAPSync(serialMaterial);
             return material;
         }
 

@@ -11,6 +11,7 @@ using Draravo.LiMA_NG.DataAccess;
 using Draravo.LiMA_NG.Business.DataObjects;
 using Serilog;
 using Draravo.LiMA_NG.Common.LiMA_NGExceptions;
+using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
 
 namespace Draravo.LiMA_NG.Business.Delivery
 {

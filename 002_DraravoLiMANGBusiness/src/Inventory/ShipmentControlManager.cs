@@ -9,6 +9,7 @@ using Draravo.LiMA_NG.DataAccess;
 using Draravo.LiMA_NG.Business.DataObjects;
 using Draravo.LiMA_NG.Model;
 using Draravo.LiMA_NG.HardwareAbstraction;
+using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
 
 
 namespace Draravo.LiMA_NG.Business.Inventory

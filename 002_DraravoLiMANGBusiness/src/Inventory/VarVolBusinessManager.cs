@@ -65,7 +65,7 @@ namespace Draravo.LiMA_NG.Business.Inventory
 
             if (ValidateVariableVolume(varVol, typicalVolume, varPercent))
             {
-                errList.Add(ValidationType.Ok, LNGResourceManager.Instance.GetString("Ok"));
+                errList.Add(ValidationType.OK, LNGResourceManager.Instance.GetString("Ok"));
                 return errList;
             }
             errList.Add(ValidationType.Error, LNGResourceManager.Instance.GetString("VarVolErrorMsg"));
@@ -119,7 +119,7 @@ namespace Draravo.LiMA_NG.Business.Inventory
                 // The Submit entry carries the material description for display, not an error
                 // text.
                 MaterialText materialData = daManager.GetMaterialDescrption(materialId);
-                errList.Add(ValidationType.Submit, materialData.description);
+                errList.Add(ValidationType.FinishedWithResult, materialData.description);
                 return errList;
             }
 
@@ -166,11 +166,11 @@ namespace Draravo.LiMA_NG.Business.Inventory
                     // means all three conditions require a batch number.
                     if (!(confirmBatch & askForBatch & isBatchManagedMaterial)) // If any of these cond is false, we return blank
                     {
-                        errList.Add(ValidationType.Submit, string.Empty);
+                        errList.Add(ValidationType.FinishedWithResult, string.Empty);
                         return errList;
                     }
 
-                    errList.Add(ValidationType.Ok, LNGResourceManager.Instance.GetString("Ok"));
+                    errList.Add(ValidationType.OK, LNGResourceManager.Instance.GetString("Ok"));
                     return errList;
                 }
                 errList.Add(ValidationType.Error, LNGResourceManager.Instance.GetString("QuantityDifferMessageForBatch"));

@@ -44,7 +44,7 @@ namespace Draravo.LiMA_NG.Business.ParagonEventHandler
             {
                 if (IsEventAllowed)
                 {
-                    if (pEventType == EventType.PositionCapture)
+                    if (pEventType == EventType.GeoLocationCode)
                     {
                             // Position events are dropped, not queued, until the location manager
                             // has reported a fix at least once.

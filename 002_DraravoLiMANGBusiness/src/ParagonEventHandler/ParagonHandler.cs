@@ -12,6 +12,7 @@ using LNGLocationManger = Draravo.LiMA_NG.Common.LNGNetworkStatusUtility.LNGLoca
 
 namespace Draravo.LiMA_NG.Business.ParagonEventHandler
 {
+    using Delivery = Draravo.LiMA_NG.Model.Delivery;
     /// <summary>
     /// Builds events from trip, delivery and location data and moves them between local storage and
     /// the server.
@@ -95,17 +96,17 @@ namespace Draravo.LiMA_NG.Business.ParagonEventHandler
                 case EventType.TripStart:
                     paragonEvent = CaptureTripDetails(EventType.TripStart, trip, paragonEvent);
                     break;
-                case EventType.TripStop:
-                    paragonEvent = CaptureTripDetails(EventType.TripStop, trip, paragonEvent);
+                case EventType.TripEnd:
+                    paragonEvent = CaptureTripDetails(EventType.TripEnd, trip, paragonEvent);
                     break;
-                case EventType.DeliveryCompletedDischargingStarted:
-                case EventType.DeliveryCompletedDischargingComplete:
+                case EventType.DeliveryStart:
+                case EventType.DeliveryEnd:
                     Delivery deliveryInfo = new DataAccessManager().GetDeliveryDataByNumber(eventOrderId, false);
                     // Throws if no delivery matches eventOrderId, since deliveryInfo is used
                     // without a null check.
                     paragonEvent.order_id = Convert.ToString(deliveryInfo.geocode_delivery_Id);
                     break;
-                case EventType.PositionCapture:
+                case EventType.GeoLocationCode:
                     paragonEvent.order_id = Convert.ToString(trip?.order_id);
                     break;
             }

@@ -888,7 +888,7 @@ namespace Draravo.LiMA_NG.Business.PrintAndDataCooking
         {
             // The form is found by the delivery id in TripDeliveryInfo, not by the delivery passed
             // in; only the first form is used.
-            List<ConfigurableForm> lstConfigForm = da.GetConfigurableFormId(Convert.ToInt32(CommonBase.ConfigFormTypeCode.DeliveryFormIdentifier), TripDeliveryInfo.Instance.DeliveryId);
+            List<ConfigurableForm> lstConfigForm = da.GetConfigurableFormId(Convert.ToInt32(CommonBase.ConfigFormTypeCode.LifelineAudit), TripDeliveryInfo.Instance.DeliveryId);
             if (lstConfigForm != null && lstConfigForm.Count > 0)
             {
                 ConfigurableForm respObj = lstConfigForm[0];

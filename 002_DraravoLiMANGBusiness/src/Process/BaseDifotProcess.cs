@@ -76,7 +76,7 @@ namespace Draravo.LiMA_NG.Business.Process
 
             // Returns need the DifotEnabledForReturns setting; all other delivery types are always
             // enabled.
-            return DeliveryType == CommonBase.DeliveryType.CUSTOMER_RETURNS ? ConfigurationManager.Instance.checkByKeyInSection("LiMATrip",
+            return DeliveryType == CommonBase.DeliveryType.CustomerDeliveryReturn ? ConfigurationManager.Instance.checkByKeyInSection("LiMATrip",
             "DifotEnabledForReturns", "Yes") : true;
         }
 

@@ -48,20 +48,20 @@ namespace Draravo.LiMA_NG.Business.Process
 
                 // Customer returns need DIFOT only when the return setting allows it and capture
                 // covers customers.
-                if ((DeliveryType == Common.CommonBase.DeliveryType.CustomerReturn && isDifotForCustReturnDel))
+                if ((DeliveryType == Common.CommonBase.DeliveryType.CustomerDeliveryReturn && isDifotForCustReturnDel))
                 {
                     if (difotCapture == "All" || difotCapture == "Customer")
                         return true;
                 }
                 // Replenishment and stock transfers follow the stock capture setting.
-                if ((DeliveryType == Common.CommonBase.DeliveryType.Replenish
-                    || DeliveryType == Common.CommonBase.DeliveryType.StockTransferDelivery))
+                if ((DeliveryType == Common.CommonBase.DeliveryType.StockDeliverySupply
+                    || DeliveryType == Common.CommonBase.DeliveryType.StockDeliveryReturn))
                 {
                     if (difotCapture == "All" || difotCapture == "Stock")
                         return true;
                 }
 
-                if (DeliveryType == Common.CommonBase.DeliveryType.Delivery)
+                if (DeliveryType == Common.CommonBase.DeliveryType.CustomerDelivery)
                 {
                     if (difotCapture == "All" || difotCapture == "Customer")
                         return true;
@@ -70,7 +70,7 @@ namespace Draravo.LiMA_NG.Business.Process
                 // Divers transfers apply only for the Impress backend and accept any of the three
                 // capture values.
                 if (ConfigurationManager.Instance.ConfiguredBackendType.IsImpress
-                    && DeliveryType == Common.CommonBase.DeliveryType.DiversTransferDelivery)
+                    && DeliveryType == Common.CommonBase.DeliveryType.PlantDelivery)
                 {
                     if (difotCapture == "All" || difotCapture == "Customer" || difotCapture == "Stock")
                         return true;

@@ -952,7 +952,7 @@ namespace Draravo.LiMA_NG.Business.Process
                         }
                         else
                         {
-                            return new Tuple<MaterialValidationResultCodes, string, string>(MaterialValidationResultCodes.ICC, LNGResourceManager.Instance.GetString("InvalidIccMatNum"), string.Empty);
+                            return new Tuple<MaterialValidationResultCodes, string, string>(MaterialValidationResultCodes.InValidICC, LNGResourceManager.Instance.GetString("InvalidIccMatNum"), string.Empty);
                         }
                     }
                     else
@@ -963,13 +963,13 @@ namespace Draravo.LiMA_NG.Business.Process
                         }
                         else
                         {
-                            return new Tuple<MaterialValidationResultCodes, string, string>(MaterialValidationResultCodes.Package, LNGResourceManager.Instance.GetString("InvalidNiccMatNum"), string.Empty);
+                            return new Tuple<MaterialValidationResultCodes, string, string>(MaterialValidationResultCodes.InValidNICC, LNGResourceManager.Instance.GetString("InvalidNiccMatNum"), string.Empty);
                         }
                     }
                 }
                 else
                 {
-                    return new Tuple<MaterialValidationResultCodes, string, string>(MaterialValidationResultCodes.InvalidMaterialCode, LNGResourceManager.Instance.GetString("invalidMatNo"), string.Empty);
+                    return new Tuple<MaterialValidationResultCodes, string, string>(MaterialValidationResultCodes.InValid, LNGResourceManager.Instance.GetString("invalidMatNo"), string.Empty);
                 }
             }
             catch (Exception ex) { throw ex; }

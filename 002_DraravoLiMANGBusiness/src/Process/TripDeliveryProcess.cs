@@ -60,7 +60,7 @@ namespace Draravo.LiMA_NG.Business.Process
                 // whatever its material type or container flag.
                 if (material != null && material.is_ldb == 1)
                 {
-                    materialType = (int)CommonBase.MaterialType.LDB;
+                    materialType = 3;
                 }
                 else
                 {
@@ -70,7 +70,7 @@ namespace Draravo.LiMA_NG.Business.Process
                     {
                         if (material.icc_container == 0)
                         {
-                            materialType = (int)CommonBase.MaterialType.Cylinder;
+                            materialType = 1;
                         }
                     }
 
@@ -78,7 +78,7 @@ namespace Draravo.LiMA_NG.Business.Process
                     // type code falls through as 0.
                     if (material != null && material.material_type == "02" && material.icc_container == 0)
                     {
-                        materialType = (int)CommonBase.MaterialType.Icc;
+                        materialType = 2;
                     }
                 }
 
@@ -350,7 +350,7 @@ namespace Draravo.LiMA_NG.Business.Process
                 {
                     // The error sound plays before the throw so the driver hears the rejection
                     // even if the message is not shown.
-                    CommonBase.playRumble(CommonBase.Sound.Error);
+                    CommonBase.playRumble(CommonBase.Sound.FAILURE);
                     throw new Exception(LNGResourceManager.Instance.GetString("BarcodeMessage"));
                 }
             }

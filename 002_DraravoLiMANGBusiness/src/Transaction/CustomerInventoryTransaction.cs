@@ -6,6 +6,7 @@ using Draravo.LiMA_NG.Business.DataObjects;
 using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.DataAccess;
 using Draravo.LiMA_NG.Model;
+using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
 
 namespace Draravo.LiMA_NG.Business.Transaction
 {

@@ -7,6 +7,7 @@ using Draravo.LiMA_NG.DataAccess;
 
 namespace Draravo.LiMA_NG.Business.Transaction
 {
+    using Memo = Draravo.LiMA_NG.Model.Memo;
 	public class MemoTransaction : TransactionBase
 	{
 		#region Constructor

@@ -8,6 +8,7 @@ using Draravo.LiMA_NG.Business.DataObjects;
 
 using System.Xml.Serialization;
 using Draravo.LiMA_NG.Business;
+using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
 
 namespace Draravo.LiMA_NG.Business.Transaction
 {

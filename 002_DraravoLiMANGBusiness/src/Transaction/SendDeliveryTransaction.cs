@@ -7,6 +7,7 @@ using Draravo.LiMA_NG.DataAccess;
 using Draravo.LiMA_NG.Model;
 using System.Threading.Tasks;
 using System.Globalization;
+using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
 
 namespace Draravo.LiMA_NG.Business.Transaction
 {

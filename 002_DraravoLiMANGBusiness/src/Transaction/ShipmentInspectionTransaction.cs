@@ -147,9 +147,9 @@ namespace Draravo.LiMA_NG.Business.Transaction
 		{
 			ShipmentSerials data = new ShipmentSerials
 			{
-				Complaint = (item.stock_type == (int)StockType.COMPLAINTS ? "XXX" : null),
+				Complaint = (item.stock_type == (int)StockType.Complaint ? "XXX" : null),
 				Dateofevent = Convert.ToDateTime(item.time_stamp).ToString(CommonBase.Date),
-				Empty = (item.stock_type == (int)StockType.EMPTIES ? "Y" : "N"),
+				Empty = (item.stock_type == (int)StockType.Empty ? "Y" : "N"),
 				GasCode = ((!string.IsNullOrEmpty(item.material_number) && !item.material_number.Equals("UNKNOWN", StringComparison.OrdinalIgnoreCase)) ? item.material_number : null),
 				Manualentered = (item.is_scanned == 1 ? "N" : "Y"),
 				Timeofevent = Convert.ToDateTime(item.time_stamp).ToString("HHmmssff"),
@@ -164,9 +164,9 @@ namespace Draravo.LiMA_NG.Business.Transaction
 			ShipmentNonSerials data = new ShipmentNonSerials
 			{
 				BatchNumber = item.batch,
-				Complaint = (item.stock_type == (int)StockType.COMPLAINTS ? "XXX" : null),
+				Complaint = (item.stock_type == (int)StockType.Complaint ? "XXX" : null),
 				Dateofevent = Convert.ToDateTime(item.time_stamp).ToString(CommonBase.Date),
-				Empty = (item.stock_type == (int)StockType.EMPTIES ? "Y" : "N"),
+				Empty = (item.stock_type == (int)StockType.Empty ? "Y" : "N"),
 				GasCode = ((item.material_number != null && !item.material_number.Equals("UNKNOWN", StringComparison.OrdinalIgnoreCase)) ? item.material_number : null),
 				Manualentered = (item.is_scanned == 1 ? "N" : "Y"),
 				Qty = item.quantity.ToString("F0", CultureInfo.InvariantCulture),
