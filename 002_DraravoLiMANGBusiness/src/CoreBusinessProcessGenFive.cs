@@ -40,7 +40,7 @@ namespace Draravo.LiMA_NG.Business
                 Customer custItem = new Customer();
                 List<Delivery> returnList = new List<Delivery>();
                 XDocument xDoc = XDocument.Parse(dataString);
-                XMLDataAccess dataAccess = new XMLDataAccess();
+                XMLDataAccessGenFive dataAccess = new XMLDataAccessGenFive();
 
 
                 var elements = from el in xDoc.Root.Elements() select el;
@@ -91,7 +91,7 @@ namespace Draravo.LiMA_NG.Business
                 Customer custItem = new Customer();
                 List<Delivery> returnList = new List<Delivery>();
                 XDocument xDoc = XDocument.Parse(dataString);
-                XMLDataAccess dataAccess = new XMLDataAccess();
+                XMLDataAccessGenFive dataAccess = new XMLDataAccessGenFive();
 
                 var elements = from el in xDoc.Root.Elements() select el;
 

@@ -151,7 +151,7 @@ namespace Draravo.LiMA_NG.Business.Others
 			List<Cylinder> lstCylinder = new List<Cylinder>();
 			List<Product> lstProduct = new List<Product>();
             XMLDataAccessNIPP xmlDataAccess = new XMLDataAccessNIPP();
-            Draravo.LiMA_NG.DataAccess.XMLDataAccess xmlDataAccessImpress = new Draravo.LiMA_NG.DataAccess.XMLDataAccess();
+            Draravo.LiMA_NG.DataAccess.XMLDataAccessNIPP xmlDataAccessImpress = new Draravo.LiMA_NG.DataAccess.XMLDataAccessNIPP();
 
 			// The language id from the device UI culture is stored on the user record.
 			int iDefaultLanguageID = await GetDeviceLanguage();
