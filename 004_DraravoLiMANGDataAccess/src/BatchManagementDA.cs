@@ -176,7 +176,7 @@ namespace Draravo.LiMA_NG.DataAccess
 
         public void DeleteBatchInforFromDB(int directDeliveryItemID, string deliveryNumber)
         {
-            Db.Table<DeliveryItemActual>().Delete(s => s.id == directDeliveryItemID);
+            Db.Table<DeliveryItemActual>().Delete(s => s.pk == directDeliveryItemID);
         }
 
         public void deleteBatchForBarcode(int materialID, int deliveryId, string barcode, string materialType)

@@ -40,7 +40,7 @@ namespace Draravo.LiMA_NG.DataAccess
                 {
                     // Falls back to the local Product table by id when the cache has no entry. The
                     // result can be null.
-                    return Db.Table<Product>().Where(s => s.id == productId).FirstOrDefault();
+                    return Db.Table<Product>().Where(s => s.pk_id == productId).FirstOrDefault();
                 }
             }
             else

@@ -133,7 +133,7 @@ namespace Draravo.LiMA_NG.Database
                     return;
                 }
 
-                SQLiteConnection connection;
+                SQLiteConnection connection = null;
                 int storedVersion;
                 try
                 {
@@ -142,6 +142,7 @@ namespace Draravo.LiMA_NG.Database
                 }
                 catch (Exception exc)
                 {
+                    connection?.Close();
                     throw new DatabaseManagerException(DatabaseManagerException.FailureReason.CanNotReadDBVersion, "Cannot read the version of the local database " + localDBPath, exc);
                 }
 
