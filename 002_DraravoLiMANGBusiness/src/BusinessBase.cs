@@ -16,7 +16,7 @@ namespace Draravo.LiMA_NG.Business
     /// addresses through URIGenerator, the download of server responses, printer layout checks and
     /// the load data of a trip.
     /// </summary>
-    public class BusinessBase : URIGenerator
+    public partial class BusinessBase : URIGenerator
     {
         protected DataAccessManager dataAccessManager;
 
@@ -65,6 +65,14 @@ namespace Draravo.LiMA_NG.Business
         {
             string languageCode = ConfigurationManager.Instance.CurrentUser.language?.language_code;
             return dataAccessManager.GetPrinterLayout(templatetype, languageCode, isNippRequest) != null;
+        }
+
+        /// <summary>
+        /// True while the device has a network connection.
+        /// </summary>
+        public bool CheckForConnectivity()
+        {
+            return new IntegrationManager().CheckForConnectivity();
         }
 
         public bool IsExistingTrip(string tripNumber)

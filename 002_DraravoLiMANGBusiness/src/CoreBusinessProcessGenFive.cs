@@ -1100,7 +1100,7 @@ namespace Draravo.LiMA_NG.Business
             return new Tuple<string, List<string>>(string.Empty, null);
         }
 
-        public async Task ProcessLanguageData()
+        public async Task<string> ProcessLanguageData()
         {
             try
             {
@@ -1114,6 +1114,7 @@ namespace Draravo.LiMA_NG.Business
 
                 var datastring = await integrationManager.LaunchURLForUpdate(languageUri);
                 ProcessLanguageData(datastring);
+                return CommonBase.DefaultLanguageCode;
             }
             catch (Exception e)
             {

@@ -123,7 +123,7 @@ namespace Draravo.LiMA_NG.Business
 				pr = new TripDeliveryPrintDataCooking();
 				DataAccessManager dam = new DataAccessManager("/storage/emulated/0/LiMA-NG/DB/ng_global.db");
 				// The trip layout is synced only when the configured backend is NIPP.
-				pl = dam.GetPrinterLayout(type, languageCode, syncLayout: ConfigurationManager.Instance.ConfiguredBackendType.IsNIPP);
+				pl = dam.GetPrinterLayout(type, languageCode, isNIPPRequest: ConfigurationManager.Instance.ConfiguredBackendType.IsNIPP);
 				rootKeyName = "TripDelivery";
 			}
 			else if (type == "TdgReportNG")

@@ -12,6 +12,7 @@ using Draravo.LiMA_NG.Model;
 using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.DataAccess;
 using Draravo.LiMA_NG.Integration.Communication;
+using Draravo.SelvoTix.Business.Others;
 using Draravo.LiMA_NG.Business.DataObjects;
 using Draravo.LiMA_NG.HardwareAbstraction;
 using Draravo.LiMA_NG.Business.Transaction;
@@ -353,7 +354,7 @@ namespace Draravo.LiMA_NG.Business
 
            string singleDeliveryResponse;
 
-            if (shipmentType == ShipmentRequestType.MulitLegShipment)
+            if (shipmentType == ShipmentRequestType.Shipment)
             {
                 singleDeliveryResponse = await sdp.DownloadMultipleDelivery(param,isManualEntry);
                 return DecodeShipmentResponse(singleDeliveryResponse);
@@ -674,24 +675,11 @@ namespace Draravo.LiMA_NG.Business
                             where row.row != string.Empty
                             select new Material
                             {
-                                id = row.columns[0],
+                                id = Convert.ToInt32(row.columns[0]),
                                 description = row.columns[1],
-                                capacity = 0,
-                                price = 0,
                                 material_type = CheckMaterialType(row.columns[2]),
-                                dangerous_good_id = 0,
-                                dot_uom = null,
-                                ics_nbr = CommonBase.GetTrimmedNumericString(row.columns[4]),
-                                shippable = Convert.ToInt32(row.columns[5]),
-                                cylinder_type = "DUMMY",
-                                gas_id = 0,
-                                pref_product_flag = 0,
-                                applicator_material_flag = 0,
-                                tpedd_flag = 0,
-                                current_pressure = 3000,
-                                volume = 0,
-                                product_group = null,
-                                unit_of_measure = "Unit"
+                                material_number = CommonBase.GetTrimmedNumericString(row.columns[4]),
+                                sales_uom = "Unit"
                             };
 
             await DataAccess.MaterialDAGenFive.UpsertMaterialData(materials);

@@ -61,9 +61,9 @@ namespace Draravo.LiMA_NG.Business.PrintAndDataCooking
 
             DataAccessManager objDataAccess = new DataAccessManager("/storage/emulated/0/LiMA-NG/DB/ng_global.db");
             // Get Report Details
-            if (ConfigurationManager.Instance.checkByKeyInSection(ApplicationConfiguratioSection.LiMATrip.ToString(),
-                                                       ApplicationConfigurationProperties.TDGTreatEmpties.ToString(),
-                                                       ApplicationConfiguratioSectionValues.Yes.ToString()))
+            if (ConfigurationManager.Instance.checkByKeyInSection(Common.Constants.GroupCode.ContextLiMATrip,
+                                                       Common.Constants.KeyCode.TDGTreatEmpties,
+                                                       Common.Constants.ConfigValue.Yes))
             {
                 lstTdgReportModel = objDataAccess.GetTdgReportDetails("EN");
             }
