@@ -6,6 +6,8 @@ namespace Android.Content.PM
     [Flags]
     public enum ConfigChanges
     {
+        Keyboard = 16,
+        KeyboardHidden = 32,
         Orientation = 128,
         ScreenSize = 1024,
     }

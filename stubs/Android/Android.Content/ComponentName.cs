@@ -3,5 +3,7 @@ namespace Android.Content
 {
     public sealed partial class ComponentName : Java.Lang.Object
     {
+        public string ClassName { get; }
+        public string PackageName { get; }
     }
 }

@@ -4,5 +4,7 @@ namespace Android.Support.V4.View
     public partial class PagerAdapter : Java.Lang.Object
     {
         public virtual int Count { get; }
+        public virtual void NotifyDataSetChanged() { }
+        public virtual int GetItemPosition(Java.Lang.Object @object) { return -1; }
     }
 }

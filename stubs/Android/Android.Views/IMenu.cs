@@ -7,5 +7,8 @@ namespace Android.Views
         IMenuItem GetItem(int index);
         IMenuItem FindItem(int id);
         IMenuItem Add(int groupId, int itemId, int order, string title);
+
+        void Clear();
+        void RemoveItem(int id);
     }
 }

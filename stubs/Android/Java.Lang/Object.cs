@@ -21,5 +21,9 @@ namespace Java.Lang
         public JniObjectReference PeerReference { get { return new JniObjectReference(Handle); } }
         public static T GetObject<T>(IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject { return null; }
         public static T GetObject<T>(IntPtr jnienv, IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject { return null; }
+
+        public Class Class { get; }
+
+        public virtual bool Equals(Object obj) { return base.Equals(obj); }
     }
 }

@@ -8,5 +8,7 @@ namespace Java.Util
         public Locale(string language) { }
         public Locale(string language, string country) { }
         public string GetDisplayLanguage(Locale locale) { return null; }
+
+        public string Language { get; }
     }
 }

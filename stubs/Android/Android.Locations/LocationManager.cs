@@ -1,0 +1,10 @@
+// Stand-in for the Android host (Mono.Android): the device's location providers.
+namespace Android.Locations
+{
+    public partial class LocationManager : Java.Lang.Object
+    {
+        public const string GpsProvider = "gps";
+        public const string NetworkProvider = "network";
+        public virtual bool IsProviderEnabled(string provider) { return false; }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for the Android host (Mono.Android): java.lang.Class, the runtime class of a Java object.
+namespace Java.Lang
+{
+    public sealed partial class Class : Object
+    {
+        public string Name { get; }
+        public string SimpleName { get; }
+        public Java.Lang.Reflect.Field GetDeclaredField(string name) { return null; }
+    }
+}

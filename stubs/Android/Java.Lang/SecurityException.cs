@@ -1,0 +1,7 @@
+// Stand-in for the Android host (Mono.Android): java.lang.SecurityException.
+namespace Java.Lang
+{
+    public partial class SecurityException : RuntimeException
+    {
+    }
+}
