@@ -6,10 +6,8 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using Android.TextService;
 using Android.Hardware;
 using Android.Media;
-using Java.Util.Zip;
 using System.Collections.Generic;
 using System;
 using Draravo.LiMA_NG.Common;
@@ -19,18 +17,15 @@ using Xamarin.Essentials;
 using Android.Locations;
 using Android.Telephony;
 using Draravo.LiMA_NG.HardwareAbstraction;
-using XamSvg;
 using Java.IO;
 using InputTypes = Android.Text.InputTypes;
 using System.Linq;
 using static Android.Widget.RadioGroup;
 using Android.Text;
-using Android.App.Admin;
 using static Draravo.LiMA_NG.Model.UserManager;
 using static Android.Widget.AdapterView;
 using static Draravo.LiMA_NG.Common.UIErrorMessage;
 using Android.Text.Method;
-using static Java.Util.Jar.Attributes;
 
 namespace Draravo.LiMA_NG.Droid
 {

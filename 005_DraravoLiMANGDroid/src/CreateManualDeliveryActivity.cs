@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Android.App;
 using Android.Content.PM;
 using Android.Runtime;
-using Android.Support.V7.App;
 using Android.Text;
 using Android.Widget;
 using Android.OS;

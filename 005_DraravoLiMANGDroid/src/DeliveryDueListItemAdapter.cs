@@ -3,7 +3,6 @@ using Android.Content;
 using Android.Graphics;
 using Android.OS;
 using Android.Support.V7.Widget;
-using Android.Telecom;
 using Android.Views;
 using Android.Widget;
 using Draravo.LiMA_NG.Common;

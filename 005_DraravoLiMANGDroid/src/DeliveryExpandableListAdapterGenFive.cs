@@ -16,7 +16,6 @@ using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.Droid.Common;
 using Draravo.LiMA_NG.Droid.Utils;
 using Draravo.LiMA_NG.Model;
-using Attribute = Android.Util.Attribute;
 
 namespace Draravo.LiMA_NG.Droid
 {

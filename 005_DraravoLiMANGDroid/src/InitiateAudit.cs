@@ -11,7 +11,6 @@ using Android.Text;
 using Android.Text.Method;
 using Android.Content;
 using Android.Support.V4.View;
-using Android.Bluetooth;
 using Android.Views.InputMethods;
 
 using Serilog;

@@ -11,7 +11,6 @@ using Android.Content.PM;
 using Android.Graphics;
 using Android.OS;
 using Android.Runtime;
-using Android.Support.V7.App;
 using Android.Widget;
 using Draravo.LiMA_NG.Business;
 using Draravo.LiMA_NG.Business.Transaction;

@@ -12,7 +12,6 @@ using Android.Views;
 using Android.Widget;
 using Draravo.LiMA_NG.Business;
 using Draravo.LiMA_NG.Common;
-using XamSvg;
 using static Android.Views.View;
 
 namespace Draravo.LiMA_NG.Droid

@@ -12,7 +12,6 @@ using Android.App;
 using Android.Content;
 using Android.Util;
 using Android.Text;
-using static Xamarin.Essentials.Platform;
 using Serilog;
 
 namespace Draravo.LiMA_NG.Droid

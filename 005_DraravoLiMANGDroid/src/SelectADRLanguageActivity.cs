@@ -14,10 +14,7 @@ using Android.Graphics;
 using Android.Runtime;
 using Android.Graphics.Drawables;
 using Android.Media;
-using Android.Transitions;
-using Android.Hardware.Camera2;
 using Android.Support.V4.App;
-using Android.Support.V4.Content;
 using Android.Database;
 using Android.Util;
 using Android.Net;
@@ -29,8 +26,6 @@ using Draravo.LiMA_NG.HardwareAbstraction;
 using Draravo.LiMA_NG.HardwareAbstraction.Handlers;
 using Draravo.LiMA_NG.Common;
 using static Android.Widget.AdapterView;
-using Android.Media.Session;
-using static Java.Util.Jar.Attributes;
 using Object = Java.Lang.Object;
 
 namespace Draravo.LiMA_NG.Droid

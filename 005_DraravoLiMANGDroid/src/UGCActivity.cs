@@ -18,12 +18,10 @@ using Android.Support.V4.App;
 using Draravo.LiMA_NG.Business.Validation;
 using Draravo.LiMA_NG.HardwareAbstraction;
 using Draravo.LiMA_NG.Common;
-using Android.Support.V7.App;
 using Android.Support.V7.Widget;
 using Java.Util;
 using Platform = Draravo.LiMA_NG.HardwareAbstraction.Platform;
 using Toolbar = Android.Widget.Toolbar;
-using Android.Support.V4.Content.Res;
 using Android.Support.Design.Widget;
 namespace Draravo.LiMA_NG.Droid
 {

@@ -8,7 +8,6 @@ using Android.OS;
 using Draravo.LiMA_NG.Common;
 using Serilog;
 using Xamarin.Essentials;
-using Android.App.Backup;
 using Android.Graphics;
 using Android.Content.PM;
 

@@ -24,7 +24,6 @@ using Android.Content.Res;
 using Android.Text.Style;
 using Draravo.LiMA_NG.Controllers.DirectDelivery;
 using Android.Text;
-using Android.InputMethodServices;
 using Android.Net;
 using Android.Provider;
 using Android.Preferences;
