@@ -276,7 +276,7 @@ namespace Draravo.LiMA_NG.Integration.Communication
 
         public async Task<string> SendPrinterLayoutRequest(string userID, string plantID, string DID, string version, bool isNIPP)
         {
-            return await Post(isNIPP ? "printerlayout.asp" : "PrinterLayoutMediator.aspx", new Dictionary<string, string>
+            return await Post(isNIPP ? "PrinterLayout.aspx" : "PrinterLayoutMediator.aspx", new Dictionary<string, string>
             {
                 { "currentplant", plantID },
                 { "layout", "" },
