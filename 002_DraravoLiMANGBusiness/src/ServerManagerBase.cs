@@ -5,7 +5,6 @@ using System.Xml.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 using System.Net;
-using Javax.Xml.Datatype;
 using System.Linq;
 using Serilog;
 using Java.IO;

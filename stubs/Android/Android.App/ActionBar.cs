@@ -9,5 +9,7 @@ namespace Android.App
         public virtual void SetHomeButtonEnabled(bool enabled) { }
         public virtual void SetDisplayUseLogoEnabled(bool useLogo) { }
         public virtual void SetDisplayShowHomeEnabled(bool showHome) { }
+
+        public virtual void SetHomeAsUpIndicator(Android.Graphics.Drawables.Drawable indicator) { }
     }
 }

@@ -53,5 +53,7 @@ namespace Android.App
         public virtual void FinishAndRemoveTask() { }
         public void RunOnUiThread(Action action) { action(); }
         public void RequestPermissions(string[] permissions, int requestCode) { }
+
+        public virtual bool IsFinishing { get; }
     }
 }

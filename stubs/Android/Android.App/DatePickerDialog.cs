@@ -12,5 +12,7 @@ namespace Android.App
         {
             void OnDateSet(DatePicker view, int year, int month, int dayOfMonth);
         }
+
+        public DatePickerDialog(Context context, int themeResId, IOnDateSetListener listener, int year, int monthOfYear, int dayOfMonth) : base(context) { }
     }
 }

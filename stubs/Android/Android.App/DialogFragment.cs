@@ -12,5 +12,7 @@ namespace Android.App
         public virtual void Show(FragmentManager manager, string tag) { }
         public virtual int Show(FragmentTransaction transaction, string tag) { return 0; }
         public virtual void Dismiss() { }
+
+        public virtual void SetStyle(int style, int theme) { }
     }
 }

@@ -9,5 +9,9 @@ namespace Android.App
         public abstract FragmentTransaction AddToBackStack(string name);
         public abstract FragmentTransaction SetCustomAnimations(int enter, int exit, int popEnter, int popExit);
         public abstract int Commit();
+
+        public abstract FragmentTransaction Add(int containerViewId, Fragment fragment);
+        public abstract FragmentTransaction Add(Fragment fragment, string tag);
+        public abstract FragmentTransaction Replace(int containerViewId, Fragment fragment);
     }
 }

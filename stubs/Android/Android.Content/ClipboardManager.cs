@@ -1,7 +1,7 @@
 // Stand-in for the Android host (Mono.Android): the clipboard.
 namespace Android.Content
 {
-    public partial class ClipboardManager : Android.Text.ClipboardManager
+    public partial class ClipboardManager : Java.Lang.Object
     {
         public virtual ClipData PrimaryClip { get; set; }
     }

@@ -22,5 +22,7 @@ namespace Android.Support.V4.App
         public virtual void OnStop() { }
         public virtual void OnDestroy() { }
         public virtual void OnHiddenChanged(bool hidden) { }
+
+        public string GetString(int resId) { return null; }
     }
 }

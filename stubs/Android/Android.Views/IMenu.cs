@@ -10,5 +10,8 @@ namespace Android.Views
 
         void Clear();
         void RemoveItem(int id);
+
+        IMenuItem Add(Java.Lang.ICharSequence title);
+        IMenuItem Add(int groupId, int itemId, int order, Java.Lang.ICharSequence title);
     }
 }

@@ -8,5 +8,7 @@ namespace Android.Views
         IMenuItem SetTitle(string title);
         IMenuItem SetIcon(int iconRes);
         IMenuItem SetVisible(bool visible);
+
+        IMenuItem SetTitle(Java.Lang.ICharSequence title);
     }
 }

@@ -20,5 +20,8 @@ namespace Android.Widget
             public static ScaleType FitCenter { get; } = new ScaleType();
             public static ScaleType FitXy { get; } = new ScaleType();
         }
+
+        public ImageView(Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }
+        public ImageView(Context context, Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
     }
 }

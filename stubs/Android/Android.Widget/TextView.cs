@@ -70,5 +70,8 @@ namespace Android.Widget
         }
 
         public Android.Text.Layout Layout { get; }
+
+        public TextView(Context context, Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
+        public virtual void SetSingleLine() { }
     }
 }

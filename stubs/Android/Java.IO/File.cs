@@ -21,5 +21,7 @@ namespace Java.IO
         public virtual File[] ListFiles() { return new File[0]; }
         public virtual string[] List() { return new string[0]; }
         public virtual long Length() { return 0; }
+
+        public virtual System.Threading.Tasks.Task<File[]> ListFilesAsync() { return System.Threading.Tasks.Task.FromResult(ListFiles()); }
     }
 }

@@ -25,5 +25,14 @@ namespace Java.Lang
         public Class Class { get; }
 
         public virtual bool Equals(Object obj) { return base.Equals(obj); }
+
+        // Java boxes a value put where an object is expected (a view's Tag, an adapter's item); the box
+        // hands the value back on the explicit conversion.
+        private object boxedValue;
+        public static implicit operator Object(int value) { return new Object { boxedValue = value }; }
+        public static implicit operator Object(string value) { return value == null ? null : new Object { boxedValue = value }; }
+        public static explicit operator int(Object value) { return (int)value.boxedValue; }
+        public static explicit operator string(Object value) { return value == null ? null : value.boxedValue as string ?? value.ToString(); }
+        public override string ToString() { return boxedValue != null ? boxedValue.ToString() : base.ToString(); }
     }
 }
