@@ -55,5 +55,7 @@ namespace Android.App
         public void RequestPermissions(string[] permissions, int requestCode) { }
 
         public virtual bool IsFinishing { get; }
+
+        public virtual bool ShouldShowRequestPermissionRationale(string permission) { return false; }
     }
 }

@@ -14,5 +14,7 @@ namespace Android.App
         public virtual void Dismiss() { }
 
         public virtual void SetStyle(int style, int theme) { }
+
+        public void SetCancelable(bool cancelable) { Cancelable = cancelable; }
     }
 }
