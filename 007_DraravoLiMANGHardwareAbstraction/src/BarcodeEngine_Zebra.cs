@@ -247,198 +247,198 @@ namespace Draravo.LiMA_NG.HardwareAbstraction.Droid
         {
             if (labelType == ScanDataCollection.LabelType.Code128)
             {
-                return BarcodeSymbology.Code128;
+                return BarcodeSymbology.BC_Code128;
             }
             if (labelType == ScanDataCollection.LabelType.Ean13)
             {
-                return BarcodeSymbology.Ean13;
+                return BarcodeSymbology.BC_Ean13;
             }
             if (labelType == ScanDataCollection.LabelType.Ean8)
             {
-                return BarcodeSymbology.Ean8;
+                return BarcodeSymbology.BC_Ean8;
             }
             if (labelType == ScanDataCollection.LabelType.I2of5)
             {
-                return BarcodeSymbology.I2of5;
+                return BarcodeSymbology.BC_Interleaved2Of5;
             }
             if (labelType == ScanDataCollection.LabelType.Auspostal)
             {
-                return BarcodeSymbology.Auspostal;
+                return BarcodeSymbology.BC_AustralianPostal;
             }
             if (labelType == ScanDataCollection.LabelType.Aztec)
             {
-                return BarcodeSymbology.Aztec;
+                return BarcodeSymbology.BC_Aztec;
             }
             if (labelType == ScanDataCollection.LabelType.Bookland)
             {
-                return BarcodeSymbology.Bookland;
+                return BarcodeSymbology.BC_Bookland;
             }
             if (labelType == ScanDataCollection.LabelType.Canpostal)
             {
-                return BarcodeSymbology.Canpostal;
+                return BarcodeSymbology.BC_CanadianPostal;
             }
             if (labelType == ScanDataCollection.LabelType.Chinese2of5)
             {
-                return BarcodeSymbology.Chinese2of5;
+                return BarcodeSymbology.BC_Chinese2of5;
             }
             if (labelType == ScanDataCollection.LabelType.Codabar)
             {
-                return BarcodeSymbology.Codabar;
+                return BarcodeSymbology.BC_Codabar;
             }
             if (labelType == ScanDataCollection.LabelType.Code11)
             {
-                return BarcodeSymbology.Code11;
+                return BarcodeSymbology.BC_Code11;
             }
             if (labelType == ScanDataCollection.LabelType.Code32)
             {
-                return BarcodeSymbology.Code32;
+                return BarcodeSymbology.BC_Code32;
             }
             if (labelType == ScanDataCollection.LabelType.Code39)
             {
-                return BarcodeSymbology.Code39;
+                return BarcodeSymbology.BC_Code39;
             }
             if (labelType == ScanDataCollection.LabelType.Code93)
             {
-                return BarcodeSymbology.Code93;
+                return BarcodeSymbology.BC_Code93;
             }
             if (labelType == ScanDataCollection.LabelType.CompositeAb)
             {
-                return BarcodeSymbology.CompositeAb;
+                return BarcodeSymbology.BC_CompositeAB;
             }
             if (labelType == ScanDataCollection.LabelType.CompositeC)
             {
-                return BarcodeSymbology.CompositeC;
+                return BarcodeSymbology.BC_CompositeC;
             }
             if (labelType == ScanDataCollection.LabelType.Coupon)
             {
-                return BarcodeSymbology.Coupon;
+                return BarcodeSymbology.BC_Coupon;
             }
             if (labelType == ScanDataCollection.LabelType.D2of5)
             {
-                return BarcodeSymbology.D2of5;
+                return BarcodeSymbology.BC_D2of5;
             }
             if (labelType == ScanDataCollection.LabelType.DatabarCoupon)
             {
-                return BarcodeSymbology.DatabarCoupon;
+                return BarcodeSymbology.BC_DatabarCoupon;
             }
             if (labelType == ScanDataCollection.LabelType.Datamatrix)
             {
-                return BarcodeSymbology.Datamatrix;
+                return BarcodeSymbology.BC_Datamatrix;
             }
             if (labelType == ScanDataCollection.LabelType.Dutchpostal)
             {
-                return BarcodeSymbology.Dutchpostal;
+                return BarcodeSymbology.BC_DutchPostal;
             }
             if (labelType == ScanDataCollection.LabelType.Gs1Databar)
             {
-                return BarcodeSymbology.Gs1Databar;
+                return BarcodeSymbology.BC_GS1Databar;
             }
             if (labelType == ScanDataCollection.LabelType.Gs1DatabarExp)
             {
-                return BarcodeSymbology.Gs1DatabarExp;
+                return BarcodeSymbology.BC_GS1DatabarExp;
             }
             if (labelType == ScanDataCollection.LabelType.Gs1DatabarLim)
             {
-                return BarcodeSymbology.Gs1DatabarLim;
+                return BarcodeSymbology.BC_GS1DatabarLim;
             }
             if (labelType == ScanDataCollection.LabelType.Hanxin)
             {
-                return BarcodeSymbology.Hanxin;
+                return BarcodeSymbology.BC_Hanxin;
             }
             if (labelType == ScanDataCollection.LabelType.Iata2of5)
             {
-                return BarcodeSymbology.Iata2of5;
+                return BarcodeSymbology.BC_IATA2of5;
             }
             if (labelType == ScanDataCollection.LabelType.Isbt128)
             {
-                return BarcodeSymbology.Isbt128;
+                return BarcodeSymbology.BC_ISBT128;
             }
             if (labelType == ScanDataCollection.LabelType.Jappostal)
             {
-                return BarcodeSymbology.Jappostal;
+                return BarcodeSymbology.BC_JapanesePostal;
             }
             if (labelType == ScanDataCollection.LabelType.Korean3of5)
             {
-                return BarcodeSymbology.Korean3of5;
+                return BarcodeSymbology.BC_Korean3of5;
             }
             if (labelType == ScanDataCollection.LabelType.Mailmark)
             {
-                return BarcodeSymbology.Mailmark;
+                return BarcodeSymbology.BC_Mailmark;
             }
             if (labelType == ScanDataCollection.LabelType.Matrix2of5)
             {
-                return BarcodeSymbology.Matrix2of5;
+                return BarcodeSymbology.BC_Matrix2of5;
             }
             if (labelType == ScanDataCollection.LabelType.Maxicode)
             {
-                return BarcodeSymbology.Maxicode;
+                return BarcodeSymbology.BC_Maxicode;
             }
             if (labelType == ScanDataCollection.LabelType.Micropdf)
             {
-                return BarcodeSymbology.Micropdf;
+                return BarcodeSymbology.BC_Micropdf;
             }
             if (labelType == ScanDataCollection.LabelType.Microqr)
             {
-                return BarcodeSymbology.Microqr;
+                return BarcodeSymbology.BC_Microqr;
             }
             if (labelType == ScanDataCollection.LabelType.Msi)
             {
-                return BarcodeSymbology.Msi;
+                return BarcodeSymbology.BC_MSI;
             }
             if (labelType == ScanDataCollection.LabelType.Ocr)
             {
-                return BarcodeSymbology.Ocr;
+                return BarcodeSymbology.BC_OCR;
             }
             if (labelType == ScanDataCollection.LabelType.Pdf417)
             {
-                return BarcodeSymbology.Pdf417;
+                return BarcodeSymbology.BC_PDF417;
             }
             if (labelType == ScanDataCollection.LabelType.Qrcode)
             {
-                return BarcodeSymbology.Qrcode;
+                return BarcodeSymbology.BC_QRCODE;
             }
             if (labelType == ScanDataCollection.LabelType.Signature)
             {
-                return BarcodeSymbology.Signature;
+                return BarcodeSymbology.BC_Signature;
             }
             if (labelType == ScanDataCollection.LabelType.Tlc39)
             {
-                return BarcodeSymbology.Tlc39;
+                return BarcodeSymbology.BC_TLC39;
             }
             if (labelType == ScanDataCollection.LabelType.Trioptic39)
             {
-                return BarcodeSymbology.Trioptic39;
+                return BarcodeSymbology.BC_Trioptic39;
             }
             if (labelType == ScanDataCollection.LabelType.Ukpostal)
             {
-                return BarcodeSymbology.Ukpostal;
+                return BarcodeSymbology.BC_UKPostal;
             }
             if (labelType == ScanDataCollection.LabelType.Upca)
             {
-                return BarcodeSymbology.Upca;
+                return BarcodeSymbology.BC_UPCA;
             }
             if (labelType == ScanDataCollection.LabelType.Upce0)
             {
-                return BarcodeSymbology.Upce0;
+                return BarcodeSymbology.BC_UPCE0;
             }
             if (labelType == ScanDataCollection.LabelType.Upce1)
             {
-                return BarcodeSymbology.Upce1;
+                return BarcodeSymbology.BC_UPCE1;
             }
             if (labelType == ScanDataCollection.LabelType.Us4state)
             {
-                return BarcodeSymbology.Us4state;
+                return BarcodeSymbology.BC_US4State;
             }
             if (labelType == ScanDataCollection.LabelType.Us4stateFics)
             {
-                return BarcodeSymbology.Us4stateFics;
+                return BarcodeSymbology.BC_US4StateFics;
             }
             if (labelType == ScanDataCollection.LabelType.Usplanet)
             {
-                return BarcodeSymbology.Usplanet;
+                return BarcodeSymbology.BC_USPlanet;
             }
 
-            return BarcodeSymbology.Unknown;
+            return BarcodeSymbology.BC_UNKNOWN;
         }
 
         /// <summary>

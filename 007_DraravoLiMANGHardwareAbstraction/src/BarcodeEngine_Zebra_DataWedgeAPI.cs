@@ -95,11 +95,11 @@ namespace Draravo.LiMA_NG.HardwareAbstraction.Droid
         /// </summary>
         private BarcodeSymbology TranslateZebraBarcodeSymbology(string labelType)
         {
-            if (labelType == "LABEL-TYPE-EAN13") return BarcodeSymbology.SymbologyEAN13;
-            else if (labelType == "LABEL-TYPE-EAN8") return BarcodeSymbology.SymbologyEAN8;
-            else if (labelType == "LABEL-TYPE-CODE128") return BarcodeSymbology.SymbologyCode128;
-            else if (labelType == "LABEL-TYPE-I2OF5") return BarcodeSymbology.SymbologyInterleaved2of5;
-            else return BarcodeSymbology.SymbologyUnknown;
+            if (labelType == "LABEL-TYPE-EAN13") return BarcodeSymbology.BC_Ean13;
+            else if (labelType == "LABEL-TYPE-EAN8") return BarcodeSymbology.BC_Ean8;
+            else if (labelType == "LABEL-TYPE-CODE128") return BarcodeSymbology.BC_Code128;
+            else if (labelType == "LABEL-TYPE-I2OF5") return BarcodeSymbology.BC_Interleaved2Of5;
+            else return BarcodeSymbology.BC_UNKNOWN;
         }
 
     }

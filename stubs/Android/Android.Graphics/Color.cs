@@ -16,6 +16,9 @@ namespace Android.Graphics
         public byte G { get; set; }
         public byte B { get; set; }
 
+        public static Color Black { get; } = new Color(0, 0, 0);
+        public static Color White { get; } = new Color(255, 255, 255);
+
         public static Color ParseColor(string colorString)
         {
             return default(Color);

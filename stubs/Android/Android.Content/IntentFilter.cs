@@ -1,0 +1,10 @@
+// Stand-in for the Android host (Mono.Android): the intents a receiver registers for.
+namespace Android.Content
+{
+    public partial class IntentFilter : Java.Lang.Object
+    {
+        public IntentFilter(string action) { Action = action; }
+
+        public string Action { get; }
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the Android host (Mono.Android): java.io.IOException.
+namespace Java.IO
+{
+    public partial class IOException : Java.Lang.Exception
+    {
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the Android host (Mono.Android): java.lang.IllegalArgumentException.
+namespace Java.Lang
+{
+    public partial class IllegalArgumentException : RuntimeException
+    {
+        public IllegalArgumentException() { }
+    }
+}
