@@ -3,5 +3,7 @@ namespace Android.Content
 {
     public partial class ContextWrapper : Context
     {
+        public ContextWrapper() { }
+        public ContextWrapper(Context context) { }
     }
 }
