@@ -30,7 +30,7 @@ namespace Android.Content
         public virtual Context ApplicationContext { get { return this; } }
         public virtual AssetManager Assets { get; }
         public virtual Resources Resources { get; }
-        public virtual string PackageName { get; }
+        public virtual string PackageName { get; set; }
         public virtual PackageManager PackageManager { get; }
         public virtual ContentResolver ContentResolver { get; }
 

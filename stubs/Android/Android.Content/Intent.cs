@@ -1,6 +1,5 @@
 // Stand-in for the Android host (Mono.Android): Android.Content.Intent.
 using System;
-using System.Collections.Generic;
 using Android.OS;
 
 namespace Android.Content
@@ -8,23 +7,98 @@ namespace Android.Content
     public partial class Intent : Java.Lang.Object
     {
         public Intent() { }
-        public Intent(string action) { }
+        public Intent(string action) { Action = action; }
         public Intent(Context packageContext, Type type) { }
-        public virtual Bundle Extras { get; }
-        public virtual string Action { get; set; }
-        public virtual Intent PutExtra(string name, string value) { return this; }
-        public virtual Intent PutExtra(string name, int value) { return this; }
-        public virtual Intent PutExtra(string name, long value) { return this; }
-        public virtual Intent PutExtra(string name, bool value) { return this; }
-        public virtual Intent PutExtra(string name, Bundle value) { return this; }
-        public virtual Intent PutExtras(Bundle extras) { return this; }
-        public virtual Intent SetFlags(ActivityFlags flags) { return this; }
-        public virtual Intent AddFlags(ActivityFlags flags) { return this; }
-        public virtual Intent SetAction(string action) { return this; }
-        public virtual string GetStringExtra(string name) { return null; }
-        public virtual int GetIntExtra(string name, int defaultValue) { return defaultValue; }
-        public virtual bool GetBooleanExtra(string name, bool defaultValue) { return defaultValue; }
-        public virtual Bundle GetBundleExtra(string name) { return null; }
-        public virtual bool HasExtra(string name) { return false; }
+
+        // The extras are a real key/value store, as the host keeps them.
+        private readonly Bundle extras = new Bundle();
+
+        public string Action { get; set; }
+
+        public Bundle Extras => extras;
+
+        public ActivityFlags Flags { get; private set; }
+
+        public Intent SetAction(string action)
+        {
+            Action = action;
+            return this;
+        }
+
+        public Intent SetFlags(ActivityFlags flags)
+        {
+            Flags = flags;
+            return this;
+        }
+
+        public Intent AddFlags(ActivityFlags flags)
+        {
+            Flags |= flags;
+            return this;
+        }
+
+        public Intent PutExtra(string name, string value)
+        {
+            extras.PutString(name, value);
+            return this;
+        }
+
+        public Intent PutExtra(string name, int value)
+        {
+            extras.PutInt(name, value);
+            return this;
+        }
+
+        public Intent PutExtra(string name, long value)
+        {
+            extras.PutLong(name, value);
+            return this;
+        }
+
+        public Intent PutExtra(string name, bool value)
+        {
+            extras.PutBoolean(name, value);
+            return this;
+        }
+
+        public Intent PutExtra(string name, Bundle value)
+        {
+            extras.PutBundle(name, value);
+            return this;
+        }
+
+        public Intent PutExtras(Bundle bundle)
+        {
+            foreach (var key in bundle.KeySet)
+            {
+                extras.Put(key, bundle.Get(key));
+            }
+            return this;
+        }
+
+        public bool HasExtra(string name)
+        {
+            return extras.ContainsKey(name);
+        }
+
+        public string GetStringExtra(string name)
+        {
+            return extras.GetString(name);
+        }
+
+        public int GetIntExtra(string name, int defaultValue)
+        {
+            return extras.GetInt(name, defaultValue);
+        }
+
+        public bool GetBooleanExtra(string name, bool defaultValue)
+        {
+            return extras.GetBoolean(name, defaultValue);
+        }
+
+        public Bundle GetBundleExtra(string name)
+        {
+            return extras.GetBundle(name);
+        }
     }
 }

@@ -1,11 +1,14 @@
-// Stand-in for the Android host (Mono.Android): the intents a receiver takes.
+// Stand-in for the Android host (Mono.Android): the intents a receiver registers for.
 namespace Android.Content
 {
     public partial class IntentFilter : Java.Lang.Object
     {
+        public IntentFilter(string action) { Action = action; }
+
+        public string Action { get; private set; }
+
         public IntentFilter() { }
-        public IntentFilter(string action) { }
-        public void AddAction(string action) { }
+        public void AddAction(string action) { Action = action; }
         public void AddCategory(string category) { }
     }
 }

@@ -16,13 +16,14 @@ namespace Android.Graphics
         public byte G { get; set; }
         public byte B { get; set; }
 
+        public static Color Black { get; } = new Color(0, 0, 0);
+        public static Color White { get; } = new Color(255, 255, 255);
+
         public static Color ParseColor(string colorString)
         {
             return default(Color);
         }
 
-        public static Color Black { get { return new Color(0, 0, 0); } }
-        public static Color White { get { return new Color(255, 255, 255); } }
         public static Color Red { get { return new Color(255, 0, 0); } }
         public static Color Green { get { return new Color(0, 255, 0); } }
         public static Color Blue { get { return new Color(0, 0, 255); } }

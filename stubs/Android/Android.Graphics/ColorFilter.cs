@@ -1,4 +1,4 @@
-// Stand-in for the Android host (Mono.Android): changes the colours of what is drawn.
+// Stand-in for the Android host (Mono.Android): a colour filter of a paint.
 namespace Android.Graphics
 {
     public partial class ColorFilter : Java.Lang.Object

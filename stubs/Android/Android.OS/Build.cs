@@ -1,18 +1,16 @@
-// Stand-in for the Android host (Mono.Android): the device's build information.
+// Stand-in for the Android host (Mono.Android): the device the app runs on, a Zebra handheld with
+// SDK level 29, so the app's own DataWedge scanner engine runs.
 namespace Android.OS
 {
-    public partial class Build : Java.Lang.Object
+    public static partial class Build
     {
-        public static string Manufacturer { get; }
-        public static string Model { get; }
-        public static string Device { get; }
-        public static string Brand { get; }
-        public static string Serial { get; }
+        public static string Manufacturer { get; } = "Zebra Technologies";
 
-        public partial class VERSION : Java.Lang.Object
+        public static string Device { get; } = "TC56";
+
+        public static partial class VERSION
         {
-            public static BuildVersionCodes SdkInt { get; }
-            public static string Release { get; }
+            public static BuildVersionCodes SdkInt { get; } = BuildVersionCodes.Q;
         }
     }
 }
