@@ -53,5 +53,9 @@ namespace Android.App
         public virtual void FinishAndRemoveTask() { }
         public void RunOnUiThread(Action action) { action(); }
         public void RequestPermissions(string[] permissions, int requestCode) { }
+
+        public virtual bool IsFinishing { get; }
+
+        public virtual bool ShouldShowRequestPermissionRationale(string permission) { return false; }
     }
 }

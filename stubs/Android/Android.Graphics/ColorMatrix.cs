@@ -1,10 +1,8 @@
-// Stand-in for the Android host (Mono.Android): a matrix that changes colours.
+// Stand-in for the Android host (Mono.Android): a 4x5 colour transformation.
 namespace Android.Graphics
 {
     public partial class ColorMatrix : Java.Lang.Object
     {
-        public ColorMatrix() { }
-        public ColorMatrix(float[] src) { }
-        public virtual void SetSaturation(float sat) { }
+        public void SetSaturation(float sat) { }
     }
 }

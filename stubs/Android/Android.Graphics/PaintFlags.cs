@@ -1,4 +1,4 @@
-// Stand-in for the Android host (Mono.Android): the flags of a paint.
+// Stand-in for the Android host (Mono.Android): flags of a paint.
 using System;
 
 namespace Android.Graphics
@@ -7,12 +7,6 @@ namespace Android.Graphics
     public enum PaintFlags
     {
         AntiAlias = 1,
-        FilterBitmap = 2,
-        Dither = 4,
-        UnderlineText = 8,
-        StrikeThruText = 16,
-        FakeBoldText = 32,
-        LinearText = 64,
-        SubpixelText = 128,
+        LinearText = 64
     }
 }

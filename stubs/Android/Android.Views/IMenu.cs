@@ -7,5 +7,11 @@ namespace Android.Views
         IMenuItem GetItem(int index);
         IMenuItem FindItem(int id);
         IMenuItem Add(int groupId, int itemId, int order, string title);
+
+        void Clear();
+        void RemoveItem(int id);
+
+        IMenuItem Add(Java.Lang.ICharSequence title);
+        IMenuItem Add(int groupId, int itemId, int order, Java.Lang.ICharSequence title);
     }
 }
