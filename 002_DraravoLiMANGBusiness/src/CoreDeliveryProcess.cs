@@ -665,4 +665,37 @@ public class CoreDeliveryProcess : BusinessBase
     {
         await DataAccessManager.DeleteConfigurableFormType();
     }
+
+    /// <summary>
+    /// One line of a non-serial item split by batch or variable volume: a copy of the item with
+    /// the part's value ("value,quantity") as its batch number (isBatch) or variable volume, and
+    /// the part's quantity as actual quantity.
+    /// </summary>
+    private DeliveryItemActual PrepareDataForBatch(string part, DeliveryItemActual item, bool isBatch)
+    {
+        string[] values = part.Split(',');
+        var line = new DeliveryItemActual
+        {
+            pk = item.pk,
+            material_id = item.material_id,
+            delivery_id = item.delivery_id,
+            material_number = item.material_number,
+            material_type = item.material_type,
+            is_return = item.is_return,
+            is_empty = item.is_empty,
+            batch_number = item.batch_number,
+            variable_volume = item.variable_volume,
+            time_stamp = item.time_stamp
+        };
+        if (isBatch)
+        {
+            line.batch_number = values[0];
+        }
+        else
+        {
+            line.variable_volume = Convert.ToSingle(values[0], CultureInfo.InvariantCulture);
+        }
+        line.quantity_actual = values.Length > 1 ? values[1] : item.quantity_actual;
+        return line;
+    }
 }

@@ -1,0 +1,20 @@
+using System.Threading.Tasks;
+using Draravo.LiMA_NG.Business.Process;
+using Draravo.LiMA_NG.Model;
+
+namespace Draravo.LiMA_NG.Business
+{
+    /// <summary>
+    /// Direct delivery steps of the NIPP backends.
+    /// </summary>
+    public class DirectDeliveryProcessNIPP : BusinessBase
+    {
+        /// <summary>
+        /// The receipt print model of a delivery, as the single delivery process builds it.
+        /// </summary>
+        public Task<DeliveryPrintReportModel> GetDeliveryPrintModel(string deliveryNumber)
+        {
+            return Task.Run(() => new SingleDeliveryProcess().GetDeliveryPrintModel(deliveryNumber));
+        }
+    }
+}
