@@ -19,7 +19,6 @@ using Android.Database;
 using Android.Util;
 using Android.Net;
 using Android.Icu.Text;
-using Android.Preferences;
 using Android.Provider;
 using Draravo.LiMA_NG.Model;
 using Draravo.LiMA_NG.HardwareAbstraction;

@@ -26,7 +26,6 @@ using Draravo.LiMA_NG.Controllers.DirectDelivery;
 using Android.Text;
 using Android.Net;
 using Android.Provider;
-using Android.Preferences;
 using Draravo.LiMA_NG.Integration;
 using System.Diagnostics;
 

@@ -20,7 +20,6 @@ namespace Android.App
         public virtual LayoutInflater LayoutInflater { get; }
         public virtual MenuInflater MenuInflater { get; }
         public virtual Window Window { get; }
-        public virtual IWindowManager WindowManager { get; }
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnStart() { }

@@ -11,7 +11,6 @@ namespace Android.App
         public string Label { get; set; }
         public string Icon { get; set; }
         public string Name { get; set; }
-        public string Theme { get; set; }
         public bool MainLauncher { get; set; }
         public ScreenOrientation ScreenOrientation { get; set; }
         public ConfigChanges ConfigurationChanges { get; set; }

@@ -10,7 +10,6 @@ namespace Android.App
         protected AlertDialog(Context context) : base(context) { }
 
         public virtual void SetMessage(string message) { }
-        public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) { }
 
         public partial class Builder : Java.Lang.Object
         {
@@ -28,7 +27,6 @@ namespace Android.App
             public Builder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) { return this; }
             public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { return this; }
             public Builder SetNegativeButton(int textId, EventHandler<DialogClickEventArgs> handler) { return this; }
-            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) { return this; }
             public virtual AlertDialog Create() { return new AlertDialog(null); }
             public virtual AlertDialog Show() { return Create(); }
         }

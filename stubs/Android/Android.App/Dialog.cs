@@ -11,8 +11,6 @@ namespace Android.App
         public Dialog(Context context, int themeResId) { Context = context; }
         public Context Context { get; }
         public virtual Window Window { get; }
-        public bool IsShowing { get; }
-        public event EventHandler DismissEvent;
         public virtual void SetContentView(int layoutResID) { }
         public virtual void SetContentView(View view) { }
         public T FindViewById<T>(int id) where T : View { return null; }

@@ -13,8 +13,6 @@ namespace Android.App
         public View View { get; }
         public FragmentManager FragmentManager { get; }
         public Android.Content.Res.Resources Resources { get; }
-        public bool IsVisible { get; }
-        public bool IsAdded { get; }
 
         public virtual void OnAttach(Context context) { }
         public virtual void OnCreate(Bundle savedInstanceState) { }

@@ -8,6 +8,5 @@ namespace Android.App
         public ProgressDialog(Context context) : base(context) { }
         public static ProgressDialog Show(Context context, string title, string message, bool indeterminate) { return new ProgressDialog(context); }
         public virtual void SetProgressStyle(ProgressDialogStyle style) { }
-        public virtual bool Indeterminate { get; set; }
     }
 }

@@ -13,7 +13,6 @@ namespace Android.App
         [return: GeneratedEnum]
         public virtual StartCommandResult OnStartCommand(Intent intent, [GeneratedEnum] StartCommandFlags flags, int startId) { return StartCommandResult.Sticky; }
         public void StartForeground(int id, Notification notification) { }
-        public void StopForeground(bool removeNotification) { }
         public void StopSelf() { }
     }
 }

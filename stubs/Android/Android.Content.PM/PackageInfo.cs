@@ -4,7 +4,5 @@ namespace Android.Content.PM
     public partial class PackageInfo : Java.Lang.Object
     {
         public string VersionName { get; set; }
-        public int VersionCode { get; set; }
-        public string PackageName { get; set; }
     }
 }

@@ -49,12 +49,6 @@ namespace Android.Content
             return this;
         }
 
-        public Intent PutExtra(string name, long value)
-        {
-            extras.PutLong(name, value);
-            return this;
-        }
-
         public Intent PutExtra(string name, bool value)
         {
             extras.PutBoolean(name, value);
@@ -76,11 +70,6 @@ namespace Android.Content
             return this;
         }
 
-        public bool HasExtra(string name)
-        {
-            return extras.ContainsKey(name);
-        }
-
         public string GetStringExtra(string name)
         {
             return extras.GetString(name);
@@ -89,11 +78,6 @@ namespace Android.Content
         public int GetIntExtra(string name, int defaultValue)
         {
             return extras.GetInt(name, defaultValue);
-        }
-
-        public bool GetBooleanExtra(string name, bool defaultValue)
-        {
-            return extras.GetBoolean(name, defaultValue);
         }
 
         public Bundle GetBundleExtra(string name)

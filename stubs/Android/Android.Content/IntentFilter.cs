@@ -7,8 +7,5 @@ namespace Android.Content
 
         public string Action { get; private set; }
 
-        public IntentFilter() { }
-        public void AddAction(string action) { Action = action; }
-        public void AddCategory(string category) { }
     }
 }

@@ -4,7 +4,6 @@ namespace Android.Gms.Location
     public partial class LocationRequest : Java.Lang.Object
     {
         public const int PriorityHighAccuracy = 100;
-        public const int PriorityBalancedPowerAccuracy = 102;
         public static LocationRequest Create() { return new LocationRequest(); }
         public virtual LocationRequest SetPriority(int priority) { return this; }
         public virtual LocationRequest SetInterval(long millis) { return this; }

@@ -25,14 +25,10 @@ namespace Android.Graphics
         }
 
         public static Color Red { get { return new Color(255, 0, 0); } }
-        public static Color Green { get { return new Color(0, 255, 0); } }
         public static Color Blue { get { return new Color(0, 0, 255); } }
         public static Color Gray { get { return new Color(136, 136, 136); } }
         public static Color LightGray { get { return new Color(204, 204, 204); } }
-        public static Color DarkGray { get { return new Color(68, 68, 68); } }
-        public static Color Transparent { get { return new Color(0, 0, 0) { A = 0 }; } }
         public static Color Rgb(int red, int green, int blue) { return new Color(red, green, blue); }
-        public static Color Argb(int alpha, int red, int green, int blue) { return new Color(red, green, blue) { A = (byte)alpha }; }
         public int ToArgb() { return (A << 24) | (R << 16) | (G << 8) | B; }
         public static implicit operator int(Color color) { return color.ToArgb(); }
     }

@@ -3,8 +3,6 @@ namespace Android.Graphics
 {
     public partial class Matrix : Java.Lang.Object
     {
-        public virtual bool PostScale(float sx, float sy) { return false; }
         public virtual bool PreScale(float sx, float sy) { return false; }
-        public virtual bool PostRotate(float degrees) { return false; }
     }
 }

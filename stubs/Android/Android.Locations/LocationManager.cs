@@ -4,7 +4,6 @@ namespace Android.Locations
     public partial class LocationManager : Java.Lang.Object
     {
         public const string GpsProvider = "gps";
-        public const string NetworkProvider = "network";
         public virtual bool IsProviderEnabled(string provider) { return false; }
     }
 }

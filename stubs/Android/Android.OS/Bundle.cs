@@ -15,7 +15,6 @@ namespace Android.OS
 
         public void PutString(string key, string value) { values[key] = value; }
         public void PutInt(string key, int value) { values[key] = value; }
-        public void PutLong(string key, long value) { values[key] = value; }
         public void PutBoolean(string key, bool value) { values[key] = value; }
         public void PutBundle(string key, Bundle value) { values[key] = value; }
         public void PutStringArray(string key, string[] value) { values[key] = value; }
@@ -26,7 +25,6 @@ namespace Android.OS
         public string GetString(string key, string defaultValue) { return values.TryGetValue(key, out var value) && value is string text ? text : defaultValue; }
         public int GetInt(string key) { return GetInt(key, 0); }
         public int GetInt(string key, int defaultValue) { return values.TryGetValue(key, out var value) && value is int number ? number : defaultValue; }
-        public long GetLong(string key) { return values.TryGetValue(key, out var value) && value is long number ? number : 0; }
         public bool GetBoolean(string key) { return GetBoolean(key, false); }
         public bool GetBoolean(string key, bool defaultValue) { return values.TryGetValue(key, out var value) && value is bool flag ? flag : defaultValue; }
         public Bundle GetBundle(string key) { return values.TryGetValue(key, out var value) ? value as Bundle : null; }

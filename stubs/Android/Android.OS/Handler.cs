@@ -8,7 +8,6 @@ namespace Android.OS
         public Handler() { }
         public Handler(Looper looper) { }
         public bool Post(Action action) { return true; }
-        public bool PostDelayed(Action action, long delayMillis) { return true; }
 
         public void RemoveCallbacksAndMessages(Java.Lang.Object token) { }
     }

@@ -4,6 +4,5 @@ namespace Android.OS
     public sealed partial class Looper : Java.Lang.Object
     {
         public static Looper MyLooper() { return null; }
-        public static Looper MainLooper { get; }
     }
 }

@@ -11,7 +11,6 @@ namespace Android.Support.V4.App
             public Builder(Context context, string channelId) { }
             public virtual Builder SetContentText(string text) { return this; }
             public virtual Builder SetContentTitle(string title) { return this; }
-            public virtual Builder SetContentIntent(Android.App.PendingIntent intent) { return this; }
             public virtual Builder SetOngoing(bool ongoing) { return this; }
             public virtual Builder SetPriority(int pri) { return this; }
             public virtual Builder SetSmallIcon(int icon) { return this; }

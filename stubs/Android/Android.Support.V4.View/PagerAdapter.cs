@@ -5,6 +5,5 @@ namespace Android.Support.V4.View
     {
         public virtual int Count { get; }
         public virtual void NotifyDataSetChanged() { }
-        public virtual int GetItemPosition(Java.Lang.Object @object) { return -1; }
     }
 }

@@ -8,7 +8,6 @@ namespace Android.Support.V4.View
     {
         public ViewPager(Context context) : base(context) { }
         public virtual PagerAdapter Adapter { get; set; }
-        public virtual int CurrentItem { get; set; }
         public virtual void AddOnPageChangeListener(IOnPageChangeListener listener) { }
 
         public partial interface IOnPageChangeListener : Android.Runtime.IJavaObject

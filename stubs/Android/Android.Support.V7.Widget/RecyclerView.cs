@@ -27,7 +27,6 @@ namespace Android.Support.V7.Widget
             public ViewHolder(Android.Views.View itemView) { ItemView = itemView; }
             public Android.Views.View ItemView { get; set; }
             public int AdapterPosition { get; }
-            public int LayoutPosition { get; }
         }
 
         public abstract partial class LayoutManager : Java.Lang.Object

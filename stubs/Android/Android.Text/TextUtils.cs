@@ -7,8 +7,6 @@ namespace Android.Text
         {
             public static TruncateAt End { get; } = new TruncateAt();
             public static TruncateAt Start { get; } = new TruncateAt();
-            public static TruncateAt Middle { get; } = new TruncateAt();
-            public static TruncateAt Marquee { get; } = new TruncateAt();
         }
     }
 }

@@ -5,7 +5,5 @@ namespace Android.Util
     {
         public int WidthPixels { get; set; }
         public int HeightPixels { get; set; }
-        public float Density { get; set; }
-        public float ScaledDensity { get; set; }
     }
 }

@@ -5,8 +5,5 @@ namespace Android.Views
     {
         public MotionEventActions Action { get; }
         public float RawX { get; }
-        public float RawY { get; }
-        public float GetX() { return 0; }
-        public float GetY() { return 0; }
     }
 }

@@ -18,15 +18,12 @@ namespace Android.Views
         public virtual void AddView(View child) { }
         public virtual void AddView(View child, int index) { }
         public virtual void AddView(View child, LayoutParams @params) { }
-        public virtual void RemoveView(View view) { }
         public virtual void RemoveViewAt(int index) { }
-        public virtual void RemoveAllViews() { }
         public virtual void RemoveAllViewsInLayout() { }
 
         public partial class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;
-            public const int FillParent = -1;
             public const int WrapContent = -2;
             public LayoutParams(int width, int height) { Width = width; Height = height; }
             public LayoutParams(LayoutParams source) { }
@@ -39,9 +36,6 @@ namespace Android.Views
             public MarginLayoutParams(int width, int height) : base(width, height) { }
             public MarginLayoutParams(LayoutParams source) : base(source) { }
             public int LeftMargin { get; set; }
-            public int TopMargin { get; set; }
-            public int RightMargin { get; set; }
-            public int BottomMargin { get; set; }
             public virtual void SetMargins(int left, int top, int right, int bottom) { }
         }
     }

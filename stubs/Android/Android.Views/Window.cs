@@ -8,8 +8,5 @@ namespace Android.Views
         public virtual void SetSoftInputMode(SoftInput mode) { }
         public virtual void SetLayout(int width, int height) { }
         public virtual void SetGravity(GravityFlags gravity) { }
-        public virtual void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) { }
-        public virtual void AddFlags(WindowManagerFlags flags) { }
-        public virtual void ClearFlags(WindowManagerFlags flags) { }
     }
 }

@@ -5,7 +5,5 @@ namespace Android.Views
     {
         public WindowManagerLayoutParams() : base(MatchParent, MatchParent) { }
         public int WindowAnimations { get; set; }
-        public GravityFlags Gravity { get; set; }
-        public WindowManagerFlags Flags { get; set; }
     }
 }

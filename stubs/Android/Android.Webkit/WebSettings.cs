@@ -13,19 +13,12 @@ namespace Android.Webkit
 
         public sealed partial class TextSize : Java.Lang.Object
         {
-            public static TextSize Smallest { get; } = new TextSize();
-            public static TextSize Smaller { get; } = new TextSize();
-            public static TextSize Normal { get; } = new TextSize();
             public static TextSize Larger { get; } = new TextSize();
-            public static TextSize Largest { get; } = new TextSize();
         }
 
         public sealed partial class LayoutAlgorithm : Java.Lang.Object
         {
-            public static LayoutAlgorithm Normal { get; } = new LayoutAlgorithm();
             public static LayoutAlgorithm SingleColumn { get; } = new LayoutAlgorithm();
-            public static LayoutAlgorithm NarrowColumns { get; } = new LayoutAlgorithm();
-            public static LayoutAlgorithm TextAutosizing { get; } = new LayoutAlgorithm();
         }
     }
 }

@@ -11,7 +11,6 @@ namespace Android.Webkit
         public virtual bool ScrollbarFadingEnabled { get; set; }
         public static void EnableSlowWholeDocumentDraw() { }
         public virtual void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl) { }
-        public virtual void LoadUrl(string url) { }
         public virtual void EvaluateJavascript(string script, IValueCallback resultCallback) { }
     }
 }

@@ -9,16 +9,11 @@ namespace Android.Widget
     {
         public ImageView(Context context) : base(context) { }
         public virtual void SetImageResource(int resId) { }
-        public virtual void SetImageBitmap(Bitmap bm) { }
         public virtual void SetScaleType(ScaleType scaleType) { }
 
         public sealed partial class ScaleType : Java.Lang.Object
         {
-            public static ScaleType Center { get; } = new ScaleType();
-            public static ScaleType CenterCrop { get; } = new ScaleType();
             public static ScaleType CenterInside { get; } = new ScaleType();
-            public static ScaleType FitCenter { get; } = new ScaleType();
-            public static ScaleType FitXy { get; } = new ScaleType();
         }
 
         public ImageView(Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }

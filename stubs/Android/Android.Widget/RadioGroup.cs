@@ -9,8 +9,6 @@ namespace Android.Widget
         public RadioGroup(Context context) : base(context) { }
         public virtual int CheckedRadioButtonId { get; }
         public event EventHandler<CheckedChangeEventArgs> CheckedChange;
-        public virtual void Check(int id) { }
-        public virtual void ClearCheck() { }
 
         public partial class CheckedChangeEventArgs : EventArgs
         {

@@ -19,7 +19,6 @@ namespace Android.Widget
         public TextView(Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }
 
         public virtual string Text { get; set; }
-        public virtual Java.Lang.ICharSequence TextFormatted { get; set; }
         public virtual string Hint { get; set; }
         public virtual string Error { get; set; }
         public virtual Typeface Typeface { get; set; }
@@ -57,7 +56,6 @@ namespace Android.Widget
         public sealed partial class BufferType : Java.Lang.Object
         {
             public static BufferType Normal { get; } = new BufferType();
-            public static BufferType Spannable { get; } = new BufferType();
             public static BufferType Editable { get; } = new BufferType();
         }
 

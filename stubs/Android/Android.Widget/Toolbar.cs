@@ -13,7 +13,6 @@ namespace Android.Widget
         public virtual IMenu Menu { get; }
         public event EventHandler NavigationOnClick;
         public virtual void SetTitleTextColor(Color color) { }
-        public virtual void SetNavigationIcon(int resId) { }
         public virtual void SetNavigationOnClickListener(View.IOnClickListener listener) { }
     }
 }

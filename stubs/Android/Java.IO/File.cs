@@ -11,11 +11,8 @@ namespace Java.IO
         public virtual File AbsoluteFile { get; }
         public virtual string Name { get; }
         public virtual string Parent { get; }
-        public virtual bool IsDirectory { get; }
-        public virtual bool IsFile { get; }
         public virtual bool Exists() { return false; }
         public virtual bool Delete() { return false; }
-        public virtual bool Mkdir() { return false; }
         public virtual bool Mkdirs() { return false; }
         public virtual bool RenameTo(File dest) { return false; }
         public virtual File[] ListFiles() { return new File[0]; }

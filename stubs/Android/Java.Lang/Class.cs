@@ -4,7 +4,6 @@ namespace Java.Lang
     public sealed partial class Class : Object
     {
         public string Name { get; }
-        public string SimpleName { get; }
         public Java.Lang.Reflect.Field GetDeclaredField(string name) { return null; }
     }
 }

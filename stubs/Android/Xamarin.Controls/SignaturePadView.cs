@@ -9,13 +9,10 @@ namespace Xamarin.Controls
     {
         public SignaturePadView(Context context) : base(context) { }
         public float StrokeWidth { get; set; }
-        public Android.Graphics.Color StrokeColor { get; set; }
         public string CaptionText { get; set; }
         public string SignaturePromptText { get; set; }
         public Android.Views.View SignatureLine { get; }
         public TextView Caption { get; }
-        public TextView SignaturePrompt { get; }
-        public TextView ClearLabel { get; }
         public ImageView BackgroundImageView { get; }
         public PointF[] Points { get; } = new PointF[0];
         public bool IsBlank { get { return Points.Length == 0; } }

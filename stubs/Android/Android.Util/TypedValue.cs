@@ -1,7 +1,0 @@
-// Stand-in for the Android host (Mono.Android): converts dimension units.
-namespace Android.Util
-{
-    public partial class TypedValue : Java.Lang.Object
-    {
-    }
-}
