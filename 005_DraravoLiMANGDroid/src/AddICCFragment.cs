@@ -10,6 +10,7 @@ using Android.Support.Design.Widget;
 using Android.Support.V4.App;
 using Android.Support.V4.Widget;
 using Android.Support.V7.Widget;
+using Android.Text;
 using Android.Text.Method;
 using Android.Util;
 using Android.Views;

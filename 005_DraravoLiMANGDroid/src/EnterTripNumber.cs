@@ -6,6 +6,7 @@ using Android.Graphics;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
+using Android.Runtime;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Draravo.LiMA_NG.Common;
