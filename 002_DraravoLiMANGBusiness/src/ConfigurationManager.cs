@@ -465,7 +465,7 @@ namespace Draravo.LiMA_NG.Business
         /// <returns>The local config.</returns>
         /// <param name="localConfigPath">Local config path.</param>
         /// <param name="isUserLoggedIn"></param>
-        public async Task RegisterLocalConfig(string localConfigPath, bool isUserLoggedIn)
+        public async Task RegisterLocalConfig(string localConfigPath, bool isUserLoggedIn = false)
         {
             if (isUserLoggedIn)
             {
