@@ -22,10 +22,14 @@ namespace LiMANG.StubServer
             return !string.IsNullOrEmpty(a) && !string.IsNullOrEmpty(b) && a.TrimStart('0') == b.TrimStart('0');
         }
 
+        /// <summary>
+        /// Dates go out as yyyy-MM-dd: the app stores delivery dates as sent and reads them back with
+        /// Convert.ToDateTime.
+        /// </summary>
         private static string Date(string date)
         {
             DateTime? value = ServerData.ParseDate(date);
-            return value.HasValue ? value.Value.ToString("yyyyMMdd") : string.Empty;
+            return value.HasValue ? value.Value.ToString("yyyy-MM-dd") : string.Empty;
         }
 
         /// <summary>

@@ -487,7 +487,7 @@ namespace Draravo.LiMA_NG.Business.PrintAndDataCooking
                             // Convert.ToString turns a null batch_number into an empty string, so
                             // rows without a batch take this single-serial path instead of
                             // throwing.
-                            if (!System.Convert.ToString(serial.batch_number).Contains(","))
+                            if (!System.Convert.ToString((object)serial.batch_number).Contains(","))
                             {
                             TripSerial serialModel = new TripSerial();
                             serialModel.Serial = serial.barcode;

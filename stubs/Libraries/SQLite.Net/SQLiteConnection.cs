@@ -16,6 +16,10 @@ namespace SQLite.Net
         public SQLiteConnection(ISQLitePlatform sqlitePlatform, string databasePath, bool storeDateTimeAsTicks = true)
             : base(databasePath, storeDateTimeAsTicks)
         {
+            // Android's SQLite takes a double-quoted word that names no column as a string literal,
+            // as the parts' SQL relies on; the served SQLite must be told to do the same.
+            int enabled;
+            SQLitePCL.raw.sqlite3_db_config(Handle, SQLitePCL.raw.SQLITE_DBCONFIG_DQS_DML, 1, out enabled);
         }
 
         /// <summary>

@@ -46,6 +46,8 @@ namespace LiMANG.Tests.Business
                 Priority = 1,
                 SourceFileName = Path.Combine(configuration, "SequenceNumbers.xml")
             }).GetAwaiter().GetResult();
+            // What the login registers: the languages, the users and the configuration register.
+            ConfigurationManager.Instance.RegisterLocalConfig(configuration, true).GetAwaiter().GetResult();
             ConfigurationManager.Instance.RegisterGlobalConfig().GetAwaiter().GetResult();
 
             ConfigurationManager.Instance.CountryID = "Test";
