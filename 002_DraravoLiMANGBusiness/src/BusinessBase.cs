@@ -158,7 +158,7 @@ namespace Draravo.LiMA_NG.Business
                         trip_id = tripId,
                         delivery_id = deliveryId,
                         material_id = material.id,
-                        quantity = Convert.ToInt32(item.Attribute("Quantity")?.Value ?? "0"),
+                        quantity = (int)Convert.ToDouble(item.Attribute("Quantity")?.Value ?? "0", System.Globalization.CultureInfo.InvariantCulture),
                         position = item.Attribute("Position")?.Value,
                         special_conditions = item.Attribute("SpecialConditions")?.Value
                     });

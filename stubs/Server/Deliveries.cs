@@ -297,6 +297,30 @@ namespace LiMANG.StubServer
                 new XElement("GetDelivery_Response", shipmentElement)));
         }
 
+        /// <summary>
+        /// The load of a trip (GetLoad.asmx/RequestLoad): per material the quantity its deliveries
+        /// plan to supply, as LoadData/Item elements with MaterialNumber and Quantity.
+        /// </summary>
+        public Answer Load(RequestParameters request)
+        {
+            string number = request.Get("tripNumber", "TripNumber") ?? string.Empty;
+            string plant = request.Get("currentplant", "Currentplant", "PlantId") ?? string.Empty;
+            Orders orders = data.Orders();
+            Trip trip = orders.trips.FirstOrDefault(t => SameNumber(t.number, number) && t.plant == plant);
+            if (trip == null)
+            {
+                return Answer.Xml(new XElement("LoadData", new XAttribute("Status", "0004"),
+                    new XAttribute("Message", string.Format("Trip {0} not found at plant {1}", number, plant))));
+            }
+            var supplied = trip.deliveries.Select(n => orders.deliveries.FirstOrDefault(d => d.number == n)).Where(d => d != null)
+                .SelectMany(d => d.items).Where(item => !item.isReturn)
+                .GroupBy(item => item.material);
+            return Answer.Xml(new XElement("LoadData", new XAttribute("Status", "0000"), new XAttribute("TripNumber", trip.number.PadLeft(10, '0')),
+                supplied.Select(g => new XElement("Item",
+                    new XAttribute("MaterialNumber", g.Key),
+                    new XAttribute("Quantity", g.Sum(item => item.quantity).ToString(System.Globalization.CultureInfo.InvariantCulture))))));
+        }
+
         #region cylinders
 
         private Table Cylinders()

@@ -246,6 +246,7 @@ namespace LiMANG.StubServer
                 { "GetDeviceSettings", registers.DeviceSettings },
                 { "Duplicates", deliveries.Duplicates },
                 { "GetDelivery", deliveries.GetDelivery },
+                { "RequestLoad", deliveries.Load },
                 { "ServerResponse", deliveries.OnlineContainerCheck },
                 { "GetCylinderLookup", deliveries.CylinderLookup },
                 { "GetSerialMaterial", deliveries.SerialMaterial },
