@@ -1,8 +1,6 @@
 using Android.App;
 using Android.Bluetooth;
 using Android.OS;
-using Android.Provider;
-using Android.Telephony;
 
 namespace Draravo.LiMA_NG.HardwareAbstraction.Droid
 {

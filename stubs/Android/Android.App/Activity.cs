@@ -25,5 +25,9 @@ namespace Android.App
         protected virtual void OnRestoreInstanceState(Bundle savedInstanceState) { }
         public virtual bool OnCreateOptionsMenu(IMenu menu) { return false; }
         public virtual bool OnOptionsItemSelected(IMenuItem item) { return false; }
+
+        public virtual void SetContentView(View view) { }
+        public virtual void Finish() { }
+        public void RunOnUiThread(Action action) { action(); }
     }
 }

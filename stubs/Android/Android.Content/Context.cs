@@ -15,21 +15,11 @@ namespace Android.Content
             return null;
         }
 
-        public virtual string PackageName { get; set; }
+        public virtual string PackageName { get; }
 
-        // Broadcasts and receivers: the host delivers them (a later issue); here they are kept by
-        // no one.
-        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter)
-        {
-            return null;
-        }
-
-        public virtual void UnregisterReceiver(BroadcastReceiver receiver)
-        {
-        }
-
-        public virtual void SendBroadcast(Intent intent)
-        {
-        }
+        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) { return null; }
+        public virtual void UnregisterReceiver(BroadcastReceiver receiver) { }
+        public virtual void SendBroadcast(Intent intent) { }
+        public virtual void StartActivity(Intent intent) { }
     }
 }

@@ -13,31 +13,12 @@ namespace Android.Content
         // The extras are a real key/value store, as the host keeps them.
         private readonly Bundle extras = new Bundle();
 
-        public string Action { get; set; }
-
-        public Bundle Extras => extras;
-
-        public Intent SetAction(string action)
-        {
-            Action = action;
-            return this;
-        }
-
-        public Intent PutExtra(string name, string value)
-        {
-            extras.PutString(name, value);
-            return this;
-        }
-
-        public Intent PutExtra(string name, Bundle value)
-        {
-            extras.PutBundle(name, value);
-            return this;
-        }
-
-        public string GetStringExtra(string name)
-        {
-            return extras.GetString(name);
-        }
+        public virtual Bundle Extras { get { return extras; } }
+        public virtual string Action { get; set; }
+        public virtual Intent PutExtra(string name, string value) { extras.PutString(name, value); return this; }
+        public virtual Intent PutExtra(string name, Bundle value) { extras.PutBundle(name, value); return this; }
+        public virtual Intent AddFlags(ActivityFlags flags) { return this; }
+        public virtual Intent SetAction(string action) { Action = action; return this; }
+        public virtual string GetStringExtra(string name) { return extras.GetString(name); }
     }
 }

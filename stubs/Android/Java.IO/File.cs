@@ -4,5 +4,6 @@ namespace Java.IO
     public partial class File : Java.Lang.Object
     {
         public File(string pathname) { }
+        public virtual string AbsolutePath { get; }
     }
 }
