@@ -14,23 +14,17 @@ using Android.Graphics;
 using Android.Runtime;
 using Android.Graphics.Drawables;
 using Android.Media;
-using Android.Transitions;
-using Android.Hardware.Camera2;
 using Android.Support.V4.App;
-using Android.Support.V4.Content;
 using Android.Database;
 using Android.Util;
 using Android.Net;
 using Android.Icu.Text;
-using Android.Preferences;
 using Android.Provider;
 using Draravo.LiMA_NG.Model;
 using Draravo.LiMA_NG.HardwareAbstraction;
 using Draravo.LiMA_NG.HardwareAbstraction.Handlers;
 using Draravo.LiMA_NG.Common;
 using static Android.Widget.AdapterView;
-using Android.Media.Session;
-using static Java.Util.Jar.Attributes;
 using Object = Java.Lang.Object;
 
 namespace Draravo.LiMA_NG.Droid

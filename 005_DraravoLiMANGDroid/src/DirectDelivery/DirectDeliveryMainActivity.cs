@@ -24,10 +24,8 @@ using Android.Content.Res;
 using Android.Text.Style;
 using Draravo.LiMA_NG.Controllers.DirectDelivery;
 using Android.Text;
-using Android.InputMethodServices;
 using Android.Net;
 using Android.Provider;
-using Android.Preferences;
 using Draravo.LiMA_NG.Integration;
 using System.Diagnostics;
 

@@ -13,12 +13,76 @@ namespace Android.Content
         // The extras are a real key/value store, as the host keeps them.
         private readonly Bundle extras = new Bundle();
 
-        public virtual Bundle Extras { get { return extras; } }
-        public virtual string Action { get; set; }
-        public virtual Intent PutExtra(string name, string value) { extras.PutString(name, value); return this; }
-        public virtual Intent PutExtra(string name, Bundle value) { extras.PutBundle(name, value); return this; }
-        public virtual Intent AddFlags(ActivityFlags flags) { return this; }
-        public virtual Intent SetAction(string action) { Action = action; return this; }
-        public virtual string GetStringExtra(string name) { return extras.GetString(name); }
+        public string Action { get; set; }
+
+        public Bundle Extras => extras;
+
+        public ActivityFlags Flags { get; private set; }
+
+        public Intent SetAction(string action)
+        {
+            Action = action;
+            return this;
+        }
+
+        public Intent SetFlags(ActivityFlags flags)
+        {
+            Flags = flags;
+            return this;
+        }
+
+        public Intent AddFlags(ActivityFlags flags)
+        {
+            Flags |= flags;
+            return this;
+        }
+
+        public Intent PutExtra(string name, string value)
+        {
+            extras.PutString(name, value);
+            return this;
+        }
+
+        public Intent PutExtra(string name, int value)
+        {
+            extras.PutInt(name, value);
+            return this;
+        }
+
+        public Intent PutExtra(string name, bool value)
+        {
+            extras.PutBoolean(name, value);
+            return this;
+        }
+
+        public Intent PutExtra(string name, Bundle value)
+        {
+            extras.PutBundle(name, value);
+            return this;
+        }
+
+        public Intent PutExtras(Bundle bundle)
+        {
+            foreach (var key in bundle.KeySet)
+            {
+                extras.Put(key, bundle.Get(key));
+            }
+            return this;
+        }
+
+        public string GetStringExtra(string name)
+        {
+            return extras.GetString(name);
+        }
+
+        public int GetIntExtra(string name, int defaultValue)
+        {
+            return extras.GetInt(name, defaultValue);
+        }
+
+        public Bundle GetBundleExtra(string name)
+        {
+            return extras.GetBundle(name);
+        }
     }
 }

@@ -5,6 +5,7 @@ namespace Android.Content
     {
         public IntentFilter(string action) { Action = action; }
 
-        public string Action { get; }
+        public string Action { get; private set; }
+
     }
 }

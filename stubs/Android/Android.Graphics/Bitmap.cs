@@ -105,5 +105,37 @@ namespace Android.Graphics
         {
             stream.Write(new byte[] { (byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value }, 0, 4);
         }
+
+        /// <summary>
+        /// Copies the region of the source; the matrix is not applied (no transformed drawing here).
+        /// </summary>
+        public static Bitmap CreateBitmap(Bitmap source, int x, int y, int width, int height, Matrix m, bool filter)
+        {
+            var bitmap = CreateBitmap(width, height, Config.Argb8888);
+            for (int row = 0; row < height; row++)
+            {
+                for (int column = 0; column < width; column++)
+                {
+                    bitmap.pixels[row * width + column] = source.GetPixel(x + column, y + row);
+                }
+            }
+            return bitmap;
+        }
+
+        /// <summary>
+        /// Scales by taking the nearest source pixel.
+        /// </summary>
+        public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter)
+        {
+            var bitmap = CreateBitmap(dstWidth, dstHeight, Config.Argb8888);
+            for (int row = 0; row < dstHeight; row++)
+            {
+                for (int column = 0; column < dstWidth; column++)
+                {
+                    bitmap.pixels[row * dstWidth + column] = src.GetPixel(column * src.Width / dstWidth, row * src.Height / dstHeight);
+                }
+            }
+            return bitmap;
+        }
     }
 }

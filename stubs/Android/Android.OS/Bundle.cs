@@ -10,14 +10,28 @@ namespace Android.OS
 
         private readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
+        public bool ContainsKey(string key) { return values.ContainsKey(key); }
+        public void Remove(string key) { values.Remove(key); }
+
         public void PutString(string key, string value) { values[key] = value; }
-        public string GetString(string key) { return values.TryGetValue(key, out var value) ? value as string : null; }
+        public void PutInt(string key, int value) { values[key] = value; }
+        public void PutBoolean(string key, bool value) { values[key] = value; }
         public void PutBundle(string key, Bundle value) { values[key] = value; }
-        public Bundle GetBundle(string key) { return values.TryGetValue(key, out var value) ? value as Bundle : null; }
         public void PutStringArray(string key, string[] value) { values[key] = value; }
         public void PutParcelableArray(string key, IParcelable[] value) { values[key] = value; }
         public void PutStringArrayList(string key, IList<string> value) { values[key] = value; }
+
+        public string GetString(string key) { return values.TryGetValue(key, out var value) ? value as string : null; }
+        public string GetString(string key, string defaultValue) { return values.TryGetValue(key, out var value) && value is string text ? text : defaultValue; }
+        public int GetInt(string key) { return GetInt(key, 0); }
+        public int GetInt(string key, int defaultValue) { return values.TryGetValue(key, out var value) && value is int number ? number : defaultValue; }
+        public bool GetBoolean(string key) { return GetBoolean(key, false); }
+        public bool GetBoolean(string key, bool defaultValue) { return values.TryGetValue(key, out var value) && value is bool flag ? flag : defaultValue; }
+        public Bundle GetBundle(string key) { return values.TryGetValue(key, out var value) ? value as Bundle : null; }
         public IList<string> GetStringArrayList(string key) { return values.TryGetValue(key, out var value) ? value as IList<string> : null; }
-        public void Remove(string key) { values.Remove(key); }
+
+        public ICollection<string> KeySet { get { return values.Keys; } }
+        internal object Get(string key) { return values.TryGetValue(key, out var value) ? value : null; }
+        internal void Put(string key, object value) { values[key] = value; }
     }
 }

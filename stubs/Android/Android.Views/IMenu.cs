@@ -3,5 +3,15 @@ namespace Android.Views
 {
     public partial interface IMenu : Android.Runtime.IJavaObject
     {
+        int Size();
+        IMenuItem GetItem(int index);
+        IMenuItem FindItem(int id);
+        IMenuItem Add(int groupId, int itemId, int order, string title);
+
+        void Clear();
+        void RemoveItem(int id);
+
+        IMenuItem Add(Java.Lang.ICharSequence title);
+        IMenuItem Add(int groupId, int itemId, int order, Java.Lang.ICharSequence title);
     }
 }
