@@ -6,13 +6,9 @@ namespace Android.Runtime
     public partial struct JValue
     {
         public JValue(bool value) { }
-        public JValue(sbyte value) { }
-        public JValue(char value) { }
-        public JValue(short value) { }
         public JValue(int value) { }
         public JValue(long value) { }
         public JValue(float value) { }
-        public JValue(double value) { }
         public JValue(IntPtr value) { }
         public JValue(IJavaObject value) { }
     }

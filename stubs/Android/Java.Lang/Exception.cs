@@ -6,7 +6,6 @@ namespace Java.Lang
 {
     public partial class Exception : Throwable
     {
-        public Exception() { }
         protected Exception(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 }

@@ -1,11 +1,10 @@
 // Stand-in for the Android host (Mono.Android): Java.Lang.Object, the base of every bound Java type.
 using System;
 using Android.Runtime;
-using Java.Interop;
 
 namespace Java.Lang
 {
-    public partial class Object : IDisposable, IJavaObject, IJavaPeerable
+    public partial class Object : IDisposable, IJavaObject
     {
         public Object() { }
         public Object(IntPtr handle, JniHandleOwnership transfer) { }
@@ -17,8 +16,6 @@ namespace Java.Lang
         protected virtual IntPtr ThresholdClass { get { return IntPtr.Zero; } }
         protected virtual Type ThresholdType { get { return GetType(); } }
         protected virtual void Dispose(bool disposing) { }
-        public virtual JniPeerMembers JniPeerMembers { get { return null; } }
-        public JniObjectReference PeerReference { get { return new JniObjectReference(Handle); } }
         public static T GetObject<T>(IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject { return null; }
         public static T GetObject<T>(IntPtr jnienv, IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject { return null; }
     }
