@@ -6,6 +6,7 @@ namespace Java.Lang
 {
     public partial class Exception : Throwable
     {
+        public Exception() { }
         protected Exception(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 }

@@ -6,6 +6,7 @@ namespace Java.Lang
 {
     public partial class RuntimeException : Exception
     {
+        public RuntimeException() { }
         protected RuntimeException(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 }

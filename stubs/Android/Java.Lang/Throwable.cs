@@ -6,6 +6,7 @@ namespace Java.Lang
 {
     public partial class Throwable : System.Exception, IJavaObject
     {
+        public Throwable() { }
         protected Throwable(IntPtr javaReference, JniHandleOwnership transfer) { }
         public IntPtr Handle { get; }
         protected void SetHandle(IntPtr value, JniHandleOwnership transfer) { }
