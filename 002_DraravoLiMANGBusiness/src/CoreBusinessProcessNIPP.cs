@@ -299,6 +299,33 @@ namespace Draravo.LiMA_NG.Business
             await new CoreBusinessProcessGenFive().ProcessQuestioneries(formResponse, materialNumber, comment, isReturn);
         }
 
+        /// <summary>
+        /// The barcode of the delivery's unknown cylinder.
+        /// </summary>
+        public string GetUnknownBarcode(int deliveryId)
+        {
+            return new DataAccessNIPP().GetUnknownBarcode(deliveryId);
+        }
+
+        /// <summary>
+        /// Adds the delivery's materials to its ADR products, in the user's language.
+        /// </summary>
+        public void AddMaterialToProductBarcodeForADR(string deliveryNumber, List<string> knownMaterials)
+        {
+            new DataAccessNIPP().AddMaterialToProductBarcodeForADR(deliveryNumber, knownMaterials,
+                ConfigurationManager.Instance.CurrentUser.language.id.ToString(), ConfigurationManager.Instance.ConfiguredBackendType.IsImpress);
+        }
+
+        public void SaveAdrLanguage(string selectedLanguage, object layoutType)
+        {
+            dataAccessManager.SaveAdrLanguage(selectedLanguage, layoutType);
+        }
+
+        public List<PrinterLayout> GetAdrLanguage(string layoutType)
+        {
+            return dataAccessManager.GetAdrLanguage(layoutType);
+        }
+
         private static Encoding Windows1252()
         {
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
