@@ -28,6 +28,32 @@ namespace Draravo.LiMA_NG
             DeleteBatch,
             Save
         }
+
+        /// <summary>
+        /// The vendor batch entry is a view of the single delivery.
+        /// </summary>
+        public enum BatchView
+        {
+            EnterVendorBatch = BatchManagementViews.SingleDelivery
+        }
+
+        public enum BatchEvent
+        {
+            SaveVendorBatchEvent = BatchManagementUserEvents.Save
+        }
+
+        /// <summary>
+        /// Owners of a result: which message the batch view shows.
+        /// </summary>
+        public enum UINotificationMessage
+        {
+            ShowBatchMessage,
+            DontShowBatchMessage,
+            ValidateVendorBatchManagement,
+            BatchNumberMandatory,
+            InvalidBatchNumber,
+            QuantityDifferMessage
+        }
         #endregion
 
         #region Fields

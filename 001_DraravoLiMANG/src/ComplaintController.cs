@@ -1,5 +1,6 @@
 using System;
 using Draravo.LiMA_NG.Common;
+using PFConstants = Draravo.LiMA_NG.Common.ProcessFlowConstants;
 
 namespace Draravo.LiMA_NG
 {

@@ -8,6 +8,7 @@ using Draravo.LiMA_NG.Business.Transaction;
 using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.DataAccess;
 using Draravo.LiMA_NG.Model;
+using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
 
 namespace Draravo.LiMA_NG
 {
@@ -50,6 +51,21 @@ namespace Draravo.LiMA_NG
             Serial,
             Material,
             Inventory,
+            // Modes and owners the audit screens use besides the ones above.
+            Init,
+            MaterialRequest,
+            AddSerial,
+            Reset,
+            Generic,
+            SAP,
+            TNP,
+            AutoPack,
+            // The names the audit screens use for the members above.
+            ICC = Barcode,
+            ICCBarcode = Barcode,
+            ICCSerial = Serial,
+            NICC = Material,
+            Null = Inventory,
         }
 
         public enum UIViewHolder
@@ -62,6 +78,17 @@ namespace Draravo.LiMA_NG
             EnterSerial,
             EnterQuantity,
             ProcessingError,
+            // The names the audit screens use for the members above.
+            V1_GEN5_MANUAL_BARCODE = EnterBarcode,
+            V1_GEN5_ENTER_CYLINDER_AGAIN = ConfirmBarcode,
+            CONFBARCODE = ConfirmBarcode,
+            V1_GEN5_BARCODE_INVALID = MismatchBarcode,
+            MaterialNumber = EnterMaterial,
+            MATERIALNUMBER = EnterMaterial,
+            SerialNumber = EnterSerial,
+            SERIALNUMBER = EnterSerial,
+            Quantity = EnterQuantity,
+            QUANTITY = EnterQuantity,
         }
         #endregion
 
@@ -1798,8 +1825,8 @@ namespace Draravo.LiMA_NG
                             lstNICC.Add(Convert.ToString(objItem.material_id));
                     }
                 }
-                var data = new Tuple<List<InventoryItem>, List<string>, List<string>, string>(lstData, lstICC, lstNICC, customerNumber);
-                return GetControllerResult(LNGControllerResult.ResultCode.Ok, null, data);
+                var inventoryData = new Tuple<List<InventoryItem>, List<string>, List<string>, string>(lstData, lstICC, lstNICC, customerNumber);
+                return GetControllerResult(LNGControllerResult.ResultCode.Ok, null, inventoryData);
             }
             else if ((CustomerBlindAuditUserEvents)what == CustomerBlindAuditUserEvents.CreateItems)
             {

@@ -40,6 +40,42 @@ namespace Draravo.LiMA_NG
 			Home = 0
 		}
 
+		/// <summary>
+		/// The names the home and main menu screens use for the view above: every one of them is
+		/// the home view.
+		/// </summary>
+		public enum InteractionCode
+		{
+			Access = (int)Views.Home,
+			Local = (int)Views.Home,
+			Transactions = (int)Views.Home
+		}
+
+		public enum EventIdentifier
+		{
+			EndShiftMsg = (int)Views.Home
+		}
+
+		/// <summary>
+		/// The names the home and main menu screens use for the events above; the transaction list,
+		/// the sync and the transaction count have no event of their own here.
+		/// </summary>
+		public enum EventCode
+		{
+			Access_GetHomeMenu = (int)Events.OnCreate,
+			Local_PrintAdr = (int)Events.PrintAdr,
+			Local_ADRReport = (int)Events.Print,
+			Local_DeleteAllADR = (int)Events.DeleteAllAdr,
+			Local_TransactionWithType = (int)Events.UploadShiftTransaction + 1,
+			Transaction_Sync,
+			Transaction_GetCount
+		}
+
+		public enum EventType
+		{
+			EndShiftMsg = (int)Events.UploadShiftTransaction
+		}
+
 		public HomeController()
 		{
 			this.coreDeliverProcess = new CoreDeliveryProcess ();
@@ -53,7 +89,7 @@ namespace Draravo.LiMA_NG
 			return LNGControllerBase.instance;
 		}
 
-		public override async Task<LNGControllerResult> ProcessUserEvent(int who, int what, object data)
+		public override async Task<LNGControllerResult> ProcessUserEvent(int who, int what, object data = null)
 		{
 			if (who == (int)Views.Home)
 				return await this.ProcessHome(what, data);

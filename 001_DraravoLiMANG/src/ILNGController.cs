@@ -10,6 +10,16 @@ namespace Draravo.LiMA_NG
     /// </summary>
     public interface ILNGController
     {
+        /// <summary>
+        /// The "who" of the common edit (validate) and save events, as the goods-receipt and
+        /// cryo-batch controllers number them.
+        /// </summary>
+        public enum NGEvents
+        {
+            Edit = 0,
+            Save = 1
+        }
+
         event EventHandler OnProgressUpdate;
 
         event EventHandler OnControllerStartStop;
@@ -49,8 +59,9 @@ namespace Draravo.LiMA_NG
         /// NOTE: This method does only return when processing of the user event 
         /// is complete. Return data may have been processed in the sub windows. 
         /// The data objects fullfill the purpose of parameter passing only
+        /// A screen that has no data for the event leaves data out.
         /// </summary>
-        Task<LNGControllerResult> ProcessUserEvent(int who, int what, object data);
+        Task<LNGControllerResult> ProcessUserEvent(int who, int what, object data = null);
         /// <summary>
         /// Returns the interaction data for the specified object.
         /// </summary>

@@ -19,17 +19,34 @@ namespace Draravo.LiMA_NG
 			IsSingleDelivery = 999
 		}
 
+		/// <summary>
+		/// Context slot in which the direct delivery flow tells its controller that the print
+		/// preview is shown.
+		/// </summary>
+		public const int DDPRINTPREVIEW = 9501;
+
 		protected static ILNGController instance = null;
 		private Dictionary<int, object> contextsStorage;
 		private bool transactionActive;
 
-		public abstract Task<object> GetModel(object key);
+		// Controllers that have no model, no input to validate or no name of their own keep these
+		// defaults: no model, the base's "Unrecognized view type!" and the class name.
+		public virtual Task<object> GetModel(object key)
+		{
+			return Task.FromResult<object>(null);
+		}
 
 		public abstract Task<LNGControllerResult> ProcessUserEvent(int who, int what, object data);
 
-		public abstract LNGControllerResult ValidateUserInput(int who, object what);
+		public virtual LNGControllerResult ValidateUserInput(int who, object what)
+		{
+			return ValidateUserInputDefault(who, what);
+		}
 
-		protected abstract string GetName();
+		protected virtual string GetName()
+		{
+			return GetType().Name;
+		}
 
 		public event EventHandler OnProgressUpdate;
 
@@ -113,7 +130,7 @@ namespace Draravo.LiMA_NG
 			throw new Exception("Unrecognized view type!");
 		}
 
-		protected static LNGControllerResult GetControllerResult(LNGControllerResult.ResultCode resultCode, string owner = null, object data = null)
+		protected static LNGControllerResult GetControllerResult(LNGControllerResult.ResultCode resultCode = LNGControllerResult.ResultCode.Ok, string owner = null, object data = null)
 		{
 			return new LNGControllerResult
 			{

@@ -50,7 +50,11 @@ namespace Draravo.LiMA_NG
             SignaturePad,
             GoodsRecepit,
             StreetFilling,
-            CryoBatch
+            CryoBatch,
+            /// <summary>
+            /// What a screen started without a controller id asks for: the same as Undefined.
+            /// </summary>
+            Default = Undefined
         }
 
         #endregion

@@ -46,6 +46,16 @@ namespace Draravo.LiMA_NG
             Delete,
             GetMaterialMovementPrimaryKey,
             GetInventoryPrimaryKey,
+            // Modes the movement screens send besides the ones above.
+            CONFIRM,
+            // The names the movement screens use for the members above.
+            BARCODE = Barcode,
+            Manual_Button = Barcode,
+            INSERT = Material,
+            INVENTORY = Inventory,
+            RESET = Reset,
+            CREATE = GetMaterialMovementPrimaryKey,
+            TEMPINVENTORY = GetInventoryPrimaryKey,
         }
 
         public MaterialMovementController()

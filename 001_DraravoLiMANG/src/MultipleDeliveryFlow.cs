@@ -2,7 +2,7 @@ using Android.OS;
 using Android.Runtime;
 using Android.Widget;
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.Common.CommonBase;
+using static Draravo.LiMA_NG.Common.CommonBase;
 using Draravo.LiMA_NG.Droid.Common;
 using Draravo.LiMA_NG.HardwareAbstraction;
 using System;

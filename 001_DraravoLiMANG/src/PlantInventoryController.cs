@@ -18,6 +18,7 @@ using Draravo.LiMA_NG.Model;
 using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.Integration;
 using Draravo.LiMA_NG.Business.Transaction;
+using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
 
 ///--------------------------------------------------------------------
 /// <summary>

@@ -1,6 +1,7 @@
 using Android.OS;
 using Draravo.LiMA_NG.Business;
 using Draravo.LiMA_NG.Common;
+using static Draravo.LiMA_NG.Common.ProcessFlowConstants;
 using Serilog;
 using System;
 using System.Security.Principal;

@@ -19,6 +19,15 @@ namespace Draravo.LiMA_NG
     public class PrintController : ControllerBase
     {
         /// <summary>
+        /// What a printer layout is selected for.
+        /// </summary>
+        public enum TransactionType
+        {
+            Printing,
+            Preview
+        }
+
+        /// <summary>
         /// Wraps printer manager failures and the "not configured" case, so callers catch one
         /// exception type.
         /// </summary>

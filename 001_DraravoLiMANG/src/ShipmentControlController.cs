@@ -10,14 +10,12 @@ using Draravo.LiMA_NG.Business.Inventory;
 using Draravo.LiMA_NG.Business.Transaction;
 using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.DataAccess;
-using Draravo.LiMA_NG.DataAccess.Base;
 using Draravo.LiMA_NG.HardwareAbstraction;
 using Draravo.LiMA_NG.Model;
 using static Draravo.LiMA_NG.Business.Transaction.TransactionManager;
 using static Draravo.LiMA_NG.Common.ProcessFlowConstants;
-using static Draravo.LiMA_NG.HardwareAbstraction.LNGSystem;
 using static Draravo.LiMA_NG.Common.CommonBase;
-using Draravo.LiMA_NG.HardwareAbstraction.Base;
+using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
 
 namespace Draravo.LiMA_NG
 {

@@ -14,6 +14,7 @@ using static Draravo.LiMA_NG.Common.CommonBase;
 using static Draravo.LiMA_NG.Common.ProcessFlowConstants;
 using System.Diagnostics;
 using Draravo.LiMA_NG.Business.DataObjects;
+using DeliveryType = Draravo.LiMA_NG.Common.CommonBase.DeliveryType;
 
 namespace Draravo.LiMA_NG
 {

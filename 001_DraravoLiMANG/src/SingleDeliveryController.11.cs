@@ -446,7 +446,7 @@ namespace Draravo.LiMA_NG
                         // The cylinder master data is updated before the resolver runs.
                         containers = UpdateCylinderMaster(containers);
 
-                        SerialMaterialResolver serialMaterialResolver = new ResolveSerialMaterialManager(ConfigurationManager.Instance.ConfiguredBackendType).SerialMaterialResolver;
+                        ISerialMaterialResolver serialMaterialResolver = new ResolveSerialMaterialManager(ConfigurationManager.Instance.ConfiguredBackendType).SerialMaterialResolver;
 
                         var result = await serialMaterialResolver.ResolveGetSerialMaterialCallAsync(cylinderLookupResponse, getSerialDelivery);
 

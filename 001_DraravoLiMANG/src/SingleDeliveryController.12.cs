@@ -8,15 +8,11 @@ namespace Draravo.LiMA_NG
     using System.Threading.Tasks;
 
     using Draravo.LiMA_NG.Business;
-    using Draravo.LiMA_NG.Business.Common;
     using Draravo.LiMA_NG.Business.DataObjects;
     using Draravo.LiMA_NG.Business.Others;
     using Draravo.LiMA_NG.Business.Process;
-    using Draravo.LiMA_NG.Business.ServerManager;
-    using Draravo.LiMA_NG.Business.ServerRequestResponse;
     using Draravo.LiMA_NG.Common;
     using Draravo.LiMA_NG.DataAccess;
-    using Draravo.LiMA_NG.Integration.WSGenFiveFIV.NCC;
     using Draravo.LiMA_NG.Model;
 
     using Material = Draravo.LiMA_NG.Model.Material;

@@ -10,11 +10,9 @@ using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.DataAccess;
 using Draravo.LiMA_NG.Business;
 using Draravo.LiMA_NG.Model;
-using Draravo.LiMA_NG.Business.Serializer;
 using Draravo.LiMA_NG.Business.Transaction;
 using static System.FormattableString;
 using Serilog.Context;
-using Draravo.LiMA_NG.Business.Enums;
 
 namespace Draravo.LiMA_NG
 {

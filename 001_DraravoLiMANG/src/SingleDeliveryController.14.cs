@@ -7,6 +7,7 @@ using Draravo.LiMA_NG.Business.DataObjects;
 using Draravo.LiMA_NG.Integration;
 using Draravo.LiMA_NG.Common;
 using System.Threading.Tasks;
+using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
 
 
 namespace Draravo.LiMA_NG
@@ -426,7 +427,20 @@ namespace Draravo.LiMA_NG
             BreakPalletForBlockAndRecall,
             FillDataForBarcode,
             TriggerGetSerialCall,
-            UpDateActualItem
+            UpDateActualItem,
+            // Modes the processing screen passes by name besides the ones above.
+            Material,
+            Barcode,
+            Batch,
+            Quantity,
+            ActualQuantity,
+            ActualItems,
+            CheckQuantity,
+            AccuracyCheck,
+            ValidateDecimal,
+            ValidateSubmit,
+            SubmitMode,
+            Finalize
         }
 
         public enum DeliveryUIVIewHolder
@@ -434,7 +448,10 @@ namespace Draravo.LiMA_NG
             Barcode,
             ConfirmBarcode,
             MismatchBarcode,
-            MaterialNumber
+            MaterialNumber,
+            // The names the add barcode dialog uses for the members above.
+            BarcodeMismatch = MismatchBarcode,
+            Prod = MaterialNumber
         }
     }
 }

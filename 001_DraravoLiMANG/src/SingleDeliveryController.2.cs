@@ -12,6 +12,7 @@ using System.Threading.Tasks;
 using Material = Draravo.LiMA_NG.Model.Material;
 using System.Net.NetworkInformation;
 using Draravo.LiMA_NG.Business.Others;
+using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
 
 namespace Draravo.LiMA_NG
 {
@@ -628,7 +629,7 @@ namespace Draravo.LiMA_NG
                         }
                         try
                         {
-                            TripDownloadResultPack response = await ServerManagerFactory.Instance.Manager.DownloadTrip( TripRequestType.SingleDelivery, delNumber);
+                            TripDownloadResultPack response = await ServerManagerFactory.Instance.Manager.DownloadTrip( TripRequestType.SingleDelivery, delNumber, false, false);
                             if (response.Result != TripDownloadResultPack.TripDownloadResult.Ok)
                             {
                                 NGLog.Logger("DownloadSingleDelivery", "E:\\DevOps\\LiMABuild\\8\\s\\Draravo.LiMA_NG\\Draravo.LiMA_NG\\Controllers\\SingleDeliveryController.cs", 740).Error("Delivery download failed with result " + response.Result.ToString());

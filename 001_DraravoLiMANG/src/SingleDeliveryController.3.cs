@@ -240,7 +240,7 @@ namespace Draravo.LiMA_NG
         private async Task<LNGControllerResult> PrintADRReport(string deliveryNum)
         {          
             PrintController ctrl = new PrintController();
-            ADRReportPrintModel printModel = process.GetADRPrintModel(string.Empty, deliveryNum);
+            ADRReportPrintModel printModel = process.GetADRPrintModel(string.Empty, deliveryNum, false);
             // A null layout is treated as the ADR report language not being configured.
             ParsedLayout layout = PrintController.PrintDataCooking("ADRReportNG", new Dictionary<string, object>(1) { { "dataobject", printModel } });
             if (layout != null)

@@ -4,13 +4,11 @@ namespace Draravo.LiMA_NG
 
   using Draravo.LiMA_NG.Business;
   using Draravo.LiMA_NG.Business.DataObjects;
-  using Draravo.LiMA_NG.Business.Integration;
   using Draravo.LiMA_NG.Business.Process;
   using Draravo.LiMA_NG.Common;
   using Draravo.LiMA_NG.DataAccess;
   using Draravo.LiMA_NG.HardwareAbstraction;
   using Draravo.LiMA_NG.Integration;
-  using Draravo.LiMA_NG.Integration.Product;
   using Draravo.LiMA_NG.Model;
 
   using System;
@@ -21,6 +19,7 @@ namespace Draravo.LiMA_NG
   using System.Threading.Tasks;
 
   using Android.Graphics;
+  using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
 
   #endregion
 

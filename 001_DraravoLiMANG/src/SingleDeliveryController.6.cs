@@ -4,13 +4,11 @@ using Draravo.LiMA_NG.Business;
 using Draravo.LiMA_NG.Business.Process;
 using Draravo.LiMA_NG.Model;
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.Common.Utilities;
 using System.Linq;
 using System.Text;
-using Draravo.LiMA_NG.Common.Resources;
 using Draravo.LiMA_NG.Business.DataObjects;
-using Draravo.LiMA_NG.Business.DataObjects.Common;
 using System.Threading.Tasks;
+using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
 
 namespace Draravo.LiMA_NG
 {

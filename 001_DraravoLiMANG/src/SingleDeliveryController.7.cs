@@ -5,7 +5,6 @@ using Draravo.LiMA_NG.Business;
 using Draravo.LiMA_NG.Model;
 using Draravo.LiMA_NG.Business.Process;
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.Business.Masterdata;
 using System.Globalization;
 using Draravo.LiMA_NG.DataAccess;
 

@@ -3,15 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using Draravo.LiMA_NG.Business;
 using Draravo.LiMA_NG.Business.DataObjects;
-using Draravo.LiMA_NG.Business.HAAdapters;
 using Draravo.LiMA_NG.Business.Process;
 using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.DataAccess;
 using Draravo.LiMA_NG.HardwareAbstraction;
-using Draravo.LiMA_NG.HardwareAbstraction.Util;
 using Draravo.LiMA_NG.Integration;
 using Draravo.LiMA_NG.Model;
 using System.Threading.Tasks;
+using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
 
 namespace Draravo.LiMA_NG
 {

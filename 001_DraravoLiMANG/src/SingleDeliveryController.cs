@@ -4,33 +4,202 @@ using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
-using Draravo.LiMA_NG.Business.AppLogger;
-using Draravo.LiMA_NG.Business.Instrumentation;
-using Draravo.LiMA_NG.Business.Master;
 using Draravo.LiMA_NG.Business.Process;
-using Draravo.LiMA_NG.Business.Utils;
 using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.Controllers;
 using Draravo.LiMA_NG.DataAccess;
 using Draravo.LiMA_NG.Model;
-using Draravo.LiMA_NG.Controllers.Configuration;
-using Draravo.LiMA_NG.Controllers.Configuration.ProcessStepConfig.Parameters;
-using Draravo.LiMA_NG.Controllers.Localization;
 using Draravo.LiMA_NG.HardwareAbstraction;
-using Draravo.LiMA_NG.HardwareAbstraction.FileHandling;
-using Draravo.LiMA_NG.HardwareAbstraction.Localization;
-using Draravo.LiMA_NG.Integration.SAP;
-using Draravo.LiMA_NG.IntegrationLayer;
-using Draravo.LiMA_NG.NewBackendIntegration;
-using Draravo.LiMA_NG.Serial;
-using Draravo.LiMA_NG.Utilities.Exceptions;
-using Draravo.LiMA_NG.Utilities.Licensing;
-using Draravo.LiMA_NG.Utilities.Security;
 
 namespace Draravo.LiMA_NG
 {
     public partial class SingleDeliveryController : LNGControllerBase
     {
+        /// <summary>
+        /// Keys of the data the single delivery screens and this controller exchange, and the codes
+        /// of the delivery tables they compare with (packaging types of pallets, material type).
+        /// </summary>
+        public static class SingleDeliveryConstants
+        {
+            public const string DeliveryId = "DeliveryId";
+            public const string CurrentItems = "CurrentItems";
+            public const string PurchaseOrder = "PurchaseOrder";
+            public const string ActualItems = "ActualItems";
+            public const string DeliveryData = "DeliveryData";
+            public const string SelectedHU = "SelectedHU";
+            public const string IsScanned = "IsScanned";
+            public const string PalletBarType = "ZPAL";
+            public const string PalletWoodType = "ZNIC";
+            public const string PalletID = "PalletID";
+            public const string Expiry = "Expiry";
+            public const string RecallandExpiry = "RecallandExpiry";
+            public const string ExpiredCylinderMaintainenceDate = "ExpiredCylinderMaintainenceDate";
+            public const string MaterialType_n = "n";
+            public const string RecallItem = "RecallItem";
+            public const string ExpiryItem = "ExpiryItem";
+            public const string CylinderDateExpiryItem = "CylinderDateExpiryItem";
+            public const string PalletBundleType = "ZBUN";
+            public const string SupplyQuantity = "SupplyQuantity";
+            public const string HasUnplannedItems = "HasUnplannedItems";
+            public const string FullEmptyKey = "FullEmptyKey";
+            public const string IsBroken = "IsBroken";
+            public const string AssignedToDiffDelivery = "AssignedToDiffDelivery";
+            public const string SpecialInstruction = "SpecialInstruction";
+            public const string CheckQuantity = "CheckQuantity";
+            public const string PalletBarcode = "PalletBarcode";
+            public const string CylinderBarcode = "CylinderBarcode";
+        }
+
+        /// <summary>
+        /// Sub-steps of the single delivery processing screen ("what"), numbered in their order.
+        /// </summary>
+        public static class InputType
+        {
+            public const int CYLINDER_SCAN = 1;
+            public const int CANCEL = 2;
+            public const int ITEM_SELECT = 3;
+            public const int DELETESAVEDITEMS = 4;
+            public const int FINALIZE_TAP = 5;
+            public const int RFID = 6;
+            public const int MANUALINPUT = 7;
+            public const int SINGLEDELIVERY_DELETE = 8;
+            public const int SINGLE_DELETE = 9;
+            public const int CYLINDER_DELETE = 10;
+            public const int CYLINDERBARCODE_BATCHMGT = 11;
+            public const int PALLET_BREAK = 12;
+            public const int PALLET_DELETE = 13;
+            public const int CYLINDERINFO_DATACHECK = 14;
+            public const int BATCH_RESULT = 15;
+            public const int FINALIZE_TAB = 16;
+            public const int CYLINDERINFO_START = 17;
+            public const int GET_SERIALCALL_MANUAL = 18;
+            public const int PROCESSING_DELIVERY = 19;
+            public const int ONLINECONTAINERCHECK = 20;
+            public const int MAINSCAN_EVENT = 21;
+            public const int LOAD_BARCODE = 22;
+            public const int CLEARSAVEDITEM = 23;
+            public const int TRIP_DELIVERY = 24;
+            public const int CONTINUE_SINGLE_DELIVERY = 25;
+            public const int PRINT_PREVIEW = 26;
+            public const int FINALIZE_SINGLEDELIVERY = 27;
+            public const int ADR_BUTTON = 28;
+            public const int ADR_CONFIRMATION = 29;
+            public const int NO_ADR_CONFIRMATION = 30;
+            public const int ADR_DELETE = 31;
+            public const int ADR_PRINT = 32;
+            public const int SINGLE_DELIVERY = 33;
+            public const int DELIVERYITEMPLANNED = 34;
+            public const int STARTSCAN = 35;
+            public const int UPDATE_ACTUAL_ITEM_DATA = 36;
+        }
+
+        /// <summary>
+        /// Single delivery views ("who") that load or prepare their data.
+        /// </summary>
+        public enum ControllerInteraction
+        {
+            SingleDeliveryPreProcessing = 100,
+            LoadCustomerPreview,
+            LoadDeliveryDetails,
+            SingleDeliveryProcessingPrepare,
+            LoadDIFOTSummarys,
+            SelectDelivery,
+            SelectSingleDeliveryProcessing,
+            SingleDeliveryProcessing,
+            MultipleDeliveryDueList,
+            ValidateAddNewMaterial,
+            ValidateIccAddItems,
+            CheckDIFOTListEmpty,
+            BatchManagement,
+            UpdateMaterialDetails,
+            NICCMaterialControl
+        }
+
+        /// <summary>
+        /// Single delivery views ("who") that process what the driver did.
+        /// </summary>
+        public enum Interaction
+        {
+            DownloadDelivery = 150,
+            ProcessCustomerPreview,
+            ProcessDeliveryFreeze,
+            SingleDeliveryProcessing,
+            MultipleDeliveryDueList,
+            ProcessDIFOTSummary,
+            ProcessSelectMaterial
+        }
+
+        /// <summary>
+        /// What the next flow step does, kept in the context under ProcessFlowConstants.nextStepAction.
+        /// </summary>
+        public enum FlowActionType
+        {
+            PROCESSING
+        }
+
+        /// <summary>
+        /// Which step comes next, kept in the context under ProcessFlowConstants.nextStepType.
+        /// </summary>
+        public enum StepType
+        {
+            ADR_DG,
+            TRIP_DELIVERY
+        }
+
+        /// <summary>
+        /// Context slots (SetContext/GetContext) of the single delivery flow.
+        /// </summary>
+        public static class ControllerContext
+        {
+            public const int ParentController = 9201;
+            public const int NextControllerName = 9202;
+        }
+
+        /// <summary>
+        /// Context slots (SetContext/GetContext) the processing screen keeps between its visits.
+        /// </summary>
+        public static class ApplicationContextKeys
+        {
+            public const int IsManuallyAddedMaterial = 9211;
+            public const int ExpandedMaterialGroup = 9212;
+        }
+
+        /// <summary>
+        /// What the select material view asks for ("what"); the same codes as the trip delivery's.
+        /// </summary>
+        public enum KEY_CODE_PLONRO
+        {
+            WRITE_MATERIAL_NUMBER_BY_ID = 66,
+            WRITE_MATERIAL_DESCRIPTION_BY_ID = 67
+        }
+
+        /// <summary>
+        /// The batch management view this controller asks for the single delivery.
+        /// </summary>
+        public static class ProcessType
+        {
+            public const int SD = (int)BatchManagementController.BatchManagementViews.SingleDelivery;
+        }
+
+        /// <summary>
+        /// A manually entered barcode on a NIPP backend: the same checks as the manual barcode
+        /// fragment, whose barcode check takes the NIPP path there.
+        /// </summary>
+        private Task<LNGControllerResult> ValidateManualBarcodeFragmentForNIPP(Dictionary<string, object> valuesToValidate)
+        {
+            return Task.Run(() => ValidateManualBarcodeFragment(valuesToValidate));
+        }
+
+        /// <summary>
+        /// Batch management events under the names this controller uses.
+        /// </summary>
+        public enum BatchManagementUserEvent
+        {
+            Validate = BatchManagementController.BatchManagementUserEvents.ValidateBatch,
+            Clear = BatchManagementController.BatchManagementUserEvents.DeleteBatch,
+            Update = BatchManagementController.BatchManagementUserEvents.Save
+        }
+
         #region Class Variables and Constructors
 
         protected Business.Process.SingleDeliveryProcess process;

@@ -8,7 +8,7 @@ using Draravo.LiMA_NG.Business;
 using Draravo.LiMA_NG.Business.DataObjects;
 using Draravo.LiMA_NG.Model;
 using Draravo.LiMA_NG.Business.Transaction;
-using Draravo.LiMA_NG.Common.Extensions;
+using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
 
 namespace Draravo.LiMA_NG
 {
@@ -37,7 +37,9 @@ namespace Draravo.LiMA_NG
             SetDeliveryNumber,
             UpdateQuantity,
             PrinterConfiguration,
-            SelectPrintLayout
+            SelectPrintLayout,
+            // Events the street filling screens send besides the ones above.
+            EnteredInvalidDeliveryNumber
         }
 
         public enum Views
@@ -45,6 +47,17 @@ namespace Draravo.LiMA_NG
             DeliveryNumberCapture,
             Processing,
             AddManuallyFragment
+        }
+
+        /// <summary>
+        /// The street filling screens ("who"): the street filling screen addresses the controller by
+        /// its process.
+        /// </summary>
+        public enum Anchor
+        {
+            StreetFillingCtrl = ProcessFlowConstants.processType.StreetFilling,
+            MaintenanceCtrl,
+            StandardMaterialCtrl_Speedy
         }
 
         public enum Owner
@@ -55,7 +68,13 @@ namespace Draravo.LiMA_NG
             OkPopUp,
             PrintConfirm,
             PrinterLayout,
-            AcceptUnknownMaterial
+            AcceptUnknownMaterial,
+            // Owners the street filling screens test for besides the ones above.
+            ValidationSuccess,
+            Validation,
+            AddItemConfirmation,
+            AddSFListItem,
+            AddManualStreetFilling
         }
 
         public StreetFillingController()

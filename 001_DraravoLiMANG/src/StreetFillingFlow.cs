@@ -1,7 +1,7 @@
 using Android.OS;
 using System;
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.HardwareAbstraction.Printer;
+using static Draravo.LiMA_NG.Common.ProcessFlowConstants;
 using Serilog;
 
 namespace Draravo.LiMA_NG

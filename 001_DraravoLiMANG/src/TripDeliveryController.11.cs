@@ -6,19 +6,15 @@ namespace Draravo.LiMA_NG
     using System.Text;
     using System.Threading.Tasks;
     using Draravo.LiMA_NG.Business;
-    using Draravo.LiMA_NG.Business.CameraCode;
     using Draravo.LiMA_NG.Business.DataObjects;
-    using Draravo.LiMA_NG.Business.Dispatcher;
     using Draravo.LiMA_NG.Business.Process;
     using Draravo.LiMA_NG.Business.Others;
-    using Draravo.LiMA_NG.Business.Tasks;
-    using Draravo.LiMA_NG.Business.TripFilters;
-    using Draravo.LiMA_NG.Business.Utility;
     using Draravo.LiMA_NG.Common;
     using Draravo.LiMA_NG.DataAccess;
     using Draravo.LiMA_NG.HardwareAbstraction;
-    using LiMA_NG.HardwareAbstraction.Tasks;
     using Draravo.LiMA_NG.Model;
+    using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
+    using Memo = Draravo.LiMA_NG.Model.Memo;
 
 #if __ANDROID__
 		using Android.Runtime;
@@ -199,7 +195,7 @@ namespace Draravo.LiMA_NG
                                                           .Instance
                                                           .Manager
                                                           .DownloadTrip(TripRequestType.TripRequestByDeliveryNumber,
-                                                                                       TripDeliveryInfo.Instance.DeliveryNumber);
+                                                                                       TripDeliveryInfo.Instance.DeliveryNumber, false, false);
 
                 if (resultPack.Result != Business.Others.TripDownloadResultPack.TripDownloadResult.Ok)
                 {

@@ -3,18 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Draravo.LiMA_NG.Business.DataObjects;
-using Draravo.LiMA_NG.ClientServices;
 using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.DataAccess;
-using Draravo.LiMA_NG.ClientServices.Integration;
 using Draravo.LiMA_NG.Business;
 using Draravo.LiMA_NG.Business.Process;
 using Draravo.LiMA_NG.Model;
-using Draravo.LiMA_NG.Business.Data.Models;
-using Draravo.LiMA_NG.Business.Printing;
-using Draravo.LiMA_NG.Business.Devices;
-using Draravo.LiMA_NG.Business.Printing.Models;
-using Draravo.LiMA_NG.Business.AuditLogger;
 
 namespace Draravo.LiMA_NG
 {
@@ -342,7 +335,7 @@ namespace Draravo.LiMA_NG
                                 objDto.IccActualTotalCount -= 1F;
                                 // A removed delivery item goes back onto the load with a count of
                                 // -1, while a removed return item uses +1 below.
-                                UpdateLoadItem(prodItem.material_number, -1, 0);
+                                dataAccessManager.UpdateLoadItem(prodItem.material_number, -1, 0);
                             }
                         }
                     }
@@ -390,7 +383,7 @@ namespace Draravo.LiMA_NG
                                 objDto = UpdateTempBarcodeCount(objDto, item.Split(',')[0]);
                                 objDto.ActualReturnQuantity -= 1F;
                                 objDto.IccReturnActualTotalCount -= 1F;
-                                UpdateLoadItem(prodItem.material_number, 1, 0);
+                                dataAccessManager.UpdateLoadItem(prodItem.material_number, 1, 0);
                             }
                         }
                     }
@@ -424,7 +417,7 @@ namespace Draravo.LiMA_NG
                 this.dataAccessManager.UpdateCanceledDeliveryStatus(0, "U", objDto.TripDelivery.delivery_number);
                 objDto.TripDelivery.delivery_status = "U";
             }
-            return this.GetControllerResult(LNGControllerResult.ResultCode.Ok, string.Empty, objDto);
+            return GetControllerResult(LNGControllerResult.ResultCode.Ok, string.Empty, objDto);
         }
         LNGControllerResult ProcessHUBeforeDelete(object data)
         {

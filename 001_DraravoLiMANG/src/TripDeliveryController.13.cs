@@ -4,31 +4,18 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using Draravo.LiMA_NG.Business;
-using Draravo.LiMA_NG.Business.PlannedDeliveryMatching;
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.Business.Orders;
-using Draravo.LiMA_NG.Business.DeliveryMasterProcessing;
 using Draravo.LiMA_NG.Business.Delivery;
-using Draravo.LiMA_NG.Business.ResourceHandlers;
 using Draravo.LiMA_NG.Business.DataObjects;
-using Draravo.LiMA_NG.Business.Exceptions;
-using Draravo.LiMA_NG.Business.Exchange;
-using Draravo.LiMA_NG.Business.Masterdata;
-using Draravo.LiMA_NG.Business.SAPDataAccess;
-using Draravo.LiMA_NG.Integration.JSONAdapter;
-using Draravo.LiMA_NG.Business.Sap;
 using Draravo.LiMA_NG.HardwareAbstraction;
-using Draravo.LiMA_NG.HardwareAbstraction.Printing.Zebra;
 using Draravo.LiMA_NG.DataAccess;
 using Draravo.LiMA_NG.Model;
-using Draravo.LiMA_NG.Business.Reports;
-using Draravo.LiMA_NG.Business.BasicFunctions;
 using System.Xml.Linq;
 using System.Xml.XPath;
 using System.Globalization;
-using Draravo.LiMA_NG.Business.DeliveryCreate;
 using Draravo.LiMA_NG.Database;
 using Serilog;
+using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
 
 namespace Draravo.LiMA_NG
 {
@@ -60,14 +47,14 @@ namespace Draravo.LiMA_NG
                         deliveryData = AddICCBarcodeToDelivery(deliveryData);
                         // Returns update or insert the truck load line so that returned stock is
                         // counted on the truck.
-                        int loadCount = CheckMaterialExistsInLoadItem(materialNumber.ToUpper());
+                        int loadCount = dataAccessManager.CheckMaterialExistsInLoadItem(materialNumber.ToUpper());
                         if (loadCount > 0)
                         {
                             UpdateLoadItem(materialNumber, 1, 1, false);
                         }                        
                         else
                         {
-                            InsertLoadItemOnReturn(materialNumber, 1);
+                            dataAccessManager.InsertLoadItemOnReturn(materialNumber, 1);
                         }
                         return LNGControllerBase.GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, string.Empty, deliveryData);
                     }
@@ -280,14 +267,14 @@ namespace Draravo.LiMA_NG
                         // On return, an existing load line for the material is increased, or a new
                         // return line is inserted. The material number is upper-cased for the
                         // lookup only.
-                        int loadCount = CheckMaterialExistsInLoadItem(objData.SelectedIccMaterial.ToUpper());
+                        int loadCount = dataAccessManager.CheckMaterialExistsInLoadItem(objData.SelectedIccMaterial.ToUpper());
                         if (loadCount > 0)
                         {
                             UpdateLoadItem(objData.SelectedIccMaterial, 1, 1, false);
                         }
                         else
                         {
-                            InsertLoadItemOnReturn(objData.SelectedIccMaterial, 1);
+                            dataAccessManager.InsertLoadItemOnReturn(objData.SelectedIccMaterial, 1);
                         }
                         return LNGControllerBase.GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, string.Empty, objData);
 
@@ -353,14 +340,14 @@ namespace Draravo.LiMA_NG
                 if (objData.IsReturn)
                 {
                     objData = AddICCBarcodeToDelivery(objData);
-                    int loadCount = CheckMaterialExistsInLoadItem(objData.SelectedIccMaterial.ToUpper());
+                    int loadCount = dataAccessManager.CheckMaterialExistsInLoadItem(objData.SelectedIccMaterial.ToUpper());
                     if (loadCount > 0)
                     {
                         UpdateLoadItem(objData.SelectedIccMaterial, 1, 1, false);
                     }
                     else
                     {
-                        InsertLoadItemOnReturn(objData.SelectedIccMaterial, 1);
+                        dataAccessManager.InsertLoadItemOnReturn(objData.SelectedIccMaterial, 1);
                     }
                     return LNGControllerBase.GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, string.Empty, objData);
 

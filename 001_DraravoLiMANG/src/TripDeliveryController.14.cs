@@ -520,7 +520,7 @@ namespace Draravo.LiMA_NG
                     {
                         // The load item is checked before the barcode is recorded. It is then
                         // either incremented or inserted as a new return load item.
-                        int existingLoadItemCount = CheckMaterialExistsInLoadItem(objData.SelectedIccMaterial.ToUpper());
+                        int existingLoadItemCount = dataAccessManager.CheckMaterialExistsInLoadItem(objData.SelectedIccMaterial.ToUpper());
                         objData = AddICCBarcodeToDelivery(objData);
                         if ((existingLoadItemCount > 0))
                         {
@@ -528,7 +528,7 @@ namespace Draravo.LiMA_NG
                         }
                         else
                         {
-                            InsertLoadItemOnReturn(objData.SelectedIccMaterial, 1f);
+                            dataAccessManager.InsertLoadItemOnReturn(objData.SelectedIccMaterial, 1f);
                         }
 
                         return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, string.Empty, objData);

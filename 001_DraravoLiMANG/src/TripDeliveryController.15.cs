@@ -7,21 +7,12 @@ namespace Draravo.LiMA_NG
     using Android.Net;
     using Common;
     using Draravo.LiMA_NG.Business;
-    using Draravo.LiMA_NG.Business.Contracts;
     using Draravo.LiMA_NG.Business.DataObjects;
-    using Draravo.LiMA_NG.Business.DataPopulation;
     using Draravo.LiMA_NG.Business.Delivery;
-    using Draravo.LiMA_NG.Business.Entity;
-    using Draravo.LiMA_NG.Business.Impress;
-    using Draravo.LiMA_NG.Business.ObjectManager;
     using Draravo.LiMA_NG.Business.ParagonEventHandler;
-    using Draravo.LiMA_NG.Business.Print;
     using Draravo.LiMA_NG.Business.Process;
-    using Draravo.LiMA_NG.Business.Util;
-    using Draravo.LiMA_NG.Business.Util.HardwareInterface.Baader210;
     using Draravo.LiMA_NG.DataAccess;
     using Draravo.LiMA_NG.Model;
-    using Draravo.LiMA_NG.Resources;
     using System;
     using System.Collections.Generic;
     using System.Data;
@@ -29,6 +20,7 @@ namespace Draravo.LiMA_NG
     using System.IO;
     using System.Linq;
     using System.Threading.Tasks;
+    using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
 
     #endregion Imports
 

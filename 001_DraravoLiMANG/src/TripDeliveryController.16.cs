@@ -2,6 +2,7 @@ using Draravo.LiMA_NG.Business;
 using Draravo.LiMA_NG.Business.DataObjects;
 using Draravo.LiMA_NG.Business.Process;
 using Draravo.LiMA_NG.Common;
+using static Draravo.LiMA_NG.LNGControllerResult;
 using Draravo.LiMA_NG.DataAccess;
 using Draravo.LiMA_NG.Model;
 using System;
@@ -10,6 +11,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using static Draravo.LiMA_NG.Common.CommonBase;
+using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
 
 namespace Draravo.LiMA_NG
 {

@@ -14,6 +14,7 @@ namespace Draravo.LiMA_NG
     using static Draravo.LiMA_NG.Common.ProcessFlowConstants;
     using Bitmap = Android.Graphics.Bitmap;
     using PointF = System.Drawing.PointF;
+    using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
 
     /// <summary>
     /// Controller class for Trip delivery

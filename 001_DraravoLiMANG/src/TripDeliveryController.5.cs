@@ -17,15 +17,14 @@ using Draravo.LiMA_NG.Business.Delivery;
 using Draravo.LiMA_NG.Business.Others;
 using Draravo.LiMA_NG.Business.ParagonEventHandler;
 using Draravo.LiMA_NG.Business.Transaction;
-using Draravo.LiMA_NG.Business.VIP;
 using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.DataAccess;
 using Draravo.LiMA_NG.Integration;
 using Draravo.LiMA_NG.Model;
-using Draravo.LiMA_NG.DataAccess.QueryConstants;
 using Delivery = Draravo.LiMA_NG.Model.Delivery;
 
 using Serilog;
+using Trip = Draravo.LiMA_NG.Model.Trip;
 
 
 
@@ -121,7 +120,7 @@ namespace Draravo.LiMA_NG
                 if (ConfigurationManager.Instance.checkByKeyInSection("LiMATrip", "AskForOdometer", "Yes"))
                 {
                     NGLog.Logger("FinalizeTrip").Information("Finalising Trip " + Convert.ToString(paramData["TripNumber"]));
-                    return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, actionResult: ProcessFlowConstants.actionResultCode.ASKODOMETER);
+                    return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, data: ProcessFlowConstants.actionResultCode.ASKODOMETER);
                 }
                 // For RSP trips a shortage transaction is generated and uploaded on its own,
                 // without synchronizing, before the rest of the trip is finalized.
@@ -129,11 +128,11 @@ namespace Draravo.LiMA_NG
                 {
                     ITransaction transaction = await TransactionManager.Instance.GenerateTransaction(TransactionManager.TransactionType.TripShortageAtPR, dataAccessManager.GetTripDetails(TripDeliveryInfo.Instance.TripId));
                     TransactionsUploadResult result = await ServerManagerFactory.Instance.Manager.UploadTransaction(transaction);
-                    await ServerManagerFactory.Instance.Manager.ProcessTransactionUploadResult(result, isSyncronize: false);
+                    await ServerManagerFactory.Instance.Manager.ProcessTransactionUploadResult(result, deleteTrip: false);
                 }
                 if (ConfigurationManager.Instance.GetKeyAsBoolOrDefault(string.Join(@"\", "LiMATrip", "CaptureShiftDateTime"), false))
                 {
-                    return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, actionResult: ProcessFlowConstants.actionResultCode.ASKCALLCENTER);
+                    return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, data: ProcessFlowConstants.actionResultCode.ASKCALLCENTER);
                 }
                 List<ItemModel> deliveryItems = paramData["DeliveryItem"] as List<ItemModel>;
                 NGLog.Logger("FinalizeTrip").Information("Begin Finalising Trip " + Convert.ToString(paramData["TripNumber"]));
@@ -255,7 +254,7 @@ namespace Draravo.LiMA_NG
                     // On a partial upload the result is processed without synchronizing, and the
                     // trip is not deleted. The flags below send the driver back to trip selection
                     // with the delivered rows taken off the screen.
-                    await ServerManagerFactory.Instance.Manager.ProcessTransactionUploadResult(result, isSyncronize: false);
+                    await ServerManagerFactory.Instance.Manager.ProcessTransactionUploadResult(result, deleteTrip: false);
                     TripDeliveryInfo.Instance.IsFromTripSelection = true;
                     TripDeliveryInfo.Instance.RemoveDeliveriesFromUI = true;
                     if (isFromOdometer)
@@ -279,7 +278,7 @@ namespace Draravo.LiMA_NG
 
                 // This point is reached only after a complete upload. Synchronizing comes before
                 // DeleteTrip so the upload result is processed while the trip rows still exist.
-                await ServerManagerFactory.Instance.Manager.ProcessTransactionUploadResult(result, isSyncronize: true);
+                await ServerManagerFactory.Instance.Manager.ProcessTransactionUploadResult(result, deleteTrip: true);
                 dataAccessManager.DeleteTrip();
                 Business.DataObjects.Product.DeleteUnknownProducts();
                 Business.DataObjects.Product.Reset();
@@ -313,7 +312,7 @@ namespace Draravo.LiMA_NG
             // and cylinder master data are also removed before returning to trip selection.
             if (triplist != null && triplist.Count > 0)
             {
-                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, TripOwner.Finish.ToString(), actionResult: ProcessFlowConstants.actionResultCode.STAYONSAMEVIEW); // stay on same page, when there are more trips 
+                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, TripOwner.Finish.ToString(), data: ProcessFlowConstants.actionResultCode.STAYONSAMEVIEW); // stay on same page, when there are more trips 
             }
             else
             
@@ -321,7 +320,7 @@ namespace Draravo.LiMA_NG
                 try {
                     dataAccessManager.DeleteCompleteADRInfo();
                     dataAccessManager.DeleteCylinderMasterData();
-                    return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, TripOwner.Finish.ToString(), actionResult: ProcessFlowConstants.actionResultCode.MOVETOTRIPSELECTIONSCREEN); // last trip - transfer to main screen
+                    return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, TripOwner.Finish.ToString(), data: ProcessFlowConstants.actionResultCode.MOVETOTRIPSELECTIONSCREEN); // last trip - transfer to main screen
                 }
                 catch (Exception ex) {
                     throw ex;
@@ -372,7 +371,7 @@ namespace Draravo.LiMA_NG
                             }
                         }
 
-                        await ServerManagerFactory.Instance.Manager.ProcessTransactionUploadResult(deliveryUploadResult, isSyncronize: false);
+                        await ServerManagerFactory.Instance.Manager.ProcessTransactionUploadResult(deliveryUploadResult, deleteTrip: false);
 
                         #endregion
 

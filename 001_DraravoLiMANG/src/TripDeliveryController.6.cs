@@ -9,6 +9,7 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
+using Memo = Draravo.LiMA_NG.Model.Memo;
 
 namespace Draravo.LiMA_NG
 {

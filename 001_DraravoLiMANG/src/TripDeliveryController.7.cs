@@ -9,17 +9,11 @@ using Draravo.LiMA_NG.Business.Process;
 using Draravo.LiMA_NG.DataAccess;
 using Draravo.LiMA_NG.Integration;
 using Draravo.LiMA_NG.Business;
-using Draravo.LiMA_NG.Encryption;
 using Serilog;
 using Draravo.LiMA_NG.Business.Transaction;
 using Draravo.LiMA_NG.Business.Others;
-using Draravo.LiMA_NG.DataAccess.Interface;
 using Draravo.LiMA_NG.Business.ParagonEventHandler;
-using Draravo.LiMA_NG.DataAccess.Factory;
 using ConfigurationManager = Draravo.LiMA_NG.Business.ConfigurationManager;
-using Draravo.LiMA_NG.HardwareAbstraction.PrintAbstraction;
-using Draravo.LiMA_NG.Common.MobeelLog;
-using static Draravo.LiMA_NG.Common.ZebraConstants;
 
 namespace Draravo.LiMA_NG
 {

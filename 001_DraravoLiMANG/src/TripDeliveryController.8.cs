@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
+using Memo = Draravo.LiMA_NG.Model.Memo;
 
 namespace Draravo.LiMA_NG
 {

@@ -10,16 +10,8 @@ using Draravo.LiMA_NG.Business.Transaction;
 using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.DataAccess;
 using Draravo.LiMA_NG.Integration;
-using Draravo.LiMA_NG.Integration.Models;
 using Draravo.LiMA_NG.HardwareAbstraction;
-using Draravo.LiMA_NG.Integration.Network;
-using Draravo.LiMA_NG.Integration.Network.Messages;
 using Draravo.LiMA_NG.Model;
-using Draravo.LiMA_NG.Resources;
-using Draravo.LiMA_NG.Unity;
-using TransactionPack = Draravo.LiMA_NG.Model.TransactionPack;
-using Draravo.LiMA_NG.Business.Process.Model;
-using Draravo.LiMA_NG.Business.TripStepManager;
 using Serilog;
 
 namespace Draravo.LiMA_NG
@@ -598,7 +590,7 @@ namespace Draravo.LiMA_NG
 			}
 			else if (who == (int)Common.Constants.Name.BatchManagement)
 			{
-				return ProcessBatchManagement(what as Dictionary<string, object>);
+				return ProcessBatchManagement(what as Dictionary<string, object>).Result;
 			}
             else if (who == (int)Common.Constants.Name.NICCMaterialDelivery)
             {

@@ -11,14 +11,213 @@ using Draravo.LiMA_NG.Business.Delivery;
 using Draravo.LiMA_NG.Integration;
 using System.Linq;
 using Draravo.LiMA_NG.DataAccess;
-using static Draravo.LiMA_NG.Business.HomecareHelper;
 using Draravo.LiMA_NG.ControllerHelper;
 using PCL = Draravo.LiMA_NG.Common.ProcessFlowConstants;
+using Trip = Draravo.LiMA_NG.Business.Delivery.Trip;
 
 namespace Draravo.LiMA_NG
 {
     public partial class TripDeliveryController : LNGControllerBase
     {
+        /// <summary>
+        /// Owners of a controller result: which part of a trip screen the result is for.
+        /// </summary>
+        public enum TripOwner
+        {
+            Sync,
+            AuxillaryMenu,
+            ProcessDeliveryWithoutScan,
+            ScheduleTrip,
+            Finish,
+            Upload,
+            CheckConnectivity,
+            CryoBatchNumberRequired,
+            CryoBatchConfirmation,
+            EndOdometer,
+            NumericOdometer,
+            TripNumber,
+            Trip,
+            TripDelivery,
+            CommonView,
+            FinalizeDeliveryComplete,
+            SaveDelivery,
+            UploadDelivery,
+            Menu,
+            Restore,
+            CancelDelivery,
+            CancelShipment,
+            TripOwnerVehicle,
+            ServiceContinueTrip,
+            ServiceRetainTrip,
+            SHIFT,
+            TRIP_DELIVERY
+        }
+
+        /// <summary>
+        /// Views of the trip screens a result is for, by name.
+        /// </summary>
+        public enum TripUIViewHolder
+        {
+            barcode,
+            confirmBarcode,
+            materialNumber,
+            Submit,
+            Print,
+            Preview,
+            plantId,
+            plantName,
+            plantAddress,
+            postalCode,
+            customerNumber,
+            customerName,
+            customerAddress,
+            customerPostalCode,
+            cus_custNumber,
+            cus_custName,
+            cus_custAddress,
+            cus_custPostal,
+            w_CentreIDView,
+            w_CentreNameView,
+            w_CentreAddressView,
+            w_CentrePostalView,
+            AddMaterial,
+            SupplyQty,
+            ReturnQty,
+            BarCodeEntry,
+            BarCodeConEntry,
+            materialEntry,
+            ConfigureSignedFormView,
+            SingleDeliverySignScreen
+        }
+
+        /// <summary>
+        /// Trip views ("who") that ask for interaction data.
+        /// </summary>
+        public enum TripUI
+        {
+            TripListView = 100,
+            CheckOutView
+        }
+
+        /// <summary>
+        /// Further trip views ("who") that ask for interaction data.
+        /// </summary>
+        public enum UIView
+        {
+            DriverSignaturePageView = 120,
+            TripMemoListView,
+            DataCardView,
+            PlantView,
+            CustomerHoldingInventoryView
+        }
+
+        /// <summary>
+        /// What a trip delivery processing view asks for ("what").
+        /// </summary>
+        public enum TripDeliveryProccessUI
+        {
+            OptionsMenu = 140,
+            ScanBarCodeInputView,
+            ReasonCodeView,
+            QuestionConfigView,
+            ListViewData,
+            GetBatchOutValidData
+        }
+
+        /// <summary>
+        /// What the data card view asks for ("what").
+        /// </summary>
+        public enum DataCardUI
+        {
+            LoadPatientData = 160
+        }
+
+        /// <summary>
+        /// Stock delivery data card views.
+        /// </summary>
+        public enum StockDataCardUI
+        {
+            StockDataCardView = 170,
+            StockDeliveryOptionsView
+        }
+
+        /// <summary>
+        /// Events of the trip delivery forms, by name as the form data keys.
+        /// </summary>
+        public enum TripEvents
+        {
+            Submit,
+            Save
+        }
+
+        /// <summary>
+        /// Context slots that tell the screens which state they are in.
+        /// </summary>
+        public enum GUIState
+        {
+            AdrReport = 180
+        }
+
+        /// <summary>
+        /// Notifications a trip delivery processing view sends ("what").
+        /// </summary>
+        public enum NotificationType
+        {
+            ProcessActionADRPrinting = 190
+        }
+
+        /// <summary>
+        /// What the trip screens ask for ("what") besides their submit.
+        /// </summary>
+        public enum Request
+        {
+            OK = 200,
+            ValidationForOdometerReading,
+            RequestConnectivity,
+            PrintADRReport,
+            DownloadTrip,
+            ProcessMemoTChkADR,
+            PrintADRFromEnterTrip
+        }
+
+        /// <summary>
+        /// Events of a trip view.
+        /// </summary>
+        public static class ViewEvent
+        {
+            /// <summary>
+            /// What the user did on the view ("what").
+            /// </summary>
+            public enum ActionEvents
+            {
+                Submit,
+                Print,
+                PrintPreview,
+                ConfigurePrinter,
+                shouSPlashScreen,
+                ConfigFormDeliveryTypeSelected,
+                Start,
+                ReturnValues,
+                AmendLoadAddCylinder,
+                MaterialValidate,
+                MaterialNumberChange,
+                ToolBarNavigation,
+                Refresh,
+                NavigateBack,
+                ChangeSelectedItem,
+                DeleteAmendLoadItem,
+                AddUnknownMaterialToAmendLoad
+            }
+        }
+
+        /// <summary>
+        /// Batch views of the batch management controller that the trip delivery asks.
+        /// </summary>
+        public enum BatchControlUI
+        {
+            BatchManagementView = BatchManagementController.BatchManagementViews.TripDelivery
+        }
+
         public static bool IsImpress
         {
             get

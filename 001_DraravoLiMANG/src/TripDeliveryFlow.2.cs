@@ -2,7 +2,6 @@ using System;
 using Android.App;
 using Android.Content;
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.Common.Configuration;
 using Draravo.LiMA_NG.DataAccess;
 using Draravo.LiMA_NG.HardwareAbstraction;
 using Draravo.LiMA_NG.Droid;
@@ -11,8 +10,6 @@ using Draravo.LiMA_NG.Model;
 using Activity = Android.App.Activity;
 using Draravo.LiMA_NG.Business;
 using Draravo.LiMA_NG.Database;
-using Draravo.LiMA_NG.Droid.Scan;
-using Box = Draravo.LiMA_NG.Common.DataObjects.Box;
 
 namespace Draravo.LiMA_NG
 {

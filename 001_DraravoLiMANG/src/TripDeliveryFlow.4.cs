@@ -1,6 +1,7 @@
 using System;
 using Android.OS;
 using Draravo.LiMA_NG.Common;
+using PFConstants = Draravo.LiMA_NG.Common.ProcessFlowConstants;
 using Draravo.LiMA_NG.HardwareAbstraction;
 using Draravo.LiMA_NG.Flows;
 

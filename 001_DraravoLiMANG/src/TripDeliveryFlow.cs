@@ -3,6 +3,7 @@ using System;
 using System.Security.Principal;
 using Draravo.LiMA_NG.Business;
 using Draravo.LiMA_NG.Common;
+using static Draravo.LiMA_NG.Common.ProcessFlowConstants;
 using Serilog;
 
 namespace Draravo.LiMA_NG

@@ -35,7 +35,7 @@ namespace Draravo.LiMA_NG
         /// <param name="isFromInventory"></param>
         /// <param name="isFromDirectDelivery"></param>
         /// <returns></returns>
-        public string ValidateBarcode(string barcode, bool isTempTagAllowed, bool isScanned, bool isFromInventory = false, bool isFromDirectDelivery = false)
+        public string ValidateBarcode(string barcode, bool isTempTagAllowed, bool isScanned = true, bool isFromInventory = false, bool isFromDirectDelivery = false)
         {
             // Impress is checked first, so if both flags are set the Impress path wins.
             if (ConfigurationController.ConfiguredBackendType.IsImpress)

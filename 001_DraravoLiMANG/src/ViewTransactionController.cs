@@ -307,7 +307,7 @@ namespace Draravo.LiMA_NG
                                 this.dataAccessManager.DeleteMaterialMovement(viewTransactionModel.Id);
                                 break;
                             case "SingleDelivery":
-                                this.dataAccessManager.DeleteUploadedDeliveries(viewTransactionModel.Id, deviceSingleDelivery: true);
+                                this.dataAccessManager.DeleteUploadedDeliveries(viewTransactionModel.Id, true);
                                 // The transaction type searched for a single delivery depends on
                                 // the backend. NIPP uses "2122", as direct deliveries do, and
                                 // other backends use "2123".

@@ -21,7 +21,7 @@ namespace Draravo.LiMA_NG.Business
     /// configurable gases, UN descriptions and cylinder batches come through the backend session of
     /// the Communicator; shipments and deliveries come as GetDelivery_Response holding a Shipment.
     /// </summary>
-    public class CoreBusinessProcessNIPP : BusinessBase, IBusinessBase
+    public partial class CoreBusinessProcessNIPP : BusinessBase, IBusinessBase
     {
         public CoreBusinessProcessNIPP()
             : base()

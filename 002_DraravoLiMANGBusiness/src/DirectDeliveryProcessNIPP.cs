@@ -7,7 +7,7 @@ namespace Draravo.LiMA_NG.Business
     /// <summary>
     /// Direct delivery steps of the NIPP backends.
     /// </summary>
-    public class DirectDeliveryProcessNIPP : BusinessBase
+    public partial class DirectDeliveryProcessNIPP : BusinessBase
     {
         /// <summary>
         /// The receipt print model of a delivery, as the single delivery process builds it.

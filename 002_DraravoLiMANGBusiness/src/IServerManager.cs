@@ -94,13 +94,21 @@ namespace Draravo.LiMA_NG.Business
     public enum ShipmentRequestType
     {
         Shipment,
-        Delivery
+        Delivery,
+        MultipleDelivery,
+        // the names other callers use for the members above
+        SingleDelivery = Delivery
     }
 
     public enum TripRequestType
     {
         TripByDate,
         TripByNumber,
-        SingleDelivery
+        SingleDelivery,
+        MANUALDOWNLOAD,
+        // the names other callers use for the members above
+        ByDate = TripByDate,
+        SpecificTrip = TripByNumber,
+        TripRequestByDeliveryNumber = SingleDelivery
     }
 }

@@ -13,7 +13,9 @@ namespace Draravo.LiMA_NG.Business
             InvalidCredentials,
             InvalidPlant,
             InternalServerError,
-            RequestFailed
+            RequestFailed,
+            // the names other callers use for the members above
+            HttpRequestFailed = RequestFailed
         }
 
         public UserValidationException(FailureReason r, string message) : base(message)

@@ -795,7 +795,10 @@ namespace Draravo.LiMA_NG.Common
 		{
 			ICC = 0,
 			NICC = 1,
-			HG = 2
+			HG = 2,
+			NonICCSerial = 3,
+			// the names the screens use for the members above
+			NonICC = NICC
 		}
 
 		/// <summary>
@@ -814,7 +817,12 @@ namespace Draravo.LiMA_NG.Common
 			Valid = 0,
 			InValid = 1,
 			InValidICC = 2,
-			InValidNICC = 3
+			InValidNICC = 3,
+			SaveOrApprove,
+			// the names other callers use for the members above
+			Success = Valid,
+			Ok = Valid,
+			Failure = InValid
 		}
 
 		/// <summary>
@@ -824,6 +832,7 @@ namespace Draravo.LiMA_NG.Common
 		{
 			DEHD = 0,
 			DEDC,
+			Prescription
 		}
 
 		/// <summary>
@@ -843,7 +852,10 @@ namespace Draravo.LiMA_NG.Common
 		{
 			OK = 1,
 			Error = 2,
-			FinishedWithResult = 3
+			FinishedWithResult = 3,
+			// the names the screens use for the members above
+			Successful = OK,
+			Failed = Error
 		}
 
 		/// <summary>
@@ -866,7 +878,11 @@ namespace Draravo.LiMA_NG.Common
 			DirectDeliverySTO,
 			MultipleDelivery,
 			SignPadDelivery,
-			StreetFillingDelivery
+			StreetFillingDelivery,
+			DeliveryTypeWarehouse,
+			// the names other callers use for the members above
+			DeliveryTypeCustomer = CustomerDelivery,
+			DeliveryTypePlant = PlantDelivery
 		}
 
 		/// <summary>
@@ -877,7 +893,11 @@ namespace Draravo.LiMA_NG.Common
 			SafetySheet = 1,
 			CellarAudit,
 			ClosedAccount, 
-			LifelineAudit
+			LifelineAudit,
+			Plant,
+			// the names other callers use for the members above
+			LifeLine = LifelineAudit,
+			UK_LIFELINE = LifelineAudit
         }
 
 
@@ -890,6 +910,8 @@ namespace Draravo.LiMA_NG.Common
 			SingleDelivery,
 			DirectDelivery,
 			MaterialMovement,
+			InboundDelivery,
+			OutboundDelivery
         }
 
         /// <summary>
@@ -899,7 +921,12 @@ namespace Draravo.LiMA_NG.Common
 		{
 			DeliveryDownloadRequest,
 			MenuRequest,
-			ShipmentDownloadRequest
+			ShipmentDownloadRequest,
+			CustomerDueList,
+			// the names the main menu uses for the members above
+			Dod = DeliveryDownloadRequest,
+			MultipleDeliveryByOrder = DeliveryDownloadRequest,
+			MultipleDeliveryByShipment = ShipmentDownloadRequest
 			}
 
 
@@ -907,10 +934,44 @@ namespace Draravo.LiMA_NG.Common
 		/// <summary>
 		/// Determine weather whether to play the success sound or failure sound
 		/// </summary>
+		/// <summary>
+		/// The answer to a question a screen asked for its controller, sent back as the user event
+		/// with the question's owner: the controllers take 3 for yes and 4 for no.
+		/// </summary>
+		public enum UserEvent
+		{
+			DialogYesSelected = 3,
+			DialogNoSelected = 4
+		}
+
 		public enum Sound
 		{
 			SUCCESS = 0,
 			FAILURE,
+			SkippingScanToast,
+			Sound2,
+			// the names other callers use for the members above
+			BAD = FAILURE,
+			Error = FAILURE,
+			Failure = FAILURE,
+			Beep = SUCCESS,
+			// the names the screens use for the members above
+			Bad = FAILURE,
+			ERROR = FAILURE,
+			error = FAILURE,
+			e_Error = FAILURE,
+			ERROR_SOUND = FAILURE,
+			ErrorBeep = FAILURE,
+			FalseBeep = FAILURE,
+			NoAccess = FAILURE,
+			OddSound = FAILURE,
+			PopUpDialog = FAILURE,
+			alert = FAILURE,
+			negative = FAILURE,
+			warning = FAILURE,
+			Acknowledge = SUCCESS,
+			Beep_0 = SUCCESS,
+			Rumble = SUCCESS
 		}
 
 		/// <summary>

@@ -840,13 +840,14 @@ namespace Draravo.LiMA_NG.Common
         /// </summary>
         public enum DirectDeliveryViews
         {
-            EnterRefNum,
-            EnterQuantity,
-            Main,
-            Main_EnterNonICCFragment,
-            Main_FinalizeFragment,
-            Main_EnterICCFragment,
-            ViewDeliveries
+            EnterRefNumView,
+            EnterQuantityView,
+            MainView,
+            EnterNonICCView,
+            FinalizeView,
+            EnterICCView,
+            ViewDeliveriesView,
+            ViewEntryPoint
         }
 
         /// <summary>
@@ -879,9 +880,9 @@ namespace Draravo.LiMA_NG.Common
         /// </summary>
         public enum DirectDeliveryEvents
         {
-            OK,
+            Ok,
             Cancel,
-            BarcodeScan,
+            BarcodeScanned,
             AnswerYes,
             AnswerNo,
             SelectPrintLayout,
@@ -894,15 +895,15 @@ namespace Draravo.LiMA_NG.Common
             NICCBatchCancelled,
             NICCEntered,
             NICCCancelled,
-            TabSupplyClicked,
-            TabReturnClicked,
-            TabFinalizeClicked,
+            TabSupply,
+            TabReturn,
+            TabFinalize,
             PrintPreview,
             PrinterConfiguration,
             CancelDelivery,
             ComplaintButtonClick,
             ToggleFullEmpty,
-            DeleteSelectedItems,
+            DeleteSelected,
             ListAdapterMaterialDescriptionClick,
             ListItemEditableStateChange,
             ListAdapterBatchClick,
@@ -913,12 +914,40 @@ namespace Draravo.LiMA_NG.Common
             ItemClick,
             EditMode,
             DeleteItems,
-            OnComplaintReasonCodeItemClick,
+            ComplaintReasonCodeItemClick,
             AddTempTagMaterial,
             QuanityCheck,
             OnCheck,
             FullEmptyCheck,
-            NICCQuantityCheck
+            NICCQuantityCheck,
+            BackButtonPressed,
+            BackSearchDeliveriesPressed,
+            BarcodeScannedHandled,
+            ListItemClick,
+            ChangeStatusSelected,
+            ListItemLongClick,
+            PrintCommand,
+            BackButonInPreview,
+            NextCommand,
+            CancelCommand,
+            EnterReasonCode,
+            EmptyIndicator,
+            SetReasonCode,
+            ICCBarcodeShowMessagesChanged,
+            NonICCBarcodeShowMessagesChanged,
+            UpdateSelectedItems,
+            SetSerial,
+            RadioButtonNonICCSelected,
+            HandleICC,
+            EnterQuantityScreenExited,
+            ICCBarcodeScanned,
+            BackButtonOnEnterNonIcc,
+            BackButtonOnEnteringICC,
+            EnterManualSerialCancelClick,
+            OnShowToast,
+            SetTempTagMaterial,
+            OnSupplyReturnQuantityChange,
+            CheckQuantityWhenEditingQuantity
         }
 
         /// <summary>
@@ -966,5 +995,213 @@ namespace Draravo.LiMA_NG.Common
             public const string MessageCode6 = "M6";
             public const string MessageCode7 = "M7";
         }
+            #region Keys, values and codes the controllers use
+
+        /// <summary>
+        /// Separator of a section and its key in a configuration path ("DeliverCylinder\\DeliveryNbrSize").
+        /// </summary>
+        public const string HierarchySeparator = "\\";
+        public const string CfgDeliverCylinderSection = "DeliverCylinder";
+        public const string CfgEnterCylinderSection = "EnterCylinder";
+        public const string KeyConfigLimaTrip = "LiMATrip";
+        public const string CfgValueYes = ConfigValue.Yes;
+        public const string CfgValueNo = ConfigValue.No;
+        public const string CfgValueNever = ConfigValue.Never;
+        public const string CfgValueQuestion = ConfigValue.Question;
+        public const string KeyValueYes = ConfigValue.Yes;
+        public const string AcceptScannedUnknownProdKey = KeyCode.AcceptScannedUnknownProd;
+        public const string AllowMultipleScansKey = KeyCode.AllowMultipleDeliver;
+        public const string AllowUnknownProdCodesKey = KeyCode.AllowUnknownProdCodes;
+        public const string CfgAllowChgAfterReceiptKey = KeyCode.AllowChgAfterReceipt;
+        public const string CfgAskForBatchNbrKey = KeyCode.AskForBatchNbr;
+        public const string CfgDefaultDeliveryNbrType = KeyCode.DefaultDeliverNbr;
+        public const string CfgDeliveryNbrFixedKey = KeyCode.DeliveryNbrFixed;
+        public const string CfgDeliveryNbrSizeKey = KeyCode.DeliveryNbrSize;
+        public const string CfgDeliveryNbrTypeKey = KeyCode.DeliveryNbrType;
+        public const string CfgFullEmptyKey = KeyCode.FullEmptyKey;
+        public const string CfgGetSerialMaterialKey = KeyCode.GetSerialMaterialKey;
+        public const string CfgPrintAfterKey = KeyCode.PrintAfter;
+        public const string CfgProdCodeFixedKey = KeyCode.ProdCodeFixed;
+        public const string CfgTempTagDirectDeliveryRanges = KeyCode.TempTagDirectDeliveryRanges;
+        public const string CfgUseTempTagDirectDelivery = KeyCode.UseTempTagDirectDelivery;
+        public const string CfgValidSerialCharKey = KeyCode.ValidSerialChar;
+        public const string SerialNbrValidationKey = KeyCode.SerialNbrValidation;
+        public const string KeyAskForOdometer = KeyCode.AskForOdometer;
+        public const string KeyConfigAskforOdometerTwice = KeyCode.AskforOdometerTwice;
+        public const string KeyConfigCaptureShiftDateTime = KeyCode.CaptureShiftDateTime;
+        public const string Barcode = KeyCode.Barcode;
+        public const string ConfirmBarcode = KeyCode.ConfirmBarcode;
+        public const string DataModel = KeyCode.DataModel;
+        public const string DeliveryModel = KeyCode.DeliveryModel;
+        public const string FormData = KeyCode.FormData;
+        public const string ICCItemsToDelete = KeyCode.ICCItemsToDelete;
+        public const string NICCItemsToDelete = KeyCode.NICCItemsToDelete;
+        public const string IsAllBarcodeResolved = "IsAllBarcodeResolved";
+        public const string IsConfirmFlag = KeyCode.IsConfirmFlag;
+        public const string IsICC = KeyCode.IsICC;
+        public const string IsReturn = KeyCode.IsReturn;
+        public const string IsScanned = KeyCode.IsScanned;
+        public const string IsSingleDelivery = KeyCode.IsSingleDelivery;
+        public const string MaterialDescription = KeyCode.MaterialDescription;
+        public const string MaterialNumber = KeyCode.MaterialNumber;
+        public const string MaterialType = KeyCode.MaterialType;
+        public const string Mode = KeyCode.Mode;
+        public const string Quantity = KeyCode.Quantity;
+        public const string RenderedText = KeyCode.RenderedText;
+        public const string DifotCallTime = "DifotCallTime";
+        public const string DifotItems = KeyCode.DifotItems;
+        public const string INTENT_CAPTURE_SHIFT_DATETIME = "INTENT_CAPTURE_SHIFT_DATETIME";
+        public const string IsModeActualItems = "ActualItems";
+        public const string IsModeActualQuantity = "ActualQuantity";
+        public const string IsModeDelivery = "Delivery";
+        public const string IsModeMaterial = "Material";
+        public const string IsModeOnSubmit = "OnSubmit";
+        public const string IsModePurchaseOrder = "PurchaseOrder";
+        public const string IsModeQuantity = "Quantity";
+        public const string IsModeUnknownBarcode = "UnknownBarcode";
+        public const string ModeBarcode = "Barcode";
+        public const string ModeBatch = "BatchManagement";
+        public const string ModeClearBatchInformation = "ClearBatchInformation";
+        public const string ModeConfirmItems = "ConfirmItems";
+        public const string ModeCreateOrUpdateActualItem = "CreateOrUpdateActualItem";
+        public const string ModeCreateOrUpdateActualItemForImpress = "CreateOrUpdateActualItemForImpress";
+        public const string ModeCreateOrUpdateDeliveryProcessingData = "CreateOrUpdateDeliveryProcessingData";
+        public const string ModeGetMaterialType = "GetMaterialType";
+        public const string ValidateUIInputOnSubmit = "ValidateUIInputOnSubmit";
+        public const string AddTempTagMaterial = "AddTempTagMaterial";
+        public const string DeleteBarcodes = "DeleteBarcodes";
+        public const string BarcodeDoesNotMatch = "BarcodeDoesNotMatch";
+        public const string FailureInSerialMaterial = "FailureInSerialMaterial";
+        public const string Material = "Material";
+        public const string ValidateItem = "ValidateItem";
+        public const string ValidateMaterial = "ValidateMaterial";
+        public const string MostUsed = "MostUsed";
+        public const string Valid = "Valid";
+        public const string InvalidCharacter = "InvalidCharacter";
+        public const string AlphaNumericRegEx = "^[a-zA-Z0-9]*$";
+        public const string DeliveryStatusStr_Delivered = "D";
+        public const string DeliveryStatusStr_Canceled = "C";
+        public const string DeliveryStatusStr_Undelivered = "U";
+        public const string MaterialTypeIcc = "ICC";
+        public const string MaterialTypeNonIcc = "NICC";
+        public const string NICC = "NICC";
+        public const string HG = "HG";
+        public const string n = "n";
+        public const string i = "i";
+        public const string h = "h";
+        public const string ProdCodeForUnknownMaterial = "UNKNOWN";
+        public const string DeliveryItemActual = "DeliveryItemActual";
+        public const string TblNameDeliveryItemActual = "DeliveryItemActual";
+        public const string TblNameResource = "Resource";
+        public const string XmlKeyResourceTypeImage = "Image";
+        public const string XmlKeyResourceTypeReceiptImage = "ReceiptImage";
+        public const string ResDirectDeliveryReceiptLayout = "DirectDeliveryReceiptNG";
+
+        /// <summary>
+        /// Context slots (SetContext/GetContext) and views of the direct delivery screens; a block of
+        /// their own above the views' enum values.
+        /// </summary>
+        public const int DriverSubmitSelected = 9101;
+        public const int FragmentVisibility = 9102;
+        public const int PreviousActiveScreenTab = 9103;
+        public const int SwitchViews = 9104;
+        public const int contextKeyFish = 9105;
+        public const int contextKeyStopReached = 9106;
+
+        public enum ApprovalStatus
+        {
+            Approved,
+            Rejected,
+            Pending
+        }
+
+        public enum DeliveryStatus
+        {
+            D,
+            C,
+            U
+        }
+
+        public enum DeliveryTypes
+        {
+            SignatureDelivery = 20
+        }
+
+        public enum EntryPoint
+        {
+            Icc,
+            NonIcc
+        }
+
+        public enum IsEmptyValue
+        {
+            No,
+            Yes
+        }
+
+        public enum IsManualValue
+        {
+            No,
+            Yes
+        }
+
+        public enum IsScannedValue
+        {
+            Manual,
+            Scanned
+        }
+
+        public enum MaterialTypeIsReturnValue
+        {
+            No,
+            Yes
+        }
+
+        public enum SignatureCapturedStatusIndicatorValue
+        {
+            No,
+            Yes
+        }
+
+        public enum Name
+        {
+            AddDelivery = 300,
+            CustomerDeliveryUpdate,
+            StockDeliveryUpdate,
+            SelectDate,
+            PONumber,
+            AddICCItem,
+            AddConcentrator,
+            AddMaterial,
+            AddMaterialForIcc,
+            UpdateBarcodedMaterial,
+            SelectMaterial,
+            Memos,
+            ReplyMemo,
+            Finalize,
+            DeliveryProcessing,
+            DifotSummery,
+            BatchManagement,
+            NICCMaterialDelivery
+        }
+
+        public enum actionResultCode
+        {
+            PrintADR = 400,
+            PrintTripDelivery,
+            UploadTripDeliveries,
+            CheckTripForADR,
+            PrintTripADR,
+            DeleteADRofTrip,
+            UpdateDelivery,
+            SelectedDelivery,
+            GetCustomerAddress,
+            OpenFB,
+            CancelTripDelivery,
+            DeleteTripDelivery,
+            UploadCompleted
+        }
+
+        #endregion
     }
 }

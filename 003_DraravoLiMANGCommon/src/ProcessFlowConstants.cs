@@ -55,7 +55,11 @@ namespace Draravo.LiMA_NG.Common
             /// questionnaireForm 7990, so the enum cannot be read as a sorted sequence.
             /// </summary>
             customerHoldings = 7981,
-          }
+            // The names the main flow uses for the codes above.
+            kTripDeliveryFlowDelObjScan = tripDeliveryProcess,
+            kTripDeliveryFlowDelObjPropert = deliveryDetails,
+            kTripDeliveryFlowDelObjPropertSec = tripDeliveryDetails
+        }
 
         [FlagsAttribute]
         public enum ScreenCodeSingleDelivery
@@ -220,7 +224,324 @@ namespace Draravo.LiMA_NG.Common
             questionnaireForm,
             customerHoldings,
             singleDifot,
-            CryoBatchProcessing
+            CryoBatchProcessing,
+            // Codes the flows, controllers and screens return besides the ones above; they follow
+            // on in the same implicit numbering.
+            ACTION_RESULT_OK,
+            ACTION_RESULT_CANCEL,
+            DeliveryDownloadCancelled,
+            Success,
+            Back,
+            CrashReport,
+            ConfigurePrintOption,
+            ReadMemoSelection,
+            AmendDeliveryQuantityStart,
+            DeliveryMemoSelection,
+            ConfigurationForm,
+            AddDelivery,
+            MainMenu,
+            InventoryCheck,
+            ComplaintStart,
+            ADRFormSelection,
+            DataEntityUploaded,
+            ACTION_RESULT_TASK_SUCCESS,
+            ACTION_RESULT_TASK_CANCEL,
+            ACTION_RESULT_NAVIGATE_TO_PRINT_LAYOUT,
+            ACTION_RESULT_NAVIGATE_TO_PRINTER_CONFIGURATION,
+            FailureOrCanceled,
+            ConfigurePrinter,
+            SelectPrintLayout,
+            Load,
+            NoError,
+            BACK,
+            FORWARD,
+            SUBFLOW,
+            TRUCK,
+            DETAIL,
+            ActionResultCodeDone,
+            TripDeliveryDifotPage,
+            HomeCareCustomerSignature,
+            ActionResultCodeCustomerSign,
+            ProcessActionShowCustomerSignatureForADRReport,
+            ProcessActionShowDirectGoodsReceiptStockPopUp,
+            ProcessActionShowBlockUnblockPopUp,
+            ScheduledTrip,
+            TripDeliveryProcessActivity,
+            CustomerHolding,
+            ViewCustomerAverage,
+            InventorySubOrders,
+            HomeCareCustomer,
+            ExitViewTransactions,
+            SelectAdrLanguage,
+            PrinterConfiguration,
+            PrinterConfigurationSave,
+            LanguageContinue_Back,
+            SkipADRPage,
+            RESULT_OK,
+            RESULT_CANCEL,
+            RESULT_START_PRINT_PREVIEW,
+            RESULT_START_PRINTER_SELECTION,
+            TripAmendLoadRefreshActionResult,
+            StartDeliveryActionResultPaperLess,
+            StartDeliveryActionResultHomeCare,
+            ActionResultHomeCareOrderList,
+            ActionResultDeliveryDetail,
+            ProceedInBatch,
+            EmptyCylinderVerificationStarted,
+            NextStep,
+            DeleteAllScanDeliveryItems,
+            FinalizeSingleDelivery,
+            ReturnToSingleDelivery,
+            SingleDelivery,
+            ASKODOMETER,
+            ASKCALLCENTER,
+            STAYONSAMEVIEW,
+            MOVETOTRIPSELECTIONSCREEN,
+            UpdateDelivery,
+            OpenPrintPreviewForm,
+            OpenPrinterConfigurePage,
+            UpdateBreak,
+            UpdateDeliveryAndPrint,
+            NavigateConfigFormPage,
+            resultCancelled,
+            resultOK,
+            resultSelectLangage,
+            resultConfigurePrinter,
+            resultGoToDetails,
+            resultPreviewNote,
+            resultShowDiFOT,
+            openSingleDeliveryDetails,
+            openDifot,
+            configure,
+            ViewMemo,
+            OdometerGoBack,
+            ViewTrip,
+            QuestionariesDetail,
+            DifotDetails,
+            LifeLineUK,
+            PrescriptionInformation,
+            Cancelled,
+            Confirm,
+            screen_21,
+            screen_13,
+            screen_12,
+            screen_30,
+            screen_15,
+            screen_18,
+            screen_20,
+            screen_22,
+            screen_24,
+            AmendLoad,
+            PrintPreview,
+            SelectCustomer,
+            PrinterConfigurator,
+            Difot,
+            Ushealthcare,
+            Uklifeline,
+            Submit,
+            Activity_SelectPrintLayout,
+            HomecareDetails,
+            Questionaries,
+            Close,
+            LoadConfirmed,
+            Flip,
+            OdometerSubmitted,
+            ViewAllTrip,
+            ViewShiftEndCapture,
+            ViewDashboard,
+            ShowTripToDoListScreen,
+            ShowTripDeliveryListScreen,
+            ShowTripIntermediatePage,
+            CheckIfSerialMaterialDownlaodReq,
+            SwitchToTripScreen,
+            HandleCustomerInventory,
+            NewInstance,
+            ResetInstance,
+            ok,
+            back,
+            ACTION_RESULT_TASK_CHANGE_ODOMETER,
+            ACTION_RESULT_TASK_DONE,
+            ACTION_RESULT_TASK_VIEWTRIPS_PAGE,
+            ACTION_RESULT_TASK_FAILURE,
+            Ok,
+            Cancel,
+            ToString,
+            SuccessWithSignatureOnly,
+            SuccessWithOutSignature,
+            AlreadyCompleted,
+            FinishWithResult,
+            ListItemSelected,
+            successWithAskOdometer,
+            successWithCaptureShiftDateTime,
+            TripPreview,
+            StartTrip,
+            DeliveryDetails,
+            successWithRSPTrip,
+            successWithEnterVehicle,
+            CustomerInstruction,
+            ShouldCommingOverDateChange,
+            SuccessWithShortageOverAge,
+            success,
+            SuccessWithAlreadyCustomerSignature,
+            Tank,
+            RESULT_BACK,
+            RESULT_START_TRIP_SCHEDULING,
+            RESULT_DELIVERY_DETAILS,
+            RESULT_MANUAL_DELIVERY,
+            RESULT_START_PRINTER_CONFIGURATION,
+            RESULT_FINISH,
+            RESULT_TRIP_CLOSED,
+            Select_ADR_Language,
+            UnplannedComplaint,
+            NoDelivery,
+            EndOdometer,
+            ConfigFormFinalizeState,
+            ConfigFormSubflow,
+            ConfigFormTypeVCFOnly,
+            TripLoadOK,
+            BeginOdometerSubflow,
+            ConfirmFinalSubFlow,
+            ConfirmShiftStartSubflow,
+            TripsView,
+            HandleMemoSubFlow,
+            SelectDateSubFlow,
+            EnterTripNumberSubFlow,
+            StartTripSubFlow,
+            TripDeliveryDetailsSubFlow,
+            SelectVehicleSubFlow,
+            RSPEnterVehicleNumberSubFlow,
+            AddPartsSubFlow,
+            PrintOptionsSubFlow,
+            AmendLoadSubFlow,
+            CreateMemoSubFlow,
+            AddDeliveryFunction,
+            DoPrintSubFunction,
+            CollectEmptiesFunction,
+            UnplannedComplaintsSubflow,
+            TripDeliverySummarySubFlow,
+            EndOdometerSubflow,
+            DDFormSubFunction,
+            NotesSubFlow,
+            Finish,
+            ReplySubflow,
+            action_result_driver_stop_time,
+            action_result_finalisation_cancelled,
+            action_result_begin_odometer_ok,
+            action_result_begin_odmemetr_cancel,
+            action_result_trip_download_has_result,
+            action_result_trip_back_from_trip_preview,
+            action_result_tripdownload,
+            action_result_ok,
+            SelectPrinter,
+            UploadTripDeliveries,
+            AdrCheck,
+            SingleDeliveryOpenFB,
+            CancelTripDelivery,
+            CustomerPreviewInProgress,
+            OtherError,
+            result_change_password,
+            Normal,
+            SubFlow,
+            NextState,
+            DDSearch,
+            ScanHandled,
+            RetView,
+            Finalize,
+            Finished,
+            PrepareADR,
+            ActionScanner,
+            ActionADR,
+            OpenConfiguration,
+            PreviewADR,
+            SendeRequestForwardDirectToSeller,
+            ACTION_RESULT_LNG_TERMINATE,
+            ACTION_RESULT_RESTART,
+            SUCCESS,
+            ActionResultOK,
+            Login,
+            PreviewNote,
+            PreviewConfigForms,
+            PreviewTripProcessingNote,
+            GoBack,
+            ActionResultCancel,
+            RefDockADR_Success,
+            RefDockADR_SkipAndExit,
+            Failure,
+            ToSettingsPageFromHomePage,
+            DeleteAppSettingsComplete,
+            SuccessGoToADR,
+            GoToADRActivity,
+            LogoffFromAutologout,
+            CancelGoToAdrActivity,
+            TaskReceivedFromTDAL,
+            RequestCancelled,
+            RequestCancelledForMultiDropDifotSummary,
+            None,
+            ACTION_CANCEL,
+            ACTION_COMPLETE,
+            TripDeliveryView,
+            Canceled,
+            ActionCanceled,
+            ActionSucceeded,
+            ActionAborted,
+            NewFileCheck,
+            Audit_DELETED,
+            Audit_REVIEW_PREVIEW,
+            ClearContext,
+            AdrLanguagePrint,
+            DirectDeliveyFinalize,
+            CANCELED,
+            RetryPrint,
+            TripPreconditionCheckCancel,
+            PageBackWithoutLoad,
+            DEV_SELECTION,
+            BackButton,
+            kGlobalCallbackGoToRootView,
+            kGlobalCallbackLogOut,
+            kMainMenuActivity,
+            kGoodsReceiptReturnToSummaryView,
+            ECK_LOGIN_CONFIGURE_COUNTRY,
+            ProcessExit,
+            DisplatchReceiptDelivery,
+            actionUserDefaultBackNavigation,
+            pickUp,
+            printPreviewForCrossDock,
+            printPreviewForOrderReconciliation,
+            printerConfigurationFromTDGPrintPreview,
+            GD_Shift_StatusCaptured_Successfully,
+            FAIL,
+            Rspexit,
+            WatermarkResult,
+            Error,
+            // The names the main flow and its screens use for the codes above.
+            kSubMenuShipmentProcess = subMenu,
+            ECK_MAINMENU_LOGOUT = login,
+            kMainMenuDirectDelivery = directDelivery,
+            kMainMenuChangePassword = ChangePassword,
+            kMainMenuTransactionMonitor = downloadbyTripNumber,
+            kMainMenuMixedDelivery = downloadMyTrips,
+            kMainMenuProcessDirectDelivery = viewTrips,
+            kMainMenuSingleDelivery = singleDelivery,
+            kMainMenuGoodsReceipt = GoodsReceiptProcessing,
+            kMainMenuMultipleDelivery = multipleDeliveries,
+            kSubMenuReturnToMainMenu = mainMenu,
+            kMainMenuConfigurePrinter = configurePrinters,
+            kMainMenuMMStartActivityPlantInventoryScreen = plantInventory,
+            kSelectLanguage = selectAdrLanguage,
+            kMainMenuPaperlessDelivery = PaperlessDelivery,
+            kMainMenuMobileSignaturePad = SignaturePadProcessing,
+            kMainMenuCryoBatch = CryoBatchProcessing,
+            kMainMenuLogout = login,
+            kLoginSuccessful = Ok,
+            ECK_LOGIN_USER_EXPIRED = result_change_password,
+            kChangePassworddSucceeded = Normal,
+            ECK_CHANGE_PASSWORD_SKIP = Login,
+            kSelectCountrySuccessful = Success,
+            kGlobalCallbackGoBack = ACTION_COMPLETE,
+            // The trip selection screen's ADR events, as the trip controller's trip selection takes them.
+            ADROptionsSelected = 87,
+            ADRKeyEnabled = 100,
+            PrintADRReport = 101
         }
 
         /// <summary>
@@ -252,7 +573,90 @@ namespace Draravo.LiMA_NG.Common
           ugcActivity = 21000,
           EnterDeliveryNumber = 22000,
           GoodsReceiptActivity = 23000,
-          CryoBatchActivity = 24000
+          CryoBatchActivity = 24000,
+            // The names the main flow uses for the codes above; 19000 is the base of the multiple delivery screens.
+            kLoginActivity = loginActivity,
+            kMainMenu = mainMenuActivity,
+            kMainMenuActivity = mainMenuActivity,
+            kCountrySelectActivity = countrySelectionActivity,
+            kMainMenuChangePassword = ChangePasswordActivity,
+            kTripDeliveryFlowMenu = tripDeliveryActivity,
+            kSingleDeliveryFlow = singleDelivery,
+            kViewTransactionFlow = viewTransactions,
+            kShipmentControlFlowMenu = ShipmentControl,
+            ECK_SHIPMENT_CONTROL_FLOW_WORKFLOW = ShipmentControl,
+            kPlantInventoryFlow = plantInventory,
+            kMainMenuMaterialMovementFlow = MaterialMovement,
+            kGoodsReceiptFlow = GoodsReceiptActivity,
+            kMultipleDeliveryFlow = 19000
+        }
+
+        /// <summary>
+        /// The process a dialog fragment reports its result for, as the fragment's owner tells its
+        /// senders apart.
+        /// </summary>
+        public static class processFlowID
+        {
+            public const int DirectDelivery = (int)activityRequestCode.directDelivery;
+        }
+
+        /// <summary>
+        /// How a dialog fragment was closed: its input accepted, or the dialog cancelled.
+        /// </summary>
+        public static class fragmentResultCode
+        {
+            public const int ACCEPTED = 0;
+            public const int REJECTED = 1;
+        }
+
+        /// <summary>
+        /// The plant inventory controller's quantity (2) and non-serialized material (4) views, by
+        /// the names their screens use (PlantInventoryController.Views).
+        /// </summary>
+        public enum InteractionName
+        {
+            EnterQuantity = 2,
+            EnterMaterialNumber = 4
+        }
+
+        /// <summary>
+        /// Events of those views, as the plant inventory controller's user events: Submit 0,
+        /// Cancel 1, ProcessNiccMaterial 5, ProcessNippMaterial 6, UnKnownMaterial 10; GetQuantity
+        /// is what the quantity screen asks GetInteractionData for.
+        /// </summary>
+        public enum ActionName
+        {
+            UISubmit = 0,
+            ManualSubmit = 5,
+            GetQuantity = 0,
+            UIClosed = 1,
+            VerifyNippMatieral = 6,
+            PISelectPopupOk = 10
+        }
+
+        /// <summary>
+        /// Controller ids the main flow gives its own screens (the numbers of their
+        /// LNGControllerFactory.Controllers members: Login 1, Country 9, ChangePassword 10,
+        /// GoodsRecepit 17).
+        /// </summary>
+        public enum screenCodeLogin
+        {
+            kLoginActivity = 1
+        }
+
+        public enum screenCodeCountrySelect
+        {
+            kCountrySelectActivity = 9
+        }
+
+        public enum screenCodeMainMenu
+        {
+            kChangePasswordActivity = 10
+        }
+
+        public enum screenCodeGoodsReceipt
+        {
+            kGoodsReceiptActivity = 17
         }
 
         [FlagsAttribute]
@@ -260,6 +664,9 @@ namespace Draravo.LiMA_NG.Common
         {
             selectMaterialMovementType = 12100,
             materialMovementDetails = 12200,
+            // The names the main flow uses for the codes above.
+            kMaterialMovementFlowMenu = selectMaterialMovementType,
+            kMaterialMovementFlowLocationScan = materialMovementDetails
         }
 
         [FlagsAttribute]
@@ -269,12 +676,18 @@ namespace Draravo.LiMA_NG.Common
             vendorNo = 11110,
             enterQuantity = 11120,
             plantInventory = 11130,
+            // The names the main flow uses for the codes above.
+            kPlantInventoryScanActivity = plantInventory,
+            kPlantInventoryGoodsIssueScanActivity = enterQuantity
         }
 
         public enum screenCodeShipmentControl
         {
             enterShipmentNumber = 10100,
             shipmentDetails = 10200,
+            // The names the main flow uses for the codes above.
+            kShipmentControlFlowCarrier = enterShipmentNumber,
+            kShipmentControlFlowQuantity = shipmentDetails
         }
 
         [FlagsAttribute]
@@ -288,6 +701,224 @@ namespace Draravo.LiMA_NG.Common
             viewDeliveryDetails = 4600,
             mainScreenNIPP = 4700
         }
+
+        /// <summary>
+        /// Actions a screen asks its controller to process (the "what" of ProcessUserEvent); a block of its own so that they never equal a requestContextData value.
+        /// </summary>
+        public enum processAction
+        {
+            processActionCreateDelivery = 1000,
+            processActionTripDeliveryLoadingService,
+            processActionAddICCBarcodeFromList,
+            processActionCreateOrUpdateDelivery,
+            processActionFindServiceMaterials,
+            processActionShowQuestionnaire,
+            processActionDialogFragment,
+            processActionConcentrator,
+            processActionConfirm,
+            processActionNICCBatchImage,
+            processActionActualItem_BeforeDelete,
+            processAction_BreakPalletForBlockAndRecall,
+            processActionCancelOrRetour,
+            processActionNoConfirm,
+            processActionTempBarcode,
+            processActionBatchManagement,
+            processActionAddSupply,
+            processActionAddBarcode,
+            processActionAccuracycheating,
+            processAction_DataAccuracyCheckForHU,
+            processActionUpdateDelivery,
+            processActionCheckAccuracy,
+            processActionicc,
+            processActionAddMaterial,
+            processActionMeterReading,
+            processActionBarcodeScan,
+            ProcessActionFindMaterial,
+            ProcessActionTripDeliveryDocumentPopulated,
+            processActionAddMaterialFromList,
+            processActionDelItemFromList,
+            processActionDeleteListItems,
+            processActionDeletePalletItem,
+            processAction_DeleteActualitemFromHU,
+            processActionFinalize,
+            ProcessImageSelfieProcess,
+            processActionQueryAction,
+            DecisionTripDifot,
+            processActionCancel_RetourReasonCode,
+            ProcessActionTripDeliveryCustomerSignature,
+            processActionfinaliseBtn,
+            processActionFinalizeForPalletrProcessing,
+            processActionyes,
+            processActionno,
+            ProcessActionAlertDialogueYesForADRPrinting,
+            processActionPrinter,
+            ProcessActionShowSignatureForCustomerTripDelivery,
+            ProcessActionResetTripDelivery,
+            ProcessActionDirectGoodsReceipt,
+            ProcessActionBlock,
+            processActionYesReasonCode,
+            processActionGetReasonCode,
+            ProcessActionSaveNiccBatch,
+            ProcessActionDeviatePrintPreview,
+            ProcessActionTripYes,
+            ProcessActionTripNo,
+            ProcessActionisLimaSynchronizable,
+            ProcessActionSavingDriverSignature,
+            ProcessActionUpdateHUActualQuantity
+        }
+
+        /// <summary>
+        /// Data a screen asks its controller for (the "what" of ProcessUserEvent and GetInteractionData).
+        /// </summary>
+        public enum requestContextData
+        {
+            AuxillaryMenu = 2000,
+            TripDetail,
+            BurgerMenu,
+            Restore,
+            UploadTrip,
+            PrintDelivery,
+            CheckConnectivity,
+            TripOverview,
+            FinalizeTrip,
+            DeliveryListLoadScreen,
+            CustomerInstructions,
+            PrintTripADR,
+            DeliveryADRForm,
+            DeliveryWithoutScan
+        }
+
+        /// <summary>
+        /// Process a screen is shown for, passed to DisplayScreen as its controller id: each value is
+        /// the number of the LNGControllerFactory.Controllers member whose controller the screen
+        /// drives (Home 2, DirectDelivery 3, SingleDelivery 7, ShipmentControl 12,
+        /// MaterialMovement 13).
+        /// </summary>
+        public enum actionResults
+        {
+            PAPERLESSDELIVERY = 3,
+            SHIPMENTCONTROL = 12,
+            DELIVERY = 7,
+            MOBILE = 2,
+            MATERIALMOVEMENT = 13
+        }
+
+        /// <summary>
+        /// Menu a screen is opened from, passed to DisplayScreen as its controller id: the number of
+        /// the LNGControllerFactory.Controllers member (TripDelivery 6, ViewTransactions 8).
+        /// </summary>
+        public enum menuType
+        {
+            TripdeliveryProcess = 6,
+            ViewTransactions = 8
+        }
+
+        /// <summary>
+        /// Request codes of screens shown by the trip delivery and view transaction flows. Each is the screen code of its screen.
+        /// </summary>
+        public enum RequestCode
+        {
+            HomeCareDetailsActivity = screenCodeTripDelivery.homeCareDetails,
+            CustomerHoldingActivity = screenCodeTripDelivery.customerHoldings,
+            ViewTransactions = ScreenViewTransaction.ViewTransaction,
+            ViewTransPrinterConfig = ScreenViewTransaction.PrinterConfiguration,
+            SelectADRlanguage = activityRequestCode.selectAdrLanguageActivity,
+            UnplannedComplaintFinalizeActivity = ScreenCodeUnplannedcomplaintProcess.UnplannedComplaintFinalize,
+            UnplannedComplaint_customerSignatureCapture = ScreenCodeUnplannedcomplaintProcess.UnplannedComplaintCustomerSignature,
+            TripPrintPreviewActivity = screenCodeTripDelivery.tripDeliveryProcess + 10
+        }
+
+        /// <summary>
+        /// Process flows a controller hands on to; stored in the controller context by name.
+        /// </summary>
+        public enum ProcessFlows
+        {
+            Download,
+            ADRReportNG,
+            TripDeliveryNG
+        }
+
+        /// <summary>
+        /// Screens of trip delivery processing that a screen reports itself as.
+        /// </summary>
+        public enum screenCode
+        {
+            TripDeliveryMainView,
+            ManuallyAddMaterials
+        }
+
+        /// <summary>
+        /// Outcome of a process a screen reports to its controller.
+        /// </summary>
+        public enum ProcessStatus
+        {
+            Successful
+        }
+
+        /// <summary>
+        /// Layout a view is extended as.
+        /// </summary>
+        public enum viewExtension
+        {
+            linear
+        }
+
+        /// <summary>
+        /// Processes whose screens address their controller by process ("who").
+        /// </summary>
+        public enum processType
+        {
+            StreetFilling = 600
+        }
+
+        /// <summary>
+        /// Key under which a screen passes its input mode to the controller.
+        /// </summary>
+        public const string inputMode = "Mode";
+
+        /// <summary>
+        /// Keys of the purchase order number screen's data: the number, and the message of a
+        /// rejected one.
+        /// </summary>
+        public const string PurchaseOrderNumber = "PurchaseOrderNumber";
+        public const string ErrorMsg = "ErrorMsg";
+
+        /// <summary>
+        /// Keys and modes of the multiple delivery due list's data.
+        /// </summary>
+        public const string Mode = "Mode";
+        public const string DeliveryNumber = "DeliveryNumber";
+        public const string DeliveryItem = "DeliveryItem";
+        public const string DeliveryItems = "DeliveryItems";
+        public const string ModelItems = "ModelItems";
+        public const string ChangeStatus = "ChangeStatus";
+        public const string DeleteADR = "DeleteADR";
+        public const string DeleteDelivery = "DeleteDelivery";
+        public const string UploadDelivery = "UploadDelivery";
+
+        /// <summary>
+        /// Keys of the configurable forms' data: the form type chosen, the form shown and
+        /// answered, and the receiver's signature on its finalise screen (the receiver name under
+        /// the controller's spelling).
+        /// </summary>
+        public const string Title = "Title";
+        public const string TypeCode = "TypeCode";
+        public const string CustomerName = "CustomerName";
+        public const string AccountNumber = "AccountNumber";
+        public const string FormData = "FormData";
+        public const string FormResponse = "FormResponse";
+        public const string Comment = "Comment";
+        public const string ReceiverName = "RecieverName";
+        public const string SignIsBlank = "SignIsBlank";
+        public const string SignPoints = "SignPoints";
+        public const string Bitmap = "Bitmap";
+        public const string BitmapData = "BitmapData";
+
+        /// <summary>
+        /// Context slots (SetContext/GetContext) that tell the next flow step what to do.
+        /// </summary>
+        public const int nextStepAction = 9001;
+        public const int nextStepType = 9002;
 
     }
 }

@@ -10,6 +10,17 @@ namespace Draravo.LiMA_NG.Common
     /// </summary>
     public sealed class TripDeliveryInfo
     {
+        /// <summary>
+        /// Trip screens a trip view hands on to after its action.
+        /// </summary>
+        public enum ScreenCode
+        {
+            MainTrip,
+            TripSchedule,
+            LoadQuantity,
+            MemoReply
+        }
+
         // https://msdn.microsoft.com/en-us/library/ff650316.aspx
         private static readonly object Padlock = new object();
         /// <summary>

@@ -309,6 +309,16 @@ namespace Draravo.LiMA_NG.DataAccess
                 return lang == null ? 1 : lang.id;
             });
         }
+        /// <summary>
+        /// Values of Delivery.should_be_synchronized: 1 once the delivery's serial materials are
+        /// resolved with the backend.
+        /// </summary>
+        public enum SerialMaterialSyncDefinitions
+        {
+            NOT_DONE = 0,
+            DONE = 1
+        }
+
         public void UpdateSerialMaterialSync(int deliveryId, int isSynchronized)
         {
             string SQL = string.Empty;

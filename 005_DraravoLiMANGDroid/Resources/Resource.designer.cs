@@ -3565,6 +3565,132 @@ namespace Draravo.LiMA_NG.Droid
 			// aapt resource value: 0x7F0503C6
 			public const int yearPicker = 2131035078;
 			
+			// aapt resource value: 0x7F0503C7
+			public const int tvInventoryGroupHeader = 2131035079;
+			
+			// aapt resource value: 0x7F0503C8
+			public const int tvInventoryGroupCount = 2131035080;
+			
+			// aapt resource value: 0x7F0503C9
+			public const int cbInventoryItemSelected = 2131035081;
+			
+			// aapt resource value: 0x7F0503CA
+			public const int tvInventoryMaterialNumber = 2131035082;
+			
+			// aapt resource value: 0x7F0503CB
+			public const int tvInventoryMaterialDescription = 2131035083;
+			
+			// aapt resource value: 0x7F0503CC
+			public const int tvInventoryItemValue = 2131035084;
+			
+			// aapt resource value: 0x7F0503CD
+			public const int tvShipmentGroupHeader = 2131035085;
+			
+			// aapt resource value: 0x7F0503CE
+			public const int tvShipmentGroupCount = 2131035086;
+			
+			// aapt resource value: 0x7F0503CF
+			public const int cbShipmentItemSelected = 2131035087;
+			
+			// aapt resource value: 0x7F0503D0
+			public const int tvShipmentItemNumber = 2131035088;
+			
+			// aapt resource value: 0x7F0503D1
+			public const int tvShipmentItemDescription = 2131035089;
+			
+			// aapt resource value: 0x7F0503D2
+			public const int tvShipmentItemQuantity = 2131035090;
+			
+			// aapt resource value: 0x7F0503D3
+			public const int tvShipmentItemStockType = 2131035091;
+			
+			// aapt resource value: 0x7F0503D4
+			public const int tvCrossDockGroupHeader = 2131035092;
+			
+			// aapt resource value: 0x7F0503D5
+			public const int tvCrossDockGroupCount = 2131035093;
+			
+			// aapt resource value: 0x7F0503D6
+			public const int cbCrossDockItemSelected = 2131035094;
+			
+			// aapt resource value: 0x7F0503D7
+			public const int tvCrossDockItemNumber = 2131035095;
+			
+			// aapt resource value: 0x7F0503D8
+			public const int tvCrossDockItemDescription = 2131035096;
+			
+			// aapt resource value: 0x7F0503D9
+			public const int tvCrossDockItemQuantity = 2131035097;
+			
+			// aapt resource value: 0x7F0503DA
+			public const int menu_customer_holding = 2131035098;
+			
+			// aapt resource value: 0x7F0503DB
+			public const int menu_reset_delivery = 2131035099;
+			
+			// aapt resource value: 0x7F0503DC
+			public const int tvDialogListRow = 2131035100;
+			
+			// aapt resource value: 0x7F0503DD
+			public const int tvSelectMaterialTitle = 2131035101;
+			
+			// aapt resource value: 0x7F0503DE
+			public const int lvSelectMaterial = 2131035102;
+			
+			// aapt resource value: 0x7F0503DF
+			public const int tvSelectMaterialError = 2131035103;
+			
+			// aapt resource value: 0x7F0503E0
+			public const int btnSelectMaterialOk = 2131035104;
+			
+			// aapt resource value: 0x7F0503E1
+			public const int btnSelectMaterialCancel = 2131035105;
+			
+			// aapt resource value: 0x7F0503E2
+			public const int tvPrinterConfigTitle = 2131035106;
+			
+			// aapt resource value: 0x7F0503E3
+			public const int tvPrinterTypeLabel = 2131035107;
+			
+			// aapt resource value: 0x7F0503E4
+			public const int spPrinterType = 2131035108;
+			
+			// aapt resource value: 0x7F0503E5
+			public const int tvPrinterTransportLabel = 2131035109;
+			
+			// aapt resource value: 0x7F0503E6
+			public const int spPrinterTransport = 2131035110;
+			
+			// aapt resource value: 0x7F0503E7
+			public const int tvPrinterAddressLabel = 2131035111;
+			
+			// aapt resource value: 0x7F0503E8
+			public const int etPrinterAddress = 2131035112;
+			
+			// aapt resource value: 0x7F0503E9
+			public const int tvPrinterAddressError = 2131035113;
+			
+			// aapt resource value: 0x7F0503EA
+			public const int btnPrinterTest = 2131035114;
+			
+			// aapt resource value: 0x7F0503EB
+			public const int btnPrinterSave = 2131035115;
+			
+			// aapt resource value: 0x7F0503EC
+			public const int tvVehicleTitle = 2131035116;
+			
+			// aapt resource value: 0x7F0503ED
+			public const int spVehicleCode = 2131035117;
+			
+			// aapt resource value: 0x7F0503EE
+			public const int etVehicleCode = 2131035118;
+			
+			// aapt resource value: 0x7F0503EF
+			public const int tvVehicleError = 2131035119;
+			
+			// aapt resource value: 0x7F0503F0
+			public const int btnVehicleSubmit = 2131035120;
+			
 			private Id()
 			{
 			}
@@ -4058,6 +4184,39 @@ namespace Draravo.LiMA_NG.Droid
 			
 			// aapt resource value: 0x7F0600A1
 			public const int view_summary_parent_header = 2131099809;
+			
+			// aapt resource value: 0x7F0600A2
+			public const int plant_inventory_list_header = 2131099810;
+			
+			// aapt resource value: 0x7F0600A3
+			public const int plant_inventory_list_item = 2131099811;
+			
+			// aapt resource value: 0x7F0600A4
+			public const int shipment_control_list_header = 2131099812;
+			
+			// aapt resource value: 0x7F0600A5
+			public const int shipment_control_list_item = 2131099813;
+			
+			// aapt resource value: 0x7F0600A6
+			public const int cross_dock_list_header = 2131099814;
+			
+			// aapt resource value: 0x7F0600A7
+			public const int cross_dock_list_item = 2131099815;
+			
+			// aapt resource value: 0x7F0600A8
+			public const int TripDeliveryProcessing = 2131099816;
+			
+			// aapt resource value: 0x7F0600A9
+			public const int dialog_list_row = 2131099817;
+			
+			// aapt resource value: 0x7F0600AA
+			public const int select_material = 2131099818;
+			
+			// aapt resource value: 0x7F0600AB
+			public const int printer_configuration = 2131099819;
+			
+			// aapt resource value: 0x7F0600AC
+			public const int select_vehicle = 2131099820;
 			
 			private Layout()
 			{
@@ -6467,6 +6626,57 @@ namespace Draravo.LiMA_NG.Droid
 			
 			// aapt resource value: 0x7F090316
 			public const int warningMessage = 2131297046;
+			
+			// aapt resource value: 0x7F090317
+			public const int menu_reset_crossdock = 2131297047;
+			
+			// aapt resource value: 0x7F090318
+			public const int menu_customer_holding = 2131297048;
+			
+			// aapt resource value: 0x7F090319
+			public const int menu_reset_delivery = 2131297049;
+			
+			// aapt resource value: 0x7F09031A
+			public const int ICCGroupHeader = 2131297050;
+			
+			// aapt resource value: 0x7F09031B
+			public const int NonICCGroupHeader = 2131297051;
+			
+			// aapt resource value: 0x7F09031C
+			public const int ServicesGroupHeader = 2131297052;
+			
+			// aapt resource value: 0x7F09031D
+			public const int SelectMaterialTitle = 2131297053;
+			
+			// aapt resource value: 0x7F09031E
+			public const int PrinterTypeLabel = 2131297054;
+			
+			// aapt resource value: 0x7F09031F
+			public const int PrinterTransportLabel = 2131297055;
+			
+			// aapt resource value: 0x7F090320
+			public const int PrinterAddressLabel = 2131297056;
+			
+			// aapt resource value: 0x7F090321
+			public const int PrinterTestPage = 2131297057;
+			
+			// aapt resource value: 0x7F090322
+			public const int PrinterSave = 2131297058;
+			
+			// aapt resource value: 0x7F090323
+			public const int PrinterAddressInvalid = 2131297059;
+			
+			// aapt resource value: 0x7F090324
+			public const int PrinterTestPageText = 2131297060;
+			
+			// aapt resource value: 0x7F090325
+			public const int VehicleTitle = 2131297061;
+			
+			// aapt resource value: 0x7F090326
+			public const int VehicleCodeHint = 2131297062;
+			
+			// aapt resource value: 0x7F090327
+			public const int VehicleContinue = 2131297063;
 			
 			private String()
 			{

@@ -4,6 +4,8 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
+using Draravo.LiMA_NG.Business;
+using Draravo.LiMA_NG.Common;
 
 namespace Draravo.LiMA_NG.Droid
 {

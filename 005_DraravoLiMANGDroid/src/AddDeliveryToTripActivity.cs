@@ -119,7 +119,7 @@ namespace Draravo.LiMA_NG.Droid
                 { "DeliveryNumber", deliveryNumberText.Text }
             };
 
-            var event1 = GetController().ValidateUserInput((int)TripDeliveryController.UserEvent.AddTrip, data);
+            var event1 = GetController().ValidateUserInput((int)Constants.Name.AddDelivery, data);
 
             if (event1.Result == LNGControllerResult.ResultCode.Success)
             {

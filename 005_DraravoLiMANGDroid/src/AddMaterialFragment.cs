@@ -14,6 +14,7 @@ using Draravo.LiMA_NG.HardwareAbstraction;
 using Draravo.LiMA_NG.Model;
 using static Draravo.LiMA_NG.Business.ConfigurationManager;
 using static Draravo.LiMA_NG.Common.LNGUIManager;
+using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
 
 namespace Draravo.LiMA_NG.Droid
 {
@@ -24,6 +25,20 @@ namespace Draravo.LiMA_NG.Droid
     /// </summary>
     public class AddMaterialFragment : LNGFragment
     {
+        /// <summary>
+        /// The material type the controller reports for a material: 0 a cylinder, 1 a hard good;
+        /// the other kinds follow.
+        /// </summary>
+        private enum MATERIALTYPE
+        {
+            Cylinder,
+            HardGood,
+            Domino,
+            Tank,
+            Dewar,
+            Artifacts
+        }
+
         protected Button submit;
         protected ImageButton btnScan;
         protected bool isSingleDelivery;
@@ -647,7 +662,7 @@ namespace Draravo.LiMA_NG.Droid
 
                     if (isSingleDelivery)
                     {
-                        ((SingleDeliveryProcessing)base.Activity).AddMaterialToDelivery(materialNumber.Text.ToUpper(), supplyQuantity.Text, returnQuantity.Text,BatchNumber.Text, disableScanner: true);
+                        ((SingleDeliveryProcessing)base.Activity).AddMaterialToDelivery(materialNumber.Text.ToUpper(), supplyQuantity.Text, returnQuantity.Text,BatchNumber.Text, AddMaterialScreen: true);
                     }
                     else
                     {

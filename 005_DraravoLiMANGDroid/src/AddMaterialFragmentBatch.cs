@@ -11,7 +11,6 @@ using System.Linq;
 using Draravo.LiMA_NG.Common;
 using Object = Java.Lang.Object;
 using Draravo.LiMA_NG.Business.Utilities;
-using Draravo.LiMA_NG.Droid.Helpers;
 using Draravo.LiMA_NG.HardwareAbstraction;
 using static Draravo.LiMA_NG.Common.NGLog;
 

@@ -22,9 +22,7 @@ using InputTypes = Android.Text.InputTypes;
 using System.Linq;
 using static Android.Widget.RadioGroup;
 using Android.Text;
-using static Draravo.LiMA_NG.Model.UserManager;
 using static Android.Widget.AdapterView;
-using static Draravo.LiMA_NG.Common.UIErrorMessage;
 using Android.Text.Method;
 
 namespace Draravo.LiMA_NG.Droid

@@ -8,7 +8,6 @@ using Android.Views;
 using Android.Widget;
 using Draravo.LiMA_NG.Business;
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.Droid.BurgerMenu;
 using Draravo.LiMA_NG.HardwareAbstraction;
 using Draravo.LiMA_NG.Integration;
 using Serilog;
@@ -41,7 +40,7 @@ namespace Draravo.LiMA_NG.Droid
 
         ProcessingActivity parentActivity;
 
-        public static AddStreetFillingManually NewInstance(Activity context, Bundle bundle)
+        public static AddStreetFillingManually NewInstance(Activity context, Bundle bundle = null)
         {
             AddStreetFillingManually fragment = new AddStreetFillingManually { Arguments = bundle };
             return fragment;

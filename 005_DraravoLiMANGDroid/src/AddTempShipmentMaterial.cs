@@ -6,8 +6,6 @@ using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.Droid.SingleDelivery;
-using Draravo.LiMA_NG.Droid.ViewModels;
 using Draravo.LiMA_NG.HardwareAbstraction;
 using System;
 using System.Collections.Generic;

@@ -64,8 +64,8 @@ namespace Draravo.LiMA_NG.Droid
                 // The current weight label text is passed as the event data. The reply fills the
                 // counters, the list and the adapter, so SetupAdaptor always runs before any click
                 // handler reads listAdapter.
-                this.ProcessResult(await this.GetController().ProcessUserEvent(ProcessFlowConstants.tripDeliveryNG,
-                    (int) ProcessFlowConstants.userEvents.e_GetAmendLoad, this.loadedItemWeight.Text));
+                this.ProcessResult(await this.GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.AmendLoad,
+                    (int) TripDeliveryController.ViewEvent.ActionEvents.Start, this.loadedItemWeight.Text));
                 // The group-expand handler is attached after the first SetupAdaptor, so the
                 // initial ExpandGroup(0) call does not run through it.
                 this.FnClickEvents();
@@ -225,8 +225,8 @@ namespace Draravo.LiMA_NG.Droid
         }
         internal async Task<LNGControllerResult> AddUnknownMaterial(Dictionary<string, object> resultData)
         {
-            return await this.GetController().ProcessUserEvent(ProcessFlowConstants.tripDeliveryNG,
-                (int)ProcessFlowConstants.userEvents.e_AddUnknownMaterial, resultData);
+            return await this.GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.AmendLoad,
+                (int)TripDeliveryController.ViewEvent.ActionEvents.AddUnknownMaterialToAmendLoad, resultData);
         }
 
         /// <summary>
@@ -262,22 +262,22 @@ namespace Draravo.LiMA_NG.Droid
 
         private async void BtnContinue_Click(object sender, EventArgs e)
         {
-            this.ProcessResult(await this.GetController().ProcessUserEvent(ProcessFlowConstants.tripDeliveryNG,
-                (int) ProcessFlowConstants.userEvents.e_ConfirmAmendLoad, this.amendLoadDataLst));
+            this.ProcessResult(await this.GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.AmendLoad,
+                (int) TripDeliveryController.ViewEvent.ActionEvents.Submit, this.amendLoadDataLst));
         }
 
         public async void UpdateView()
         {
-            this.ProcessResult(await this.GetController().ProcessUserEvent(ProcessFlowConstants.tripDeliveryNG,
-                (int) ProcessFlowConstants.userEvents.e_AmendLoadUpdate, null));
+            this.ProcessResult(await this.GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.AmendLoad,
+                (int) TripDeliveryController.ViewEvent.ActionEvents.Refresh, null));
         }
 
         protected async void BtnDelete_Click(object sender, EventArgs e)
         {
             // Only a flag saying whether anything is selected is sent here. The selected items
             // themselves are sent later, in BtnYes_Click, after the driver confirms.
-            LNGControllerResult result= await this.GetController().ProcessUserEvent(ProcessFlowConstants.tripDeliveryNG,
-                (int)ProcessFlowConstants.userEvents.e_AmendLoadDelete, listAdapter.selectLoadItems != null && listAdapter.selectLoadItems.Count>0);
+            LNGControllerResult result= await this.GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.AmendLoad,
+                (int)TripDeliveryController.ViewEvent.ActionEvents.ChangeSelectedItem, listAdapter.selectLoadItems != null && listAdapter.selectLoadItems.Count>0);
             this.ProcessResult(result);
         }
 
@@ -286,8 +286,8 @@ namespace Draravo.LiMA_NG.Droid
             Dictionary<string, object> data = new Dictionary<string, object>();
             data.Add("selectLoadItems", listAdapter.selectLoadItems);
             data.Add("amendLoadDataLst", this.amendLoadDataLst);
-            this.ProcessResult(await this.GetController().ProcessUserEvent(ProcessFlowConstants.tripDeliveryNG,
-                (int)ProcessFlowConstants.userEvents.e_DeleteAmendLoadItem, data));
+            this.ProcessResult(await this.GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.AmendLoad,
+                (int)TripDeliveryController.ViewEvent.ActionEvents.DeleteAmendLoadItem, data));
 
         }
         
@@ -317,8 +317,8 @@ namespace Draravo.LiMA_NG.Droid
         {
             data.Add("amendLoadDataLst", this.amendLoadDataLst);
             LNGControllerResult result =
-                await this.GetController().ProcessUserEvent(ProcessFlowConstants.tripDeliveryNG,
-                    (int)ProcessFlowConstants.userEvents.e_AmendLoadSaveManual, data);
+                await this.GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.AmendLoad,
+                    (int)TripDeliveryController.ViewEvent.ActionEvents.AmendLoadAddCylinder, data);
             // result.Data is assumed to be a dictionary; any other type leaves retVal null and
             // ContainsKey throws.
             Dictionary<string, object> retVal = result.Data as Dictionary<string, object>;
@@ -353,8 +353,8 @@ namespace Draravo.LiMA_NG.Droid
             }
             else
             {
-                return await this.GetController().ProcessUserEvent(ProcessFlowConstants.tripDeliveryNG,
-                    (int)ProcessFlowConstants.userEvents.e_MaterialValidation, data);
+                return await this.GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.AmendLoad,
+                    (int)TripDeliveryController.ViewEvent.ActionEvents.MaterialValidate, data);
             }
         }
 
@@ -362,8 +362,8 @@ namespace Draravo.LiMA_NG.Droid
         {
            try
             {
-                this.ProcessResult(await this.GetController().ProcessUserEvent(ProcessFlowConstants.tripDeliveryNG,
-                    (int) ProcessFlowConstants.userEvents.e_OnBackPressedClicked, this.isDataChanged));
+                this.ProcessResult(await this.GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.AmendLoad,
+                    (int) TripDeliveryController.ViewEvent.ActionEvents.NavigateBack, this.isDataChanged));
             }
             catch (Exception ex)
             {
@@ -378,8 +378,8 @@ namespace Draravo.LiMA_NG.Droid
                 Dictionary<string, object> data = new Dictionary<string, object>();
                 data.Add("Visibility", (int)this.btnDelete.Visibility);
                 data.Add("amendLoadDataLst", this.amendLoadDataLst);
-                LNGControllerResult result = await this.GetController().ProcessUserEvent(ProcessFlowConstants.tripDeliveryNG,
-                    (int)ProcessFlowConstants.userEvents.e_ToolBarNavigationClicked, data);
+                LNGControllerResult result = await this.GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.AmendLoad,
+                    (int)TripDeliveryController.ViewEvent.ActionEvents.ToolBarNavigation, data);
                
                 this.ProcessResult(result);
             }
@@ -403,8 +403,8 @@ namespace Draravo.LiMA_NG.Droid
                 data.Add("OldQuantity", oldQty);
                 data.Add("loadedItemWeight", this.totalWeight);
 
-                float newWeight = Convert.ToSingle((await this.GetController().ProcessUserEvent(ProcessFlowConstants.tripDeliveryNG,
-                    (int)ProcessFlowConstants.userEvents.e_UpdateTotalWeight, data)).Data);
+                float newWeight = Convert.ToSingle((await this.GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.AmendLoad,
+                    (int)TripDeliveryController.ViewEvent.ActionEvents.ReturnValues, data)).Data);
                 if(newWeight>0)
                 { 
                 this.totalWeight = newWeight;
@@ -459,7 +459,7 @@ namespace Draravo.LiMA_NG.Droid
 
         internal async Task<LNGControllerResult> GetMaterialType(string materialNumber)
         {
-            return await this.GetController().ProcessUserEvent(ProcessFlowConstants.tripDeliveryNG, (int)ProcessFlowConstants.userEvents.e_GetMaterialType, materialNumber);
+            return await this.GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.AmendLoad, (int)TripDeliveryController.ViewEvent.ActionEvents.MaterialNumberChange, materialNumber);
         }
     }
 }

@@ -11,6 +11,7 @@ using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.HardwareAbstraction;
 using Draravo.LiMA_NG.Model;
 using static Android.Views.View;
+using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
 
 namespace Draravo.LiMA_NG.Droid
 {

@@ -11,7 +11,6 @@ using Android.Views.InputMethods;
 using Android.Widget;
 using Draravo.LiMA_NG.Business;
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.Controller;
 using Draravo.LiMA_NG.Droid.DirectDelivery;
 using Draravo.LiMA_NG.HardwareAbstraction;
 using Draravo.LiMA_NG.Model;

@@ -16,7 +16,7 @@ using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.Droid.Common;
 using Draravo.LiMA_NG.Model;
 
-using static Draravo.LiMA_NG.Droid.TripDeliveryController;
+using static Draravo.LiMA_NG.TripDeliveryController;
 
 namespace Draravo.LiMA_NG.Droid
 {

@@ -10,7 +10,7 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.Common.CommonBase;
+using static Draravo.LiMA_NG.Common.CommonBase;
 using Draravo.LiMA_NG.Droid.Common;
 using Draravo.LiMA_NG.HardwareAbstraction;
 using Draravo.LiMA_NG.Model;
@@ -107,7 +107,7 @@ namespace Draravo.LiMA_NG.Droid
         /// </summary>
         private async Task<string> GetDefaultData(bool isShiftStartScreen)
         {
-            LNGDataDictionary data = await GetController().GetInteractionData(null, (int)typeOfShift, (int)AppViews.ViewModes.Edit);
+            Dictionary<string, object> data = await GetController().GetInteractionData(null, (int)typeOfShift, (int)AppViews.ViewModes.Edit);
             Trip tripDetails = data[TripDeliveryController.DATA_TYPE_TRIP_DELIVERY_DETAILS] as Trip;
             if (isShiftStartScreen)
             {

@@ -25,7 +25,7 @@ ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
         [Android.Runtime.Register("onBackPressed", "()V", "GetOnBackPressedHandler")]
         public async override void OnBackPressed()
         {
-            var result = await GetController().ProcessUserEvent((int)General.Password.ChangePassword, (int)Screen.Password.ChangePassword.UserActions.ClosePage, null);
+            var result = await GetController().ProcessUserEvent((int)Controllers.ChangePasswordController.Views.ChangePassword, (int)Controllers.ChangePasswordController.UserEvents.Cancel, null);
             ProcessResult(result);
         }
         protected override void OnCreate(Bundle savedInstanceState)
@@ -105,7 +105,7 @@ ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
             // Only the first slot is filled; the other two are empty so the controller checks the
             // new password by itself.
             Draravo.LiMA_NG.Controllers.ChangePasswordPack changePasswordPack = new Draravo.LiMA_NG.Controllers.ChangePasswordPack(passwordField.Text, string.Empty, string.Empty);
-            LNGControllerResult result = GetController().ValidateUserInput((int)General.Password.NewPassword, changePasswordPack);
+            LNGControllerResult result = GetController().ValidateUserInput((int)Controllers.ChangePasswordController.Views.ValidatePasswordEntry, changePasswordPack);
             if (result.Result != LNGControllerResult.ResultCode.None)
             {
                 ProcessResult(result);
@@ -134,13 +134,13 @@ ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
 
             Draravo.LiMA_NG.Controllers.ChangePasswordPack changePasswordPack = new Draravo.LiMA_NG.Controllers.ChangePasswordPack(currentUserPassword.Text, userNewPassword.Text, confirmNewPassword.Text);
 
-            LNGControllerResult result = GetController().ValidateUserInput((int)General.Password.ChangePassword, changePasswordPack);
+            LNGControllerResult result = GetController().ValidateUserInput((int)Controllers.ChangePasswordController.Views.ChangePassword, changePasswordPack);
 
             // The update is sent only when local validation gives None; any other result goes
             // straight to ProcessResult.
             if (result.Result == LNGControllerResult.ResultCode.None)
             {
-                result = await GetController().ProcessUserEvent((int)General.Password.ChangePassword, (int)Screen.Password.ChangePassword.UserActions.UpdatePassword, changePasswordPack);
+                result = await GetController().ProcessUserEvent((int)Controllers.ChangePasswordController.Views.ChangePassword, (int)Controllers.ChangePasswordController.UserEvents.Submit, changePasswordPack);
 
                 ProcessResult(result);
             }

@@ -16,6 +16,14 @@ namespace Draravo.LiMA_NG.Droid
     /// </summary>
     public class ChangePurchaseOrderNumber : LNGFragment
     {
+        /// <summary>
+        /// What the single delivery screen asks its controller for when it opens this dialog.
+        /// </summary>
+        public enum Mode
+        {
+            PurchaseOrder
+        }
+
         private string orderNum = string.Empty;
         private EditText txtPurchaseOrderNum;
         private TextView tvPurchaseOrderNumErr;

@@ -50,8 +50,9 @@ namespace Draravo.LiMA_NG.Droid
             {
                 base.OnCreate(savedInstanceState);
                 // The held context flag picks the mode once per creation; every later branch
-                // (labels, keys sent, error routing) depends on this value.
-                isCustomDelivery = Convert.ToBoolean(GetController().GetContext(((int)LNGHeldContexts.ContextIdentifier.keyIsCustDelFlag)));
+                // (labels, keys sent, error routing) depends on this value. The flow holds it
+                // under its request code for this screen, 7920.
+                isCustomDelivery = Convert.ToBoolean(GetController().GetContext(7920));
                 SetContentView(Resource.Layout.CreateManualDelivery);
                 idViewEditText = FindViewById<EditText>(Resource.Id.et_WorkCentreId);
                 idErrorText = FindViewById<TextView>(Resource.Id.et_WorkCentreIdErr);
@@ -152,7 +153,7 @@ namespace Draravo.LiMA_NG.Droid
                 if (result.Result == LNGControllerResult.ResultCode.ResultOK)
                 {
                     ShowProgressBar(ref dialog, Resources.GetString(Resource.String.contactingServer));
-                    var createResult = await GetController().ProcessUserEvent((int)tripViews, (int)TripDeliveryController.TripEvents.Save, currentInput);
+                    var createResult = await GetController().ProcessUserEvent((int)tripViews, (int)ProcessFlowConstants.processAction.processActionCreateDelivery, currentInput);
                     // Any result other than complete leaves the screen open with no message; the
                     // dialog is still closed in finally.
                     if (createResult.Result == LNGControllerResult.ResultCode.ResultComplete)

@@ -17,8 +17,8 @@ using Draravo.LiMA_NG.Business.Delivery;
 using Draravo.LiMA_NG.Model;
 using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.HardwareAbstraction;
-using Draravo.LiMA_NG.Droid.CrossDock;
 using LNGBarcode = Draravo.LiMA_NG.HardwareAbstraction.LNGBarcode;
+using Delivery = Draravo.LiMA_NG.Model.Delivery;
 
 namespace Draravo.LiMA_NG.Droid 
 {
@@ -1277,6 +1277,17 @@ namespace Draravo.LiMA_NG.Droid
             {
                 drawerLayout.OpenDrawer(navigationView);
             }
+        }
+
+        /// <summary>
+        /// The drawer offers About and resetting the cross dock processing, in that order.
+        /// </summary>
+        private void AddNavigationMenuItems()
+        {
+            navigationView.Menu.Clear();
+            navigationView.Menu.Add(0, Resource.Id.nav_item_about, 0, Resource.String.About);
+            navigationView.Menu.Add(0, Resource.Id.nav_item_resetCrossDock, 1, Resource.String.menu_reset_crossdock);
+            ChangeMenuItemFontSize();
         }
 
         private void ChangeMenuItemFontSize()

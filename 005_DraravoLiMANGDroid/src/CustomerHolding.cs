@@ -42,7 +42,7 @@ namespace Draravo.LiMA_NG.Droid
                 };
                 // The buttons are wired before this await, so a tap can happen while the data is
                 // still loading.
-                LNGDataDictionary mappedData = await GetController().GetInteractionData(null, (int)TripDeliveryController.TripViews.ACT_CUSTOMER_HOLDING);
+                Dictionary<string, object> mappedData = await GetController().GetInteractionData(null, (int)TripDeliveryController.TripViews.ACT_CUSTOMER_HOLDING);
                 FindViewById<TextView>(Resource.Id.lblCustomerHoldingsCustomerName).Text = mappedData[NGConstant.KEY_CUSTOMER_NAME] as string;
                 FindViewById<TextView>(Resource.Id.lblCustomerHoldingsCustomerId).Text = mappedData[NGConstant.KEY_CUSTOMER_NUMBER] as string;
                 // The total is the sum of all item quantities, shown with three decimals, e.g. 2 +
@@ -90,7 +90,7 @@ namespace Draravo.LiMA_NG.Droid
             LNGControllerResult controllerresult = await GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.ACT_CUSTOMER_HOLDING, (int)TripDeliveryController.UserActions.CBA_CLICKED, TripDeliveryInfo.Instance.tripDeliveryDetails);
             if (controllerresult.Result == LNGControllerResult.ResultCode.ResultAvailable)
             {
-                Finish((actionResultCode)controllerresult.Data);
+                Finish((ProcessFlowConstants.actionResultCode)controllerresult.Data);
                 return true;
             }
             return false;

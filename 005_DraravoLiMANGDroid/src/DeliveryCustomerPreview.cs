@@ -4,7 +4,6 @@ using Android.Views;
 using Android.Widget;
 using Draravo.LiMA_NG.Business;
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.Droid.Adapter;
 using Draravo.LiMA_NG.Model;
 using System;
 using System.Collections.Generic;

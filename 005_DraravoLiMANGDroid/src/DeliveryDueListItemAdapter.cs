@@ -12,7 +12,6 @@ using System.Collections.Generic;
 using Draravo.LiMA_NG.Business;
 using Switch = Android.Widget.Switch;
 using Android.Support.Design.Widget;
-using Draravo.LiMA_NG.Droid.Extensions;
 namespace Draravo.LiMA_NG.Droid
 {
     /// <summary>

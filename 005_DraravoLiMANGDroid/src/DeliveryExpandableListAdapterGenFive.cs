@@ -14,7 +14,6 @@ using Android.Views.InputMethods;
 using Android.Widget;
 using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.Droid.Common;
-using Draravo.LiMA_NG.Droid.Utils;
 using Draravo.LiMA_NG.Model;
 
 namespace Draravo.LiMA_NG.Droid
@@ -26,6 +25,20 @@ namespace Draravo.LiMA_NG.Droid
     /// </summary>
     public class DeliveryExpandableListAdapterGenFive : BaseExpandableListAdapter
     {
+        /// <summary>
+        /// The events this list sends its owner, as the direct delivery events the owner hands on
+        /// to its controller or handles itself.
+        /// </summary>
+        private enum EventOperation
+        {
+            TOGGLE_EDIT_DELIVERY = (int)Constants.DirectDeliveryEvents.EditMode,
+            CHANGE_REASON_CODE = (int)Constants.DirectDeliveryEvents.UpdateSelectedItems,
+            QUANTITY_CHANGED = (int)Constants.DirectDeliveryEvents.ListAdapterUpdateMaterialQuantity,
+            QUANTITY_CHANGED_QUICK_FIX = (int)Constants.DirectDeliveryEvents.OnSupplyReturnQuantityChange,
+            SHOW_BATCH_INFO = (int)Constants.DirectDeliveryEvents.ListAdapterBatchClick,
+            SHOW_MATERIAL_DESCRIPTION = (int)Constants.DirectDeliveryEvents.ListAdapterMaterialDescriptionClick
+        }
+
         
 
         public bool IsFragmentShown;

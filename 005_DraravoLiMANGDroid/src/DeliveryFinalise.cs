@@ -10,7 +10,6 @@ using Android.Widget;
 using Java.Lang;
 using Draravo.LiMA_NG.Business;
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.Controller;
 using Draravo.LiMA_NG.Model;
 using StickyListHeaders;
 using System;

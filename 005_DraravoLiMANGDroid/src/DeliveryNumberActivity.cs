@@ -7,8 +7,6 @@ using Android.Views;
 using Android.Widget;
 using Draravo.LiMA_NG.Business;
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.Droid.BurgerMenu;
-using Draravo.LiMA_NG.Droid.History;
 using Draravo.LiMA_NG.HardwareAbstraction;
 using Serilog;
 using System;
@@ -150,7 +148,7 @@ namespace Draravo.LiMA_NG.Droid
 
             // The number goes in as DeliveryNumber, and IsScanned records whether it came from the
             // scanner.
-            LNGControllerResult response = await GetController().ProcessUserEvent((int)Controller.UserEvents.ButtonEvents.Continue, 0, td);
+            LNGControllerResult response = await GetController().ProcessUserEvent((int)StreetFillingController.Anchor.MaintenanceCtrl, 0, td);
             ProcessResult(response);
         }
 
@@ -160,7 +158,7 @@ namespace Draravo.LiMA_NG.Droid
             {
                 // Only an EnteredInvalidDeliveryNumber result is shown to the user. An EXIT result
                 // carries the activity result code in Data.
-                if (response.Result == LNGControllerResult.ResultCode.RESULT)
+                if (response.Result == LNGControllerResult.ResultCode.FinishWithResult)
                 {
                     if (response.Owner == StreetFillingController.UserEvents.EnteredInvalidDeliveryNumber.ToString())
                     {

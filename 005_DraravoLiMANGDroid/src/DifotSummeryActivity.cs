@@ -40,13 +40,13 @@ namespace Draravo.LiMA_NG.Droid
                 isSingleDelivery = Convert.ToBoolean(data[Constants.IsSingleDelivery]);
                 // The header date is formatted with spaces around the dashes, for example "2024 -
                 // 03 - 07", not ISO form.
-                FindViewById<TextView>(Resource.Id.tvDifotSummery).Text = Resources.GetString(Resource.String.difotFrogEye) + " " + Convert.ToDateTime(controller.GetContext(Constants.DifotCallTime)).ToString("yyyy - MM - dd");
+                FindViewById<TextView>(Resource.Id.tvDifotSummery).Text = Resources.GetString(Resource.String.difotFrogEye) + " " + Convert.ToDateTime(data.TryGetValue(Constants.DifotCallTime, out object callTime) ? callTime : DateTime.Now).ToString("yyyy - MM - dd");
                 Dictionary<string, object> interactionData;
 
                 if (isSingleDelivery)
-                    interactionData = await controller.GetInteractionData(null, (uint)InteractionTypeCodes.DifotSummeryActivity);
+                    interactionData = await controller.GetInteractionData(null, (int)InteractionTypeCodes.DifotSummeryActivity);
                 else
-                    interactionData = await controller.GetInteractionData(null, (uint)InteractionTypeCodes.MultiDropDifotSummeryActivity);
+                    interactionData = await controller.GetInteractionData(null, (int)InteractionTypeCodes.MultiDropDifotSummeryActivity);
                 // The "as" casts give null rather than throwing if the controller returns another
                 // type; the adapter then receives null lists.
                 difotItems = interactionData[Constants.DifotItems] as List<DifotItem>;
@@ -66,9 +66,9 @@ namespace Draravo.LiMA_NG.Droid
         {
             LNGControllerResult resultOfValidate;
             if (isSingleDelivery)
-                resultOfValidate = controller.ValidateUserInput((uint)InteractionTypeCodes.DifotSummeryActivity, difotItems);
+                resultOfValidate = controller.ValidateUserInput((int)InteractionTypeCodes.DifotSummeryActivity, difotItems);
             else
-                resultOfValidate = controller.ValidateUserInput((uint)InteractionTypeCodes.MultiDropDifotSummeryActivity, difotItems);
+                resultOfValidate = controller.ValidateUserInput((int)InteractionTypeCodes.MultiDropDifotSummeryActivity, difotItems);
 
             if (resultOfValidate.Result == LNGControllerResult.ResultCode.ShowMessageInPopup)
             {
@@ -77,9 +77,9 @@ namespace Draravo.LiMA_NG.Droid
             else if (resultOfValidate.Result == LNGControllerResult.ResultCode.Ok)
             {
                 if (isSingleDelivery)
-                    resultOfValidate = await controller.ProcessUserEvent((uint)InteractionTypeCodes.DifotSummeryActivity, 0, difotItems);
+                    resultOfValidate = await controller.ProcessUserEvent((int)InteractionTypeCodes.DifotSummeryActivity, 0, difotItems);
                 else
-                    resultOfValidate = await controller.ProcessUserEvent((uint)InteractionTypeCodes.MultiDropDifotSummeryActivity, 0, difotItems);
+                    resultOfValidate = await controller.ProcessUserEvent((int)InteractionTypeCodes.MultiDropDifotSummeryActivity, 0, difotItems);
                 if (resultOfValidate.Result == LNGControllerResult.ResultCode.CloseActivityOk)
                 {
                     // A missing or non-enum result code falls back to the enum default value
@@ -127,9 +127,9 @@ namespace Draravo.LiMA_NG.Droid
             {
                 LNGControllerResult result;
                 if (isSingleDelivery)
-                    result = await controller.ProcessUserEvent((uint)InteractionTypeCodes.DifotSummeryActivity, (uint)ProcessFlowConstants.actionResultCode.RequestCancelled, difotItems);
+                    result = await controller.ProcessUserEvent((int)InteractionTypeCodes.DifotSummeryActivity, (int)ProcessFlowConstants.actionResultCode.RequestCancelled, difotItems);
                 else
-                    result = await controller.ProcessUserEvent((uint)InteractionTypeCodes.MultiDropDifotSummeryActivity, (uint)ProcessFlowConstants.actionResultCode.RequestCancelledForMultiDropDifotSummary, difotItems);
+                    result = await controller.ProcessUserEvent((int)InteractionTypeCodes.MultiDropDifotSummeryActivity, (int)ProcessFlowConstants.actionResultCode.RequestCancelledForMultiDropDifotSummary, difotItems);
                 if (result.Result == LNGControllerResult.ResultCode.CloseActivityOk)
                 {
                     Finish((result.Data as ProcessFlowConstants.actionResultCode?).GetValueOrDefault());
@@ -147,9 +147,9 @@ namespace Draravo.LiMA_NG.Droid
         {
             //isAll true update all the  items with the same reason code
             if (isSingleDelivery)
-                return await controller.ProcessUserEvent((uint)InteractionTypeCodes.DifotSummeryActivity, 43, data);
+                return await controller.ProcessUserEvent((int)InteractionTypeCodes.DifotSummeryActivity, 43, data);
             else
-                return await controller.ProcessUserEvent((uint)InteractionTypeCodes.MultiDropDifotSummeryActivity, 84, data);
+                return await controller.ProcessUserEvent((int)InteractionTypeCodes.MultiDropDifotSummeryActivity, 84, data);
         }
     }
 }

@@ -10,7 +10,6 @@ using Draravo.LiMA_NG.Business.Utilities;
 using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.Droid.Common;
 using Draravo.LiMA_NG.HardwareAbstraction;
-using Draravo.LiMA_NG.Integration.REST.DTO;
 using Draravo.LiMA_NG.Model;
 using System;
 using static Draravo.LiMA_NG.Common.NGLog;

@@ -11,7 +11,6 @@ using Draravo.LiMA_NG.Droid.Common;
 using System;
 using System.Collections.Generic;
 using Android.Views.InputMethods;
-using Draravo.LiMA_NG.Droid.POCCommon;
 
 namespace Draravo.LiMA_NG.Droid
 {

@@ -187,7 +187,7 @@ namespace Draravo.LiMA_NG.Droid
                     Android.Widget.Toast.MakeText(this, result.Data as string, ToastLength.Long).Show();
                     break;
             }
-            Common.NGLog.Logger().Information("Validation of shipment failed!");
+            NGLog.Logger().Information("Validation of shipment failed!");
         }
 
         private void HighlightUiError(string message, int textView, int errorView)

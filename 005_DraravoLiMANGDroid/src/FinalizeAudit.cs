@@ -3,7 +3,6 @@ using Android.Content;
 using Android.OS;
 using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.HardwareAbstraction;
-using Draravo.LiMA_NG.Integration.DataStore;
 using Serilog;
 using System;
 using System.Collections.Generic;

@@ -19,6 +19,7 @@ using Draravo.LiMA_NG.Controllers.DirectDelivery;
 using Draravo.LiMA_NG.Droid.Common;
 using Object = Java.Lang.Object;
 using Logger = Serilog.Core.Logger;
+using Delivery = Draravo.LiMA_NG.Business.Delivery.Delivery;
 
 namespace Draravo.LiMA_NG.Droid
 {

@@ -14,7 +14,6 @@ using Android.Text.Style;
 using Android.Views;
 using Android.Widget;
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.Droid.GoodsReceipt;
 using Draravo.LiMA_NG.HardwareAbstraction;
 
 namespace Draravo.LiMA_NG.Droid
@@ -32,7 +31,7 @@ namespace Draravo.LiMA_NG.Droid
         private AlertDialog alertDialog;
         private EditText txtBarcode;
         private TextView lblBarcode, title, errMsgBarcode;
-        private ILNGController goodsReceiptController = LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.GoodsReceipt);
+        private ILNGController goodsReceiptController = LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.GoodsRecepit);
         /// <summary>
         /// Set to true by a hardware or camera scan and sent as IsScanned on upload; nothing shown
         /// here resets it, so once a scan has happened, later typed entries are still sent as
@@ -144,7 +143,7 @@ namespace Draravo.LiMA_NG.Droid
                 ShowProgressBar(ref progressDialog, Resources.GetString(Resource.String.GoodsreceiptUploadMessage));
                 var data = new Dictionary<string, string>();
                 data.Add("Barcode", txtBarcode.Text);
-                // Edit only validates the barcode: Unchanged with owner BatchBarcode triggers the
+                // Edit only validates the barcode: Ok with owner BarcodeConfirm triggers the
                 // actual Save, Failed highlights the error.
                 LNGControllerResult res = await goodsReceiptController.ProcessUserEvent((int)ILNGController.NGEvents.Edit, 0, data);
                 await ProcessResult(res);
@@ -171,31 +170,25 @@ namespace Draravo.LiMA_NG.Droid
                 ShowUIValidation(result);
             }
 
-            else if (result.Result == LNGControllerResult.ResultCode.Unchanged)
+            else if (result.Result == LNGControllerResult.ResultCode.Ok
+                     && result.Owner == GoodsReceiptController.Owner.BarcodeConfirm.ToString())
             {
-                // Enum.Parse throws if Owner is not a member name of GoodsReceiptController.Owner;
-                // the caller's catch then logs it and shows it as a toast.
-                if ((GoodsReceiptController.Owner)Enum.Parse(typeof(GoodsReceiptController.Owner), result.Owner) == GoodsReceiptController.Owner.BatchBarcode)
-                {
-                    await SendGoodsReceiptToServer();
-                }
+                // A confirmed barcode triggers the actual Save.
+                await SendGoodsReceiptToServer();
             }
-            else if (result.Result == LNGControllerResult.ResultCode.Information)
+            else if (result.Result == LNGControllerResult.ResultCode.ShowMessage
+                     && result.Owner == GoodsReceiptController.Owner.NetworkFailureMessage.ToString())
             {
-                // HandleFailure2HR is the owner used for the offline case: upload is refused and
-                // the user is warned.
-                if ((GoodsReceiptController.Owner)Enum.Parse(typeof(GoodsReceiptController.Owner), result.Owner) == GoodsReceiptController.Owner.HandleFailure2HR)
-                {
-                    HandleNetworkFailureMessage(result);
-                }
+                // The offline case: upload is refused and the user is warned.
+                HandleNetworkFailureMessage(result);
             }
             else if (result.Result == LNGControllerResult.ResultCode.Cancelled)
             {
                 Finish((ProcessFlowConstants.actionResultCode)result.Data);
             }
-
-            else if (result.Result == LNGControllerResult.ResultCode.Success)
+            else if (result.Result == LNGControllerResult.ResultCode.FinishWithResult)
             {
+                // Uploaded: the message is shown and the field cleared for the next receipt.
                 Toast.MakeText(this, result.Data as string, ToastLength.Long).Show();
                 txtBarcode.Text = string.Empty;
             }

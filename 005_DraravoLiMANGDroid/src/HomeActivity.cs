@@ -21,9 +21,6 @@ using Draravo.LiMA_NG.Droid.Common.LNGLocationHandler;
 using Draravo.LiMA_NG.Droid.Home_Screen_Supportfiles;
 using Draravo.LiMA_NG.HardwareAbstraction;
 using Draravo.LiMA_NG.Model;
-using Draravo.LiMA_NG.Business.LNGDataComponent;
-using static Draravo.LiMA_NG.Model.LNGDataDefinatation.SDKHeader;
-using Draravo.LiMA_NG.Droid.Settings;
 using static Draravo.LiMA_NG.Common.CommonBase;
 using Draravo.LiMA_NG.Droid.Common;
 using Draravo.LiMA_NG.Integration.Communication;
@@ -71,7 +68,7 @@ namespace Draravo.LiMA_NG.Droid
             if (bundle != null)
             {
                 intent = new Intent();
-                intent.PutExtras(bundle.ToBundle());
+                intent.PutExtras(bundle.ToBundle() as Bundle);
             }
             SetResult((Result)resultCode, intent);
             Finish();
@@ -112,7 +109,7 @@ namespace Draravo.LiMA_NG.Droid
                 EventHandler<NavigationView.NavigationItemSelectedEventArgs> handler1 = this.NavigationView_NavigationItemSelected;
                 navigationView.NavigationItemSelected += handler1;
                 //set line between the menu 
-                CreateDividerLineBetweenMenuItem();
+                LNGActivity.CreateDividerLineBetweenMenuItem(this, navigationView);
                 //tinting the side menu icon image
                 navigationView.ItemIconTintList = null;            
                 ChangeMenuItemFontSize();

@@ -17,7 +17,7 @@ using Serilog;
 using Draravo.LiMA_NG.Model;
 using Draravo.LiMA_NG.Business;
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.Common.CommonBase;
+using static Draravo.LiMA_NG.Common.CommonBase;
 using Draravo.LiMA_NG.Droid;
 using Draravo.LiMA_NG.HardwareAbstraction;
 
@@ -41,8 +41,8 @@ namespace Draravo.LiMA_NG.Droid
             ShowPopupYesNo(Resource.String.msg_process_cancel,
                 async delegate (Object s, EventArgs ev)
                 {
-                     ProcessControllerResult(await GetController().ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.NIL,
-                                                                                     (int)CustomerBlindAuditController.CustomerBlindAuditEvent.BACK_KEY,
+                     ProcessControllerResult(await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Initiate,
+                                                                                     (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.Cancel,
                                                                                      null));
                 });
         }
@@ -73,7 +73,7 @@ namespace Draravo.LiMA_NG.Droid
                 // The controller supplies the screen state: "Instance" holds previously entered
                 // customer details and "IsFromTrip" selects the trip-list mode with "Customers"
                 // and "CustomerId".
-                var response = await ((CustomerBlindAuditController)GetController()).GetInteractionData(null, (int)CustomerBlindAuditController.UIViewHolder.NIL);
+                var response = await ((CustomerBlindAuditController)GetController()).GetInteractionData(null, (int)CustomerBlindAuditController.CustomerBlindAuditViews.Initiate);
                 this.customerInfo = response["Instance"] as Dictionary<string, Object>;
 
                 if (Convert.ToBoolean(response["IsFromTrip"]))
@@ -173,7 +173,7 @@ namespace Draravo.LiMA_NG.Droid
 
             // Validation runs synchronously before the audit is started; any non-NO_ERROR result
             // stops here and is shown to the user.
-            var result = ((CustomerBlindAuditController)GetController()).ValidateUserInput((int)CustomerBlindAuditController.UIViewHolder.NIL, dataDict);
+            var result = ((CustomerBlindAuditController)GetController()).ValidateUserInput((int)CustomerBlindAuditController.CustomerBlindAuditViews.Initiate, dataDict);
 
             if (result.Result != LNGControllerResult.ResultCode.NO_ERROR)
             {
@@ -182,8 +182,8 @@ namespace Draravo.LiMA_NG.Droid
             }
             else
             {
-                ProcessControllerResult(await GetController().ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.NIL,
-                                                                                (int)CustomerBlindAuditController.CustomerBlindAuditEvent.INITIATE_AUDIT,
+                ProcessControllerResult(await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Initiate,
+                                                                                (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.Submit,
                                                                                 dataDict));
 
             }
@@ -201,8 +201,8 @@ namespace Draravo.LiMA_NG.Droid
                 {
                     {"CustomerName", this.customers[Convert.ToInt32(e.Id)].name1 }
                 };
-                var result = await ((CustomerBlindAuditController)GetController()).ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.NIL,
-                                                                                (int)CustomerBlindAuditController.CustomerBlindAuditEvent.SELECT_CUST, dataDict);
+                var result = await ((CustomerBlindAuditController)GetController()).ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Initiate,
+                                                                                (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.SelectCustomer, dataDict);
                 if (result.Result == LNGControllerResult.ResultCode.NO_ERROR)
                 {
                     Customer cust = (Customer)result.Data;

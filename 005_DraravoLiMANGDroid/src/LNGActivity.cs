@@ -10,8 +10,6 @@ using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.Droid.Common;
 using Draravo.LiMA_NG.HardwareAbstraction;
 using Serilog.Events;
-using Draravo.LiMA_NG.Droid.Actions;
-using Draravo.LiMA_NG.Droid.Resources;
 using System.Threading.Tasks;
 using static Draravo.LiMA_NG.Common.ProcessFlowConstants;
 using Android.Support.V4.Widget;
@@ -675,7 +673,7 @@ namespace Draravo.LiMA_NG.Droid
                 i.PutExtras(bundle.ToBundle() as Bundle);
             }
 
-            SetResult(resultCode, i);
+            SetResult((Result)resultCode, i);
             Finish();
         }
 
@@ -688,17 +686,17 @@ namespace Draravo.LiMA_NG.Droid
             {
                 Finish(actionResultCode.ActionSucceeded);
             }
-            else if (result.Result == LNGControllerResult.ResultCode.ABORT)
+            else if (result.Result == LNGControllerResult.ResultCode.Cancel)
             {
                 Finish(actionResultCode.ActionAborted);
             }
-            else if (result.Result == LNGControllerResult.ResultCode.RESULT)
+            else if (result.Result == LNGControllerResult.ResultCode.FinishWithResult)
             {
                 // For RESULT, the controller's Data must hold an actionResultCode value. Otherwise
                 // the cast throws.
                 Finish((actionResultCode)result.Data);
             }
-            else if (result.Result == LNGControllerResult.ResultCode.SHOWERRORMESSAGE)
+            else if (result.Result == LNGControllerResult.ResultCode.ShowError)
             {
                 CommonBase.playRumble(CommonBase.Sound.ERROR);
 
@@ -706,17 +704,17 @@ namespace Draravo.LiMA_NG.Droid
                 // SHOWERROR uses Convert.ToString instead.
                 ShowPopupOk(result.Data as string);
             }
-            else if (result.Result == LNGControllerResult.ResultCode.SHOWERROR)
+            else if (result.Result == LNGControllerResult.ResultCode.ShowMessage)
             {
                 CommonBase.playRumble(CommonBase.Sound.ERROR);
 
                 ShowPopupOk(Convert.ToString(result.Data));
             }
-            else if (result.Result == LNGControllerResult.ResultCode.SHOWREQUEST)
+            else if (result.Result == LNGControllerResult.ResultCode.ShowQuestion)
             {
                 ShowQuestion(result.Data as string, result.Owner);
             }
-            else if (result.Result == LNGControllerResult.ResultCode.HANDLED)
+            else if (result.Result == LNGControllerResult.ResultCode.DoNothing)
             {
                 //do nothing
             }
@@ -900,6 +898,83 @@ namespace Draravo.LiMA_NG.Droid
 
 
         #region Navigation View 
+
+        /// <summary>
+        /// Binds the screen's burger menu: the three ids name its toolbar (or the button that opens
+        /// the drawer), its drawer layout and its navigation view, in whatever order the screen
+        /// lists them, so each view is taken by its type. Tapping the toolbar or button opens the
+        /// drawer, a chosen item goes to HandleBurgerMenuItemSelection, and menuItems, when given,
+        /// replace the navigation view's items.
+        /// </summary>
+        protected virtual void InitializeBurgerMenu(int toolbarResourceID, int drawerResourceID, int navigationResourceID, Dictionary<int, int> menuItems = null)
+        {
+            View opener = null;
+            foreach (int resourceID in new[] { toolbarResourceID, drawerResourceID, navigationResourceID })
+            {
+                View view = FindViewById(resourceID);
+                if (view is DrawerLayout)
+                {
+                    burgerMenu = view as DrawerLayout;
+                }
+                else if (view is NavigationView)
+                {
+                    navigationView = view as NavigationView;
+                }
+                else if (view != null && opener == null)
+                {
+                    opener = view;
+                }
+            }
+
+            if (navigationView == null)
+            {
+                return;
+            }
+            navigationView.NavigationItemSelected += NavigationView_NavigationItemSelected;
+            if (menuItems != null)
+            {
+                LoadNavigationView(menuItems);
+            }
+
+            if (burgerMenu != null)
+            {
+                if (opener is Android.Widget.Toolbar)
+                {
+                    (opener as Android.Widget.Toolbar).NavigationOnClick += ToolBar_NavigationOnClick;
+                }
+                else if (opener is Android.Support.V7.Widget.Toolbar)
+                {
+                    (opener as Android.Support.V7.Widget.Toolbar).NavigationOnClick += ToolBar_NavigationOnClick;
+                }
+                else if (opener != null)
+                {
+                    opener.Click += ToolBar_NavigationOnClick;
+                }
+            }
+        }
+
+        /// <summary>
+        /// For screens that name only the view holding their burger menu.
+        /// </summary>
+        protected void InitializeBurgerMenu(int burgerMenuResourceID)
+        {
+            InitializeBurgerMenu(burgerMenuResourceID, burgerMenuResourceID, burgerMenuResourceID);
+        }
+
+        /// <summary>
+        /// Draws a line under each item of the navigation view; its items are shown by the list
+        /// that is its first child.
+        /// </summary>
+        protected void CreateDividerLineBetweenMenuItem()
+        {
+            CreateDividerLineBetweenMenuItem(this, navigationView);
+        }
+
+        internal static void CreateDividerLineBetweenMenuItem(Context context, NavigationView navigationView)
+        {
+            Android.Support.V7.Widget.RecyclerView menuList = navigationView?.GetChildAt(0) as Android.Support.V7.Widget.RecyclerView;
+            menuList?.AddItemDecoration(new Android.Support.V7.Widget.DividerItemDecoration(context, Android.Support.V7.Widget.DividerItemDecoration.Vertical));
+        }
 
         protected virtual void ToolBar_NavigationOnClick(object sender, EventArgs e)
         {

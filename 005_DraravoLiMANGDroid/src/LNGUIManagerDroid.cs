@@ -38,6 +38,9 @@ namespace Draravo.LiMA_NG.Droid
                 i.PutExtra("data", (data as Bundle));
 
             i.PutExtra("controllerID", controllerID);
+            // Screens shown by several flows (printer configuration) answer each with its own
+            // result codes, chosen by the request code.
+            i.PutExtra("requestCode", requestCode);
             mainActivity.StartActivityForResult(i, requestCode);
         }
 

@@ -10,7 +10,7 @@ using Android.Views;
 using Draravo.LiMA_NG.Model;
 using Draravo.LiMA_NG.Business;
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.Common.CommonBase;
+using static Draravo.LiMA_NG.Common.CommonBase;
 
 using Draravo.LiMA_NG;
 
@@ -27,8 +27,8 @@ namespace Draravo.LiMA_NG.Droid
             {
                 // Back is handed to the controller with the summary view id so it can decide where
                 // the flow goes.
-                ProcessControllerResult(await GetController().ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.V1_GEN5_SUMMARY,
-                                                                                (int)CustomerBlindAuditController.CustomerBlindAuditEvent.BACK_KEY,
+                ProcessControllerResult(await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.ListingSummary,
+                                                                                (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.Cancel,
                                                                                 null));
             }
             catch (Exception ex)
@@ -51,13 +51,13 @@ namespace Draravo.LiMA_NG.Droid
 
                 FindViewById<Button>(Resource.Id.btnContinue).Click += async delegate (object sender, EventArgs eventArgs)
                 {
-                    ProcessControllerResult(await GetController().ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.V1_GEN5_SUMMARY,
-                                                                                   (int)CustomerBlindAuditController.CustomerBlindAuditEvent.SUBMIT,
+                    ProcessControllerResult(await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.ListingSummary,
+                                                                                   (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.Submit,
                                                                                    null));
                 };
                 // "HoldingItems" is the customer's recorded stock and "InventoryItems" is the
                 // counted stock; both totals use three decimals, e.g. 12 becomes "12.000".
-                var response = await GetController().GetInteractionData(null, (int)CustomerBlindAuditController.UIViewHolder.V1_GEN5_SUMMARY);
+                var response = await GetController().GetInteractionData(null, (int)CustomerBlindAuditController.CustomerBlindAuditViews.ListingSummary);
                 FindViewById<TextView>(Resource.Id.lblGoverningTotalQuantity).Text = ((List<CustomerInventoryItem>)response["HoldingItems"]).Sum(x => x.quantity).ToString("n3");
                 FindViewById<TextView>(Resource.Id.lblAuditTotalQuantity).Text = ((List<CustomerInventoryItem>)response["InventoryItems"]).Sum(x => x.quantity).ToString("n3");
                 // Only holdings are listed, sorted by material number; counted items appear only

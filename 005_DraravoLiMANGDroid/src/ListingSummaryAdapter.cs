@@ -7,7 +7,7 @@ using Android.Widget;
 using Android.Graphics;
 using Draravo.LiMA_NG.Model;
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.Common.CommonBase;
+using static Draravo.LiMA_NG.Common.CommonBase;
 
 namespace Draravo.LiMA_NG.Droid
 {

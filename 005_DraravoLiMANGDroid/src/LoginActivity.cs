@@ -4,9 +4,9 @@ using Android.App;
 using Android.Content;
 using Android.Content.PM;
 using Draravo.LiMA_NG.Common;
+using Draravo.LiMA_NG.Business;
 using Draravo.LiMA_NG.Controllers;
 using Draravo.LiMA_NG.Integration.Communication;
-using Draravo.LiMA_NG.Integration.Login;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,11 +24,9 @@ using Android.Runtime;
 using Android.Views.InputMethods;
 using static Android.Widget.AdapterView;
 using Android.Graphics;
-using static Draravo.LiMA_NG.Common.NGDatatypes;
 using Android.Util;
 using Java.Util;
 using static Android.Support.Design.Widget.TabLayout;
-using Draravo.LiMA_NG.Droid.ScanningGun;
 
 #endregion using directives
 
@@ -281,14 +279,14 @@ namespace Draravo.LiMA_NG.Droid
                 // already forced to upper case as it is typed.
                 UserCredentialsPack ucpack = new UserCredentialsPack(etUserID.Text, etPassword.Text, etPlantID.Text.ToUpper(), appLanguage, false);
 
-                LNGControllerResult result = GetController().ValidateUserInput(ProcessFlowConstants.ControllerID.LoginController, ucpack);
+                LNGControllerResult result = GetController().ValidateUserInput((int)LoginController.Views.Login, ucpack);
                 
                 // Ignore is the success code at both steps: input validation passed, then the
                 // login itself succeeded. Any other code from either step is handled by
                 // ProcessResult.
                 if (result.Result == LNGControllerResult.ResultCode.Ignore)
                 {
-                    result = await GetController().ProcessUserEvent(ProcessFlowConstants.ControllerID.LoginController, ProcessFlowConstants.UserEvent.LoginUserEvent, ucpack);
+                    result = await GetController().ProcessUserEvent((int)LoginController.Views.Login, (int)LoginController.UserEvents.Login, ucpack);
 
                     // If user logged in correctly, then show the password reset prompt if needed
                     if (result.Result == LNGControllerResult.ResultCode.Ignore)
@@ -342,14 +340,14 @@ namespace Draravo.LiMA_NG.Droid
                         // The answer goes back to the controller together with result.Owner. Its
                         // reply is fed into ProcessResult again, so chained prompts continue until
                         // a result is not a Yes/No or OK action.
-                        LNGControllerResult answerResult = await GetController().ProcessUserEvent(ProcessFlowConstants.ControllerID.LoginController, ProcessFlowConstants.UserEvent.YesUserEvent, result.Owner);
+                        LNGControllerResult answerResult = await GetController().ProcessUserEvent((int)LoginController.Views.Login, (int)LoginController.UserEvents.AnswerYes, result.Owner);
                         await this.ProcessResult(answerResult);
                     },
                     async (s, e) =>
                     {
                         DismissDialog(popup);
 
-                        LNGControllerResult answerResult = await GetController().ProcessUserEvent(ProcessFlowConstants.ControllerID.LoginController, ProcessFlowConstants.UserEvent.NoUserEvent, result.Owner);
+                        LNGControllerResult answerResult = await GetController().ProcessUserEvent((int)LoginController.Views.Login, (int)LoginController.UserEvents.AnswerNo, result.Owner);
                         await this.ProcessResult(answerResult);
                     }
                 );
@@ -362,7 +360,7 @@ namespace Draravo.LiMA_NG.Droid
                     {
                         DismissDialog(popup);
 
-                        LNGControllerResult answerResult = await GetController().ProcessUserEvent(ProcessFlowConstants.ControllerID.LoginController, ProcessFlowConstants.UserEvent.OkUserEvent, result.Owner);
+                        LNGControllerResult answerResult = await GetController().ProcessUserEvent((int)LoginController.Views.Login, (int)LoginController.UserEvents.AnswerOK, result.Owner);
                         await this.ProcessResult(answerResult);
                     }
                 );
@@ -458,7 +456,7 @@ namespace Draravo.LiMA_NG.Droid
         private void Spinner_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
         {
 
-            var libsContext = this.GetController().GetContext(ProcessFlowConstants.ControllerID.LoginController) as Dictionary<string, string>;
+            var libsContext = this.GetController().GetContext((int)LoginController.Views.Login) as Dictionary<string, string>;
             string selectedItem = Convert.ToString(spinner.GetItemAtPosition(e.Position));
 
             // Position 0 is skipped, so choosing the first language in the list never reaches the
@@ -473,7 +471,7 @@ namespace Draravo.LiMA_NG.Droid
                 string selectedKey = libsContext[selectedItem];
                 // The returned task is not awaited, so the locale change below runs before the
                 // controller has finished handling ValueChanged.
-                this.GetController().ProcessUserEvent(ProcessFlowConstants.ControllerID.LoginController, ProcessFlowConstants.UserEvent.ValueChanged, selectedKey);
+                this.GetController().ProcessUserEvent((int)LoginController.Views.Login, (int)LoginController.UserEvents.SpinnerItemSelected, selectedKey);
                 ChangeCultureForUser(selectedKey);
             }
         }

@@ -270,7 +270,7 @@ namespace Draravo.LiMA_NG.Droid
                 base.Enter (arg);
 
                 // Take correct controller from factory
-                LNGController controller = LNGControllerFactory.Instance.GetController (LNGControllerFactory.Controllers.UGCController);
+                ILNGController controller = LNGControllerFactory.Instance.GetController (LNGControllerFactory.Controllers.UGC);
 
                 // The transaction opened here is committed in Leave. Every exit from this state,
                 // whether OK, Cancel or a switch from elsewhere, therefore commits; nothing in
@@ -278,7 +278,7 @@ namespace Draravo.LiMA_NG.Droid
                 controller.BeginTransaction ();
 
                 // Launch main UGC Activity
-                LNGUIManager.Instance.DisplayScreen ("Draravo.LiMA_NG.Droid.UGCActivity", 21000, (int)LNGControllerFactory.Controllers.UGCController, arg?.args);
+                LNGUIManager.Instance.DisplayScreen ("Draravo.LiMA_NG.Droid.UGCActivity", 21000, (int)LNGControllerFactory.Controllers.UGC, arg?.args);
             }
             catch (Exception ex)
             {
@@ -311,7 +311,7 @@ namespace Draravo.LiMA_NG.Droid
                 base.Leave();
 
                 // Take current controller from factory
-                LNGController controller = LNGControllerFactory.Instance.GetController (LNGControllerFactory.Controllers.UGCController);
+                ILNGController controller = LNGControllerFactory.Instance.GetController (LNGControllerFactory.Controllers.UGC);
 
                 // The controller is fetched again from the factory, which assumes the factory
                 // returns the same controller that began the transaction in Enter.
@@ -583,14 +583,14 @@ namespace Draravo.LiMA_NG.Droid
                 base.Enter (arg);
 
                 // Take correct controller from factory
-                LNGController controller = LNGControllerFactory.Instance.GetController (LNGControllerFactory.Controllers.CryoBatchController);
+                ILNGController controller = LNGControllerFactory.Instance.GetController (LNGControllerFactory.Controllers.CryoBatch);
 
                 // Paired with CommitTransaction in Leave. Any way out of the state commits the
                 // work, including Cancel.
                 controller.BeginTransaction ();
 
                 // Launch cryo batch Activity
-                LNGUIManager.Instance.DisplayScreen ("Draravo.LiMA_NG.Droid.CryoBatchActivity", 24000, (int)LNGControllerFactory.Controllers.CryoBatchController, arg?.args);
+                LNGUIManager.Instance.DisplayScreen ("Draravo.LiMA_NG.Droid.CryoBatchActivity", 24000, (int)LNGControllerFactory.Controllers.CryoBatch, arg?.args);
             }
             catch (Exception ex)
             {
@@ -629,7 +629,7 @@ namespace Draravo.LiMA_NG.Droid
                 base.Leave();
 
                 // Take current controller from factory
-                LNGController controller = LNGControllerFactory.Instance.GetController (LNGControllerFactory.Controllers.CryoBatchController);
+                ILNGController controller = LNGControllerFactory.Instance.GetController (LNGControllerFactory.Controllers.CryoBatch);
 
                 controller.CommitTransaction ();
             }

@@ -16,7 +16,7 @@ namespace Draravo.LiMA_NG.Droid
     /// <summary>
     /// Main workflow
     /// </summary>
-    public class MainFlow : StateMachineEngine
+    public partial class MainFlow : StateMachineEngine
     {
         /// <summary>
         /// Every state a SwitchToState call can name has to be registered here, because switching
@@ -387,7 +387,7 @@ namespace Draravo.LiMA_NG.Droid
                 base.Enter(arg);
                 // The goods receipt transaction starts after base.Enter and before the screen is
                 // shown, so the screen always works inside an open transaction.
-                LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.GRController).BeginTransaction();
+                LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.GoodsRecepit).BeginTransaction();
 
                 LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.GoodsReceiptActivity",
                                                     (int)ProcessFlowConstants.activityRequestCode.kGoodsReceiptFlow,
@@ -429,7 +429,7 @@ namespace Draravo.LiMA_NG.Droid
                 base.Leave();
                 // The transaction is committed on every exit, whatever route leads out of this
                 // state.
-                LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.GRController).CommitTransaction();
+                LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.GoodsRecepit).CommitTransaction();
             }
             catch (Exception ex)
             {
@@ -462,7 +462,7 @@ namespace Draravo.LiMA_NG.Droid
             {
                 // The login transaction opened here is committed in Leave, so every exit from
                 // login commits it.
-                LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.LoginController).BeginTransaction();
+                LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.Login).BeginTransaction();
 
                 LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.LoginActivity",
                                                     (int)ProcessFlowConstants.activityRequestCode.kLoginActivity,
@@ -507,7 +507,7 @@ namespace Draravo.LiMA_NG.Droid
             base.Leave();
             // This call is outside any try block, so a failure while committing goes to whoever
             // triggered the state switch.
-            LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.LoginController).CommitTransaction();
+            LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.Login).CommitTransaction();
         }
     }
 
@@ -588,7 +588,7 @@ namespace Draravo.LiMA_NG.Droid
             { 
                 // The country selection transaction stays open until the screen reports either
                 // success or going back.
-                LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.CountrySelectController).BeginTransaction();
+                LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.Country).BeginTransaction();
 
                 LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.CountrySelectActivity",
                                                     (int)ProcessFlowConstants.activityRequestCode.kCountrySelectActivity,
@@ -612,7 +612,7 @@ namespace Draravo.LiMA_NG.Droid
                 {
                     // The country choice is committed before the backend is read, so
                     // ConfiguredBackend reflects the newly selected country.
-                    LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.CountrySelectController).CommitTransaction();
+                    LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.Country).CommitTransaction();
 
                     var config = ConfigurationManager.Instance.ConfiguredBackend;
                     CommunicationConfigurationPack pack = new CommunicationConfigurationPack();
@@ -632,7 +632,7 @@ namespace Draravo.LiMA_NG.Droid
                 {
                     // Going back discards the selection and still goes to login with the previous
                     // backend settings.
-                    LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.CountrySelectController).RollbackTransaction();
+                    LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.Country).RollbackTransaction();
                     SwitchToState(typeof(LoginActivityState).FullName, null);
                     return true;
                 }

@@ -11,15 +11,11 @@ using System.Linq;
 using System;
 using Android.Content;
 using System.Threading.Tasks;
-using static Draravo.LiMA_NG.Droid.LNGControllerFactory;
+using static Draravo.LiMA_NG.LNGControllerFactory;
 using static Draravo.LiMA_NG.Common.CommonBase;
 using Android.Graphics;
-using static Draravo.LiMA_NG.Common.LNGFontHelpers;
-using static Draravo.LiMA_NG.Common.LNGConfigurationManager;
-using static Draravo.LiMA_NG.Common.LNGAppConstants;
 using static Draravo.LiMA_NG.Common.ProcessFlowConstants;
-using static Draravo.LiMA_NG.Droid.LNGColorHelpers;
-using static Draravo.LiMA_NG.Droid.LNGControllerFactory.Controllers;
+using static Draravo.LiMA_NG.LNGControllerFactory.Controllers;
 
 namespace Draravo.LiMA_NG.Droid
 {
@@ -53,7 +49,7 @@ namespace Draravo.LiMA_NG.Droid
                     null);
                 // The controller must exist before the handlers below fire and before the async
                 // calls at the end of this method.
-                controller = LNGControllerFactory.Instance.GetController(Controllers.DTYPE_MATERIALMOVEMENT);
+                controller = LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.MaterialMovement);
 
                 tvManullyAddBarcode = FindViewById<TextView>(Resource.Id.tvManullyAddBarcode);
                 tvManullyAddBarcode.SetText(Resource.String.Text_Enter_Ntu_Barcode_Text, TextView.BufferType.Normal);

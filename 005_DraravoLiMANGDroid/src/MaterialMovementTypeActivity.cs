@@ -41,7 +41,7 @@ namespace Draravo.LiMA_NG.Droid
 				SetContentView(Resource.Layout.movement_type_list);
 				SelectedItemPos = -1;
 				InitializeBurgerMenu(Resource.Id.toolbar, Resource.Id.drawer_layout, Resource.Id.nav_view, null);
-				controller = LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.MaterialMovementController);
+				controller = LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.MaterialMovement);
 				var ltMMType = FindViewById<LinearLayout>(Resource.Id.ltMMType);
 				ltMMType.SetBackgroundColor(CommonBase.ColorCodes.DarkGrey);
 				FindViewById<TextView>(Resource.Id.heading).Typeface = Typeface.CreateFromAsset(Android.App.Application.Context.Assets, "fonts/LINDEDAXOMED.TTF");
@@ -66,7 +66,7 @@ namespace Draravo.LiMA_NG.Droid
 					{ "MaterialMovementTypeObject", mmTypes},
 					{ "SelectedItemPos", SelectedItemPos }
 				};
-			this.ProcessResult(await this.controller.ProcessUserEvent((int)MaterialMovementController.Owner.MMTypes, (int)MaterialMovementController.Events.Submit, data));
+			this.ProcessResult(await this.controller.ProcessUserEvent((int)MaterialMovementController.Views.MaterialMovementType, (int)MaterialMovementController.UserEvents.Submit, data));
 		}
 		private void ProcessResult(LNGControllerResult response)
 		{
@@ -99,7 +99,7 @@ namespace Draravo.LiMA_NG.Droid
 
 		private async Task PopulateMaterialMovementTypeList()
 		{
-			var cmd = await (Task<Dictionary<string, object>>)controller.GetInteractionData(null, (int)MaterialMovementController.Events.Initialize, (int)MaterialMovementController.Owner.MMTypes);
+			var cmd = await (Task<Dictionary<string, object>>)controller.GetInteractionData(null, (int)MaterialMovementController.Views.MaterialMovementType, (int)MaterialMovementController.UserEvents.Load);
 			mmTypes = (List<MaterialMovementType>)cmd["MMTypeList"];
 			// With a null or empty list no adapter is set, so the list stays blank.
 			if (mmTypes != null && mmTypes.Count > 0)
@@ -123,7 +123,7 @@ namespace Draravo.LiMA_NG.Droid
 		/// </summary>
 		public override async void OnBackPressed()
 		{
-			this.ProcessResult(await this.controller.ProcessUserEvent((int)MaterialMovementController.Owner.MMTypes, (int)MaterialMovementController.Events.Back, null));
+			this.ProcessResult(await this.controller.ProcessUserEvent((int)MaterialMovementController.Views.MaterialMovementType, (int)MaterialMovementController.UserEvents.Cancel, null));
 		}
 	}
 }

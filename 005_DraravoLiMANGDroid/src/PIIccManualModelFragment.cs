@@ -23,6 +23,27 @@ namespace Draravo.LiMA_NG.Droid
     /// </summary>
     public class PIIccManualModelFragment : LNGFragment
     {
+        /// <summary>
+        /// This dialog as the plant inventory controller's view.
+        /// </summary>
+        private static class InteractionId
+        {
+            public const int PlantInventory = (int)PlantInventoryController.Views.IccFragment;
+        }
+
+        /// <summary>
+        /// The events this dialog sends, as the controller's user events.
+        /// </summary>
+        private static class PlantInventoryControllerInteractions
+        {
+            public const int ValidateBarcode = (int)PlantInventoryController.UserEvents.BarcodeFocusChange;
+            public const int ValidateSubmitBarcode = (int)PlantInventoryController.UserEvents.Submit;
+            public const int GetPlantInventoryInfo = (int)PlantInventoryController.UserEvents.PlantInventoryInfo;
+            public const int UpdatePlantInventoryInfo = (int)PlantInventoryController.UserEvents.PlantInventoryInfo;
+            public const int GetConnectivityStatus_PI = (int)PlantInventoryController.UserEvents.CheckConnectivity;
+            public const int OnlineCheckContainer = (int)PlantInventoryController.UserEvents.OnlineContainerCheck;
+        }
+
         Dialog dialog;
         private EditText barcodeEntry, barcodeConEntry, materialEntry;
         private TextView reEnterCode;

@@ -10,7 +10,6 @@ using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.HardwareAbstraction.SyslogService;
 
 namespace Draravo.LiMA_NG.Droid
 {
@@ -94,7 +93,7 @@ namespace Draravo.LiMA_NG.Droid
                 view = inflater.Inflate(Resource.Layout.pi_icc_material_popup, container, false);
                 // The controller has to be fetched before any handler fires, since every handler
                 // calls through plantController.
-                plantController = LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.PlantInventoryController);
+                plantController = LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.PlantInventory);
                 submit = view.FindViewById<Button>(Resource.Id.manualMatSubmit);
                 ImageButton manualCloseBtn = view.FindViewById<ImageButton>(Resource.Id.manualMatCloseButton);
                 materialEntry = view.FindViewById<EditText>(Resource.Id.manualMatNumber);

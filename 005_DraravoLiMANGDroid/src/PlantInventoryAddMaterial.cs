@@ -59,7 +59,7 @@ namespace Draravo.LiMA_NG.Droid
                 view = inflater.Inflate(Resource.Layout.plant_inventory_material_add, container, false);
 
                 // The controller is taken fresh each time the view is built.
-                controller = LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.PlantInventoryAddMaterial);
+                controller = LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.PlantInventory);
 
                 txtErrorMsg = view.FindViewById<TextView>(Resource.Id.txtError);
 
@@ -83,7 +83,7 @@ namespace Draravo.LiMA_NG.Droid
                 // judge.
                 btnOk.Click += async (a, b) =>
                 {
-                    ProcessResult(await controller.ProcessUserEvent((int)PlantInventoryAddMaterialController.Events.AddMaterial, 0, edMatNum.Text));
+                    ProcessResult(await controller.ProcessUserEvent((int)PlantInventoryController.Views.AddMaterial, 0, edMatNum.Text));
                 };
 
                 btnCancel.Click += (a, b) =>

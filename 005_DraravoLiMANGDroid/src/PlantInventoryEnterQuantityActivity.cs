@@ -5,11 +5,9 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.HardwareAbstraction.SyslogService;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using static Draravo.LiMA_NG.Common.NGDictionary;
 
 namespace Draravo.LiMA_NG.Droid
 {
@@ -30,7 +28,7 @@ namespace Draravo.LiMA_NG.Droid
             {
                 base.OnCreate(savedInstanceState);
                 SetContentView(Resource.Layout.pi_enter_quantity);
-                controller = LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.PlantInventoryController);
+                controller = LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.PlantInventory);
 
                 txtQuantity = this.FindViewById<EditText>(Resource.Id.editQuantity);
                 errMsgEnterQuantity = this.FindViewById<TextView>(Resource.Id.errMsgEnterQuantity);

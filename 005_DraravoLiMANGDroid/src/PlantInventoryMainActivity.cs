@@ -15,7 +15,7 @@ using System.Threading.Tasks;
 using Draravo.LiMA_NG.Droid.Common;
 using System.Linq;
 using Draravo.LiMA_NG.Model;
-using static Draravo.LiMA_NG.Common.LNGControllerFactory;
+using static Draravo.LiMA_NG.LNGControllerFactory;
 using Java.Lang;
 using Android.Graphics;
 using Java.IO;
@@ -29,6 +29,41 @@ namespace Draravo.LiMA_NG.Droid
     [Activity(Label = "Draravo.LiMA_NG.Droid", MainLauncher = false, Icon = "@drawable/icon", ScreenOrientation = ScreenOrientation.Portrait)]
     public class PlantInventoryMainActivity : LNGActivity
     {
+        /// <summary>
+        /// This screen as the plant inventory controller's view.
+        /// </summary>
+        private enum Apps
+        {
+            PLANTINVENTORY = (int)PlantInventoryController.Views.MainActivity
+        }
+
+        /// <summary>
+        /// The events this screen sends, as the controller's user events.
+        /// </summary>
+        private enum BIStateEvents
+        {
+            SetInvetoryData = (int)PlantInventoryController.UserEvents.Load,
+            SaveInventoryData = (int)PlantInventoryController.UserEvents.PlantInventoryAprove,
+            DisplayPITResult = (int)PlantInventoryController.UserEvents.ProcessPlantInventory,
+            InventoryResult = (int)PlantInventoryController.UserEvents.PlantInventoryInfo,
+            ScannedData = (int)PlantInventoryController.UserEvents.ProcessScannedData,
+            ManualData = (int)PlantInventoryController.UserEvents.ProcessManualData,
+            MaterialData = (int)PlantInventoryController.UserEvents.AskForQuantity,
+            Reset = (int)PlantInventoryController.UserEvents.Reset,
+            DeleteInventory = (int)PlantInventoryController.UserEvents.DeleteInventoryItems,
+            OnlineContainerTimeout = (int)PlantInventoryController.UserEvents.OnlineContainerCheck
+        }
+
+        /// <summary>
+        /// What this screen asks GetInteractionData for.
+        /// </summary>
+        private enum BIAppStates
+        {
+            PIMSetLocation = (int)PlantInventoryController.UserEvents.Load,
+            PIMGetMaterialByID = (int)PlantInventoryController.UserEvents.MaterialId,
+            PIMOnlineContainerCheck = (int)PlantInventoryController.UserEvents.OnlineContainerCheck
+        }
+
         PlantInventoryListAdapter listAdapter;
         List<string> listDataHeader;
         ExpandableListView expListView;
@@ -58,7 +93,7 @@ namespace Draravo.LiMA_NG.Droid
                 // Set our view from the "puinventorylist" layout resource
                 SetContentView(Resource.Layout.puinventorylist);
 
-                controller = LNGControllerFactory.Instance.GetController(Controllers.PLANTINVENTORY);
+                controller = LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.PlantInventory);
 
                 InitializeBurgerMenu(Resource.Id.drawer_layout, Resource.Id.toolBar, Resource.Id.NavigationView);
 
@@ -680,7 +715,7 @@ namespace Draravo.LiMA_NG.Droid
                  if (e != null && e.Data != null)
                  {
                      PlantInventoryAddMaterial.PlantInventoryAddMaterialResultPack nonIccMaterialData =
-                                                       e.Data as PlantInventoryAddMaterial.PlantInventoryAddMaterialResultPack;
+                                                       (PlantInventoryAddMaterial.PlantInventoryAddMaterialResultPack)e.Data;
 
                      // The material chosen in the popup is sent in as a scanned serialized ("ICC")
                      // entry against the temp tag barcode, with quantity 0, isScanned 1 and isICC

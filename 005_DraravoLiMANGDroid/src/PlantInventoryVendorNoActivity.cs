@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using Draravo.LiMA_NG.HardwareAbstraction;
 using Android.Text;
-using Draravo.LiMA_NG.Droid.Common.Utities;
 
 namespace Draravo.LiMA_NG.Droid
 {
@@ -33,7 +32,7 @@ namespace Draravo.LiMA_NG.Droid
 
                 // The controller must exist before the OK handler and the initial prefill below
                 // use it.
-                this.controller = LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.PlantInventoryController);
+                this.controller = LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.PlantInventory);
 
                 TextView lblVendorNo = FindViewById<TextView>(Resource.Id.lblVendorNo);
                 View btnScan = FindViewById<ImageButton>(Resource.Id.btnScan); ;
@@ -58,12 +57,12 @@ namespace Draravo.LiMA_NG.Droid
 
                 btnOK.Click += async (a, b) =>
                 {
-                    ProcessResult(await controller.ProcessUserEvent((int)PlantInventoryController.Events.EnteredVendorNo, (int)PlantInventoryController.Screens.PlantInventoryVendorNoPage, txtVendorNo.Text), txtVendorNo.Text);
+                    ProcessResult(await controller.ProcessUserEvent((int)PlantInventoryController.Views.VendorNumber, (int)PlantInventoryController.UserEvents.Submit, txtVendorNo.Text), txtVendorNo.Text);
                 };
                 // Prefills the field with the vendor number the controller already holds, so
                 // returning to this screen shows the last value. A missing "VendorNumber" key
                 // throws and is only logged by the catch below.
-                Dictionary<string, object> interactData = await controller.GetInteractionData(null, (int)PlantInventoryController.Screens.PlantInventoryVendorNoPage, (int)PlantInventoryController.ScreenElements.VendorNo);
+                Dictionary<string, object> interactData = await controller.GetInteractionData(null, (int)PlantInventoryController.Views.VendorNumber);
                 txtVendorNo.Text = Convert.ToString(interactData["VendorNumber"]);
             }
             catch (Exception ex)
@@ -138,7 +137,7 @@ namespace Draravo.LiMA_NG.Droid
             {
                 // Errors get a toast and an error rumble, and scanning always resumes in finally,
                 // even after a failure.
-                ProcessResult(await controller.ProcessUserEvent((int)PlantInventoryController.Events.EnteredVendorNo, (int)PlantInventoryController.Screens.PlantInventoryVendorNoPage, barcode.Content), barcode.Content);
+                ProcessResult(await controller.ProcessUserEvent((int)PlantInventoryController.Views.VendorNumber, (int)PlantInventoryController.UserEvents.Submit, barcode.Content), barcode.Content);
             }
             catch (Exception e)
             {

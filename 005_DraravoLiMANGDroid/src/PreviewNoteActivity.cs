@@ -14,9 +14,8 @@ using Android.Widget;
 using Android.Graphics;
 using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.Business;
-using Draravo.LiMA_NG.Droid.Common.Utities;
 using static Android.Support.Design.Widget.NavigationView;
-using static Draravo.LiMA_NG.Droid.PrintController;
+using static Draravo.LiMA_NG.PrintController;
 using Android.Content;
 
 namespace Draravo.LiMA_NG.Droid
@@ -84,6 +83,21 @@ namespace Draravo.LiMA_NG.Droid
         }
 
         /// <summary>
+        /// The first rendering context of the controller that holds text, Rendering first.
+        /// </summary>
+        private static string RenderedText(ILNGController controller)
+        {
+            foreach (ControllerContexts slot in Enum.GetValues(typeof(ControllerContexts)))
+            {
+                if (controller.GetContext((int)slot) is string text)
+                {
+                    return text;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
         /// Shows the rendered note in a WebView. Printing is offered only when the preview was
         /// opened from TDG or cross dock; otherwise the button is hidden and gets no handler.
         /// </summary>
@@ -122,9 +136,9 @@ namespace Draravo.LiMA_NG.Droid
                 navigationView.ItemIconTintList = null;
                 ChangeMenuItemFontSize();
 
-                // The text comes from the controller's rendering context when a controller exists,
+                // The text comes from the controller's rendering contexts when a controller exists,
                 // and otherwise from the "renderedText" intent extra.
-                string htmlString = (GetController() != null) ? (GetController().GetContext((int)ControllerContexts.Rendering) as string) : Intent.GetStringExtra("renderedText");
+                string htmlString = (GetController() != null) ? RenderedText(GetController()) : Intent.GetStringExtra("renderedText");
                 printPreviewWebviewControl = FindViewById<WebView>(Resource.Id.PreviewWebView);
                 // The note is loaded as text/plain, so it is shown as literal text rather than
                 // parsed as HTML.

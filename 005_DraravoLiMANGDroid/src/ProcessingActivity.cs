@@ -12,7 +12,6 @@ using AToolbar = Android.Support.V7.Widget.Toolbar;
 using Android.Views.InputMethods;
 
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.Droid.Utils;
 using Draravo.LiMA_NG.HardwareAbstraction;
 using DBModels = Draravo.LiMA_NG.Model;
 using AlertDialog = Android.App.AlertDialog;
@@ -23,6 +22,18 @@ namespace Draravo.LiMA_NG.Droid
     [Activity(Label = "ProcessingActivity", MainLauncher = false, Icon = "@drawable/icon", ScreenOrientation = Android.Content.PM.ScreenOrientation.Landscape)]
     public class ProcessingActivity : LNGActivity
     {
+        /// <summary>
+        /// Keys and modes of the data this screen sends the street filling controller.
+        /// </summary>
+        private static class ProcessingConstants
+        {
+            public const string Key_Mode = "Mode";
+            public const string Key_Items = "Items";
+            public const string Key_itemId = "itemId";
+            public const string Key_Quantity = "Quantity";
+            public const string UserMode_Finalize = "FinalizeItem";
+        }
+
         /// <summary>
         /// Static so the static UpdateQuantity can find the edited line by Id; OnCreate replaces it
         /// with a new empty list on every creation, so it only ever holds the lines of the latest
@@ -95,7 +106,7 @@ namespace Draravo.LiMA_NG.Droid
                     // Task<Task<LNGControllerResult>>; the first await unwraps the outer task and
                     // the second waits for the controller call to finish, after which .Result does
                     // not block.
-                    var finaliseTripTask = await Task.Factory.StartNew(() => { return GetController().ProcessUserEvent((int)ProcessFlowConstants.processType.StreetFilling, (int)StreetFillingController.UserEvents.Finalize, input); });
+                    var finaliseTripTask = await Task.Factory.StartNew(() => { return GetController().ProcessUserEvent((int)ProcessFlowConstants.processType.StreetFilling, (int)StreetFillingController.UserEvents.FinalizeItem, input); });
                     await finaliseTripTask;
                     HideProgressBar(progressDialog);
                     ProcessResult(finaliseTripTask.Result);
@@ -129,7 +140,7 @@ namespace Draravo.LiMA_NG.Droid
 
         private async Task SetDeliveryNumberText()
         {            
-            string data = (await GetController().GetInteractionData(null, (int)ProcessFlowConstants.processType.StreetFilling, (int)StreetFillingController.ViewModelCommunication.GetDeliveryNumber))["SFDeliveryNumber"] as String;
+            string data = (await GetController().GetInteractionData(null, (int)ProcessFlowConstants.processType.StreetFilling, (int)StreetFillingController.UserEvents.GetDeliveryNumber))["SFDeliveryNumber"] as String;
             // A missing or blank number is shown as empty text, and finalize and quantity updates
             // then send that empty value.
             tvDeliveryNumber.Text = (string.IsNullOrWhiteSpace(data) ? string.Empty : data);
@@ -192,17 +203,17 @@ namespace Draravo.LiMA_NG.Droid
             }
             // This validation uses the AddManualStreetFilling view id, not the StreetFilling
             // process type used by the other controller calls.
-            var controllerResult = this.GetController().ValidateUserInput((int)StreetFillingController.Views.AddManualStreetFilling, data);
+            var controllerResult = this.GetController().ValidateUserInput((int)StreetFillingController.Anchor.StandardMaterialCtrl_Speedy, data);
             if (controllerResult.Result == LNGControllerResult.ResultCode.Failed)
             {
-                if (controllerResult.Owner == StreetFillingController.Views.AddManualStreetFilling.ToString())
+                if (controllerResult.Owner == StreetFillingController.Owner.AddManualStreetFilling.ToString())
                 {
                     throw new Exception(controllerResult.Data as string);                   
                 }
             }
             else if (controllerResult.Result == LNGControllerResult.ResultCode.Success)
             {
-                if (controllerResult.Owner == StreetFillingController.Views.AddManualStreetFilling.ToString())
+                if (controllerResult.Owner == StreetFillingController.Owner.AddManualStreetFilling.ToString())
                 {                    
                     return controllerResult.Data as string;
                 }
@@ -221,10 +232,10 @@ namespace Draravo.LiMA_NG.Droid
 
         internal async Task SaveStreetFillingData(Dictionary<string, object> data)
         {
-            var processResult = await this.GetController().ProcessUserEvent((int)ProcessFlowConstants.processType.StreetFilling, (int)StreetFillingController.UserEvents.AddItemtoList, data);
+            var processResult = await this.GetController().ProcessUserEvent((int)ProcessFlowConstants.processType.StreetFilling, (int)StreetFillingController.UserEvents.Submit, data);
             if (processResult.Result == LNGControllerResult.ResultCode.Navigation)
             {
-                if (processResult.Owner == StreetFillingController.UserEvents.AddItemtoList.ToString())
+                if (processResult.Owner == StreetFillingController.UserEvents.Submit.ToString())
                 {
                     var res = processResult.Data as DBModels.DeliveryItemActual;
                     // A null tank id is stored as empty so the list rows and the duplicate check
@@ -252,10 +263,10 @@ namespace Draravo.LiMA_NG.Droid
                         selectedItems.Add(item.Id.ToString());
                     }
                     var input = new Dictionary<string, object> {
-                        { ProcessingConstants.Key_Mode, StreetFillingController.UserEvents.Delete.ToString() },
+                        { ProcessingConstants.Key_Mode, StreetFillingController.UserEvents.DeleteItems.ToString() },
                         { ProcessingConstants.Key_Items, selectedItems }
                     };
-                    ProcessResult(await this.GetController().ProcessUserEvent((int)ProcessFlowConstants.processType.StreetFilling, (int)StreetFillingController.UserEvents.Delete, input));                 
+                    ProcessResult(await this.GetController().ProcessUserEvent((int)ProcessFlowConstants.processType.StreetFilling, (int)StreetFillingController.UserEvents.DeleteItems, input));                 
                 }
             }
             catch (Exception ex)
@@ -343,7 +354,7 @@ namespace Draravo.LiMA_NG.Droid
                         {
                             ProgressDialog progressDialog = null;
                             ShowProgressBar(ref progressDialog, Resources.GetString(Resource.String.busy_text));
-                            var processResult = await Task.Factory.StartNew(() => { return this.GetController().ProcessUserEvent((int)ProcessFlowConstants.processType.StreetFilling, (int)StreetFillingController.UserEvents.AddItemForcefully, input); });
+                            var processResult = await Task.Factory.StartNew(() => { return this.GetController().ProcessUserEvent((int)ProcessFlowConstants.processType.StreetFilling, (int)StreetFillingController.UserEvents.Submit, input); });
                             await processResult;
                             // Only the Yes branch dismisses the dialog explicitly.
                             DismissDialog(dialog);
@@ -353,7 +364,7 @@ namespace Draravo.LiMA_NG.Droid
                         {
                             ProgressDialog progressDialog = null;
                             ShowProgressBar(ref progressDialog, Resources.GetString(Resource.String.busy_text));
-                            var processResult = await Task.Factory.StartNew(() => { return this.GetController().ProcessUserEvent((int)ProcessFlowConstants.processType.StreetFilling, (int)StreetFillingController.UserEvents.AddItem, input); });
+                            var processResult = await Task.Factory.StartNew(() => { return this.GetController().ProcessUserEvent((int)ProcessFlowConstants.processType.StreetFilling, (int)StreetFillingController.UserEvents.Submit, input); });
                             await processResult;
                             HideProgressBar(progressDialog);
                             ProcessResult(processResult.Result);
@@ -420,7 +431,7 @@ namespace Draravo.LiMA_NG.Droid
 
         private async Task LoadInteractionData()
         {
-            List<DBModels.DeliveryItemActual> data = (await GetController().GetInteractionData(null, (int)ProcessFlowConstants.processType.StreetFilling, (int)StreetFillingController.ViewModelCommunication.GetStreetFillingProcessingData))["ListItem"] as List<DBModels.DeliveryItemActual>;
+            List<DBModels.DeliveryItemActual> data = (await GetController().GetInteractionData(null, (int)ProcessFlowConstants.processType.StreetFilling, (int)StreetFillingController.UserEvents.Load))["ListItem"] as List<DBModels.DeliveryItemActual>;
             // This throws if the controller returns no "ListItem" list; the exception is then
             // caught by OnCreate's handler.
             foreach (var item in data)
@@ -453,7 +464,7 @@ namespace Draravo.LiMA_NG.Droid
             switch (itemID)
             {
                 case Resource.Id.menu_printerconfig:
-                    var printsettingResult = await GetController().ProcessUserEvent((int)ProcessFlowConstants.processType.StreetFilling, (int)StreetFillingController.UserEvents.ConfigPrinter, null);
+                    var printsettingResult = await GetController().ProcessUserEvent((int)ProcessFlowConstants.processType.StreetFilling, (int)StreetFillingController.UserEvents.PrinterConfiguration, null);
                     ProcessResult(printsettingResult);
                     return true;
                 case Resource.Id.menu_deliveryno:
@@ -466,7 +477,7 @@ namespace Draravo.LiMA_NG.Droid
 
         async void SelectDeliveryLayout()
         {
-            var deliverynoresult = await GetController().ProcessUserEvent((int)ProcessFlowConstants.processType.StreetFilling, (int)StreetFillingController.UserEvents.Navigation, null);
+            var deliverynoresult = await GetController().ProcessUserEvent((int)ProcessFlowConstants.processType.StreetFilling, (int)StreetFillingController.UserEvents.SelectPrintLayout, null);
             if (deliverynoresult.Result == LNGControllerResult.ResultCode.Navigation)
             {
                 // The controller's Data is cast straight to a result code, so it must hold an

@@ -14,6 +14,7 @@ using Draravo.LiMA_NG.Model;
 using System;
 using System.Linq;
 using Android.Content;
+using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
 
 
 namespace Draravo.LiMA_NG.Droid
@@ -95,7 +96,7 @@ namespace Draravo.LiMA_NG.Droid
                     // The scanner is released before navigating, so a scan that arrives while the
                     // controller handles GoBack is not processed here.
                     this.DeregisterForBarcodes();
-                    ProcessResult(await GetController().ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.NONE, (int)CustomerBlindAuditController.Events.GoBack));
+                    ProcessResult(await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Processing, (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.Cancel));
                 }
             }
             catch (Exception ex)
@@ -136,7 +137,7 @@ namespace Draravo.LiMA_NG.Droid
                 // All initial state comes from the controller in one dictionary. The keys used
                 // below must exist, or the indexer throws and the catch only logs it, leaving the
                 // screen half built.
-                var data = await (Task<Dictionary<string, object>>)GetController().GetInteractionData(null, (int)CustomerBlindAuditController.UIViewHolder.NONE, (int)LNGControllerResult.ResultCode.Success);
+                var data = await (Task<Dictionary<string, object>>)GetController().GetInteractionData(null, (int)CustomerBlindAuditController.CustomerBlindAuditViews.Processing, (int)LNGControllerResult.ResultCode.Success);
                 instance = data["Inventory"] as Dictionary<string, object>;
                 barcodesList = data["Barcode"] as List<string>;
                 serialsList = data["Serial"] as List<string>;
@@ -152,7 +153,7 @@ namespace Draravo.LiMA_NG.Droid
                 btnContinue.Click += async (object s, EventArgs ev) =>
                 {
 
-                    ProcessResult(await GetController().ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.NONE, (int)CustomerBlindAuditController.Events.CommitInventory));
+                    ProcessResult(await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Processing, (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.Submit));
                 };
 
                 btnDelete = FindViewById<ImageButton>(Resource.Id.imgBtnDelete);
@@ -265,7 +266,7 @@ namespace Draravo.LiMA_NG.Droid
                         { "SelectedItems", serialsList }
                     };
 
-                    LNGControllerResult serial = await GetController().ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.NONE, (int)CustomerBlindAuditController.Events.UpdateInventory, arguments);
+                    LNGControllerResult serial = await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Processing, (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.UpdateItems, arguments);
                     ProcessUpdate(serial);
                 }
                 // If the user was on the materialgroup
@@ -279,7 +280,7 @@ namespace Draravo.LiMA_NG.Droid
                         { "IsScanned", isScanned },
                         { "SelectedItems", materialsList }
                     };
-                    LNGControllerResult material = await GetController().ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.NONE, (int)CustomerBlindAuditController.Events.UpdateInventory, arguments);
+                    LNGControllerResult material = await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Processing, (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.UpdateItems, arguments);
                     ProcessUpdate(material);
                 }
                 // Whichever branch ran, the items are reloaded and the totals recounted before
@@ -358,7 +359,7 @@ namespace Draravo.LiMA_NG.Droid
                     { "Items", items }
                 };
 
-                LNGControllerResult BarcodeResult = await GetController().ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.NONE, (int)CustomerBlindAuditController.Events.Scan, arguments);
+                LNGControllerResult BarcodeResult = await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Processing, (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.ProcessItem, arguments);
                 if (BarcodeResult.Result == LNGControllerResult.ResultCode.ValidationError)
                 {
                     CommonBase.playRumble(CommonBase.Sound.ERROR);
@@ -381,7 +382,7 @@ namespace Draravo.LiMA_NG.Droid
                             { "MaterialNumber", matDetails["MaterialNumber"] }
                         };
 
-                        var response = await GetController().ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.NONE, (int)CustomerBlindAuditController.Events.CreateProduct, args);
+                        var response = await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Processing, (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.CreateItems, args);
                         ProcessResult(response);
 
                         // The target group is forced here because DisplayData picks its branch
@@ -424,7 +425,7 @@ namespace Draravo.LiMA_NG.Droid
             {
                 customer_inventory_id = instance["CustomerInventoryId"] != null ? Convert.ToInt32(instance["CustomerInventoryId"]) : 0,
                 is_icc = isICC,
-                is_temp_tag = (int)InventoryItemTag.Normal,
+                is_temp_tag = 0, // a normal tag, not a temporary one
                 is_scanned = isScanned,
                 is_unknown_material = materialNumber == "UNKNOWN" ? 1 : 0,
                 barcode = barcode,
@@ -439,7 +440,7 @@ namespace Draravo.LiMA_NG.Droid
                     { "MaterialNumber", materialNumber }
                 };
 
-            LNGControllerResult result = await GetController().ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.NONE, (int)CustomerBlindAuditController.Events.CreateInventoryItem, arguments);
+            LNGControllerResult result = await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Processing, (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.CreateItems, arguments);
             if (result.Result == LNGControllerResult.ResultCode.Success)
             {
                 if (result.Owner == CustomerBlindAuditController.Owner.Null.ToString())
@@ -460,7 +461,7 @@ namespace Draravo.LiMA_NG.Droid
                     { "SelectedItems", new List<string>() }
                 };
 
-                ProcessResult(await GetController().ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.NONE, (int)CustomerBlindAuditController.Events.DeleteSelectedInventory, arguments));
+                ProcessResult(await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Processing, (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.DeleteItems, arguments));
 
                 expandedGroup = (int)CustomerBlindAuditController.Owner.ICCBarcode;
                 barcodesList.Clear();
@@ -547,7 +548,7 @@ namespace Draravo.LiMA_NG.Droid
                     { "SelectedItems", listOfSelectedItems }
                 };
 
-                LNGControllerResult request = await GetController().ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.NONE, (int)CustomerBlindAuditController.Events.DeleteSelectedInventory, arguments);
+                LNGControllerResult request = await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Processing, (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.DeleteItems, arguments);
                 ProcessDelete(request);
             }
 
@@ -561,7 +562,7 @@ namespace Draravo.LiMA_NG.Droid
                     { "SelectedItems", listOfICCMaterials }
                 };
 
-                LNGControllerResult request = await GetController().ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.NONE, (int)CustomerBlindAuditController.Events.DeleteSelectedInventory, arguments);
+                LNGControllerResult request = await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Processing, (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.DeleteItems, arguments);
                 ProcessDelete(request);
             }
 
@@ -577,7 +578,7 @@ namespace Draravo.LiMA_NG.Droid
                     { "Type", "IsICC"}
                 };
 
-                LNGControllerResult request = await GetController().ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.NONE, (int)CustomerBlindAuditController.Events.DeleteSelectedInventory, arguments);
+                LNGControllerResult request = await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Processing, (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.DeleteItems, arguments);
                 ProcessDelete(request);
             }
 
@@ -591,7 +592,7 @@ namespace Draravo.LiMA_NG.Droid
                     { "Type", "NICC"}
                 };
 
-                LNGControllerResult request = await GetController().ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.NONE, (int)CustomerBlindAuditController.Events.DeleteSelectedInventory, arguments);
+                LNGControllerResult request = await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Processing, (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.DeleteItems, arguments);
                 ProcessDelete(request);
             }
 
@@ -622,7 +623,7 @@ namespace Draravo.LiMA_NG.Droid
                 { "Mode", CustomerBlindAuditController.Owner.Inventory }
             };
 
-            LNGControllerResult received = await GetController().ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.NONE, (int)CustomerBlindAuditController.Events.GetLatestInfo, arguments);
+            LNGControllerResult received = await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Processing, (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.ReadItems, arguments);
             ProcessResult(received);
         }
 
@@ -728,7 +729,7 @@ namespace Draravo.LiMA_NG.Droid
                 };
 
                 // Duplicate checks here cover all three groups, unlike the scan path.
-                return await GetController().ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.NONE, (int)CustomerBlindAuditController.Events.Validate, arguments);
+                return await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Processing, (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.ValidateItem, arguments);
             }
             catch (Exception e)
             {
@@ -752,7 +753,7 @@ namespace Draravo.LiMA_NG.Droid
                     { "IsICC", false },
                 };
 
-                return await GetController().ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.NONE, (int)CustomerBlindAuditController.Events.Validate, arguments);
+                return await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Processing, (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.ValidateItem, arguments);
             }
             catch (Exception e)
             {
@@ -781,7 +782,7 @@ namespace Draravo.LiMA_NG.Droid
                     { "BarcodesList", items }
                 };
 
-                return await GetController().ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.NONE, (int)CustomerBlindAuditController.Events.Save, arguments);
+                return await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Processing, (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.ValidateAndSaveItem, arguments);
             }
             catch (Exception e)
             {
@@ -807,7 +808,7 @@ namespace Draravo.LiMA_NG.Droid
                     { "Items", materialsList }
                 };
 
-                return await GetController().ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.NONE, (int)CustomerBlindAuditController.Events.Save, arguments);
+                return await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Processing, (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.ValidateAndSaveItem, arguments);
             }
             catch (Exception e)
             {
@@ -834,7 +835,7 @@ namespace Draravo.LiMA_NG.Droid
                     { "Items", serialsList }
                 };
 
-                return await GetController().ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.NONE, (int)CustomerBlindAuditController.Events.Save, arguments);
+                return await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Processing, (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.ValidateAndSaveItem, arguments);
             }
             catch (Exception e)
             {
@@ -856,7 +857,7 @@ namespace Draravo.LiMA_NG.Droid
                 { "MaterialNumber", materialNumber }
             };
 
-            ProcessResult(await GetController().ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.NONE, (int)CustomerBlindAuditController.Events.CreateProduct, Args));
+            ProcessResult(await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Processing, (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.CreateItems, Args));
             // The material number is upper-cased before display. isScanned is 0 because this entry
             // is manual.
             DisplayData(barcode, materialNumber.ToUpper(), materialDesc, quantity, 0);
@@ -874,7 +875,7 @@ namespace Draravo.LiMA_NG.Droid
                 { "MaterialNumber", materialNumber }
             };
 
-            ProcessResult(await GetController().ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.NONE, (int)CustomerBlindAuditController.Events.GetLatestInfo, CustomerBlindAuditController.Owner.Material));
+            ProcessResult(await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Processing, (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.ReadItems, CustomerBlindAuditController.Owner.Material));
 
             if (materialInfo != null)
             {
@@ -905,7 +906,7 @@ namespace Draravo.LiMA_NG.Droid
                 { "MaterialNumber", materialNumber }
             };
 
-            ProcessResult(await GetController().ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.NONE, (int)CustomerBlindAuditController.Events.GetLatestInfo, arguments));
+            ProcessResult(await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Processing, (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.ReadItems, arguments));
             return materialInfo.Id;
         }
 
@@ -917,7 +918,7 @@ namespace Draravo.LiMA_NG.Droid
                 { "Quantity", Convert.ToSingle(quantity) }
             };
 
-            LNGControllerResult result = await GetController().ProcessUserEvent((int)CustomerBlindAuditController.UIViewHolder.NONE, (int)CustomerBlindAuditController.Events.UpdateInventory, arguments);
+            LNGControllerResult result = await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Processing, (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.UpdateItems, arguments);
             ProcessResult(result);
         }
 

@@ -19,12 +19,35 @@ using Draravo.LiMA_NG.Business;
 using Draravo.LiMA_NG.Business.DataObjects;
 using Draravo.LiMA_NG.Model;
 using Draravo.LiMA_NG.Common;
+using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
 
 namespace Draravo.LiMA_NG.Droid
 {
     [Activity(Label = "ProcessingNippAudit", MainLauncher = false, Icon = "@drawable/icon", ScreenOrientation = ScreenOrientation.Landscape)]
     public class ProcessingNippAudit : LNGActivity
     {
+        /// <summary>
+        /// The NIPP audit screen of CustomerBlindAuditController.
+        /// </summary>
+        private enum NGEventType
+        {
+            ProcessNippAudit = (int)CustomerBlindAuditController.CustomerBlindAuditViews.ProcessingNIPP
+        }
+
+        /// <summary>
+        /// The events this screen sends, as the controller's NIPP audit handles them.
+        /// </summary>
+        private enum Owner
+        {
+            Init = (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.Load,
+            InitData = (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.ReadItems,
+            MaterialRequest = (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.ProcessItem,
+            AddSerial = (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.CreateItems,
+            DeleteSerials = (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.DeleteItems,
+            ApproveProcess = (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.Submit,
+            ConfirmationApprove = (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.AnswerYes
+        }
+
         public ImageButton btnDelete;
 
         public static List<string> lstICC = new List<string>();

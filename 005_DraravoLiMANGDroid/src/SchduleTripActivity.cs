@@ -153,8 +153,9 @@ namespace Draravo.LiMA_NG.Droid
                     // The controller is asked whether a newer file exists before the delivery
                     // starts. If that check fails, the flow still goes on to the processing
                     // screen.
-                    var checkModifiedFile = await GetController().ProcessUserEvent((TripDeliveryController.TripDeliveryEvents)ProcessFlowConstants.actionResultCode.NewFileCheck, null);
-                    if (checkModifiedFile.Result == LNGControllerResult.ResultCode.Success)
+                    // A controller that does not answer the check gives null: the flow goes on.
+                    var checkModifiedFile = await GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.ScheduleTrip, (int)ProcessFlowConstants.actionResultCode.NewFileCheck, null);
+                    if (checkModifiedFile?.Result == LNGControllerResult.ResultCode.Success)
                     {
                         // When the check reports no new file, the info popup is shown first and
                         // the delivery starts only after the driver confirms it. Otherwise the
@@ -318,7 +319,7 @@ namespace Draravo.LiMA_NG.Droid
             try
             {
                 base.InitializeBurgerMenu(Resource.Id.sideBarListView, Resource.Id.Lima_Slider, Resource.Id.Menu, null);
-                var getMenu = await this.GetController().ProcessUserEvent(TripDeliveryController.TripDeliveryEvents.GetMenuItems, null);
+                var getMenu = await this.GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.ScheduleTrip, (int)TripDeliveryController.TripDeliveryEvents.GetMenuItems, null);
                 await ProcessResult(getMenu);
             }
             catch (Exception ex)
@@ -349,7 +350,7 @@ namespace Draravo.LiMA_NG.Droid
                 { "DeliveredItems", adapter?.deliveryData?.Where(d => d.Status == Draravo.LiMA_NG.Common.DeliveryConstants.DELIVERED_OR_COMPLETED_DELIVERY_STATUS || d.isCanceld == 1).ToList() },
                 { "IsPaperLessDelivery", isPaperLessDelivery }
             };
-            var processMenu = await this.GetController().ProcessUserEvent(TripDeliveryController.TripDeliveryEvents.ProcessMenuItemSelection, dialogData);
+            var processMenu = await this.GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.ScheduleTrip, (int)TripDeliveryController.TripDeliveryEvents.ProcessMenuItemSelection, dialogData);
             HideProgressBar(progressDialog);
             // NoAction means the controller did not handle this item. Returning false lets the
             // base class handle the selection.
@@ -382,7 +383,7 @@ namespace Draravo.LiMA_NG.Droid
                         { "DeliveryNumber", adapter.deliveryData[selecteditemPos].DeliveryNo },
                         { "MenuItems", menuItems }
                     };
-                    var refreshMenu = await this.GetController().ProcessUserEvent(TripDeliveryController.TripDeliveryEvents.RefreshMenuItems, menu);
+                    var refreshMenu = await this.GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.ScheduleTrip, (int)TripDeliveryController.TripDeliveryEvents.RefreshMenuItems, menu);
                     LoadNavigationView(refreshMenu.Data != null ? refreshMenu.Data as List<string> : auxilarryMenuLabel);
                 }
                 else
@@ -445,7 +446,7 @@ namespace Draravo.LiMA_NG.Droid
             // The trip and its deliveries are reloaded from the controller. Both the display list
             // and the Delivery list are replaced, so lookups by delivery number match the new
             // data.
-            var tripAndDeliveryList = await this.GetController().GetInteractionData(deliveryData, TripDeliveryController.TripDeliveryEvents.GetTripData, null);
+            var tripAndDeliveryList = await this.GetController().GetInteractionData(deliveryData, (int)TripDeliveryController.TripDeliveryEvents.GetTripData, (int)TripDeliveryController.TripDeliveryProccessUI.OptionsMenu);
 
             deliveryData = tripAndDeliveryList[DataKeys.DeliveryData] as List<ItemModel>;
             lstTripDelivery = tripAndDeliveryList[DataKeys.TripDeliveryDetails] as List<Model.Delivery>;
@@ -530,7 +531,7 @@ namespace Draravo.LiMA_NG.Droid
                 // same number may not appear there, in which case null is passed to the
                 // controller.
                 var SoldtoDetails = lstTripDelivery.Where(s => s.delivery_number == deliveryNumber).FirstOrDefault();
-                var msgDeliveryData = await this.GetController().ProcessUserEvent(TripDeliveryController.TripDeliveryEvents.GetCustomerDetails, SoldtoDetails);
+                var msgDeliveryData = await this.GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.ScheduleTrip, (int)TripDeliveryController.TripDeliveryEvents.GetCustomerDetails, SoldtoDetails);
                 var data = msgDeliveryData.Data as Dictionary<string, string>;
                 // The controller result must contain the "SpecialInstruction" and
                 // "CustomerDetails" keys. A missing key throws and is only logged.
@@ -616,7 +617,7 @@ namespace Draravo.LiMA_NG.Droid
                         {
                             { "TripNumber", TripDeliveryInfo.Instance.shipmentNumber }
                         };
-                        var adrResult = await this.GetController().ProcessUserEvent(TripDeliveryController.TripDeliveryEvents.PrintTripADR, adrData);
+                        var adrResult = await this.GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.ScheduleTrip, (int)TripDeliveryController.TripDeliveryEvents.PrintTripADR, adrData);
                         await ProcessResult(adrResult);
                     });
                 }
@@ -628,7 +629,7 @@ namespace Draravo.LiMA_NG.Droid
                         {
                             { "DeliveryNumber", adapter.deliveryData[selecteditemPos].DeliveryNo }
                         };
-                        var adrResult = await this.GetController().ProcessUserEvent(TripDeliveryController.TripDeliveryEvents.PrintDeliveryADR, adrData);
+                        var adrResult = await this.GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.ScheduleTrip, (int)TripDeliveryController.TripDeliveryEvents.PrintDeliveryADR, adrData);
                         await ProcessResult(adrResult);
                     });
                 }
@@ -798,7 +799,7 @@ namespace Draravo.LiMA_NG.Droid
                 {
                     ShowPopupYesNo(Convert.ToString(returnedData[DataKeys.Message]), async delegate (object s, EventArgs e)
                     {
-                        var finalizeEvent = await GetController().ProcessUserEvent(TripDeliveryController.TripDeliveryEvents.FinalizeDelivery, returnedData);
+                        var finalizeEvent = await GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.ScheduleTrip, (int)TripDeliveryController.TripDeliveryEvents.FinalizeDelivery, returnedData);
                         await ProcessResult(finalizeEvent);
                     });
                 }
@@ -891,7 +892,7 @@ namespace Draravo.LiMA_NG.Droid
                 { "DeliveryNumber", adapter.deliveryData[selecteditemPos].DeliveryNo },
                 { "IsPaperLessDelivery", isPaperLessDelivery }
             };
-            var result = await this.GetController().ProcessUserEvent(TripDeliveryController.TripDeliveryEvents.ProcessToProcessingScreen, deliveryInfo);
+            var result = await this.GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.ScheduleTrip, (int)TripDeliveryController.TripDeliveryEvents.ProcessToProcessingScreen, deliveryInfo);
             HideProgressBar(progressDialog);
             await ProcessResult(result);
         }
@@ -913,7 +914,7 @@ namespace Draravo.LiMA_NG.Droid
 
         private async Task SetTripData()
         {
-            var tripAndDeliveryList = await this.GetController().GetInteractionData(deliveryData, TripDeliveryController.TripDeliveryEvents.GetTripData, null);
+            var tripAndDeliveryList = await this.GetController().GetInteractionData(deliveryData, (int)TripDeliveryController.TripDeliveryEvents.GetTripData, (int)TripDeliveryController.TripDeliveryProccessUI.OptionsMenu);
 
             deliveryData = tripAndDeliveryList[DataKeys.DeliveryData] as List<ItemModel>;
             lstTripDelivery = tripAndDeliveryList[DataKeys.TripDeliveryDetails] as List<Model.Delivery>;
@@ -946,7 +947,7 @@ namespace Draravo.LiMA_NG.Droid
 
             var finaliseTripTask = await Task.Factory.StartNew(() =>
             {
-                return this.GetController().ProcessUserEvent(TripDeliveryController.TripDeliveryEvents.FinaliseTrip, diData);
+                return this.GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.ScheduleTrip, (int)TripDeliveryController.TripDeliveryEvents.FinaliseTrip, diData);
             });
 
             await finaliseTripTask;
@@ -1000,7 +1001,7 @@ namespace Draravo.LiMA_NG.Droid
             var deliveryData = lstTripDelivery.Where(t => t.delivery_number == deliveryNumber).FirstOrDefault();
             dictionary.Add("IsPaperLessDelivery", isPaperLessDelivery);
             dictionary.Add("DeliveryData", deliveryData);
-            var printResult = await this.GetController().ProcessUserEvent(TripDeliveryController.TripDeliveryEvents.PrintDelivery, dictionary);
+            var printResult = await this.GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.ScheduleTrip, (int)TripDeliveryController.TripDeliveryEvents.PrintDelivery, dictionary);
             HideProgressBar(dialog);
             await ProcessResult(printResult);
         }
@@ -1012,7 +1013,7 @@ namespace Draravo.LiMA_NG.Droid
             NGLog.Logger("UploadDeliveredData").Information("Start Uploading the Trip of " + txtTripNum.Text
                 + " for delivery number - " + adapter.deliveryData[selecteditemPos].DeliveryNo + ".");
 
-            return await this.GetController().ProcessUserEvent(TripDeliveryController.TripDeliveryEvents.UploadDelivery, adapter.deliveryData);
+            return await this.GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.ScheduleTrip, (int)TripDeliveryController.TripDeliveryEvents.UploadDelivery, adapter.deliveryData);
         }
 
         private FragmentTransaction GetFragmentManager(string tag)
@@ -1037,7 +1038,7 @@ namespace Draravo.LiMA_NG.Droid
                 { "IsPaperLessDelivery", isPaperLessDelivery }
             };
 
-            var result = await GetController().ProcessUserEvent(TripDeliveryController.TripDeliveryEvents.NavigateToDeliveryDetails, navData);
+            var result = await GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.ScheduleTrip, (int)TripDeliveryController.TripDeliveryEvents.NavigateToDeliveryDetails, navData);
             await ProcessResult(result);
         }
 
@@ -1072,7 +1073,7 @@ namespace Draravo.LiMA_NG.Droid
                 { DataKeys.IsCanceled , isCanceled},
                 { DataKeys.DeliveryNumber, deliveryNumber }
             };
-            var restoreResult = await GetController().ProcessUserEvent(TripDeliveryController.TripDeliveryEvents.RestoreOrCancelDelivery, restoreData);
+            var restoreResult = await GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.ScheduleTrip, (int)TripDeliveryController.TripDeliveryEvents.RestoreOrCancelDelivery, restoreData);
             return restoreResult;
         }
 

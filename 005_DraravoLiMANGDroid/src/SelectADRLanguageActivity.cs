@@ -22,7 +22,6 @@ using Android.Icu.Text;
 using Android.Provider;
 using Draravo.LiMA_NG.Model;
 using Draravo.LiMA_NG.HardwareAbstraction;
-using Draravo.LiMA_NG.HardwareAbstraction.Handlers;
 using Draravo.LiMA_NG.Common;
 using static Android.Widget.AdapterView;
 using Object = Java.Lang.Object;

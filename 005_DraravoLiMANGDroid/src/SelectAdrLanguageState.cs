@@ -22,12 +22,12 @@ namespace Draravo.LiMA_NG.Droid
             {
                 // The transaction opened here is committed in Leave, on every exit from this
                 // state.
-                LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.LoadProcessingController).BeginTransaction();
+                LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.Home).BeginTransaction();
 
-                LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.LoadProcessingController).SetContext((int)ProcessFlowConstants.ProcessFlowType.ReferenceDockADR, "ADRReportNG");
+                LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.Home).SetContext((int)ProcessFlowConstants.actionResultCode.AdrLanguagePrint, "ADRReportNG");
                 // The screen opens only after the controller context has been set to the ADR
                 // reference-dock flow.
-                LNGUIManager.Instance.DisplayScreen(typeof(SelectADRLanguageActivity).FullName, ResourceMapper.ID.ReferenceDockADR_ActSelectLanguage, 2, arg?.args);
+                LNGUIManager.Instance.DisplayScreen(typeof(SelectADRLanguageActivity).FullName, (int)ProcessFlowConstants.activityRequestCode.selectAdrLanguageActivity, 2, arg?.args);
 
             }
 
@@ -52,7 +52,7 @@ namespace Draravo.LiMA_NG.Droid
         }
         public override void Leave()
         {
-            LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.LoadProcessingController).CommitTransaction();
+            LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.Home).CommitTransaction();
         }
     }
 

@@ -69,7 +69,7 @@ namespace Draravo.LiMA_NG.Droid
                 };
                 // First pass checks the date text locally; only when it passes is the parsed date
                 // added and the second, awaited call made.
-                LNGControllerResult result = GetController().ValidateUserInput((int)TripDeliveryController.Triesbydate.ValidateDate, data);
+                LNGControllerResult result = GetController().ValidateUserInput((int)Constants.Name.SelectDate, data);
                 Dictionary<string, object> temp = result.Data as Dictionary<string, object>;
                 if (result.Result == LNGControllerResult.ResultCode.userInputErr)//Error
                 {

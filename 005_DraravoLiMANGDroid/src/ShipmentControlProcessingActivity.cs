@@ -30,7 +30,7 @@ namespace Draravo.LiMA_NG.Droid
         private ShipmentControlListAdapter listAdapter;
         ExpandableListView expListView;
         ImageButton btn_Scan;
-        ILNGController shipmentControlContoller = LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.ShipmentControlController);
+        ILNGController shipmentControlContoller = LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.ShipmentControl);
         StockType stockType;
         ShipmentInventory shipmentData;
         /// <summary>
@@ -49,6 +49,46 @@ namespace Draravo.LiMA_NG.Droid
         /// positions in the expandable list.
         /// </summary>
         enum Expanded { Icc, Nicc }
+
+        /// <summary>
+        /// This screen as ShipmentControlController's view.
+        /// </summary>
+        enum ShipmentControlProcessingScreenState
+        {
+            Context = (int)ShipmentControlController.Views.ShipmentControlProcessing
+        }
+
+        /// <summary>
+        /// The events this screen sends, as the controller's user events.
+        /// </summary>
+        enum ShipmentControlProcessingUserEvents
+        {
+            ParametersForUpdateControls = (int)ShipmentControlController.UserEvents.DisplayData,
+            ScannedData = (int)ShipmentControlController.UserEvents.AddMaterial,
+            SaveScannedShipmentData = (int)ShipmentControlController.UserEvents.DisplayScannedData,
+            FinalizeShipment = (int)ShipmentControlController.UserEvents.Submit,
+            CreateShipmentItem = (int)ShipmentControlController.UserEvents.CreateItems,
+            UpdateUOM = (int)ShipmentControlController.UserEvents.UpdateUOM,
+            OnUpdateShipmentItem = (int)ShipmentControlController.UserEvents.UpdateItems,
+            DeleteICCItems = (int)ShipmentControlController.UserEvents.DeleteIccItems,
+            DeleteNICCItems = (int)ShipmentControlController.UserEvents.DeleteNiccItems,
+            DeleteManualEntry = (int)ShipmentControlController.UserEvents.DeleteNiccItems,
+            ResetShipmentControl = (int)ShipmentControlController.UserEvents.ResetData,
+            DeleteShipment = (int)ShipmentControlController.UserEvents.DeleteShipmentControl,
+            SaveShipmentData = (int)ShipmentControlController.UserEvents.SaveTransactionBeforeExit,
+            GetInputType = (int)ShipmentControlController.UserEvents.GetMaterialType,
+            UpdateQuantityAfterKeyboard = (int)ShipmentControlController.UserEvents.UpdateQuantity,
+            UpdateSCQuantityNICC = (int)ShipmentControlController.UserEvents.UpdateQuantity,
+            UpdateItemStatus = (int)ShipmentControlController.UserEvents.UpdateItemStatus,
+            ValidateOnlineBarcode = (int)ShipmentControlController.UserEvents.ValidateOnlineContainerCheck,
+            ProcessOnlineContainerCheck = (int)ShipmentControlController.UserEvents.ProcessOnlineContainerCheck,
+            SaveICC = (int)ShipmentControlController.UserEvents.SaveICC,
+            ValidateICCMaterial = (int)ShipmentControlController.UserEvents.GetDataforAddICCManual,
+            ValidateBarcode = (int)ShipmentControlController.UserEvents.ValidateBarcodeforAddICCManual,
+            ValidateNiccHGMaterial = (int)ShipmentControlController.UserEvents.ValidateNiccHGMaterial,
+            SaveNICCManualData = (int)ShipmentControlController.UserEvents.SaveNICC,
+            InsertUnknownMaterial = (int)ShipmentControlController.UserEvents.SaveUnknown
+        }
         Expanded expandedGroup;
 
         FloatingActionButton fabManualAdd;
@@ -182,9 +222,9 @@ namespace Draravo.LiMA_NG.Droid
                 CanelEditMode();
             else
             {
-                if (!burgerMenu.IsDrawerOpen(axd))
+                if (!burgerMenu.IsDrawerOpen(navigationView))
                 {
-                    burgerMenu.OpenDrawer(axd);
+                    burgerMenu.OpenDrawer(navigationView);
                 }
             }
         }

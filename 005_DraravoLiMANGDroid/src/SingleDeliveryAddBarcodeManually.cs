@@ -462,7 +462,7 @@ namespace Draravo.LiMA_NG.Droid
                     }
                     else
                     {
-                        await ((SingleDeliveryProcessing)Activity).PerformAccuracyCheckForHUData(txtBarcode.Text.ToUpper());
+                        await ((SingleDeliveryProcessing)Activity).PerformAccuracyCheckForHUData(txtBarcode.Text.ToUpper(), (int)SingleDeliveryProcessing.BarcodeScanTypes.Manual);
                     }
                 }
                 else if (ConfigurationController.ConfiguredBackendType.IsNIPP)

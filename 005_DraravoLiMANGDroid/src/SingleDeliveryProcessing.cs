@@ -14,12 +14,11 @@ using Android.Views;
 using Android.Widget;
 using Draravo.LiMA_NG.Business;
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.Common.CommonBase;
-using Draravo.LiMA_NG.Common.Log;
+using static Draravo.LiMA_NG.Common.CommonBase;
 using Draravo.LiMA_NG.HardwareAbstraction;
 using Draravo.LiMA_NG.Model;
 using static Draravo.LiMA_NG.Common.ProcessFlowConstants;
-using static Draravo.LiMA_NG.Droid.ConfigurationController;
+using static Draravo.LiMA_NG.ConfigurationController;
 
 namespace Draravo.LiMA_NG.Droid
 {
@@ -32,6 +31,56 @@ namespace Draravo.LiMA_NG.Droid
     [Activity(Label = "Draravo.LiMA_NG.Droid", MainLauncher = false, Icon = "@drawable/icon", ScreenOrientation = ScreenOrientation.Portrait)]
     public class SingleDeliveryProcessing : LNGActivity, IBatchManagementService
     {
+        /// <summary>
+        /// The single delivery controller's views this screen and its dialogs talk to.
+        /// </summary>
+        private enum LNGAppAreaContext
+        {
+            AppAreaContextSingleDelivery = (int)SingleDeliveryController.Interaction.SingleDeliveryProcessing,
+            SingleDelivery_AddMaterialActivity = (int)SingleDeliveryController.Interaction.ProcessSelectMaterial,
+            SingleDelivery_AddMaterialFragment = (int)SingleDeliveryController.ControllerInteraction.ValidateAddNewMaterial,
+            SingleDelivery_BarcodeResolution = (int)SingleDeliveryController.ControllerInteraction.ValidateIccAddItems,
+            SingleDelivery_AddBarcodeManually = (int)SingleDeliveryController.ControllerInteraction.UpdateMaterialDetails,
+            SingleDelivery_EnterNonIccManually = (int)SingleDeliveryController.ControllerInteraction.NICCMaterialControl,
+            SingleDelivery_BatchManagement = (int)SingleDeliveryController.ControllerInteraction.BatchManagement
+        }
+
+        /// <summary>
+        /// Context slots of the single delivery controller this screen sets for a manual add.
+        /// </summary>
+        private enum LNGContextType
+        {
+            ExpandedGroup = SingleDeliveryController.ApplicationContextKeys.ExpandedMaterialGroup,
+            IsSingleDelivery = SingleDeliveryController.ApplicationContextKeys.IsManuallyAddedMaterial
+        }
+
+        /// <summary>
+        /// The section an item belongs to, as is_return: 0 supply, 1 return.
+        /// </summary>
+        private enum Action
+        {
+            Supply,
+            Return
+        }
+
+        /// <summary>
+        /// The groups of the item list: serialized cylinders, then the other materials.
+        /// </summary>
+        private enum TabValues
+        {
+            IccMaterial,
+            NonIccMaterials
+        }
+
+        /// <summary>
+        /// How a barcode came in, as the controller's IsScanned flag.
+        /// </summary>
+        internal enum BarcodeScanTypes
+        {
+            Manual,
+            Scanned
+        }
+
         #region Class Variables
         public ImageButton btnPrintPreview;
         int scanValue = 1;
@@ -1386,7 +1435,7 @@ namespace Draravo.LiMA_NG.Droid
             btnPrintPreview.Visibility = ViewStates.Gone;
             var data = await GetController().GetInteractionData(
                 new Dictionary<string, object> { { "Mode", SingleDeliveryController.InteractionDataMode.Processing.ToString() } },
-                (int)LNGAppAreaContext.AppAreaContextSingleDelivery,
+                (int)SingleDeliveryController.ControllerInteraction.SelectSingleDeliveryProcessing,
                 (int)SingleDeliveryController.SingleDeliveryUserEvent.DeliveryValid);
 
             if (data != null)
@@ -1786,7 +1835,7 @@ namespace Draravo.LiMA_NG.Droid
                 data.Add("MaterialNumber", materialNumber);
                 data.Add("CurrentItems", lstDeliveryProcessingData);
 
-                var result = GetController().ValidateUserInput((int)LNGAppAreaContext.AppAreaContextSingleDelivery, data);
+                var result = GetController().ValidateUserInput((int)SingleDeliveryController.ControllerInteraction.SingleDeliveryProcessing, data);
 
                 if (result.Result == LNGControllerResult.ResultCode.SUCCESS)
                 {
@@ -2968,7 +3017,7 @@ namespace Draravo.LiMA_NG.Droid
             var data = new Dictionary<string, object>();
             data.Add("Mode", SingleDeliveryController.AddMaterialModes.CheckForBatchEntry.ToString());
             data.Add("Material", materialNumber);
-            var result = GetController().ValidateUserInput((int)LNGAppAreaContext.AppAreaContextSingleDelivery, data);
+            var result = GetController().ValidateUserInput((int)SingleDeliveryController.ControllerInteraction.SingleDeliveryProcessing, data);
             if (result.Result == LNGControllerResult.ResultCode.SUCCESS && result.Data != null)
             {
                 return Convert.ToBoolean(result.Data);
@@ -2982,7 +3031,7 @@ namespace Draravo.LiMA_NG.Droid
             var data = new Dictionary<string, object>();
             data.Add("Mode", SingleDeliveryController.AddMaterialModes.CheckIfMaterialIsBatchManaged.ToString());
             data.Add("Material", materialNumber);
-            var result = GetController().ValidateUserInput((int)LNGAppAreaContext.AppAreaContextSingleDelivery, data);
+            var result = GetController().ValidateUserInput((int)SingleDeliveryController.ControllerInteraction.SingleDeliveryProcessing, data);
             if (result.Result == LNGControllerResult.ResultCode.SUCCESS && result.Data != null)
             {
                 return Convert.ToBoolean(result.Data);
@@ -3272,7 +3321,7 @@ namespace Draravo.LiMA_NG.Droid
         {
             var data = await GetController().GetInteractionData(new Dictionary<string, object>() { { "Mode", SingleDeliveryController.InteractionDataMode.Finalize.ToString() }
             , {"Items", lstDeliveryProcessingData} },
-                                                 (int)LNGAppAreaContext.AppAreaContextSingleDelivery,
+                                                 (int)SingleDeliveryController.ControllerInteraction.SelectSingleDeliveryProcessing,
                                                  (int)SingleDeliveryController.SingleDeliveryUserEvent.LoadFinalizeData);
             return data;
         }

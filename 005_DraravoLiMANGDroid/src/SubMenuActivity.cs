@@ -99,7 +99,7 @@ namespace Draravo.LiMA_NG.Droid
             pageView = (Android.Support.V4.View.ViewPager)FindViewById(Resource.Id.pager);
             mIndicator = (CirclePageIndicator)FindViewById(Resource.Id.indicator);
             
-            var menucallInstance = LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.HomeInteraction) as HomeController;
+            var menucallInstance = LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.Home) as HomeController;
             // This local hides the menuDesciptor field, which is never assigned here.
             var menuDesciptor = await (Task<Dictionary<string, object>>)menucallInstance.GetInteractionData(null, 0, 0);
 

@@ -37,10 +37,10 @@ namespace Draravo.LiMA_NG.Droid
 
                 // Gets the deliveries from the controller context; a null value is passed on to
                 // the event unchanged.
-                List<Delivery> dataModel = GetController().GetContext((int)PropertyIds.DELIVERY) as List<Delivery>;
+                List<Delivery> dataModel = GetController().GetContext((int)ProcessFlowConstants.actionResultCode.ShowTripDeliveryListScreen) as List<Delivery>;
                 LNGControllerResult result = await GetController()
-                             .ProcessUserEvent((uint)EventIds.CUSTOMERDETAILSINFO,
-                                               (uint)ReceiverThreads.UIThread, dataModel);
+                             .ProcessUserEvent((int)TripDeliveryController.TripViews.CustomerDetails,
+                                               (int)ProcessFlowConstants.processAction.processActionTripDeliveryLoadingService, dataModel);
 
                 // The indexer throws if a key is missing or the dictionary is null; this is caught
                 // below, and any fields already filled stay as they are.

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System;
 using System.Threading.Tasks;
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.ControllersAbstraction;
 
 namespace Draravo.LiMA_NG.Droid
 {
@@ -153,10 +152,10 @@ namespace Draravo.LiMA_NG.Droid
         private TripDeliveryDetailsListAdapter SetAdapter(List<string> listDataHeader, int iccCount, float niccCount, Delivery delivery, bool isReturn,
             int serviceCount)
         {
-            // The bool is mapped onto the shared TripRequestType values that the adapter expects,
-            // not passed through as is.
+            // The bool is mapped onto the items' is_return values that the adapter compares with:
+            // 1 for return, 0 for supply.
             var listAdapter = new TripDeliveryDetailsListAdapter(this, listDataHeader, iccCount, niccCount, delivery,
-                (isReturn ? (int)CommonBase.TripRequestType.Return : (int)CommonBase.TripRequestType.Supply), serviceCount);
+                (isReturn ? 1 : 0), serviceCount);
             expLVTripDetails.SetAdapter(listAdapter);
             ExpandSection(isReturn, delivery);
             expLVTripDetails.ExpandGroup(expandedGroup);

@@ -6,9 +6,7 @@ using Android.Runtime;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using Draravo.LiMA_NG.Com.Draravo.LiMA_NG.BusinessAbstraction;
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.ControllersAbstraction;
 
 namespace Draravo.LiMA_NG.Droid
 {

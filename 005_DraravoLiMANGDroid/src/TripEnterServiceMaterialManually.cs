@@ -18,7 +18,6 @@ using Draravo.LiMA_NG.Business;
 using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.HardwareAbstraction;
 using Draravo.LiMA_NG.Model;
-using Draravo.LiMA_NG.TripDelivery;
 using static Draravo.LiMA_NG.Common.CommonBase;
 
 namespace Draravo.LiMA_NG.Droid

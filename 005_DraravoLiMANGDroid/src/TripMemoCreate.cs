@@ -22,6 +22,19 @@ namespace Draravo.LiMA_NG.Droid
     [Activity(Label = "Draravo.LiMA_NG.Droid", MainLauncher = false, Icon = "@drawable/icon", ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
     public class TripMemoCreate : LNGActivity
     {
+        /// <summary>
+        /// The events of this screen, as the trip controller's memo creation takes them; 37 is the
+        /// phrase choice.
+        /// </summary>
+        private static class TripMemoCreateController
+        {
+            public enum UserEvent
+            {
+                OnSelectMemoPhrase = 37,
+                onBack = (int)AndroidBindingManager.RESPONSE_CODE.BACK_PRESSED
+            }
+        }
+
         Spinner custListSpinner, memoSubjectSpinner, memoPhraseSpinner;
         TextView errMsgCustSpinner, errMsgMemoSubSpinner, errMsgMemoPhraseSpinner;
         EditText etMemoText;
@@ -67,7 +80,7 @@ namespace Draravo.LiMA_NG.Droid
                 // Interaction data must be read before the spinners are built.
                 // ProcessInteractionData fills the lists and the initial indexes that the adapters
                 // and SetSelection calls below use.
-                Dictionary<string, object> data = await (Task<Dictionary<string, object>>)GetController().GetInteractionData(null, (int)UIManager.ViewFactory.Views.TripMemoCreate, 0);
+                Dictionary<string, object> data = await (Task<Dictionary<string, object>>)GetController().GetInteractionData(null, (int)TripDeliveryController.TripViews.MemoCreate, 0);
                 ProcessInteractionData(data);
 
                 custListSpinner = FindViewById<Spinner>(Resource.Id.custListSpinner);
@@ -156,7 +169,7 @@ namespace Draravo.LiMA_NG.Droid
             etMemoText.RequestFocusFromTouch();
             etMemoText.SetHorizontallyScrolling(false);
 
-            LNGUIManager.Instance.ShowSoftKeyboard(etMemoText, hasFocus: false, updateImage: false);
+            LNGUIManager.Instance.ShowSoftKeyboard(etMemoText, false);
             etMemoText.SetSelection(etMemoText.Text.Length);
 
             Dictionary<string, object> dctValues = new Dictionary<string, object>
@@ -164,7 +177,7 @@ namespace Draravo.LiMA_NG.Droid
                 { "etMemoTextTextLength", etMemoText.Text.Length },
                 { "errMsgMemoText" , errMsgMemoText.Text }
             };
-            var result = GetController().ValidateUserInput((int)UIManager.ViewFactory.Views.TripMemoCreate, dctValues);
+            var result = GetController().ValidateUserInput((int)TripDeliveryController.TripViews.MemoCreate, dctValues);
             Dictionary<string, object> message = result.Data as Dictionary<string, object>;
             // The controller may return a replacement error message for the memo text field. It
             // only does so when it includes the errMsgMemoText key.
@@ -202,7 +215,7 @@ namespace Draravo.LiMA_NG.Droid
             {
                 { "etMemoTextTextLength", etMemoText.Text.Length }
             };
-            var result = GetController().ValidateUserInput((int)UIManager.ViewFactory.Views.TripMemoCreate, dctValues);
+            var result = GetController().ValidateUserInput((int)TripDeliveryController.TripViews.MemoCreate, dctValues);
             if (result.Result == LNGControllerResult.ResultCode.Validation)
             {
                 Dictionary<string, object> errMessage = result.Data as Dictionary<string, object>;
@@ -212,7 +225,7 @@ namespace Draravo.LiMA_NG.Droid
                 // Here touch focus stays on and the keyboard is reshown after the error. The
                 // driver can keep editing to trim the text while typing.
                 etMemoText.FocusableInTouchMode = true;
-                LNGUIManager.Instance.ShowSoftKeyboard(etMemoText, hasFocus: false, updateImage: false);
+                LNGUIManager.Instance.ShowSoftKeyboard(etMemoText, false);
             }
         }
 
@@ -237,7 +250,7 @@ namespace Draravo.LiMA_NG.Droid
                 { "etMemoText", etMemoText.Text },
        };
 
-            LNGControllerResult result = GetController().ValidateUserInput((int)UIManager.ViewFactory.Views.TripMemoCreate, dctValues);
+            LNGControllerResult result = GetController().ValidateUserInput((int)TripDeliveryController.TripViews.MemoCreate, dctValues);
             if (result.Result == LNGControllerResult.ResultCode.OK)
             {
                 // The same dictionary is cleared and refilled with the save payload, so no
@@ -254,7 +267,7 @@ namespace Draravo.LiMA_NG.Droid
                 dctValues.Add("MemoPharseId", selectedMemoPhrase.GetId());
                 dctValues.Add("etMemoText", etMemoText.Text);
 
-                result = await GetController().ProcessUserEvent((int)UIManager.ViewFactory.Views.TripMemoCreate, userEvent: 0, eventData: (object)dctValues);
+                result = await GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.MemoCreate, (int)ViewManager.RESPONSE_CODE.ON_SUBMIT_CLICKED, (object)dctValues);
 
                 if (result.Result == LNGControllerResult.ResultCode.Completed)
                 {
@@ -306,7 +319,7 @@ namespace Draravo.LiMA_NG.Droid
                 { "selectedMemoSubject", Convert.ToString(memoSubjectSpinner.GetItemAtPosition(memoSubjectSpinner.SelectedItemPosition))}
             };
 
-            var result = await GetController().ProcessUserEvent((int)UIManager.ViewFactory.Views.TripMemoCreate, (int)TripMemoCreateController.UserEvent.OnSelectMemoPhrase, dctValues);
+            var result = await GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.MemoCreate, (int)TripMemoCreateController.UserEvent.OnSelectMemoPhrase, dctValues);
 
             Dictionary<string, object> message = result.Data as Dictionary<string, object>;
 
@@ -350,8 +363,8 @@ namespace Draravo.LiMA_NG.Droid
         /// </summary>
         public async override void OnBackPressed()
         {
-            var result = await GetController().ProcessUserEvent((int)UIManager.ViewFactory.Views.TripMemoCreate,
-                userEvent: (int)TripMemoCreateController.UserEvent.onBack, eventData: etMemoText.Text as object);
+            var result = await GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.MemoCreate,
+                (int)TripMemoCreateController.UserEvent.onBack, etMemoText.Text as object);
             Dictionary<string, object> values = result.Data as Dictionary<string, object>;
             if (result.Result == LNGControllerResult.ResultCode.Completed)
             {

@@ -19,6 +19,20 @@ namespace Draravo.LiMA_NG.Droid
     [Activity(Label = "Draravo.LiMA_NG.Droid", MainLauncher = false, Icon = "@drawable/icon", ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
     public class TripMemoReply : LNGActivity
     {
+        /// <summary>
+        /// The events of this screen, as the trip controller's memo reply takes them.
+        /// </summary>
+        private static class TripMemoReplyController
+        {
+            public enum UserEvent
+            {
+                Load = (int)ViewManager.RESPONSE_CODE.DATA_LOADED,
+                OnSubmit = (int)ViewManager.RESPONSE_CODE.ON_SUBMIT_CLICKED,
+                OnSelectMemo = (int)AndroidBindingManager.RESPONSE_CODE.ITEM_SELECTED,
+                onBack = (int)AndroidBindingManager.RESPONSE_CODE.BACK_PRESSED
+            }
+        }
+
         Spinner MemoPhraseSpinner;
         EditText MemoReplyText;
         CheckBox chkActioned;
@@ -62,7 +76,7 @@ namespace Draravo.LiMA_NG.Droid
 
                 // If Load returns anything but OK, the views stay empty and memo stays null.
                 // Submit and back then send a null memo.
-                LNGControllerResult result = await GetController().ProcessUserEvent((int)UIManager.ViewFactory.Views.TripMemoReply, (int)TripMemoReplyController.UserEvent.Load, null);
+                LNGControllerResult result = await GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.MemoReply, (int)TripMemoReplyController.UserEvent.Load, null);
                 if (result.Result == LNGControllerResult.ResultCode.OK)
                 {
                     Dictionary<string, object> data = result.Data as Dictionary<string, object>;
@@ -91,7 +105,7 @@ namespace Draravo.LiMA_NG.Droid
                     };
             // OnSubmit true asks for the submit-time check. A Validation result shows the message
             // under the field and skips saving.
-            LNGControllerResult result = GetController().ValidateUserInput((int)UIManager.ViewFactory.Views.TripMemoReply, dctValues);
+            LNGControllerResult result = GetController().ValidateUserInput((int)TripDeliveryController.TripViews.MemoReply, dctValues);
             if (result.Result == LNGControllerResult.ResultCode.Validation)
             {
                 Dictionary<string, object> data = result.Data as Dictionary<string, object>;
@@ -104,7 +118,7 @@ namespace Draravo.LiMA_NG.Droid
                 dctValues.Add("memo", memo);
                 dctValues.Add("ChkActioned", chkActioned.Checked);
                 dctValues.Add("selectedMemoPhrase", selectedMemoPhrase);
-                result = await GetController().ProcessUserEvent((int)UIManager.ViewFactory.Views.TripMemoReply, (int)TripMemoReplyController.UserEvent.OnSubmit, dctValues);
+                result = await GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.MemoReply, (int)TripMemoReplyController.UserEvent.OnSubmit, dctValues);
                 ProcessResult(result);
             }
 
@@ -130,7 +144,7 @@ namespace Draravo.LiMA_NG.Droid
                 { "MemoReplyText", MemoReplyText.Text },
                 {"OnSubmit", false }
             };
-            LNGControllerResult result = GetController().ValidateUserInput((int)UIManager.ViewFactory.Views.TripMemoReply, dctValues);
+            LNGControllerResult result = GetController().ValidateUserInput((int)TripDeliveryController.TripViews.MemoReply, dctValues);
             if (result.Result == LNGControllerResult.ResultCode.OK)
             {
                 Dictionary<string, object> data = result.Data as Dictionary<string, object>;
@@ -165,7 +179,7 @@ namespace Draravo.LiMA_NG.Droid
                 { "MemoReplyText", MemoReplyText.Text },
                 {"OnSubmit", false }
             };
-            LNGControllerResult result = GetController().ValidateUserInput((int)UIManager.ViewFactory.Views.TripMemoReply, dctValues);
+            LNGControllerResult result = GetController().ValidateUserInput((int)TripDeliveryController.TripViews.MemoReply, dctValues);
             if (result.Result == LNGControllerResult.ResultCode.OK)
             {
                 Dictionary<string, object> data = result.Data as Dictionary<string, object>;
@@ -182,7 +196,7 @@ namespace Draravo.LiMA_NG.Droid
             }
 
             MemoReplyText.SetHorizontallyScrolling(false);
-            LNGUIManager.Instance.ShowSoftKeyboard(MemoReplyText, hasFocus: false, updateImage: false);
+            LNGUIManager.Instance.ShowSoftKeyboard(MemoReplyText, false);
             MemoReplyText.SetSelection(MemoReplyText.Text.Length);
 
         }
@@ -197,7 +211,7 @@ namespace Draravo.LiMA_NG.Droid
             dctValues.Add("MemoReplyText", MemoReplyText.Text);
             dctValues.Add("loadCount", loadCount);
 
-            LNGControllerResult result = await GetController().ProcessUserEvent((int)UIManager.ViewFactory.Views.TripMemoReply, (int)TripMemoReplyController.UserEvent.OnSelectMemo, dctValues);
+            LNGControllerResult result = await GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.MemoReply, (int)TripMemoReplyController.UserEvent.OnSelectMemo, dctValues);
             Dictionary<string, object> data = result.Data as Dictionary<string, object>;
             if (result.Result == LNGControllerResult.ResultCode.Validation)
             {
@@ -236,7 +250,7 @@ namespace Draravo.LiMA_NG.Droid
                 dctValues.Add("MemoReplyText", MemoReplyText.Text);
                 dctValues.Add("ChkActioned", chkActioned.Checked);
                 dctValues.Add("memo", memo);
-                LNGControllerResult result = await GetController().ProcessUserEvent((int)UIManager.ViewFactory.Views.TripMemoReply, (int)TripMemoReplyController.UserEvent.onBack, dctValues);
+                LNGControllerResult result = await GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.MemoReply, (int)TripMemoReplyController.UserEvent.onBack, dctValues);
 
                 if (result.Result == LNGControllerResult.ResultCode.Completed)
                 {

@@ -21,6 +21,21 @@ namespace Draravo.LiMA_NG.Droid
     [Activity(Label = "Draravo.LiMA_NG.Droid", ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait, Icon = "@drawable/icon", MainLauncher = false)]
     public class TripMemoView : LNGActivity
     {
+        /// <summary>
+        /// The events of this screen, as the trip controller's memo view takes them: 0 continue,
+        /// 20 back, 41 add a memo, 42 a memo chosen.
+        /// </summary>
+        private static class TripMemoViewTileloader
+        {
+            public enum USEREVENT
+            {
+                CONTINUE = 0,
+                CANCEL = 20,
+                ADD = 41,
+                MEMOSELECTED = 42
+            }
+        }
+
         ExpandableListView expLVTripMemoView;
         TripMemoViewListAdapter listAdapter;
         ImageButton btnExpand;

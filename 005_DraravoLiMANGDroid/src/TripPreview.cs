@@ -21,6 +21,23 @@ namespace Draravo.LiMA_NG.Droid
     [Activity(Label = "Draravo.LiMA_NG.Droid", ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait, Icon = "@drawable/icon", MainLauncher = false)]
     public class TripPreview : LNGActivity
     {
+        /// <summary>
+        /// The events of this screen, as the trip controller's trip preview takes them.
+        /// </summary>
+        private static class TripPreviewTileloader
+        {
+            public enum USEREVENT
+            {
+                INITIALIZE = (int)ProcessFlowConstants.actionResultCode.TripPreview,
+                CONTINUE = (int)ProcessFlowConstants.actionResultCode.StartTrip,
+                RETAIN_SERVICE = (int)ProcessFlowConstants.actionResultCode.DeliveryDetails,
+                STOP_SERVICE = (int)ProcessFlowConstants.actionResultCode.DeliveryDetails,
+                CONFIRM = (int)ProcessFlowConstants.actionResultCode.Tank,
+                CANCEL = (int)ProcessFlowConstants.actionResultCode.AlreadyCompleted,
+                INSTRUCTIONS = (int)ProcessFlowConstants.actionResultCode.CustomerInstruction
+            }
+        }
+
         List<Delivery> lstTripDeliveryDetails;
         ExpandableListView elvTripPreview;
         List<int> specialInstructionPosition = new List<int>();

@@ -59,7 +59,7 @@ namespace Draravo.LiMA_NG.Droid
                 listTrips.OnItemLongClickListener = new OnListViewLongClick(this);
 
                 //Show Trips. sync would be called if not paperless delivery
-                ProcessResult(await GetController().ProcessUserEvent((uint)InteractionTypeCodes.TripSelectionActivity, 4));
+                ProcessResult(await GetController().ProcessUserEvent((int)InteractionTypeCodes.TripSelectionActivity, 4));
 
                 // The location service starts only if the config key is true and tracking is not
                 // already running, which avoids starting it twice.
@@ -87,11 +87,11 @@ namespace Draravo.LiMA_NG.Droid
                     FindViewById<ImageButton>(Resource.Id.btnPrintADR).Visibility = ViewStates.Invisible;
                     ActionBar.SetHomeAsUpIndicator(Resource.Drawable.menu_burger);
                     //Refresh tripSelection
-                    ProcessResult(await GetController().ProcessUserEvent((uint)InteractionTypeCodes.TripSelectionActivity, 4));
+                    ProcessResult(await GetController().ProcessUserEvent((int)InteractionTypeCodes.TripSelectionActivity, 4));
                 }
                 else
                 {
-                    LNGControllerResult result = await GetController().ProcessUserEvent((uint)InteractionTypeCodes.TripSelectionActivity, 20);
+                    LNGControllerResult result = await GetController().ProcessUserEvent((int)InteractionTypeCodes.TripSelectionActivity, 20);
                     // A direct cast throws if result.Data is not the enum; the catch then logs it
                     // and the screen stays open.
                     Finish((ProcessFlowConstants.actionResultCode)result.Data);
@@ -133,7 +133,7 @@ namespace Draravo.LiMA_NG.Droid
         {
             try
             {  
-                LNGControllerResult result = await GetController().ProcessUserEvent((uint)InteractionTypeCodes.TripSelectionActivity,(uint) ProcessFlowConstants.actionResultCode.ADROptionsSelected);
+                LNGControllerResult result = await GetController().ProcessUserEvent((int)InteractionTypeCodes.TripSelectionActivity,(int) ProcessFlowConstants.actionResultCode.ADROptionsSelected);
                 Finish((ProcessFlowConstants.actionResultCode)result.Data);
             }
             catch (Exception ex)
@@ -144,7 +144,7 @@ namespace Draravo.LiMA_NG.Droid
 
         public async System.Threading.Tasks.Task<bool> ChekKeyEnabledForPrintTripADR()
         {
-            LNGControllerResult result = await GetController().ProcessUserEvent((uint)InteractionTypeCodes.TripSelectionActivity, (uint)ProcessFlowConstants.actionResultCode.ADRKeyEnabled);
+            LNGControllerResult result = await GetController().ProcessUserEvent((int)InteractionTypeCodes.TripSelectionActivity, (int)ProcessFlowConstants.actionResultCode.ADRKeyEnabled);
             return Convert.ToBoolean(result.Data);
         }
 
@@ -156,7 +156,7 @@ namespace Draravo.LiMA_NG.Droid
             // Trip numbers are left-padded with zeros to 10 characters, so "123" becomes
             // "0000000123".
             data.Add("TripNumber", tripNumber.PadLeft(10, '0'));
-            LNGControllerResult result = await GetController().ProcessUserEvent((uint)InteractionTypeCodes.TripSelectionActivity, (uint)ProcessFlowConstants.actionResultCode.PrintADRReport, data);
+            LNGControllerResult result = await GetController().ProcessUserEvent((int)InteractionTypeCodes.TripSelectionActivity, (int)ProcessFlowConstants.actionResultCode.PrintADRReport, data);
 
             if (result.Result == LNGControllerResult.ResultCode.ShowMessageInToast)
             {
@@ -180,7 +180,7 @@ namespace Draravo.LiMA_NG.Droid
                           Dictionary<string, object> itemData = new Dictionary<string, object>();
                           itemData.Add("TripNumber", tripNumber.PadLeft(10, '0'));
                           itemData.Add("IsFromADR", true);
-                          LNGControllerResult results = await GetController().ProcessUserEvent((uint)InteractionTypeCodes.TripSelectionActivity, (uint)InteractionTypeCodes.OnItemClickTripSelectionActivity, itemData);
+                          LNGControllerResult results = await GetController().ProcessUserEvent((int)InteractionTypeCodes.TripSelectionActivity, (int)InteractionTypeCodes.OnItemClickTripSelectionActivity, itemData);
                           ProcessResult(results);
                       }));
             }
@@ -242,7 +242,7 @@ namespace Draravo.LiMA_NG.Droid
                         FindViewById<ImageButton>(Resource.Id.btnDeleteTrip).Visibility = ViewStates.Invisible;
                         ActionBar.SetHomeAsUpIndicator(Resource.Drawable.menu_burger);
                         //Refresh tripSelection
-                        ProcessResult(await GetController().ProcessUserEvent((uint)InteractionTypeCodes.TripSelectionActivity, 4));
+                        ProcessResult(await GetController().ProcessUserEvent((int)InteractionTypeCodes.TripSelectionActivity, 4));
                     }));
                 }
             }
@@ -273,7 +273,7 @@ namespace Draravo.LiMA_NG.Droid
                 // The shared progressDialog field is passed by ref so the same dialog can be
                 // hidden in both the success and catch paths.
                 ShowProgressBar(ref progressDialog, Resources.GetString(Resource.String.sync));
-                ProcessResult(await GetController().ProcessUserEvent((uint)InteractionTypeCodes.TripSelectionActivity, 3));
+                ProcessResult(await GetController().ProcessUserEvent((int)InteractionTypeCodes.TripSelectionActivity, 3));
                 HideProgressBar(progressDialog);
             }
             catch (Exception ex)
@@ -289,7 +289,7 @@ namespace Draravo.LiMA_NG.Droid
             Dictionary<string, object> data = new Dictionary<string, object>();
             data.Add("Position", position);
             data.Add("IsFromADR", false);
-            ProcessResult(await GetController().ProcessUserEvent((uint)InteractionTypeCodes.TripSelectionActivity, (uint)InteractionTypeCodes.OnItemClickTripSelectionActivity, data));
+            ProcessResult(await GetController().ProcessUserEvent((int)InteractionTypeCodes.TripSelectionActivity, (int)InteractionTypeCodes.OnItemClickTripSelectionActivity, data));
         }
 
         /// <summary>
@@ -312,7 +312,7 @@ namespace Draravo.LiMA_NG.Droid
                           ShowProgressBar(ref progressDialog, Resources.GetString(Resource.String.deletingTrip));
                           // Event code 6 deletes the trips; the progress bar stays up until
                           // ProcessResult has handled the reply.
-                          LNGControllerResult result = await GetController().ProcessUserEvent((uint)InteractionTypeCodes.TripSelectionActivity, 6, tripToBeDeletd);
+                          LNGControllerResult result = await GetController().ProcessUserEvent((int)InteractionTypeCodes.TripSelectionActivity, 6, tripToBeDeletd);
                           ProcessResult(result);
                           HideProgressBar(progressDialog);
                       }),
@@ -325,7 +325,7 @@ namespace Draravo.LiMA_NG.Droid
                               tripAdapter.NotifyDataSetChanged();
                               ActionBar.SetHomeAsUpIndicator(Resource.Drawable.menu_burger);
                           }
-                          LNGControllerResult result = await GetController().ProcessUserEvent((uint)InteractionTypeCodes.TripSelectionActivity, 4);
+                          LNGControllerResult result = await GetController().ProcessUserEvent((int)InteractionTypeCodes.TripSelectionActivity, 4);
                           ProcessResult(result);
                       }));
                 }

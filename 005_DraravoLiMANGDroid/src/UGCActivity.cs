@@ -15,12 +15,10 @@ using Android.Content.PM;
 using Android.Support.V4.View;
 using Android.Support.V4.Widget;
 using Android.Support.V4.App;
-using Draravo.LiMA_NG.Business.Validation;
 using Draravo.LiMA_NG.HardwareAbstraction;
 using Draravo.LiMA_NG.Common;
 using Android.Support.V7.Widget;
 using Java.Util;
-using Platform = Draravo.LiMA_NG.HardwareAbstraction.Platform;
 using Toolbar = Android.Widget.Toolbar;
 using Android.Support.Design.Widget;
 namespace Draravo.LiMA_NG.Droid
@@ -64,7 +62,7 @@ namespace Draravo.LiMA_NG.Droid
 				{
 					ShowPopupYesNo(Resource.String.UGCQuestionWhenClickBackButton, new EventHandler(async (s, e) =>
 					{
-						var result = await ugcController.ProcessUserEvent((int)UGCController.Event.UserContinue, (int)UGCController.State.BarcodeReconfirmation, null);
+						var result = await ugcController.ProcessUserEvent((int)UGCController.Views.RevalidationPopup, (int)UGCController.UserEvents.Submit, null);
 						await ProcessResult(result);
 					}), null);
 				}
@@ -152,13 +150,13 @@ namespace Draravo.LiMA_NG.Droid
 				{
 					// Both entries go to the controller, which compares them.
 					var useData = new Dictionary<string, string> { { "Barcode", firstEnteredBarcode }, { "BarcodeReConfirm", txtBarcode.Text } };
-					var result = await ugcController.ProcessUserEvent((int)UGCController.Event.BackButtonPressed, (int)UGCController.State.Barcode, useData);
+					var result = await ugcController.ProcessUserEvent((int)UGCController.Views.ValidationPopup, (int)UGCController.UserEvents.Cancel, useData);
 					await ProcessResult(result);
 				}
 				else
 				{
 					var useData = new Dictionary<string, string> { { "Barcode", txtBarcode.Text } };
-					var result = await ugcController.ProcessUserEvent((int)UGCController.Event.UserContinue, (int)UGCController.State.Barcode, useData);
+					var result = await ugcController.ProcessUserEvent((int)UGCController.Views.ValidationPopup, (int)UGCController.UserEvents.Submit, useData);
 					await ProcessResult(result);
 				}
 			}
@@ -191,17 +189,17 @@ namespace Draravo.LiMA_NG.Droid
 				// Owners not listed fall through with no UI change.
 				switch ((UGCController.Owner)System.Enum.Parse(typeof(UGCController.Owner), result.Owner))
 				{
-					case UGCController.Owner.FirstBarcodeScanValidation:
+					case UGCController.Owner.BarcodeConfirm:
 						await ProcessUGCBarcodeToServer();
 						break;
-					case UGCController.Owner.BarcodeReconfirmation:
+					case UGCController.Owner.BarcodeReconfirm:
 						HandleBarcodeReconfirmation();
 						break;
 				}
 			}
 			else if (result.Result == LNGControllerResult.ResultCode.InvalidNetwork)
 			{
-				if ((UGCController.Owner)System.Enum.Parse(typeof(UGCController.Owner), result.Owner) == UGCController.Owner.NetworkFailure)
+				if ((UGCController.Owner)System.Enum.Parse(typeof(UGCController.Owner), result.Owner) == UGCController.Owner.NetworkFailureMessage)
 				{
 					HandleNetworkFailureMessage(result);
 				}
@@ -248,7 +246,7 @@ namespace Draravo.LiMA_NG.Droid
 		{
 			// The scanned flag is sent as "1" or "0".
 			var useData = new Dictionary<string, string> { { "Barcode", txtBarcode.Text }, { "IsScanned", IsScannedInput ? "1" : "0" } };
-			var result = await ugcController.ProcessUserEvent((int)UGCController.Event.ServerProcess, (int)UGCController.State.Barcode, useData);
+			var result = await ugcController.ProcessUserEvent((int)UGCController.Views.UploadTransactionPopUp, (int)UGCController.UserEvents.Submit, useData);
 			await ProcessResult(result);
 		}
 

@@ -27,7 +27,7 @@ namespace Draravo.LiMA_NG.Droid
                 EditText txtComment = FindViewById<EditText>(Resource.Id.commentUkLifeLine);
                 WebView UkLifeLineHtml = FindViewById<WebView>(Resource.Id.ukLifeline_html);
 
-                var interactionData = await GetController().GetInteractionData(null, (uint)InteractionTypeCodes.UKLifeLineForm, (uint)InteractionTypeCodes.UKLifeLineForm);         
+                var interactionData = await GetController().GetInteractionData(null, (int)InteractionTypeCodes.UKLifeLineForm, (int)InteractionTypeCodes.UKLifeLineForm);         
                 // The form arrives as UTF-8 bytes and is decoded before it is loaded.
                 string formData = System.Text.Encoding.UTF8.GetString(interactionData[Constants.FormData] as byte[]);
 
@@ -52,7 +52,7 @@ namespace Draravo.LiMA_NG.Droid
         {
             try
             {
-                LNGControllerResult result = await GetController().ProcessUserEvent((uint)InteractionTypeCodes.UKLifeLineForm, 20);
+                LNGControllerResult result = await GetController().ProcessUserEvent((int)InteractionTypeCodes.UKLifeLineForm, 20);
                 Finish((ProcessFlowConstants.actionResultCode)result.Data);
             }
             catch (Exception ex)
@@ -69,7 +69,7 @@ namespace Draravo.LiMA_NG.Droid
             var data = new System.Collections.Generic.Dictionary<string, string>();
             data.Add("FormResponse", value);
             data.Add("Comment", comment);
-            LNGControllerResult result = await GetController().ProcessUserEvent((uint)InteractionTypeCodes.UKLifeLineForm, 0, data);
+            LNGControllerResult result = await GetController().ProcessUserEvent((int)InteractionTypeCodes.UKLifeLineForm, 0, data);
             if (result.Result == LNGControllerResult.ResultCode.ShowMessageInToast)
             {
                 CommonBase.playRumble(CommonBase.Sound.alert);

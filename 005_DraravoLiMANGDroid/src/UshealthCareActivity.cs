@@ -14,12 +14,10 @@ using System.Collections.Generic;
 using Android.Gms.Location;
 using Draravo.LiMA_NG.HardwareAbstraction;
 using Draravo.LiMA_NG.Model;
-using Draravo.LiMA_NG.Common.Cache;
 using Android.Text;
 using System.Globalization;
 using System;
-using static Draravo.LiMA_NG.Droid.ConfirmOfflineScanFragment;
-using static Draravo.LiMA_NG.Integration.TripController;
+using static Draravo.LiMA_NG.TripDeliveryController;
 
 namespace Draravo.LiMA_NG.Droid
 {
@@ -182,7 +180,7 @@ namespace Draravo.LiMA_NG.Droid
             }
 
 
-            LNGControllerResult result = await this.GetController().ProcessUserEvent((int)LNGController.ControllerIDConstants.TripController, (int)TripController.EventConstants.USHealthCareFormFlow, HealthcareData);
+            LNGControllerResult result = await this.GetController().ProcessUserEvent((int)LNGController.ControllerIDConstants.TripController, (int)TripDeliveryController.EventConstants.USHealthCareFormFlow, HealthcareData);
 
             // Process result
             if (result.Result == LNGControllerResult.ResultCode.CheckFinished)
@@ -199,7 +197,7 @@ namespace Draravo.LiMA_NG.Droid
         {
             try
             {
-                var Controllerresult = await this.GetController().ProcessUserEvent((int)LNGController.ControllerIDConstants.TripController, (Int32)TripController.USHEALTHCAREFORMPOPUPCLOSE, null);
+                var Controllerresult = await this.GetController().ProcessUserEvent((int)LNGController.ControllerIDConstants.TripController, (Int32)TripDeliveryController.USHEALTHCAREFORMPOPUPCLOSE, null);
                 Finish((ProcessFlowConstants.actionResultCode)Controllerresult.Data, null);
             }
             catch (System.Exception ex)

@@ -17,7 +17,7 @@ using Draravo.LiMA_NG.Droid.Common;
 using static Android.Views.View;
 using Xamarin.Essentials;
 using Draravo.LiMA_NG.Integration;
-using static Draravo.LiMA_NG.Integration.TripController;
+using static Draravo.LiMA_NG.TripDeliveryController;
 
 namespace Draravo.LiMA_NG.Droid
 {

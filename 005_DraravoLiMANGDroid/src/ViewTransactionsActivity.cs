@@ -43,7 +43,7 @@ namespace Draravo.LiMA_NG.Droid
                 InitializeBurgerMenu(Resource.Id.toolBar, Resource.Id.drawer_layout, Resource.Id.nav_view, null);
                 //Check whether NIPP configured, If not configured remaove Receipt Delivery tab from the burger menu
                 if (ConfigurationController.ConfiguredBackendType.IsNIPP == false)
-                    this.axd.Menu.RemoveItem(Resource.Id.nav_receipt);
+                    this.navigationView.Menu.RemoveItem(Resource.Id.nav_receipt);
 
                 BtnPrint = FindViewById<ImageButton>(Resource.Id.BtnPrint);
                 BtnDelete = FindViewById<ImageButton>(Resource.Id.BtnDelete);
@@ -131,13 +131,13 @@ namespace Draravo.LiMA_NG.Droid
             }
             else if (result.Result == LNGControllerResult.ResultCode.VIEW_TSN_LOADED)
             {
-                if (result.Owner == ViewTransactionController.TransactionOwner.OWNER_PRINT.ToString())
+                if (result.Owner == ViewTransactionController.TransactionOwner.Print.ToString())
                 {
                     transaction.Printed = System.Convert.ToString(result.Data);
                     TransactionsAdapter.NotifyDataSetChanged();
 
                 }
-                else if (result.Owner == ViewTransactionController.TransactionOwner.OWNER_DELETE.ToString())
+                else if (result.Owner == ViewTransactionController.TransactionOwner.Delete.ToString())
                 {
                     // A successful delete replaces the whole list, leaves delete mode visually,
                     // and empties the pending selection.
@@ -149,7 +149,7 @@ namespace Draravo.LiMA_NG.Droid
                     TransactionsAdapter.NotifyDataSetChanged();
                     lstViewTransaction.Clear();
                 }
-                else if (result.Owner == ViewTransactionController.TransactionOwner.OWNER_EDIT.ToString())
+                else if (result.Owner == ViewTransactionController.TransactionOwner.Edit.ToString())
                 {
                     // This only rebinds the local parameter; the adapter list is not changed by
                     // this assignment.

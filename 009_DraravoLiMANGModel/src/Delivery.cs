@@ -322,6 +322,11 @@ namespace Draravo.LiMA_NG.Model
 
         [Ignore]
         public string trip_sequence_number { get; set; }
+        /// <summary>
+        /// The delivery of the trip the memo is about, for memos shown per delivery.
+        /// </summary>
+        [Ignore]
+        public string delivery_number { get; set; }
     }
     [SQLite.Table("NGUser")]
     public class NGUser

@@ -13,6 +13,13 @@ namespace Draravo.LiMA_NG.Model
 
         DeliveryEnd = 4,
 
-        GeoLocationCode = 5
+        GeoLocationCode = 5,
+        EventFromMobile,
+        SwitchToCurrentActivity,
+        SwitchToTripView,
+        UpdatePumpStatus,
+        // the names other callers use for the members above
+        DriverTripStart = TripStart,
+        TripComplete = TripEnd
     }
 }

@@ -25,6 +25,24 @@ namespace Draravo.LiMA_NG.Model
         [Column("serial_number")]
         public string serial_number { get; set; }
 
+        /// <summary>
+        /// The package number of the handling unit: its serial number.
+        /// </summary>
+        [Ignore]
+        public string package_no { get { return serial_number; } set { serial_number = value; } }
+
+        /// <summary>
+        /// 1 when the driver took the handling unit as a kit batch (the whole pallet at once).
+        /// </summary>
+        [Ignore]
+        public int user_kitbatch { get; set; }
+
+        /// <summary>
+        /// How many items of the handling unit were not planned for the delivery.
+        /// </summary>
+        [Ignore]
+        public int isunplanned { get; set; }
+
         [Column("total_weight")]
         public float total_weight { get; set; }
 

@@ -9,6 +9,15 @@ namespace Draravo.LiMA_NG.Model
     [Table("LoadItem")]
     public class LoadItem
     {
+        /// <summary>
+        /// Whether a load row is still on the vehicle or was unloaded (returned).
+        /// </summary>
+        public enum UnloadTypes
+        {
+            Loaded,
+            Unloaded
+        }
+
         [PrimaryKey, Column("id")]
         public int id { get; set; }
         [Column("load_id")]

@@ -6,6 +6,14 @@ namespace Draravo.LiMA_NG.Model
     public enum MenuType
     {
         MainMenu= 1,
-        SubMenu=2
+        SubMenu=2,
+        // The kinds of home screen tiles besides the ones above: a tile that starts one screen, a
+        // text tile and a row of the user's menu.
+        SingleActivity,
+        Text,
+        UserMenuRow,
+        // The names the home screen uses for the members above.
+        menu = MainMenu,
+        folder = SubMenu
     }
 }

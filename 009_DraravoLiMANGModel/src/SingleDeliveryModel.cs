@@ -31,6 +31,10 @@ namespace Draravo.LiMA_NG.Model
         /// item tables.
         /// </summary>
         public int? is_return { get; set; }
+        /// <summary>
+        /// is_return as the processing rows of a handling unit compare it.
+        /// </summary>
+        public int? materialNumberconverted { get { return is_return; } }
         public string material_type { get; set; }
 
 

@@ -9,6 +9,17 @@ namespace Draravo.LiMA_NG.Model
 
         Empty = 2,
 		
-        Complaint= 3
+        Complaint= 3,
+
+        // The stock types the screens offer besides the ones above; None is no type chosen yet.
+        None = 0,
+
+        Used = 4,
+
+        Blocked = 5,
+
+        QualityInspection = 6,
+
+        StockInTransit = 7
     }
 }

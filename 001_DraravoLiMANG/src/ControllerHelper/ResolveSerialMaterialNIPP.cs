@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using Draravo.LiMA_NG.Business.Delivery;
 using Draravo.LiMA_NG.Model;
 using Draravo.LiMA_NG.Common;
+using Delivery = Draravo.LiMA_NG.Business.Delivery.Delivery;
 
 
 namespace Draravo.LiMA_NG.ControllerHelper

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Draravo.LiMA_NG.Business;
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.DataAccess.ProcessCore.Configuration;
 using Draravo.LiMA_NG.HardwareAbstraction;
 using Draravo.LiMA_NG.Integration.Communication;
 

@@ -21,6 +21,7 @@ using Draravo.LiMA_NG.Integration.Communication;
 using Draravo.LiMA_NG.Model;
 
 using static Draravo.LiMA_NG.Database.DatabaseManager;
+using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
 
 #endregion //"Directives"
 

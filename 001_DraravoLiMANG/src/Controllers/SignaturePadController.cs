@@ -37,6 +37,53 @@ namespace Draravo.LiMA_NG.Controllers
 
     public class SignaturePadController : LNGControllerBase
     {
+        /// <summary>
+        /// The signature pad views ("who").
+        /// </summary>
+        public static class ControllerUserEventTarget
+        {
+            public enum Target
+            {
+                EnterRefNum = Constants.SignaturePadViews.EnterRefNum,
+                Main = Constants.SignaturePadViews.Main
+            }
+        }
+
+        /// <summary>
+        /// What the main view reports ("what"): its OK (Lde) button or back.
+        /// </summary>
+        public static class MainView
+        {
+            public enum TargetID
+            {
+                Lde = Constants.SignaturePadEvents.OK,
+                Back = Constants.SignaturePadEvents.SelectPrintLayout + 1
+            }
+        }
+
+        /// <summary>
+        /// What the enter reference number view reports ("what").
+        /// </summary>
+        public static class EnterReferenceNumberView
+        {
+            public enum TargetID
+            {
+                BarcodeScan = Constants.SignaturePadEvents.BarcodeScan,
+                Back = Constants.SignaturePadEvents.SelectPrintLayout + 1
+            }
+        }
+
+        /// <summary>
+        /// Where the screen goes next: on to the next screen, finishing this one with its result.
+        /// </summary>
+        public static class ControllerNavigationOrder
+        {
+            public enum Get
+            {
+                Next = LNGControllerResult.ResultCode.FinishWithResult
+            }
+        }
+
         public override async Task<LNGControllerResult> ProcessUserEvent(int who, int what, object data)
         {
             if (who == (int)ControllerUserEventTarget.Target.EnterRefNum)

@@ -34,7 +34,11 @@ namespace Draravo.LiMA_NG.Business.Others
             EmptyResponse,
             HasDuplicates,
             RequestFailure,
-            InvalidResponse
+            InvalidResponse,
+            // the names other callers use for the members above
+            AddNewSuccess = OK,
+            DuplicateFound = HasDuplicates,
+            NoSuchFile = EmptyResponse
         }
 
         #endregion

@@ -45,6 +45,19 @@ namespace Draravo.LiMA_NG.Business.Others
             EmptyTrip,
             InvalidResponse,
             RequestFailed,
+            NoData,
+            DownloadedTripIsLocked,
+            SapBusyOrUnavailable,
+            // the names other callers use for the members above
+            Ok = OK,
+            DOWNLOAD_SUCCESSFUL = OK,
+            StatusNotOk = StatusNotOK,
+            ResultCodeNotOk = ReturnCodeNotOK,
+            DownloadedResultIsEmpty = EmptyTrip,
+            TripNotAvailable = EmptyTrip,
+            DataMalformed = InvalidResponse,
+            InvalidTrip = InvalidResponse,
+            InternetConnectionProblem = RequestFailed
         }
 
         #endregion

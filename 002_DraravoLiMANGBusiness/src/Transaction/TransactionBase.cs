@@ -14,6 +14,33 @@ namespace Draravo.LiMA_NG.Business.Transaction
     /// </summary>
     public abstract class TransactionBase : ITransaction
     {
+        /// <summary>
+        /// A supplied item (is_return 0) or a returned one (is_return 1).
+        /// </summary>
+        public enum QuantityTypes
+        {
+            Supply,
+            Return
+        }
+
+        /// <summary>
+        /// Whether a delivery hands over discrete items (cylinders) or a bulk quantity.
+        /// </summary>
+        public enum DeliverTypes
+        {
+            Discrete,
+            Bulk
+        }
+
+        /// <summary>
+        /// Whether a transaction delivers to the customer or picks up from him.
+        /// </summary>
+        public enum TransactionTypes
+        {
+            Delivery,
+            Pickup
+        }
+
         protected string Path { get; private set; }
         protected string XMLPayload { get; set; }
         protected string TSN { get; set; }

@@ -38,7 +38,26 @@ namespace Draravo.LiMA_NG.Business.Transaction
             PODDSendDelivery    =2124,
             StartShift =3001,
             EndShift =3002,
-
+            MOBEEL_TRIP,
+            TripLate,
+            TripOnTime,
+            TripShortageAtPR,
+            VSLMConfiguration,
+            // the names other callers use for the members above
+            CustomerBlindAudit = CustomerInventory,
+            CustomerBlindAuditNIPP = CustomerInventoryNipp,
+            PaperlessDelivery = PODDSendDelivery,
+            MaterialMovementTransaction = MaterialMovement,
+            PLANT_INVENTORY_OFFLINE = PlantInventory,
+            ShipmentInventoryLoadAdd = LoadCylinderAdd,
+            ShipmentInventoryLoadRemove = LoadCylinderRemove,
+            ShipmentInventoryUnLoadAdd = UnLoadCylinderAdd,
+            ShipmentInventoryUnLoadRemove = UnLoadCylinderRemove,
+            StreetFillingReceipt = StreetFilling,
+            DirectDelivery = SendDelivery,
+            DELIVERY_RECORD = SendDelivery,
+            DELIVERY_CONFIRM = SendDelivery,
+            StartOfTransaction = StartShift
         }
 
         /// <summary>

@@ -26,7 +26,15 @@ namespace Draravo.LiMA_NG.Business.Utilities
         /// are not seen until restart.
         /// </summary>
         private static List<BarcodePrefix> barcodePrefixes;
-        public enum BarcodeTypes { ICC, TempTag, Material, GTIN, Other,InvalidMaterial,UNKNOWN }
+        public enum BarcodeTypes { ICC, TempTag, Material, GTIN, Other,InvalidMaterial,UNKNOWN,
+            ICC_1_0,
+            ICC_1_1,
+            Type_1,
+            // the names other callers use for the members above
+            Product = Material,
+            PRODUCT_INTERNAL = Material,
+            GTIN_EXTENDED = GTIN
+        }
         /// <summary>
         /// Defines the type of the barcode
         /// </summary>

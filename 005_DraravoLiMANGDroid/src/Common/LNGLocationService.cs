@@ -10,7 +10,6 @@ using Android.Net;
 using Java.Lang;
 using Serilog;
 using Draravo.LiMA_NG.Business.ParagonEventHandler;
-using Draravo.LiMA_NG.Droid.Resources;
 using Draravo.LiMA_NG.Business;
 using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.Common.LNGNetworkStatusUtility;
@@ -228,7 +227,7 @@ namespace Draravo.LiMA_NG.Droid.Common
             // reference from advancing.
             if (IsGeoLocationCapturingAllowed(Location, configuredDistanceForUploadGeoCode) && startCapturingGeoLocation)
             {              
-                 ParagonEventManager.Instance.GenerateEvent(EventType.GEO_CODE, TripDeliveryInfo.Instance.shipmentNumber);              
+                 ParagonEventManager.Instance.GenerateEvent(EventType.GeoLocationCode, TripDeliveryInfo.Instance.shipmentNumber);              
             }
         }
 

@@ -10,7 +10,7 @@ using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.Common.CommonBase;
+using static Draravo.LiMA_NG.Common.CommonBase;
 using Draravo.LiMA_NG.Model;
 using System;
 

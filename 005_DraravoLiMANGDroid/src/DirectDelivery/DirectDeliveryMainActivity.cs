@@ -15,7 +15,6 @@ using Draravo.LiMA_NG.Droid.Common;
 using System.Linq;
 using Java.Interop;
 using Draravo.LiMA_NG.Business;
-using Draravo.LiMA_NG.Droid.NetworkPrinter;
 using Draravo.LiMA_NG.Controllers;
 using Android.Support.V7.Widget;
 using Android.Support.V4.Widget;
@@ -277,15 +276,15 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
                 var tabToActivate = GetController().GetContext(Contexts.SCREEN_TAB);
                 if (tabToActivate != null)
                 {
-                    if ((DirectDeliveryController.ScreenTabs)tabToActivate == DirectDeliveryController.ScreenTabs.Supply)
+                    if ((DirectDeliveryController.ScreenTabs)tabToActivate == DirectDeliveryController.ScreenTabs.STATE_SUPPLY)
                     {
                         await SwitchToSupplyTab();
                     }
-                    else if ((DirectDeliveryController.ScreenTabs)tabToActivate == DirectDeliveryController.ScreenTabs.Return)
+                    else if ((DirectDeliveryController.ScreenTabs)tabToActivate == DirectDeliveryController.ScreenTabs.STATE_RETURN)
                     {
                         await SwitchToReturnTab();
                     }
-                    else if ((DirectDeliveryController.ScreenTabs)tabToActivate == DirectDeliveryController.ScreenTabs.FinalizeDelivery)
+                    else if ((DirectDeliveryController.ScreenTabs)tabToActivate == DirectDeliveryController.ScreenTabs.STATE_FINALIZE)
                     {
                         await SwitchToFinalizeTab();
                     }
@@ -340,14 +339,14 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
                 AdjustControls(directDeliveryMainContext.ActiveScreenTab);
                 DisplayCounters();
                 // The flag is true here, so the adapter loads the items as return rows.
-                await listAdapter.LoadItems(directDeliveryMainContext.Delivery.RawDeliveryData.DeliveryItemActual.Select(a => a).Where(b => (b.is_return.GetValueOrDefault() == (int)DeliveryItemActual.ReturnFlag.Return)), directDeliveryMainContext.ActiveScreenTab == DirectDeliveryController.ScreenTabs.Return).ConfigureAwait(true);
+                await listAdapter.LoadItems(directDeliveryMainContext.Delivery.RawDeliveryData.DeliveryItemActual.Select(a => a).Where(b => (b.is_return.GetValueOrDefault() == (int)Constants.MaterialTypeIsReturnValue.Yes)), directDeliveryMainContext.ActiveScreenTab == DirectDeliveryController.ScreenTabs.STATE_RETURN).ConfigureAwait(true);
                 listAdapter.NotifyDataSetChanged();
                 ExpandSection();
                 tvMode.Visibility = ViewStates.Visible;
                 tvMode.Text = Resources.GetString(Resource.String.non_delivery_container_empties);
                 // This is guarded because the setReturnType item exists only when
                 // toggleFullEmptyStatus is true. Without the guard, FindItem would return null.
-                if (toggleFullEmptyStatus) { axd.Menu.FindItem(Resource.Id.setReturnType).SetVisible(true); }
+                if (toggleFullEmptyStatus) { navigationView.Menu.FindItem(Resource.Id.setReturnType).SetVisible(true); }
                 SetReasonCodeMenuVisibility(true);
                 // The selected code label is shown again only if a code is still stored from
                 // earlier.
@@ -368,7 +367,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
 
         private void AdjustControls(DirectDeliveryController.ScreenTabs activeScreenTab)
         {
-            if (activeScreenTab == DirectDeliveryController.ScreenTabs.FinalizeDelivery)
+            if (activeScreenTab == DirectDeliveryController.ScreenTabs.STATE_FINALIZE)
             {
                 // In finalize mode, print preview is offered only when signature capture is
                 // enabled.
@@ -394,8 +393,8 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
         {
             double supplyQuantityPlanned = directDeliveryMainContext.Delivery.SupplyQuantityPlanned;
             double returnQuantityPlanned = directDeliveryMainContext.Delivery.ReturnQuantityPlanned;
-            double SupplyQuantityActual = directDeliveryMainContext.Delivery.RawDeliveryData.DeliveryItemActual.Where(w => w.is_return.GetValueOrDefault() == (int)DeliveryItemActual.ReturnFlag.Supply).Sum(y => Convert.ToDouble(y.quantity_actual));
-            double ReturnQuantityActual = directDeliveryMainContext.Delivery.RawDeliveryData.DeliveryItemActual.Where(w => w.is_return.GetValueOrDefault() == (int)DeliveryItemActual.ReturnFlag.Return).Sum(y => Convert.ToDouble(y.quantity_actual));
+            double SupplyQuantityActual = directDeliveryMainContext.Delivery.RawDeliveryData.DeliveryItemActual.Where(w => w.is_return.GetValueOrDefault() == (int)Constants.MaterialTypeIsReturnValue.No).Sum(y => Convert.ToDouble(y.quantity_actual));
+            double ReturnQuantityActual = directDeliveryMainContext.Delivery.RawDeliveryData.DeliveryItemActual.Where(w => w.is_return.GetValueOrDefault() == (int)Constants.MaterialTypeIsReturnValue.Yes).Sum(y => Convert.ToDouble(y.quantity_actual));
             tvSupplyCounter.Text = $"{SupplyQuantityActual}/{supplyQuantityPlanned}";
             tvReturnCounter.Text = $"{ReturnQuantityActual}/{returnQuantityPlanned}";
             // The finalize counter is the sum of both tabs. For example, supply 3/5 and return 1/2
@@ -406,11 +405,11 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
         private void SetBackgroundColor(DirectDeliveryController.ScreenTabs activeScreenTab)
         {
             var backgroundColor = Color.White;
-            if (activeScreenTab == DirectDeliveryController.ScreenTabs.Supply)
+            if (activeScreenTab == DirectDeliveryController.ScreenTabs.STATE_SUPPLY)
             {
                 backgroundColor = Color.ParseColor("#66c6ed");
             }
-            else if (activeScreenTab == DirectDeliveryController.ScreenTabs.Return)
+            else if (activeScreenTab == DirectDeliveryController.ScreenTabs.STATE_RETURN)
             {
                 backgroundColor = Color.ParseColor("#f16969");
             }
@@ -420,9 +419,9 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
 
         private void AdjustTabs(DirectDeliveryController.ScreenTabs activeScreenTab)
         {
-            var imageId1 = activeScreenTab == DirectDeliveryController.ScreenTabs.Supply ? Resource.Drawable.clickedturnsupplytabicon : Resource.Drawable.supplybtn;
-            var imageId2 = activeScreenTab == DirectDeliveryController.ScreenTabs.Return ? Resource.Drawable.clickedreturntabicon : Resource.Drawable.returnbtn;
-            var imageId3 = activeScreenTab == DirectDeliveryController.ScreenTabs.FinalizeDelivery ? Resource.Drawable.clickedturnfinalizetabicon : Resource.Drawable.finalizebtn;
+            var imageId1 = activeScreenTab == DirectDeliveryController.ScreenTabs.STATE_SUPPLY ? Resource.Drawable.clickedturnsupplytabicon : Resource.Drawable.supplybtn;
+            var imageId2 = activeScreenTab == DirectDeliveryController.ScreenTabs.STATE_RETURN ? Resource.Drawable.clickedreturntabicon : Resource.Drawable.returnbtn;
+            var imageId3 = activeScreenTab == DirectDeliveryController.ScreenTabs.STATE_FINALIZE ? Resource.Drawable.clickedturnfinalizetabicon : Resource.Drawable.finalizebtn;
             btnSupply.SetImageResource(imageId1);
             btnReturn.SetImageResource(imageId2);
             btnFinalize.SetImageResource(imageId3);
@@ -450,13 +449,13 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
                 btnScan.Visibility = LNGBarcodeScanner.Instance.HasUI ? ViewStates.Visible : ViewStates.Invisible;
                 fabManualAdd.Visibility = ViewStates.Visible;
                 // The second argument is false on this tab, so the adapter loads supply rows.
-                await listAdapter.LoadItems(directDeliveryMainContext.Delivery.RawDeliveryData.DeliveryItemActual.Select(a => a).Where(b => (b.is_return.GetValueOrDefault() == (int)DeliveryItemActual.ReturnFlag.Supply)), directDeliveryMainContext.ActiveScreenTab == DirectDeliveryController.ScreenTabs.Return).ConfigureAwait(true);
+                await listAdapter.LoadItems(directDeliveryMainContext.Delivery.RawDeliveryData.DeliveryItemActual.Select(a => a).Where(b => (b.is_return.GetValueOrDefault() == (int)Constants.MaterialTypeIsReturnValue.No)), directDeliveryMainContext.ActiveScreenTab == DirectDeliveryController.ScreenTabs.STATE_RETURN).ConfigureAwait(true);
                 listAdapter.NotifyDataSetChanged();
                 ExpandSection();
                 tvMode.Visibility = ViewStates.Visible;
                 tvMode.Text = Resources.GetString(Resource.String.delivery_contains_empties);
                 tvSlectedReasonCode.Visibility = ViewStates.Invisible;
-                if (toggleFullEmptyStatus) { axd.Menu.FindItem(Resource.Id.setReturnType).SetVisible(true); }
+                if (toggleFullEmptyStatus) { navigationView.Menu.FindItem(Resource.Id.setReturnType).SetVisible(true); }
                 SetReasonCodeMenuVisibility(false);
             }
             else
@@ -522,6 +521,29 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
                     }
                     return;
                 }
+            }
+            else if (who == (int)LNGController.ControllerIDConstants.PacPushController)
+            {
+                // A number completes the waiting cylinder with its variable volume and adds it;
+                // anything else keeps the dialog open. Closing drops the cylinder.
+                float volume = 0;
+                if (what == (int)PacPushController.ActionResultCode.VarVolSubmitted
+                    && !float.TryParse(Convert.ToString(data), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out volume))
+                {
+                    ShowPopupOk(Resources.GetString(Resource.String.VarVolErrorMsg));
+                    return;
+                }
+                if (what == (int)PacPushController.ActionResultCode.VarVolSubmitted && varVolItem != null)
+                {
+                    varVolItem.variable_volume = volume;
+                    varVolItem.isVariableVolume = true;
+                    directDeliveryMainContext.Delivery.AddItem(varVolItem, directDeliveryMainContext.isPaperLessDelivery);
+                    listAdapter.NotifyDataSetChanged();
+                }
+                varVolItem = null;
+                (FragmentManager.FindFragmentByTag("varVolDialog") as DialogFragment)?.Dismiss();
+                RegisterForBarcodes();
+                return;
             }
             else if (who == (int)FragmentOwners.EnterNonIccFragment)
             {
@@ -621,7 +643,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
                 FinalizeDeliveryFragmentResult ffr = data as FinalizeDeliveryFragmentResult;
                 // let process flow over split up on multiple events the flow logic is getting unreadable
                 DirectDeliveryMainResultContainer dr = new DirectDeliveryMainResultContainer(ffr.SignorName, ffr.Signature);
-                LNGControllerResult result = GetController().ValidateUserInput((int)DirectDeliveryController.Validators.FinalizeDelivery, dr);
+                LNGControllerResult result = GetController().ValidateUserInput((int)Constants.DirectDeliveryViews.FinalizeView, dr);
                 // The progress bar is shown before the validation check, and line 578 always hides
                 // it. A failed validation therefore shows and hides the bar at once, and then
                 // reports the validation result.
@@ -656,7 +678,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
             {
                 if (who == (int)FragmentOwners.EnterNonIccManuallyFragment)
                 {
-                    LNGControllerResult result = GetController().ValidateUserInput((int)DirectDeliveryController.Validators.ManualMaterialEntry, data);
+                    LNGControllerResult result = GetController().ValidateUserInput((int)Constants.DirectDeliveryViews.EnterNonICCView, data);
                     if (result.Result == LNGControllerResult.ResultCode.Success)
                     {
                         return result.Data;
@@ -700,7 +722,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
             SetReasonCodeMenuVisibility(false);
             // The full/empty entry is hidden on the finalize tab. The guard exists because the
             // item may not exist.
-            if (toggleFullEmptyStatus) { axd.Menu.FindItem(Resource.Id.setReturnType).SetVisible(false); }
+            if (toggleFullEmptyStatus) { navigationView.Menu.FindItem(Resource.Id.setReturnType).SetVisible(false); }
             tvMode.Visibility = ViewStates.Invisible;
             finalLayout = FindViewById<LinearLayout>(Resource.Id.fragmentlayout);
             finalLayout.Visibility = ViewStates.Visible;
@@ -719,7 +741,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
         private void ExpandSection()
         {
             int section = 0;
-            if (directDeliveryMainContext.ActiveScreenTab == DirectDeliveryController.ScreenTabs.Supply)
+            if (directDeliveryMainContext.ActiveScreenTab == DirectDeliveryController.ScreenTabs.STATE_SUPPLY)
             {
                 // Section 1 (non-ICC) opens only when there are no ICC items and at least one
                 // non-ICC item. In every other case, including empty lists, the ICC group is
@@ -729,7 +751,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
                     section = 1;
                 }
             }
-            else if (directDeliveryMainContext.ActiveScreenTab == DirectDeliveryController.ScreenTabs.Return)
+            else if (directDeliveryMainContext.ActiveScreenTab == DirectDeliveryController.ScreenTabs.STATE_RETURN)
             {
                 if (directDeliveryMainContext.Delivery.ReturnICCQuantityActual == 0 && directDeliveryMainContext.Delivery.ReturnNonICCQuantityActual > 0)
                 {
@@ -747,41 +769,41 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
 
         private void AddMenuItem()
         {
-            axd.Menu.Clear();
+            navigationView.Menu.Clear();
 
             int menuItemColor = Resource.Drawable.ic_delivery_img_blank;
             //Serial Number is the menu ID, Index is used by OnbuegerMenuSelected.
-            axd.Menu.Add(0, Resource.Id.Empty, Convert.ToInt32(BurgerMenuList.Empty), string.Empty);
+            navigationView.Menu.Add(0, Resource.Id.Empty, Convert.ToInt32(BurgerMenuList.Empty), string.Empty);
             // The complaint entry is created hidden; visibility is decided later by
             // SetReasonCodeMenuVisibility.
-            IMenuItem complaintReason = axd.Menu.Add(0, Resource.Id.setComplaintReason, Convert.ToInt32(BurgerMenuList.SetResetComplaintReasonTitle), LNGResourceManager.Instance.GetString("SetComplaintReasonTitle")).SetIcon(menuItemColor).SetVisible(false);
+            IMenuItem complaintReason = navigationView.Menu.Add(0, Resource.Id.setComplaintReason, Convert.ToInt32(BurgerMenuList.SetResetComplaintReasonTitle), LNGResourceManager.Instance.GetString("SetComplaintReasonTitle")).SetIcon(menuItemColor).SetVisible(false);
 
             if (toggleFullEmptyStatus)
             {
-                IMenuItem fullEmptyType = axd.Menu.Add(0, Resource.Id.setReturnType, Convert.ToInt32(BurgerMenuList.FullEmptyMenuTitle), LNGResourceManager.Instance.GetString("FullEmptyMenuTitle")).SetIcon(menuItemColor);
+                IMenuItem fullEmptyType = navigationView.Menu.Add(0, Resource.Id.setReturnType, Convert.ToInt32(BurgerMenuList.FullEmptyMenuTitle), LNGResourceManager.Instance.GetString("FullEmptyMenuTitle")).SetIcon(menuItemColor);
             }
-            IMenuItem printerConfiguration = axd.Menu.Add(0,Resource.Id.printer,Convert.ToInt32(BurgerMenuList.PrinterConfiguration), LNGResourceManager.Instance.GetString("ConfigurePrinterMenuTitle")).SetIcon(menuItemColor);
+            IMenuItem printerConfiguration = navigationView.Menu.Add(0,Resource.Id.printer,Convert.ToInt32(BurgerMenuList.PrinterConfiguration), LNGResourceManager.Instance.GetString("ConfigurePrinterMenuTitle")).SetIcon(menuItemColor);
 
             // The print layout entry is added only for the NIPP backend type.
             if (ConfigurationManager.Instance.ConfiguredBackendType.IsNIPP)
             {
-                IMenuItem printLayout = axd.Menu.Add(0, Resource.Id.selectPrintlayout, Convert.ToInt32(BurgerMenuList.SelectPrintLayout), LNGResourceManager.Instance.GetString("PreferedLayoutTitle")).SetIcon(menuItemColor);
+                IMenuItem printLayout = navigationView.Menu.Add(0, Resource.Id.selectPrintlayout, Convert.ToInt32(BurgerMenuList.SelectPrintLayout), LNGResourceManager.Instance.GetString("PreferedLayoutTitle")).SetIcon(menuItemColor);
             }
             // Cancel delivery is not offered during a paperless trip.
             if (!isPaperlessDelivery)
             {
-                IMenuItem cancelDeliveryItem = axd.Menu.Add(0, Resource.Id.cancelDelivery, Convert.ToInt32(BurgerMenuList.CancelDelivery), LNGResourceManager.Instance.GetString("CancelDelivery")).SetIcon(menuItemColor);
+                IMenuItem cancelDeliveryItem = navigationView.Menu.Add(0, Resource.Id.cancelDelivery, Convert.ToInt32(BurgerMenuList.CancelDelivery), LNGResourceManager.Instance.GetString("CancelDelivery")).SetIcon(menuItemColor);
             }
             // The serial lookup entry exists only for the Impress backend.
             if (ConfigurationManager.Instance.ConfiguredBackendType.IsImpress)
             {
-                axd.Menu.Add(0, Resource.Id.getSerial, Convert.ToInt32(BurgerMenuList.GetSerialMaterialCall), LNGResourceManager.Instance.GetString("GetSerialMaterialCall")).SetIcon(menuItemColor);
+                navigationView.Menu.Add(0, Resource.Id.getSerial, Convert.ToInt32(BurgerMenuList.GetSerialMaterialCall), LNGResourceManager.Instance.GetString("GetSerialMaterialCall")).SetIcon(menuItemColor);
             }
-            IMenuItem aboutItem = axd.Menu.Add(0, Resource.Id.about, Convert.ToInt32(BurgerMenuList.About), LNGResourceManager.Instance.GetString("About")).SetIcon(menuItemColor);
+            IMenuItem aboutItem = navigationView.Menu.Add(0, Resource.Id.about, Convert.ToInt32(BurgerMenuList.About), LNGResourceManager.Instance.GetString("About")).SetIcon(menuItemColor);
 
             CreateDividerLineBetweenMenuItem();
             // A null tint list keeps the menu icons in their own drawable colors.
-            axd.ItemIconTintList = null;
+            navigationView.ItemIconTintList = null;
             ChangeMenuItemFontSize();
             // The complaint entry starts hidden when it is added, and this call shows it unless
             // the backend is Impress.
@@ -790,10 +812,10 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
 
         private void ChangeMenuItemFontSize()
         {
-            for (int i = 0; i < axd.Menu.Size(); i++)
+            for (int i = 0; i < navigationView.Menu.Size(); i++)
             {
-                var item = axd.Menu.GetItem(i);
-                string title = Convert.ToString(axd.Menu.GetItem(i).TitleFormatted);
+                var item = navigationView.Menu.GetItem(i);
+                string title = Convert.ToString(navigationView.Menu.GetItem(i).TitleFormatted);
                 // Entries with an empty title, such as the Empty item, keep their plain title.
                 if (!string.IsNullOrEmpty(title))
                 {
@@ -1127,13 +1149,13 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
             // Edit mode is left first, so the selection does not point at items that LoadItems
             // replaces.
             CancelEditMode();
-            if (directDeliveryMainContext.ActiveScreenTab == DirectDeliveryController.ScreenTabs.Return)
+            if (directDeliveryMainContext.ActiveScreenTab == DirectDeliveryController.ScreenTabs.STATE_RETURN)
             {
-                await listAdapter.LoadItems(directDeliveryMainContext.Delivery.RawDeliveryData.DeliveryItemActual.Select(a => a).Where(b => (b.is_return.GetValueOrDefault() == (int)DeliveryItemActual.ReturnFlag.Return)), true).ConfigureAwait(true);
+                await listAdapter.LoadItems(directDeliveryMainContext.Delivery.RawDeliveryData.DeliveryItemActual.Select(a => a).Where(b => (b.is_return.GetValueOrDefault() == (int)Constants.MaterialTypeIsReturnValue.Yes)), true).ConfigureAwait(true);
             }
-            else if (directDeliveryMainContext.ActiveScreenTab == DirectDeliveryController.ScreenTabs.Supply)
+            else if (directDeliveryMainContext.ActiveScreenTab == DirectDeliveryController.ScreenTabs.STATE_SUPPLY)
             {
-                await listAdapter.LoadItems(directDeliveryMainContext.Delivery.RawDeliveryData.DeliveryItemActual.Select(a => a).Where(b => (b.is_return.GetValueOrDefault() == (int)DeliveryItemActual.ReturnFlag.Supply)), false).ConfigureAwait(true);
+                await listAdapter.LoadItems(directDeliveryMainContext.Delivery.RawDeliveryData.DeliveryItemActual.Select(a => a).Where(b => (b.is_return.GetValueOrDefault() == (int)Constants.MaterialTypeIsReturnValue.No)), false).ConfigureAwait(true);
             }
             // Replacement Material and R.E are getting addes assuely after submuttal, so we should include it in count every time it reloads UI.
             DisplayCounters(); // <-- displaycounter is not updating, hence we are updatinng counters again after loading items
@@ -1189,7 +1211,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
             {
                 extras.PutString("barcodeEntry", item.barcode);
                 extras.PutString("DeliveryNumber", directDeliveryMainContext.DeliveryNumber);
-                batch = BatchManagementFragment.NewInstance(extras, directDeliveryMainContext.ActiveScreenTab == DirectDeliveryController.ScreenTabs.Return, this);
+                batch = BatchManagementFragment.NewInstance(extras, directDeliveryMainContext.ActiveScreenTab == DirectDeliveryController.ScreenTabs.STATE_RETURN, this);
             }
             else
             {
@@ -1198,7 +1220,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
                 extras.PutString("materialQuantity", item.quantity_actual);
                 extras.PutString("DeliveryNumber", directDeliveryMainContext.DeliveryNumber);
                 extras.PutString("UOM", item.material_uom);
-                batch = BatchManagementNICCFragment.NewInstance(extras, directDeliveryMainContext.ActiveScreenTab == DirectDeliveryController.ScreenTabs.Return, this);
+                batch = BatchManagementNICCFragment.NewInstance(extras, directDeliveryMainContext.ActiveScreenTab == DirectDeliveryController.ScreenTabs.STATE_RETURN, this);
             }
             // Not cancelable, so the dialog is closed only through its own result path.
             batch.Cancelable = false;
@@ -1208,10 +1230,16 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
             DeregisterForBarcodes();
         }
 
+        /// <summary>
+        /// The batch-managed supply cylinder waiting for its variable volume before it is added.
+        /// </summary>
+        private DeliveryItemActual varVolItem;
+
         internal void ProcessVariableVolume(DeliveryItemActual item)
         {
             try
             {
+                varVolItem = item;
                 var transaction = FragmentManager.BeginTransaction();
                 Fragment dialogVarVol = FragmentManager.FindFragmentByTag("varVolDialog");
                 if (dialogVarVol != null)
@@ -1335,7 +1363,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
             // GetItem takes a menu position, not an ID. This finds the complaint reason entry only
             // while AddMenuItem adds it second, after the Empty item with order 0. The position
             // then matches BurgerMenuList.SetResetComplaintReasonTitle (1).
-            axd.Menu.GetItem(Convert.ToInt32(BurgerMenuList.SetResetComplaintReasonTitle)).SetTitle(FormateTextforBurgerMenu(LNGResourceManager.Instance.GetString("SetComplaintReasonTitle")));
+            navigationView.Menu.GetItem(Convert.ToInt32(BurgerMenuList.SetResetComplaintReasonTitle)).SetTitle(FormateTextforBurgerMenu(LNGResourceManager.Instance.GetString("SetComplaintReasonTitle")));
         }
 
         private void HideControls(bool hide)
@@ -1364,7 +1392,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
             try
             {
                 var constraints = new Dictionary<string, object>() { { "Mode", "Barcode" }, { "Barcode", barcode } };
-                return GetController().ValidateUserInput((int)DirectDeliveryController.Validators.Barcode, constraints);
+                return GetController().ValidateUserInput((int)Constants.DirectDeliveryViews.EnterICCView, constraints);
             }
             catch (Exception exp)
             {
@@ -1376,7 +1404,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
         internal LNGControllerResult ValidateUIInput(Dictionary<string, object> input)
         {
             var constraints = new Dictionary<string, object>() { { "Mode", "ValidateUIInputOnSubmit" }, { "Barcode", input["Barcode"] as string }, { "ConfirmBarcode", input["ConfirmBarcode"] as string }, { "MaterialNumber", input["MaterialNumber"] as string }, { "IsICC", true } };
-            return GetController().ValidateUserInput((int)DirectDeliveryController.Validators.Barcode, constraints);
+            return GetController().ValidateUserInput((int)Constants.DirectDeliveryViews.EnterICCView, constraints);
         }
 
         private async void SelectDeliveryLayout()
@@ -1399,7 +1427,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
         {
             try
             {
-                return GetController().ValidateUserInput((int)DirectDeliveryController.Validators.ManualMaterialEntry, materialNumber);
+                return GetController().ValidateUserInput((int)Constants.DirectDeliveryViews.EnterNonICCView, materialNumber);
             }
             catch (Exception exp)
             {
@@ -1440,7 +1468,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
                             // This uses the same position-based lookup as
                             // ResetComplaintReasonCode. The title switches to the reset text, so
                             // the next menu tap clears the code instead of asking for one.
-                            axd.Menu.GetItem(Convert.ToInt32(BurgerMenuList.SetResetComplaintReasonTitle)).SetTitle(FormateTextforBurgerMenu(LNGResourceManager.Instance.GetString("ResetComplaintReasonTitle")));
+                            navigationView.Menu.GetItem(Convert.ToInt32(BurgerMenuList.SetResetComplaintReasonTitle)).SetTitle(FormateTextforBurgerMenu(LNGResourceManager.Instance.GetString("ResetComplaintReasonTitle")));
                             tvSlectedReasonCode.Text = Resources.GetString(Resource.String.selected_reason_code) + rc.reasonCode;
                         }
                         else
@@ -1482,7 +1510,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
             {
                 // The complaint button appears only on the Return tab, and only while a selection
                 // is active.
-                if (directDeliveryMainContext.ActiveScreenTab == DirectDeliveryController.ScreenTabs.Return && isVisible)
+                if (directDeliveryMainContext.ActiveScreenTab == DirectDeliveryController.ScreenTabs.STATE_RETURN && isVisible)
                 {
                     btnComplaint.Visibility = ViewStates.Visible;
                 }
@@ -1499,11 +1527,11 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
             {
                 // On the Impress backend, the complaint reason menu entry stays hidden whatever
                 // isVisible is.
-                axd.Menu.FindItem(Resource.Id.setComplaintReason).SetVisible(false);
+                navigationView.Menu.FindItem(Resource.Id.setComplaintReason).SetVisible(false);
             }
             else
             {
-                axd.Menu.FindItem(Resource.Id.setComplaintReason).SetVisible(isVisible);
+                navigationView.Menu.FindItem(Resource.Id.setComplaintReason).SetVisible(isVisible);
             }
         }
 
@@ -1549,7 +1577,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
                 listAdapter.IsAllBarcodeResolved = false;
                 // After the item is added, the current tab is rebuilt so that the counters and
                 // list show it.
-                if (directDeliveryMainContext.ActiveScreenTab == DirectDeliveryController.ScreenTabs.Supply)
+                if (directDeliveryMainContext.ActiveScreenTab == DirectDeliveryController.ScreenTabs.STATE_SUPPLY)
                 {
                     await SwitchToSupplyTab();
                 }
@@ -1619,6 +1647,77 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
         {
             Toggle = 0,
             ApplyToSelection = 1,
+        }
+
+        /// <summary>
+        /// Value is this screen (the direct delivery controller's main view); the others are the
+        /// events it sends, as the controller's direct delivery events.
+        /// </summary>
+        private enum DirectDeliveryMainUserEvents
+        {
+            Value = (int)Constants.DirectDeliveryViews.MainView,
+            GetReturnCodeData = (int)Constants.DirectDeliveryEvents.EnterReasonCode,
+            GetPrintPreview = (int)Constants.DirectDeliveryEvents.PrintPreview,
+            PrinterIP = (int)Constants.DirectDeliveryEvents.PrinterConfiguration,
+            selectlayout = (int)Constants.DirectDeliveryEvents.SelectPrintLayout,
+            SHOW_SUPPLY_TAB = (int)Constants.DirectDeliveryEvents.TabSupply,
+            SHOW_RETURN_TAB = (int)Constants.DirectDeliveryEvents.TabReturn,
+            SHOW_FINALIZE_TAB = (int)Constants.DirectDeliveryEvents.TabFinalize,
+            SHOW_FINALIZE_SCREEN = (int)Constants.DirectDeliveryEvents.TabFinalize,
+            PROCESS_FINALIZE = (int)Constants.DirectDeliveryEvents.NextCommand,
+            NAVIGATE_BACK = (int)Constants.DirectDeliveryEvents.BackButtonPressed,
+            BARCODE = (int)Constants.DirectDeliveryEvents.BarcodeScanned,
+            DELETE_ITEM = (int)Constants.DirectDeliveryEvents.DeleteItems,
+            DISPLAY_BTN_DELETE = (int)Constants.DirectDeliveryEvents.EditMode,
+            EIF_MATERIAL_SCANNED = (int)Constants.DirectDeliveryEvents.ICCEntered,
+            EIF_DIALOG_CANCELED = (int)Constants.DirectDeliveryEvents.ICCCancelled,
+            NIF_MATERIAL_SCANNED = (int)Constants.DirectDeliveryEvents.NICCEntered,
+            NIF_DIALOG_CANCELED = (int)Constants.DirectDeliveryEvents.NICCCancelled,
+            IIF_MAT_BARCODE_CONFIRMED = (int)Constants.DirectDeliveryEvents.ICCBatchEntered,
+            NIC_MAT_BARCODE_CONFIRMED = (int)Constants.DirectDeliveryEvents.NICCBatchEntered,
+            cancelDelivery = (int)Constants.DirectDeliveryEvents.CancelDelivery,
+            AddTempTagMaterial = (int)Constants.DirectDeliveryEvents.AddTempTagMaterial,
+            ResetFullEmpty = (int)Constants.DirectDeliveryEvents.ToggleFullEmpty,
+            APPLY_REASONCODE_TO_SELECTION = (int)Constants.DirectDeliveryEvents.SetReasonCode,
+            APPLY_TO_SELECTION = (int)Constants.DirectDeliveryEvents.UpdateSelectedItems,
+            GET_SERIAL_YES = (int)Constants.DirectDeliveryEvents.TriggerGetSerialMaterials,
+            GET_SERIAL_NO = (int)Constants.DirectDeliveryEvents.CancelCommand,
+            SERIAL_MATERIAL_NOT_REQUIRED = (int)Constants.DirectDeliveryEvents.SetSerial,
+            changePlusIccQty = (int)Constants.DirectDeliveryEvents.OnSupplyReturnQuantityChange
+        }
+
+        /// <summary>
+        /// The dialogs that report to this screen, by the sender id each passes to
+        /// ProcessFragmentResult.
+        /// </summary>
+        private enum FragmentOwners
+        {
+            EnterIccFragment = ProcessFlowConstants.processFlowID.DirectDelivery,
+            EnterNonIccFragment = (int)FragmentProcessID.EnterMaterialNumber,
+            EnterNonIccManuallyFragment = (int)FragmentProcessID.EnterNonIccManually,
+            EnterIccManuallyFragment = (int)FragmentProcessID.EnterIccManually,
+            FinalizeDeliveryFragment = (int)directDeliveryFlowRequestCode.finaliseDelivery
+        }
+
+        /// <summary>
+        /// How a dialog was closed (ProcessFlowConstants.fragmentResultCode).
+        /// </summary>
+        private enum CommonFragmentResults
+        {
+            Ok = ProcessFlowConstants.fragmentResultCode.ACCEPTED,
+            Cancel = ProcessFlowConstants.fragmentResultCode.REJECTED
+        }
+
+        /// <summary>
+        /// Keys under which this screen keeps its own state in the controller's context, clear of
+        /// the controller's view ids.
+        /// </summary>
+        private static class Contexts
+        {
+            public const int GROUP_POSITION_IS_EXPANDED = 1000;
+            public const int FINALIZE_SCREEN_PENDING = 1001;
+            public const int SCREEN_TAB = 1002;
+            public const int WATERMARK_TEXT = (int)ControllerContexts.DirectDeliveryWatermark;
         }
     }
 }

@@ -16,6 +16,26 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
           ScreenOrientation = ScreenOrientation.Portrait)]
     public class EnterQuantityActivity : LNGActivity
     {
+        /// <summary>
+        /// This screen as the direct delivery controller's view; it sends all its events from
+        /// that view.
+        /// </summary>
+        private enum EventIdentifier
+        {
+            SELECT_QUANTITY = (int)Constants.DirectDeliveryViews.EnterQuantityView,
+            NEXT = (int)Constants.DirectDeliveryViews.EnterQuantityView,
+            BACK = (int)Constants.DirectDeliveryViews.EnterQuantityView
+        }
+
+        /// <summary>
+        /// The events of this screen, as the controller's direct delivery events.
+        /// </summary>
+        private enum EventType
+        {
+            NEXT = (int)Constants.DirectDeliveryEvents.Ok,
+            BACK = (int)Constants.DirectDeliveryEvents.BackButtonPressed
+        }
+
         // Data objects.
         EditText etSupplyQuantity;
         EditText etReturnQuantity;

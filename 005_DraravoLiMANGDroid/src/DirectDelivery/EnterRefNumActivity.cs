@@ -7,10 +7,8 @@ using Android.Views;
 using Android.Widget;
 using Draravo.LiMA_NG.Business;
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.Common.Types;
 using Draravo.LiMA_NG.Controllers;
 using Draravo.LiMA_NG.HardwareAbstraction;
-using Draravo.LiMA_NG.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -37,7 +35,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
 
             // Back is sent to the controller as CANCEL, with the paperless flag, instead of simply
             // closing the activity.
-            ProcessControllerResult(await GetController().ProcessUserEvent(Controllers.DirectDelivery.DirectDeliveryController.ControllerViews.EnterRefNumView, LNGBaseController.CommandId.CANCEL, isPaperLessDelivery));
+            ProcessControllerResult(await GetController().ProcessUserEvent(Controllers.DirectDelivery.DirectDeliveryController.ControllerViews.EnterRefNumView, Controllers.DirectDelivery.DirectDeliveryController.CommandId.CANCEL, isPaperLessDelivery));
         }
 
         protected override void OnResume()
@@ -143,7 +141,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
             // On a LiMA backend the server-connection item is removed from the menu.
             if (ConfigurationController.ConfiguredBackendType.IsLiMA)
             {
-                axd.Menu.RemoveItem(Resource.Id.nav_change_serverconnection);
+                navigationView.Menu.RemoveItem(Resource.Id.nav_change_serverconnection);
             }
         }
 
@@ -152,7 +150,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
             switch (itemID)
             {
                 case Resource.Id.nav_change_serverconnection:
-                    ProcessControllerResult(await GetController().ProcessUserEvent(Controllers.DirectDelivery.DirectDeliveryController.ControllerViews.EnterRefNumView, LNGBaseController.CommandId.BACK, null));
+                    ProcessControllerResult(await GetController().ProcessUserEvent(Controllers.DirectDelivery.DirectDeliveryController.ControllerViews.EnterRefNumView, Controllers.DirectDelivery.DirectDeliveryController.CommandId.BACK, null));
                     return true;
                 case Resource.Id.nav_about_box:
                     ShowAboutBox();
@@ -171,7 +169,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
             // it is marshalled to the UI thread.
             RunOnUiThread(async () =>
             {
-                LNGControllerResult result = await GetController().ProcessUserEvent(Controllers.DirectDelivery.DirectDeliveryController.ControllerViews.EnterRefNumView, LNGBaseController.CommandId.SCAN, barcode);
+                LNGControllerResult result = await GetController().ProcessUserEvent(Controllers.DirectDelivery.DirectDeliveryController.ControllerViews.EnterRefNumView, Controllers.DirectDelivery.DirectDeliveryController.CommandId.SCAN, barcode);
                 ProcessControllerResult(result);
             });
         }
@@ -245,7 +243,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
             if (vldResult.Result == LNGControllerResult.ResultCode.Success)
             {
                 // Pass the captured data to the controller and validate it
-                ProcessControllerResult(await GetController().ProcessUserEvent(Controllers.DirectDelivery.DirectDeliveryController.ControllerViews.EnterRefNumView, LNGBaseController.CommandId.CONTINUE, dictionary));
+                ProcessControllerResult(await GetController().ProcessUserEvent(Controllers.DirectDelivery.DirectDeliveryController.ControllerViews.EnterRefNumView, Controllers.DirectDelivery.DirectDeliveryController.CommandId.CONTINUE, dictionary));
             }
             else
                 // Data did not pass the controller validation; let the controller process the validation result further (e.g. show a popup)

@@ -6,7 +6,6 @@ using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.Database;
 using Draravo.LiMA_NG.Integration.Communication;
 using Draravo.LiMA_NG.Model;
-using Draravo.LiMA_NG.Model.Serialization;
 using Serilog;
 using System;
 using System.Linq;

@@ -15,9 +15,9 @@ namespace Draravo.LiMA_NG.Droid.Home_Screen_Supportfiles
     /// </summary>
     public class MyAdapter : FragmentStatePagerAdapter
     {
-        public List<global::GridFragment> Fragments { get { return fragments; } set { fragments = value; } }
+        public List<GridFragment> Fragments { get { return fragments; } set { fragments = value; } }
         public List<SubMenuGridFragment> SubMenuFragments { get { return subMenuFragments; } set { subMenuFragments = value; } }
-        public MyAdapter(FragmentManager fm, List<global::GridFragment> fragments, List<SubMenuGridFragment> subMenuFragments) : base(fm)
+        public MyAdapter(FragmentManager fm, List<GridFragment> fragments, List<SubMenuGridFragment> subMenuFragments) : base(fm)
         {
             // If both lists are null, Count and GetItem throw on first use.
             if (fragments != null)
@@ -26,7 +26,7 @@ namespace Draravo.LiMA_NG.Droid.Home_Screen_Supportfiles
                 this.subMenuFragments = subMenuFragments;
         }
 
-        List<global::GridFragment> fragments = null;
+        List<GridFragment> fragments = null;
         List<SubMenuGridFragment> subMenuFragments = null;
         public override int Count
         {

@@ -7,25 +7,16 @@ using Android.Content.PM;
 using Android.Widget;
 using Android.OS;
 using Android.Support.V7.Widget;
-using Draravo.LiMA_NG.Business.ValidationLogic;
 using Draravo.LiMA_NG.Common;
-using Draravo.LiMA_NG.Common.Resource;
 using Draravo.LiMA_NG.Model;
-using Draravo.LiMA_NG.Droid.DeliveryPointDelivery;
-using Draravo.LiMA_NG.Droid.Reports;
 using Serilog;
 using Draravo.LiMA_NG.HardwareAbstraction;
 using Xamarin.Essentials;
 using Android.Graphics;
-using Draravo.LiMA_NG.Common.FailureRecovery;
-using static Draravo.LiMA_NG.Common.FailureRecovery.FailureRecoveryDataHelper;
 using Android.Util;
-using Draravo.LiMA_NG.Business.ESBTrigger;
-using Draravo.LiMA_NG.Droid.Startup;
-using Draravo.LiMA_NG.Integration.MasterDataDownload;
 using Android.Views;
 
-namespace Draravo.LiMA_NG.Droid.SingleDelivery
+namespace Draravo.LiMA_NG.Droid
 {
     /// <summary>
     /// Lists the deliveries due and lets the driver start, delete, upload, change status, print or
@@ -34,6 +25,38 @@ namespace Draravo.LiMA_NG.Droid.SingleDelivery
     [Android.App.Activity(Label = "DeliveryDueListActivity", ScreenOrientation = ScreenOrientation.Portrait)]
     public class DeliveryDueListActivity : LNGActivity
     {
+        /// <summary>
+        /// The single delivery controller's views this list talks to: the due list, and the
+        /// start screen the service triggers go to.
+        /// </summary>
+        private static class LNGState
+        {
+            public const int DeliveryDueListState = (int)SingleDeliveryController.Interaction.MultipleDeliveryDueList;
+            public const int StartScreen = (int)SingleDeliveryController.Interaction.DownloadDelivery;
+        }
+
+        /// <summary>
+        /// The events this list sends, as the controller's due list takes them
+        /// (Constants.actionResultCode); logoff and the service start and stop have no due list
+        /// event of their own.
+        /// </summary>
+        private static class LNGTrigger
+        {
+            public const int Back = (int)Constants.actionResultCode.CancelTripDelivery;
+            public const int PrintADR = (int)Constants.actionResultCode.PrintTripADR;
+            public const int VerifyADR = (int)Constants.actionResultCode.CheckTripForADR;
+            public const int DeleteADR = (int)Constants.actionResultCode.DeleteADRofTrip;
+            public const int streamAssignDueDeliveryData = (int)Constants.actionResultCode.UpdateDelivery;
+            public const int streamDeleteDueDeliveryData = (int)Constants.actionResultCode.DeleteTripDelivery;
+            public const int streamUploadDueListPoD = (int)Constants.actionResultCode.UploadTripDeliveries;
+            public const int IntelliDeliver = (int)Constants.actionResultCode.SelectedDelivery;
+            public const int CustomerPreview = (int)Constants.actionResultCode.GetCustomerAddress;
+            public const int streamDLDAddressLookup = (int)Constants.actionResultCode.GetCustomerAddress;
+            public const int Logoff = (int)Constants.actionResultCode.UploadCompleted + 1;
+            public const int ESBStartup = Logoff + 1;
+            public const int ESShutdown = ESBStartup + 1;
+        }
+
         /// <summary>
         /// Static, so the adapter can reach it, but it keeps pointing at the views of the last
         /// created instance.
@@ -96,7 +119,7 @@ namespace Draravo.LiMA_NG.Droid.SingleDelivery
                     menuIDs);
 
                 // get hold of POP data store
-                var data = await GetController().GetInteractionData();
+                var data = await GetController().GetInteractionData(null, (int)SingleDeliveryController.ControllerInteraction.SelectDelivery);
 
                 // Both lists come from the controller's interaction data; if a key holds another
                 // type, `as` yields null and the Count call below throws into the catch.
@@ -214,7 +237,7 @@ namespace Draravo.LiMA_NG.Droid.SingleDelivery
                 { "DeliveryItems", this.deliveryItemModels },
             };
 
-            var response = GetController().ValidateUserInput(ProcessFlowConstants.deliveryDueListDataStore, input);
+            var response = GetController().ValidateUserInput((int)SingleDeliveryController.ControllerInteraction.MultipleDeliveryDueList, input);
             if (response.Result == LNGControllerResult.ResultCode.Success)
             {
                 this.dialog = this.ShowPopupYesNo(response.Data as string,
@@ -333,7 +356,7 @@ namespace Draravo.LiMA_NG.Droid.SingleDelivery
                     { ProcessFlowConstants.DeliveryNumber, this.deliveryNumber }
                 };
 
-            var response = GetController().ValidateUserInput(ProcessFlowConstants.deliveryDueListDataStore, input);
+            var response = GetController().ValidateUserInput((int)SingleDeliveryController.ControllerInteraction.MultipleDeliveryDueList, input);
 
             if (response.Result == LNGControllerResult.ResultCode.Success)
             {
@@ -364,7 +387,7 @@ namespace Draravo.LiMA_NG.Droid.SingleDelivery
                 { ProcessFlowConstants.DeliveryNumber, this.deliveryNumber }
             };
 
-            var response = GetController().ValidateUserInput(ProcessFlowConstants.deliveryDueListDataStore, input);
+            var response = GetController().ValidateUserInput((int)SingleDeliveryController.ControllerInteraction.MultipleDeliveryDueList, input);
             if (response.Result == LNGControllerResult.ResultCode.Success)
             {
                 this.dialog = this.ShowPopupYesNo(response.Data as string,
@@ -418,7 +441,7 @@ namespace Draravo.LiMA_NG.Droid.SingleDelivery
             };
 
             // validate the Delivery status before uploading
-            var response = GetController().ValidateUserInput(ProcessFlowConstants.deliveryDueListDataStore, input);
+            var response = GetController().ValidateUserInput((int)SingleDeliveryController.ControllerInteraction.MultipleDeliveryDueList, input);
             if (response.Result == LNGControllerResult.ResultCode.Success)
             {
                 this.ShowProgressBar(ref this.progressDialog, Resources.GetString(Resource.String.deliveryPointDeliveryDLUpload));

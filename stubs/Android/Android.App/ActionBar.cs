@@ -1,7 +1,7 @@
 // Stand-in for the Android host (Mono.Android): the app bar of an activity.
 namespace Android.App
 {
-    public abstract partial class ActionBar : Java.Lang.Object
+    public partial class ActionBar : Java.Lang.Object
     {
         public virtual void SetHomeAsUpIndicator(int resId) { }
         public virtual void SetDisplayShowTitleEnabled(bool showTitle) { }

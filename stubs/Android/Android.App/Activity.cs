@@ -14,12 +14,12 @@ namespace Android.App
         protected Activity(IntPtr javaReference, JniHandleOwnership transfer) { }
 
         public virtual Intent Intent { get; set; }
-        public virtual FragmentManager FragmentManager { get; }
+        public virtual FragmentManager FragmentManager => fragmentManager ?? (fragmentManager = new FragmentManager(this));
         public virtual View CurrentFocus { get; }
-        public virtual ActionBar ActionBar { get; }
-        public virtual LayoutInflater LayoutInflater { get; }
+        public virtual ActionBar ActionBar => actionBar ?? (actionBar = new ActionBar());
+        public virtual LayoutInflater LayoutInflater => LayoutInflater.From(this);
         public virtual MenuInflater MenuInflater { get; }
-        public virtual Window Window { get; }
+        public virtual Window Window => window ?? (window = new Window(() => ContentView));
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnStart() { }
@@ -28,7 +28,13 @@ namespace Android.App
         protected virtual void OnPause() { }
         protected virtual void OnStop() { }
         protected virtual void OnDestroy() { }
-        public virtual void OnBackPressed() { }
+        public virtual void OnBackPressed()
+        {
+            if (fragmentManager == null || !fragmentManager.Store.PopBackStack())
+            {
+                Finish();
+            }
+        }
         protected virtual void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data) { }
         public virtual void OnWindowFocusChanged(bool hasFocus) { }
         protected virtual void OnSaveInstanceState(Bundle outState) { }
@@ -38,23 +44,114 @@ namespace Android.App
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults) { }
         public virtual void OnAttachFragment(Fragment fragment) { }
 
-        public virtual void SetContentView(int layoutResID) { }
-        public virtual void SetContentView(View view) { }
-        public T FindViewById<T>(int id) where T : View { return null; }
-        public virtual View FindViewById(int id) { return null; }
+        public virtual void SetContentView(int layoutResID) { SetContentView(LayoutInflater.Inflate(layoutResID, null)); }
+        public virtual void SetContentView(View view) { ContentView = view; }
+        public T FindViewById<T>(int id) where T : View { return (T)FindViewById(id); }
+        public virtual View FindViewById(int id) { return ContentView?.FindViewById(id); }
         public bool RequestWindowFeature(WindowFeatures featureId) { return false; }
         public virtual void SetActionBar(Android.Widget.Toolbar toolbar) { }
-        public virtual void StartActivityForResult(Intent intent, int requestCode) { }
-        public void StartActivityForResult(Type activityType, int requestCode) { }
-        public void SetResult(Result resultCode) { }
-        public void SetResult(Result resultCode, Intent data) { }
-        public virtual void Finish() { }
-        public virtual void FinishAndRemoveTask() { }
-        public void RunOnUiThread(Action action) { action(); }
-        public void RequestPermissions(string[] permissions, int requestCode) { }
+        public virtual void StartActivityForResult(Intent intent, int requestCode) { ActivityThread.StartActivity(this, intent, requestCode); }
+        public void StartActivityForResult(Type activityType, int requestCode) { StartActivityForResult(new Intent(this, activityType), requestCode); }
+        public void SetResult(Result resultCode) { SetResult(resultCode, null); }
+        public void SetResult(Result resultCode, Intent data) { ResultCode = resultCode; ResultData = data; }
+        public virtual void Finish()
+        {
+            if (MarkFinishing())
+            {
+                ActivityThread.Post(() => ActivityThread.FinishActivity(this));
+            }
+        }
+        public virtual void FinishAndRemoveTask() { ActivityThread.FinishTask(); }
+        public void RunOnUiThread(Action action) { ActivityThread.RunOnUiThread(action); }
+        public void RequestPermissions(string[] permissions, int requestCode)
+        {
+            // Every permission is granted.
+            var results = Array.ConvertAll(permissions, p => Permission.Granted);
+            ActivityThread.Post(() => OnRequestPermissionsResult(requestCode, permissions, results));
+        }
 
-        public virtual bool IsFinishing { get; }
+        public virtual bool IsFinishing => finishing;
 
         public virtual bool ShouldShowRequestPermissionRationale(string permission) { return false; }
+
+        // ---- the host's part: ActivityThread runs the lifecycle through these ----
+
+        private FragmentManager fragmentManager;
+        private Window window;
+        private ActionBar actionBar;
+        private bool finishing;
+        private bool stopped;
+        private bool resumed;
+
+        /// <summary>The root of the activity's views (its content view).</summary>
+        public View ContentView { get; private set; }
+
+        internal Activity Caller { get; private set; }
+        internal int RequestCode { get; private set; } = -1;
+        internal Result ResultCode { get; private set; } = Result.Canceled;
+        internal Intent ResultData { get; private set; }
+
+        internal void Attach(Application application, Intent intent, Activity caller, int requestCode)
+        {
+            AttachBaseContext(application);
+            Intent = intent;
+            Caller = caller;
+            RequestCode = requestCode;
+        }
+
+        internal bool MarkFinishing()
+        {
+            if (finishing)
+            {
+                return false;
+            }
+
+            finishing = true;
+            return true;
+        }
+
+        internal void PerformCreate() { OnCreate(null); }
+        internal void PerformStart() { stopped = false; OnStart(); }
+        internal void PerformResume() { resumed = true; OnResume(); }
+        internal void PerformActivityResult(int requestCode, Result resultCode, Intent data) { OnActivityResult(requestCode, resultCode, data); }
+
+        internal void PerformPause()
+        {
+            if (resumed)
+            {
+                resumed = false;
+                OnPause();
+            }
+        }
+
+        internal void PerformStop()
+        {
+            if (!stopped)
+            {
+                stopped = true;
+                OnStop();
+            }
+        }
+
+        internal void PerformRestartAndResume()
+        {
+            if (finishing)
+            {
+                return;
+            }
+
+            if (stopped)
+            {
+                OnRestart();
+                PerformStart();
+            }
+
+            if (!resumed)
+            {
+                PerformResume();
+            }
+        }
+
+        internal void PerformDestroy() { OnDestroy(); }
     }
 }

@@ -1,9 +1,13 @@
 // Stand-in for the Android host (Mono.Android): manages the fragments of an activity.
 namespace Android.App
 {
-    public abstract partial class FragmentManager : Java.Lang.Object
+    public partial class FragmentManager : Java.Lang.Object
     {
-        public abstract FragmentTransaction BeginTransaction();
-        public abstract Fragment FindFragmentByTag(string tag);
+        internal FragmentManager(Activity activity) { Store = new FragmentStore(activity); }
+
+        internal FragmentStore Store { get; }
+
+        public virtual FragmentTransaction BeginTransaction() { return new FragmentTransaction(this); }
+        public virtual Fragment FindFragmentByTag(string tag) { return Store.FindByTag(tag) as Fragment; }
     }
 }

@@ -13,6 +13,6 @@ namespace Android.App
         [return: GeneratedEnum]
         public virtual StartCommandResult OnStartCommand(Intent intent, [GeneratedEnum] StartCommandFlags flags, int startId) { return StartCommandResult.Sticky; }
         public void StartForeground(int id, Notification notification) { }
-        public void StopSelf() { }
+        public void StopSelf() { ActivityThread.StopService(GetType()); }
     }
 }

@@ -1,8 +1,11 @@
-// Stand-in for the Android host (Mono.Android): tells about installed packages.
+// Stand-in for the Android host (Mono.Android): tells about the installed app, as its manifest says.
 namespace Android.Content.PM
 {
-    public abstract partial class PackageManager : Java.Lang.Object
+    public partial class PackageManager : Java.Lang.Object
     {
-        public abstract PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags);
+        public virtual PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags)
+        {
+            return new PackageInfo { VersionName = Android.Content.Res.ResourceTable.VersionName };
+        }
     }
 }

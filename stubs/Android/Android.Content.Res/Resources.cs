@@ -1,4 +1,5 @@
-// Stand-in for the Android host (Mono.Android): the app's resources.
+// Stand-in for the Android host (Mono.Android): the app's resources (read through ResourceTable).
+using System.Linq;
 using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Util;
@@ -7,14 +8,21 @@ namespace Android.Content.Res
 {
     public partial class Resources : Java.Lang.Object
     {
-        public virtual DisplayMetrics DisplayMetrics { get; }
+        /// <summary>The screen of the device: a 720 x 1280 handheld.</summary>
+        public virtual DisplayMetrics DisplayMetrics { get; } = new DisplayMetrics { WidthPixels = 720, HeightPixels = 1280 };
         public virtual Configuration Configuration { get; }
-        public virtual string GetString(int id) { return null; }
-        public virtual string GetString(int id, params Java.Lang.Object[] formatArgs) { return null; }
-        public virtual string[] GetStringArray(int id) { return new string[0]; }
+        public virtual string GetString(int id) { return ResourceTable.GetString(id); }
+        public virtual string GetString(int id, params Java.Lang.Object[] formatArgs) { return ResourceTable.Format(GetString(id), formatArgs.Cast<object>().ToArray()); }
+        public virtual string[] GetStringArray(int id) { return ResourceTable.GetStringArray(id); }
         public virtual Drawable GetDrawable(int id) { return null; }
-        public virtual Color GetColor(int id) { return default(Color); }
-        public virtual int GetIdentifier(string name, string defType, string defPackage) { return 0; }
+        public virtual Color GetColor(int id) { var argb = ResourceTable.GetColor(id); return new Color((argb >> 16) & 0xFF, (argb >> 8) & 0xFF, argb & 0xFF) { A = (byte)((argb >> 24) & 0xFF) }; }
+        public virtual int GetIdentifier(string name, string defType, string defPackage) { return ResourceTable.GetId(defType, name); }
+        public virtual string GetResourceEntryName(int resid) { return ResourceTable.NameOf(resid) ?? throw new NotFoundException("Unable to find resource ID #0x" + resid.ToString("x")); }
         public virtual void UpdateConfiguration(Configuration config, DisplayMetrics metrics) { }
+
+        public partial class NotFoundException : Android.Util.AndroidRuntimeException
+        {
+            public NotFoundException(string name) : base(name) { }
+        }
     }
 }

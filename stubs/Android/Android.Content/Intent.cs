@@ -8,12 +8,15 @@ namespace Android.Content
     {
         public Intent() { }
         public Intent(string action) { Action = action; }
-        public Intent(Context packageContext, Type type) { }
+        public Intent(Context packageContext, Type type) { ComponentType = type; }
 
         // The extras are a real key/value store, as the host keeps them.
         private readonly Bundle extras = new Bundle();
 
         public string Action { get; set; }
+
+        /// <summary>The activity or service class the intent names.</summary>
+        internal Type ComponentType { get; set; }
 
         public Bundle Extras => extras;
 

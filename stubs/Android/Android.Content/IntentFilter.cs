@@ -7,5 +7,6 @@ namespace Android.Content
 
         public string Action { get; private set; }
 
+        internal bool MatchesAction(string action) { return action != null && action == Action; }
     }
 }

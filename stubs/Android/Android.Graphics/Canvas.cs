@@ -20,6 +20,10 @@ namespace Android.Graphics
         {
         }
 
+        public void DrawCircle(float cx, float cy, float radius, Paint paint)
+        {
+        }
+
         public void DrawBitmap(Bitmap bitmap, Rect src, Rect dst, Paint paint)
         {
         }

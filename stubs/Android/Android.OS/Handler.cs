@@ -1,4 +1,4 @@
-// Stand-in for the Android host (Mono.Android): posts work to a thread's message loop.
+// Stand-in for the Android host (Mono.Android): posts work to the UI thread's message loop.
 using System;
 
 namespace Android.OS
@@ -7,8 +7,17 @@ namespace Android.OS
     {
         public Handler() { }
         public Handler(Looper looper) { }
-        public bool Post(Action action) { return true; }
 
-        public void RemoveCallbacksAndMessages(Java.Lang.Object token) { }
+        // Posts removed by RemoveCallbacksAndMessages do not run.
+        private int generation;
+
+        public bool Post(Action action)
+        {
+            int posted = generation;
+            Android.App.ActivityThread.Post(() => { if (posted == generation) action(); });
+            return true;
+        }
+
+        public void RemoveCallbacksAndMessages(Java.Lang.Object token) { generation++; }
     }
 }

@@ -10,12 +10,15 @@ namespace Android.Support.Design.Widget
     public partial class NavigationView : FrameLayout
     {
         public NavigationView(Context context) : base(context) { }
-        public virtual IMenu Menu { get; }
+        private readonly MenuBuilder menu = new MenuBuilder();
+
+        public virtual IMenu Menu => menu;
         public virtual ColorStateList ItemIconTintList { get; set; }
         public virtual ColorStateList ItemTextColor { get; set; }
         public event EventHandler<NavigationItemSelectedEventArgs> NavigationItemSelected;
-        public virtual Android.Views.View GetHeaderView(int index) { return null; }
-        public virtual void InflateMenu(int resId) { }
+        /// <summary>The header views are the views the layout puts inside the navigation view.</summary>
+        public virtual Android.Views.View GetHeaderView(int index) { return GetChildAt(index); }
+        public virtual void InflateMenu(int resId) { menu.Inflate(resId); }
 
         public partial class NavigationItemSelectedEventArgs : EventArgs
         {

@@ -3,6 +3,8 @@ namespace Android.Support.V4.App
 {
     public partial class FragmentActivity : Android.App.Activity
     {
-        public virtual FragmentManager SupportFragmentManager { get; }
+        private FragmentManager supportFragmentManager;
+
+        public virtual FragmentManager SupportFragmentManager => supportFragmentManager ?? (supportFragmentManager = new FragmentManager(this));
     }
 }

@@ -11,6 +11,12 @@ namespace Android.Support.V7.Widget
         public virtual void SetAdapter(Adapter adapter) { }
         public virtual void SwapAdapter(Adapter adapter, bool removeAndRecycleExistingViews) { }
         public virtual void SetLayoutManager(LayoutManager layout) { }
+        public virtual void AddItemDecoration(ItemDecoration decor) { }
+
+        /// <summary>Draws around the rows (dividers, spacing); nothing is drawn here.</summary>
+        public abstract partial class ItemDecoration : Java.Lang.Object
+        {
+        }
 
         public abstract partial class Adapter : Java.Lang.Object
         {
@@ -27,6 +33,7 @@ namespace Android.Support.V7.Widget
             public ViewHolder(Android.Views.View itemView) { ItemView = itemView; }
             public Android.Views.View ItemView { get; set; }
             public int AdapterPosition { get; }
+            public int Position => AdapterPosition;
         }
 
         public abstract partial class LayoutManager : Java.Lang.Object

@@ -7,5 +7,6 @@ namespace Android.Support.V7.Widget
     public partial class Toolbar : ViewGroup
     {
         public Toolbar(Context context) : base(context) { }
+        public event System.EventHandler NavigationOnClick;
     }
 }

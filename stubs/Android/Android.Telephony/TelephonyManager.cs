@@ -3,6 +3,7 @@ namespace Android.Telephony
 {
     public partial class TelephonyManager : Java.Lang.Object
     {
-        public virtual string DeviceId { get; }
+        /// <summary>The device's IMEI (15 digits), made once and kept in the device folder.</summary>
+        public virtual string DeviceId => Android.App.ActivityThread.DeviceValue("imei", random => "35" + random.Next(100000000, 999999999).ToString() + random.Next(1000, 9999).ToString());
     }
 }

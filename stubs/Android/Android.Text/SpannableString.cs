@@ -3,9 +3,11 @@ namespace Android.Text
 {
     public partial class SpannableString : Java.Lang.Object, Java.Lang.ICharSequence, ISpannable
     {
-        public SpannableString(string source) { }
-        public SpannableString(Java.Lang.ICharSequence source) { }
-        public int Length() { return 0; }
+        public SpannableString(string source) { text = source ?? string.Empty; }
+        public SpannableString(Java.Lang.ICharSequence source) { text = source?.ToString() ?? string.Empty; }
+        private readonly string text;
+        public int Length() { return text.Length; }
+        public override string ToString() { return text; }
         public void SetSpan(Java.Lang.Object what, int start, int end, SpanTypes flags) { }
     }
 }

@@ -7,6 +7,7 @@ namespace Android.Views
         IMenuItem GetItem(int index);
         IMenuItem FindItem(int id);
         IMenuItem Add(int groupId, int itemId, int order, string title);
+        IMenuItem Add(int groupId, int itemId, int order, int titleRes);
 
         void Clear();
         void RemoveItem(int id);

@@ -8,14 +8,134 @@ namespace Android.Widget
     public partial class AdapterView : ViewGroup
     {
         public AdapterView(Context context) : base(context) { }
-        public virtual int Count { get; }
-        public virtual int SelectedItemPosition { get; }
-        public virtual Java.Lang.Object SelectedItem { get; }
-        public virtual Java.Lang.Object GetItemAtPosition(int position) { return null; }
+        public virtual int Count => RawAdapter?.Count ?? 0;
+        public virtual int SelectedItemPosition => selectedPosition;
+        public virtual Java.Lang.Object SelectedItem => selectedPosition >= 0 && selectedPosition < Count ? RawAdapter.GetItem(selectedPosition) : null;
+        public virtual Java.Lang.Object GetItemAtPosition(int position) { return RawAdapter?.GetItem(position); }
         public virtual IOnItemClickListener OnItemClickListener { get; set; }
         public virtual IOnItemLongClickListener OnItemLongClickListener { get; set; }
         public event EventHandler<ItemClickEventArgs> ItemClick;
         public event EventHandler<ItemSelectedEventArgs> ItemSelected;
+
+        // ---- the host's part: rows made by the adapter, touches on them ----
+
+        private IAdapter rawAdapter;
+        private Observer observer;
+        private bool layoutPosted;
+        private int selectedPosition = -1;
+        private int reportedPosition = -1;
+
+        /// <summary>The most rows a list lays out as its children.</summary>
+        internal const int MaxRows = 200;
+
+        internal IAdapter RawAdapter => rawAdapter;
+
+        internal void SetRawAdapter(IAdapter adapter)
+        {
+            if (observer != null)
+            {
+                rawAdapter?.UnregisterDataSetObserver(observer);
+            }
+
+            rawAdapter = adapter;
+            if (adapter != null)
+            {
+                adapter.RegisterDataSetObserver(observer ?? (observer = new Observer(this)));
+            }
+
+            selectedPosition = adapter != null && adapter.Count > 0 && SelectsItems ? 0 : -1;
+            RequestRows();
+        }
+
+        /// <summary>A spinner has a selected item from the start; a list only when one is picked.</summary>
+        internal virtual bool SelectsItems => false;
+
+        /// <summary>Lays the rows out again on the UI thread, once for any number of changes.</summary>
+        internal void RequestRows()
+        {
+            if (layoutPosted || Android.OS.Looper.MainLooper == null)
+            {
+                return;
+            }
+
+            layoutPosted = true;
+            Android.App.ActivityThread.Post(() =>
+            {
+                layoutPosted = false;
+                LayoutRows();
+                ReportSelection();
+            });
+        }
+
+        /// <summary>Makes the rows the children of the view, each from the adapter's GetView.</summary>
+        internal virtual void LayoutRows()
+        {
+            RemoveAllViews();
+            for (int position = 0; rawAdapter != null && position < rawAdapter.Count && position < MaxRows; position++)
+            {
+                var row = rawAdapter.GetView(position, null, this);
+                if (row != null)
+                {
+                    if (row.Parent is ViewGroup parent)
+                    {
+                        parent.RemoveView(row);
+                    }
+
+                    AddView(row);
+                }
+            }
+        }
+
+        /// <summary>Tells the item-selected handlers when the selection changed since they were last told.</summary>
+        private void ReportSelection()
+        {
+            if (selectedPosition == reportedPosition)
+            {
+                return;
+            }
+
+            reportedPosition = selectedPosition;
+            if (selectedPosition >= 0)
+            {
+                var view = rawAdapter.GetView(selectedPosition, null, this);
+                ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, view, selectedPosition, rawAdapter.GetItemId(selectedPosition)));
+            }
+        }
+
+        internal void Select(int position)
+        {
+            selectedPosition = position;
+            RequestRows();
+        }
+
+        /// <summary>A tap on a row: the item-click handlers run.</summary>
+        public virtual bool PerformItemClick(View view, int position, long id)
+        {
+            bool handled = ItemClick != null || OnItemClickListener != null;
+            ItemClick?.Invoke(this, new ItemClickEventArgs(this, view, position, id));
+            OnItemClickListener?.OnItemClick(this, view, position, id);
+            return handled;
+        }
+
+        private sealed class Observer : Android.Database.DataSetObserver
+        {
+            private readonly AdapterView view;
+
+            public Observer(AdapterView view)
+            {
+                this.view = view;
+            }
+
+            public override void OnChanged()
+            {
+                if (view.selectedPosition >= view.Count)
+                {
+                    view.selectedPosition = view.Count - 1;
+                }
+
+                view.RequestRows();
+            }
+        }
 
         public partial interface IOnItemClickListener : Android.Runtime.IJavaObject
         {
@@ -49,6 +169,6 @@ namespace Android.Widget
     public partial class AdapterView<T> : AdapterView where T : class, IAdapter
     {
         public AdapterView(Context context) : base(context) { }
-        public virtual T Adapter { get; set; }
+        public virtual T Adapter { get { return (T)RawAdapter; } set { SetRawAdapter(value); } }
     }
 }

@@ -18,7 +18,24 @@ namespace Android.Widget
         protected TextView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public TextView(Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }
 
-        public virtual string Text { get; set; }
+        /// <summary>Setting the text, by the app or by typing, tells the text-changed handlers, as on Android.</summary>
+        public virtual string Text
+        {
+            get { return text ?? string.Empty; }
+            set
+            {
+                var before = Text;
+                text = value;
+                if (before != Text)
+                {
+                    TextChanged?.Invoke(this, new TextChangedEventArgs(Text, 0, before.Length, Text.Length));
+                    AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(null));
+                }
+            }
+        }
+
+        private string text;
+
         public virtual string Hint { get; set; }
         public virtual string Error { get; set; }
         public virtual Typeface Typeface { get; set; }
@@ -37,10 +54,12 @@ namespace Android.Widget
         public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
         public event EventHandler<EditorActionEventArgs> EditorAction;
 
-        public void SetText(string text, BufferType type) { }
-        public void SetText(int resid) { }
-        public void SetText(Java.Lang.ICharSequence text, BufferType type) { }
-        public void SetHint(int resid) { }
+        public void SetText(string text, BufferType type) { Text = text; }
+        public void SetText(int resid) { Text = Context.Resources.GetString(resid); }
+        public void SetText(int resid, BufferType type) { SetText(resid); }
+        public void SetText(string text) { Text = text; }
+        public void SetText(Java.Lang.ICharSequence text, BufferType type) { Text = text?.ToString(); }
+        public void SetHint(int resid) { Hint = Context.Resources.GetString(resid); }
         public virtual void SetTextColor(Color color) { }
         public virtual void SetTextSize(Android.Util.ComplexUnitType unit, float size) { }
         public virtual void SetTypeface(Typeface tf, TypefaceStyle style) { }
@@ -71,5 +90,13 @@ namespace Android.Widget
 
         public TextView(Context context, Android.Util.IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
         public virtual void SetSingleLine() { }
+
+        // ---- the host's part: the action key of the soft keyboard ----
+
+        /// <summary>The keyboard's action key (Done, Go, Next...) on this field, as a person presses it.</summary>
+        public virtual void OnEditorAction(ImeAction actionCode)
+        {
+            EditorAction?.Invoke(this, new EditorActionEventArgs(false, actionCode, null));
+        }
     }
 }

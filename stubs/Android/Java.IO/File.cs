@@ -1,34 +1,47 @@
-// Stand-in for the Android host (Mono.Android): Java.IO.File, a path on this machine's file system
-// (the device storage of DESIGN.md); its queries and changes act on the real files, as java.io does.
+// Stand-in for the Android host (Mono.Android): Java.IO.File, a path on the device's storage
+// (a real file or folder of the machine).
+using System.IO;
+using System.Linq;
+
 namespace Java.IO
 {
     public partial class File : Java.Lang.Object
     {
-        public File(string pathname) { Path = pathname; }
-        public File(File parent, string child) { Path = System.IO.Path.Combine(parent.Path, child); }
-        public File(string parent, string child) { Path = System.IO.Path.Combine(parent, child); }
-        public string Path { get; }
-        public virtual string AbsolutePath { get { return System.IO.Path.GetFullPath(Path); } }
-        public virtual File AbsoluteFile { get { return new File(AbsolutePath); } }
-        public virtual string Name { get { return System.IO.Path.GetFileName(Path.TrimEnd('/')); } }
-        public virtual string Parent { get { return System.IO.Path.GetDirectoryName(Path.TrimEnd('/')); } }
-        public virtual bool Exists() { return System.IO.File.Exists(Path) || System.IO.Directory.Exists(Path); }
+        public File(string pathname) { Path = Normalize(pathname); }
+        public File(File parent, string child) : this(parent?.Path, child) { }
 
-        /// <summary>
-        /// Deletes the file or the empty directory; false when there is none or it is not empty.
-        /// </summary>
+        /// <summary>As Java joins them: the child is taken below the parent even when it starts with a slash.</summary>
+        public File(string parent, string child) { Path = parent == null ? Normalize(child) : Normalize(parent.TrimEnd('/') + "/" + child.TrimStart('/')); }
+
+        private static string Normalize(string path)
+        {
+            var normalized = System.Text.RegularExpressions.Regex.Replace(path ?? string.Empty, "/+", "/");
+            return normalized.Length > 1 ? normalized.TrimEnd('/') : normalized;
+        }
+
+        public string Path { get; }
+        public virtual string AbsolutePath => System.IO.Path.GetFullPath(Path);
+        public virtual File AbsoluteFile => new File(AbsolutePath);
+        public virtual string Name => System.IO.Path.GetFileName(Path);
+        public virtual string Parent => System.IO.Path.GetDirectoryName(AbsolutePath);
+        private bool IsDirectory => Directory.Exists(Path);
+        private bool IsFile => System.IO.File.Exists(Path);
+        public virtual bool Exists() { return IsDirectory || IsFile; }
+
         public virtual bool Delete()
         {
-            if (System.IO.File.Exists(Path))
+            if (IsFile)
             {
                 System.IO.File.Delete(Path);
                 return true;
             }
-            if (System.IO.Directory.Exists(Path) && System.IO.Directory.GetFileSystemEntries(Path).Length == 0)
+
+            if (IsDirectory && !Directory.EnumerateFileSystemEntries(Path).Any())
             {
-                System.IO.Directory.Delete(Path);
+                Directory.Delete(Path);
                 return true;
             }
+
             return false;
         }
 
@@ -38,45 +51,43 @@ namespace Java.IO
             {
                 return false;
             }
-            System.IO.Directory.CreateDirectory(Path);
+
+            Directory.CreateDirectory(Path);
             return true;
         }
 
         public virtual bool RenameTo(File dest)
         {
-            if (System.IO.File.Exists(Path))
+            try
             {
-                System.IO.File.Move(Path, dest.Path);
+                if (IsDirectory)
+                {
+                    Directory.Move(Path, dest.Path);
+                }
+                else
+                {
+                    System.IO.File.Move(Path, dest.Path);
+                }
+
                 return true;
             }
-            if (System.IO.Directory.Exists(Path))
+            catch (System.IO.IOException)
             {
-                System.IO.Directory.Move(Path, dest.Path);
-                return true;
+                return false;
             }
-            return false;
         }
 
-        /// <summary>
-        /// The entries of the directory; null when this is not a directory, as in java.io.
-        /// </summary>
+        /// <summary>The files and folders in this folder; null if it is not a folder.</summary>
         public virtual File[] ListFiles()
         {
-            if (!System.IO.Directory.Exists(Path))
-            {
-                return null;
-            }
-            return System.Array.ConvertAll(System.IO.Directory.GetFileSystemEntries(Path), entry => new File(entry));
+            return IsDirectory ? Directory.GetFileSystemEntries(Path).OrderBy(p => p, System.StringComparer.Ordinal).Select(p => new File(p)).ToArray() : null;
         }
 
-        public virtual string[] List()
-        {
-            File[] files = ListFiles();
-            return files == null ? null : System.Array.ConvertAll(files, file => file.Name);
-        }
-
-        public virtual long Length() { return System.IO.File.Exists(Path) ? new System.IO.FileInfo(Path).Length : 0; }
+        public virtual string[] List() { return ListFiles()?.Select(f => f.Name).ToArray(); }
+        public virtual long Length() { return IsFile ? new FileInfo(Path).Length : 0; }
 
         public virtual System.Threading.Tasks.Task<File[]> ListFilesAsync() { return System.Threading.Tasks.Task.FromResult(ListFiles()); }
+
+        public override string ToString() { return Path; }
     }
 }

@@ -3,5 +3,7 @@ namespace Java.IO
 {
     public partial class IOException : Java.Lang.Exception
     {
+        public IOException() { }
+        public IOException(string message) : base(message) { }
     }
 }

@@ -7,6 +7,7 @@ namespace Java.Lang
     public partial class Exception : Throwable
     {
         public Exception() { }
+        public Exception(string message) : base(message) { }
         protected Exception(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
     }
 }

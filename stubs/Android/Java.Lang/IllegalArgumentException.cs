@@ -4,5 +4,6 @@ namespace Java.Lang
     public partial class IllegalArgumentException : RuntimeException
     {
         public IllegalArgumentException() { }
+        public IllegalArgumentException(string message) : base(message) { }
     }
 }

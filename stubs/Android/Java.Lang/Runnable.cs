@@ -5,7 +5,8 @@ namespace Java.Lang
 {
     public sealed partial class Runnable : Object, IRunnable
     {
-        public Runnable(Action handler) { }
-        public void Run() { }
+        public Runnable(Action handler) { this.handler = handler; }
+        private readonly Action handler;
+        public void Run() { handler?.Invoke(); }
     }
 }

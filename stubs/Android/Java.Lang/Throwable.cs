@@ -7,6 +7,7 @@ namespace Java.Lang
     public partial class Throwable : System.Exception, IJavaObject
     {
         public Throwable() { }
+        public Throwable(string message) : base(message) { }
         protected Throwable(IntPtr javaReference, JniHandleOwnership transfer) { }
         public IntPtr Handle { get; }
         protected void SetHandle(IntPtr value, JniHandleOwnership transfer) { }

@@ -19,6 +19,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Delivery = Draravo.LiMA_NG.Business.Delivery.Delivery;
+using Product = Draravo.LiMA_NG.Business.DataObjects.Product;
 
 namespace Draravo.LiMA_NG.Controllers.DirectDelivery
 {
@@ -81,6 +82,27 @@ namespace Draravo.LiMA_NG.Controllers.DirectDelivery
         /// <summary>
         /// Enumeration of the states of the main view.
         /// </summary>
+        /// <summary>
+        /// The views of this controller, by the names the enter reference number screen uses.
+        /// </summary>
+        public static class ControllerViews
+        {
+            public const int EnterRefNumView = (int)Constants.DirectDeliveryViews.EnterRefNumView;
+        }
+
+        /// <summary>
+        /// The commands of the enter reference number screen, as this controller's direct delivery
+        /// events; visiting the transactions has no event of its own here.
+        /// </summary>
+        public static class CommandId
+        {
+            public const int CONTINUE = (int)Constants.DirectDeliveryEvents.Ok;
+            public const int CANCEL = (int)Constants.DirectDeliveryEvents.BackButtonPressed;
+            public const int BACK = (int)Constants.DirectDeliveryEvents.BackSearchDeliveriesPressed;
+            public const int SCAN = (int)Constants.DirectDeliveryEvents.BarcodeScanned;
+            public const int VISITTRANSACTION = (int)Constants.DirectDeliveryEvents.ListItemClick;
+        }
+
         public enum ScreenTabs
         {
             STATE_UNDEFINED,
@@ -2765,7 +2787,7 @@ namespace Draravo.LiMA_NG.Controllers.DirectDelivery
                 {
                     float quantityActual = Convert.ToSingle(deliveryItemActual.quantity_actual);
 
-                    if (deliveryItemActual.is_return == (int)Draravo.LiMA_NG.Model.TransactionBase.QuantityTypes.Return)
+                    if (deliveryItemActual.is_return == (int)Draravo.LiMA_NG.Business.Transaction.TransactionBase.QuantityTypes.Return)
                     {
                         // A return is added to an existing unloaded load row as a negative
                         // quantity; otherwise a new return row is inserted.
@@ -2781,7 +2803,7 @@ namespace Draravo.LiMA_NG.Controllers.DirectDelivery
                     }
                     else
                     {
-                        int qtyInLoadItem = this.dataAcessManager.CheckForLoadQuantity(deliveryItemActual.material_id);
+                        float qtyInLoadItem = this.dataAcessManager.CheckForLoadQuantity(deliveryItemActual.material_id);
 
                         // Supply is deducted only when enough stock is loaded. Otherwise the load
                         // item is reset and not taken below zero.

@@ -6,6 +6,7 @@ using Draravo.LiMA_NG.Common;
 using Draravo.LiMA_NG.Model;
 using Draravo.LiMA_NG.Business.Delivery;
 using Draravo.LiMA_NG.Business.Utilities;
+using Delivery = Draravo.LiMA_NG.Business.Delivery.Delivery;
 
 
 namespace Draravo.LiMA_NG.Controllers.DirectDelivery

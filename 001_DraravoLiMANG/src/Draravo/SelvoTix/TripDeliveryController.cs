@@ -1,15 +1,15 @@
-using Draravo.SelvoTix.Business.Process;
-using Draravo.SelvoTix.Common;
-using Draravo.SelvoTix.DataAccess;
-using Draravo.SelvoTix.Integration.BapiDatarecComm;
-using Draravo.SelvoTix.Model;
+using Draravo.LiMA_NG.Business;
+using Draravo.LiMA_NG.Business.Process;
+using Draravo.LiMA_NG.Common;
+using Draravo.LiMA_NG.DataAccess;
+using Draravo.LiMA_NG.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 
-namespace Draravo.SelvoTix
+namespace Draravo.LiMA_NG
 {
     public partial class TripDeliveryController : LNGControllerBase
     {

@@ -1,0 +1,110 @@
+namespace Draravo.LiMA_NG
+{
+    /// <summary>
+    /// The names the single delivery processing screen (005) uses for the sub-steps this
+    /// controller's SingleDeliveryProcessing dispatches on (InputType), and for the modes and
+    /// fields it passes with them.
+    /// </summary>
+    public partial class SingleDeliveryController
+    {
+        /// <summary>
+        /// Sub-steps ("what") of the processing screen; the ones the controller has no sub-step for
+        /// follow InputType's numbers and come back with no result.
+        /// </summary>
+        public enum SingleDeliveryUserEvent
+        {
+            SaveNICCBatchData = InputType.CYLINDER_SCAN,
+            DeliveryCancelled = InputType.CANCEL,
+            CheckBatchManagement = InputType.ITEM_SELECT,
+            Finalize = InputType.FINALIZE_TAP,
+            ProcessScannedBarcodeInput = InputType.RFID,
+            ProcessUnknownBarcode = InputType.MANUALINPUT,
+            DeleteItems = InputType.SINGLEDELIVERY_DELETE,
+            DeleteBarcodes = InputType.SINGLE_DELETE,
+            DeleteHandlingUnitBarcodes = InputType.CYLINDER_DELETE,
+            AddChildOrBreakHandlingUnit = InputType.PALLET_BREAK,
+            AddChild = InputType.PALLET_BREAK,
+            CheckHUBarcodes = InputType.CYLINDERINFO_DATACHECK,
+            ProcessHUBarcode = InputType.BATCH_RESULT,
+            FinalizeData = InputType.FINALIZE_TAB,
+            ProcessGetSerialMaterialCall = InputType.CYLINDERINFO_START,
+            ProcessGetSerialMaterial = InputType.CYLINDERINFO_START,
+            ProcessGetSerialMaterialTrip = InputType.CYLINDERINFO_START,
+            ProcessBatchManagement = InputType.PROCESSING_DELIVERY,
+            SaveBarcode = InputType.PROCESSING_DELIVERY,
+            ValidateBarcode = InputType.PROCESSING_DELIVERY,
+            OnlineContainerCheck = InputType.ONLINECONTAINERCHECK,
+            ProcessInput = InputType.MAINSCAN_EVENT,
+            GetUnknownBarcode = InputType.LOAD_BARCODE,
+            UpdateQuantityFields = InputType.LOAD_BARCODE,
+            ChangePurchaseOrderNbr = InputType.LOAD_BARCODE,
+            LayoutSelectedPrintPreview = InputType.PRINT_PREVIEW,
+            SubmitData = InputType.SINGLE_DELIVERY,
+            ProcessADRItems = InputType.ADR_BUTTON,
+            DeleteADRItems = InputType.ADR_DELETE,
+            ProcessPrint = InputType.ADR_PRINT,
+            GetDeliveryItemPlanned = InputType.DELIVERYITEMPLANNED,
+            UpdateCylinderExpiryList = InputType.UPDATE_ACTUAL_ITEM_DATA,
+            PrinterConfiguration = InputType.UPDATE_ACTUAL_ITEM_DATA + 1,
+            POProductGroupConfiguration,
+            SelectLayout,
+            GetBatchCountReceived,
+            CustomerInformation,
+            CancelGetSerialMaterialCall,
+            LoadFinalizeData,
+            DeliveryValid,
+            GetMaterialNumberById = (int)KEY_CODE_PLONRO.WRITE_MATERIAL_NUMBER_BY_ID,
+            GetMaterialDescriptionById = (int)KEY_CODE_PLONRO.WRITE_MATERIAL_DESCRIPTION_BY_ID
+        }
+
+        /// <summary>
+        /// Modes of the material and barcode sub-steps, passed by name under "Mode".
+        /// </summary>
+        public enum AddMaterialModes
+        {
+            Barcode,
+            BatchManagement,
+            ClearBatchInformation,
+            GetMaterialType,
+            CreateOrUpdateActualItem,
+            CreateOrUpdateActualItemForImpress,
+            CreateOrUpdateDeliveryProcessingData,
+            ConfirmItems,
+            DeleteDeliveryItemActual,
+            PurchaseOrder,
+            GetDeliveryItemPlanned,
+            ValidateSelectMaterial,
+            ValidateVendorBatchManagement,
+            ValidateEnteredBatchData,
+            SaveNICCBatchData,
+            CheckForBatchEntry,
+            CheckIfMaterialIsBatchManaged
+        }
+
+        /// <summary>
+        /// What the processing screen asks GetInteractionData for, passed by name under "Mode".
+        /// </summary>
+        public enum InteractionDataMode
+        {
+            Processing,
+            Finalize,
+            OnSubmit
+        }
+
+        public enum FinalizeMode
+        {
+            Done
+        }
+
+        /// <summary>
+        /// Positions of the fields in the material array a barcode check returns: 1 the material
+        /// number, 2 the barcode, 3 the batch.
+        /// </summary>
+        public enum UpdateBarcode
+        {
+            MaterialNumber = 1,
+            Barcode = 2,
+            BatchNumber = 3
+        }
+    }
+}
