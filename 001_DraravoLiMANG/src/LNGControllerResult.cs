@@ -65,6 +65,8 @@ namespace Draravo.LiMA_NG
 			Success_2 = Ok,
 			e_OK = Ok,
 			ResultOK = Ok,
+			// LoginActivity's success code at both steps: the validation's and the login's OkResult.
+			Ignore = Ok,
 			ValidationOk = Ok,
 			NO_ERROR = Ok,
 			noErr = Ok,
@@ -141,7 +143,6 @@ namespace Draravo.LiMA_NG
 			Navigation = FinishWithResult,
 			MOVE_FORWARD = FinishWithResult,
 			None = DoNothing,
-			Ignore = DoNothing,
 			NoAction = DoNothing,
 			BackendHandled = DoNothing,
 			EnterBatchnumber = EnterBatchNumber,

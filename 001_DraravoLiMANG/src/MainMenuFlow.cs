@@ -26,7 +26,7 @@ namespace Draravo.LiMA_NG
             {
                 // The flow begins with country selection instead of the home screen. That state is
                 // looked up by its full name and is not added in this constructor.
-                SwitchToState($"Draravo.LiMA_NG.Droid.CountrySelectionState", null);
+                SwitchToState("Draravo.LiMA_NG.Droid.CountrySelectionActivityState", null);
             }
             catch (Exception ex)
             {

@@ -132,9 +132,9 @@ namespace Draravo.LiMA_NG
             {
                 if (resultCode == ProcessFlowConstants.actionResultCode.FORWARD)
                 {
-                    // FORWARD goes to the main menu state by its full name, not by finishing the
-                    // flow, so Stop is not called on this path.
-                    SwitchToState("Draravo.LiMA_NG.Droid.MainMenuState", null);
+                    // FORWARD goes to the main menu: the flow finishes (completed) and the main
+                    // flow returns to its MainMenuState.
+                    FinishFlow(false);
                     return true;
                 }
                 else if (resultCode == ProcessFlowConstants.actionResultCode.BACK)

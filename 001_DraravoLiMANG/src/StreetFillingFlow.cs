@@ -157,8 +157,9 @@ namespace Draravo.LiMA_NG
                         }
                         return true;
                     case actionResultCode.ACTION_RESULT_TASK_SUCCESS:
-                        // Switches by a full type-name string, not by a STATE constant.
-                        SwitchToState("Draravo.LiMA_NG.Droid.MainMenuState");
+                        // Back to the main menu: the flow finishes (completed) and the main flow
+                        // returns to its MainMenuState.
+                        FinishFlow(false);
                         return true;
                     case actionResultCode.ACTION_RESULT_NAVIGATE_TO_PRINT_LAYOUT:
                         // The print screens are entered by their class name, which matches the

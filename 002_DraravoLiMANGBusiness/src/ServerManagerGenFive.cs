@@ -45,6 +45,8 @@ namespace Draravo.LiMA_NG.Business
             await ProcessTransactionUploadResult(upr);
 
             string languageCode = await businessProcess.ProcessLanguageData();
+            // The languages just stored are loaded into the configuration, where the user's language is looked up.
+            await ConfigurationManager.Instance.ReloadLanguageConfiguration();
 
             await registerManagerGenFive.processRegisterMediator(bFlag);
             await SyncJson();

@@ -41,6 +41,8 @@ namespace Draravo.LiMA_NG.Business
             Others.RegistersSyncResult rsr = new Others.RegistersSyncResult();
             sr.RegisterRegistersSyncResult(rsr);
             string languageCode = await businessprocess.ProcessLanguageData();
+            // The languages just stored are loaded into the configuration, where the user's language is looked up.
+            await ConfigurationManager.Instance.ReloadLanguageConfiguration();
             CommonBase.DefaultLanguageCode = languageCode;
             Int32 defaultLanugageId = await DataAccessManager.GetLanguageId(languageCode);
 

@@ -3691,6 +3691,99 @@ namespace Draravo.LiMA_NG.Droid
 			// aapt resource value: 0x7F0503F0
 			public const int btnVehicleSubmit = 2131035120;
 			
+			// aapt resource value: 0x7F0503F1
+			public const int tvDownloadTitle = 2131035121;
+			
+			// aapt resource value: 0x7F0503F2
+			public const int etDownloadNumber = 2131035122;
+			
+			// aapt resource value: 0x7F0503F3
+			public const int tvDownloadError = 2131035123;
+			
+			// aapt resource value: 0x7F0503F4
+			public const int btnDownload = 2131035124;
+			
+			// aapt resource value: 0x7F0503F5
+			public const int btnDownloadPrinter = 2131035125;
+			
+			// aapt resource value: 0x7F0503F6
+			public const int tvDetailsDeliveryNumber = 2131035126;
+			
+			// aapt resource value: 0x7F0503F7
+			public const int tvDetailsCustomer = 2131035127;
+			
+			// aapt resource value: 0x7F0503F8
+			public const int tvDetailsSupply = 2131035128;
+			
+			// aapt resource value: 0x7F0503F9
+			public const int tvDetailsReturn = 2131035129;
+			
+			// aapt resource value: 0x7F0503FA
+			public const int lvDetailsItems = 2131035130;
+			
+			// aapt resource value: 0x7F0503FB
+			public const int btnDetailsBack = 2131035131;
+			
+			// aapt resource value: 0x7F0503FC
+			public const int tvHomeCareTitle = 2131035132;
+			
+			// aapt resource value: 0x7F0503FD
+			public const int lvHomeCareDetails = 2131035133;
+			
+			// aapt resource value: 0x7F0503FE
+			public const int btnHomeCareStart = 2131035134;
+			
+			// aapt resource value: 0x7F0503FF
+			public const int btnHomeCareHoldings = 2131035135;
+			
+			// aapt resource value: 0x7F050400
+			public const int btnHomeCareCustomer = 2131035136;
+			
+			// aapt resource value: 0x7F050401
+			public const int lblSearchLocation = 2131035137;
+			
+			// aapt resource value: 0x7F050402
+			public const int spSearchLocation = 2131035138;
+			
+			// aapt resource value: 0x7F050403
+			public const int errMsgSearchLocation = 2131035139;
+			
+			// aapt resource value: 0x7F050404
+			public const int btnSearchLocationOk = 2131035140;
+			
+			// aapt resource value: 0x7F050405
+			public const int tvComplaintTitle = 2131035141;
+			
+			// aapt resource value: 0x7F050406
+			public const int tvComplaintCustomer = 2131035142;
+			
+			// aapt resource value: 0x7F050407
+			public const int etComplaintEntry1 = 2131035143;
+			
+			// aapt resource value: 0x7F050408
+			public const int etComplaintEntry2 = 2131035144;
+			
+			// aapt resource value: 0x7F050409
+			public const int etComplaintEntry3 = 2131035145;
+			
+			// aapt resource value: 0x7F05040A
+			public const int spComplaintCode = 2131035146;
+			
+			// aapt resource value: 0x7F05040B
+			public const int lvComplaintItems = 2131035147;
+			
+			// aapt resource value: 0x7F05040C
+			public const int complaintSignaturePad = 2131035148;
+			
+			// aapt resource value: 0x7F05040D
+			public const int tvComplaintError = 2131035149;
+			
+			// aapt resource value: 0x7F05040E
+			public const int btnComplaintAdd = 2131035150;
+			
+			// aapt resource value: 0x7F05040F
+			public const int btnComplaintNext = 2131035151;
+			
 			private Id()
 			{
 			}
@@ -4217,6 +4310,21 @@ namespace Draravo.LiMA_NG.Droid
 			
 			// aapt resource value: 0x7F0600AC
 			public const int select_vehicle = 2131099820;
+			
+			// aapt resource value: 0x7F0600AD
+			public const int delivery_download = 2131099821;
+			
+			// aapt resource value: 0x7F0600AE
+			public const int delivery_details = 2131099822;
+			
+			// aapt resource value: 0x7F0600AF
+			public const int homecare_details = 2131099823;
+			
+			// aapt resource value: 0x7F0600B0
+			public const int SearchLocation = 2131099824;
+			
+			// aapt resource value: 0x7F0600B1
+			public const int unplanned_complaint = 2131099825;
 			
 			private Layout()
 			{
@@ -6677,6 +6785,93 @@ namespace Draravo.LiMA_NG.Droid
 			
 			// aapt resource value: 0x7F090327
 			public const int VehicleContinue = 2131297063;
+			
+			// aapt resource value: 0x7F090328
+			public const int DownloadDeliveryTitle = 2131297064;
+			
+			// aapt resource value: 0x7F090329
+			public const int DownloadShipmentTitle = 2131297065;
+			
+			// aapt resource value: 0x7F09032A
+			public const int DeliveryNumberHint = 2131297066;
+			
+			// aapt resource value: 0x7F09032B
+			public const int ShipmentNumberHint = 2131297067;
+			
+			// aapt resource value: 0x7F09032C
+			public const int DownloadButton = 2131297068;
+			
+			// aapt resource value: 0x7F09032D
+			public const int DetailsBack = 2131297069;
+			
+			// aapt resource value: 0x7F09032E
+			public const int DownloadingDelivery = 2131297070;
+			
+			// aapt resource value: 0x7F09032F
+			public const int HomeCareTitle = 2131297071;
+			
+			// aapt resource value: 0x7F090330
+			public const int HomeCareStart = 2131297072;
+			
+			// aapt resource value: 0x7F090331
+			public const int SearchLocationTitle = 2131297073;
+			
+			// aapt resource value: 0x7F090332
+			public const int ComplaintInitiateTitle = 2131297074;
+			
+			// aapt resource value: 0x7F090333
+			public const int ComplaintContactName = 2131297075;
+			
+			// aapt resource value: 0x7F090334
+			public const int ComplaintContactPhone = 2131297076;
+			
+			// aapt resource value: 0x7F090335
+			public const int ComplaintContactComment = 2131297077;
+			
+			// aapt resource value: 0x7F090336
+			public const int ComplaintContactNameMissing = 2131297078;
+			
+			// aapt resource value: 0x7F090337
+			public const int ComplaintStart = 2131297079;
+			
+			// aapt resource value: 0x7F090338
+			public const int ComplaintItemsTitle = 2131297080;
+			
+			// aapt resource value: 0x7F090339
+			public const int ComplaintBarcodeOrMaterial = 2131297081;
+			
+			// aapt resource value: 0x7F09033A
+			public const int ComplaintQuantity = 2131297082;
+			
+			// aapt resource value: 0x7F09033B
+			public const int ComplaintAddItem = 2131297083;
+			
+			// aapt resource value: 0x7F09033C
+			public const int ComplaintFinalizeButton = 2131297084;
+			
+			// aapt resource value: 0x7F09033D
+			public const int ComplaintNoItems = 2131297085;
+			
+			// aapt resource value: 0x7F09033E
+			public const int ComplaintFinalizeTitle = 2131297086;
+			
+			// aapt resource value: 0x7F09033F
+			public const int ComplaintSignatureButton = 2131297087;
+			
+			// aapt resource value: 0x7F090340
+			public const int ComplaintDone = 2131297088;
+			
+			// aapt resource value: 0x7F090341
+			public const int ComplaintSignatureTitle = 2131297089;
+			
+			// aapt resource value: 0x7F090342
+			public const int ComplaintSignatureMissing = 2131297090;
+			
+			// aapt resource value: 0x7F090343
+			public const int ComplaintSave = 2131297091;
+			
+			// aapt resource value: 0x7F090344
+			public const int ComplaintFinalized = 2131297092;
 			
 			private String()
 			{

@@ -281,6 +281,7 @@ namespace LiMANG.Launcher
             foreach (var crash in ActivityThread.TakeCrashes())
             {
                 screen.AppendLine("! the app threw " + crash.GetType().Name + ": " + crash.Message);
+                Console.Error.WriteLine(crash);
             }
 
             var activity = ActivityThread.TopActivity;

@@ -266,14 +266,14 @@ namespace Draravo.LiMA_NG.Controllers
                             {
                                 LNGControllerResult userLoginResult = await DoOnlineUserLogin(lastUser);
 
-                                if (userLoginResult.Result == LNGControllerResult.ResultCode.DoNothing)
+                                if (userLoginResult.Result == LNGControllerResult.ResultCode.Ok)
                                 {
                                     FireProgressUpdate(LNGResourceManager.Instance.GetString("InitializeLocalDatabase"));
 
                                     LNGControllerResult deviceSettingResult = await GetDeviceSetting();
 
                                     //if online login validation and device setting retrieval are successful, fire local database initialization and proceed further
-                                    if (deviceSettingResult.Result == LNGControllerResult.ResultCode.DoNothing)
+                                    if (deviceSettingResult.Result == LNGControllerResult.ResultCode.Ok)
                                     {
                                         //firing db Initialization
                                         LNGControllerResult localDBInitResult = await InitializeLocalDatabase(DatabaseManager.InitializationOptions.Recreate);
@@ -307,7 +307,7 @@ namespace Draravo.LiMA_NG.Controllers
                             {
                                 LNGControllerResult userLoginResult = await DoOnlineUserLogin(lastUser);
 
-                                if (userLoginResult.Result == LNGControllerResult.ResultCode.DoNothing)
+                                if (userLoginResult.Result == LNGControllerResult.ResultCode.Ok)
                                 {
                                     //if user login is successful, fire settings retrieval
                                     LNGControllerResult deviceSettingResult = await GetDeviceSetting();
@@ -573,7 +573,7 @@ namespace Draravo.LiMA_NG.Controllers
             {
                 LNGControllerResult changeUserLoginResult = await DoUserChangeLogin();
 
-                if (changeUserLoginResult.Result != LNGControllerResult.ResultCode.DoNothing)
+                if (changeUserLoginResult.Result != LNGControllerResult.ResultCode.Ok)
                 {
                     //return with appropriate message
                     return changeUserLoginResult;
@@ -585,12 +585,12 @@ namespace Draravo.LiMA_NG.Controllers
                 //-> validate user login online
                 LNGControllerResult onlineValidation = await DoOnlineUserLogin(ConfigurationManager.Instance.CurrentUser);
 
-                if (onlineValidation.Result != LNGControllerResult.ResultCode.DoNothing)
+                if (onlineValidation.Result != LNGControllerResult.ResultCode.Ok)
                 {
                     //if online login couldn't be performed due to server unavailability, we can do 'soft' login
                     if (Convert.ToString(onlineValidation.Data).Equals(LNGResourceManager.Instance.GetString("CannotReachServer")) == true)
                     {
-                        if (DoOfflineUserLogin(lastUser).Result != LNGControllerResult.ResultCode.DoNothing)
+                        if (DoOfflineUserLogin(lastUser).Result != LNGControllerResult.ResultCode.Ok)
                         {
                             //soft login failed hence, return with appropriate message
                             return onlineValidation;
@@ -857,7 +857,7 @@ namespace Draravo.LiMA_NG.Controllers
                 {
                     LNGControllerResult forwardRes = await DoOnlineUserLogin(oldUser);
 
-                    if (forwardRes.Result != LNGControllerResult.ResultCode.DoNothing)
+                    if (forwardRes.Result != LNGControllerResult.ResultCode.Ok)
                         return forwardRes;
 
                     //check credentials against the server and download different tables

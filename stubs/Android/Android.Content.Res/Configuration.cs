@@ -4,6 +4,6 @@ namespace Android.Content.Res
     public sealed partial class Configuration : Java.Lang.Object
     {
         public Java.Util.Locale Locale { get; set; }
-        public void SetLocale(Java.Util.Locale loc) { }
+        public void SetLocale(Java.Util.Locale loc) { Locale = loc; }
     }
 }

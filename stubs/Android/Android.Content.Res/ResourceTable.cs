@@ -39,6 +39,8 @@ namespace Android.Content.Res
 
         internal static string VersionName { get; private set; } = "1.0";
 
+        internal static Configuration Configuration { get; } = new Configuration { Locale = new Java.Util.Locale("en") };
+
         internal static void Load(Assembly app, string appDirectory)
         {
             AppDirectory = appDirectory;

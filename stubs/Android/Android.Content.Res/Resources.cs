@@ -10,7 +10,8 @@ namespace Android.Content.Res
     {
         /// <summary>The screen of the device: a 720 x 1280 handheld.</summary>
         public virtual DisplayMetrics DisplayMetrics { get; } = new DisplayMetrics { WidthPixels = 720, HeightPixels = 1280 };
-        public virtual Configuration Configuration { get; }
+        /// <summary>The device's configuration (its locale: English until the app sets another).</summary>
+        public virtual Configuration Configuration => ResourceTable.Configuration;
         public virtual string GetString(int id) { return ResourceTable.GetString(id); }
         public virtual string GetString(int id, params Java.Lang.Object[] formatArgs) { return ResourceTable.Format(GetString(id), formatArgs.Cast<object>().ToArray()); }
         public virtual string[] GetStringArray(int id) { return ResourceTable.GetStringArray(id); }

@@ -34,10 +34,10 @@ namespace LiMANG.Tests.Controllers
         [Fact]
         public async Task RightPasswordLogsTheDriverIn()
         {
-            LNGControllerResult result = await LogIn("DRIVER2", "Valve-2024", "2000");
+            LNGControllerResult result = await LogIn("DRIVER1", "Cylinder#1", "1000");
 
             Assert.True(result.Result == LNGControllerResult.ResultCode.Ok, "" + result.Data);
-            Assert.Equal("DRIVER2", ConfigurationManager.Instance.CurrentUser.userId);
+            Assert.Equal("DRIVER1", ConfigurationManager.Instance.CurrentUser.userId);
             device.LogIn("DRIVER1", "1000");
         }
 
