@@ -11,7 +11,7 @@
 //   scan <barcode>       the device's scanner reads the barcode
 //   back                 the back key
 //   screen               prints the screen again
-//   quit                 leaves
+//   quit                 ends the app (its activities are finished) and leaves
 //
 // A view is named by its id (as the layout names it, e.g. buttonLogin) or, failing that, its text.
 using System;
@@ -103,6 +103,7 @@ namespace LiMANG.Launcher
                 case "screen":
                     return null;
                 case "quit":
+                    ActivityThread.Stop();
                     Running = false;
                     return null;
                 default:
@@ -150,7 +151,7 @@ namespace LiMANG.Launcher
                 if (parent is AbsListView list)
                 {
                     int row = list.IndexOfChild(child);
-                    list.PerformItemClick(child, row, list.Adapter.GetItemId(row));
+                    list.PerformItemClick(child, row, list.Adapter?.GetItemId(row) ?? row);
                     return;
                 }
             }
@@ -179,7 +180,7 @@ namespace LiMANG.Launcher
                         return "(" + name + " has no row " + row + ")";
                     }
 
-                    ActivityThread.Post(() => list.PerformItemClick(list.GetChildAt(row) ?? list.Adapter.GetView(row, null, list), row, list.Adapter.GetItemId(row)));
+                    ActivityThread.Post(() => list.PerformItemClick(list.GetChildAt(row) ?? list.Adapter?.GetView(row, null, list), row, list.Adapter?.GetItemId(row) ?? row));
                     return null;
                 default:
                     throw new ArgumentException(name + " is not a list");

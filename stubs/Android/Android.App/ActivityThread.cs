@@ -243,7 +243,8 @@ namespace Android.App
             }
 
             var caller = from as Activity;
-            Post(() => Launch(type, intent, caller, requestCode));
+            var sent = intent.Parcel();
+            Post(() => Launch(type, sent, caller, requestCode));
         }
 
         private static void Launch(Type type, Intent intent, Activity caller, int requestCode)
@@ -284,7 +285,7 @@ namespace Android.App
             var caller = activity.Caller;
             if (activity.RequestCode >= 0 && caller != null && Activities.Contains(caller))
             {
-                caller.PerformActivityResult(activity.RequestCode, activity.ResultCode, activity.ResultData);
+                caller.PerformActivityResult(activity.RequestCode, activity.ResultCode, activity.ResultData?.Parcel());
             }
 
             var top = TopActivity;
@@ -295,6 +296,13 @@ namespace Android.App
 
             activity.PerformStop();
             activity.PerformDestroy();
+        }
+
+        /// <summary>Ends the app as the system ends its task: every activity is finished and destroyed.</summary>
+        public static void Stop()
+        {
+            FinishTask();
+            RunUntilIdle();
         }
 
         internal static void FinishTask()
@@ -376,6 +384,7 @@ namespace Android.App
         /// <summary>Delivers the intent, on the UI thread, to each receiver registered for its action.</summary>
         public static void SendBroadcast(Intent intent)
         {
+            intent = intent.Parcel();
             Post(() =>
             {
                 List<(Context Context, BroadcastReceiver Receiver, IntentFilter Filter)> matching;
@@ -392,6 +401,7 @@ namespace Android.App
         internal static void StartService(Intent intent)
         {
             var type = intent.ComponentType;
+            intent = intent.Parcel();
             Post(() =>
             {
                 if (!services.TryGetValue(type, out var service))

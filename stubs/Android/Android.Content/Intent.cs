@@ -20,6 +20,14 @@ namespace Android.Content
 
         public Bundle Extras => extras;
 
+        /// <summary>A copy, as Android parcels an intent that goes to another component.</summary>
+        internal Intent Parcel()
+        {
+            var copy = new Intent { Action = Action, ComponentType = ComponentType, Flags = Flags };
+            copy.PutExtras(extras.Parcel());
+            return copy;
+        }
+
         public ActivityFlags Flags { get; private set; }
 
         public Intent SetAction(string action)

@@ -33,5 +33,17 @@ namespace Android.OS
         public ICollection<string> KeySet { get { return values.Keys; } }
         internal object Get(string key) { return values.TryGetValue(key, out var value) ? value : null; }
         internal void Put(string key, object value) { values[key] = value; }
+
+        /// <summary>A copy, as Android parcels a bundle that goes to another component: later changes of either do not reach the other.</summary>
+        internal Bundle Parcel()
+        {
+            var copy = new Bundle();
+            foreach (var entry in values)
+            {
+                copy.values[entry.Key] = entry.Value is Bundle bundle ? bundle.Parcel() : entry.Value is System.Array array ? array.Clone() : entry.Value;
+            }
+
+            return copy;
+        }
     }
 }

@@ -15,6 +15,10 @@ namespace Android.Widget
         public virtual View GetGroupView(int groupPosition, bool isExpanded, View convertView, ViewGroup parent) { return null; }
         public virtual View GetChildView(int groupPosition, int childPosition, bool isLastChild, View convertView, ViewGroup parent) { return null; }
         public virtual bool IsChildSelectable(int groupPosition, int childPosition) { return false; }
-        public virtual void NotifyDataSetChanged() { }
+        public virtual void NotifyDataSetChanged() { list?.RequestRows(); }
+
+        private ExpandableListView list;
+
+        internal void ShowIn(ExpandableListView view) { list = view; }
     }
 }
