@@ -106,7 +106,7 @@ ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
             // new password by itself.
             Draravo.LiMA_NG.Controllers.ChangePasswordPack changePasswordPack = new Draravo.LiMA_NG.Controllers.ChangePasswordPack(passwordField.Text, string.Empty, string.Empty);
             LNGControllerResult result = GetController().ValidateUserInput((int)Controllers.ChangePasswordController.Views.ValidatePasswordEntry, changePasswordPack);
-            if (result.Result != LNGControllerResult.ResultCode.None)
+            if (result.Result != LNGControllerResult.ResultCode.Ok)
             {
                 ProcessResult(result);
             }
@@ -136,9 +136,9 @@ ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
 
             LNGControllerResult result = GetController().ValidateUserInput((int)Controllers.ChangePasswordController.Views.ChangePassword, changePasswordPack);
 
-            // The update is sent only when local validation gives None; any other result goes
+            // The update is sent only when local validation gives Ok; any other result goes
             // straight to ProcessResult.
-            if (result.Result == LNGControllerResult.ResultCode.None)
+            if (result.Result == LNGControllerResult.ResultCode.Ok)
             {
                 result = await GetController().ProcessUserEvent((int)Controllers.ChangePasswordController.Views.ChangePassword, (int)Controllers.ChangePasswordController.UserEvents.Submit, changePasswordPack);
 
@@ -154,7 +154,7 @@ ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
         {
             switch (result.Result)
             {
-                case LNGControllerResult.ResultCode.Complete:
+                case LNGControllerResult.ResultCode.FinishWithResult:
                     // Owner "Submit" or "Cancel" picks the toast. Complete always closes the
                     // screen, so result.Data must hold an actionResultCode.
                     if (result.Owner == "Submit")

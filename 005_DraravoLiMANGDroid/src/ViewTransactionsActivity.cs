@@ -219,8 +219,8 @@ namespace Draravo.LiMA_NG.Droid
         {
             try
             {
-                // Back always leaves this screen with the ProcessExit code.
-                Finish(ProcessFlowConstants.actionResultCode.ProcessExit);
+                // Back always leaves this screen with the ExitViewTransactions code its flow state reads.
+                Finish(ProcessFlowConstants.actionResultCode.ExitViewTransactions);
 
             }
             catch (System.Exception ex)

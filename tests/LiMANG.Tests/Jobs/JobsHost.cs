@@ -1,0 +1,102 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using LiMANG.StubServer;
+using Xunit;
+
+namespace LiMANG.Tests.Jobs
+{
+    /// <summary>
+    /// A new device with the app started from MainActivity against its own backend stand-in (the
+    /// app's backend configuration pointed at it), driven as a person at the launcher drives it:
+    /// the launcher runs in a process of its own (the app's state is the process's), reading the
+    /// typed commands.
+    /// </summary>
+    public sealed class JobsHost : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "limang-jobs-" + Guid.NewGuid().ToString("N"));
+        private readonly RunningServer server;
+
+        public JobsHost()
+        {
+            StoreFolder = Path.Combine(folder, "store");
+            server = LiMANG.StubServer.Program.Start(new[] { "--port", "0", "--store", StoreFolder });
+
+            var source = AppFolder();
+            var app = Path.Combine(folder, "app");
+            foreach (var file in new[] { "Resources", "Assets", "Properties" }.SelectMany(f => Directory.GetFiles(Path.Combine(source, f), "*", SearchOption.AllDirectories)))
+            {
+                var target = Path.Combine(app, Path.GetRelativePath(source, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target);
+            }
+
+            var config = Path.Combine(app, "Assets", "LiMA-NG-Config.xml");
+            File.WriteAllText(config, File.ReadAllText(config).Replace("port=\"5080\"", "port=\"" + server.Port + "\""));
+            appFolder = app;
+            AppFiles = Path.Combine(folder, "device", "storage", "emulated", "0", "Android", "data", "com.draravo.limang", "files", "LiMA-NG");
+        }
+
+        private readonly string appFolder;
+
+        public string StoreFolder { get; }
+
+        /// <summary>The app's resources folder (Resources/values, layout, ...).</summary>
+        public string AppResources => Path.Combine(appFolder, "Resources");
+
+        /// <summary>The app's folder on the device (DB, Logs, Transactions, ...).</summary>
+        public string AppFiles { get; }
+
+        /// <summary>The commands that choose the country and log in at the first start.</summary>
+        public static string[] LogIn(string user = "DRIVER1", string password = "Cylinder#1", string plant = "1000")
+        {
+            return new[] { "pick country_spinner 1", "tap deviceIdSubmitBtn", "type usernameInput " + user, "type plantidInput " + plant, "pick spinner1 1", "type passwordInput " + password, "tap buttonLogin" };
+        }
+
+        /// <summary>
+        /// Starts the launcher on the device, types the commands and quits; returns what it printed
+        /// at the start and after each command.
+        /// </summary>
+        public string[] Launch(params string[] commands)
+        {
+            var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "LiMANG.Launcher.dll"))
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                WorkingDirectory = folder
+            };
+            start.Environment["LIMANG_APP_DIR"] = appFolder;
+            start.Environment["LIMANG_DEVICE_DIR"] = Path.Combine(folder, "device");
+            using var launcher = Process.Start(start);
+            var output = launcher.StandardOutput.ReadToEndAsync();
+            foreach (var command in commands.Append("quit"))
+            {
+                launcher.StandardInput.WriteLine(command);
+            }
+
+            launcher.StandardInput.Close();
+            Assert.True(launcher.WaitForExit(120000), "the launcher did not end");
+            return output.Result.Split("> ");
+        }
+
+        public void Dispose()
+        {
+            server.DisposeAsync().AsTask().GetAwaiter().GetResult();
+        }
+
+        private static string AppFolder()
+        {
+            for (var directory = new DirectoryInfo(AppContext.BaseDirectory); directory != null; directory = directory.Parent)
+            {
+                var candidate = Path.Combine(directory.FullName, "005_DraravoLiMANGDroid");
+                if (Directory.Exists(candidate))
+                {
+                    return candidate;
+                }
+            }
+
+            throw new DirectoryNotFoundException("005_DraravoLiMANGDroid");
+        }
+    }
+}

@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using Draravo.LiMA_NG.Droid;
+using Xunit;
+
+namespace LiMANG.Tests.Jobs
+{
+    /// <summary>
+    /// Issue 11's session jobs, driven at the launcher from the home menu of a driver logged in on
+    /// a new device.
+    /// </summary>
+    public sealed class SessionJobsTests : IDisposable
+    {
+        private readonly JobsHost host = new JobsHost();
+
+        public void Dispose()
+        {
+            host.Dispose();
+        }
+
+        /// <summary>The app's text of the string resource (Resource.String's member named).</summary>
+        private string Text(string name)
+        {
+            return XDocument.Load(Path.Combine(host.AppResources, "values", "strings.xml")).Root.Elements("string").Single(e => (string)e.Attribute("name") == name).Value;
+        }
+
+        /// <summary>Logs in and types the commands; returns what the launcher printed after each of them.</summary>
+        private string[] AtHome(params string[] commands)
+        {
+            var screens = host.Launch(JobsHost.LogIn().Concat(commands).ToArray());
+            var home = screens[JobsHost.LogIn().Length];
+            Assert.Contains("== HomeActivity ==", home);
+            return screens.Skip(JobsHost.LogIn().Length + 1).ToArray();
+        }
+
+        // The log-out tile leads back to login; cancelling login and leaving the app closes the
+        // databases and the log.
+        [Fact]
+        public void LogOutReturnsToLoginAndExitClosesTheApp()
+        {
+            var screens = AtHome("tap Log out", "tap buttonCancel", "back");
+
+            Assert.Contains("== LoginActivity ==", screens[0]);
+            Assert.Contains("(the app has ended)", screens[2]);
+            var log = File.ReadAllText(Directory.GetFiles(Path.Combine(host.AppFiles, "Logs")).Single());
+            Assert.Contains("Main local database closed", log);
+            Assert.EndsWith("App terminating - close log file", log.TrimEnd());
+        }
+
+        // A confirmation that differs shows the app's message; the new password is then the only
+        // one the server stand-in takes.
+        [Fact]
+        public void ChangedPasswordIsTheOneTheServerTakes()
+        {
+            var screens = AtHome("tap Change password", "type txtCurrentpswd Cylinder#1", "type txtNewPassword Cylinder#22", "type txtCNewPassword Cylinder#23",
+                "tap btnConfirmPage", "press OK", "type txtCNewPassword Cylinder#22", "tap btnConfirmPage",
+                "tap Log out", "type passwordInput Cylinder#1", "tap buttonLogin", "press OK", "type passwordInput Cylinder#22", "tap buttonLogin");
+
+            Assert.Contains(Text(nameof(Resource.String.PasswordMismatchErrorMsg)), screens[4]);
+            Assert.Contains("== HomeActivity ==", screens[7]);
+            Assert.Contains(Text(nameof(Resource.String.UpdatePasswordMsg)), screens[7]);
+            Assert.Contains(Text(nameof(Resource.String.InvalidUserCredentials)), screens[10]);
+            Assert.Contains("== HomeActivity ==", screens[13]);
+        }
+
+        // The sync tile downloads the registers into the local database.
+        [Fact]
+        public void SynchronizeFillsTheRegisters()
+        {
+            Assert.Contains(Text(nameof(Resource.String.sync_successful)), AtHome("tap Synchronize")[0]);
+
+            // Every material of the server's register, with its descriptions in each language.
+            var materials = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "data", "registers", "Material.csv")).Skip(1).Where(l => l.Length > 0).Select(l => l.Split(',')[0]).ToArray();
+            using var database = new SQLite.SQLiteConnection(Path.Combine(host.AppFiles, "DB", "ng_global.db"));
+            Assert.All(materials, m => Assert.Equal(1, database.ExecuteScalar<int>("select count(*) from Material where id = ?", int.Parse(m))));
+            Assert.Equal("Sauerstoff technisch 50L 200bar", database.ExecuteScalar<string>("select description from MaterialText where material_number = ? and language_code = ?", "100010", "DE"));
+            Assert.True(database.ExecuteScalar<int>("select count(*) from PrinterLayout") > 1);
+        }
+
+        // The transaction list opens from its tile; print with nothing selected shows the app's
+        // message, and back returns to the home menu.
+        [Fact]
+        public void ViewTransactionsOpensAndReturnsHome()
+        {
+            var screens = AtHome("tap View transactions", "tap BtnPrint", "press OK", "back");
+
+            Assert.Contains("== ViewTransactionsActivity ==", screens[0]);
+            Assert.Contains(Text(nameof(Resource.String.imv_txt_select_a_transcation)), screens[1]);
+            Assert.Contains("== HomeActivity ==", screens[3]);
+        }
+    }
+}
