@@ -56,6 +56,9 @@ namespace Draravo.LiMA_NG
 			ACT_CONTINUE_PROCESSING,
 			INTRODUCE,
 			SoftError,
+			// A cylinder date warning that asks whether to take the scan anyway: a result of its own,
+			// tested before plain messages.
+			CYLDATE_WARNING,
 			// The names the screens and controllers use for the members above.
 			OK = Ok,
 			Success = Ok,
@@ -116,7 +119,6 @@ namespace Draravo.LiMA_NG
 			ShowMessageInPopup = ShowMessage,
 			ShowMessageInToast = ShowMessage,
 			VIEW_TSN_SHOW_POPUP = ShowMessage,
-			CYLDATE_WARNING = ShowMessage,
 			Confirm = ShowQuestion,
 			path = ShowQuestion,
 			CONFIRM = ShowQuestion,

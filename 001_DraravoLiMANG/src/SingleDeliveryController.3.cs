@@ -286,7 +286,7 @@ namespace Draravo.LiMA_NG
                 // in progress.
                 isProcessing = true;
                 return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null,
-                    ProcessFlowConstants.actionResultCode.OK);
+                    ProcessFlowConstants.actionResultCode.resultOK);
             }
             else if(what == CMD_GET_PROGRESS_MESSAGE)
             {

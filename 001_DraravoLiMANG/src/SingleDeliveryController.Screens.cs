@@ -16,8 +16,10 @@ namespace Draravo.LiMA_NG
             SaveNICCBatchData = InputType.CYLINDER_SCAN,
             DeliveryCancelled = InputType.CANCEL,
             CheckBatchManagement = InputType.ITEM_SELECT,
-            Finalize = InputType.FINALIZE_TAP,
-            ProcessScannedBarcodeInput = InputType.RFID,
+            // The finalise tap sends the totals and rows ProcessFinalizeDelivery checks.
+            Finalize = InputType.FINALIZE_SINGLEDELIVERY,
+            // A scan (Mode Barcode, its section and items) is a delivery item of the processing step.
+            ProcessScannedBarcodeInput = InputType.PROCESSING_DELIVERY,
             ProcessUnknownBarcode = InputType.MANUALINPUT,
             DeleteItems = InputType.SINGLEDELIVERY_DELETE,
             DeleteBarcodes = InputType.SINGLE_DELETE,
@@ -26,17 +28,22 @@ namespace Draravo.LiMA_NG
             AddChild = InputType.PALLET_BREAK,
             CheckHUBarcodes = InputType.CYLINDERINFO_DATACHECK,
             ProcessHUBarcode = InputType.BATCH_RESULT,
-            FinalizeData = InputType.FINALIZE_TAB,
+            // The delivery's status is set finished under the "Delivery" mode of saved items.
+            FinalizeData = InputType.CLEARSAVEDITEM,
+            // The finalise tab's case answers the delivery's should_be_synchronized flag.
+            GetBatchCountReceived = InputType.FINALIZE_TAB,
             ProcessGetSerialMaterialCall = InputType.CYLINDERINFO_START,
             ProcessGetSerialMaterial = InputType.CYLINDERINFO_START,
             ProcessGetSerialMaterialTrip = InputType.CYLINDERINFO_START,
             ProcessBatchManagement = InputType.PROCESSING_DELIVERY,
             SaveBarcode = InputType.PROCESSING_DELIVERY,
-            ValidateBarcode = InputType.PROCESSING_DELIVERY,
+            // The barcode check (IsReturn, DeliveryProcessingItems) is the RFID step's ValidateBarcode.
+            ValidateBarcode = InputType.RFID,
             OnlineContainerCheck = InputType.ONLINECONTAINERCHECK,
             ProcessInput = InputType.MAINSCAN_EVENT,
             GetUnknownBarcode = InputType.LOAD_BARCODE,
-            UpdateQuantityFields = InputType.LOAD_BARCODE,
+            // Material, ActualQuantity and PurchaseOrder modes: the saved-items step's cases.
+            UpdateQuantityFields = InputType.CLEARSAVEDITEM,
             ChangePurchaseOrderNbr = InputType.LOAD_BARCODE,
             LayoutSelectedPrintPreview = InputType.PRINT_PREVIEW,
             SubmitData = InputType.SINGLE_DELIVERY,
@@ -48,7 +55,6 @@ namespace Draravo.LiMA_NG
             PrinterConfiguration = InputType.UPDATE_ACTUAL_ITEM_DATA + 1,
             POProductGroupConfiguration,
             SelectLayout,
-            GetBatchCountReceived,
             CustomerInformation,
             CancelGetSerialMaterialCall,
             LoadFinalizeData,

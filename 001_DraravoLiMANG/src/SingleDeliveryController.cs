@@ -99,8 +99,9 @@ namespace Draravo.LiMA_NG
         public enum ControllerInteraction
         {
             SingleDeliveryPreProcessing = 100,
-            LoadCustomerPreview,
-            LoadDeliveryDetails,
+            // The customer preview screen asks for its deliveries as view 1.
+            LoadCustomerPreview = 1,
+            LoadDeliveryDetails = 102,
             SingleDeliveryProcessingPrepare,
             LoadDIFOTSummarys,
             SelectDelivery,
@@ -121,8 +122,9 @@ namespace Draravo.LiMA_NG
         public enum Interaction
         {
             DownloadDelivery = 150,
-            ProcessCustomerPreview,
-            ProcessDeliveryFreeze,
+            // The customer preview screen sends its events as view 1.
+            ProcessCustomerPreview = 1,
+            ProcessDeliveryFreeze = 152,
             SingleDeliveryProcessing,
             MultipleDeliveryDueList,
             ProcessDIFOTSummary,

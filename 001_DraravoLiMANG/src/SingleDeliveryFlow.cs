@@ -244,7 +244,7 @@ namespace Draravo.LiMA_NG
         /// </summary>
         public override void Enter(StateMachineEventArgs arg)
         {
-            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.SingleDeliveryProcessing", 8300);
+            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.SingleDeliveryProcessing", 8300, 7);
         }
 
         /// <summary>
@@ -311,7 +311,7 @@ namespace Draravo.LiMA_NG
         public override void Enter(StateMachineEventArgs arg)
         {
             // Request code 8200 is the same value that the preview states check as a result code.
-            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.DeliveryDetails", 8200);
+            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.DeliveryDetails", 8200, 7);
         }
 
         public override void Leave()

@@ -27,6 +27,8 @@ namespace Android.Widget
                 return false;
             }
 
+            // As Android's list connector does, the expanded group's children are counted at once.
+            expandableAdapter?.GetChildrenCount(groupPos);
             GroupExpand?.Invoke(this, new GroupExpandEventArgs(groupPos));
             RequestRows();
             return true;
