@@ -75,7 +75,7 @@ namespace Draravo.LiMA_NG
 
 					batchMgmntDA.UpsertBatchData(batchVS);
 
-					return new LNGControllerResult {Result = LNGControllerResult.ResultCode.FinishWithResult, Owner = null, Data = null };
+					return new LNGControllerResult {Result = LNGControllerResult.ResultCode.Success, Owner = null, Data = null };
 				}
 				catch(Exception e)
 				{

@@ -65,7 +65,7 @@ namespace Draravo.LiMA_NG
             ICCBarcode = Barcode,
             ICCSerial = Serial,
             NICC = Material,
-            Null = Inventory,
+            Null = Barcode,
         }
 
         public enum UIViewHolder
@@ -635,7 +635,7 @@ namespace Draravo.LiMA_NG
                     dataAccess.DeleteCustomerInventoryItems((int)customerInventoryId);
                 }
                 ClearCurrentContextInfo();
-                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.Cancelled, ["AskQuantity"] = ConfigurationManager.Instance.checkByKeyInSection("Inventory", "AskForQuantity", "Yes") });
+                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.RESULT_CANCEL, ["AskQuantity"] = ConfigurationManager.Instance.checkByKeyInSection("Inventory", "AskForQuantity", "Yes") });
             }
             else if ((CustomerBlindAuditUserEvents)what == CustomerBlindAuditUserEvents.Submit)
             {
@@ -654,18 +654,18 @@ namespace Draravo.LiMA_NG
             // Otherwise it is created now with quantity 0 unless one was kept.
             if (ConfigurationManager.Instance.checkByKeyInSection("Inventory", "AskForQuantity", "Yes"))
             {
-                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.Confirm, ["AskQuantity"] = true });
+                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.RESULT_OK, ["AskQuantity"] = true });
             }
 
             customerInventoryId = InsertCustomerInventoryDetails(new CustomerInventory { customer_id = customerNumber, record_state = CustomerInventoryStatus.Pending.ToString(), quantity = string.IsNullOrWhiteSpace(quantity) ? 0 : Convert.ToSingle(quantity) });
-            return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.Confirm, ["AskQuantity"] = false });
+            return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.RESULT_OK, ["AskQuantity"] = false });
         }
 
         private LNGControllerResult ProcessCustomerQuantity(int what, object data)
         {
             if ((CustomerBlindAuditUserEvents)what == CustomerBlindAuditUserEvents.Cancel)
             {
-                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, ProcessFlowConstants.actionResultCode.Cancelled);
+                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, ProcessFlowConstants.actionResultCode.RESULT_CANCEL);
             }
 
             if ((CustomerBlindAuditUserEvents)what == CustomerBlindAuditUserEvents.Submit)
@@ -681,7 +681,7 @@ namespace Draravo.LiMA_NG
             var newData = data as Dictionary<string, string>;
             quantity = newData["Quantity"];
             customerInventoryId = InsertCustomerInventoryDetails(new CustomerInventory { customer_id = customerNumber, record_state = CustomerInventoryStatus.Pending.ToString(), quantity = string.IsNullOrWhiteSpace(quantity) ? 0 : Convert.ToSingle(quantity) });
-            return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, ProcessFlowConstants.actionResultCode.Confirm);
+            return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, ProcessFlowConstants.actionResultCode.RESULT_OK);
         }
         #endregion
 
@@ -768,7 +768,7 @@ namespace Draravo.LiMA_NG
             ClearCurrentContextInfo();
             // The flag returned to the caller comes from the trip state, not from isFromTrip.
             var tipInfo = TripDeliveryInfo.Instance.isFromTripSchedule || TripDeliveryInfo.Instance.IsHomeCareTrip;
-            return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.Cancelled, ["IsFromTrip"] = tipInfo });
+            return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.RESULT_CANCEL, ["IsFromTrip"] = tipInfo });
         }
 
         private LNGControllerResult ProcessInitiateOnSubmit(object data)
@@ -799,19 +799,19 @@ namespace Draravo.LiMA_NG
                 customerId = InsertCustomerDetails(new Customer { id = (int)customerId, number = customerNumber, name1 = customerName, street1 = customerAddress, postal_code = postalCode});
                 customerInventoryId = InsertCustomerInventoryDetails(new CustomerInventory { customer_id = customerId.ToString(), record_state = CustomerInventoryStatus.Pending.ToString() });
             }
-                    return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.Confirm, ["IsFromTrip"] = isFromTrip });
+                    return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.RESULT_OK, ["IsFromTrip"] = isFromTrip });
         }
 
         private LNGControllerResult ProcessListingSummary(int what, object data)
         {
             if ((CustomerBlindAuditUserEvents)what == CustomerBlindAuditUserEvents.Submit)
             {
-                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, ProcessFlowConstants.actionResultCode.Confirm);
+                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, ProcessFlowConstants.actionResultCode.RESULT_OK);
             }
 
             if ((CustomerBlindAuditUserEvents)what == CustomerBlindAuditUserEvents.Cancel)
             {
-                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, ProcessFlowConstants.actionResultCode.Cancelled);
+                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, ProcessFlowConstants.actionResultCode.RESULT_CANCEL);
             }
             
             return null;
@@ -846,7 +846,7 @@ namespace Draravo.LiMA_NG
         {
             if ((CustomerBlindAuditUserEvents)what == CustomerBlindAuditUserEvents.Cancel)
             {
-                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.Cancelled, ["IsFromTrip"] = isFromTrip });
+                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.RESULT_CANCEL, ["IsFromTrip"] = isFromTrip });
             }
 
             if ((CustomerBlindAuditUserEvents)what == CustomerBlindAuditUserEvents.Submit)
@@ -879,7 +879,7 @@ namespace Draravo.LiMA_NG
                 // customerInventoryId.
                 await GenerateTransaction();
                 ClearCurrentContextInfo();
-                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.Confirm, ["IsFromTrip"] = isFromTrip });
+                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.RESULT_OK, ["IsFromTrip"] = isFromTrip });
             }
 
             return null;
@@ -938,7 +938,7 @@ namespace Draravo.LiMA_NG
             {
                 await GenerateTransaction();
                 ClearCurrentContextInfo();
-                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.Confirm, ["IsFromTrip"] = isFromTrip });
+                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.RESULT_OK, ["IsFromTrip"] = isFromTrip });
             }
             else if (PrintAfter == "Always")
             {
@@ -969,7 +969,7 @@ namespace Draravo.LiMA_NG
             {
                 await GenerateTransaction();
                 ClearCurrentContextInfo();
-                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.Confirm, ["IsFromTrip"] = isFromTrip });
+                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.RESULT_OK, ["IsFromTrip"] = isFromTrip });
             }
         }
 
@@ -999,7 +999,7 @@ namespace Draravo.LiMA_NG
             // The rendered preview is stored in context slot 22 as well as returned, for the
             // preview screen to read.
             SetContext(22, renderedText);
-            return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.Confirm, ["RenderedText"] = renderedText, ["IsFromTrip"] = TripDeliveryInfo.Instance.isFromTripSchedule });
+            return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.RESULT_OK, ["RenderedText"] = renderedText, ["IsFromTrip"] = TripDeliveryInfo.Instance.isFromTripSchedule });
         }
 
 
@@ -1073,11 +1073,11 @@ namespace Draravo.LiMA_NG
         {
             if ((CustomerBlindAuditUserEvents)what == CustomerBlindAuditUserEvents.Submit)
             {
-                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.Confirm, ["IsFromTrip"] = isFromTrip });
+                return GetControllerResult(LNGControllerResult.ResultCode.NoInventory, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.RESULT_OK, ["IsFromTrip"] = isFromTrip });
             }
             else if ((CustomerBlindAuditUserEvents)what == CustomerBlindAuditUserEvents.Cancel)
             {
-                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.Cancelled, ["IsFromTrip"] = isFromTrip });
+                return GetControllerResult(LNGControllerResult.ResultCode.NoInventory, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.RESULT_CANCEL, ["IsFromTrip"] = isFromTrip });
             }
             else if ((CustomerBlindAuditUserEvents)what == CustomerBlindAuditUserEvents.ValidateItem)
             {
@@ -1856,7 +1856,7 @@ namespace Draravo.LiMA_NG
             else if ((CustomerBlindAuditUserEvents)what == CustomerBlindAuditUserEvents.Cancel)
             {
                 var askQty = ConfigurationManager.Instance.checkByKeyInSection("Inventory", "AskForQuantity", "Yes");
-                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.Cancelled, ["AskQuantity"] = askQty });
+                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.RESULT_CANCEL, ["AskQuantity"] = askQty });
             }
             else if ((CustomerBlindAuditUserEvents)what == CustomerBlindAuditUserEvents.AnswerYes)
             {
@@ -1880,14 +1880,14 @@ namespace Draravo.LiMA_NG
                         dataAccess.FinalizeCustomerBlindAudit((int)customerInventoryId, "Approved");
                         await GenerateTransaction();
                         ClearCurrentContextInfo();
-                        return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.Confirm });
+                        return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.RESULT_OK });
                     default:
                         return null;
                 }
 
                 dataAccess.FinalizeCustomerBlindAudit((int)customerInventoryId, "Approved");
                 ClearCurrentContextInfo();
-                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.Confirm });
+                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.RESULT_OK });
             }
 
             return null;
@@ -1923,7 +1923,7 @@ namespace Draravo.LiMA_NG
             dataAccess.FinalizeCustomerBlindAudit((int)customerInventoryId, "Approved");
             await GenerateTransaction();
             ClearCurrentContextInfo();
-            return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.Confirm });
+            return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.RESULT_OK });
         }
 
         private async Task<LNGControllerResult> NippInventoryProcessingOnScan(Dictionary<string, object> input)

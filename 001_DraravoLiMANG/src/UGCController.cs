@@ -65,7 +65,7 @@ namespace Draravo.LiMA_NG
                     return new LNGControllerResult
                     {
                         Result = LNGControllerResult.ResultCode.Cancel,
-                        Data = ProcessFlowConstants.actionResultCode.ProceedInBatch
+                        Data = ProcessFlowConstants.actionResultCode.Cancel
                     };
                 default:
                     return ValidateUserInputDefault(what, data);
@@ -126,7 +126,7 @@ namespace Draravo.LiMA_NG
                         Result = LNGControllerResult.ResultCode.FinishWithResult,
                         Data = new Dictionary<string, object>{
                                     { "Msg", LNGResourceManager.Instance.GetString("TransactionsUploaded")},
-                                    { "NextScreen", ProcessFlowConstants.actionResultCode.EmptyCylinderVerificationStarted }
+                                    { "NextScreen", ProcessFlowConstants.actionResultCode.OK }
                             }
                     };
                 }

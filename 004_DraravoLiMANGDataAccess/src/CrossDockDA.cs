@@ -18,6 +18,8 @@ namespace Draravo.LiMA_NG.DataAccess
 
         public int CreateCrossDockDelivery(Delivery item)
         {
+            // The new delivery takes the next id, as the items below do; the key is not filled in by the insert.
+            item.id = GetPrimaryKeyValue("Delivery") + 1;
             Db.InsertOrReplace(item);
             return item.id;
         }

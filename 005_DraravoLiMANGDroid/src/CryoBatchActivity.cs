@@ -269,7 +269,7 @@ namespace Draravo.LiMA_NG.Droid
             if (result.Result == LNGControllerResult.ResultCode.Success)
             {
                 Toast.MakeText(this, LNGResourceManager.Instance.GetString("DataSavedSuccessfully"), ToastLength.Long).Show();
-                Finish(ProcessFlowConstants.actionResultCode.Normal);
+                Finish(ProcessFlowConstants.actionResultCode.OK);
             }
             else if (result.Result == LNGControllerResult.ResultCode.Failed)
             {

@@ -105,7 +105,7 @@ namespace Draravo.LiMA_NG.Droid
 
                 extra["RenderedText"] = data["RenderedText"] as string;
 
-                Finish(ProcessFlowConstants.actionResultCode.Audit_REVIEW_PREVIEW, extra);
+                Finish(ProcessFlowConstants.actionResultCode.RESULT_START_PRINT_PREVIEW, extra);
             }
 
             // Runs on every path, so the progress dialog closes even when no preview is produced.

@@ -150,7 +150,7 @@ namespace Draravo.LiMA_NG.Droid
 				{
 					// Both entries go to the controller, which compares them.
 					var useData = new Dictionary<string, string> { { "Barcode", firstEnteredBarcode }, { "BarcodeReConfirm", txtBarcode.Text } };
-					var result = await ugcController.ProcessUserEvent((int)UGCController.Views.ValidationPopup, (int)UGCController.UserEvents.Cancel, useData);
+					var result = await ugcController.ProcessUserEvent((int)UGCController.Views.RevalidationPopup, (int)UGCController.UserEvents.Submit, useData);
 					await ProcessResult(result);
 				}
 				else
@@ -204,7 +204,7 @@ namespace Draravo.LiMA_NG.Droid
 					HandleNetworkFailureMessage(result);
 				}
 			}
-			else if (result.Result == LNGControllerResult.ResultCode.ExceptionErrorDisplay)
+			else if (result.Result == LNGControllerResult.ResultCode.FinishWithResult)
 			{
 				// Expects "Msg" and "NextScreen" keys; a missing key throws when read.
 				var valuesForAction = result.Data as Dictionary<string, object>;

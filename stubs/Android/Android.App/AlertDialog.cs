@@ -14,6 +14,7 @@ namespace Android.App
         protected AlertDialog(Context context) : base(context) { }
 
         public virtual void SetMessage(string message) { Message = message; }
+        public virtual void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) { buttons[whichButton] = (text, handler); }
 
         // ---- the host's part ----
 
