@@ -54,7 +54,6 @@ namespace Draravo.LiMA_NG
 			Released,
 			Unchanged,
 			ACT_CONTINUE_PROCESSING,
-			INTRODUCE,
 			SoftError,
 			// A cylinder date warning that asks whether to take the scan anyway: a result of its own,
 			// tested before plain messages.
@@ -73,9 +72,7 @@ namespace Draravo.LiMA_NG
 			ValidationOk = Ok,
 			NO_ERROR = Ok,
 			noErr = Ok,
-			done = Ok,
 			Completed = Ok,
-			Complete = Ok,
 			ResultComplete = Ok,
 			EntryCompleted = Ok,
 			DataEntryDone = Ok,
@@ -127,12 +124,19 @@ namespace Draravo.LiMA_NG
 			Decision = ShowQuestion,
 			YESNO = ShowQuestion,
 			ActionYesNo = ShowQuestion,
-			ASK = ShowQuestion,
+			// The trip preview asks its questions (start the trip?) with the controller's ShowMessage.
+			ASK = ShowMessage,
 			Approval = ShowQuestion,
 			Cancelled = Cancel,
 			Abort = Cancel,
 			EXIT = Cancel,
 			Finish = FinishWithResult,
+			// The trip memo and trip preview screens end with the Data of an INTRODUCE result.
+			INTRODUCE = FinishWithResult,
+			// The odometer and change password screens end with the Data of a "Complete" result.
+			Complete = FinishWithResult,
+			// The trip number and trip date screens end with the Data of a "done" result.
+			done = FinishWithResult,
 			Finished = FinishWithResult,
 			IsFinished = FinishWithResult,
 			FinishedWithData = FinishWithResult,

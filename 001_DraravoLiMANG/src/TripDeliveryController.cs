@@ -38,7 +38,6 @@ namespace Draravo.LiMA_NG
             TripNumber,
             Trip,
             TripDelivery,
-            CommonView,
             FinalizeDeliveryComplete,
             SaveDelivery,
             UploadDelivery,
@@ -50,7 +49,9 @@ namespace Draravo.LiMA_NG
             ServiceContinueTrip,
             ServiceRetainTrip,
             SHIFT,
-            TRIP_DELIVERY
+            TRIP_DELIVERY,
+            // The odometer screen's name for the owner of a result that ends it with its Data.
+            CommonView = Finish
         }
 
         /// <summary>

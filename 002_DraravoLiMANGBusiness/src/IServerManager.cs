@@ -105,8 +105,9 @@ namespace Draravo.LiMA_NG.Business
         TripByDate,
         TripByNumber,
         SingleDelivery,
-        MANUALDOWNLOAD,
-        // the names other callers use for the members above
+        // the names other callers use for the members above (a trip number entered by hand is a
+        // trip by number)
+        MANUALDOWNLOAD = TripByNumber,
         ByDate = TripByDate,
         SpecificTrip = TripByNumber,
         TripRequestByDeliveryNumber = SingleDelivery

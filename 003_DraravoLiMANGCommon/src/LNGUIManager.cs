@@ -14,7 +14,8 @@ namespace Draravo.LiMA_NG.Common
 		public enum Screens
 		{
 			Home = ProcessFlowConstants.activityRequestCode.mainMenuActivity,
-			Submenu = ProcessFlowConstants.activityRequestCode.mainMenuActivity + 100,
+			// MainFlow takes the sub-menu's results under kSubMenuShipmentProcess (subMenu).
+			Submenu = (int)ProcessFlowConstants.actionResultCode.kSubMenuShipmentProcess,
 			Enter_Ref_Num = ProcessFlowConstants.screenCodeDirectDelivery.enterRefDeliNumber,
 			Enter_Quantity = ProcessFlowConstants.screenCodeDirectDelivery.enterQuantity,
 			Paperless_Delivery_Main_Screen = ProcessFlowConstants.screenCodeDirectDelivery.mainScreen,

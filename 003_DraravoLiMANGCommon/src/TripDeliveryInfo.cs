@@ -15,10 +15,11 @@ namespace Draravo.LiMA_NG.Common
         /// </summary>
         public enum ScreenCode
         {
-            MainTrip,
-            TripSchedule,
-            LoadQuantity,
-            MemoReply
+            // The trip flow's codes of the screens the memo screens go on to.
+            MainTrip = ProcessFlowConstants.actionResultCode.tripPreview,
+            TripSchedule = ProcessFlowConstants.actionResultCode.scheduleTrip,
+            LoadQuantity = ProcessFlowConstants.actionResultCode.memoCreate,
+            MemoReply = ProcessFlowConstants.actionResultCode.memoReply
         }
 
         // https://msdn.microsoft.com/en-us/library/ff650316.aspx

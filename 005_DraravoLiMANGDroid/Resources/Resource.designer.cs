@@ -1486,6 +1486,9 @@ namespace Draravo.LiMA_NG.Droid
 			// aapt resource value: 0x7F050111
 			public const int edit_enterrefnumview_refNumValue = 2131034385;
 			
+			// aapt resource value: 0x7F05050C
+			public const int edit_signaturepad_signerName = 2131035152;
+			
 			// aapt resource value: 0x7F050112
 			public const int edit_material = 2131034386;
 			
@@ -3905,6 +3908,12 @@ namespace Draravo.LiMA_NG.Droid
 			
 			// aapt resource value: 0x7F060025
 			public const int EnterTripNumber = 2131099685;
+			
+			// aapt resource value: 0x7F0600B2
+			public const int SignaturePadCaptureSignature = 2131099826;
+			
+			// aapt resource value: 0x7F0600B3
+			public const int SignaturePadEnterDeliveryNumber = 2131099827;
 			
 			// aapt resource value: 0x7F060026
 			public const int ExpandableListHeader = 2131099686;

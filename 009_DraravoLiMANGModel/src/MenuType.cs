@@ -7,10 +7,11 @@ namespace Draravo.LiMA_NG.Model
     {
         MainMenu= 1,
         SubMenu=2,
-        // The kinds of home screen tiles besides the ones above: a tile that starts one screen, a
-        // text tile and a row of the user's menu.
-        SingleActivity,
-        Text,
+        // The kinds of home screen tiles besides the ones above: a tile of the home screen's main
+        // menu (MenuIdentifier reads its sub-menus, so it is a MainMenu tile), a text tile and a
+        // row of the user's menu.
+        SingleActivity = MainMenu,
+        Text = 3,
         UserMenuRow,
         // The names the home screen uses for the members above.
         menu = MainMenu,

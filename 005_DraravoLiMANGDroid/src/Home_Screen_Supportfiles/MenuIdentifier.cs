@@ -45,6 +45,7 @@ namespace Draravo.LiMA_NG.Droid.Home_Screen_Supportfiles
             public const Result Change_Pass = (Result)7;
             public const Result Delivery = (Result)8;
             public const Result Delivery_by_Number = (Result)13;
+            public const Result PaperlessDelivery = (Result)14;
             public const Result Delivery_by_Date = (Result)15;
             public const Result ViewTrip = (Result)16;
             public const Result MultipleDelivery = (Result)17;
@@ -261,9 +262,8 @@ namespace Draravo.LiMA_NG.Droid.Home_Screen_Supportfiles
                         // Side effect while building tiles: it marks the session so that later
                         // trip-by-number taps are treated as RSP trips.
                         isRsp = true;
-                        // This reuses the trip-number icon, so the tap runs
-                        // TripDeliverybyNumberBtnClick, not PaperlessDeliveryBtnClick.
-                        gridItem.imageIcon = Resource.Drawable.download_trip;
+                        // Its own icon, so the tap runs PaperlessDeliveryBtnClick.
+                        gridItem.imageIcon = Resource.Drawable.PaperlessDelivery;
                         break;
                     case "SignaturePadFlowCtrl":
                         gridItem.label = label;
@@ -632,7 +632,7 @@ namespace Draravo.LiMA_NG.Droid.Home_Screen_Supportfiles
         private void PaperlessDeliveryBtnClick(Activity activity)
         {
             CommonBase.isRspTrip = true;
-            activity.SetResult(MenuResult.Delivery_by_Number);
+            activity.SetResult(MenuResult.PaperlessDelivery);
             activity.Finish();
         }
 

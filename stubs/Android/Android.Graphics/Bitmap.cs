@@ -41,6 +41,11 @@ namespace Android.Graphics
             return pixels[y * Width + x];
         }
 
+        public void SetPixel(int x, int y, int color)
+        {
+            pixels[y * Width + x] = color;
+        }
+
         public void EraseColor(int color)
         {
             for (int i = 0; i < pixels.Length; i++)
