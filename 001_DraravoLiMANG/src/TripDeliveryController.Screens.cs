@@ -147,7 +147,7 @@ namespace Draravo.LiMA_NG
             /// Not an event: the screen code under which GetInteractionData gives the trip's
             /// deliveries.
             /// </summary>
-            GetTripData = (int)TripUI.TripListView
+            GetTripData = (int)UIView.TripMemoListView
         }
 
         /// <summary>

@@ -283,7 +283,6 @@ namespace Draravo.LiMA_NG.Common
             TripAmendLoadRefreshActionResult,
             StartDeliveryActionResultPaperLess,
             StartDeliveryActionResultHomeCare,
-            ActionResultHomeCareOrderList,
             ActionResultDeliveryDetail,
             ProceedInBatch,
             EmptyCylinderVerificationStarted,
@@ -549,6 +548,8 @@ namespace Draravo.LiMA_NG.Common
             action_result_begin_odometer_ok = ViewTrip,
             action_result_driver_stop_time = ViewShiftEndCapture,
             action_result_begin_odmemetr_cancel = Close,
+            // The trip schedule's start of a delivery: its processing screen.
+            ActionResultHomeCareOrderList = TripDeliverySummarySubFlow,
             // The trip selection screen's ADR events, as the trip controller's trip selection takes them.
             ADROptionsSelected = 87,
             ADRKeyEnabled = 100,

@@ -753,7 +753,7 @@ namespace Draravo.LiMA_NG.Droid
                     UpdateAdapterAfterCancelOrStoUpload(true);
                 }
             }
-            else if (result.Result == LNGControllerResult.ResultCode.Cancelled)
+            else if (result.Result == LNGControllerResult.ResultCode.FinishWithResult) // the trip controller ends this screen with FinishWithResult and the next code
             {
                 if (result.Owner == "AddNewDeliveryFlowCtrl")
                 {

@@ -21,7 +21,7 @@ namespace LiMANG.Tests.Jobs
 
         // An unknown trip number shows the app's message and the driver goes on; trip 4711 of the
         // server's data is downloaded with its deliveries, listed, opened (memos, preview), started
-        // with its vehicle and begin odometer, and shows its deliveries.
+        // with its vehicle and begin odometer, and its first delivery opens for processing.
         [Fact]
         public void ATripDownloadedByNumberIsStartedWithItsBeginOdometer()
         {
@@ -31,7 +31,7 @@ namespace LiMANG.Tests.Jobs
                 "type txtTripNumber 9999", "tap btnContinue",
                 "type txtTripNumber 4711", "tap btnContinue",
                 "pick listTrips 0", "tap btnContinue", "tap btnTripPreviewContinue", "press Yes",
-                "tap btnVehicleSubmit", "type edtBarometer 12345", "type edtReconfirmOdometer 12345", "tap btnPageSubmit"
+                "tap btnVehicleSubmit", "type edtBarometer 12345", "type edtReconfirmOdometer 12345", "tap btnPageSubmit", "tap startDelivery"
             }).ToArray()).Skip(JobsHost.LogIn().Length + 1).ToArray();
 
             Assert.Contains("== SubMenuActivity ==", screens[0]);
@@ -42,7 +42,10 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("== TripPreview ==", screens[7]);
             Assert.Contains("== SelectVehicleActivity ==", screens[9]);
             Assert.Contains("== BeginEndOdometer ==", screens[10]);
-            Assert.Contains("== SchduleTripActivity ==", screens[13]);
+            Assert.Contains("txtTripNumber: TextView \"Trip 4711\"", screens[13]);
+            Assert.Contains("txt_delivery: TextView \"Deliveries: 3\"", screens[13]);
+            Assert.Contains("== TripDeliveryProcessing ==", screens[14]);
+            Assert.Contains("delivery_number: TextView \"0080001001\"", screens[14]);
 
             using var db = new SQLiteConnection(Path.Combine(host.AppFiles, "DB", "ng_global.db"));
             Assert.Equal(1, db.ExecuteScalar<int>("select count(*) from Trip where shipment_number = ? and status = 'P' and odometer_start = 12345", "0000004711"));
