@@ -42,7 +42,6 @@ namespace Draravo.LiMA_NG
 			Interruption,
 			Restart,
 			PaperLessDelivery,
-			DoMoreWork,
 			ScanForRefNumber,
 			ScanForDeliveryNumber,
 			UnAcceptedMaterial,
@@ -54,7 +53,6 @@ namespace Draravo.LiMA_NG
 			Released,
 			Unchanged,
 			ACT_CONTINUE_PROCESSING,
-			SoftError,
 			// A cylinder date warning that asks whether to take the scan anyway: a result of its own,
 			// tested before plain messages.
 			CYLDATE_WARNING,
@@ -62,7 +60,6 @@ namespace Draravo.LiMA_NG
 			OK = Ok,
 			Success = Ok,
 			SUCCESS = Ok,
-			Successful = Ok,
 			Sucess = Ok,
 			Success_2 = Ok,
 			e_OK = Ok,
@@ -74,7 +71,6 @@ namespace Draravo.LiMA_NG
 			noErr = Ok,
 			Completed = Ok,
 			ResultComplete = Ok,
-			EntryCompleted = Ok,
 			DataEntryDone = Ok,
 			BackendSuccess = Ok,
 			ResultAvailable = Ok,
@@ -116,6 +112,8 @@ namespace Draravo.LiMA_NG
 			ShowMessageInPopup = ShowMessage,
 			ShowMessageInToast = ShowMessage,
 			VIEW_TSN_SHOW_POPUP = ShowMessage,
+			// The plant inventory screen's name for the controller's questions and follow-ups.
+			DoMoreWork = ShowMessage,
 			Confirm = ShowQuestion,
 			path = ShowQuestion,
 			CONFIRM = ShowQuestion,
@@ -137,6 +135,11 @@ namespace Draravo.LiMA_NG
 			Complete = FinishWithResult,
 			// The trip number and trip date screens end with the Data of a "done" result.
 			done = FinishWithResult,
+			// The plant inventory screens' name for the controller's accepted entry.
+			Successful = FinishWithResult,
+			// The material movement type screen's names for the controller's results.
+			EntryCompleted = FinishWithResult,
+			SoftError = ShowMessage,
 			Finished = FinishWithResult,
 			IsFinished = FinishWithResult,
 			FinishedWithData = FinishWithResult,

@@ -218,7 +218,7 @@ namespace Draravo.LiMA_NG
                         return new LNGControllerResult
                         {
                             Result = LNGControllerResult.ResultCode.FinishWithResult,
-                            Data = ProcessFlowConstants.actionResultCode.Success
+                            Data = ProcessFlowConstants.actionResultCode.FORWARD
                         };
                     }
                 }

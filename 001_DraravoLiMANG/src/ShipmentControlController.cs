@@ -803,7 +803,8 @@ namespace Draravo.LiMA_NG
             }
             else
             {
-                businessManager.UpdateShipmentControlStatus(ShipmentStatus.Completed.ToString(), shipmentNumber, GetShipmentType());
+                // Saved is the state the sync reads (ShipmentControlDA.GetShipmentsforSync).
+                businessManager.UpdateShipmentControlStatus(ShipmentStatus.Saved.ToString(), shipmentNumber, GetShipmentType());
             }
 
 
@@ -852,7 +853,7 @@ namespace Draravo.LiMA_NG
             // from it.
             da.SetSequenceNumber("ShipmentInventory", transaction.GetTransactionId(), transaction.GetSequenceNumber());
 
-            return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, actionResultCode.Success);
+            return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, actionResultCode.FORWARD);
         }
 
         private async Task<LNGControllerResult> ValidateOnlineContainerCheck(int what, object data)
@@ -2115,7 +2116,7 @@ namespace Draravo.LiMA_NG
             businessManager.ManagerStatusifExistingShipment(shipmentNo, GetShipmentType());
             isShipmentScanned = isScanned;
 
-            return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, actionResultCode.Success);
+            return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, actionResultCode.FORWARD);
         }
 
         private LNGControllerResult ValidateShipmentQuantity(object what)

@@ -227,8 +227,6 @@ namespace Draravo.LiMA_NG.Common
             CryoBatchProcessing,
             // Codes the flows, controllers and screens return besides the ones above; they follow
             // on in the same implicit numbering.
-            ACTION_RESULT_OK,
-            ACTION_RESULT_CANCEL,
             DeliveryDownloadCancelled,
             Success,
             Back,
@@ -427,13 +425,11 @@ namespace Draravo.LiMA_NG.Common
             SendeRequestForwardDirectToSeller,
             ACTION_RESULT_LNG_TERMINATE,
             ACTION_RESULT_RESTART,
-            SUCCESS,
             ActionResultOK,
             Login,
             PreviewNote,
             PreviewConfigForms,
             PreviewTripProcessingNote,
-            GoBack,
             ActionResultCancel,
             RefDockADR_Success,
             RefDockADR_SkipAndExit,
@@ -458,7 +454,6 @@ namespace Draravo.LiMA_NG.Common
             NewFileCheck,
             Audit_DELETED,
             Audit_REVIEW_PREVIEW,
-            ClearContext,
             AdrLanguagePrint,
             DirectDeliveyFinalize,
             CANCELED,
@@ -470,7 +465,6 @@ namespace Draravo.LiMA_NG.Common
             kGlobalCallbackGoToRootView,
             kGlobalCallbackLogOut,
             kMainMenuActivity,
-            kGoodsReceiptReturnToSummaryView,
             ECK_LOGIN_CONFIGURE_COUNTRY,
             ProcessExit,
             DisplatchReceiptDelivery,
@@ -550,6 +544,16 @@ namespace Draravo.LiMA_NG.Common
             action_result_begin_odmemetr_cancel = Close,
             // The trip schedule's start of a delivery: its processing screen.
             ActionResultHomeCareOrderList = TripDeliverySummarySubFlow,
+            // The plant inventory controller's results, under the names its flow reads them.
+            ACTION_RESULT_OK = ACTION_RESULT_TASK_SUCCESS,
+            ACTION_RESULT_CANCEL = ACTION_RESULT_TASK_CANCEL,
+            // The goods receipt controller's result for leaving the receipt screen.
+            kGoodsReceiptReturnToSummaryView = DataEntityUploaded,
+            // The material movement screens' results, under the names its flow reads them.
+            SUCCESS = FORWARD,
+            GoBack = BACK,
+            // The shipment processing screen's result for leaving without finishing.
+            ClearContext = BACK,
             // The trip selection screen's ADR events, as the trip controller's trip selection takes them.
             ADROptionsSelected = 87,
             ADRKeyEnabled = 100,
@@ -633,15 +637,16 @@ namespace Draravo.LiMA_NG.Common
 
         /// <summary>
         /// Events of those views, as the plant inventory controller's user events: Submit 0,
-        /// Cancel 1, ProcessNiccMaterial 5, ProcessNippMaterial 6, UnKnownMaterial 10; GetQuantity
-        /// is what the quantity screen asks GetInteractionData for.
+        /// ProcessNiccMaterial 5, ProcessNippMaterial 6, MaterialFocusChange 9 (the material field
+        /// left), UnKnownMaterial 10; GetQuantity is what the quantity screen asks
+        /// GetInteractionData for.
         /// </summary>
         public enum ActionName
         {
             UISubmit = 0,
             ManualSubmit = 5,
             GetQuantity = 0,
-            UIClosed = 1,
+            UIClosed = 9,
             VerifyNippMatieral = 6,
             PISelectPopupOk = 10
         }

@@ -91,7 +91,7 @@ namespace Draravo.LiMA_NG.Droid
         {
             try
             {
-                Finish(ProcessFlowConstants.actionResultCode.ActionResultCancel, null);
+                Finish(ProcessFlowConstants.actionResultCode.BACK, null);
             }
             catch (Exception ex)
             {
@@ -148,7 +148,7 @@ namespace Draravo.LiMA_NG.Droid
                 // After a validation error the scanner is resumed so the driver can scan again.
                 LNGBarcodeScanner.Instance.Continue();
             }
-            else if (result.Result == LNGControllerResult.ResultCode.ResultComplete)
+            else if (result.Result == LNGControllerResult.ResultCode.FinishWithResult)
             {
                 // On completion Data is itself the result code; barcodes are deregistered after
                 // finishing so no further scan reaches this screen.

@@ -106,7 +106,7 @@ namespace Draravo.LiMA_NG.Droid
                     SwitchToState("Draravo.LiMA_NG.Droid.LoginActivityState", null);
                     return true;
                 }
-                else if (requestCode == Convert.ToInt32(ProcessFlowConstants.activityRequestCode.kMainMenu) || requestCode == Convert.ToInt32(ProcessFlowConstants.actionResultCode.kSubMenuShipmentProcess))
+                else if (requestCode == Convert.ToInt32(ProcessFlowConstants.activityRequestCode.kMainMenu) || requestCode == (int)LNGUIManager.Screens.Submenu)
                 {
                     if (resultCode == ProcessFlowConstants.actionResultCode.ECK_MAINMENU_LOGOUT)
                     {

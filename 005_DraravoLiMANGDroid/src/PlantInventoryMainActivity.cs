@@ -44,14 +44,14 @@ namespace Draravo.LiMA_NG.Droid
         {
             SetInvetoryData = (int)PlantInventoryController.UserEvents.Load,
             SaveInventoryData = (int)PlantInventoryController.UserEvents.PlantInventoryAprove,
-            DisplayPITResult = (int)PlantInventoryController.UserEvents.ProcessPlantInventory,
-            InventoryResult = (int)PlantInventoryController.UserEvents.PlantInventoryInfo,
-            ScannedData = (int)PlantInventoryController.UserEvents.ProcessScannedData,
+            DisplayPITResult = (int)PlantInventoryController.UserEvents.AskForQuantity,
+            InventoryResult = (int)PlantInventoryController.UserEvents.ProcessPlantInventory,
+            ScannedData = (int)PlantInventoryController.UserEvents.Scan,
             ManualData = (int)PlantInventoryController.UserEvents.ProcessManualData,
-            MaterialData = (int)PlantInventoryController.UserEvents.AskForQuantity,
+            MaterialData = (int)PlantInventoryController.UserEvents.ProcessScannedData,
             Reset = (int)PlantInventoryController.UserEvents.Reset,
             DeleteInventory = (int)PlantInventoryController.UserEvents.DeleteInventoryItems,
-            OnlineContainerTimeout = (int)PlantInventoryController.UserEvents.OnlineContainerCheck
+            OnlineContainerTimeout = (int)PlantInventoryController.UserEvents.PlantInventoryInfo
         }
 
         /// <summary>

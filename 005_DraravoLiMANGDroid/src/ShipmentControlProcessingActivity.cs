@@ -64,9 +64,9 @@ namespace Draravo.LiMA_NG.Droid
         enum ShipmentControlProcessingUserEvents
         {
             ParametersForUpdateControls = (int)ShipmentControlController.UserEvents.DisplayData,
-            ScannedData = (int)ShipmentControlController.UserEvents.AddMaterial,
+            ScannedData = (int)ShipmentControlController.UserEvents.Submit,
             SaveScannedShipmentData = (int)ShipmentControlController.UserEvents.DisplayScannedData,
-            FinalizeShipment = (int)ShipmentControlController.UserEvents.Submit,
+            FinalizeShipment = (int)ShipmentControlController.UserEvents.SaveTransactionBeforeExit,
             CreateShipmentItem = (int)ShipmentControlController.UserEvents.CreateItems,
             UpdateUOM = (int)ShipmentControlController.UserEvents.UpdateUOM,
             OnUpdateShipmentItem = (int)ShipmentControlController.UserEvents.UpdateItems,
@@ -75,7 +75,7 @@ namespace Draravo.LiMA_NG.Droid
             DeleteManualEntry = (int)ShipmentControlController.UserEvents.DeleteNiccItems,
             ResetShipmentControl = (int)ShipmentControlController.UserEvents.ResetData,
             DeleteShipment = (int)ShipmentControlController.UserEvents.DeleteShipmentControl,
-            SaveShipmentData = (int)ShipmentControlController.UserEvents.SaveTransactionBeforeExit,
+            SaveShipmentData = (int)ShipmentControlController.UserEvents.DisplayData,
             GetInputType = (int)ShipmentControlController.UserEvents.GetMaterialType,
             UpdateQuantityAfterKeyboard = (int)ShipmentControlController.UserEvents.UpdateQuantity,
             UpdateSCQuantityNICC = (int)ShipmentControlController.UserEvents.UpdateQuantity,

@@ -7,13 +7,13 @@ namespace Draravo.LiMA_NG.Model
     {
         MainMenu= 1,
         SubMenu=2,
-        // The kinds of home screen tiles besides the ones above: a tile of the home screen's main
-        // menu (MenuIdentifier reads its sub-menus, so it is a MainMenu tile), a text tile and a
-        // row of the user's menu.
-        SingleActivity = MainMenu,
-        Text = 3,
+        // The kinds of home screen tiles besides the ones above: a text tile and a row of the
+        // user's menu.
+        Text,
         UserMenuRow,
-        // The names the home screen uses for the members above.
+        // The names the home screen uses for the members above (a home tile is a main menu item:
+        // one with sub-menus and no flow is a folder).
+        SingleActivity = MainMenu,
         menu = MainMenu,
         folder = SubMenu
     }
