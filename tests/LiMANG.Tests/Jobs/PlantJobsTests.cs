@@ -1,0 +1,104 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace LiMANG.Tests.Jobs
+{
+    /// <summary>
+    /// The plant operator's jobs (plant inventory, goods receipt, material movement, loading), each
+    /// driven from the home menu as a person at the launcher drives it, against the backend stand-in.
+    /// </summary>
+    public sealed class PlantJobsTests : IDisposable
+    {
+        private readonly JobsHost host = new JobsHost();
+
+        public void Dispose()
+        {
+            host.Dispose();
+        }
+
+        /// <summary>Logs the plant operator in and types the commands; returns what the launcher printed after each.</summary>
+        private string[] AtHome(params string[] commands)
+        {
+            var logIn = JobsHost.LogIn("PLANTOP1", "Filling!7", "1000");
+            var screens = host.Launch(logIn.Concat(commands).ToArray());
+            Assert.Contains("== HomeActivity ==", screens[logIn.Length]);
+            return screens.Skip(logIn.Length + 1).ToArray();
+        }
+
+        // Location, expected quantity (a wrong one refused), two scanned cylinders (the duplicate
+        // refused), a non-serialised count; approved against the expected quantity and uploaded.
+        [Fact]
+        public void PlantInventoryIsCountedApprovedAndUploaded()
+        {
+            var screens = AtHome("tap Plant inventory", "pick spSearchLocation 2", "tap btnSearchLocationOk", "type editQuantity x", "tap submitqty",
+                "type editQuantity 5", "tap submitqty", "scan HA000101", "scan HA000102", "scan HA000101", "press OK", "scan 100020",
+                "tap btnApprove", "press Yes", "tap Synchronize");
+
+            Assert.Contains("The quantity must be greater than zero.", screens[3] + screens[4]);
+            Assert.Contains("== PlantInventoryMainActivity ==", screens[6]);
+            Assert.Contains("This barcode has already been scanned.", screens[9]);
+            Assert.Contains("3 were counted but the expected quantity is 5.", screens[12]);
+            Assert.Contains("== HomeActivity ==", screens[13]);
+            var uploaded = Uploaded("_50_");
+            Assert.Contains("Storageloc=\"E\"", uploaded);
+            Assert.Contains("Serial=\"HA000102\"", uploaded);
+            Assert.Contains("GasCode=\"100020\"", uploaded);
+        }
+
+        // A delivery number of the wrong length is refused; the right one is sent at once.
+        [Fact]
+        public void GoodsReceiptIsSent()
+        {
+            var screens = AtHome("tap Goods receipt", "type graBarcode 12345", "tap btnGotoContinue", "type graBarcode 8000012345", "tap btnGotoContinue",
+                "back", "press Yes");
+
+            Assert.Contains("The delivery number must have 10 characters.", screens[2]);
+            Assert.Contains("Transactions uploaded successfully.", screens[4]);
+            Assert.Contains("== HomeActivity ==", screens[6]);
+            Assert.Contains("DeliveryNbr=\"8000012345\"", Uploaded("_2131_"));
+        }
+
+        // No type refused, a type chosen, two cylinders moved (the duplicate refused), uploaded.
+        [Fact]
+        public void MaterialMovementIsRecordedAndUploaded()
+        {
+            var screens = AtHome("tap Material movement", "tap submitbutton", "press OK", "tap Free to maintenance", "tap submitbutton",
+                "scan HA000101", "scan HA000102", "scan HA000102", "press OK", "tap btnMoveMovementDtlsFinalize", "tap Synchronize");
+
+            Assert.Contains("Please select a material movement type.", screens[1]);
+            Assert.Contains("== MaterialMovementDtlsActivity ==", screens[4]);
+            Assert.Contains("This barcode has already been scanned.", screens[7]);
+            Assert.Contains("== HomeActivity ==", screens[9]);
+            var uploaded = Uploaded("_100_");
+            Assert.Contains("Storageloc=\"FREE_MAINT\"", uploaded);
+            Assert.Contains("Serial=\"HA000101\"", uploaded);
+            Assert.Contains("Serial=\"HA000102\"", uploaded);
+        }
+
+        // Loading: the shipment sub-menu, an empty shipment number refused, cylinders checked
+        // (the duplicate refused), the shipment finalised and its transaction written.
+        [Fact]
+        public void LoadIsCheckedAndFinalised()
+        {
+            var screens = AtHome("tap Loading", "tap Enter load", "tap btnSubmit", "type etShipmentNumber SH1002", "tap btnSubmit",
+                "scan HA000101", "scan HA000102", "scan HA000101", "press OK", "tap btn_Finalize", "press Yes", "tap Synchronize");
+
+            Assert.Contains("Invalid shipment number.", screens[2]);
+            Assert.Contains("Shipment Control - SH1002", screens[4]);
+            Assert.Contains("This barcode has already been scanned.", screens[7]);
+            Assert.Contains("== HomeActivity ==", screens[10]);
+            var uploaded = Uploaded("_80_");
+            Assert.Contains("HA000101", uploaded);
+            Assert.Contains("HA000102", uploaded);
+        }
+
+        /// <summary>The upload the server stand-in stored whose file name holds the marker (the transaction type).</summary>
+        private string Uploaded(string marker)
+        {
+            var file = Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*.xml").Single(f => Path.GetFileName(f).Contains(marker));
+            return File.ReadAllText(file);
+        }
+    }
+}
