@@ -115,13 +115,7 @@ namespace Draravo.LiMA_NG.Business
             UserDecriptor user = ConfigurationManager.Instance.CurrentUser;
             Model.system system = ConfigurationManager.Instance.ConfiguredBackend;
 
-            UriBuilder builder = new UriBuilder();
-            if (system.usehttps == "1")
-            {
-                builder.Scheme = "https";
-            }
-            builder.Host = system.host;
-            builder.Port = Convert.ToInt32(system.port);
+            UriBuilder builder = BackendUriBuilder(system);
             builder.Path = system.path + "/" + CommonBase.ServerResponsePathForLoad;
             builder.Query = makeQueryString(new List<KeyValuePair<string, string>>
             {

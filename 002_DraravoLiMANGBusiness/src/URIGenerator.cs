@@ -36,13 +36,11 @@ namespace Draravo.LiMA_NG.Business
         }
 
         /// <summary>
-        /// The address for the given query. The last update time and language are used by the
-        /// register queries only; the other pages get their parameters from the caller.
+        /// An address on the configured backend: its scheme (https only where usehttps is "1"),
+        /// host and port.
         /// </summary>
-        public Uri GenerateURI(QueryType type, string lastUpdateTime = "", string languageCode = "")
+        protected static UriBuilder BackendUriBuilder(Model.system system)
         {
-            Model.system system = ConfigurationManager.Instance.ConfiguredBackend;
-
             UriBuilder builder = new UriBuilder();
             if (system.usehttps == "1")
             {
@@ -50,6 +48,18 @@ namespace Draravo.LiMA_NG.Business
             }
             builder.Host = system.host;
             builder.Port = Convert.ToInt32(system.port);
+            return builder;
+        }
+
+        /// <summary>
+        /// The address for the given query. The last update time and language are used by the
+        /// register queries only; the other pages get their parameters from the caller.
+        /// </summary>
+        public Uri GenerateURI(QueryType type, string lastUpdateTime = "", string languageCode = "")
+        {
+            Model.system system = ConfigurationManager.Instance.ConfiguredBackend;
+
+            UriBuilder builder = BackendUriBuilder(system);
 
             switch (type)
             {
