@@ -107,7 +107,7 @@ namespace LiMANG.Launcher
                     Running = false;
                     return null;
                 default:
-                    return "(commands: tap <id>, type <id> <text>, pick <id> <row>, press <button>, scan <barcode>, back, screen, quit)";
+                    return "(commands: tap <id>[#<n>], type <id> <text>, pick <id> <row>, press <button>, scan <barcode>, back, screen, quit)";
             }
         }
 
@@ -213,11 +213,19 @@ namespace LiMANG.Launcher
             return null;
         }
 
-        /// <summary>The view of the window on top (the dialog if one shows) with that id, else with that text.</summary>
+        /// <summary>The view of the window on top (the dialog if one shows) with that id (<id>#<n>: the n-th), else with that text.</summary>
         private static View Find(string name)
         {
             var root = TopWindow() ?? throw new ArgumentException("nothing shows");
             var shown = Views(root).ToList();
+            int mark = name.LastIndexOf('#');
+            if (mark > 0 && int.TryParse(name.Substring(mark + 1), out int nth))
+            {
+                // <id>#<n>: the n-th shown view with that id, as in a list's repeated rows.
+                return shown.Where(v => IdName(v) == name.Substring(0, mark)).Skip(nth - 1).FirstOrDefault()
+                    ?? throw new ArgumentException("no view " + name + " shows");
+            }
+
             return shown.FirstOrDefault(v => IdName(v) == name)
                 ?? shown.FirstOrDefault(v => string.Equals(IdName(v), name, StringComparison.OrdinalIgnoreCase))
                 ?? shown.OfType<TextView>().FirstOrDefault(v => string.Equals(v.Text, name, StringComparison.OrdinalIgnoreCase))
