@@ -241,7 +241,17 @@ namespace Draravo.LiMA_NG.Business
 
 			try
 			{
-				await PrinterFactory.Instance.CreatePrinter (conf.Type, conf.Transport, pars).Print (pl);
+				IPrinter printer = PrinterFactory.Instance.CreatePrinter (conf.Type, conf.Transport, pars);
+				await printer.Print (pl);
+
+				// The image-file printer's page is kept as a PNG file in the app's Prints folder.
+				byte[] image = printer.GetPrintedImageStream ();
+				if (image != null)
+				{
+					string folder = System.IO.Path.Combine (LNGFileManager.Instance.GetDirectoryPath ("/LiMA-NG").AbsolutePath, "Prints");
+					Directory.CreateDirectory (folder);
+					File.WriteAllBytes (System.IO.Path.Combine (folder, DateTime.Now.ToString ("yyyyMMdd-HHmmss-fff") + ".png"), image);
+				}
 			}
 			catch (PrinterException pe)
 			{

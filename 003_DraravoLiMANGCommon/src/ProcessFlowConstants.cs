@@ -493,9 +493,11 @@ namespace Draravo.LiMA_NG.Common
             kMainMenuGoodsReceipt = GoodsReceiptProcessing,
             kMainMenuMultipleDelivery = multipleDeliveries,
             kSubMenuReturnToMainMenu = mainMenu,
-            kMainMenuConfigurePrinter = configurePrinters,
+            // The home screen's drawer: settings open the printer configuration, ADR languages the
+            // ADR language selection.
+            kMainMenuConfigurePrinter = ToSettingsPageFromHomePage,
             kMainMenuMMStartActivityPlantInventoryScreen = plantInventory,
-            kSelectLanguage = selectAdrLanguage,
+            kSelectLanguage = GoToADRActivity,
             kMainMenuPaperlessDelivery = PaperlessDelivery,
             kMainMenuMobileSignaturePad = SignaturePadProcessing,
             kMainMenuCryoBatch = CryoBatchProcessing,

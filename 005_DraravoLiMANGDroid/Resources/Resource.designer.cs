@@ -4349,6 +4349,9 @@ namespace Draravo.LiMA_NG.Droid
 			// aapt resource value: 0x7F070001
 			public const int backmenu = 2131165185;
 			
+			// aapt resource value: 0x7F070002
+			public const int TopNavigationMenu = 2131165186;
+			
 			private Menu()
 			{
 			}

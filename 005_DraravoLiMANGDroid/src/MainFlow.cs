@@ -289,6 +289,12 @@ namespace Draravo.LiMA_NG.Droid
                         return true;
                     }
                 }
+                else if (requestCode == 13000)
+                {
+                    // The printer configuration that ConfigurePrinterState shows, saved or left.
+                    SwitchToState(typeof(MainMenuState).FullName, null);
+                    return true;
+                }
                 else if (requestCode == Convert.ToInt32(ProcessFlowConstants.activityRequestCode.kMultipleDeliveryFlow))
                 {
                     if (resultCode == ProcessFlowConstants.actionResultCode.kSubMenuReturnToMainMenu)

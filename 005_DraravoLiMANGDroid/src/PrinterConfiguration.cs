@@ -57,10 +57,10 @@ namespace Draravo.LiMA_NG.Droid
                 spPrinterType.Adapter = new ArrayAdapter<string>(this, Resource.Layout.dialog_list_row, printers);
                 spPrinterTransport.Adapter = new ArrayAdapter<string>(this, Resource.Layout.dialog_list_row, transports);
 
-                var current = PrintController.PrinterDescriptor;
-                spPrinterType.SetSelection(Math.Max(0, printers.IndexOf(current.Type.ToString())));
-                spPrinterTransport.SetSelection(Math.Max(0, transports.IndexOf(current.Transport.ToString())));
-                etPrinterAddress.Text = current.BTAddress;
+                PrintController.DescriptorToPrinterConfig(PrintController.PrinterDescriptor, out string currentType, out string currentTransport, out string currentAddress);
+                spPrinterType.SetSelection(Math.Max(0, printers.IndexOf(currentType)));
+                spPrinterTransport.SetSelection(Math.Max(0, transports.IndexOf(currentTransport)));
+                etPrinterAddress.Text = currentAddress;
                 etPrinterAddress.TextChanged += (s, e) => tvPrinterAddressError.Visibility = ViewStates.Gone;
 
                 FindViewById<Button>(Resource.Id.btnPrinterTest).Click += async (s, e) =>
@@ -73,7 +73,10 @@ namespace Draravo.LiMA_NG.Droid
                     ShowProgressBar(ref progressDialog, Resources.GetString(Resource.String.ConnectingPrinter));
                     try
                     {
-                        await PrintController.PrintTestPage(printer, Resources.GetString(Resource.String.PrinterTestPageText), null);
+                        // The page's image is a black bar, so the test shows graphics print too.
+                        var bar = Android.Graphics.Bitmap.CreateBitmap(384, 24, Android.Graphics.Bitmap.Config.Argb8888);
+                        new Android.Graphics.Canvas(bar).DrawColor(Android.Graphics.Color.Black);
+                        await PrintController.PrintTestPage(printer, Resources.GetString(Resource.String.PrinterTestPageText), bar);
                     }
                     catch (Exception ex)
                     {
@@ -115,10 +118,10 @@ namespace Draravo.LiMA_NG.Droid
         /// </summary>
         private PrinterDescriptor Descriptor()
         {
-            var type = (PrinterFactory.PrinterType)Enum.Parse(typeof(PrinterFactory.PrinterType), PrintController.ImplementedPrinters[Math.Max(0, spPrinterType.SelectedItemPosition)]);
-            var transport = (PrinterFactory.TransportType)Enum.Parse(typeof(PrinterFactory.TransportType), PrintController.ImplementedTransports[Math.Max(0, spPrinterTransport.SelectedItemPosition)]);
-            var printer = new PrinterDescriptor(type, transport, etPrinterAddress.Text.Trim().ToUpper());
-            if (transport == PrinterFactory.TransportType.BluetoothRFCOMM && type != PrinterFactory.PrinterType.Virtual && !printer.IsPrinterConfigured)
+            // The lists hold the configuration's names ("Toshiba B-EP", "Bluetooth"), not the enums'.
+            var printer = PrintController.PrinterConfigToDescriptor(PrintController.ImplementedPrinters[Math.Max(0, spPrinterType.SelectedItemPosition)],
+                PrintController.ImplementedTransports[Math.Max(0, spPrinterTransport.SelectedItemPosition)], etPrinterAddress.Text.Trim().ToUpper());
+            if (printer.Transport == PrinterFactory.TransportType.BluetoothRFCOMM && printer.Type != PrinterFactory.PrinterType.Virtual && !printer.IsPrinterConfigured)
             {
                 CommonBase.playRumble(CommonBase.Sound.Error);
                 tvPrinterAddressError.Text = Resources.GetString(Resource.String.PrinterAddressInvalid);

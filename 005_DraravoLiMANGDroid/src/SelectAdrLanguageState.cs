@@ -44,6 +44,9 @@ namespace Draravo.LiMA_NG.Droid
                 // A successful report and a skip both return to the main menu.
                 case actionResultCode.RefDockADR_Success:
                 case actionResultCode.RefDockADR_SkipAndExit:
+                // SelectADRLanguageActivity's results: a language saved, or back.
+                case actionResultCode.Success:
+                case actionResultCode.Cancel:
                     SwitchToState(typeof(MainMenuState).FullName);
                     return true;
             }

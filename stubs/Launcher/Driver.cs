@@ -2,8 +2,8 @@
 // the app, turns typed touches into what a person's touch does on the device, waits until the app is
 // idle and prints the screen on top. Tests drive the app through it as a person at the launcher does.
 //
-//   tap <id>             taps the view (a button, a check box, a field, a list row's text...);
-//                        `tap <id> long` holds it
+//   tap <id>             taps the view (a button, a check box, a field, a list row's text, a
+//                        drawer's menu item...); `tap <id> long` holds it
 //   type <id> <text>     types the text into the field (it takes the focus)
 //   pick <id> <row>      picks the row of a list or spinner (rows count from 0)
 //   press <button>       presses a button of the dialog on top (by its text or id); with no dialog,
@@ -118,7 +118,17 @@ namespace LiMANG.Launcher
 
         private string Tap(string name, bool hold)
         {
-            var view = Find(name);
+            View view;
+            try
+            {
+                view = Find(name);
+            }
+            catch (ArgumentException) when (DrawerItem(name) is Action touch)
+            {
+                ActivityThread.Post(touch);
+                return null;
+            }
+
             if (!view.Enabled)
             {
                 return "(" + name + " is disabled)";
@@ -258,16 +268,41 @@ namespace LiMANG.Launcher
             }
         }
 
+        /// <summary>A touch on the item of a shown drawer's menu with that id (or title), or null.</summary>
+        private static Action DrawerItem(string name)
+        {
+            foreach (var drawer in Views(TopWindow()).OfType<Android.Support.Design.Widget.NavigationView>())
+            {
+                var item = Items(drawer).FirstOrDefault(i => IdName(drawer, i.ItemId) == name || string.Equals(i.TitleFormatted?.ToString(), name, StringComparison.OrdinalIgnoreCase));
+                if (item != null)
+                {
+                    return () => drawer.Menu.PerformIdentifierAction(item.ItemId, MenuPerformFlags.None);
+                }
+            }
+
+            return null;
+        }
+
+        private static IEnumerable<IMenuItem> Items(Android.Support.Design.Widget.NavigationView drawer)
+        {
+            return Enumerable.Range(0, drawer.Menu.Size()).Select(drawer.Menu.GetItem);
+        }
+
         private static string IdName(View view)
         {
-            if (view.Id == 0 || view.Id == -1)
+            return IdName(view, view.Id);
+        }
+
+        private static string IdName(View view, int id)
+        {
+            if (id == 0 || id == -1)
             {
                 return null;
             }
 
             try
             {
-                return view.Context.Resources.GetResourceEntryName(view.Id);
+                return view.Context.Resources.GetResourceEntryName(id);
             }
             catch (Android.Content.Res.Resources.NotFoundException)
             {
@@ -340,6 +375,14 @@ namespace LiMANG.Launcher
             if (view is AbsSpinner)
             {
                 return;
+            }
+
+            if (view is Android.Support.Design.Widget.NavigationView drawer)
+            {
+                foreach (var item in Items(drawer))
+                {
+                    screen.Append(' ', depth * 2).AppendLine("item " + (IdName(drawer, item.ItemId) ?? "-") + ": " + Quote(item.TitleFormatted?.ToString()));
+                }
             }
 
             if (view is ViewGroup group)

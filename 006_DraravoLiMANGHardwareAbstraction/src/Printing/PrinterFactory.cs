@@ -66,7 +66,7 @@ namespace Draravo.LiMA_NG.HardwareAbstraction.Printing
         {
             get
             {
-                return new List<string> { printerTypeNames[PrinterType.ToshibaBEP], printerTypeNames[PrinterType.ZebraZQ] };
+                return new List<string> { printerTypeNames[PrinterType.ToshibaBEP], printerTypeNames[PrinterType.ZebraZQ], printerTypeNames[PrinterType.ImageFilePrinter] };
             }
         }
 

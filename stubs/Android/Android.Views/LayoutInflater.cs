@@ -191,6 +191,12 @@ namespace Android.Views
                 }
             }
 
+            // A navigation view fills its drawer from its app:menu resource.
+            if (view is Android.Support.Design.Widget.NavigationView navigation && (string)element.Attribute(XNamespace.Get("http://schemas.android.com/apk/res-auto") + "menu") is string menu)
+            {
+                navigation.InflateMenu(ResourceTable.GetId("menu", menu.Split('/').Last()));
+            }
+
             if (view is CompoundButton button && Value("checked") == "true")
             {
                 button.Checked = true;
