@@ -62,7 +62,8 @@ namespace Draravo.LiMA_NG
                 // when the upload is then refused with a connection error.
                 if (integrationManager.CheckForConnectivity())
                 {
-                    await ServerManagerFactory.Instance.Manager.UploadTransaction(transaction);
+                    var result = await ServerManagerFactory.Instance.Manager.UploadTransaction(transaction);
+                    await ServerManagerFactory.Instance.Manager.ProcessTransactionUploadResult(result, false);
 
                     return new LNGControllerResult
                     {

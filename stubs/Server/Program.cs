@@ -362,7 +362,7 @@ namespace LiMANG.StubServer
                 { ".expires", expires.ToString("R") },
                 { "passwordExpirationDays", PasswordDaysLeft(user, settings) },
                 { "passwordExpirationThreshold", settings.passwordWarningDays },
-                { "autoLogOffTime", settings.autoLogOffMinutes },
+                { "autoLogOffTime", settings.autoLogOffHours },
             });
         }
 

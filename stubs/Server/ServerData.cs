@@ -15,7 +15,7 @@ namespace LiMANG.StubServer
         public int tokenLifetimeSeconds { get; set; } = 3600;
         public int passwordValidityDays { get; set; } = 90;
         public int passwordWarningDays { get; set; } = 7;
-        public int autoLogOffMinutes { get; set; } = 30;
+        public int autoLogOffHours { get; set; } = 8;
     }
 
     public sealed class User

@@ -237,6 +237,12 @@ namespace Android.App
         internal static void StartActivity(Context from, Intent intent, int requestCode)
         {
             var type = intent.ComponentType;
+            if (type == null && intent.Action != null && intent.Action.StartsWith("android.settings."))
+            {
+                // The device's own settings screens are a host program that is not here: nothing opens.
+                return;
+            }
+
             if (type == null)
             {
                 throw new ActivityNotFoundException("No activity found to handle " + intent.Action);

@@ -3,6 +3,8 @@ namespace Android.Gms.Location
 {
     public sealed partial class LocationResult : Java.Lang.Object
     {
+        internal LocationResult(Android.Locations.Location lastLocation) { LastLocation = lastLocation; }
+
         public Android.Locations.Location LastLocation { get; }
     }
 }

@@ -2,6 +2,9 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using LiMANG.StubServer;
 using Xunit;
 
@@ -16,12 +19,35 @@ namespace LiMANG.Tests.Jobs
     public sealed class JobsHost : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "limang-jobs-" + Guid.NewGuid().ToString("N"));
-        private readonly RunningServer server;
+        private RunningServer server;
 
-        public JobsHost()
+        /// <summary>A line of Launch's commands that stops the server stand-in once the screen before it is printed.</summary>
+        public const string StopServer = "(the server stops)";
+
+        /// <summary>A line of Launch's commands that starts the server stand-in again, on its port, with its store.</summary>
+        public const string StartServer = "(the server starts again)";
+
+        /// <param name="changeData">When given, the server stand-in answers from a copy of its data folder that this changes first.</param>
+        public JobsHost(Action<string> changeData = null)
         {
             StoreFolder = Path.Combine(folder, "store");
-            server = LiMANG.StubServer.Program.Start(new[] { "--port", "0", "--store", StoreFolder });
+            serverData = Path.Combine(AppContext.BaseDirectory, "data");
+            if (changeData != null)
+            {
+                var copy = Path.Combine(folder, "data");
+                foreach (var file in Directory.GetFiles(serverData, "*", SearchOption.AllDirectories))
+                {
+                    var target = Path.Combine(copy, Path.GetRelativePath(serverData, file));
+                    Directory.CreateDirectory(Path.GetDirectoryName(target));
+                    File.Copy(file, target);
+                }
+
+                changeData(copy);
+                serverData = copy;
+            }
+
+            server = LiMANG.StubServer.Program.Start(new[] { "--port", "0", "--store", StoreFolder, "--data", serverData });
+            port = server.Port;
 
             var source = AppFolder();
             var app = Path.Combine(folder, "app");
@@ -39,6 +65,13 @@ namespace LiMANG.Tests.Jobs
         }
 
         private readonly string appFolder;
+
+        private readonly int port;
+
+        private readonly string serverData;
+
+        /// <summary>The device's folder (its storage, shared preferences and device.properties).</summary>
+        public string DeviceFolder => Path.Combine(folder, "device");
 
         public string StoreFolder { get; }
 
@@ -69,20 +102,58 @@ namespace LiMANG.Tests.Jobs
             start.Environment["LIMANG_APP_DIR"] = appFolder;
             start.Environment["LIMANG_DEVICE_DIR"] = Path.Combine(folder, "device");
             using var launcher = Process.Start(start);
-            var output = launcher.StandardOutput.ReadToEndAsync();
+            var output = new StringBuilder();
+            var reading = Task.Run(() =>
+            {
+                var buffer = new char[4096];
+                for (int count; (count = launcher.StandardOutput.Read(buffer, 0, buffer.Length)) > 0;)
+                {
+                    lock (output) output.Append(buffer, 0, count);
+                }
+            });
+            var typed = 0;
             foreach (var command in commands.Append("quit"))
             {
+                if (command == StopServer || command == StartServer)
+                {
+                    // The launcher has printed the screen after every command typed so far.
+                    var deadline = DateTime.UtcNow.AddMinutes(2);
+                    while (Prompts(output) <= typed && DateTime.UtcNow < deadline)
+                    {
+                        Thread.Sleep(50);
+                    }
+
+                    if (command == StopServer)
+                    {
+                        server.DisposeAsync().AsTask().GetAwaiter().GetResult();
+                        server = null;
+                    }
+                    else
+                    {
+                        server = LiMANG.StubServer.Program.Start(new[] { "--port", port.ToString(), "--store", StoreFolder, "--data", serverData });
+                    }
+
+                    continue;
+                }
+
                 launcher.StandardInput.WriteLine(command);
+                typed++;
             }
 
             launcher.StandardInput.Close();
             Assert.True(launcher.WaitForExit(120000), "the launcher did not end");
-            return output.Result.Split("> ");
+            reading.Wait();
+            return output.ToString().Split("> ");
+        }
+
+        private static int Prompts(StringBuilder output)
+        {
+            lock (output) return output.ToString().Split("> ").Length - 1;
         }
 
         public void Dispose()
         {
-            server.DisposeAsync().AsTask().GetAwaiter().GetResult();
+            server?.DisposeAsync().AsTask().GetAwaiter().GetResult();
         }
 
         private static string AppFolder()

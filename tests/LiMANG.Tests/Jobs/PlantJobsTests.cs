@@ -58,6 +58,7 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("Transactions uploaded successfully.", screens[4]);
             Assert.Contains("== HomeActivity ==", screens[6]);
             Assert.Contains("DeliveryNbr=\"8000012345\"", Uploaded("_2131_"));
+            Assert.Empty(Directory.GetFiles(Path.Combine(host.AppFiles, "Transactions")));
         }
 
         // No type refused, a type chosen, two cylinders moved (the duplicate refused), uploaded.

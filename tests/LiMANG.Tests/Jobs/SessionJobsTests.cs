@@ -29,10 +29,15 @@ namespace LiMANG.Tests.Jobs
         /// <summary>Logs in and types the commands; returns what the launcher printed after each of them.</summary>
         private string[] AtHome(params string[] commands)
         {
-            var screens = host.Launch(JobsHost.LogIn().Concat(commands).ToArray());
-            var home = screens[JobsHost.LogIn().Length];
+            return AtHome(JobsHost.LogIn(), commands);
+        }
+
+        private string[] AtHome(string[] logIn, params string[] commands)
+        {
+            var screens = host.Launch(logIn.Concat(commands).ToArray());
+            var home = screens[logIn.Length];
             Assert.Contains("== HomeActivity ==", home);
-            return screens.Skip(JobsHost.LogIn().Length + 1).ToArray();
+            return screens.Skip(logIn.Length + 1).ToArray();
         }
 
         // The log-out tile leads back to login; cancelling login and leaving the app closes the
@@ -89,6 +94,53 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("== ViewTransactionsActivity ==", screens[0]);
             Assert.Contains(Text(nameof(Resource.String.imv_txt_select_a_transcation)), screens[1]);
             Assert.Contains("== HomeActivity ==", screens[3]);
+        }
+
+        // With event capturing configured and the device at a position, the trips screen starts the
+        // location service: the trip start event reaches the server with the position and the begin
+        // odometer (over the LiMAv2 session, whose handshake brings the auto-logout time), and the
+        // logout service, started when a screen pauses, records the login time.
+        [Fact]
+        public void LocationServiceSendsTheTripStartAndLogoutServiceRecordsTheLoginTime()
+        {
+            using var tracking = new JobsHost(data =>
+            {
+                var configuration = Path.Combine(data, "configuration.json");
+                File.WriteAllText(configuration, File.ReadAllText(configuration).Replace("\"ParagonEventCapturing\": \"No\"", "\"ParagonEventCapturing\": \"Yes\""));
+            });
+            Directory.CreateDirectory(tracking.DeviceFolder);
+            File.WriteAllText(Path.Combine(tracking.DeviceFolder, "device.properties"), "location=53.5461,9.9661\n");
+
+            tracking.Launch(JobsHost.LogIn().Concat(new[] { "pick Gridview 0", "pick myGrid 1", "type txtTripNumber 4711", "tap btnContinue", "pick listTrips 0",
+                "tap btnContinue", "tap btnTripPreviewContinue", "press Yes", "tap btnVehicleSubmit", "type edtBarometer 12345", "type edtReconfirmOdometer 12345",
+                "tap btnPageSubmit", "tap startDelivery", "screen" }).ToArray());
+
+            var sent = File.ReadAllText(Directory.GetFiles(Path.Combine(tracking.StoreFolder, "events")).Single());
+            Assert.Contains("\"Latitude\":53.5461,\"Longitude\":9.9661", sent);
+            Assert.Contains("\"Type\":1", sent);
+            Assert.Contains("\"Odometer\":12345", sent);
+            var preferences = Path.Combine(tracking.DeviceFolder, "data", "data", "com.draravo.limang", "shared_prefs", "AutoLogout.xml");
+            Assert.Contains("name=\"LoggedInTime\"", File.ReadAllText(preferences));
+        }
+
+        // A material movement recorded while the server is away: the sync fails with the app's
+        // message and the list shows the movement still on the device with its state; once the
+        // server is back, the next sync uploads it and the list is empty.
+        [Fact]
+        public void TransactionLeftByAFailedSyncIsListedAndSentByTheNextSync()
+        {
+            var screens = AtHome(JobsHost.LogIn("PLANTOP1", "Filling!7", "1000"), "tap Material movement", "tap Free to maintenance", "tap submitbutton",
+                "scan HA000101", "scan HA000102", "tap btnMoveMovementDtlsFinalize", JobsHost.StopServer, "tap Synchronize", "tap View transactions", "back",
+                JobsHost.StartServer, "tap Synchronize", "tap View transactions");
+
+            Assert.Contains("toast: " + Text(nameof(Resource.String.SyncFailed)), screens[6]);
+            Assert.Contains("lblTransactionType: TextView \"Material Movement\"", screens[7]);
+            Assert.Contains("lblStatus: TextView \"Approved\"", screens[7]);
+            Assert.Contains("toast: " + Text(nameof(Resource.String.sync_successful)), screens[9]);
+            Assert.DoesNotContain("lblTransactionType", screens[10]);
+            var uploaded = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_100_*.xml").Single());
+            Assert.Contains("Serial=\"HA000101\"", uploaded);
+            Assert.Contains("Serial=\"HA000102\"", uploaded);
         }
     }
 }
