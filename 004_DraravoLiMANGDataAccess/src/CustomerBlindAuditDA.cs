@@ -146,9 +146,9 @@ namespace Draravo.LiMA_NG.DataAccess
         {
             List<CustomerInventory> result = new List<CustomerInventory>();
 
-            // The status is stored as the enum member's name, so renaming
-            // CustomerInventoryStatus.Completed changes which rows are selected.
-            string status = Enum.GetName(typeof(CustomerInventoryStatus), CustomerInventoryStatus.Completed);
+            // The status is stored as the enum member's name: the audits finalised
+            // (CustomerBlindAuditController's finalise writes Finalized) are the ones to send.
+            string status = Enum.GetName(typeof(CustomerInventoryStatus), CustomerInventoryStatus.Finalized);
             var CustomerInventoryData = Db.Table<Model.CustomerInventory>().
                                            Where(s => s.record_state == status);
             return CustomerInventoryData.ToList();
@@ -214,7 +214,7 @@ namespace Draravo.LiMA_NG.DataAccess
         public List<Model.CustomerInventory> GetSyncCustomerInventoryData()
         {
             // Compares against the literal "Approved". This differs from
-            // GetCustomerInventoriesForSync, which selects Completed.
+            // GetCustomerInventoriesForSync, which selects Finalized.
             var CustomerInventoryData = Db.Table<Model.CustomerInventory>().ToList().Where(item => item.record_state == ("Approved"));
             if (CustomerInventoryData != null)
             {

@@ -40,13 +40,15 @@ namespace Draravo.LiMA_NG.Droid
         {
             try
             {
-                // Branches are chosen by resultCode alone; requestCode is ignored here.
-                if (resultCode == ProcessFlowConstants.actionResultCode.pickUp)
+                // Branches are chosen by resultCode alone; requestCode is ignored here. The screens
+                // answer with their screen codes (processing 18100, preview 18300); leaving the
+                // processing screen answers mainMenu (5).
+                if (resultCode == ProcessFlowConstants.actionResultCode.pickUp || resultCode == (ProcessFlowConstants.actionResultCode)((int)ProcessFlowConstants.ScreenCodeCrossDock.CrossDockProcessing))
                 {
                     SwitchToState("Draravo.LiMA_NG.Droid.CrossDockProcessingState", null);
                     return true;
                 }
-                else if (resultCode == ProcessFlowConstants.actionResultCode.printPreviewForCrossDock || resultCode == ProcessFlowConstants.actionResultCode.printPreviewForOrderReconciliation)
+                else if (resultCode == ProcessFlowConstants.actionResultCode.printPreviewForCrossDock || resultCode == (ProcessFlowConstants.actionResultCode)((int)ProcessFlowConstants.ScreenCodeCrossDock.PrintPreview) || resultCode == ProcessFlowConstants.actionResultCode.printPreviewForOrderReconciliation)
                 {
                     // With no bundle, the preview shows whatever text was stored last.
                     if (data != null)
@@ -62,7 +64,7 @@ namespace Draravo.LiMA_NG.Droid
                     SwitchToState("Draravo.LiMA_NG.Droid.PrinterConfigurationState", null);
                     return true;
                 }
-                else if (resultCode == (ProcessFlowConstants.actionResultCode)((int)directDeliveryFlowRequestCode.requestCodeCrossDockingEnd))
+                else if (resultCode == (ProcessFlowConstants.actionResultCode)((int)directDeliveryFlowRequestCode.requestCodeCrossDockingEnd) || resultCode == ProcessFlowConstants.actionResultCode.mainMenu)
                 {
                     SwitchToState("Draravo.LiMA_NG.MainMenuState", null);
                     return true;

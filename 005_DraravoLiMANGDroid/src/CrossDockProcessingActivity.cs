@@ -1040,8 +1040,9 @@ namespace Draravo.LiMA_NG.Droid
                 Barcodes = new List<string>()
             };
 
-            // Only ICC barcodes whose material id is 0, meaning unresolved, are sent for lookup.
-            request.Barcodes = _crossDockItems.Where(x => x.barcode != null && x.material_type == "i" && x.material_id == 0).Select(y => y.barcode).ToList();
+            // Only unresolved ICC barcodes (material id 0, or the UNKNOWN material that scans are
+            // stored under) are sent for lookup.
+            request.Barcodes = _crossDockItems.Where(x => x.barcode != null && x.material_type == "i" && (x.material_id == 0 || x.material_number == "UNKNOWN")).Select(y => y.barcode).ToList();
 
             var validateController = new ValidateController();
             if (validateController.CheckForConnectivity())

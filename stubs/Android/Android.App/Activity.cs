@@ -53,7 +53,8 @@ namespace Android.App
         public virtual void StartActivityForResult(Intent intent, int requestCode) { ActivityThread.StartActivity(this, intent, requestCode); }
         public void StartActivityForResult(Type activityType, int requestCode) { StartActivityForResult(new Intent(this, activityType), requestCode); }
         public void SetResult(Result resultCode) { SetResult(resultCode, null); }
-        public void SetResult(Result resultCode, Intent data) { ResultCode = resultCode; ResultData = data; }
+        /// <summary>As on Android, the result is the one set when Finish is first called; a later SetResult changes nothing.</summary>
+        public void SetResult(Result resultCode, Intent data) { if (!finishing) { ResultCode = resultCode; ResultData = data; } }
         public virtual void Finish()
         {
             if (MarkFinishing())

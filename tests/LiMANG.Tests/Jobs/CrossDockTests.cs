@@ -18,23 +18,31 @@ namespace LiMANG.Tests.Jobs
             host.Dispose();
         }
 
-        // Scanned cylinders are loaded on the cross-dock delivery in the local database, a barcode
-        // of the wrong length shows the app's message, and the synchronisation with SAP ends the
-        // scanning.
+        // Scanned cylinders are loaded on the cross-dock delivery, a barcode of the wrong length
+        // and a temporary tag given a material that is no ICC material show the app's messages;
+        // the synchronisation with SAP resolves the barcodes' materials and ends the scanning; the
+        // TDG report is printed on the printer chosen in the printer configuration, and the
+        // screens return to processing and, on leaving, to the home menu.
         [Fact]
-        public void ScannedCylindersAreLoadedOnTheCrossDockDelivery()
+        public void ScannedCylindersAreResolvedBySapAndTheReportIsPrinted()
         {
-            var login = JobsHost.LogIn("PLANTOP1", "Filling!7", "1000");
+            var login = JobsHost.LogIn("PLANTOP1", "Filling!7", "1000").Concat(JobsHost.ChoosePrinter(0, "00:11:22:33:44:78")).ToArray();
             var screens = host.Launch(login.Concat(new[] {
-                "tap Cross dock", "scan HA000101", "scan HA000102", "scan XX999", "tap btnContinue", "press Yes" }).ToArray()).Skip(login.Length + 1).ToArray();
+                "tap Cross dock", "scan HA000101", "scan HA000102", "scan XX999",
+                "scan TT7801", "press Yes", "type txtMaterialNumber 100010", "tap btnSubmit", "tap btnClose",
+                "tap btnContinue", "press Yes", "tap btnContinue", "tap btnPrint", "back", "back", "press Yes", "press Yes" }).ToArray()).Skip(login.Length + 1).ToArray();
 
             Assert.Contains("Loaded items: 2", screens[2]);
             Assert.Contains("toast: The barcode must have 8 or 10 characters.", screens[3]);
-            Assert.Contains("Do you want to get the TDG information from SAP?", screens[4]);
-            Assert.DoesNotContain("btnScan", screens[5]);
-            using var db = new SQLite.SQLiteConnection(Path.Combine(host.AppFiles, "DB", "ng_global.db"));
-            Assert.Equal("HA000101,HA000102", db.ExecuteScalar<string>(
-                "SELECT group_concat(barcode) FROM (SELECT a.barcode FROM DeliveryItemActual a JOIN Delivery d ON d.id = a.delivery_id WHERE d.delivery_number = 'CROSS_DOCK' ORDER BY a.barcode)"));
+            Assert.Contains("Temporary tag 'TT7801' is already used.", screens[4]);
+            Assert.Contains("errorMaterialNumber: TextView \"Please enter a valid ICC material number.\"", screens[7]);
+            Assert.Contains("Do you want to get the TDG information from SAP?", screens[9]);
+            Assert.DoesNotContain("btnScan", screens[10]);
+            Assert.Equal(2, screens[10].Split("tvCrossDockItemDescription: TextView \"100010\"").Length - 1);
+            Assert.Contains("== PreviewNoteActivity ==", screens[11]);
+            Assert.Contains("TDG REPORT", host.BluetoothPrinted("00:11:22:33:44:78"));
+            Assert.Contains("== CrossDockProcessingActivity ==", screens[13]);
+            Assert.Contains("== HomeActivity ==", screens[16]);
         }
     }
 }

@@ -19,24 +19,31 @@ namespace LiMANG.Tests.Jobs
         }
 
         // No customer number and an unknown barcode show the app's messages; the typed customer's
-        // scanned cylinders are counted in the local database and the audit goes on to its
-        // finalisation.
+        // scanned cylinders are counted, the finalised audit's note is printed on the printer chosen
+        // in the printer configuration of the home screen's drawer (a Bluetooth printer: its bytes
+        // under device/bluetooth) and the audit arrives in the server stand-in's store at the
+        // synchronisation.
         [Fact]
-        public void ScannedCylindersOfTheCustomerAreCountedUpToFinalisation()
+        public void FinalisedAuditIsPrintedAndUploaded()
         {
-            var login = JobsHost.LogIn("PLANTOP1", "Filling!7", "1000");
-            var screens = host.Launch(login.Concat(new[] {
-                "tap Customer inventory", "tap btnContinue",
+            var login = JobsHost.LogIn("PLANTOP1", "Filling!7", "1000").Concat(JobsHost.ChoosePrinter(0, "00:11:22:33:44:78")).ToArray();
+            var screens = host.Launch(login.Concat(new[] { "tap Customer inventory", "tap btnContinue",
                 "type txtCustomerNumber C-10001", "type txtCustomerName Metallbau Krause GmbH", "type txtCustomerAddress Billstrasse 88", "type txtPostalCode 20539", "tap btnContinue",
-                "scan HA000101", "scan HA000102", "scan XX999", "tap imgBtnContinue" }).ToArray()).Skip(login.Length + 1).ToArray();
+                "scan HA000101", "scan HA000102", "scan XX999", "tap imgBtnContinue", "tap btnFinalize", "press No", "tap Synchronize" }).ToArray()).Skip(login.Length + 1).ToArray();
 
             Assert.Contains("Please enter the customer number.", screens[1]);
             Assert.Contains("== ProcessingGen5Audit ==", screens[6]);
             Assert.Contains("toast: The barcode must have 8 or 10 characters.", screens[9]);
-            Assert.Contains("== FinalizeAudit ==", screens[10]);
             Assert.Contains("txtCustomerNumber: TextView \"C-10001\"", screens[10]);
-            using var db = new SQLite.SQLiteConnection(Path.Combine(host.AppFiles, "DB", "ng_global.db"));
-            Assert.Equal("HA000101,HA000102", db.ExecuteScalar<string>("SELECT group_concat(barcode) FROM (SELECT barcode FROM InventoryItem ORDER BY barcode)"));
+            Assert.Contains("Do you want to print another copy?", screens[11]);
+            Assert.Contains("== HomeActivity ==", screens[12]);
+            var note = host.BluetoothPrinted("00:11:22:33:44:78");
+            Assert.Contains("Customer: C-10001 Metallbau Krause GmbH", note);
+            Assert.Contains("Cylinders counted: 2", note);
+            var upload = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_54_*.xml").Single());
+            Assert.Contains("CustomerNumber=\"C-10001\"", upload);
+            Assert.Contains("Serial=\"HA000101\"", upload);
+            Assert.Contains("Serial=\"HA000102\"", upload);
         }
     }
 }

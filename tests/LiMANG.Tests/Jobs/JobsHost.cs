@@ -88,6 +88,22 @@ namespace LiMANG.Tests.Jobs
         }
 
         /// <summary>
+        /// The commands that choose and save the printer in the printer configuration of the home
+        /// screen's drawer: the printer type's row (0 Toshiba B-EP, 1 Zebra ZQ, 2 Image) at the
+        /// Bluetooth address.
+        /// </summary>
+        public static string[] ChoosePrinter(int type, string address)
+        {
+            return new[] { "tap navigation_menu_settings", "pick spPrinterType " + type, "type etPrinterAddress " + address, "tap btnPrinterSave" };
+        }
+
+        /// <summary>The bytes a Bluetooth printer of the address received, as text.</summary>
+        public string BluetoothPrinted(string address)
+        {
+            return File.ReadAllText(Path.Combine(folder, "device", "bluetooth", address.Replace(':', '-') + ".bin"));
+        }
+
+        /// <summary>
         /// Starts the launcher on the device, types the commands and quits; returns what it printed
         /// at the start and after each command.
         /// </summary>
