@@ -34,7 +34,7 @@ namespace Draravo.LiMA_NG
                 // 19200 is the request code for this screen. Every state in this flow uses its own
                 // code in the 19xxx range, so results can be told apart from the single delivery
                 // codes in the 8xxx range.
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.DeliveryDueListActivity", 19200);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.DeliveryDueListActivity", 19200, 7);
             }
             catch (Exception ex)
             {
@@ -63,11 +63,13 @@ namespace Draravo.LiMA_NG
             switch (resultCode)
             {
                 case ProcessFlowConstants.actionResultCode.resultCancelled:
+                // The due list's back answers CancelTripDelivery.
+                case ProcessFlowConstants.actionResultCode.CancelTripDelivery:
                 {
                     // Context slot 0 holds the name of the state that opened the due list. Only
                     // when it names this state does cancelling end the flow. Otherwise cancelling
                     // goes back to the download screen.
-                    var context = LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.SingleDelivery).GetContext(0) as string;
+                    var context = LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.SingleDelivery).GetContext(Controller.PrintPreviewController.ContextConstants.ContextState) as string;
 
                     if (context == "MultipleDeliveryDueListState")
                     {
@@ -83,6 +85,8 @@ namespace Draravo.LiMA_NG
 
                     break;
                 case ProcessFlowConstants.actionResultCode.resultOK:
+                // The controller answers a started delivery of the list with AdrCheck.
+                case ProcessFlowConstants.actionResultCode.AdrCheck:
 
                     // Confirming the due list opens processing. From processing, both OK and
                     // cancel come back here, so the due list is the hub of this flow.
@@ -134,7 +138,7 @@ namespace Draravo.LiMA_NG
         {
             try
             {
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.SingleDeliveryProcessing", 19400);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.SingleDeliveryProcessing", 19400, 7);
             }
             catch (Exception ex)
             {
@@ -162,6 +166,8 @@ namespace Draravo.LiMA_NG
             {
                 case ProcessFlowConstants.actionResultCode.resultCancelled:
                 case ProcessFlowConstants.actionResultCode.resultOK:
+                // The submitted delivery (the controller's "Done") goes back the same way.
+                case ProcessFlowConstants.actionResultCode.SingleDelivery:
                     // OK and cancel both return to the due list. Each delivery is finished one at
                     // a time and the flow itself is not ended here.
                     SwitchToState("Draravo.LiMA_NG.MultipleDeliveryDueListState");
@@ -203,7 +209,7 @@ namespace Draravo.LiMA_NG
         {
             try
             {
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.DeliveryCustomerPreview", 19500);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.DeliveryCustomerPreview", 19500, 7);
             }
             catch (Exception ex)
             {
@@ -263,7 +269,7 @@ namespace Draravo.LiMA_NG
         {
             try
             {
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.DeliveryDetails", 19300);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.DeliveryDetails", 19300, 7);
             }
             catch (Exception ex)
             {
@@ -329,7 +335,7 @@ namespace Draravo.LiMA_NG
         {
             try
             {
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.SelectADRLanguageActivity", 19600);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.SelectADRLanguageActivity", 19600, 7);
             }
             catch (Exception ex)
             {

@@ -266,6 +266,8 @@ namespace Draravo.LiMA_NG
             switch (resultCode)
             {
                 case ProcessFlowConstants.actionResultCode.resultOK:
+                // The submitted delivery (the controller's "Done") ends the flow the same way.
+                case ProcessFlowConstants.actionResultCode.SingleDelivery:
                     // In single delivery, OK from processing is the only way to finish and commit.
                     FinishFlow(false);
                     break;
@@ -277,6 +279,8 @@ namespace Draravo.LiMA_NG
                     break;
 
                 case ProcessFlowConstants.actionResultCode.resultPreviewNote:
+                // The controller's print preview answers with the slot its rendered note is in.
+                case ProcessFlowConstants.actionResultCode.openSingleDeliveryDetails:
                     SwitchToState("Draravo.LiMA_NG.SingleDeliveryPrintPreviewState");
                     break;
 
@@ -454,7 +458,8 @@ namespace Draravo.LiMA_NG
 
         public override bool ProcessEvent(int requestCode, ProcessFlowConstants.actionResultCode resultCode, Object data)
         {
-            if (resultCode == ProcessFlowConstants.actionResultCode.resultCancelled)
+            // The preview screen's back answers Back.
+            if (resultCode == ProcessFlowConstants.actionResultCode.resultCancelled || resultCode == ProcessFlowConstants.actionResultCode.Back)
             {
                 SwitchToState("Draravo.LiMA_NG.SingleDeliveryProcessingState");
             }

@@ -96,7 +96,6 @@ namespace Draravo.LiMA_NG.Droid
                         return;
                     }
                     await PrintController.SavePrinterConfiguration(printer);
-                    CommonBase.IsReturnFromPrinterConfiguration = true;
                     FinishWith(true);
                 };
             }
@@ -108,7 +107,6 @@ namespace Draravo.LiMA_NG.Droid
 
         public override void OnBackPressed()
         {
-            CommonBase.IsReturnFromPrinterConfiguration = true;
             FinishWith(false);
         }
 

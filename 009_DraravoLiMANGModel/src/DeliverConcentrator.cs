@@ -26,7 +26,6 @@ namespace Draravo.LiMA_NG.Model
         }
         
         [System.Xml.Serialization.XmlElementAttribute("contr")]
-        [System.Xml.Serialization.XmlArrayItemAttribute()]
         public List<ConcentratorItem> Concentrator { get { return concentrator; } set { concentrator = value; } }
         
     }

@@ -32,7 +32,6 @@ namespace Draravo.LiMA_NG.Model
         }
         
         [System.Xml.Serialization.XmlElementAttribute("LDBMaterial")]
-        [System.Xml.Serialization.XmlArrayItemAttribute()]
         public List<LDBItem> LDB_Item { get { return ldb_Item; } set { ldb_Item = value; } }
         
     }

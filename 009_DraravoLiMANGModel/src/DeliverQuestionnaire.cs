@@ -25,7 +25,6 @@ namespace Draravo.LiMA_NG.Model {
         }
         
         [System.Xml.Serialization.XmlElementAttribute("ServiceAudit")]
-        [System.Xml.Serialization.XmlArrayItemAttribute()]
         public List<QuestionnaireItem> Questionnaire {
             get {
                 return this.questionnaire;
@@ -51,7 +50,7 @@ namespace Draravo.LiMA_NG.Model {
         private string dateOfEvent;
         private string timeOfEvent;
 
-        [System.Xml.Serialization.XmlArrayItemAttribute("TypeCode")]
+        [System.Xml.Serialization.XmlElementAttribute("TypeCode")]
         public string TypeCode {
             get {
                 return this.questionnaireType;
@@ -66,7 +65,6 @@ namespace Draravo.LiMA_NG.Model {
         /// co and r defined below.
         /// </summary>
         [System.Xml.Serialization.XmlElementAttribute("i-grp")]
-        [System.Xml.Serialization.XmlArrayItemAttribute()]
         public List<QuestionnaireResponse> responses {
             get {
                 return response;
@@ -76,7 +74,7 @@ namespace Draravo.LiMA_NG.Model {
             }
         }
         
-        [System.Xml.Serialization.XmlArrayItemAttribute()]
+        [System.Xml.Serialization.XmlElementAttribute()]
         public string Comment {
             get {
                 return this.comment;
@@ -86,7 +84,7 @@ namespace Draravo.LiMA_NG.Model {
             }
         }
 
-        [System.Xml.Serialization.XmlArrayItemAttribute("TransactionDate")]
+        [System.Xml.Serialization.XmlElementAttribute("TransactionDate")]
         public string TransactionDate {
             get {
                 return this.dateOfEvent;
@@ -96,7 +94,7 @@ namespace Draravo.LiMA_NG.Model {
             }
         }
         
-        [System.Xml.Serialization.XmlArrayItemAttribute("TransactionTime")]
+        [System.Xml.Serialization.XmlElementAttribute("TransactionTime")]
         public string TransactionTime {
             get {
                 return this.timeOfEvent;

@@ -58,7 +58,7 @@ namespace Draravo.LiMA_NG.Model
         /// LDBMaterials and Concentrators each hold a single object. A null value leaves the
         /// element out.
         /// </summary>
-        [System.Xml.Serialization.XmlArrayItemAttribute]
+        [System.Xml.Serialization.XmlElementAttribute]
         public DeliverLDB LDBMaterials
         {
             get
@@ -71,7 +71,7 @@ namespace Draravo.LiMA_NG.Model
             }
         }
 
-        [System.Xml.Serialization.XmlArrayItemAttribute]
+        [System.Xml.Serialization.XmlElementAttribute]
         public DeliverConcentrator Concentrators
         {
             get

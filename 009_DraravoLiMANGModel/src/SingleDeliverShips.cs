@@ -60,7 +60,7 @@ namespace Draravo.LiMA_NG.Model
         /// LDBMaterials, Concentrators and ServiceAudits each hold a single object, not a list. A
         /// null value leaves the element out.
         /// </summary>
-        [System.Xml.Serialization.XmlArrayItemAttribute]
+        [System.Xml.Serialization.XmlElementAttribute]
         public DeliverLDB LDBMaterials
         {
             get
@@ -73,7 +73,7 @@ namespace Draravo.LiMA_NG.Model
             }
         }
 
-        [System.Xml.Serialization.XmlArrayItemAttribute]
+        [System.Xml.Serialization.XmlElementAttribute]
         public DeliverConcentrator Concentrators
         {
             get
@@ -86,7 +86,7 @@ namespace Draravo.LiMA_NG.Model
             }
         }
 
-        [System.Xml.Serialization.XmlArrayItemAttribute]
+        [System.Xml.Serialization.XmlElementAttribute]
         public DeliverQuestionnaire ServiceAudits
         {
             get

@@ -534,7 +534,8 @@ namespace Draravo.LiMA_NG.Droid
             {
                 ShowPopupOk(response.Data as string, null);
             }
-            else if (response.Result == LNGControllerResult.ResultCode.Restart)
+            // The controller ends the list with FinishWithResult (the selected delivery's AdrCheck).
+            else if (response.Result == LNGControllerResult.ResultCode.Restart || response.Result == LNGControllerResult.ResultCode.FinishWithResult)
             {
                 Finish((ProcessFlowConstants.actionResultCode)response.Data, bundle);
             }

@@ -22,6 +22,14 @@ namespace Android.App
 
         internal override void PlaceView(ViewGroup container)
         {
+            // Added into a container of the activity, it is shown there as a plain fragment (as
+            // on Android, a dialog fragment shows a dialog only when added without a container).
+            if (container != null)
+            {
+                base.PlaceView(container);
+                return;
+            }
+
             Dialog = OnCreateDialog(null);
             if (View != null)
             {

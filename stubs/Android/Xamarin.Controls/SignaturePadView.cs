@@ -14,6 +14,10 @@ namespace Xamarin.Controls
         public SignaturePadView(Context context) : base(context)
         {
             Click += (sender, e) => AddStroke();
+            // The pad's own parts, as the library builds them with the pad.
+            SignatureLine = new Android.Views.View(context);
+            Caption = new TextView(context);
+            BackgroundImageView = new ImageView(context);
         }
 
         private void AddStroke()

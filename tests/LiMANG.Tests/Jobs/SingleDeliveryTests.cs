@@ -18,31 +18,48 @@ namespace LiMANG.Tests.Jobs
             host.Dispose();
         }
 
-        // A number of the wrong length is refused with the app's message; the right one is
-        // downloaded and stored, previewed with its customer and opened for processing, where an
-        // unknown barcode is refused and finalising with nothing delivered is refused.
+        // The printer is chosen from the download screen; a number of the wrong length is refused
+        // with the app's message; the right one is downloaded, previewed with its customer and
+        // processed: an unknown barcode is refused, supplies and a return entered and confirmed,
+        // the note previewed, the delivery signed and submitted. Its rows and receipt image are in
+        // the database; at the next start the synchronisation uploads the entered quantities.
         [Fact]
-        public void ADriverDownloadsADeliveryByNumberAndProcessesIt()
+        public void ADriverDeliversADeliveryDownloadedByNumber()
         {
             var screens = host.Launch(JobsHost.LogIn().Concat(new[]
             {
-                "tap Single delivery", "type etDownloadNumber 80001001", "tap btnDownload",
-                "type etDownloadNumber 0080001001", "tap btnDownload", "tap btnContinue",
-                "scan ZZ999999", "press OK", "tap btnFinalize"
+                "tap Single delivery", "tap btnDownloadPrinter", "pick spPrinterType 1", "type etPrinterAddress 00:22:58:01:76:01", "tap btnPrinterSave",
+                "type etDownloadNumber 80001001", "tap btnDownload", "type etDownloadNumber 0080001001", "tap btnDownload", "tap btnContinue",
+                "scan ZZ999999", "press OK", "type etActualQty#1 3", "tap swConfirmation#1", "tap swConfirmation#2",
+                "tap btnReturn", "type etActualQty#1 2", "tap swConfirmation#1", "tap btnFinalize", "tap btnPrintPreview", "back",
+                "type finalise_tvReceiverName Uwe Krause", "tap finalise_signature", "tap finalise_btnSubmit"
             }).ToArray()).Skip(JobsHost.LogIn().Length + 1).ToArray();
 
-            Assert.Contains("== DeliveryDownload ==", screens[0]);
-            Assert.Contains("The delivery number must have 10 characters.", screens[2]);
-            Assert.Contains("== DeliveryCustomerPreview ==", screens[4]);
-            Assert.Contains("Metallbau Krause GmbH", screens[4]);
-            Assert.Contains("== SingleDeliveryProcessing ==", screens[5]);
-            Assert.Contains("delivery_number: TextView \"0080001001\"", screens[5]);
-            Assert.Contains("Invalid barcode.", screens[6]);
-            Assert.Contains("There is no material in the delivery.", screens[8]);
+            Assert.Contains("== PrinterConfiguration ==", screens[1]);
+            Assert.Contains("== DeliveryDownload ==", screens[4]);
+            Assert.Contains("The delivery number must have 10 characters.", screens[6]);
+            Assert.Contains("Metallbau Krause GmbH", screens[8]);
+            Assert.Contains("delivery_number: TextView \"0080001001\"", screens[9]);
+            Assert.Contains("Invalid barcode.", screens[10]);
+            Assert.Contains("tvFinalizeCounter: TextView \"6/9\"", screens[17]);
+            Assert.Contains("== PreviewNoteActivity ==", screens[19]);
+            Assert.Contains("finalise_btnSubmit", screens[20]);
+            Assert.Contains("== HomeActivity ==", screens[23]);
 
             var database = Directory.GetFiles(host.AppFiles, "ng_global.db", SearchOption.AllDirectories).Single();
-            using var connection = new SQLite.SQLiteConnection(database);
-            Assert.Equal(3, connection.ExecuteScalar<int>("select count(*) from DeliveryItemPlanned i join Delivery d on d.id = i.delivery_id where d.delivery_number = ?", "0080001001"));
+            using (var connection = new SQLite.SQLiteConnection(database))
+            {
+                Assert.Equal("3,1,2", string.Join(",", connection.QueryScalars<int>("select quantity_actual from DeliveryItemActual order by id")));
+                Assert.Equal(1, connection.ExecuteScalar<int>("select count(*) from Resource where type = 'ReceiptImage' and signer_name = 'Uwe Krause'"));
+            }
+
+            Assert.Contains("Synchronisation successful.", host.Launch("type passwordInput Cylinder#1", "tap buttonLogin", "tap Synchronize")[3]);
+            var uploaded = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*.xml").Single());
+            Assert.Contains("DeliveryNbr=\"0080001001\"", uploaded);
+            Assert.Contains("Qty=\"3.000\" GasCode=\"100010\"", uploaded);
+            Assert.Contains("Qty=\"1.000\" GasCode=\"100040\"", uploaded);
+            Assert.Contains("<Returns Qty=\"2.000\">", uploaded);
+            Assert.Single(Directory.GetFiles(Path.Combine(host.StoreFolder, "images"), "*_0080001001.png"));
         }
     }
 }
