@@ -169,7 +169,7 @@ namespace Draravo.LiMA_NG
         /// </summary>
         public enum TripDeliveryEvent
         {
-            OnTripDetailsLoad = (int)ProcessFlowConstants.actionResultCode.AlreadyCompleted,
+            OnTripDetailsLoad = (int)TripDeliveryProccessUI.OptionsMenu,
             OnTripDetailsBackClick = (int)ProcessFlowConstants.actionResultCode.AlreadyCompleted
         }
 

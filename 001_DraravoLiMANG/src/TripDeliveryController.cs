@@ -96,8 +96,9 @@ namespace Draravo.LiMA_NG
         /// </summary>
         public enum TripUI
         {
-            TripListView = 100,
-            CheckOutView
+            // The trip delivery details screen asks for its delivery's data under its own code.
+            TripListView = (int)TripViews.TripDeliveryDetails,
+            CheckOutView = 101
         }
 
         /// <summary>

@@ -196,7 +196,9 @@ namespace Draravo.LiMA_NG.Business
                 var items = response.Elements("Items").Elements("Item").ToList();
                 foreach (var deliveryItems in items.GroupBy(i => i.Attribute("DeliveryNumber")?.Value))
                 {
-                    Model.Delivery delivery = dataAccessManager.GetDeliveryDataByNumber(deliveryItems.Key, isPaperlessDelivery);
+                    // Looked up by the number as the headers stored it (padded to 10), which a
+                    // paperless lookup takes as given.
+                    Model.Delivery delivery = dataAccessManager.GetDeliveryDataByNumber(deliveryItems.Key?.PadLeft(10, '0'), isPaperlessDelivery);
                     // A delivery stored before this download keeps the items it came with.
                     if (delivery == null || !newDeliveryNumbers.Contains(delivery.delivery_number))
                     {

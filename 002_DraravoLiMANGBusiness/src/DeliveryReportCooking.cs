@@ -5,7 +5,8 @@ namespace Draravo.LiMA_NG.Business
 {
     /// <summary>
     /// Print data of a delivery receipt (the NIPP direct delivery receipt and the signature pad
-    /// receipt): the report model under "dataobject" becomes {"DeliveryReport": ...}.
+    /// receipt): the report model (or, for the signature pad on other backends, the delivery) under
+    /// "dataobject" becomes {"DeliveryReport": ...}.
     /// </summary>
     public class DeliveryReportCooking : PrintDataCooking, IPrintDataCooking
     {
@@ -19,6 +20,11 @@ namespace Draravo.LiMA_NG.Business
                 {
                     DeliveryReport = data["dataobject"] as DeliveryPrintReportModel
                 });
+            }
+            else if ((data != null) && (data["dataobject"] is Model.Delivery))
+            {
+                // The signature pad receipt on the other backends prints the delivery's own fields.
+                serializedData = SerializeObject(new Dictionary<string, object> { { "DeliveryReport", data["dataobject"] } });
             }
             return serializedData;
         }

@@ -6,8 +6,10 @@ namespace Draravo.LiMA_NG.Common
     /// </summary>
     public static class ContextID
     {
-        public const int ActionResultData = 9401;
-        public const int SubFlowValue = 9402;
+        // The print layout screen (SelectADRLanguageActivity) reads the sub-flow value as the layout
+        // type to choose and the action result data as the screen it was opened from.
+        public const int ActionResultData = (int)ProcessFlowConstants.actionResultCode.DirectDeliveyFinalize;
+        public const int SubFlowValue = (int)ProcessFlowConstants.actionResultCode.AdrLanguagePrint;
         public const int DeliveryID = 9403;
     }
 }

@@ -252,7 +252,6 @@ namespace Draravo.LiMA_NG.Common
             Load,
             NoError,
             BACK,
-            FORWARD,
             SUBFLOW,
             TRUCK,
             DETAIL,
@@ -281,7 +280,6 @@ namespace Draravo.LiMA_NG.Common
             TripAmendLoadRefreshActionResult,
             StartDeliveryActionResultPaperLess,
             StartDeliveryActionResultHomeCare,
-            ActionResultDeliveryDetail,
             ProceedInBatch,
             EmptyCylinderVerificationStarted,
             NextStep,
@@ -362,13 +360,10 @@ namespace Draravo.LiMA_NG.Common
             DeliveryDetails,
             CustomerInstruction,
             ShouldCommingOverDateChange,
-            SuccessWithShortageOverAge,
             success,
             SuccessWithAlreadyCustomerSignature,
             Tank,
             RESULT_BACK,
-            RESULT_DELIVERY_DETAILS,
-            RESULT_MANUAL_DELIVERY,
             RESULT_START_PRINTER_CONFIGURATION,
             RESULT_FINISH,
             RESULT_TRIP_CLOSED,
@@ -410,8 +405,6 @@ namespace Draravo.LiMA_NG.Common
             OtherError,
             result_change_password,
             Normal,
-            SubFlow,
-            NextState,
             DDSearch,
             ScanHandled,
             RetView,
@@ -556,6 +549,20 @@ namespace Draravo.LiMA_NG.Common
             GoBack = BACK,
             // The shipment processing screen's result for leaving without finishing.
             ClearContext = BACK,
+            // A delivery's details, from the trip schedule, from the trip preview and as the
+            // paperless flow takes them: the trip flow's code for its delivery details.
+            ActionResultDeliveryDetail = TripDeliveryDetailsSubFlow,
+            SuccessWithShortageOverAge = TripDeliveryDetailsSubFlow,
+            RESULT_DELIVERY_DETAILS = TripDeliveryDetailsSubFlow,
+            // A paperless trip's delivery started from its schedule: the paperless direct delivery.
+            RESULT_MANUAL_DELIVERY = StartDeliveryActionResultPaperLess,
+            // The direct delivery controller's "go on" (its screens' next step), as the direct
+            // delivery flow (Success) and the paperless flow (FORWARD) take it.
+            NextState = Success,
+            FORWARD = Success,
+            // The signature pad controller's hand-over to the receipt layout choice, as the signature
+            // pad flow's capture state takes it.
+            SubFlow = PrepareADR,
             // The trip selection screen's ADR events, as the trip controller's trip selection takes them.
             ADROptionsSelected = 87,
             ADRKeyEnabled = 100,

@@ -30,6 +30,7 @@ namespace Draravo.LiMA_NG.Droid
                 etSignerName = FindViewById<EditText>(Resource.Id.edit_signaturepad_signerName);
                 signaturePad = FindViewById<SignaturePadView>(Resource.Id.signatureView);
                 FindViewById<Button>(Resource.Id.btnOk).Click += BtnOk_Click;
+                FindViewById<Button>(Resource.Id.selectPrintlayout).Click += BtnSelectPrintLayout_Click;
             }
             catch (Exception e)
             {
@@ -40,6 +41,23 @@ namespace Draravo.LiMA_NG.Droid
         public override void OnBackPressed()
         {
             Finish(ProcessFlowConstants.actionResultCode.Finished);
+        }
+
+        /// <summary>
+        /// The receipt's layout is chosen from the printer layouts the server sent: the controller
+        /// names the layout type and the flow shows the layout choice, then this screen again.
+        /// </summary>
+        private async void BtnSelectPrintLayout_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                ProcessControllerResult(await GetController().ProcessUserEvent((int)SignaturePadController.ControllerUserEventTarget.Target.Main,
+                    (int)SignaturePadController.MainView.TargetID.Back, null));
+            }
+            catch (Exception ex)
+            {
+                NGLog.Logger(nameof(BtnSelectPrintLayout_Click)).Error(ex, "Exception");
+            }
         }
 
         private async void BtnOk_Click(object sender, EventArgs e)

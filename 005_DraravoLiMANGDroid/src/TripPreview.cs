@@ -32,7 +32,7 @@ namespace Draravo.LiMA_NG.Droid
                 CONTINUE = (int)ProcessFlowConstants.actionResultCode.StartTrip,
                 RETAIN_SERVICE = (int)ProcessFlowConstants.actionResultCode.DeliveryDetails,
                 STOP_SERVICE = (int)ProcessFlowConstants.actionResultCode.DeliveryDetails,
-                CONFIRM = (int)ProcessFlowConstants.actionResultCode.Tank,
+                CONFIRM = (int)ProcessFlowConstants.actionResultCode.ShouldCommingOverDateChange,
                 CANCEL = (int)ProcessFlowConstants.actionResultCode.AlreadyCompleted,
                 INSTRUCTIONS = (int)ProcessFlowConstants.actionResultCode.CustomerInstruction
             }

@@ -164,6 +164,12 @@ namespace LiMANG.Launcher
                     list.PerformItemClick(child, row, list.Adapter?.GetItemId(row) ?? row);
                     return;
                 }
+                if (parent is Android.Support.V7.Widget.RecyclerView)
+                {
+                    // A recycler view's row takes its own taps.
+                    child.PerformClick();
+                    return;
+                }
             }
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using SQLite;
 using Xunit;
 
 namespace LiMANG.Tests.Jobs
@@ -21,26 +20,31 @@ namespace LiMANG.Tests.Jobs
 
         // A delivery number of the wrong length shows the app's message and the driver goes on; a
         // right one leads to the signature; a missing signer name shows the app's message; the
-        // signed delivery is marked delivered.
+        // receipt layout is chosen from the server's layouts; the signed receipt is stored and
+        // reaches the server at the next synchronisation.
         [Fact]
-        public void ADeliveryNumberIsCheckedAndTheSignedDeliveryIsMarkedDelivered()
+        public void ASignedDeliveryReceiptReachesTheServer()
         {
             var screens = host.Launch(JobsHost.LogIn("DRIVER3", "Signpad#3").Concat(new[]
             {
                 "tap Signature pad",
                 "type edit_enterrefnumview_deliveryNumValue 12A", "tap btnContinue",
-                "type edit_enterrefnumview_deliveryNumValue 0080001001", "tap btnContinue",
+                "type edit_enterrefnumview_deliveryNumValue 0080007501", "tap btnContinue",
                 "tap btnOk", "press OK",
-                "type edit_signaturepad_signerName Uwe Krause", "tap signatureView", "tap btnOk"
+                "tap selectPrintlayout", "pick adr_recycler_view 0", "tap btnSubmit",
+                "type edit_signaturepad_signerName Uwe Krause", "tap signatureView", "tap btnOk",
+                "tap Synchronize"
             }).ToArray()).Skip(JobsHost.LogIn().Length + 1).ToArray();
 
             Assert.Contains("== SignaturePadEnterDeliveryNumberActivity ==", screens[0]);
             Assert.Matches("lblErrorMsg: TextView \"[^\"]+\"", screens[2]);
             Assert.Contains("== SignaturePadCaptureSignatureActivity ==", screens[4]);
             Assert.Contains("popupmsg", screens[5]);
+            Assert.Contains("ADRLanguageText: TextView \"SignaturePadReceipt\"", screens[7]);
+            Assert.Contains("== HomeActivity ==", screens[13]);
 
-            using var db = new SQLiteConnection(Path.Combine(host.AppFiles, "DB", "ng_global.db"));
-            Assert.Equal("D", db.ExecuteScalar<string>("select delivery_status from Delivery where delivery_number = ?", "0080001001"));
+            var receipt = Assert.Single(Directory.GetFiles(Path.Combine(host.StoreFolder, "images"), "*_0080007501.png"));
+            Assert.Equal(0x89, File.ReadAllBytes(receipt)[0]);
         }
     }
 }
