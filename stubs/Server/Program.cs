@@ -317,8 +317,11 @@ namespace LiMANG.StubServer
 
             RequestParameters parameters = await RequestParameters.Read(context.Request);
             Answer answer = handler(parameters);
-            // Classic ASP pages (.asp) answer in windows-1252, as the NIPP readers expect.
-            if (last.EndsWith(".asp", StringComparison.OrdinalIgnoreCase))
+            // Classic ASP pages (.asp) answer in windows-1252, as the NIPP readers expect; so do the
+            // XML answers the GenFive readers decode as 1252, but the register mediator's, which the
+            // app converts from UTF-8.
+            if (last.EndsWith(".asp", StringComparison.OrdinalIgnoreCase)
+                || (answer.ContentType == "text/xml" && !name.Equals("RegisterMediator", StringComparison.OrdinalIgnoreCase)))
             {
                 answer.BodyEncoding = Windows1252.Encoding;
             }
