@@ -178,6 +178,8 @@ namespace Draravo.LiMA_NG
                     break;
 
                 case ProcessFlowConstants.actionResultCode.resultPreviewNote:
+                // The controller's print preview answers with the slot its rendered note is in.
+                case ProcessFlowConstants.actionResultCode.openSingleDeliveryDetails:
                     SwitchToState("Draravo.LiMA_NG.MultipleDeliveryPrintPreviewState");
                     break;
 
@@ -475,7 +477,8 @@ namespace Draravo.LiMA_NG
 
         public override bool ProcessEvent(int requestCode, ProcessFlowConstants.actionResultCode resultCode, Object data)
         {
-            if (resultCode == ProcessFlowConstants.actionResultCode.resultCancelled)
+            // The preview screen's back answers Back.
+            if (resultCode == ProcessFlowConstants.actionResultCode.resultCancelled || resultCode == ProcessFlowConstants.actionResultCode.Back)
             {
                 SwitchToState("Draravo.LiMA_NG.MultipleDeliveryProcessingState");
             }

@@ -241,7 +241,7 @@ namespace Draravo.LiMA_NG.Business
                             id = dataAccessManager.GetPrimaryKeyValue(nameof(DeliveryItemPlanned)) + 1,
                             delivery_id = delivery.id,
                             delivery_item_number = (itemNumber += 10),
-                            material_id = dataAccessNIPP.GetProductIDByNumber(productCode, isImpress),
+                            material_id = dataAccessManager.GetMaterial(productCode)?.id ?? dataAccessNIPP.GetProductIDByNumber(productCode, isImpress),
                             material_number = productCode,
                             material_description = (string)item.Element("Description"),
                             material_uom = (string)item.Element("UOM"),

@@ -95,9 +95,9 @@ namespace Draravo.LiMA_NG.Business
     {
         Shipment,
         Delivery,
-        MultipleDelivery,
         // the names other callers use for the members above
-        SingleDelivery = Delivery
+        SingleDelivery = Delivery,
+        MultipleDelivery = Shipment
     }
 
     public enum TripRequestType

@@ -239,7 +239,7 @@ namespace LiMANG.StubServer
         }
 
         /// <summary>
-        /// The NIPP form: GetDelivery_Response holding one Shipment (elements only) with its
+        /// The NIPP form: GetDelivery_Response holding one Shipment (elements only) with its 10-digit
         /// deliveries and their items. Status 0004 when nothing has that number at the plant.
         /// </summary>
         private Answer NippShipment(Orders orders, string type, string number, string plant)
@@ -275,7 +275,7 @@ namespace LiMANG.StubServer
                 {
                     Customer customer = customers.FirstOrDefault(c => c.number == d.customer) ?? new Customer { number = d.customer };
                     return new XElement("Delivery",
-                        new XElement("DeliveryNumber", d.number),
+                        new XElement("DeliveryNumber", d.number.PadLeft(10, '0')),
                         new XElement("CustomerNumber", customer.number),
                         new XElement("CustomerName", customer.name1 ?? string.Empty),
                         new XElement("Street", customer.street ?? string.Empty),

@@ -48,7 +48,7 @@ namespace Draravo.LiMA_NG.Droid
             public const int DeleteADR = (int)Constants.actionResultCode.DeleteADRofTrip;
             public const int streamAssignDueDeliveryData = (int)Constants.actionResultCode.UpdateDelivery;
             public const int streamDeleteDueDeliveryData = (int)Constants.actionResultCode.DeleteTripDelivery;
-            public const int streamUploadDueListPoD = (int)Constants.actionResultCode.UploadTripDeliveries;
+            public const int streamUploadDueListPoD = (int)Constants.actionResultCode.UploadCompleted;
             public const int IntelliDeliver = (int)Constants.actionResultCode.SelectedDelivery;
             public const int CustomerPreview = (int)Constants.actionResultCode.GetCustomerAddress;
             public const int streamDLDAddressLookup = (int)Constants.actionResultCode.GetCustomerAddress;

@@ -20,7 +20,7 @@ namespace LiMANG.Tests.Jobs
 
         // Trip 4711's three deliveries are downloaded; at the next start the due list shows them,
         // finalising with nothing confirmed is refused with the app's message, two deliveries are
-        // processed and submitted in one run, and the synchronisation uploads both.
+        // processed and submitted in one run, and the due list's upload button sends both.
         [Fact]
         public void TwoDeliveriesDueAreProcessedInOneRun()
         {
@@ -31,7 +31,7 @@ namespace LiMANG.Tests.Jobs
                 "tap btnFinalize", "type finalise_tvReceiverName Uwe Krause", "tap finalise_signature", "tap finalise_btnSubmit",
                 "tap btnDDForward", "tap swConfirmation#1", "tap btnReturn", "type etActualQty#1 1", "tap swConfirmation#1",
                 "tap btnFinalize", "type finalise_tvReceiverName Jens Hansen", "tap finalise_signature", "tap finalise_btnSubmit",
-                "back", "tap Synchronize");
+                "tap btnRight");
 
             Assert.Contains("tvSubtitle: TextView \"Deliveries: 3\"", screens[3]);
             Assert.Contains("deliveryNumber: TextView \"0080001003\"", screens[3]);
@@ -39,7 +39,7 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("There is no material in the delivery.", screens[5]);
             Assert.Contains("== DeliveryDueListActivity ==", screens[15]);
             Assert.Contains("delivery_number: TextView \"0080001002\"", screens[16]);
-            Assert.Contains("== HomeActivity ==", screens[25]);
+            Assert.Contains("toast: The deliveries have been uploaded.", screens[25]);
 
             var uploaded = Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*.xml").Select(File.ReadAllText).OrderBy(text => text).ToArray();
             Assert.Equal(2, uploaded.Length);
