@@ -70,7 +70,8 @@ namespace Draravo.LiMA_NG
 			NO_ERROR = Ok,
 			noErr = Ok,
 			Completed = Ok,
-			ResultComplete = Ok,
+			// The manual delivery screen's name for the created delivery's FinishWithResult.
+			ResultComplete = FinishWithResult,
 			DataEntryDone = Ok,
 			BackendSuccess = Ok,
 			ResultAvailable = Ok,
@@ -81,7 +82,8 @@ namespace Draravo.LiMA_NG
 			Failed = ShowError,
 			FAILED = ShowError,
 			Failure = ShowError,
-			Fail = ShowError,
+			// The memo screens ask before leaving with an unsaved reply on the controller's ShowMessage.
+			Fail = ShowMessage,
 			fail = ShowError,
 			BIZ_ERROR = ShowError,
 			UserError = ShowError,

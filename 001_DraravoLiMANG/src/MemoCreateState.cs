@@ -34,12 +34,14 @@ namespace Draravo.LiMA_NG
                 {
 
                     case ProcessFlowConstants.actionResultCode.ViewMemo:
+                    case ProcessFlowConstants.actionResultCode.TripPreview:
                         SwitchToState("Draravo.LiMA_NG.MemoViewState");
                         return true;
                     case ProcessFlowConstants.actionResultCode.OdometerGoBack:
                         SwitchToState("Draravo.LiMA_NG.BeginOdometerState");
                         return true;
                     case ProcessFlowConstants.actionResultCode.ViewTrip:
+                    case ProcessFlowConstants.actionResultCode.ConfirmFinalSubFlow:
 
                         SwitchToState("Draravo.LiMA_NG.SchduleTripState");
                         return true;

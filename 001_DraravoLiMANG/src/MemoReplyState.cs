@@ -29,12 +29,12 @@ namespace Draravo.LiMA_NG
             {
                 // Close and Submit lead to the same state, so a reply never moves the flow forward
                 // past the memo view.
-                if (resultCode == ProcessFlowConstants.actionResultCode.Close)
+                if (resultCode == ProcessFlowConstants.actionResultCode.Close || resultCode == ProcessFlowConstants.actionResultCode.Back)
                 {
                     SwitchToState("Draravo.LiMA_NG.MemoViewState");
                     return true;
                 }
-                else if (resultCode == ProcessFlowConstants.actionResultCode.Submit)
+                else if (resultCode == ProcessFlowConstants.actionResultCode.Submit || resultCode == ProcessFlowConstants.actionResultCode.Finish)
                 {
                     SwitchToState("Draravo.LiMA_NG.MemoViewState");
                     return true;

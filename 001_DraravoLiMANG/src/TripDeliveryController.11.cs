@@ -219,7 +219,7 @@ namespace Draravo.LiMA_NG
                     {
 
                         UpdateTripData(true);
-                        return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, null);
+                        return GetControllerResult(LNGControllerResult.ResultCode.Warning, null, null);
                     }
                 }
             }

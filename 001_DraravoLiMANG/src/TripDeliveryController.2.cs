@@ -225,7 +225,7 @@ namespace Draravo.LiMA_NG
             }
             else
             {
-                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, null);
+                return GetControllerResult(LNGControllerResult.ResultCode.Completed, null, null);
             }
         }
 
@@ -357,7 +357,7 @@ namespace Draravo.LiMA_NG
             // reflect the reply.
             TripDeliveryInfo.Instance.tripMemoInfo = dataAccessManager.GetTripMemo(TripDeliveryInfo.Instance.TripId);
 
-            return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, null);
+            return GetControllerResult(LNGControllerResult.ResultCode.Completed, null, null);
         }
 
         /// <summary>
@@ -466,7 +466,7 @@ namespace Draravo.LiMA_NG
                         result.Add("screenCodeTripDelivery", (int)TripDeliveryInfo.ScreenCode.MainTrip);
                     }
 
-                    resultCode = LNGControllerResult.ResultCode.FinishWithResult;
+                    resultCode = LNGControllerResult.ResultCode.Completed;
                 }
                 else
                 {
@@ -629,7 +629,7 @@ namespace Draravo.LiMA_NG
                 intKey = (int)TripDeliveryInfo.ScreenCode.MainTrip;
             }
 
-            return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, "SaveMemo", intKey);
+            return GetControllerResult(LNGControllerResult.ResultCode.Completed, "SaveMemo", intKey);
         }
         #endregion
 

@@ -45,8 +45,8 @@ namespace Draravo.LiMA_NG
             {
                 bool IsDeliveryTypeCustomer = Convert.ToBoolean(data["IsDeliveryTypeCustomer"]);
 
-                loResultObject = new Dictionary<string, object> { { "Data", LNGControllerResult.ResultCode.Ok },{"IsDeliveryTypeCustomer",IsDeliveryTypeCustomer} };
-                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, loResultObject);
+                loResultObject = new Dictionary<string, object> { { "Data", ProcessFlowConstants.actionResultCode.Submit },{"IsDeliveryTypeCustomer",IsDeliveryTypeCustomer} };
+                return GetControllerResult(LNGControllerResult.ResultCode.Warning, null, loResultObject);
             }
         }
 
@@ -727,7 +727,7 @@ namespace Draravo.LiMA_NG
                 {
                     loResult = AddLoadItem(materialEntry, qntyEntry, amendLoadDataLst, product);
                     lsRef = "SaveAmendLoad";
-                    resultCode = LNGControllerResult.ResultCode.Ok;
+                    resultCode = LNGControllerResult.ResultCode.Warning;
 
                 }
             }

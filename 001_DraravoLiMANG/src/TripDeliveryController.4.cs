@@ -389,6 +389,7 @@ namespace Draravo.LiMA_NG
                                 var dic = data as Dictionary<string, object>;
                                 var deliveryDetails = dataAccessManager.GetDeliveryDataByNumber(Convert.ToString(dic["DeliveryNumber"]), Convert.ToBoolean(dic["IsPaperLessDelivery"]));
                             TripDeliveryInfo.Instance.DeliveryId = deliveryDetails.id;
+                            TripDeliveryInfo.Instance.CustomerId = deliveryDetails.customer_id;
                             // These per-delivery values are reset first, so nothing from the
                             // previous delivery carries over into the routing below.
                             TripDeliveryInfo.Instance.tempBarcodeCount = 0;

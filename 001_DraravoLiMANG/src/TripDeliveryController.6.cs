@@ -240,7 +240,7 @@ namespace Draravo.LiMA_NG
                         TripDeliveryInfo.Instance.isFromTripSchedule = true;
                         List<Memo> tripMemoInfo = dataAccessManager.GetTripMemo(TripDeliveryInfo.Instance.TripId);
                         TripDeliveryInfo.Instance.tripMemoInfo = tripMemoInfo;
-                        return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, string.Empty, Common.ProcessFlowConstants.actionResultCode.ReadMemoSelection);
+                        return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, string.Empty, Common.ProcessFlowConstants.actionResultCode.HandleMemoSubFlow);
                     }
                     else
                     {
@@ -249,7 +249,7 @@ namespace Draravo.LiMA_NG
                 case "AmendTripLoadFlowCtrl":
                     if (count != 0)
                     {
-                        return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, string.Empty, Common.ProcessFlowConstants.actionResultCode.AmendDeliveryQuantityStart);
+                        return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, string.Empty, Common.ProcessFlowConstants.actionResultCode.AmendLoadSubFlow);
                     }
                     else
                     {
@@ -259,7 +259,7 @@ namespace Draravo.LiMA_NG
                     if (count != 0)
                     {
                         TripDeliveryInfo.Instance.isFromTripSchedule = true;
-                        return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, string.Empty, Common.ProcessFlowConstants.actionResultCode.DeliveryMemoSelection);
+                        return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, string.Empty, Common.ProcessFlowConstants.actionResultCode.CreateMemoSubFlow);
                     }
                     else
                     {
@@ -271,7 +271,7 @@ namespace Draravo.LiMA_NG
                         Delivery deliveryItem = dataAccessManager.GetDeliveryDataByNumber(deliveryNumber, false);
                         TripDeliveryInfo.Instance.CustomerId = deliveryItem.customer_id;
                         TripDeliveryInfo.Instance.DeliveryId = deliveryItem.id;
-                        return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, string.Empty, Common.ProcessFlowConstants.actionResultCode.ConfigurationForm);
+                        return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, string.Empty, Common.ProcessFlowConstants.actionResultCode.ConfigFormSubflow);
                     }
                     else
                     {
@@ -304,7 +304,7 @@ namespace Draravo.LiMA_NG
                     break;
                 case "AddNewDeliveryFlowCtrl":
                     TripDeliveryInfo.Instance.isFromTripSchedule = true;
-                    return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, "AddNewDeliveryFlowCtrl", Common.ProcessFlowConstants.actionResultCode.AddDelivery);
+                    return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, "AddNewDeliveryFlowCtrl", Common.ProcessFlowConstants.actionResultCode.AddDeliveryFunction);
                 case "ExitApplicationFlowCtrl":
                     TripDeliveryInfo.Instance.ClearInfo();
                     // Trip info has been cleared just before this, so the main menu starts without

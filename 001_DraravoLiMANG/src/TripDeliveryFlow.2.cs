@@ -765,6 +765,7 @@ namespace Draravo.LiMA_NG
 							return true;
 
 						case ProcessFlowConstants.actionResultCode.NotesSubFlow:
+						case ProcessFlowConstants.actionResultCode.StartDeliveryActionResultHomeCare:
 							SwitchToState(typeof(HomeCareDetailsState).FullName);
 							return true;
 

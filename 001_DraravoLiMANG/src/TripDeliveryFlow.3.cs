@@ -225,6 +225,7 @@ namespace Draravo.LiMA_NG
                         SwitchToState("Draravo.LiMA_NG.CreateDeliveryManually", arg);
                         return true;
                     case ProcessFlowConstants.actionResultCode.ViewTrip:
+                    case ProcessFlowConstants.actionResultCode.TripPreconditionCheckCancel:
                         SwitchToState("Draravo.LiMA_NG.SchduleTripState");
                         return true;
                     default:
@@ -529,10 +530,12 @@ namespace Draravo.LiMA_NG
                 {
 
                     case ProcessFlowConstants.actionResultCode.Submit:
+                    case ProcessFlowConstants.actionResultCode.ActionResultCodeDone:
                         SwitchToState("Draravo.LiMA_NG.TripDeliveryProcessState");
 
                         return true;
                     case ProcessFlowConstants.actionResultCode.Close:
+                    case ProcessFlowConstants.actionResultCode.ActionResultCancel:
                         // Cancelling returns to the add-delivery screen rather than the trip
                         // schedule.
                         SwitchToState("Draravo.LiMA_NG.AddDeliveryToTrip");

@@ -297,7 +297,11 @@ namespace Draravo.LiMA_NG
                         this.SwitchToState("Draravo.LiMA_NG.CustomerInventorySubFlow", null);
                         return true;
                     case ProcessFlowConstants.actionResultCode.TripDeliveryProcessActivity:
+                    case ProcessFlowConstants.actionResultCode.CheckIfSerialMaterialDownlaodReq:
                         this.SwitchToState("Draravo.LiMA_NG.TripDeliveryProcessState", null);
+                        return true;
+                    case ProcessFlowConstants.actionResultCode.SwitchToTripScreen:
+                        this.SwitchToState("Draravo.LiMA_NG.SchduleTripState", null);
                         return true;
                     case ProcessFlowConstants.actionResultCode.HomeCareCustomer:
                         this.SwitchToState("Draravo.LiMA_NG.HomeCareDetailsState", null);

@@ -320,12 +320,14 @@ namespace Draravo.LiMA_NG
                 switch (resultCode)
                 {
                     case actionResultCode.ACTION_RESULT_TASK_SUCCESS:
+                    case actionResultCode.NavigateConfigFormPage:
                         {
                             SwitchToState(STATE.CONFIG_FORM_TYPE_STATE, null);
 
                             return true;
                         }
                     case actionResultCode.ACTION_RESULT_TASK_CANCEL:
+                    case actionResultCode.Success:
                         {
                             // Cancel goes back to the trip schedule instead of ending the flow.
                             SwitchToState(STATE.SCHDULE_TRIP_STATE, null);

@@ -1166,9 +1166,10 @@ namespace Draravo.LiMA_NG.Common
         public enum Name
         {
             AddDelivery = 300,
-            CustomerDeliveryUpdate,
-            StockDeliveryUpdate,
-            SelectDate,
+            // The manual delivery screen validates under its trip view codes (customer 16, stock 17).
+            CustomerDeliveryUpdate = 16,
+            StockDeliveryUpdate = 17,
+            SelectDate = AddDelivery + 3,
             PONumber,
             AddICCItem,
             AddConcentrator,
@@ -1176,9 +1177,10 @@ namespace Draravo.LiMA_NG.Common
             AddMaterialForIcc,
             UpdateBarcodedMaterial,
             SelectMaterial,
-            Memos,
-            ReplyMemo,
-            Finalize,
+            // The memo screens validate under their trip view codes (MemoCreate 12, MemoReply 19).
+            Memos = 12,
+            ReplyMemo = 19,
+            Finalize = SelectMaterial + 3,
             DeliveryProcessing,
             DifotSummery,
             BatchManagement,

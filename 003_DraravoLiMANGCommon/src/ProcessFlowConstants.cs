@@ -869,8 +869,9 @@ namespace Draravo.LiMA_NG.Common
         /// </summary>
         public enum screenCode
         {
-            TripDeliveryMainView,
-            ManuallyAddMaterials
+            // The amend load state's codes: back to the trip schedule, or on to the processing.
+            TripDeliveryMainView = actionResultCode.ViewTrip,
+            ManuallyAddMaterials = actionResultCode.LoadConfirmed
         }
 
         /// <summary>

@@ -148,7 +148,7 @@ namespace Draravo.LiMA_NG.Droid
                     ProcessResult(resp);
                 }
             }
-            else if (event1.Result == LNGControllerResult.ResultCode.Cancelled)
+            else if (event1.Result == LNGControllerResult.ResultCode.ShowError)
             {
                 ShowErrorMessage((event1.Data as Dictionary<string, object>)["message"] as string);
             }

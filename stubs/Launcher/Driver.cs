@@ -282,7 +282,9 @@ namespace LiMANG.Launcher
                 var item = Items(drawer).FirstOrDefault(i => IdName(drawer, i.ItemId) == name || string.Equals(i.TitleFormatted?.ToString(), name, StringComparison.OrdinalIgnoreCase));
                 if (item != null)
                 {
-                    return () => drawer.Menu.PerformIdentifierAction(item.ItemId, MenuPerformFlags.None);
+                    // By its place: the items a screen adds at run time may share one id.
+                    int index = Items(drawer).ToList().IndexOf(item);
+                    return () => drawer.PerformItemSelected(index);
                 }
             }
 

@@ -212,6 +212,9 @@ namespace LiMANG.StubServer
                 new XAttribute("UserID", m.userId ?? string.Empty),
                 new XAttribute("ActionFlag", m.actionFlag ?? "N"))))));
 
+            response.Add(new XElement("PatientsData", customers.Where(c => c.patient != null).Select(c => new XElement("PatientData",
+                new XAttribute("PartnerNumber", c.number), c.patient.Select(p => new XAttribute(p.Key, p.Value))))));
+
             response.Add(new XElement("CustomerHoldingList", customers.SelectMany(c => c.holdings.Select(h => new XElement("CustomerHolding",
                 new XAttribute("CustomerNumber", c.number),
                 new XAttribute("MaterialNumber", h.Key),

@@ -75,6 +75,8 @@ namespace LiMANG.StubServer
         public List<ContactPerson> contacts { get; set; } = new List<ContactPerson>();
         public List<CustomerMemo> memos { get; set; } = new List<CustomerMemo>();
         public Dictionary<string, int> holdings { get; set; } = new Dictionary<string, int>();
+        /// <summary>A home-care patient's data (attribute name to value: DateOfBirth, MaskType, ...).</summary>
+        public Dictionary<string, string> patient { get; set; }
     }
 
     public sealed class ContactPerson

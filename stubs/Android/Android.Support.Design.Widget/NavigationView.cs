@@ -23,6 +23,8 @@ namespace Android.Support.Design.Widget
         /// <summary>The header views are the views the layout puts inside the navigation view.</summary>
         public virtual Android.Views.View GetHeaderView(int index) { return GetChildAt(index); }
         public virtual void InflateMenu(int resId) { menu.Inflate(resId); }
+        /// <summary>The user touches the menu's item at that index (the host's part).</summary>
+        public virtual void PerformItemSelected(int index) { NavigationItemSelected?.Invoke(this, new NavigationItemSelectedEventArgs(true, menu.GetItem(index))); }
 
         public partial class NavigationItemSelectedEventArgs : EventArgs
         {
