@@ -380,6 +380,7 @@ namespace Draravo.LiMA_NG
             finaliseData.Add("AccountNumber", "  Account Number " + Convert.ToString(dataAccessManager.GetCustomerAccNumber(TripDeliveryInfo.Instance.CustomerId)) + " ");
             string form = dataAccessManager.GetConfigForm(TripDeliveryInfo.Instance.TypeCode);
             finaliseData.Add("FormData", string.IsNullOrEmpty(form) ? new byte[0] : Convert.FromBase64String(form));
+            finaliseData.Add("AskPrint", dataAccessManager.GetConfigPrint(TripDeliveryInfo.Instance.TypeCode));
             return finaliseData;
         }
 

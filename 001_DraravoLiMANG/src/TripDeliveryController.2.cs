@@ -722,7 +722,7 @@ namespace Draravo.LiMA_NG
                 // asked to fill it in.
                 if (string.Equals(formResponse, "null", StringComparison.OrdinalIgnoreCase) || formResponse.Equals("false"))
                 {
-                    return GetControllerResult(LNGControllerResult.ResultCode.ShowError,
+                    return GetControllerResult(LNGControllerResult.ResultCode.ShowMessageInToast,
                         string.Empty,
                         LNGResourceManager.Instance.GetString("FillDetails"));
                 }

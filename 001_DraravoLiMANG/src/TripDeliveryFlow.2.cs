@@ -133,11 +133,13 @@ namespace Draravo.LiMA_NG
 							SwitchToState(typeof(ConfigFormState).FullName);
 							return true;
 
+						case ProcessFlowConstants.actionResultCode.UpdateDelivery:
 						case ProcessFlowConstants.actionResultCode.ConfigFormSubflow:
 							SwitchToState(typeof(ConfigFormState).FullName);
 							return true;
 
 						// The VCF-only type skips ConfigFormState and goes straight to finalising.
+						case ProcessFlowConstants.actionResultCode.UpdateDeliveryAndPrint:
 						case ProcessFlowConstants.actionResultCode.ConfigFormTypeVCFOnly:
 							SwitchToState(typeof(ConfigFormFinaliseState).FullName);
 							return true;

@@ -50,9 +50,11 @@ namespace Draravo.LiMA_NG
                     case ProcessFlowConstants.actionResultCode.Difot:
                         SwitchToState("Draravo.LiMA_NG.DifotState");
                         return true;
+                    case ProcessFlowConstants.actionResultCode.PrescriptionInformation:
                     case ProcessFlowConstants.actionResultCode.Ushealthcare:
                         SwitchToState("Draravo.LiMA_NG.UsHealthCareState");
                         return true;
+                    case ProcessFlowConstants.actionResultCode.LifeLineUK:
                     case ProcessFlowConstants.actionResultCode.Uklifeline:
                         SwitchToState("Draravo.LiMA_NG.UkLifeLineState");
                         return true;
@@ -309,9 +311,11 @@ namespace Draravo.LiMA_NG
                 switch (resultCode)
                 {
 
+                    case ProcessFlowConstants.actionResultCode.Success:
                     case ProcessFlowConstants.actionResultCode.Close:
                         SwitchToState("Draravo.LiMA_NG.ConfigFormTypeState");
                         return true;
+                    case ProcessFlowConstants.actionResultCode.UpdateDelivery:
                     case ProcessFlowConstants.actionResultCode.Flip:
                         SwitchToState("Draravo.LiMA_NG.ConfigFormState");
                         return true;
@@ -585,11 +589,13 @@ namespace Draravo.LiMA_NG
             {
                 switch (resultCode)
                 {
+                    case ProcessFlowConstants.actionResultCode.ok:
                     case ProcessFlowConstants.actionResultCode.Submit:
 
                         SwitchToState("Draravo.LiMA_NG.TripDeliveryProcessState");
 
                         return true;
+                    case ProcessFlowConstants.actionResultCode.back:
                     case ProcessFlowConstants.actionResultCode.Close:
 
                         SwitchToState("Draravo.LiMA_NG.TripDeliveryProcessState");
@@ -638,11 +644,13 @@ namespace Draravo.LiMA_NG
             {
                 switch (resultCode)
                 {
+                    case ProcessFlowConstants.actionResultCode.ok:
                     case ProcessFlowConstants.actionResultCode.Submit:
 
                         SwitchToState("Draravo.LiMA_NG.TripDeliveryProcessState");
 
                         return true;
+                    case ProcessFlowConstants.actionResultCode.back:
                     case ProcessFlowConstants.actionResultCode.Close:
 
                         SwitchToState("Draravo.LiMA_NG.TripDeliveryProcessState");

@@ -319,15 +319,16 @@ namespace Draravo.LiMA_NG
             {
                 switch (resultCode)
                 {
-                    case actionResultCode.ACTION_RESULT_TASK_SUCCESS:
                     case actionResultCode.NavigateConfigFormPage:
+                    case actionResultCode.Failure:
+                    case actionResultCode.ACTION_RESULT_TASK_SUCCESS:
                         {
                             SwitchToState(STATE.CONFIG_FORM_TYPE_STATE, null);
 
                             return true;
                         }
-                    case actionResultCode.ACTION_RESULT_TASK_CANCEL:
                     case actionResultCode.Success:
+                    case actionResultCode.ACTION_RESULT_TASK_CANCEL:
                         {
                             // Cancel goes back to the trip schedule instead of ending the flow.
                             SwitchToState(STATE.SCHDULE_TRIP_STATE, null);

@@ -40,7 +40,7 @@ namespace Draravo.LiMA_NG.Droid
                 TextView customerName = FindViewById<TextView>(Resource.Id.txtCustomerName);
                 TextView accountNumber = FindViewById<TextView>(Resource.Id.txtAccountNumber);
 
-                var configFormData = await GetController().GetInteractionData(null, ConfigFormTaskID, (int)TripDeliveryController.TripUIViewHolder.ConfigureSignedFormView) as Dictionary<string, object>;
+                var configFormData = await GetController().GetInteractionData(null, ConfigFormTaskID, (int)TripDeliveryController.TripDeliveryProccessUI.OptionsMenu) as Dictionary<string, object>;
 
                 configFormTitle.Text = Convert.ToString(configFormData[ProcessFlowConstants.Title]);
                 // The two leading spaces are only there to separate the name visually.

@@ -44,7 +44,7 @@ namespace Draravo.LiMA_NG.Droid
                 signatureView.SignatureLine.Visibility = ViewStates.Gone;
 
                 signatureView.SignaturePromptText = string.Empty;
-                var data = await GetController().GetInteractionData(null, ConfigFormFinaliseTaskID, (int)TripDeliveryController.TripUIViewHolder.ConfigureSignedFormView) as Dictionary<string, object>;
+                var data = await GetController().GetInteractionData(null, (int)TripDeliveryController.UIView.DriverSignaturePageView, (int)TripDeliveryController.TripDeliveryProccessUI.OptionsMenu) as Dictionary<string, object>;
                
                 // A saved receiver name means the signature points are stored as well, under
                 // "Sign", and both are restored together.
@@ -180,11 +180,11 @@ namespace Draravo.LiMA_NG.Droid
 
         private async Task ProcessResult(LNGControllerResult result)
         {
-            if (result.Result == LNGControllerResult.ResultCode.Warning)
+            if (result.Result == LNGControllerResult.ResultCode.ShowError)
             {
                 // Only Warnings owned by this view re-enable submit. Other owners leave the button
                 // locked.
-                if (result.Owner == TripDeliveryController.TripUIViewHolder.ConfigureSignedFormView.ToString())
+                if (result.Owner == TripDeliveryController.TripUIViewHolder.Submit.ToString())
                 {
                     btnSubmit.Clickable = true;
                 }

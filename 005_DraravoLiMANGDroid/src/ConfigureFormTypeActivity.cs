@@ -72,7 +72,7 @@ namespace Draravo.LiMA_NG.Droid
             };
             LNGControllerResult result = await GetController().ProcessUserEvent(ConfigureFormTaskID, TripDeliveryController.TripUserEvents.SelectedForm, csAttr);
 
-            if (result.Result == LNGControllerResult.ResultCode.Field)
+            if (result.Result == LNGControllerResult.ResultCode.ShowMessage)
             {
                 // Only the yes answer closes the screen, with Failure. Answering no keeps the list
                 // open.

@@ -82,6 +82,12 @@ namespace LiMANG.Launcher
                     bool hold = tapped.EndsWith(" long");
                     return Tap(hold ? tapped.Substring(0, tapped.Length - 5) : tapped, hold);
                 case "type":
+                    if (Find(Argument(arguments, 0, "type <id> <text>")) is Android.Webkit.WebView page)
+                    {
+                        ActivityThread.Post(() => page.FilledIn = arguments.Length > 1 ? arguments[1] : null);
+                        return null;
+                    }
+
                     var field = Find(Argument(arguments, 0, "type <id> <text>")) as TextView ?? throw new ArgumentException(arguments[0] + " takes no text");
                     ActivityThread.Post(() =>
                     {

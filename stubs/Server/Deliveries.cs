@@ -220,6 +220,14 @@ namespace LiMANG.StubServer
                 new XAttribute("MaterialNumber", h.Key),
                 new XAttribute("Holdings", h.Value))))));
 
+            response.Add(new XElement("DeliveryTextList", deliveries.SelectMany(d => d.texts.Select(t => new XElement("DeliveryText",
+                new XAttribute("DeliveryNumber", d.number),
+                new XAttribute("LanguageCode", t.language ?? "EN"),
+                new XAttribute("TextId", t.textId ?? string.Empty),
+                new XAttribute("LineNumber", t.lineNumber ?? string.Empty),
+                new XAttribute("TagColumn", t.tagColumn ?? "*"),
+                new XAttribute("TextLine", t.line ?? string.Empty))))));
+
             // The register streams a barcode with a 5-character suffix; the trip carries it without.
             var tripMaterials = deliveries.SelectMany(d => d.items).Select(item => item.material).Distinct().ToList();
             response.Add(new XElement("BarcodeMaterialList", barcodes.Rows

@@ -131,6 +131,17 @@ namespace LiMANG.StubServer
         public string contactName { get; set; }
         public string contactPhone { get; set; }
         public List<DeliveryItem> items { get; set; } = new List<DeliveryItem>();
+        public List<DeliveryTextLine> texts { get; set; } = new List<DeliveryTextLine>();
+    }
+
+    /// <summary>A line of a delivery's long texts (its text id and line number say what it holds).</summary>
+    public sealed class DeliveryTextLine
+    {
+        public string textId { get; set; }
+        public string lineNumber { get; set; }
+        public string tagColumn { get; set; }
+        public string language { get; set; }
+        public string line { get; set; }
     }
 
     public sealed class DeliveryItem

@@ -6,7 +6,7 @@ using Android.Content.Res;
 
 namespace Android.Views
 {
-    internal sealed partial class MenuBuilder : Java.Lang.Object, IMenu
+    public sealed partial class MenuBuilder : Java.Lang.Object, IMenu
     {
         private readonly List<MenuItemImpl> items = new List<MenuItemImpl>();
 
@@ -25,7 +25,12 @@ namespace Android.Views
 
         public bool PerformIdentifierAction(int id, MenuPerformFlags flags)
         {
-            var item = FindItem(id);
+            return PerformItemAction(FindItem(id), flags);
+        }
+
+        /// <summary>A touch on that item (items added by title alone share the id 0).</summary>
+        public bool PerformItemAction(IMenuItem item, MenuPerformFlags flags)
+        {
             return item != null && ItemInvoked != null && ItemInvoked(item);
         }
 

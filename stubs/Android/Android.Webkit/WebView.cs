@@ -11,6 +11,11 @@ namespace Android.Webkit
         public virtual bool ScrollbarFadingEnabled { get; set; }
         public static void EnableSlowWholeDocumentDraw() { }
         public virtual void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl) { }
-        public virtual void EvaluateJavascript(string script, IValueCallback resultCallback) { }
+        /// <summary>
+        /// No page runs here: what the user filled in on the shown page (typed at the launcher) is
+        /// the value its script hands back, as a page script's JSON result; nothing filled in is "null".
+        /// </summary>
+        public virtual string FilledIn { get; set; }
+        public virtual void EvaluateJavascript(string script, IValueCallback resultCallback) { resultCallback?.OnReceiveValue(FilledIn ?? "null"); }
     }
 }

@@ -413,6 +413,12 @@ namespace Draravo.LiMA_NG
                     return obj;
                 }
             }
+            else if (who == 13)
+            {
+                // The UK lifeline form asked for at a delivery's finalising: its page, stored as
+                // Base64 text like the other configurable forms.
+                return new Dictionary<string, object> { { "FormData", Convert.FromBase64String(dataAccessManager.GetConfigForm(Convert.ToInt32(CommonBase.ConfigFormTypeCode.UK_LIFELINE).ToString())) } };
+            }
             else if (who == (int)TripUI.CheckOutView)
             {
                 if (what == (int)TripDeliveryProccessUI.OptionsMenu)
