@@ -574,11 +574,39 @@ namespace Draravo.LiMA_NG
         }
 
         /// <summary>
-        /// Prints the delivery's receipt on finalising, as its print preview lays it out.
+        /// The delivery note on finalising: the customer's signature and name are kept with the
+        /// delivery (its "Image" resource) and the note is laid out from the delivery as stored,
+        /// with its planned and actual items and that signature. The finalise screen prints it
+        /// (ParsedPrintingLayout) and closes the delivery once IsUpsert is set.
         /// </summary>
         private LNGControllerResult GeneratePrintReceipt(Dictionary<string, object> dataToEvaluate)
         {
-            return PrintPreviewReport(TripDeliveryInfo.Instance.DeliveryNumber);
+            int deliveryId = (dataToEvaluate["delivery_id"] as int?) ?? default(int);
+            int hasDriverSigned = (dataToEvaluate["HasDriverSigned"] as int?) ?? default(int);
+            signModel.Bitmap[0] = dataToEvaluate["signModelBitmap"] as Android.Graphics.Bitmap;
+            signModel.ReceiverName[0] = dataToEvaluate["rcvrNameText"] as string;
+            signModel.HasDriverSigned = hasDriverSigned == 1;
+            ProcessMissingPrintImage(dataToEvaluate);
+
+            Delivery delivery = tripDeliveryProcess.GetTripDelivery(TripDeliveryInfo.Instance.TripId).FirstOrDefault(d => d.id == deliveryId);
+            if (delivery == null)
+            {
+                return GetControllerResult(LNGControllerResult.ResultCode.ShowMessage, "NoLayoutFound", LNGResourceManager.Instance.GetString("NoLayoutFound"));
+            }
+            delivery.CustNotAvailable1 = hasDriverSigned == 1 ? LNGResourceManager.Instance.GetString("DriverSignedForCust1") : string.Empty;
+            delivery.CustNotAvailable2 = hasDriverSigned == 1 ? LNGResourceManager.Instance.GetString("DriverSignedForCust2") : string.Empty;
+
+            var layout = PrintController.PrintDataCooking("TripDeliveryNG", new Dictionary<string, object> { { "dataobject", delivery }, { "signature", signModel.Bitmap[0] } });
+            if (layout == null)
+            {
+                return GetControllerResult(LNGControllerResult.ResultCode.ShowMessage, "NoLayoutFound", LNGResourceManager.Instance.GetString("NoLayoutFound"));
+            }
+            TripDeliveryInfo.Instance.ParsedLayout = layout;
+            return GetControllerResult(LNGControllerResult.ResultCode.Ok, string.Empty, new Dictionary<string, object>
+            {
+                { "ParsedPrintingLayout", layout },
+                { "IsUpsert", bool.TrueString }
+            });
         }
 
         public bool CheckforADRInfo()

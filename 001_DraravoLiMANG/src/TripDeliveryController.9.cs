@@ -584,7 +584,7 @@ namespace Draravo.LiMA_NG
 			{
 				return ValidateDeliveryProcessing(what as Dictionary<string, object>);
 			}
-			else if (who == (int)Common.Constants.Name.DifotSummery)
+			else if (who == (int)Common.Constants.Name.DifotSummery || who == (int)UIView.CustomerHoldingInventoryView)
 			{
 				return ValidateDIFOTSummery(what as List<DifotItem>);
 			}

@@ -98,7 +98,8 @@ namespace Draravo.LiMA_NG
         /// </summary>
         public enum TripInteractions
         {
-            DeliveryToSap
+            // The trip's details (with its odometer readings), as the controller answers "what" 2.
+            DeliveryToSap = 2
         }
 
         /// <summary>

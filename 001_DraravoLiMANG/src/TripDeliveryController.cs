@@ -111,7 +111,8 @@ namespace Draravo.LiMA_NG
             TripMemoListView,
             DataCardView,
             PlantView,
-            CustomerHoldingInventoryView
+            // The DIFOT summary of a trip: its screen asks under the multi-drop summary's code.
+            CustomerHoldingInventoryView = SingleDeliveryController.Interaction.ProcessDIFOTSummary
         }
 
         /// <summary>
@@ -424,7 +425,7 @@ namespace Draravo.LiMA_NG
                     return ProcessAddMaterial(what, data);
                 else if (who == 26)
                     return ProcessSelectMaterial(what, data);
-                else if (who == 29)
+                else if (who == 29 || who == (int)UIView.CustomerHoldingInventoryView)
                     return ProcessDIFOTSummery(what, data);
                 else if (who == 27)
                     return ProcessComplaintCode(what, data);

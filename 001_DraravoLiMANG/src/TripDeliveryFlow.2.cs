@@ -194,6 +194,10 @@ namespace Draravo.LiMA_NG
 						// them apart.
 						case ProcessFlowConstants.actionResultCode.OK:
 						case ProcessFlowConstants.actionResultCode.Cancel:
+						// The controller ends the summary with NewInstance (reason codes given) or
+						// ResetInstance (cancelled).
+						case ProcessFlowConstants.actionResultCode.NewInstance:
+						case ProcessFlowConstants.actionResultCode.ResetInstance:
 							SwitchToState(typeof(TripDeliveryProcessState).FullName);
 							return true;
 					}
@@ -750,6 +754,8 @@ namespace Draravo.LiMA_NG
 							SwitchToState(typeof(TripDeliveryProcessState).FullName);
 							return true;
 
+						// Finalising the trip asks for its end odometer (ASKODOMETER).
+						case ProcessFlowConstants.actionResultCode.ASKODOMETER:
 						case ProcessFlowConstants.actionResultCode.EndOdometerSubflow:
 							SwitchToState(typeof(EndOdometerState).FullName);
 							return true;

@@ -47,6 +47,7 @@ namespace Draravo.LiMA_NG
                     case ProcessFlowConstants.actionResultCode.PrinterConfigurator:
                         SwitchToState("Draravo.LiMA_NG.PrinterConfigurationState");
                         return true;
+                    case ProcessFlowConstants.actionResultCode.DifotDetails:
                     case ProcessFlowConstants.actionResultCode.Difot:
                         SwitchToState("Draravo.LiMA_NG.DifotState");
                         return true;
@@ -61,6 +62,8 @@ namespace Draravo.LiMA_NG
                     case ProcessFlowConstants.actionResultCode.Submit:
                     // Submit falls through to ViewTrip, so finishing processing returns to the
                     // trip schedule.
+                    // A finalised delivery ends its processing with OK (actionResultCode 0).
+                    case ProcessFlowConstants.actionResultCode.OK:
                     case ProcessFlowConstants.actionResultCode.ViewTrip:
                         SwitchToState("Draravo.LiMA_NG.SchduleTripState");
                         return true;

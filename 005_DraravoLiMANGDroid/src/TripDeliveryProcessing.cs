@@ -94,8 +94,10 @@ namespace Draravo.LiMA_NG.Droid
                 await LoadDelivery();
                 HideProgressBar(progressDialog);
 
-                btnSupply.Click += (s, e) => ShowSection(false);
-                btnReturn.Click += (s, e) => ShowSection(true);
+                // Back on supply or return the quantities may change: DIFOT is asked again on
+                // finalising (as the single delivery does).
+                btnSupply.Click += async (s, e) => { await Process(processAction.DecisionTripDifot, null); ShowSection(false); };
+                btnReturn.Click += async (s, e) => { await Process(processAction.DecisionTripDifot, null); ShowSection(true); };
                 btnFinalize.Click += async (s, e) => await OnFinalizeClick();
                 btnScan.Click += (s, e) => Scan();
                 btnManualAdd.Click += (s, e) => OnManualAddClick();
@@ -293,7 +295,8 @@ namespace Draravo.LiMA_NG.Droid
                 lstDeliveryProcessingData = lstDeliveryProcessingData,
                 Return = Direction,
                 IsReturn = returnClicked,
-                SelectedIccMaterial = SelectedICCMatNum ?? string.Empty,
+                // The adapter selects the first cylinder row as it draws it; a tap selects another.
+                SelectedIccMaterial = string.IsNullOrEmpty(listAdapter?.selectedICCmaterial) ? SelectedICCMatNum ?? string.Empty : listAdapter.selectedICCmaterial,
                 SelectedServiceMaterial = SelectedServiceMatNum ?? string.Empty,
                 ActualSupplyQuantity = actualSupQty,
                 ActualReturnQuantity = actualRetQty,

@@ -159,7 +159,10 @@ namespace LiMANG.Launcher
             return null;
         }
 
-        /// <summary>A tap on a view in a list's row that does not take the tap itself taps the row.</summary>
+        /// <summary>
+        /// A tap on a view that does not take the tap itself goes to the view around it that does
+        /// (a list row with its own click handler), else to the list's row.
+        /// </summary>
         private static void ClickRowOf(View view)
         {
             for (var child = view; child.Parent is View parent; child = parent)
@@ -174,6 +177,11 @@ namespace LiMANG.Launcher
                 {
                     // A recycler view's row takes its own taps.
                     child.PerformClick();
+                    return;
+                }
+
+                if (parent.PerformClick())
+                {
                     return;
                 }
             }

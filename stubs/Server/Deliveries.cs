@@ -96,7 +96,52 @@ namespace LiMANG.StubServer
                         new XAttribute("MessageText", string.Format("{0} trip(s), {1} deliveries", trips.Count, deliveries.Count)))));
                 AddTripContent(response, trips, deliveries);
             }
-            return Answer.Xml(new XElement("GetDelivery", new XAttribute("Status", "0000"), new XAttribute("Message", string.Empty), response));
+            return Answer.Xml(new XElement("GetDelivery", new XAttribute("Status", "0000"), new XAttribute("Message", string.Empty), response,
+                NonStandardMaterials(deliveries)));
+        }
+
+        /// <summary>
+        /// The master data of the deliveries' ICC materials (the register's icc column), which the
+        /// streamed Material register cannot tell the app (it reads no ICC flag from the streamed
+        /// rows): one Item per material with its Material and its MaterialText per language.
+        /// </summary>
+        private XElement NonStandardMaterials(List<Delivery> deliveries)
+        {
+            Table materials = data.Register("Material");
+            Table products = data.Register("Product");
+            Table texts = data.Register("MaterialDescription");
+            var numbers = deliveries.SelectMany(d => d.items).Select(item => item.material).Distinct().ToList();
+            return new XElement("NonStandardMaterials", materials.Rows.Where(row => materials.Value(row, "icc") == "1" && numbers.Any(n => SameNumber(n, row[0]))).Select(row =>
+            {
+                string[] product = products.Rows.FirstOrDefault(p => SameNumber(p[0], row[0]));
+                return new XElement("Item",
+                    new XElement("Material",
+                        new XAttribute("MaterialId", row[0]),
+                        new XAttribute("Material_Number", row[0]),
+                        new XAttribute("Material_Type", materials.Value(row, "material_type")),
+                        new XAttribute("F_E_ID", string.Empty),
+                        new XAttribute("RECE_No", string.Empty),
+                        new XAttribute("Sales_UOM", materials.Value(row, "unit")),
+                        new XAttribute("businessline_id", "0"),
+                        new XAttribute("Last_change_date", materials.Changed.ToString("yyyy-MM-dd HH:mm:ss")),
+                        new XAttribute("IsVariableVolume", "0"),
+                        new XAttribute("Full_Weight", product != null ? products.Value(product, "grossweight") : "0"),
+                        new XAttribute("Empty_Weight", product != null ? products.Value(product, "netweight") : "0"),
+                        new XAttribute("UN_Number", product != null ? products.Value(product, "unno") : string.Empty),
+                        new XAttribute("Hazardous_Material_Number", string.Empty),
+                        new XAttribute("Cylinder_Volume", "0"),
+                        new XAttribute("UN_Transport_Units", string.Empty),
+                        new XAttribute("TDG_Quantity", "0"),
+                        new XAttribute("Barcoded_material_code", string.Empty),
+                        new XAttribute("IsICC", "1"),
+                        new XAttribute("Availability_Check", string.Empty),
+                        new XAttribute("Typical_Volume", "0"),
+                        new XAttribute("Volume_UoM", string.Empty)),
+                    texts.Rows.Where(text => SameNumber(texts.Value(text, "material_number"), row[0])).Select(text => new XElement("MaterialText",
+                        new XAttribute("Material_Desc_Id", texts.Value(text, "id")),
+                        new XAttribute("Description", texts.Value(text, "description")),
+                        new XAttribute("Language_Code", texts.Value(text, "language")))));
+            }));
         }
 
         /// <summary>

@@ -15,7 +15,8 @@ namespace Android.Content.Res
         public virtual string GetString(int id) { return ResourceTable.GetString(id); }
         public virtual string GetString(int id, params Java.Lang.Object[] formatArgs) { return ResourceTable.Format(GetString(id), formatArgs.Cast<object>().ToArray()); }
         public virtual string[] GetStringArray(int id) { return ResourceTable.GetStringArray(id); }
-        public virtual Drawable GetDrawable(int id) { return null; }
+        /// <summary>A drawable of the id: its art is not drawn here (a drawable without a bitmap).</summary>
+        public virtual Drawable GetDrawable(int id) { return new BitmapDrawable(); }
         public virtual Color GetColor(int id) { var argb = ResourceTable.GetColor(id); return new Color((argb >> 16) & 0xFF, (argb >> 8) & 0xFF, argb & 0xFF) { A = (byte)((argb >> 24) & 0xFF) }; }
         public virtual int GetIdentifier(string name, string defType, string defPackage) { return ResourceTable.GetId(defType, name); }
         public virtual string GetResourceEntryName(int resid) { return ResourceTable.NameOf(resid) ?? throw new NotFoundException("Unable to find resource ID #0x" + resid.ToString("x")); }

@@ -8,7 +8,8 @@ namespace LiMANG.Tests.Jobs
 {
     /// <summary>
     /// Issue 12's manage trip job, driven at the launcher from the home menu of a driver logged in
-    /// on a new device: the Trips folder, a trip downloaded by its number from the server stand-in.
+    /// on a new device: the Trips folder, a trip downloaded by its number from the server stand-in,
+    /// its delivery processed, finalised and printed, and the trip finalised.
     /// </summary>
     public sealed class ManageTripTests : IDisposable
     {
@@ -19,37 +20,46 @@ namespace LiMANG.Tests.Jobs
             host.Dispose();
         }
 
-        // An unknown trip number shows the app's message and the driver goes on; trip 4711 of the
-        // server's data is downloaded with its deliveries, listed, opened (memos, preview), started
-        // with its vehicle and begin odometer, and its first delivery opens for processing.
+        // An unknown trip number shows the app's message and the driver goes on; trip 7301 is
+        // started with its begin odometer, the image printer is configured from the delivery's
+        // drawer, two propane cylinders are scanned (ICC), 2 of 3 oxygen cylinders delivered and
+        // 2 empties taken back by quantity (non-ICC), DIFOT reason codes given, the customer signs,
+        // the delivery note is printed, and the trip is finalised with its end odometer: the
+        // delivery's transaction is in the server's store with what was entered.
         [Fact]
-        public void ATripDownloadedByNumberIsStartedWithItsBeginOdometer()
+        public void ATripIsDeliveredPrintedAndFinalised()
         {
             var screens = host.Launch(JobsHost.LogIn().Concat(new[]
             {
-                "pick Gridview 0", "pick myGrid 1",
-                "type txtTripNumber 9999", "tap btnContinue",
-                "type txtTripNumber 4711", "tap btnContinue",
+                "pick Gridview 0", "pick myGrid 1", "type txtTripNumber 9999", "tap btnContinue", "type txtTripNumber 7301", "tap btnContinue",
                 "pick listTrips 0", "tap btnContinue", "tap btnTripPreviewContinue", "press Yes",
-                "tap btnVehicleSubmit", "type edtBarometer 12345", "type edtReconfirmOdometer 12345", "tap btnPageSubmit", "tap startDelivery"
+                "tap btnVehicleSubmit", "type edtBarometer 12345", "type edtReconfirmOdometer 12345", "tap btnPageSubmit", "tap startDelivery",
+                "tap menu_printer_config", "pick spPrinterType 2", "type etPrinterAddress 00:11:22:33:44:0A", "tap btnPrinterSave",
+                "scan HA007301", "scan HA007302", "pick expScanList 2", "type tv_actualQty 2", "press enter", "tap swToggle",
+                "tap btnReturn", "type tv_actualQty 2", "press enter", "tap swToggle",
+                "tap btnFinalize", "press OK", "tap txtReasonCode#2", "pick diotlist 1", "pick diotlist 1", "tap SelectdifotCheckbox#2", "tap checkboxall", "tap deli_scan", "tap btnContinue",
+                "tap btnFinalize", "type driverName Uwe Krause", "tap trip_signaturePad", "tap resubmitBtn", "press No",
+                "tap btnFinalize", "press Yes", "type edtBarometer 12480", "type edtReconfirmOdometer 12480", "tap btnPageSubmit"
             }).ToArray()).Skip(JobsHost.LogIn().Length + 1).ToArray();
 
-            Assert.Contains("== SubMenuActivity ==", screens[0]);
-            Assert.Contains("== EnterTripNumber ==", screens[1]);
             Assert.Matches("lblErrorMsg: TextView \"[^\"]+\"", screens[3]);
-            Assert.Contains("txtshipmentnumber: TextView \"4711\"", screens[5]);
-            Assert.Contains("== TripMemoView ==", screens[6]);
-            Assert.Contains("== TripPreview ==", screens[7]);
-            Assert.Contains("== SelectVehicleActivity ==", screens[9]);
-            Assert.Contains("== BeginEndOdometer ==", screens[10]);
-            Assert.Contains("txtTripNumber: TextView \"Trip 4711\"", screens[13]);
-            Assert.Contains("txt_delivery: TextView \"Deliveries: 3\"", screens[13]);
-            Assert.Contains("== TripDeliveryProcessing ==", screens[14]);
-            Assert.Contains("delivery_number: TextView \"0080001001\"", screens[14]);
+            Assert.Contains("tvTripDeliveryHeaderTitle: TextView \"ICC 2/2\"", screens[20]);
+            Assert.Contains("== DifotSummeryActivity ==", screens[30]);
+            Assert.Contains("txtReasonCode: TextView \"01\"", screens[36]);
+            Assert.Contains("ButtonNo: Button \"No\"", screens[41]);
+            Assert.Contains("== SchduleTripActivity ==", screens[42]);
+            Assert.Contains("Please enter the end odometer reading", screens[44]);
+            Assert.Single(Directory.GetFiles(Path.Combine(host.AppFiles, "Prints"), "*.png"));
+
+            string delivery = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2123_*.xml").Single());
+            Assert.Contains("DeliveryNbr=\"0073010001\"", delivery);
+            Assert.Contains("Serial=\"HA007302\"", delivery);
+            Assert.Contains("Serial=\"HA007301\"", delivery);
+            Assert.Matches("<Ships Qty=\"4.000\">(.|\\n)*Qty=\"2.000\" GasCode=\"100010\"(.|\\n)*</Ships>", delivery);
+            Assert.Matches("<Returns Qty=\"2.000\">(.|\\n)*Qty=\"2.000\" GasCode=\"100010\"[^>]*Empty=\"Y\"", delivery);
 
             using var db = new SQLiteConnection(Path.Combine(host.AppFiles, "DB", "ng_global.db"));
-            Assert.Equal(1, db.ExecuteScalar<int>("select count(*) from Trip where shipment_number = ? and status = 'P' and odometer_start = 12345", "0000004711"));
-            Assert.Equal(3, db.ExecuteScalar<int>("select count(*) from Delivery d join Trip t on d.trip_id = t.id where t.shipment_number = ?", "0000004711"));
+            Assert.Equal(0, db.ExecuteScalar<int>("select count(*) from Trip where shipment_number = ?", "0000007301"));
         }
     }
 }

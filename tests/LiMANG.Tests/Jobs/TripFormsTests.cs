@@ -20,6 +20,13 @@ namespace LiMANG.Tests.Jobs
             host?.Dispose();
         }
 
+        // The trip's DIFOT capture is left out here: these forms come at finalising, before it.
+        private static void WithoutDifot(string data)
+        {
+            var configuration = Path.Combine(data, "configuration.json");
+            File.WriteAllText(configuration, File.ReadAllText(configuration).Replace("\"CaptureDifot\"", "\"CaptureDifotOff\""));
+        }
+
         private static string[] ToFirstDelivery()
         {
             return JobsHost.LogIn().Concat(new[]
@@ -35,7 +42,7 @@ namespace LiMANG.Tests.Jobs
         [Fact]
         public void TheHealthCareFormOfAPrescribedDeliveryIsStoredWithItsTexts()
         {
-            host = new JobsHost();
+            host = new JobsHost(WithoutDifot);
             var screens = host.Launch(ToFirstDelivery().Concat(new[]
             {
                 "tap btnFinalize", "tap cbPrescribedSettingYes", "type etEquipmentFlowCheckValue 2 l/min", "type etPatientRelationship Daughter", "tap btnSubmit", "tap btnFinalize"
@@ -58,7 +65,7 @@ namespace LiMANG.Tests.Jobs
         public void TheLifelineFormAtFinalisingIsStoredWithItsAnswers()
         {
             var page = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("<html><body>Lifeline audit</body></html>"));
-            host = new JobsHost(data => File.AppendAllText(Path.Combine(data, "registers", "ConfigFormMetaData.csv"), "4,4,Lifeline audit," + page + ",0,0,1,0,0\n"));
+            host = new JobsHost(data => { WithoutDifot(data); File.AppendAllText(Path.Combine(data, "registers", "ConfigFormMetaData.csv"), "4,4,Lifeline audit," + page + ",0,0,1,0,0\n"); });
             var screens = host.Launch(ToFirstDelivery().Concat(new[]
             {
                 "tap btnFinalize", "tap ukLifeLine_submit", "press OK",
