@@ -51,6 +51,27 @@ internal class UnplannedComplaintFinalizeState : SimpleState
             }
         }
 
+        public override bool ProcessEvent(int requestCode, ProcessFlowConstants.actionResultCode resultCode, object data)
+        {
+            // The complaint screens' results lead through the complaint: items, finalizing, the customer's signature, back to the trip.
+            if (requestCode == (int)ProcessFlowConstants.RequestCode.UnplannedComplaintFinalizeActivity)
+            {
+                switch (resultCode)
+                {
+                    case ProcessFlowConstants.actionResultCode.SuccessWithSignatureOnly:
+                        SwitchToState(typeof(UnplannedComplaintCustomerSignatureState).FullName);
+                        return true;
+                    case ProcessFlowConstants.actionResultCode.Success:
+                        SwitchToState(typeof(SchduleTripState).FullName);
+                        return true;
+                    case ProcessFlowConstants.actionResultCode.Back:
+                        SwitchToState(typeof(UnplannedComplaintProcessState).FullName);
+                        return true;
+                }
+            }
+            return base.ProcessEvent(requestCode, resultCode, data);
+        }
+
         public override void Leave()
         {
 
@@ -93,6 +114,24 @@ internal class UnplannedComplaintCustomerSignatureState : SimpleState
                 .Error(ex, "Exception");
             }
         }
+        public override bool ProcessEvent(int requestCode, ProcessFlowConstants.actionResultCode resultCode, object data)
+        {
+            // The complaint screens' results lead through the complaint: items, finalizing, the customer's signature, back to the trip.
+            if (requestCode == (int)ProcessFlowConstants.RequestCode.UnplannedComplaint_customerSignatureCapture)
+            {
+                switch (resultCode)
+                {
+                    case ProcessFlowConstants.actionResultCode.Success:
+                        SwitchToState(typeof(SchduleTripState).FullName);
+                        return true;
+                    case ProcessFlowConstants.actionResultCode.Back:
+                        SwitchToState(typeof(UnplannedComplaintFinalizeState).FullName);
+                        return true;
+                }
+            }
+            return base.ProcessEvent(requestCode, resultCode, data);
+        }
+
         public override void Leave()
         {
 

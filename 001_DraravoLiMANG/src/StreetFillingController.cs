@@ -73,8 +73,7 @@ namespace Draravo.LiMA_NG
             ValidationSuccess,
             Validation,
             AddItemConfirmation,
-            AddSFListItem,
-            AddManualStreetFilling
+            AddSFListItem
         }
 
         public StreetFillingController()
@@ -154,7 +153,7 @@ namespace Draravo.LiMA_NG
             }
             else if (what == (int)UserEvents.SelectPrintLayout)
             {
-                SetContext(27, "StreetFillingNG");
+                SetContext((int)ProcessFlowConstants.actionResultCode.AdrLanguagePrint, "StreetFillingNG");
                 return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, ProcessFlowConstants.actionResultCode.SelectPrintLayout);
             }
             else if (what == (int)UserEvents.AnswerYes)
@@ -229,7 +228,7 @@ namespace Draravo.LiMA_NG
                 var da = new DataAccessManager();
                 Delivery delivery = da.GetDirectDeliveryDetailsForUpload(this.DeliveryNumber, true);
                 TransactionManager.TransactionType type = TransactionManager.TransactionType.StreetFillingReceipt;
-                await TransactionManager.Instance.GenerateTransaction(type, delivery);
+                await TransactionManager.Instance.GenerateTransaction(type, delivery.DeliveryItemActual);
             }
             catch (Exception ex)
             {
@@ -485,7 +484,7 @@ namespace Draravo.LiMA_NG
                             };
                             await dataAccess.CreateDelivery(delivery);
                         }
-                        return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, UserEvents.Submit.ToString(), ProcessFlowConstants.actionResultCode.NoError);
+                        return GetControllerResult(LNGControllerResult.ResultCode.EXIT, UserEvents.Submit.ToString(), ProcessFlowConstants.actionResultCode.ACTION_RESULT_TASK_SUCCESS);
                     }
                 }
                 catch (Exception ex)

@@ -94,6 +94,7 @@ namespace Draravo.LiMA_NG
                         SwitchToState(STATE.PROCESSING_SCREEN_STATE);
                         return true;
                     case actionResultCode.ACTION_RESULT_TASK_CANCEL:
+                    case actionResultCode.CANCELED:
                         FinishFlow(true);
                         return true;
                 }
@@ -135,6 +136,7 @@ namespace Draravo.LiMA_NG
                 switch (resultCode)
                 {
                     case actionResultCode.ACTION_RESULT_TASK_CANCEL:
+                    case actionResultCode.Cancel:
                         // A cancel with data carries the is-main-menu flag. Without data it means
                         // go back to capture the delivery number.
                         if (data != null)
@@ -162,6 +164,7 @@ namespace Draravo.LiMA_NG
                         FinishFlow(false);
                         return true;
                     case actionResultCode.ACTION_RESULT_NAVIGATE_TO_PRINT_LAYOUT:
+                    case actionResultCode.SelectPrintLayout:
                         // The print screens are entered by their class name, which matches the
                         // Name these states return.
                         SwitchToState(nameof(PrintLayoutState));
@@ -229,7 +232,7 @@ namespace Draravo.LiMA_NG
         {
             if (requestCode == 9700
                 && (resultCode == actionResultCode.ACTION_RESULT_TASK_SUCCESS
-                   || resultCode == actionResultCode.ACTION_RESULT_TASK_CANCEL))
+                   || resultCode == actionResultCode.ACTION_RESULT_TASK_CANCEL || resultCode == actionResultCode.Success || resultCode == actionResultCode.Cancel))
             {
                 // Success and cancel both return to the state that opened the layout selection.
                 SwitchToState(owner.PreviousState.Name);

@@ -747,6 +747,7 @@ namespace Draravo.LiMA_NG
 							return true;
 
 						case ProcessFlowConstants.actionResultCode.UnplannedComplaintsSubflow:
+						case ProcessFlowConstants.actionResultCode.ComplaintStart:
 							SwitchToState(typeof(InitiateUnplannedComplaintProcessState).FullName);
 							return true;
 

@@ -141,6 +141,9 @@ namespace Draravo.LiMA_NG
         {
             // The status string is passed through unchanged; this controller does not check it.
             unplannedComplaintManager.FinalizeUnplannedComplaint(customerInventoryId, status);
+            // The finalized complaint is sent to the backend; nothing else starts its upload.
+            new Business.UnplannedComplaintTransactionManager().UploadUnplannedComplaintTransaction()
+                .ContinueWith(upload => NGLog.Logger().Error(upload.Exception, "Unplanned complaint upload failed"), TaskContinuationOptions.OnlyOnFaulted);
         }
 
         //To Update Customer Contact Details 

@@ -27,6 +27,24 @@ namespace Draravo.LiMA_NG
                 Common.NGLog.Logger().Error(e, "Exception");
             }
         }
+        public override bool ProcessEvent(int requestCode, ProcessFlowConstants.actionResultCode resultCode, object data)
+        {
+            // The complaint screens' results lead through the complaint: items, finalizing, the customer's signature, back to the trip.
+            if (requestCode == 17100)
+            {
+                switch (resultCode)
+                {
+                    case ProcessFlowConstants.actionResultCode.ComplaintStart:
+                        SwitchToState(typeof(UnplannedComplaintProcessState).FullName);
+                        return true;
+                    case ProcessFlowConstants.actionResultCode.Back:
+                        SwitchToState(typeof(SchduleTripState).FullName);
+                        return true;
+                }
+            }
+            return base.ProcessEvent(requestCode, resultCode, data);
+        }
+
         public override void Leave()
         {
 
@@ -55,6 +73,24 @@ namespace Draravo.LiMA_NG
                 Common.NGLog.Logger().Error(e, "Exception");
             }
         }
+        public override bool ProcessEvent(int requestCode, ProcessFlowConstants.actionResultCode resultCode, object data)
+        {
+            // The complaint screens' results lead through the complaint: items, finalizing, the customer's signature, back to the trip.
+            if (requestCode == 17200)
+            {
+                switch (resultCode)
+                {
+                    case ProcessFlowConstants.actionResultCode.Finalize:
+                        SwitchToState(typeof(UnplannedComplaintFinalizeState).FullName);
+                        return true;
+                    case ProcessFlowConstants.actionResultCode.Back:
+                        SwitchToState(typeof(InitiateUnplannedComplaintProcessState).FullName);
+                        return true;
+                }
+            }
+            return base.ProcessEvent(requestCode, resultCode, data);
+        }
+
         public override void Leave()
         {
 

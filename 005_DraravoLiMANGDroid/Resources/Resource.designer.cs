@@ -4352,6 +4352,9 @@ namespace Draravo.LiMA_NG.Droid
 			// aapt resource value: 0x7F070002
 			public const int TopNavigationMenu = 2131165186;
 			
+			// aapt resource value: 0x7F070003
+			public const int StreetFillingProcessingMenu = 2131165187;
+			
 			private Menu()
 			{
 			}

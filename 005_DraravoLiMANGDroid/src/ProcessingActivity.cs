@@ -206,14 +206,14 @@ namespace Draravo.LiMA_NG.Droid
             var controllerResult = this.GetController().ValidateUserInput((int)StreetFillingController.Anchor.StandardMaterialCtrl_Speedy, data);
             if (controllerResult.Result == LNGControllerResult.ResultCode.Failed)
             {
-                if (controllerResult.Owner == StreetFillingController.Owner.AddManualStreetFilling.ToString())
+                if (controllerResult.Owner == StreetFillingController.Views.AddManuallyFragment.ToString())
                 {
                     throw new Exception(controllerResult.Data as string);                   
                 }
             }
             else if (controllerResult.Result == LNGControllerResult.ResultCode.Success)
             {
-                if (controllerResult.Owner == StreetFillingController.Owner.AddManualStreetFilling.ToString())
+                if (controllerResult.Owner == StreetFillingController.Views.AddManuallyFragment.ToString())
                 {                    
                     return controllerResult.Data as string;
                 }
@@ -335,7 +335,7 @@ namespace Draravo.LiMA_NG.Droid
                         listAdapter.NotifyDataSetChanged();
                     }
                 }
-                else if (response.Result == LNGControllerResult.ResultCode.NoData)
+                else if (response.Result == LNGControllerResult.ResultCode.ShowMessage)
                 {
                     if (response.Owner == "ValidateItem")
                     {
@@ -374,18 +374,26 @@ namespace Draravo.LiMA_NG.Droid
                     {
                         ShowPopupOk(response.Data as string, null);
                     }
-                    else if (response.Owner == StreetFillingController.Owner.AddManualStreetFilling.ToString())
+                    else if (response.Owner == StreetFillingController.Views.AddManuallyFragment.ToString() || response.Owner == StreetFillingController.Owner.OkPopUp.ToString())
                     {
                         ShowPopupOk(response.Data as string, null);
+                    }
+                    else if (response.Owner == StreetFillingController.Owner.PrintConfirm.ToString())
+                    {
+                        // The answer to the print question finalises with or without printing.
+                        var answer = new Dictionary<string, object> { { "DeliveryNumber", tvDeliveryNumber.Text.Trim() } };
+                        ShowPopupYesNo(response.Data as string,
+                            async (s, e) => ProcessResult(await GetController().ProcessUserEvent((int)ProcessFlowConstants.processType.StreetFilling, (int)StreetFillingController.UserEvents.AnswerYes, answer)),
+                            async (s, e) => ProcessResult(await GetController().ProcessUserEvent((int)ProcessFlowConstants.processType.StreetFilling, (int)StreetFillingController.UserEvents.AnswerNo, answer)));
                     }
                 }
                 else if (response.Result == LNGControllerResult.ResultCode.Failed)
                 {
-                    if (response.Owner == StreetFillingController.Owner.AddManualStreetFilling.ToString())
+                    if (response.Owner == StreetFillingController.Views.AddManuallyFragment.ToString())
                     {
                         ShowPopupOk(response.Data as string, null);
                     }
-                    else if (response.Owner == StreetFillingController.Owner.Validation.ToString())
+                    else if (response.Owner == StreetFillingController.Owner.Validation.ToString() || response.Owner == StreetFillingController.Owner.PrinterLayout.ToString())
                     {
                         ShowPopupOk(response.Data as string, null);
                     }

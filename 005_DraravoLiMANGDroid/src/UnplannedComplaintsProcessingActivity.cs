@@ -103,7 +103,7 @@ namespace Draravo.LiMA_NG.Droid
             var item = new DeliveryItemActual
             {
                 delivery_id = deliveryId,
-                reason_code_id = code.ID,
+                reason_code_id = controller.GetReasonCodeId(code.reasonCode),
                 is_return = 1,
                 is_scanned = isScanned,
                 time_stamp = DateTime.Now.ToString()

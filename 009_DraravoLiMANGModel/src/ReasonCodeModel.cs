@@ -21,10 +21,10 @@ namespace Draravo.LiMA_NG.Model
         /// Column names here differ from the ReasonCode table, so they fit a query result and not
         /// that table.
         /// </summary>
-        [Column("code")]
+        [Column("reasonCode")]
         public string reasonCode { get; set; }
 
-        [Column("descr")]
+        [Column("description")]
         public string description { get; set; }
 
         public string language { get; set; }

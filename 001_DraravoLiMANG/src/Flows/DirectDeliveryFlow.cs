@@ -56,7 +56,7 @@ namespace Draravo.LiMA_NG.Flows
                             FinishFlow(true);
                             return true;
                         }
-                        else if (resultCode == ProcessFlowConstants.actionResultCode.Success)
+                        else if (resultCode == ProcessFlowConstants.actionResultCode.NextState)
                         {
                             // Both settings default to the yes string when missing, so the
                             // quantity screen is skipped only when both are explicitly set to
@@ -108,7 +108,7 @@ namespace Draravo.LiMA_NG.Flows
                     if (requestCode == LNGDroidConstants.RequestCode.EnterQuantity)
                     {
                         StateMachineEventArgs stateMachineData = new CreateBundleData().GetStateMachineEventArgs(data, StateMachineEventArgs.PaperlessString);
-                        if (resultCode == ProcessFlowConstants.actionResultCode.Success)
+                        if (resultCode == ProcessFlowConstants.actionResultCode.NextState)
                         {
                             SwitchToState(typeof(MainState).Name, stateMachineData);
                             return true;

@@ -278,7 +278,7 @@ namespace Draravo.LiMA_NG.Business.Inventory
         /// <returns></returns>
         public List<ReasonCodeModel> PopulateComplntData(string codeType)
         {
-            return dataAccess.GetReasonComplaintTextData(codeType, ConfigurationManager.Instance.CurrentUser.language.id.ToString());
+            return dataAccess.GetReasonComplaintTextData(codeType, ConfigurationManager.Instance.CurrentUser.language.language_code);
         }
 
         /// <summary>

@@ -1121,7 +1121,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
                     CommonBase.playRumble(CommonBase.Sound.warning); // play sound warning
                     ShowPopupOk(Convert.ToString(result.Data));
                 }
-                else if (result.Result == LNGControllerResult.ResultCode.CancelDelivery)
+                else if (result.Result == LNGControllerResult.ResultCode.ShowQuestion)
                 {
                     if (result.Owner != null && result.Owner.Equals("SwitchToFinaliseTab"))
                     {
@@ -1656,23 +1656,23 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
         private enum DirectDeliveryMainUserEvents
         {
             Value = (int)Constants.DirectDeliveryViews.MainView,
-            GetReturnCodeData = (int)Constants.DirectDeliveryEvents.EnterReasonCode,
+            GetReturnCodeData = (int)Constants.DirectDeliveryEvents.EnterManualSerialCancelClick,
             GetPrintPreview = (int)Constants.DirectDeliveryEvents.PrintPreview,
             PrinterIP = (int)Constants.DirectDeliveryEvents.PrinterConfiguration,
             selectlayout = (int)Constants.DirectDeliveryEvents.SelectPrintLayout,
             SHOW_SUPPLY_TAB = (int)Constants.DirectDeliveryEvents.TabSupply,
             SHOW_RETURN_TAB = (int)Constants.DirectDeliveryEvents.TabReturn,
             SHOW_FINALIZE_TAB = (int)Constants.DirectDeliveryEvents.TabFinalize,
-            SHOW_FINALIZE_SCREEN = (int)Constants.DirectDeliveryEvents.TabFinalize,
-            PROCESS_FINALIZE = (int)Constants.DirectDeliveryEvents.NextCommand,
+            SHOW_FINALIZE_SCREEN = (int)Constants.DirectDeliveryEvents.OnShowToast,
+            PROCESS_FINALIZE = (int)Constants.DirectDeliveryEvents.Ok,
             NAVIGATE_BACK = (int)Constants.DirectDeliveryEvents.BackButtonPressed,
             BARCODE = (int)Constants.DirectDeliveryEvents.BarcodeScanned,
             DELETE_ITEM = (int)Constants.DirectDeliveryEvents.DeleteItems,
             DISPLAY_BTN_DELETE = (int)Constants.DirectDeliveryEvents.EditMode,
             EIF_MATERIAL_SCANNED = (int)Constants.DirectDeliveryEvents.ICCEntered,
             EIF_DIALOG_CANCELED = (int)Constants.DirectDeliveryEvents.ICCCancelled,
-            NIF_MATERIAL_SCANNED = (int)Constants.DirectDeliveryEvents.NICCEntered,
-            NIF_DIALOG_CANCELED = (int)Constants.DirectDeliveryEvents.NICCCancelled,
+            NIF_MATERIAL_SCANNED = (int)Constants.DirectDeliveryEvents.EnterQuantityScreenExited,
+            NIF_DIALOG_CANCELED = (int)Constants.DirectDeliveryEvents.BackButtonOnEnterNonIcc,
             IIF_MAT_BARCODE_CONFIRMED = (int)Constants.DirectDeliveryEvents.ICCBatchEntered,
             NIC_MAT_BARCODE_CONFIRMED = (int)Constants.DirectDeliveryEvents.NICCBatchEntered,
             cancelDelivery = (int)Constants.DirectDeliveryEvents.CancelDelivery,

@@ -1393,6 +1393,10 @@ namespace Draravo.LiMA_NG.Controllers.DirectDelivery
                     { Constants.RenderedText, result.RenderedText },
                 });
             }
+            if (what == (int)Constants.DirectDeliveryEvents.PrinterConfiguration)
+            {
+                return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, ProcessFlowConstants.actionResultCode.OpenConfiguration);
+            }
             if(what == (int)Constants.DirectDeliveryEvents.BackButonInPreview)
             {
                 // Records whether preview was opened from the return tab, so that tab can be
@@ -2309,7 +2313,7 @@ namespace Draravo.LiMA_NG.Controllers.DirectDelivery
                 return new LNGControllerResult
                 {
                     Result = LNGControllerResult.ResultCode.Ok,
-                    Owner = (this.mainViewContext.isPaperLessDelivery) ? "IsPaperLessDelivery" : null
+                    Owner = (this.mainViewContext.isPaperLessDelivery) ? "IsPaperLessDelivery" : "PrintAnswerNo"
                 };
             }
 

@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace LiMANG.Tests.Jobs
+{
+    /// <summary>
+    /// The unplanned complaint job, started from the trip schedule's drawer as a driver does it at
+    /// the launcher, against the backend stand-in's trip.
+    /// </summary>
+    public sealed class ComplaintsTests : IDisposable
+    {
+        private readonly JobsHost host = new JobsHost();
+
+        public void Dispose()
+        {
+            host.Dispose();
+        }
+
+        // A complaint without a contact name and an unknown material are refused with the app's
+        // messages; two items with their complaint codes are finalised with the customer's
+        // signature, and the complaint delivery is stored as finalised with its contact and items.
+        [Fact]
+        public void ADriverRecordsAnUnplannedComplaintOfTheTripsCustomer()
+        {
+            var screens = host.Launch(JobsHost.LogIn().Concat(new[]
+            {
+                "pick Gridview 0", "pick myGrid 1", "type txtTripNumber 4711", "tap btnContinue", "pick listTrips 0", "tap btnContinue",
+                "tap btnTripPreviewContinue", "press Yes", "tap btnVehicleSubmit", "type edtBarometer 12345", "type edtReconfirmOdometer 12345", "tap btnPageSubmit",
+                "tap Complaint", "tap btnComplaintNext",
+                "type etComplaintEntry1 Eva Krause", "type etComplaintEntry2 040123456", "type etComplaintEntry3 Valve leaking", "tap btnComplaintNext",
+                "type etComplaintEntry1 999999", "tap btnComplaintAdd",
+                "type etComplaintEntry1 100010", "type etComplaintEntry2 2", "pick spComplaintCode 2", "tap btnComplaintAdd",
+                "type etComplaintEntry1 100020", "type etComplaintEntry2 1", "pick spComplaintCode 3", "tap btnComplaintAdd",
+                "tap btnComplaintNext", "tap btnComplaintAdd", "tap complaintSignaturePad", "tap btnComplaintNext"
+            }).ToArray()).Skip(JobsHost.LogIn().Length + 1).ToArray();
+
+            Assert.Contains("== InitiateUnplannedComplaintActivity ==", screens[12]);
+            Assert.Contains("Please enter the contact name.", screens[13]);
+            Assert.Contains("== UnplannedComplaintsProcessingActivity ==", screens[17]);
+            Assert.Contains("Invalid material number.", screens[19]);
+            Assert.Contains("100020  1  Nitrogen 50L 200bar  12", screens[27]);
+            Assert.Contains("== UnplannedComplaintFinalizeActivity ==", screens[28]);
+            Assert.Contains("== UnplannedComplaintCustSignatureActivity ==", screens[29]);
+            Assert.Contains("== SchduleTripActivity ==", screens[31]);
+
+            var database = Directory.GetFiles(host.AppFiles, "ng_global.db", SearchOption.AllDirectories).Single();
+            using var connection = new SQLite.SQLiteConnection(database);
+            Assert.Equal("Eva Krause", connection.ExecuteScalar<string>("select contact_name from Delivery where delivery_type = 'UCD' and delivery_status = 'F'"));
+            Assert.Equal(2, connection.ExecuteScalar<int>("select count(*) from DeliveryItemActual i join Delivery d on d.id = i.delivery_id join ReasonCode r on r.id = i.reason_code_id where d.delivery_type = 'UCD' and r.reason_code_type = '001'"));
+        }
+    }
+}

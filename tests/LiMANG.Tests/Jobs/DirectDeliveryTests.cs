@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace LiMANG.Tests.Jobs
+{
+    /// <summary>
+    /// The direct delivery job, driven at the launcher as a driver does it, against the backend
+    /// stand-in.
+    /// </summary>
+    public sealed class DirectDeliveryTests : IDisposable
+    {
+        private readonly JobsHost host = new JobsHost();
+
+        public void Dispose()
+        {
+            host.Dispose();
+        }
+
+        // An empty reference number is refused with the app's message; the delivery then takes a
+        // reference number, planned quantities and two non-serialised materials, is finalised with
+        // the receiver's signature, printed by the Bluetooth printer chosen in the home screen's
+        // printer configuration and uploaded with the materials entered at the synchronisation.
+        [Fact]
+        public void ADriverDeliversMaterialsDirectlyAndTheDeliveryIsUploaded()
+        {
+            var login = JobsHost.LogIn().Concat(JobsHost.ChoosePrinter(1, "00:22:58:01:77:01")).ToArray();
+            var screens = host.Launch(login.Concat(new[]
+            {
+                "tap Direct delivery", "tap btnEnterRefContinue", "press OK",
+                "type edit_enterrefnumview_refNumValue 0077010001", "tap btnEnterRefContinue",
+                "type et_quanSupply 3", "type et_quanReturn 1", "tap btn_next",
+                "tap btnSupply", "tap Non-ICC0",
+                "tap fab", "type enterMaterial 300010", "type enterQnty 2", "tap btnPageSubmit",
+                "tap fab", "type enterMaterial 400010", "type enterQnty 1", "tap btnPageSubmit",
+                "tap btnFinalize", "press Yes", "type inpRcvrName Hans Berger", "tap signatureView", "tap Finalise", "press Yes", "press No", "tap Synchronize"
+            }).ToArray()).Skip(login.Length + 1).ToArray();
+
+            Assert.Contains("Invalid delivery number.", screens[1]);
+            Assert.Contains("== DirectDeliveryMainActivity ==", screens[7]);
+            Assert.Contains("Return quantity 0 is less than the planned quantity 1.", screens[18]);
+            Assert.Contains("Do you want to print the document?", screens[22]);
+            Assert.Contains("Do you want to print another copy?", screens[23]);
+            Assert.Contains("== HomeActivity ==", screens[24]);
+            Assert.Contains("Direct delivery: 0077010001   Driver: Hans Becker", host.BluetoothPrinted("00:22:58:01:77:01"));
+
+            var upload = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2123_*.xml").Single());
+            Assert.Contains("DeliveryNbr=\"0077010001\"", upload);
+            Assert.Contains("Qty=\"2.000\" GasCode=\"300010\"", upload);
+            Assert.Contains("Qty=\"1.000\" GasCode=\"400010\"", upload);
+        }
+    }
+}
