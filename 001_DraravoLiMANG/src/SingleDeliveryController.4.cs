@@ -371,6 +371,14 @@ namespace Draravo.LiMA_NG
                     {
                         return UpDateActualItem(data as Dictionary<string, object>);
                     }
+                case (int)SingleDeliveryUserEvent.SelectLayout:
+                    {
+                        // The delivery note's layout is chosen on the language screen, which reads
+                        // the layout type from this context and returns to processing (context 23).
+                        SetContext((int)ProcessFlowConstants.actionResultCode.AdrLanguagePrint, "TripDeliveryNG");
+                        SetContext(23, "Processing");
+                        return GetControllerResult(LNGControllerResult.ResultCode.TRANSITION, null, ProcessFlowConstants.actionResultCode.resultSelectLangage);
+                    }
             }
             return null;
         }
@@ -405,7 +413,9 @@ namespace Draravo.LiMA_NG
         /// </summary>
         private async Task GenerateTranscation()
         {
-            if (ConfigurationManager.Instance.ConfiguredBackendType.IsLiMA5)
+            // NIPP deliveries are stored in the same 10-character form (the download keeps the
+            // number without its leading zeros).
+            if (ConfigurationManager.Instance.ConfiguredBackendType.IsLiMA5 || ConfigurationManager.Instance.ConfiguredBackendType.IsNIPP)
             {
                 // This mutates the field, so every later use of deliveryNumber in this controller
                 // sees the 10-character padded form.

@@ -363,7 +363,8 @@ namespace Draravo.LiMA_NG
 
         public override bool ProcessEvent(int requestCode, ProcessFlowConstants.actionResultCode resultCode, Object data)
         {
-            if (resultCode == ProcessFlowConstants.actionResultCode.resultCancelled || resultCode == ProcessFlowConstants.actionResultCode.resultOK)
+            // SelectADRLanguageActivity finishes a saved choice with Success.
+            if (resultCode == ProcessFlowConstants.actionResultCode.resultCancelled || resultCode == ProcessFlowConstants.actionResultCode.resultOK || resultCode == ProcessFlowConstants.actionResultCode.Success)
             {
                 var context = LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.SingleDelivery).GetContext(23);
 

@@ -156,6 +156,8 @@ namespace Draravo.LiMA_NG.Droid
                     case BackendType.BackendTypes.DECOS:
                     case BackendType.BackendTypes.LIMA:
                     case BackendType.BackendTypes.VERCELLI:
+                    case BackendType.BackendTypes.BACKEMD_NIPP_INTOUCH:
+                    case BackendType.BackendTypes.BACKEND_NIPP_IMPRESS:
                         etDeviceId.Text = deviceId;
                         SetDeviceIDField();
                         break;

@@ -174,7 +174,9 @@ namespace LiMANG.StubServer
                 root.Add(Set("Plant", data.Changed("plants.json"), data.Plants().Select(p => new XElement("Row",
                     new XAttribute("Data", string.Join("~|", p.code, p.configId, p.clusterId, p.languageId))))));
             }
-            if (Wanted(request, data.Changed("users.json"), "HHC_User", "Hhc_User"))
+            // The handheld users go out with the Menu too: a NIPP full sync (the login's) names only
+            // Plant and Menu, and the users' rows carry the menu id the home screen picks by.
+            if (Wanted(request, data.Changed("users.json"), "HHC_User", "Hhc_User") || Wanted(request, data.Changed("menus.xml"), "Menu"))
             {
                 root.Add(UserSet(plant));
             }
@@ -206,12 +208,14 @@ namespace LiMANG.StubServer
                     new XElement("Gascode", gascodes.Columns.Select((column, i) => new XAttribute(column, row[i]))))));
             }
             Table barcodes = data.Register("Barcode");
-            if (Wanted(request, barcodes.Changed, "Barcode"))
+            if (Wanted(request, barcodes.Changed, "Barcode", "Menu"))
             {
                 root.Add(Set("Barcode", barcodes.Changed, Records(barcodes, row => new[] { barcodes.Value(row, "valid_barcode") })));
             }
             Table products = data.Register("Product");
-            if (Wanted(request, products.Changed, "Product"))
+            // The product and barcode sets go out at every sync (the request names Menu each time,
+            // with an empty stamp); the app's NIPP request names neither, yet its reader takes them.
+            if (Wanted(request, products.Changed, "Product", "Menu"))
             {
                 root.Add(Set("Product", products.Changed, Records(products, row => new[] { "productcode", "gascodetype", "tareweightflag", "quickcode", "description", "customerowned", "indfollowup" }
                     .Select(column => products.Value(row, column)))));
