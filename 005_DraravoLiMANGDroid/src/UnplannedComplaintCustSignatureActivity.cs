@@ -14,7 +14,7 @@ namespace Draravo.LiMA_NG.Droid
 {
     /// <summary>
     /// The customer signs the unplanned complaint: the signature is kept (signModel) for its
-    /// document and the complaint delivery is finalized ("F"); then Success. Back returns to
+    /// document and the complaint delivery is finalized (New, which the upload picks); then Success. Back returns to
     /// finalizing without a signature.
     /// </summary>
     [Activity(Label = "UnplannedComplaintCustSignatureActivity", ScreenOrientation = ScreenOrientation.Portrait)]
@@ -53,7 +53,7 @@ namespace Draravo.LiMA_NG.Droid
                     }
                     signModel.ReceiverName[0] = signer.Text.Trim();
                     signModel.Sign[0] = pad.Points;
-                    controller.FinalizeUnplannedComplaint(info.CustomerInventoryId ?? 0, "F");
+                    controller.FinalizeUnplannedComplaint(info.CustomerInventoryId ?? 0, CustomerInventoryStatus.New.ToString());
                     Finish(actionResultCode.Success);
                 };
             }

@@ -14,7 +14,7 @@ namespace Draravo.LiMA_NG.Droid
     /// <summary>
     /// Finalizing an unplanned complaint: its contact and items for a last look, then the
     /// customer's signature (SuccessWithSignatureOnly) or finishing without one (Success), which
-    /// marks the complaint delivery finalized ("F"). Back returns to the items.
+    /// marks the complaint delivery finalized (New, which the upload picks). Back returns to the items.
     /// </summary>
     [Activity(Label = "UnplannedComplaintFinalizeActivity", ScreenOrientation = ScreenOrientation.Portrait)]
     public class UnplannedComplaintFinalizeActivity : LNGActivity
@@ -45,7 +45,7 @@ namespace Draravo.LiMA_NG.Droid
                 done.Text = Resources.GetString(Resource.String.ComplaintDone);
                 done.Click += (s, e) =>
                 {
-                    controller.FinalizeUnplannedComplaint(deliveryId, "F");
+                    controller.FinalizeUnplannedComplaint(deliveryId, Model.CustomerInventoryStatus.New.ToString());
                     ShowPopupOk(Resources.GetString(Resource.String.ComplaintFinalized), (o, a) => Finish(actionResultCode.Success));
                 };
             }

@@ -124,7 +124,7 @@ namespace Draravo.LiMA_NG.Droid
                     item.barcode = text.ToUpper();
                     item.material_number = "UNKNOWN";
                     item.material_type = "i";
-                    item.quantity_actual = "1";
+                    item.quantity_actual = item.quantity_planned = "1";
                 }
                 else
                 {
@@ -137,7 +137,7 @@ namespace Draravo.LiMA_NG.Droid
                     }
                     item.material_number = text.ToUpper();
                     item.material_type = "n";
-                    item.quantity_actual = amount;
+                    item.quantity_actual = item.quantity_planned = amount;
                 }
                 controller.InsertDeliveryActualItems(item);
                 CommonBase.playRumble(CommonBase.Sound.Acknowledge);

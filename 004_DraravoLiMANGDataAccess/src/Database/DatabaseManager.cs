@@ -56,7 +56,10 @@ namespace Draravo.LiMA_NG.Database
             "CREATE TABLE IF NOT EXISTS Batch (id INTEGER, batch_type VARCHAR, batch_number VARCHAR, batch_expiry_date VARCHAR, vendor_serial_number VARCHAR, vendor_batch_number VARCHAR, is_vendor INTEGER, is_blocked INTEGER, quantity FLOAT, " +
                 "PRIMARY KEY (id, batch_type, batch_number, batch_expiry_date, vendor_serial_number, vendor_batch_number, is_vendor, is_blocked, quantity))",
             // a configuration key is stored once per group, so that INSERT OR REPLACE replaces it
-            "CREATE UNIQUE INDEX IF NOT EXISTS Configuration_group_key ON Configuration (group_code, key_code)"
+            "CREATE UNIQUE INDEX IF NOT EXISTS Configuration_group_key ON Configuration (group_code, key_code)",
+            // no register of the backend carries the delivery types; the unplanned complaint's
+            // type (UnplannedComplaintDA.GetDeliveryType) comes with the database
+            "INSERT OR IGNORE INTO DeliveryType (id, name, value, description) VALUES (3, 'UnplannedComplaintDelivery', 'UCD', 'Unplanned complaint')"
         };
 
         private static readonly object syncRoot = new object();

@@ -331,9 +331,9 @@ namespace Draravo.LiMA_NG.Droid
 
             var result = await GetController().ProcessUserEvent(LNGState.DeliveryDueListState, LNGTrigger.PrintADR, deliveryNumber);
 
-            // Only Failure gets a popup; other non-success results close the progress bar with no
-            // message.
-            if (result.Result == LNGControllerResult.ResultCode.Failure)
+            // Failure and the controller's messages (ShowMessage) get a popup; other non-success
+            // results close the progress bar with no message.
+            if (result.Result == LNGControllerResult.ResultCode.Failure || result.Result == LNGControllerResult.ResultCode.ShowMessage)
             {
                 CommonBase.playRumble(CommonBase.Sound.Error);
 
@@ -457,7 +457,7 @@ namespace Draravo.LiMA_NG.Droid
                     ReloadAdapter();
                     Toast.MakeText(this, Resources.GetString(Resource.String.DeliveryDueListUploadSuccessText), ToastLength.Long).Show();
                 }
-                else if (result.Result == LNGControllerResult.ResultCode.Error)
+                else if (result.Result == LNGControllerResult.ResultCode.Error || result.Result == LNGControllerResult.ResultCode.ShowMessage)
                 {
                     Toast.MakeText(this, result.Data as string, ToastLength.Long).Show();
                 }
@@ -525,12 +525,12 @@ namespace Draravo.LiMA_NG.Droid
         }
 
         /// <summary>
-        /// Only Error shows a popup and Restart finishes with the action code; every other result
-        /// does nothing here.
+        /// Error and the controller's messages (ShowMessage) show a popup and Restart finishes with
+        /// the action code; every other result does nothing here.
         /// </summary>
         private void ProcessResult(LNGControllerResult response, LNGActivityResultBundle bundle = null)
         {
-            if (response.Result == LNGControllerResult.ResultCode.Error)
+            if (response.Result == LNGControllerResult.ResultCode.Error || response.Result == LNGControllerResult.ResultCode.ShowMessage)
             {
                 ShowPopupOk(response.Data as string, null);
             }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using Xunit;
 
 namespace LiMANG.Tests.Jobs
@@ -20,7 +21,8 @@ namespace LiMANG.Tests.Jobs
 
         // A complaint without a contact name and an unknown material are refused with the app's
         // messages; two items with their complaint codes are finalised with the customer's
-        // signature, and the complaint delivery is stored as finalised with its contact and items.
+        // signature; the finalised complaint is uploaded with its contact, items and complaint codes,
+        // and the uploaded delivery is removed from the device.
         [Fact]
         public void ADriverRecordsAnUnplannedComplaintOfTheTripsCustomer()
         {
@@ -33,7 +35,7 @@ namespace LiMANG.Tests.Jobs
                 "type etComplaintEntry1 999999", "tap btnComplaintAdd",
                 "type etComplaintEntry1 100010", "type etComplaintEntry2 2", "pick spComplaintCode 2", "tap btnComplaintAdd",
                 "type etComplaintEntry1 100020", "type etComplaintEntry2 1", "pick spComplaintCode 3", "tap btnComplaintAdd",
-                "tap btnComplaintNext", "tap btnComplaintAdd", "tap complaintSignaturePad", "tap btnComplaintNext"
+                "tap btnComplaintNext", "tap btnComplaintAdd", "tap complaintSignaturePad", "tap btnComplaintNext", "screen"
             }).ToArray()).Skip(JobsHost.LogIn().Length + 1).ToArray();
 
             Assert.Contains("== InitiateUnplannedComplaintActivity ==", screens[12]);
@@ -45,10 +47,14 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("== UnplannedComplaintCustSignatureActivity ==", screens[29]);
             Assert.Contains("== SchduleTripActivity ==", screens[31]);
 
+            var upload = XDocument.Load(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2123_*.xml").Single());
+            var header = upload.Descendants("DeliveryHeader").Single();
+            Assert.Equal("Eva Krause 040123456 3 100010:2:11 100020:1:12", string.Join(" ", new[] { (string)header.Attribute("ContactPerson"), (string)header.Attribute("ContactPhone"), (string)header.Attribute("TotalReturned") }
+                .Concat(header.Descendants("DeliveryItem").Select(item => item.Attribute("MaterialCode").Value + ":" + item.Attribute("Quantity").Value + ":" + item.Attribute("ComplaintReason").Value))));
+
             var database = Directory.GetFiles(host.AppFiles, "ng_global.db", SearchOption.AllDirectories).Single();
             using var connection = new SQLite.SQLiteConnection(database);
-            Assert.Equal("Eva Krause", connection.ExecuteScalar<string>("select contact_name from Delivery where delivery_type = 'UCD' and delivery_status = 'F'"));
-            Assert.Equal(2, connection.ExecuteScalar<int>("select count(*) from DeliveryItemActual i join Delivery d on d.id = i.delivery_id join ReasonCode r on r.id = i.reason_code_id where d.delivery_type = 'UCD' and r.reason_code_type = '001'"));
+            Assert.Equal(0, connection.ExecuteScalar<int>("select count(*) from Delivery where delivery_type = 'UCD'"));
         }
     }
 }
