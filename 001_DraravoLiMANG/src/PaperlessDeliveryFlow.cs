@@ -25,6 +25,7 @@ namespace Draravo.LiMA_NG
             this.AddState(new PDDMainState(this));
             this.AddState(new PLPrintPreviewFlowState(this));
             this.AddState(new PDirectDeliveryPrinterConfigurationState(this));
+            this.AddState(new EndOdometerState(this));
         }      
 
         public override bool DispatchEvent(int requestCode, actionResultCode resultCode, Object data)
@@ -247,6 +248,13 @@ namespace Draravo.LiMA_NG
                     case ProcessFlowConstants.actionResultCode.RESULT_MANUAL_DELIVERY:
                         {
                             SwitchToState("Draravo.LiMA_NG.PDDEnterReferenceState", null);
+                            return true;
+                        }
+
+                    // Finalising the trip asks for its end odometer, as in the trip delivery flow.
+                    case ProcessFlowConstants.actionResultCode.ASKODOMETER:
+                        {
+                            SwitchToState("Draravo.LiMA_NG.EndOdometerState", null);
                             return true;
                         }
 

@@ -973,7 +973,10 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
                 else if (result.Owner != null && result.Owner.Equals("IsPaperLessDelivery"))
                 {
                     signModel.ReceiverName[0] = string.Empty;
-                    Finish(ProcessFlowConstants.actionResultCode.Success);
+                    // The paperless flow goes back to the trip schedule on FORWARD with the flag.
+                    LNGActivityResultBundle paperlessBundle = LNGActivityResultBundle.Create();
+                    paperlessBundle["IsPaperLessDelivery"] = true.ToString();
+                    Finish(ProcessFlowConstants.actionResultCode.FORWARD, paperlessBundle);
                 }
                 else if (result.Owner != null && result.Owner.Equals("PrintPreview"))
                 {

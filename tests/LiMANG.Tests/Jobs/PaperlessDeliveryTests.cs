@@ -12,7 +12,13 @@ namespace LiMANG.Tests.Jobs
     /// </summary>
     public sealed class PaperlessDeliveryTests : IDisposable
     {
-        private readonly JobsHost host = new JobsHost();
+        // The receiver signs at a paperless delivery's finalising where the configuration enables
+        // the signature.
+        private readonly JobsHost host = new JobsHost(data =>
+        {
+            var configuration = Path.Combine(data, "configuration.json");
+            File.WriteAllText(configuration, File.ReadAllText(configuration).Replace("\"ProdCodeType\": \"Numeric\",", "\"ProdCodeType\": \"Numeric\", \"DirectDelSignatureEnabled\": \"Yes\","));
+        });
 
         public void Dispose()
         {
@@ -23,11 +29,14 @@ namespace LiMANG.Tests.Jobs
         // downloaded as a paperless (RSP) trip with its deliveries' planned items, a delivery's
         // details are opened from the preview and from the schedule, the trip is started and
         // scheduled, and the delivery chosen on the schedule starts as a paperless delivery of its
-        // number with its planned quantities.
+        // number with its planned quantities. Both deliveries are finalised with the receiver's
+        // signature, printed by the Bluetooth printer chosen in the home screen's printer
+        // configuration, go back to the schedule and are uploaded at its synchronisation.
         [Fact]
-        public void APaperlessTripIsPreviewedWithDeliveryDetailsStartedAndScheduled()
+        public void APaperlessTripIsPreviewedStartedScheduledDeliveredAndUploaded()
         {
-            var screens = host.Launch(JobsHost.LogIn("DRIVER3", "Signpad#3").Concat(new[]
+            var login = JobsHost.LogIn("DRIVER3", "Signpad#3").Concat(JobsHost.ChoosePrinter(1, "00:22:58:01:75:00")).ToArray();
+            var screens = host.Launch(login.Concat(new[]
             {
                 "tap Paperless delivery",
                 "type txtTripNumber 9999", "tap btnContinue",
@@ -35,8 +44,17 @@ namespace LiMANG.Tests.Jobs
                 "tap ibtnInfoIndicatorBtn#2", "tap btnTripDeliveryDetailsBack",
                 "tap btnTripPreviewContinue", "press Yes",
                 "tap custInfo#1", "tap btnTripDeliveryDetailsBack",
-                "tap 0080007511", "tap startDelivery", "tap btnEnterRefContinue", "tap btn_next"
-            }).ToArray()).Skip(JobsHost.LogIn().Length + 1).ToArray();
+                "tap 0080007511", "tap startDelivery", "tap btnEnterRefContinue", "tap btn_next",
+                "tap btnSupply", "tap Non-ICC0",
+                "tap fab", "type enterMaterial 100050", "type enterQnty 1", "tap btnPageSubmit",
+                "tap fab", "type enterMaterial 100020", "type enterQnty 2", "tap btnPageSubmit",
+                "tap btnFinalize", "type inpRcvrName Maria Lindner", "tap signatureView", "tap Finalise", "press Yes", "press No",
+                "tap 0080007510", "tap startDelivery", "tap btnEnterRefContinue", "tap btn_next", "tap btnSupply", "tap Non-ICC0",
+                "tap fab", "type enterMaterial 100010", "type enterQnty 3", "tap btnPageSubmit",
+                "tap fab", "type enterMaterial 100040", "type enterQnty 2", "tap btnPageSubmit",
+                "tap btnReturn", "tap Non-ICC0", "tap fab", "type enterMaterial 100010", "type enterQnty 3", "tap btnPageSubmit",
+                "tap btnFinalize", "type inpRcvrName Uwe Krause", "tap signatureView", "tap Finalise", "press Yes", "press No", "tap Synchronize"
+            }).ToArray()).Skip(login.Length + 1).ToArray();
 
             Assert.Contains("== EnterTripNumber ==", screens[0]);
             Assert.Matches("lblErrorMsg: TextView \"[^\"]+\"", screens[2]);
@@ -54,10 +72,21 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("edit_enterrefnumview_refNumValue: EditText \"0080007511\"", screens[12]);
             Assert.Contains("et_quanSupply: EditText \"3\"", screens[13]);
             Assert.Contains("== DirectDeliveryMainActivity ==", screens[14]);
+            Assert.Contains("StatusText: TextView \"D\"", screens[30]);
+            Assert.Contains("== SchduleTripActivity ==", screens[^2]);
+            Assert.Contains("btnFinalize: Button \"Finalise\"", screens[^2]);
+            var printed = host.BluetoothPrinted("00:22:58:01:75:00");
+            Assert.True(printed.IndexOf("Direct delivery: 0080007511") < printed.IndexOf("Direct delivery: 0080007510"));
+
+            var uploads = Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2124_*.xml").Select(File.ReadAllText).ToArray();
+            Assert.Contains(uploads, u => u.Contains("DeliveryNbr=\"0080007511\"") && u.Contains("Qty=\"2.000\" GasCode=\"100020\""));
+            Assert.Contains(uploads, u => u.Contains("DeliveryNbr=\"0080007510\"") && u.Contains("<Returns Qty=\"3.000\">"));
+            Assert.Equal(2, Directory.GetFiles(Path.Combine(host.StoreFolder, "images"), "*_00800075*.png").Length);
 
             using var db = new SQLiteConnection(Path.Combine(host.AppFiles, "DB", "ng_global.db"));
             Assert.Equal(1, db.ExecuteScalar<int>("select count(*) from Trip where shipment_number = ? and status = 'P' and is_rsp_trip = 1", "0000007500"));
             Assert.Equal(3, db.ExecuteScalar<int>("select count(*) from DeliveryItemPlanned p join Delivery d on d.id = p.delivery_id where d.delivery_number = ?", "0080007510"));
+            Assert.Equal(2, db.ExecuteScalar<int>("select count(*) from Delivery where delivery_number in ('0080007510', '0080007511') and delivery_status = 'S'"));
         }
     }
 }

@@ -462,6 +462,8 @@ namespace Draravo.LiMA_NG.Controllers.DirectDelivery
 
                 // The tab is reset so that the main view opens fresh for this delivery.
                 mainViewContext.ActiveScreenTab = ScreenTabs.STATE_UNDEFINED;
+                // The receipt rendered for an earlier delivery of the same flow is not this one's.
+                mainViewContext.DeliveryReceipt = null;
 
                 try
                 {
