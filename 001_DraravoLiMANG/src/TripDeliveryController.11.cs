@@ -210,6 +210,9 @@ namespace Draravo.LiMA_NG
                 else
                 {
                     deliveryData = this.dataAccessManager.GetDeliveryDataByNumber(TripDeliveryInfo.Instance.DeliveryNumber, false);
+                    // The download stores a delivery of its own (ParseHeaderAttributeNode); added here, it joins the trip.
+                    deliveryData.trip_id = TripDeliveryInfo.Instance.TripId;
+                    this.dataAccessManager.UpsertDelivery(deliveryData);
 
                     if (deliveryData.delivery_type.Equals("tr") || deliveryData.delivery_type.Equals("ts"))
                     {

@@ -656,7 +656,7 @@ namespace Draravo.LiMA_NG
         }
 
         /// <summary>
-        /// Queues the trip's memos with their replies and its answered configurable forms.
+        /// Queues the trip's memos with their replies and the answered configurable forms of its deliveries and customers.
         /// </summary>
         private async Task GenerateTransactionForMemoAndConfigForm()
         {
@@ -664,8 +664,9 @@ namespace Draravo.LiMA_NG
             {
                 await TransactionManager.Instance.GenerateTransaction(TransactionManager.TransactionType.SendMemo, memo);
             }
-            var tripDeliveryIds = dataAccessManager.GetTripDelivery(TripDeliveryInfo.Instance.TripId, ConfigurationManager.Instance.ConfiguredBackendType.IsNIPP, IsImpress).Select(tripDelivery => tripDelivery.id).ToList();
-            foreach (var form in dataAccessManager.GetAllConfigurationForm().Where(form => tripDeliveryIds.Contains(form.delivery_id)))
+            // A questionnaire names its delivery; a configurable form only its customer (ConfigurableFormData).
+            var tripDeliveries = dataAccessManager.GetTripDelivery(TripDeliveryInfo.Instance.TripId, ConfigurationManager.Instance.ConfiguredBackendType.IsNIPP, IsImpress);
+            foreach (var form in dataAccessManager.GetAllConfigurationForm().Where(form => tripDeliveries.Any(tripDelivery => tripDelivery.id == form.delivery_id || tripDelivery.customer_id == form.customer_id)))
             {
                 await TransactionManager.Instance.GenerateTransaction(TransactionManager.TransactionType.ConfigForm, form);
             }

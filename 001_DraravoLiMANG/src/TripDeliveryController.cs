@@ -785,6 +785,8 @@ namespace Draravo.LiMA_NG
                 tripDeliveryInfo.DifotDoneShowSignature = true;
                 tripDeliveryInfo.IsDifotItemSelected = true;
                 tripDeliveryInfo.DifotItems = data as List<DifotItem>;
+                // The chosen reason codes go to the planned items, which the delivery's upload reads.
+                tripDeliveryInfo.DifotItems.ForEach(item => dataAccessManager.UpdateDifotForPlannedItem(item.ReasonCodeId, item.PlannedItemId));
 
                 return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, string.Empty, ProcessFlowConstants.actionResultCode.NewInstance);
             }

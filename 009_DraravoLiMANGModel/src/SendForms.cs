@@ -14,7 +14,7 @@ namespace Draravo.LiMA_NG.Model
         public string Plant { get; set; }
 
         /// <remarks/>
-        [XmlArrayItem("Form", IsNullable = false)]
+        [XmlElement("Form", IsNullable = false)]
         public Form Form { get; set; }
     }
 

@@ -24,8 +24,9 @@ namespace LiMANG.Tests.Jobs
         // started with its begin odometer, the image printer is configured from the delivery's
         // drawer, two propane cylinders are scanned (ICC), 2 of 3 oxygen cylinders delivered and
         // 2 empties taken back by quantity (non-ICC), DIFOT reason codes given, the customer signs,
-        // the delivery note is printed, and the trip is finalised with its end odometer: the
-        // delivery's transaction is in the server's store with what was entered.
+        // the delivery note is printed, a memo and a (printed) form are written, and the trip is
+        // finalised with its end odometer: the delivery's, the memo's and the form's transactions
+        // are in the server's store with what was entered.
         [Fact]
         public void ATripIsDeliveredPrintedAndFinalised()
         {
@@ -39,6 +40,9 @@ namespace LiMANG.Tests.Jobs
                 "tap btnReturn", "type tv_actualQty 2", "press enter", "tap swToggle",
                 "tap btnFinalize", "press OK", "tap txtReasonCode#2", "pick diotlist 1", "pick diotlist 1", "tap SelectdifotCheckbox#2", "tap checkboxall", "tap deli_scan", "tap btnContinue",
                 "tap btnFinalize", "type driverName Uwe Krause", "tap trip_signaturePad", "tap resubmitBtn", "press No",
+                "tap Write Memo", "pick custListSpinner 2", "pick memoSubjectSpinner 2", "type etMemoText Leave empties at the ramp", "tap BtnSubmit",
+                "tap Forms", "pick lstConfigurableFormTypeList 0", "type configFormHtml [[{\"question\":\"Valves closed and capped\",\"answer\":\"Yes\",\"print_label\":\"Valves\",\"print_value\":\"closed\"}]]",
+                "type txtInputComment one cylinder checked", "tap btnSubmit", "tap btnSubmitFinal", "press OK", "type txtRecieverName Uwe Krause", "tap signature_pad", "tap btnSubmitFinal", "back",
                 "tap btnFinalize", "press Yes", "type edtBarometer 12480", "type edtReconfirmOdometer 12480", "tap btnPageSubmit"
             }).ToArray()).Skip(JobsHost.LogIn().Length + 1).ToArray();
 
@@ -48,8 +52,8 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("txtReasonCode: TextView \"01\"", screens[36]);
             Assert.Contains("ButtonNo: Button \"No\"", screens[41]);
             Assert.Contains("== SchduleTripActivity ==", screens[42]);
-            Assert.Contains("Please enter the end odometer reading", screens[44]);
-            Assert.Single(Directory.GetFiles(Path.Combine(host.AppFiles, "Prints"), "*.png"));
+            Assert.Contains("Please enter the end odometer reading", screens[60]);
+            Assert.Equal(2, Directory.GetFiles(Path.Combine(host.AppFiles, "Prints"), "*.png").Length);
 
             string delivery = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2123_*.xml").Single());
             Assert.Contains("DeliveryNbr=\"0073010001\"", delivery);
@@ -57,6 +61,9 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("Serial=\"HA007301\"", delivery);
             Assert.Matches("<Ships Qty=\"4.000\">(.|\\n)*Qty=\"2.000\" GasCode=\"100010\"(.|\\n)*</Ships>", delivery);
             Assert.Matches("<Returns Qty=\"2.000\">(.|\\n)*Qty=\"2.000\" GasCode=\"100010\"[^>]*Empty=\"Y\"", delivery);
+            Assert.Contains(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2125_*.xml").Select(File.ReadAllText), memo => memo.Contains("CustomerNumber=\"C-10001\" Message=\"Leave empties at the ramp\""));
+            Assert.Contains("CustomerNumber=\"C-10001\" Type=\"1\"", File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2126_*.xml").Single()));
+            Assert.Contains("<SingleDeliverQuantityDiscrepencies DeliveryItemNumber=\"20\" DIFOTCode=\"01\"", delivery);
 
             using var db = new SQLiteConnection(Path.Combine(host.AppFiles, "DB", "ng_global.db"));
             Assert.Equal(0, db.ExecuteScalar<int>("select count(*) from Trip where shipment_number = ?", "0000007301"));

@@ -92,7 +92,7 @@ namespace LiMANG.Tests.Jobs
         }
 
         // An Add without a delivery number shows the app's message; delivery 80074003 of the
-        // server's data is downloaded by its number and the schedule shows again.
+        // server's data is downloaded by its number into the trip and the schedule shows again.
         [Fact]
         public void ADeliveryIsAddedToTheTripByItsNumber()
         {
@@ -105,7 +105,7 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("== SchduleTripActivity ==", screens[5]);
 
             using var db = Database();
-            Assert.Equal(2, db.ExecuteScalar<int>("select count(*) from DeliveryItemPlanned i join Delivery d on i.delivery_id = d.id where d.delivery_number = '0080074003'"));
+            Assert.Equal(2, db.ExecuteScalar<int>("select count(*) from DeliveryItemPlanned i join Delivery d on i.delivery_id = d.id join Trip t on d.trip_id = t.id where d.delivery_number = '0080074003' and t.shipment_number = '0000007401'"));
         }
 
         // A customer number that is not letters and digits shows the app's message; a manual
