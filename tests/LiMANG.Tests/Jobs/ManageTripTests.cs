@@ -64,6 +64,7 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2125_*.xml").Select(File.ReadAllText), memo => memo.Contains("CustomerNumber=\"C-10001\" Message=\"Leave empties at the ramp\""));
             Assert.Contains("CustomerNumber=\"C-10001\" Type=\"1\"", File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2126_*.xml").Single()));
             Assert.Contains("<SingleDeliverQuantityDiscrepencies DeliveryItemNumber=\"20\" DIFOTCode=\"01\"", delivery);
+            Assert.Contains("<SingleDeliverQuantityDiscrepencies DeliveryItemNumber=\"20\" DIFOTCode=\"01\" QuantityNotDelivered=\"1.000\"", delivery);
 
             using var db = new SQLiteConnection(Path.Combine(host.AppFiles, "DB", "ng_global.db"));
             Assert.Equal(0, db.ExecuteScalar<int>("select count(*) from Trip where shipment_number = ?", "0000007301"));
