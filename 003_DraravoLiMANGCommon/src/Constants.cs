@@ -1082,8 +1082,8 @@ namespace Draravo.LiMA_NG.Common
         public const string DeliveryStatusStr_Delivered = "D";
         public const string DeliveryStatusStr_Canceled = "C";
         public const string DeliveryStatusStr_Undelivered = "U";
-        public const string MaterialTypeIcc = "ICC";
-        public const string MaterialTypeNonIcc = "NICC";
+        public const string MaterialTypeIcc = "i";
+        public const string MaterialTypeNonIcc = "n";
         public const string NICC = "NICC";
         public const string HG = "HG";
         public const string n = "n";

@@ -43,7 +43,9 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("Do you want to print the document?", screens[22]);
             Assert.Contains("Do you want to print another copy?", screens[23]);
             Assert.Contains("== HomeActivity ==", screens[24]);
-            Assert.Contains("Direct delivery: 0077010001   Driver: Hans Becker", host.BluetoothPrinted("00:22:58:01:77:01"));
+            var printed = host.BluetoothPrinted("00:22:58:01:77:01");
+            Assert.Contains("Direct delivery: 0077010001   Driver: Hans Becker", printed);
+            Assert.Matches("Delivery: 0077010001 .*\n.*Customer: Hans Berger.*\n.*Supplied: 300010 .* 2 Unit.*\n.*Supplied: 400010 .* 1 Unit", printed);
 
             var upload = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2123_*.xml").Single());
             Assert.Contains("DeliveryNbr=\"0077010001\"", upload);
