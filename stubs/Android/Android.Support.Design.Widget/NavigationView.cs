@@ -9,11 +9,7 @@ namespace Android.Support.Design.Widget
 {
     public partial class NavigationView : FrameLayout
     {
-        public NavigationView(Context context) : base(context)
-        {
-            // A touch on an item of the drawer selects it.
-            menu.ItemInvoked = item => { NavigationItemSelected?.Invoke(this, new NavigationItemSelectedEventArgs(true, item)); return true; };
-        }
+        public NavigationView(Context context) : base(context) { }
         private readonly MenuBuilder menu = new MenuBuilder();
 
         public virtual IMenu Menu => menu;

@@ -3,13 +3,6 @@ using System;
 
 namespace Android.Views
 {
-    [Flags]
-    public enum MenuPerformFlags
-    {
-        None = 0,
-        PerformNoClose = 1,
-    }
-
     public enum ViewStates
     {
         Visible = 0,

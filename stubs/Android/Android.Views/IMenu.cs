@@ -14,8 +14,5 @@ namespace Android.Views
 
         IMenuItem Add(Java.Lang.ICharSequence title);
         IMenuItem Add(int groupId, int itemId, int order, Java.Lang.ICharSequence title);
-
-        /// <summary>Runs the item's action, as a touch on it does.</summary>
-        bool PerformIdentifierAction(int id, MenuPerformFlags flags);
     }
 }

@@ -20,20 +20,6 @@ namespace Android.Views
         public IMenuItem Add(Java.Lang.ICharSequence title) { return Add(0, 0, 0, title?.ToString()); }
         public IMenuItem Add(int groupId, int itemId, int order, Java.Lang.ICharSequence title) { return Add(groupId, itemId, order, title?.ToString()); }
 
-        /// <summary>What a touch on an item does (the navigation view's item selection), or null.</summary>
-        internal System.Func<IMenuItem, bool> ItemInvoked { get; set; }
-
-        public bool PerformIdentifierAction(int id, MenuPerformFlags flags)
-        {
-            return PerformItemAction(FindItem(id), flags);
-        }
-
-        /// <summary>A touch on that item (items added by title alone share the id 0).</summary>
-        public bool PerformItemAction(IMenuItem item, MenuPerformFlags flags)
-        {
-            return item != null && ItemInvoked != null && ItemInvoked(item);
-        }
-
         /// <summary>Adds the items of a menu resource.</summary>
         internal void Inflate(int menuRes)
         {
