@@ -925,7 +925,7 @@ namespace Draravo.LiMA_NG.Common
 			CustomerDueList,
 			// the names the main menu uses for the members above
 			Dod = DeliveryDownloadRequest,
-			MultipleDeliveryByOrder = DeliveryDownloadRequest,
+			MultipleDeliveryByOrder = CustomerDueList,
 			MultipleDeliveryByShipment = ShipmentDownloadRequest
 			}
 
