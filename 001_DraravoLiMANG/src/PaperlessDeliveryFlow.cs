@@ -26,6 +26,7 @@ namespace Draravo.LiMA_NG
             this.AddState(new PLPrintPreviewFlowState(this));
             this.AddState(new PDirectDeliveryPrinterConfigurationState(this));
             this.AddState(new EndOdometerState(this));
+            this.AddState(new PBeginOdometerState(this));
         }      
 
         public override bool DispatchEvent(int requestCode, actionResultCode resultCode, Object data)
@@ -169,12 +170,65 @@ namespace Draravo.LiMA_NG
                             SwitchToState("Draravo.LiMA_NG.PTripDeliveryDetailsState", null);
                             return true;
                         }
+
+                    // Starting the trip asks for its begin odometer where the configuration asks
+                    // for odometer readings, as in the trip delivery flow.
+                    case ProcessFlowConstants.actionResultCode.successWithAskOdometer:
+                        {
+                            SwitchToState("Draravo.LiMA_NG.PBeginOdometerState", null);
+                            return true;
+                        }
                 }
             }
             return base.ProcessEvent(requestCode, resultCode, data);
         }
         public override void Leave()
         {
+        }
+    }
+
+    /// <summary>
+    /// The begin odometer of a paperless trip; once it is taken, the trip is scheduled.
+    /// </summary>
+    internal class PBeginOdometerState : SimpleState
+    {
+        public PBeginOdometerState(IStateMachine ownerMachine) : base(ownerMachine)
+        {
+        }
+
+        public string Name { get => "PaperlessDeliveryFlow"; }
+
+        public override void Enter(StateMachineEventArgs arg)
+        {
+            base.Enter(arg);
+            try
+            {
+                Bundle bundle = new Bundle();
+                bundle.PutBoolean("BeginOdometer", true);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.BeginEndOdometer", (int)screenCodeTripDelivery.beginOdometer, (int)ActionBarModeConstants.CONTEXT_ACTION_MODE_CLOSE, bundle);
+            }
+            catch (Exception ex) { NGLog.Logger().Error(ex, "Exception"); }
+        }
+
+        public override bool ProcessEvent(int requestCode, ProcessFlowConstants.actionResultCode resultCode, Object data)
+        {
+            if (requestCode == (int)screenCodeTripDelivery.beginOdometer)
+            {
+                switch (resultCode)
+                {
+                    case ProcessFlowConstants.actionResultCode.action_result_begin_odometer_ok:
+                        {
+                            SwitchToState("Draravo.LiMA_NG.PSchduleTripState", null);
+                            return true;
+                        }
+                }
+            }
+            return base.ProcessEvent(requestCode, resultCode, data);
+        }
+
+        public override void Leave()
+        {
+            // DO nothing
         }
     }
 

@@ -489,6 +489,8 @@ namespace Draravo.LiMA_NG
                     case ProcessFlowConstants.actionResultCode.ViewShiftEndCapture:
                         SwitchToState("Draravo.LiMA_NG.CaptureShiftEndState");
                         return true;
+                    // The last trip is uploaded: the controller sends the driver to the main screen.
+                    case ProcessFlowConstants.actionResultCode.MOVETOTRIPSELECTIONSCREEN:
                     case ProcessFlowConstants.actionResultCode.ViewDashboard:
                         FinishFlow(false);
                         return true;

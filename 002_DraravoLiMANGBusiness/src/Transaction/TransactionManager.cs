@@ -39,8 +39,6 @@ namespace Draravo.LiMA_NG.Business.Transaction
             StartShift =3001,
             EndShift =3002,
             MOBEEL_TRIP,
-            TripLate,
-            TripOnTime,
             TripShortageAtPR,
             VSLMConfiguration,
             // the names other callers use for the members above
@@ -57,7 +55,11 @@ namespace Draravo.LiMA_NG.Business.Transaction
             DirectDelivery = SendDelivery,
             DELIVERY_RECORD = SendDelivery,
             DELIVERY_CONFIRM = SendDelivery,
-            StartOfTransaction = StartShift
+            StartOfTransaction = StartShift,
+            // A paperless (RSP) trip's begin and end odometer readings: the odometer upload, which
+            // carries the truck id for RSP trips only.
+            TripOnTime = StartOdometer,
+            TripLate = EndOdometer
         }
 
         /// <summary>

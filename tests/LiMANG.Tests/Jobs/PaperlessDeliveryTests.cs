@@ -13,11 +13,11 @@ namespace LiMANG.Tests.Jobs
     public sealed class PaperlessDeliveryTests : IDisposable
     {
         // The receiver signs at a paperless delivery's finalising where the configuration enables
-        // the signature.
+        // the signature; the trip's vehicle is preloaded, so starting it asks the begin odometer.
         private readonly JobsHost host = new JobsHost(data =>
         {
             var configuration = Path.Combine(data, "configuration.json");
-            File.WriteAllText(configuration, File.ReadAllText(configuration).Replace("\"ProdCodeType\": \"Numeric\",", "\"ProdCodeType\": \"Numeric\", \"DirectDelSignatureEnabled\": \"Yes\","));
+            File.WriteAllText(configuration, File.ReadAllText(configuration).Replace("\"ProdCodeType\": \"Numeric\",", "\"ProdCodeType\": \"Numeric\", \"DirectDelSignatureEnabled\": \"Yes\",").Replace("\"DoesUsePreloadedVehicle\": \"No\"", "\"DoesUsePreloadedVehicle\": \"Yes\""));
         });
 
         public void Dispose()
@@ -27,11 +27,13 @@ namespace LiMANG.Tests.Jobs
 
         // An unknown trip number shows the app's message and the driver goes on; trip 7500 is
         // downloaded as a paperless (RSP) trip with its deliveries' planned items, a delivery's
-        // details are opened from the preview and from the schedule, the trip is started and
-        // scheduled, and the delivery chosen on the schedule starts as a paperless delivery of its
-        // number with its planned quantities. Both deliveries are finalised with the receiver's
-        // signature, printed by the Bluetooth printer chosen in the home screen's printer
-        // configuration, go back to the schedule and are uploaded at its synchronisation.
+        // details are opened from the preview and from the schedule, the trip is started with its
+        // begin odometer (0 is refused with the app's message) and scheduled, and the delivery
+        // chosen on the schedule starts as a paperless delivery of its number with its planned
+        // quantities. Both deliveries are finalised with the receiver's signature, printed by the
+        // Bluetooth printer chosen in the home screen's printer configuration, go back to the
+        // schedule and are uploaded at its synchronisation; finalising the trip with its end
+        // odometer uploads the trip's odometer readings, removes the trip and returns home.
         [Fact]
         public void APaperlessTripIsPreviewedStartedScheduledDeliveredAndUploaded()
         {
@@ -43,6 +45,7 @@ namespace LiMANG.Tests.Jobs
                 "type txtTripNumber 7500", "tap btnContinue",
                 "tap ibtnInfoIndicatorBtn#2", "tap btnTripDeliveryDetailsBack",
                 "tap btnTripPreviewContinue", "press Yes",
+                "type edtBarometer 0", "tap btnPageSubmit", "press OK", "type edtBarometer 12345", "tap btnPageSubmit",
                 "tap custInfo#1", "tap btnTripDeliveryDetailsBack",
                 "tap 0080007511", "tap startDelivery", "tap btnEnterRefContinue", "tap btn_next",
                 "tap btnSupply", "tap Non-ICC0",
@@ -53,7 +56,8 @@ namespace LiMANG.Tests.Jobs
                 "tap fab", "type enterMaterial 100010", "type enterQnty 3", "tap btnPageSubmit",
                 "tap fab", "type enterMaterial 100040", "type enterQnty 2", "tap btnPageSubmit",
                 "tap btnReturn", "tap Non-ICC0", "tap fab", "type enterMaterial 100010", "type enterQnty 3", "tap btnPageSubmit",
-                "tap btnFinalize", "type inpRcvrName Uwe Krause", "tap signatureView", "tap Finalise", "press Yes", "press No", "tap Synchronize"
+                "tap btnFinalize", "type inpRcvrName Uwe Krause", "tap signatureView", "tap Finalise", "press Yes", "press No", "tap Synchronize",
+                "tap btnFinalize", "type edtBarometer 12480", "tap btnPageSubmit"
             }).ToArray()).Skip(login.Length + 1).ToArray();
 
             Assert.Contains("== EnterTripNumber ==", screens[0]);
@@ -64,17 +68,22 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("tvSupplyCounter: TextView \"0/3\"", screens[5]);
             Assert.Contains("== TripPreview ==", screens[6]);
             Assert.Contains("ButtonYes", screens[7]);
-            Assert.Contains("== SchduleTripActivity ==", screens[8]);
-            Assert.Contains("txt_delivery: TextView \"Deliveries: 2\"", screens[8]);
-            Assert.Contains("tvSupplyCounter: TextView \"0/5\"", screens[9]);
-            Assert.Contains("tvReturnCounter: TextView \"0/3\"", screens[9]);
-            Assert.Contains("== SchduleTripActivity ==", screens[10]);
-            Assert.Contains("edit_enterrefnumview_refNumValue: EditText \"0080007511\"", screens[12]);
-            Assert.Contains("et_quanSupply: EditText \"3\"", screens[13]);
-            Assert.Contains("== DirectDeliveryMainActivity ==", screens[14]);
-            Assert.Contains("StatusText: TextView \"D\"", screens[30]);
-            Assert.Contains("== SchduleTripActivity ==", screens[^2]);
-            Assert.Contains("btnFinalize: Button \"Finalise\"", screens[^2]);
+            Assert.Contains("== BeginEndOdometer ==", screens[8]);
+            Assert.Contains("popupmsg: TextView \"Please enter an odometer reading between 1 and 9999999.\"", screens[10]);
+            Assert.Contains("== SchduleTripActivity ==", screens[13]);
+            Assert.Contains("txt_delivery: TextView \"Deliveries: 2\"", screens[13]);
+            Assert.Contains("tvSupplyCounter: TextView \"0/5\"", screens[14]);
+            Assert.Contains("tvReturnCounter: TextView \"0/3\"", screens[14]);
+            Assert.Contains("== SchduleTripActivity ==", screens[15]);
+            Assert.Contains("edit_enterrefnumview_refNumValue: EditText \"0080007511\"", screens[17]);
+            Assert.Contains("et_quanSupply: EditText \"3\"", screens[18]);
+            Assert.Contains("== DirectDeliveryMainActivity ==", screens[19]);
+            Assert.Contains("StatusText: TextView \"D\"", screens[35]);
+            Assert.Contains("== SchduleTripActivity ==", screens[^5]);
+            Assert.Contains("btnFinalize: Button \"Finalise\"", screens[^5]);
+            Assert.Contains("Please enter the end odometer reading", screens[^3]);
+            Assert.Contains("txtPreviousOdometer: EditText \"12345\"", screens[^3]);
+            Assert.Contains("== HomeActivity ==", screens[^2]);
             var printed = host.BluetoothPrinted("00:22:58:01:75:00");
             Assert.True(printed.IndexOf("Direct delivery: 0080007511") < printed.IndexOf("Direct delivery: 0080007510"));
 
@@ -82,11 +91,12 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains(uploads, u => u.Contains("DeliveryNbr=\"0080007511\"") && u.Contains("Qty=\"2.000\" GasCode=\"100020\""));
             Assert.Contains(uploads, u => u.Contains("DeliveryNbr=\"0080007510\"") && u.Contains("<Returns Qty=\"3.000\">"));
             Assert.Equal(2, Directory.GetFiles(Path.Combine(host.StoreFolder, "images"), "*_00800075*.png").Length);
+            Assert.Contains("ShipmentNumber=\"0000007500\" OdometerStart=\"12345\"", File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2129_*.xml").Single()));
+            Assert.Contains("ShipmentNumber=\"0000007500\" OdometerStart=\"0\" OdometerEnd=\"12480\"", File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2130_*.xml").Single()));
 
             using var db = new SQLiteConnection(Path.Combine(host.AppFiles, "DB", "ng_global.db"));
-            Assert.Equal(1, db.ExecuteScalar<int>("select count(*) from Trip where shipment_number = ? and status = 'P' and is_rsp_trip = 1", "0000007500"));
-            Assert.Equal(3, db.ExecuteScalar<int>("select count(*) from DeliveryItemPlanned p join Delivery d on d.id = p.delivery_id where d.delivery_number = ?", "0080007510"));
-            Assert.Equal(2, db.ExecuteScalar<int>("select count(*) from Delivery where delivery_number in ('0080007510', '0080007511') and delivery_status = 'S'"));
+            Assert.Equal(0, db.ExecuteScalar<int>("select count(*) from Trip where shipment_number = ?", "0000007500"));
+            Assert.Equal(0, db.ExecuteScalar<int>("select count(*) from Delivery where delivery_number in ('0080007510', '0080007511')"));
         }
     }
 }
