@@ -228,7 +228,8 @@ namespace Draravo.LiMA_NG
                 var da = new DataAccessManager();
                 Delivery delivery = da.GetDirectDeliveryDetailsForUpload(this.DeliveryNumber, true);
                 TransactionManager.TransactionType type = TransactionManager.TransactionType.StreetFillingReceipt;
-                await TransactionManager.Instance.GenerateTransaction(type, delivery.DeliveryItemActual);
+                // The items as the street filling reader gives them: with their material number, the upload's GasCode.
+                await TransactionManager.Instance.GenerateTransaction(type, dataAccess.GetDataByDeliveryNumber(delivery.delivery_number));
             }
             catch (Exception ex)
             {

@@ -129,7 +129,8 @@ namespace Draravo.LiMA_NG.DataAccess
 
         private string GetProductNumber(int id)
         {
-            return Db.ExecuteScalar<string>("SELECT product_code FROM Product where id = '" + id + "' ");
+            // On the LiMA backends the item's material_id is the Material register's id (no Product rows).
+            return Db.ExecuteScalar<string>("SELECT product_code FROM Product where id = '" + id + "' ") ?? Db.ExecuteScalar<string>("SELECT material_number FROM Material WHERE id = ?", id);
         }
 
         /// <summary>

@@ -20,7 +20,8 @@ namespace LiMANG.Tests.Jobs
 
         // Trip 4711's three deliveries are downloaded; at the next start the due list shows them,
         // finalising with nothing confirmed is refused with the app's message, two deliveries are
-        // processed and submitted in one run, and the due list's upload button sends both.
+        // processed and submitted in one run (their notes kept as receipt images; the due list's
+        // ADR print finds no ADR items on LiMA5), and the due list's upload button sends both.
         [Fact]
         public void TwoDeliveriesDueAreProcessedInOneRun()
         {
@@ -31,7 +32,7 @@ namespace LiMANG.Tests.Jobs
                 "tap btnFinalize", "type finalise_tvReceiverName Uwe Krause", "tap finalise_signature", "tap finalise_btnSubmit",
                 "tap btnDDForward", "tap swConfirmation#1", "tap btnReturn", "type etActualQty#1 1", "tap swConfirmation#1",
                 "tap btnFinalize", "type finalise_tvReceiverName Jens Hansen", "tap finalise_signature", "tap finalise_btnSubmit",
-                "tap btnRight");
+                "tap menu_DD_Print_ADR", "press OK", "tap btnRight");
 
             Assert.Contains("tvSubtitle: TextView \"Deliveries: 3\"", screens[3]);
             Assert.Contains("deliveryNumber: TextView \"0080001003\"", screens[3]);
@@ -39,7 +40,8 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("There is no material in the delivery.", screens[5]);
             Assert.Contains("== DeliveryDueListActivity ==", screens[15]);
             Assert.Contains("delivery_number: TextView \"0080001002\"", screens[16]);
-            Assert.Contains("toast: The deliveries have been uploaded.", screens[25]);
+            Assert.Contains("The delivery has no ADR items.", screens[25]);
+            Assert.Contains("toast: The deliveries have been uploaded.", screens[27]);
 
             var uploaded = Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*.xml").Select(File.ReadAllText).OrderBy(text => text).ToArray();
             Assert.Equal(2, uploaded.Length);
@@ -47,6 +49,10 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("<Returns Qty=\"3.000\">", uploaded[0]);
             Assert.Contains("DeliveryNbr=\"0080001002\"", uploaded[1]);
             Assert.Contains("<Returns Qty=\"1.000\">", uploaded[1]);
+            // On LiMA5 each delivery's note is rendered into its receipt image (not offered to the
+            // printer: that is the Impress backend's) and uploaded with it.
+            Assert.Single(Directory.GetFiles(Path.Combine(host.StoreFolder, "images"), "*_0080001001.png"));
+            Assert.Single(Directory.GetFiles(Path.Combine(host.StoreFolder, "images"), "*_0080001002.png"));
         }
     }
 }

@@ -43,11 +43,12 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("StreetFilling_Lbl_TankId: TextView \"TK770202\"", screens[19]);
             Assert.Contains("Do you want to print the document?", screens[20]);
             Assert.Contains("== HomeActivity ==", screens[21]);
-            Assert.Matches("Delivery: 7702000001 .*\n.*\n.*Tank: TK770201 .* Quantity: 2.*\n.*Tank: TK770202 .* Quantity: 3.*\n.*Items: 2", host.BluetoothPrinted("00:22:58:01:77:02"));
+            Assert.Matches("Delivery: 7702000001 .*\n.*\n.*Tank: TK770201 +Material: 100010 +Quantity: 2.*\n.*Tank: TK770202 +Material: 100020 +Quantity: 3.*\n.*Items: 2", host.BluetoothPrinted("00:22:58:01:77:02"));
             var upload = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2132_*.xml").Single());
             Assert.Contains("DeliveryNbr=\"7702000001\"", upload);
             Assert.Contains("Qty=\"3\"", upload);
             Assert.Contains("TankId=\"TK770202\"", upload);
+            Assert.Contains("GasCode=\"100020\"", upload);
         }
     }
 }
