@@ -344,6 +344,9 @@ namespace Draravo.LiMA_NG
         {
             var tripDelivery = GetTripDelivery(TripDeliveryInfo.Instance.TripId).FirstOrDefault(delivery => delivery.id == TripDeliveryInfo.Instance.DeliveryId)
                 ?? dataAccessManager.GetDeliveryDataByNumber(TripDeliveryInfo.Instance.DeliveryNumber, false);
+            // The delivery in processing is the current one by its number too, as the screens it
+            // opens (customer holdings, customer details) read it.
+            TripDeliveryInfo.Instance.DeliveryNumber = tripDelivery?.delivery_number ?? TripDeliveryInfo.Instance.DeliveryNumber;
             var rows = new List<TripDeliveryProcessingData>();
             foreach (var planned in tripDelivery?.DeliveryItemPlanned ?? new List<DeliveryItemPlanned>())
             {

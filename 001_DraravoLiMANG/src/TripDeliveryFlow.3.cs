@@ -82,6 +82,7 @@ namespace Draravo.LiMA_NG
                     case ProcessFlowConstants.actionResultCode.HomecareDetails:
                         SwitchToState("Draravo.LiMA_NG.HomeCareDetailsState");
                         return true;
+                    case ProcessFlowConstants.actionResultCode.QuestionariesDetail:
                     case ProcessFlowConstants.actionResultCode.Questionaries:
                         // The result data is passed under the "Questionaries" key, so the
                         // questionnaire state must read that key.

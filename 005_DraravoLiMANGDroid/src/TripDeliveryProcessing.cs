@@ -1108,7 +1108,7 @@ namespace Draravo.LiMA_NG.Droid
 
         #region Buttons and menu
 
-        private void OnManualAddClick()
+        private async void OnManualAddClick()
         {
             DeregisterForBarcodes();
             if (expandedGroup == 1)
@@ -1120,6 +1120,10 @@ namespace Draravo.LiMA_NG.Droid
             }
             else if (expandedGroup == 2)
             {
+                if (await ShowQuestionnaire())
+                {
+                    return;
+                }
                 var transaction = CreateFragmentTransaction("dialog");
                 var fragment = TripEnterServiceMaterialManually.NewInstance(this, SelectedServiceMatNum, selectedServicematerialDesc, returnClicked, !returnClicked);
                 fragment.Show(transaction, "dialog");
@@ -1130,6 +1134,31 @@ namespace Draravo.LiMA_NG.Droid
                 var fragment = TripDeliveryEnterIccItemManually.NewInstance(this, SelectedICCMatNum, returnClicked, ConfigurationManager.Instance.ConfiguredBackendType.IsImpress);
                 fragment.Show(transaction, "dialog");
             }
+        }
+
+        /// <summary>
+        /// A questionnaire service (the selected service, or the list's first) opens its form for
+        /// the delivery; false for the other services, which take a device and meter reading.
+        /// </summary>
+        private async Task<bool> ShowQuestionnaire()
+        {
+            var materialNumber = string.IsNullOrEmpty(SelectedServiceMatNum) ? listAdapter?.selectedServicematerial : SelectedServiceMatNum;
+            var service = await Process(processAction.processActionFindServiceMaterials, materialNumber);
+            if (service?.Owner != "Questionnaire")
+            {
+                return false;
+            }
+            var form = await Process(processAction.processActionShowQuestionnaire, new Dictionary<string, string> { { "DeliveryNumber", tripDelivery.delivery_number }, { "MatNumber", materialNumber } });
+            if (form?.Result == LNGControllerResult.ResultCode.FinishWithResult)
+            {
+                Finish((actionResultCode)form.Data);
+            }
+            else
+            {
+                RegisterForBarcodes();
+                ShowPopupOk(ErrorText(form));
+            }
+            return true;
         }
 
         private void ShowAddMaterial(string materialNumber)

@@ -129,17 +129,20 @@ namespace LiMANG.Tests.Jobs
         }
 
         // The first delivery's customer holdings (server data: 6 of 100010, 2 of 100040) are
-        // shown from the processing screen's menu; Back returns to the trip schedule.
+        // shown from the processing screen's menu; Continue goes on with the delivery's
+        // processing, Back returns to the trip schedule.
         [Fact]
         public void TheCustomersHoldingsAreShownFromTheDeliveryProcessing()
         {
-            var screens = Launch("tap startDelivery", "tap Customer Holdings", "tap btnCustomerHoldingsBack");
+            var screens = Launch("tap startDelivery", "tap Customer Holdings", "tap btnCustomerHoldingsContinue", "tap Customer Holdings", "tap btnCustomerHoldingsBack");
 
             Assert.Contains("== CustomerHolding ==", screens[1]);
             Assert.Contains("lblCustomerHoldingsCustomerId: TextView \"C-10001\"", screens[1]);
             Assert.Contains("lblCustomerHoldingsTotalQtyValue: TextView \"8.000\"", screens[1]);
             Assert.Matches("lblCustomerHoldingsRowMaterialNo: TextView \"100040\"\\s+lblCustomerHoldingsRowMaterialDescription: TextView \"[^\"]+\"\\s+lblCustomerHoldingsRowQty: TextView \"2.000\"", screens[1]);
-            Assert.Contains("== SchduleTripActivity ==", screens[2]);
+            Assert.Contains("== TripDeliveryProcessing ==", screens[2]);
+            Assert.Contains("delivery_number: TextView \"0080074001\"", screens[2]);
+            Assert.Contains("== SchduleTripActivity ==", screens[4]);
         }
 
         // The trip's configurable form types are listed from the schedule's menu and the chosen

@@ -117,6 +117,43 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("two cylinders checked", printed);
         }
 
+        // Trip 6201's delivery has a questionnaire service (620010, material type 07, its form in
+        // the registers): picked in the services and added, its form opens; a page its script
+        // reports incomplete shows the app's message, answered it is stored and the service
+        // delivered; the trip's finalising uploads the delivery with it, the answers as a form and
+        // the form's archived image.
+        [Fact]
+        public void AQuestionnaireServiceIsAnsweredDeliveredAndUploaded()
+        {
+            host = new JobsHost(WithoutDifot);
+            var toDelivery = JobsHost.LogIn().Concat(JobsHost.ChoosePrinter(0, "00:11:22:33:44:62")).Concat(new[]
+            {
+                "pick Gridview 0", "pick myGrid 1", "type txtTripNumber 6201", "tap btnContinue",
+                "pick listTrips 0", "tap btnContinue", "tap btnTripPreviewContinue", "press Yes",
+                "tap btnVehicleSubmit", "type edtBarometer 12345", "type edtReconfirmOdometer 12345", "tap btnPageSubmit", "tap startDelivery"
+            }).ToArray();
+            var screens = host.Launch(toDelivery.Concat(new[]
+            {
+                "pick expScanList 3", "tap tvIccMaterialNum#2", "tap btnManualAdd", "type configFormHtml false", "tap btnSubmit", "press OK",
+                "type configFormHtml [[{\"question\":\"Filter cleaned\",\"answer\":\"Yes\",\"print_label\":\"Filter\",\"answer_print_label\":\"cleaned\"},{\"question\":\"Flow rate checked\",\"answer\":\"No\",\"print_label\":\"Flow rate\",\"answer_print_label\":\"not checked\"}]]",
+                "type txtInputComment filter replaced", "tap btnSubmit",
+                "pick expScanList 2", "type tv_actualQty 2", "press enter", "tap swToggle",
+                "tap btnFinalize", "type driverName Uwe Krause", "tap trip_signaturePad", "tap resubmitBtn", "press No",
+                "tap btnFinalize", "press Yes", "type edtBarometer 12480", "type edtReconfirmOdometer 12480", "tap btnPageSubmit"
+            }).ToArray()).Skip(toDelivery.Length + 1).ToArray();
+
+            Assert.Contains("txtFormTitle: TextView \"Concentrator service check\"", screens[2]);
+            Assert.Contains("popupmsg: TextView \"Please fill in all details.\"", screens[4]);
+            Assert.Contains("tvTripDeliveryHeaderTitle: TextView \"Services 1/1\"", screens[8]);
+
+            var transactions = Path.Combine(host.StoreFolder, "transactions");
+            Assert.Matches("<Item [^>]*Qty=\"1.000\" GasCode=\"620010\"", File.ReadAllText(Directory.GetFiles(transactions, "*_2123_*.xml").Single()));
+            var form = File.ReadAllText(Directory.GetFiles(transactions, "*_2126_*.xml").Single());
+            Assert.Contains("Comment=\"filter replaced\"", form);
+            Assert.Contains("<Line Question=\"Flow rate checked\" Response=\"No\" />", form);
+            Assert.Single(Directory.GetFiles(Path.Combine(host.StoreFolder, "images"), "*_0080620001-620010-62.png"));
+        }
+
         private sealed class Text
         {
             public string text_line { get; set; }
