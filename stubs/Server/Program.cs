@@ -250,7 +250,7 @@ namespace LiMANG.StubServer
                 { "ServerResponse", deliveries.OnlineContainerCheck },
                 { "GetCylinderLookup", deliveries.CylinderLookup },
                 { "GetSerialMaterial", deliveries.SerialMaterial },
-                { "RequestSerialMaterial", deliveries.SerialMaterial },
+                { "RequestSerialMaterial", SerialMaterial },
                 { "SendTransaction", Transaction },
                 { "transaction", Transaction },
                 { "SendDeliveryAudit", Transaction },
@@ -603,6 +603,17 @@ namespace LiMANG.StubServer
             }
             string file = store.SaveText("logs", request.Get("did"), Path.GetFileNameWithoutExtension(fileName), request.Get("fileData") ?? string.Empty, ".log");
             return Answer.Text("OK " + Path.GetFileName(file));
+        }
+
+        /// <summary>
+        /// A serial material request (the cross dock's barcodes sent for their SAP materials) is
+        /// kept as it came, named by its reference type, user and plant, then answered.
+        /// </summary>
+        private Answer SerialMaterial(RequestParameters request)
+        {
+            store.SaveText("serialmaterial", request.Get("did"), string.Join("-", request.Get("ReferenceType"), request.Get("userId"), request.Get("plantId")),
+                request.Get("clientXML", "ClientXml") ?? string.Empty, ".xml");
+            return deliveries.SerialMaterial(request);
         }
 
         private Answer Ugc(RequestParameters request)

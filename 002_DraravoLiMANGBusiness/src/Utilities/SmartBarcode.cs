@@ -27,10 +27,11 @@ namespace Draravo.LiMA_NG.Business.Utilities
         /// </summary>
         private static List<BarcodePrefix> barcodePrefixes;
         public enum BarcodeTypes { ICC, TempTag, Material, GTIN, Other,InvalidMaterial,UNKNOWN,
-            ICC_1_0,
-            ICC_1_1,
             Type_1,
-            // the names other callers use for the members above
+            // the names other callers use for the members above: a cylinder's serial and a
+            // temporary tag (the direct delivery's ICC entry)
+            ICC_1_0 = ICC,
+            ICC_1_1 = TempTag,
             Product = Material,
             PRODUCT_INTERNAL = Material,
             GTIN_EXTENDED = GTIN

@@ -538,7 +538,8 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
                     varVolItem.variable_volume = volume;
                     varVolItem.isVariableVolume = true;
                     directDeliveryMainContext.Delivery.AddItem(varVolItem, directDeliveryMainContext.isPaperLessDelivery);
-                    listAdapter.NotifyDataSetChanged();
+                    // Shown and counted as an added cylinder is.
+                    ProcessControllerResult(new LNGControllerResult { Result = LNGControllerResult.ResultCode.Success, Data = varVolItem });
                 }
                 varVolItem = null;
                 (FragmentManager.FindFragmentByTag("varVolDialog") as DialogFragment)?.Dismiss();
@@ -1717,7 +1718,8 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
         /// </summary>
         private static class Contexts
         {
-            public const int GROUP_POSITION_IS_EXPANDED = 1000;
+            /// <summary>The expanded group (0 ICC, 1 non-ICC) is the entry point the controller reads.</summary>
+            public const int GROUP_POSITION_IS_EXPANDED = (int)Constants.DirectDeliveryViews.ViewEntryPoint;
             public const int FINALIZE_SCREEN_PENDING = 1001;
             public const int SCREEN_TAB = 1002;
             public const int WATERMARK_TEXT = (int)ControllerContexts.DirectDeliveryWatermark;

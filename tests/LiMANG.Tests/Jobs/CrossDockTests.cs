@@ -20,9 +20,10 @@ namespace LiMANG.Tests.Jobs
 
         // Scanned cylinders are loaded on the cross-dock delivery, a barcode of the wrong length
         // and a temporary tag given a material that is no ICC material show the app's messages;
-        // the synchronisation with SAP resolves the barcodes' materials and ends the scanning; the
-        // TDG report is printed on the printer chosen in the printer configuration, and the
-        // screens return to processing and, on leaving, to the home menu.
+        // the synchronisation with SAP sends the scanned barcodes to the server, resolves their
+        // materials and ends the scanning; the TDG report is printed on the printer chosen in the
+        // printer configuration, and the screens return to processing and, on leaving, to the home
+        // menu.
         [Fact]
         public void ScannedCylindersAreResolvedBySapAndTheReportIsPrinted()
         {
@@ -39,6 +40,9 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("Do you want to get the TDG information from SAP?", screens[9]);
             Assert.DoesNotContain("btnScan", screens[10]);
             Assert.Equal(2, screens[10].Split("tvCrossDockItemDescription: TextView \"100010\"").Length - 1);
+            var request = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "serialmaterial"), "*_X-PLANTOP1-1000.xml").Single());
+            Assert.Contains("\"HA000101\"", request);
+            Assert.Contains("\"HA000102\"", request);
             Assert.Contains("== PreviewNoteActivity ==", screens[11]);
             Assert.Contains("TDG REPORT", host.BluetoothPrinted("00:11:22:33:44:78"));
             Assert.Contains("== CrossDockProcessingActivity ==", screens[13]);

@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace LiMANG.Tests.Jobs
+{
+    /// <summary>
+    /// Issue 14's variable volume job: the variable-volume entry the direct delivery opens for a
+    /// batch-managed cylinder, driven at the launcher by a driver of the NIPP Intouch system.
+    /// </summary>
+    public sealed class VariableVolumeTests : IDisposable
+    {
+        private readonly JobsHost host = new JobsHost();
+
+        public void Dispose()
+        {
+            host.Dispose();
+        }
+
+        // Each scanned cylinder of the batch-managed product asks for its variable volume; an
+        // empty volume shows the app's message and the entry stays open; the entered volumes are
+        // kept with the delivered cylinders, and the finalised delivery is uploaded with both at the
+        // next synchronisation.
+        [Fact]
+        public void EachScannedBatchCylinderTakesItsVariableVolume()
+        {
+            var logIn = new[] { "pick country_spinner 2" }.Concat(JobsHost.LogIn().Skip(1)).ToArray();
+            var screens = host.Launch(logIn.Concat(new[]
+            {
+                "tap Synchronize", "tap Direct delivery", "type edit_enterrefnumview_deliveryNumValue 0080670001", "tap btnEnterRefContinue",
+                "type et_quanSupply 2", "tap btn_next", "tap btnSupply",
+                "scan HA006701", "tap btnSubmit", "press OK", "type etVarVol 47.5", "tap btnSubmit",
+                "scan HA006702", "type etVarVol 52.25", "tap btnSubmit",
+                "tap btnFinalize", "tap Finalise", "press No"
+            }).ToArray()).Skip(logIn.Length + 1).ToArray();
+
+            Assert.Contains("etVarVol: EditText", screens[7]);
+            Assert.Contains("Invalid variable volume.", screens[8]);
+            Assert.Contains("etVarVol: EditText", screens[9]);
+            Assert.Contains("txtDialogMaterialNumber: TextView \"670010\"", screens[14]);
+            Assert.Contains("tvSupplyCounter: TextView \"2/2\"", screens[14]);
+            Assert.Contains("== HomeActivity ==", screens[17]);
+
+            var database = Directory.GetFiles(host.AppFiles, "ng_global.db", SearchOption.AllDirectories).Single();
+            using (var connection = new SQLite.SQLiteConnection(database))
+            {
+                Assert.Equal("HA006701:47.5,HA006702:52.25", string.Join(",", connection.QueryScalars<string>(
+                    "select barcode || ':' || variable_volume from DeliveryItemActual where is_return = 0 order by id")));
+            }
+
+            host.Launch(JobsHost.LogIn().Skip(2).Concat(new[] { "tap Synchronize" }).ToArray());
+            var upload = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2123_*.xml").Single());
+            Assert.Contains("DeliveryNbr=\"0080670001\"", upload);
+            Assert.Contains("Serial=\"HA006701\"", upload);
+            Assert.Contains("Serial=\"HA006702\"", upload);
+        }
+    }
+}
