@@ -351,14 +351,16 @@ namespace Draravo.LiMA_NG
 
                 return returnData;
             }
-            else if (who == (int)ControllerInteraction.SingleDeliveryProcessingPrepare)
+            // The DIFOT summary asks under the base's IsSingleDelivery view which controller it serves.
+            else if (who == (int)ControllerInteraction.SingleDeliveryProcessingPrepare || who == (int)ViewType.IsSingleDelivery)
             {
                 return new Dictionary<string, object>
                        {
                            { "IsSingleDelivery", true}
                        };
             }
-            else if (who == (int)ControllerInteraction.LoadDIFOTSummarys)
+            // The DIFOT summary screen loads, checks and submits its items under the one view code.
+            else if (who == (int)ControllerInteraction.LoadDIFOTSummarys || who == (int)Interaction.ProcessDIFOTSummary)
             {
                 List<ReasonCodeModel> reasonCodelist = this.process.GetAllReasonCodes();
 
@@ -593,7 +595,7 @@ namespace Draravo.LiMA_NG
             {
                 return ValidateSelectedMaterial(what as Dictionary<string, object>);
             }
-            if (who == (int)ControllerInteraction.CheckDIFOTListEmpty)
+            if (who == (int)ControllerInteraction.CheckDIFOTListEmpty || who == (int)Interaction.ProcessDIFOTSummary)
             {
                 return ValidateDIFOTSummery(what as List<DifotItem>);
             }

@@ -161,7 +161,8 @@ namespace Draravo.LiMA_NG
         {
             // Only results from request code 8800 are handled here. A cancel or OK from another
             // screen goes to the base state.
-            if (requestCode == 8800 && (resultCode == ProcessFlowConstants.actionResultCode.resultCancelled || resultCode == ProcessFlowConstants.actionResultCode.resultOK))
+            // The controller closes the summary with Ok once the reason codes are given.
+            if (requestCode == 8800 && (resultCode == ProcessFlowConstants.actionResultCode.resultCancelled || resultCode == ProcessFlowConstants.actionResultCode.resultOK || resultCode == ProcessFlowConstants.actionResultCode.Ok))
             {
                 SwitchToState("Draravo.LiMA_NG.SingleDeliveryProcessingState");
             }
@@ -289,6 +290,8 @@ namespace Draravo.LiMA_NG
                     break;
 
                 case ProcessFlowConstants.actionResultCode.resultShowDiFOT:
+                // The controller's finalise asks for the DIFOT information with openDifot.
+                case ProcessFlowConstants.actionResultCode.openDifot:
                     SwitchToState("Draravo.LiMA_NG.SingleDeliveryDifotState");
                     break;
 

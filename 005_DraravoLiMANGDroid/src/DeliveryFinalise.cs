@@ -296,7 +296,8 @@ namespace Draravo.LiMA_NG.Droid
 		async Task ProcessResult(LNGControllerResult response)
 		{
 
-			if (response.Result == LNGControllerResult.ResultCode.Confirm)
+			// The controller asks its confirmations and reports its messages as ShowMessage.
+			if (response.Result == LNGControllerResult.ResultCode.Confirm || response.Result == LNGControllerResult.ResultCode.ShowMessage)
 			{
 
 				if (response.Owner != null && response.Owner.Equals("ConfirmADRDelete"))
@@ -349,7 +350,8 @@ namespace Draravo.LiMA_NG.Droid
 					    await parent.OnFinalizeSubmit(deliveryId);
                     }
 			}
-            else if (response.Result == LNGControllerResult.ResultCode.OperationInterruptionRequests)
+            // The ADR step finishes with FinishWithResult when the delivery has no ADR items to print.
+            else if (response.Result == LNGControllerResult.ResultCode.OperationInterruptionRequests || response.Result == LNGControllerResult.ResultCode.FinishWithResult)
             {
 				await parent.OnFinalizeSubmit(deliveryId);
 			}

@@ -6,8 +6,9 @@ using Xunit;
 namespace LiMANG.Tests.Jobs
 {
     /// <summary>
-    /// Single delivery on the second system of the backend configuration, a NIPP Intouch backend on
-    /// the same server stand-in, driven at the launcher as a driver does it.
+    /// Single delivery on the second and third systems of the backend configuration, NIPP Intouch
+    /// and NIPP Impress backends on the same server stand-in, driven at the launcher as a driver
+    /// does it.
     /// </summary>
     public sealed class NippSingleDeliveryTests : IDisposable
     {
@@ -68,6 +69,46 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("Qty=\"2.000\" GasCode=\"100020\"", uploaded);
             Assert.Contains("<Returns Qty=\"2.000\">", uploaded);
             Assert.Single(Directory.GetFiles(Path.Combine(host.StoreFolder, "images"), "*_0080008101.png"));
+        }
+
+        // On the third system, a NIPP Impress backend, the delivery comes through the GenFive
+        // download with the synchronised products as its materials; its shortage opens the DIFOT
+        // summary at finalise; the Submit without a receiver name is refused with the app's
+        // message; signed, the delivery note is printed on the chosen printer and the delivery,
+        // having no ADR items, is submitted.
+        [Fact]
+        public void ADriverOfTheImpressBackendPrintsTheDeliveryNoteAfterTheDifotSummary()
+        {
+            var logIn = new[] { "pick country_spinner 3" }.Concat(JobsHost.LogIn().Skip(1)).ToArray();
+            var screens = host.Launch(logIn.Concat(new[] { "tap Synchronize", "tap navigation_menu_adr_languages", "tap ADRLanguageText#1", "tap btnSubmit" })
+                .Concat(JobsHost.ChoosePrinter(1, "00:22:58:01:63:01")).Concat(new[]
+            {
+                "tap Single delivery", "type etDownloadNumber 0080630001", "tap btnDownload", "tap ButtonYes", "tap btnContinue", "press OK",
+                "tap menu_select_layout", "tap ADRLanguageText#1", "tap btnSubmit", "press OK",
+                "tap tvTripDeliveryHeaderTitle#2", "type etActualQty#1 2", "tap swConfirmation#1",
+                "tap btnReturn", "type etActualQty#1 2", "tap swConfirmation#1", "tap btnFinalize", "press OK", "tap btnContinue",
+                "tap finalise_btnSubmit", "press OK", "type finalise_tvReceiverName Uwe Krause", "tap finalise_signature", "tap finalise_btnSubmit",
+                "tap ButtonYes", "tap ButtonNo"
+            }).ToArray()).Skip(logIn.Length + 1).ToArray();
+
+            Assert.Contains("ADR REPORT", host.BluetoothPrinted("00:22:58:01:63:01"));
+            Assert.Contains("tvMaterialNum: TextView \"100040\"", screens[13]);
+            Assert.Contains("Please enter the DIFOT information.", screens[24]);
+            Assert.Contains("masterCode: TextView \"100020\"", screens[25]);
+            Assert.Contains("Please enter the name of the receiver.", screens[27]);
+            Assert.Contains("Do you want to print the document?", screens[31]);
+            Assert.Contains("== HomeActivity ==", screens[33]);
+            var printed = host.BluetoothPrinted("00:22:58:01:63:01");
+            Assert.Contains("DELIVERY NOTE", printed);
+            Assert.Contains("Delivery: 0080630001", printed);
+
+            var database = Directory.GetFiles(host.AppFiles, "ng_global.db", SearchOption.AllDirectories).Single();
+            using (var connection = new SQLite.SQLiteConnection(database))
+            {
+                Assert.Equal("100020:2:0,100010:2:1", string.Join(",", connection.QueryScalars<string>(
+                    "select material_id || ':' || quantity_actual || ':' || is_return from DeliveryItemActual order by id")));
+                Assert.Equal("D", connection.ExecuteScalar<string>("select delivery_status from Delivery where delivery_number = '0080630001'"));
+            }
         }
     }
 }
