@@ -217,7 +217,7 @@ namespace Draravo.LiMA_NG
             var result = new LNGControllerResult { Result = LNGControllerResult.ResultCode.Ok };
             bool isFromIntouch = ConfigurationManager.Instance.checkByKeyInSection("LiMATrip", "GetSerialMaterialTrip", "Yes");
             // Outside NIPP the alert is always allowed; in NIPP it comes from context slot 1.
-            bool showSapResolutionAlert = ConfigurationManager.Instance.ConfiguredBackendType.IsNIPP ? Convert.ToBoolean(this.GetContext(1)) : true;
+            bool showSapResolutionAlert = ConfigurationManager.Instance.ConfiguredBackendType.IsNIPP ? Convert.ToBoolean(this.GetContext((int)ProcessFlowConstants.requestContextData.CheckConnectivity)) : true;
             if (isFromIntouch && delivery.RawDeliveryData.should_be_synchronized != 1 && delivery.HasUnresolvedICC &&
                 showSapResolutionAlert == true)
             {

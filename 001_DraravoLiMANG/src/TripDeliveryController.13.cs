@@ -140,7 +140,7 @@ namespace Draravo.LiMA_NG
             {
                 return LNGControllerBase.GetControllerResult(LNGControllerResult.ResultCode.Ok, "AccuracyCheck", null);
             }
-            else if (ConfigurationManager.Instance.ConfiguredBackendType.IsNIPP && objData.IsScanned == 1 && Convert.ToBoolean(GetContext(1)))
+            else if (ConfigurationManager.Instance.ConfiguredBackendType.IsNIPP && objData.IsScanned == 1 && Convert.ToBoolean(GetContext((int)ProcessFlowConstants.requestContextData.CheckConnectivity)))
             {
                 CylinderMaster cylinderMasterData = null;
                 if (ConfigurationManager.Instance.ConfiguredBackendType.IsImpress)

@@ -144,6 +144,7 @@ namespace Draravo.LiMA_NG
             PrintTripADR = (int)ProcessFlowConstants.requestContextData.PrintTripADR,
             PrintDeliveryADR = (int)ProcessFlowConstants.requestContextData.DeliveryADRForm,
             FinalizeDelivery = (int)ProcessFlowConstants.requestContextData.DeliveryWithoutScan,
+            CheckConnectivity = (int)ProcessFlowConstants.requestContextData.CheckConnectivity,
             /// <summary>
             /// Not an event: the screen code under which GetInteractionData gives the trip's
             /// deliveries.

@@ -120,7 +120,8 @@ namespace Draravo.LiMA_NG
         {
             if (requestCode == 14000)
             {
-                if (resultCode == ProcessFlowConstants.actionResultCode.Close || resultCode == ProcessFlowConstants.actionResultCode.Submit)
+                // The layout screen ends with Success once a layout is chosen.
+                if (resultCode == ProcessFlowConstants.actionResultCode.Close || resultCode == ProcessFlowConstants.actionResultCode.Submit || resultCode == ProcessFlowConstants.actionResultCode.Success)
                 {
 
                     // Goes back by the previous state's Name; this depends on that Name resolving

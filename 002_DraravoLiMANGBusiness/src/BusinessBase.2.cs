@@ -217,8 +217,9 @@ namespace Draravo.LiMA_NG.Business
                             id = dataAccessManager.GetPrimaryKeyValue(nameof(DeliveryItemPlanned)) + 1,
                             delivery_id = delivery.id,
                             delivery_item_number = Convert.ToInt32(item.Attribute("ItemNumber")?.Value ?? "0"),
-                            // Impress keeps its products in the product database, keyed by the product code.
-                            material_id = material != null ? material.id : ConfigurationManager.Instance.ConfiguredBackendType.IsImpress ? new DataAccess.DataAccessNIPP().GetProductIDByNumber(materialNumber, true) : 0,
+                            // On NIPP backends the trip's items are read by their product's id (no Material register there).
+                            material_id = material != null ? material.id : ConfigurationManager.Instance.ConfiguredBackendType.IsNIPP
+                                ? new DataAccess.DataAccessNIPP().GetProductIDByNumber(materialNumber, ConfigurationManager.Instance.ConfiguredBackendType.IsImpress) : 0,
                             material_number = materialNumber,
                             material_description = item.Attribute("MaterialDescription")?.Value,
                             material_type = material != null ? material.material_type : item.Attribute("MaterialType")?.Value,

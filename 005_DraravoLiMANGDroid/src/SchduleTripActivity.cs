@@ -892,6 +892,8 @@ namespace Draravo.LiMA_NG.Droid
                 { "DeliveryNumber", adapter.deliveryData[selecteditemPos].DeliveryNo },
                 { "IsPaperLessDelivery", isPaperLessDelivery }
             };
+            // On NIPP the controller keeps whether the device is online, which its cylinder lookups need.
+            await this.GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.ScheduleTrip, (int)TripDeliveryController.TripDeliveryEvents.CheckConnectivity, null);
             var result = await this.GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.ScheduleTrip, (int)TripDeliveryController.TripDeliveryEvents.ProcessToProcessingScreen, deliveryInfo);
             HideProgressBar(progressDialog);
             await ProcessResult(result);

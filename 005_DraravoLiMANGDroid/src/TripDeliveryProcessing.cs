@@ -987,7 +987,7 @@ namespace Draravo.LiMA_NG.Droid
                     Bind(true);
                 }, (s, e) =>
                 {
-                    GetController().SetContext(1, false);
+                    GetController().SetContext((int)ProcessFlowConstants.requestContextData.CheckConnectivity, false);
                     ShowFinalise();
                 });
             }
@@ -1280,6 +1280,8 @@ namespace Draravo.LiMA_NG.Droid
                     Finish(actionResultCode.CustomerHolding);
                     return true;
                 case Resource.Id.menu_select_layout:
+                    // The layout screen lists the layouts of the type this context names: the delivery note's.
+                    GetController().SetContext((int)actionResultCode.AdrLanguagePrint, "TripDeliveryNG");
                     Finish(actionResultCode.Activity_SelectPrintLayout);
                     return true;
                 case Resource.Id.menu_printer_config:

@@ -36,5 +36,33 @@ namespace LiMANG.Tests.Jobs
             using var db = new SQLite.SQLiteConnection(Path.Combine(host.AppFiles, "DB", "ng_global.db"));
             Assert.Equal("CRY-2027-01|03/31/2027", db.ExecuteScalar<string>("SELECT batch_number || '|' || batch_expiry_date FROM Batch WHERE batch_type = 'CryoBatch'"));
         }
+
+        // On the NIPP (Intouch) system a cylinder scanned in a trip delivery is checked against
+        // the batch register: the expired batch is refused with the app's message and the driver
+        // goes on; the valid ones are delivered and uploaded when the trip is finalised.
+        [Fact]
+        public void ExpiredBatchIsRefusedInANippTripAndValidBatchesAreUploaded()
+        {
+            var login = new[] { "pick country_spinner 2" }.Concat(JobsHost.LogIn().Skip(1)).ToArray();
+            var screens = host.Launch(login.Concat(new[] {
+                "tap Synchronize", "pick Gridview 0", "pick myGrid 1", "type txtTripNumber 9108400", "tap btnContinue", "pick listTrips 0", "tap btnContinue",
+                "tap btnTripPreviewContinue", "press Yes", "type etVehicleCode HH-LM-8401", "tap btnVehicleSubmit",
+                "type edtBarometer 12345", "type edtReconfirmOdometer 12345", "tap btnPageSubmit", "tap startDelivery",
+                "scan HA008401", "press OK", "scan HA008402", "scan HA008403" })
+                .Concat(JobsHost.ChoosePrinter(2, "00:11:22:33:66:01").Select(command => command.Replace("navigation_menu_settings", "menu_printer_config"))).Concat(new[] {
+                "tap menu_select_layout", "tap ADRLanguageText#1", "tap btnSubmit",
+                "tap btnFinalize", "type driverName Uwe Krause", "tap trip_signaturePad", "tap resubmitBtn", "press No",
+                "tap btnFinalize", "type edtBarometer 12480", "type edtReconfirmOdometer 12480", "tap btnPageSubmit" }).ToArray()).Skip(login.Length + 1).ToArray();
+
+            Assert.Contains("This cylinder has expired.", screens[15]);
+            Assert.DoesNotContain("-- dialog --", screens[16]);
+            Assert.Contains("tvTripDeliveryHeaderTitle: TextView \"ICC 2/2\"", screens[18]);
+            Assert.Contains("Do you want to print another copy?", screens[29]);
+            string delivery = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2123_*.xml").Single());
+            Assert.Contains("DeliveryNbr=\"0080008401\"", delivery);
+            Assert.Contains("Serial=\"HA008402\"", delivery);
+            Assert.Contains("Serial=\"HA008403\"", delivery);
+            Assert.DoesNotContain("HA008401", delivery);
+        }
     }
 }
