@@ -99,14 +99,16 @@ namespace Draravo.LiMA_NG
 			InvalidState = ShowError,
 			InvalidNetwork = ShowError,
 			ExceptionErrorDisplay = ShowError,
-			ExceptionOccurred = ShowError,
+			// The add barcode dialog's names for its check's (ValidateManualBarcodeFragment) results:
+			// a temp tag or an online switch to confirm, and a barcode that passed.
+			ExceptionOccurred = ShowMessage,
 			BackendError = ShowError,
 			VIEW_TSN_ERROR = ShowError,
 			ERR_INVALID_VENDOR_NUMBER = ShowError,
 			Warning = ShowMessage,
 			WarningFromController = ShowMessage,
 			MESSAGE = ShowMessage,
-			Information = ShowMessage,
+			Information = FinishWithResult,
 			Info = ShowMessage,
 			UserNotification = ShowMessage,
 			PopupBox = ShowMessage,

@@ -124,10 +124,12 @@ namespace Draravo.LiMA_NG
                     }
                     else if (ret.Result == ShipmentDownloadResultPack.ShipmentDownloadResult.DuplicateFound)
                     {
-                        // Leading zeros are removed before the number is kept, e.g. "0001234" is
-                        // stored as "1234". The number is kept for a duplicate as well as for a
-                        // new download, so later steps can work on the delivery either way.
-                        deliveryNumber =  delNumber.TrimStart(new char[] { '0' });
+                        // The number is kept in the 10-character form the delivery is stored
+                        // under (GetDeliveryDataByNumber), which the NIPP item lookups match as
+                        // given, e.g. "1234" is kept as "0000001234". The number is kept for a
+                        // duplicate as well as for a new download, so later steps can work on the
+                        // delivery either way.
+                        deliveryNumber =  delNumber.PadLeft(10, '0');
                         SingleDeliveryInfo.Instance.DeliveryNumber = deliveryNumber;
                         return GetControllerResult(
                             LNGControllerResult.ResultCode.ShowPopup,
@@ -140,7 +142,7 @@ namespace Draravo.LiMA_NG
                     }
                     else if (ret.Result == ShipmentDownloadResultPack.ShipmentDownloadResult.AddNewSuccess)
                     {
-                        deliveryNumber = delNumber.TrimStart(new char[] { '0' });
+                        deliveryNumber = delNumber.PadLeft(10, '0');
                         SingleDeliveryInfo.Instance.DeliveryNumber = deliveryNumber;
                         return GetControllerResult(
                             LNGControllerResult.ResultCode.ShowPopup,

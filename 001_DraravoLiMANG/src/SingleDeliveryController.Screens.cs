@@ -36,7 +36,9 @@ namespace Draravo.LiMA_NG
             ProcessGetSerialMaterial = InputType.CYLINDERINFO_START,
             ProcessGetSerialMaterialTrip = InputType.CYLINDERINFO_START,
             ProcessBatchManagement = InputType.PROCESSING_DELIVERY,
-            SaveBarcode = InputType.PROCESSING_DELIVERY,
+            // The add barcode dialog's OK (Barcode, ConfirmBarcode, MaterialNumber, CurrentItems) is
+            // the manual input step's check.
+            SaveBarcode = InputType.MANUALINPUT,
             // The barcode check (IsReturn, DeliveryProcessingItems) is the RFID step's ValidateBarcode.
             ValidateBarcode = InputType.RFID,
             OnlineContainerCheck = InputType.ONLINECONTAINERCHECK,

@@ -1,3 +1,6 @@
+using Draravo.LiMA_NG.Common;
+using Draravo.LiMA_NG.DataAccess;
+
 namespace Draravo.LiMA_NG.Business
 {
     /// <summary>
@@ -15,11 +18,23 @@ namespace Draravo.LiMA_NG.Business
         }
 
         /// <summary>
-        /// The barcode check alone, for the Intouch backend.
+        /// The barcode check alone, for the Intouch backend. A valid cylinder that the synchronised
+        /// cylinder batch register knows comes back with its material as the callers split it:
+        /// the check's result, material number, serial and batch joined by "#$#".
         /// </summary>
         public string ValidateBarcodeOnly(string barcode, bool isScanned, bool isFromDirectDelivery = false)
         {
-            return new CoreBusinessProcessGenFive().ValidateBarcode(barcode, false, isScanned, isFromDirectDelivery);
+            var result = new CoreBusinessProcessGenFive().ValidateBarcode(barcode, false, isScanned, isFromDirectDelivery);
+            if (result == LNGResourceManager.Instance.GetString("Valid"))
+            {
+                var batch = DataAccessManager.GetProductFromBatchData(barcode).Result;
+                if (batch != null && !string.IsNullOrEmpty(batch.productcode))
+                {
+                    return string.Join("#$#", result, batch.productcode, batch.serialnbr, batch.batchnbr);
+                }
+            }
+
+            return result;
         }
     }
 }

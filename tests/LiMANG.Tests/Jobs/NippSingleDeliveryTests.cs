@@ -22,9 +22,11 @@ namespace LiMANG.Tests.Jobs
         // The driver picks the NIPP country row, logs in (the home menu comes with the NIPP
         // register), synchronises, chooses the ADR language and the printer in the home drawer;
         // downloads the delivery by number and prints its ADR report on the chosen printer;
-        // chooses the delivery note's layout; an unknown barcode is refused with the app's
-        // message; the non-ICC supply and the return are entered and confirmed, the pending order
-        // overridden, the delivery signed and submitted. Its rows are in the database against the
+        // chooses the delivery note's layout; scans a cylinder the synchronised batch register
+        // knows, an unknown barcode is refused with the app's message, a second cylinder is added
+        // in the add barcode dialog; the non-ICC supply and the return are entered and confirmed,
+        // the pending order overridden; the note preview's Back keeps the confirmations; the
+        // delivery is signed and submitted. Its rows are in the database against the
         // synchronised products; the next start's synchronisation uploads the entered quantities.
         [Fact]
         public void ADriverOfTheNippBackendDeliversADeliveryDownloadedByNumber()
@@ -35,8 +37,11 @@ namespace LiMANG.Tests.Jobs
             {
                 "tap Single delivery", "type etDownloadNumber 0080008101", "tap btnDownload", "tap ButtonYes", "tap btnContinue",
                 "tap menu_select_layout", "tap ADRLanguageText#1", "tap btnSubmit", "press OK",
-                "scan AC000301", "press OK", "tap tvTripDeliveryHeaderTitle#2", "type etActualQty#1 2", "tap swConfirmation#1",
+                "scan HA006401", "scan AC000301", "press OK", "tap btnManualAdd", "type txtSerialBarcode HA006402",
+                "type txtConfirmSerialBarcode HA006402", "type txtProd 100040", "type txtbatch B2025-064", "tap btnOK",
+                "tap tvTripDeliveryHeaderTitle#2", "type etActualQty#1 2", "tap swConfirmation#1",
                 "tap btnReturn", "type etActualQty#1 2", "tap swConfirmation#1", "tap btnFinalize", "tap ButtonYes",
+                "tap btnPrintPreview", "back",
                 "type finalise_tvReceiverName Uwe Krause", "tap finalise_signature", "tap finalise_btnSubmit"
             }).ToArray()).Skip(logIn.Length + 1).ToArray();
 
@@ -47,26 +52,34 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("ADR REPORT", host.BluetoothPrinted("00:22:58:01:81:01"));
             Assert.Contains("delivery_number: TextView \"0080008101\"", screens[12]);
             Assert.Contains("ADRLanguageText: TextView \"DeliveryNote\"", screens[13]);
-            Assert.Contains("Invalid barcode.", screens[17]);
-            Assert.DoesNotContain("-- dialog --", screens[18]);
-            Assert.Contains("has a pending order", screens[25]);
-            Assert.Contains("finalise_btnSubmit", screens[26]);
-            Assert.Contains("== HomeActivity ==", screens[29]);
+            Assert.Contains("tvQuantity: TextView \"1/2\"", screens[17]);
+            Assert.Contains("Invalid barcode.", screens[18]);
+            Assert.Contains("txtSerialBarcode", screens[20]);
+            Assert.Contains("tvQuantity: TextView \"2/2\"", screens[25]);
+            Assert.DoesNotContain("-- dialog --", screens[25]);
+            Assert.Contains("has a pending order", screens[32]);
+            Assert.Contains("finalise_btnSubmit", screens[33]);
+            Assert.Contains("== PreviewNoteActivity ==", screens[34]);
+            Assert.Contains("finalise_btnSubmit", screens[35]);
+            Assert.DoesNotContain("-- dialog --", screens[35]);
+            Assert.Contains("== HomeActivity ==", screens[38]);
 
             var database = Directory.GetFiles(host.AppFiles, "ng_global.db", SearchOption.AllDirectories).Single();
             using (var connection = new SQLite.SQLiteConnection(database))
             {
-                Assert.Equal("100020:2:0,100040:1:0,100010:3:1", string.Join(",", connection.QueryScalars<string>(
-                    "select p.product_code || ':' || cast(i.quantity as int) || ':' || i.is_return from DeliveryItemPlanned i join Product p on p.id = i.material_id " +
-                    "join Delivery d on d.id = i.delivery_id where d.delivery_number = '0080008101' order by i.id")));
-                Assert.Equal("100020:2:0,100010:2:1", string.Join(",", connection.QueryScalars<string>(
-                    "select p.product_code || ':' || a.quantity_actual || ':' || a.is_return from DeliveryItemActual a join Product p on p.id = a.material_id order by a.id")));
+                Assert.Equal("100020:2:0:1,100040:2:0:,100010:3:1:1", string.Join(",", connection.QueryScalars<string>(
+                    "select p.product_code || ':' || cast(i.quantity as int) || ':' || i.is_return || ':' || ifnull(i.is_quantity_confirmed, '') from DeliveryItemPlanned i " +
+                    "join Product p on p.id = i.material_id join Delivery d on d.id = i.delivery_id where d.delivery_number = '0080008101' order by i.id")));
+                Assert.Equal("100040:HA006401:0,100040:HA006402:0,100020::0,100010::1", string.Join(",", connection.QueryScalars<string>(
+                    "select p.product_code || ':' || ifnull(a.barcode, '') || ':' || a.is_return from DeliveryItemActual a join Product p on p.id = a.material_id order by a.id")));
             }
 
             Assert.Contains("Synchronisation successful.", host.Launch("type passwordInput Cylinder#1", "tap buttonLogin", "tap Synchronize")[3]);
             var uploaded = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*.xml").Single());
             Assert.Contains("DeliveryNbr=\"0080008101\"", uploaded);
             Assert.Contains("Qty=\"2.000\" GasCode=\"100020\"", uploaded);
+            Assert.Contains("Serial=\"HA006401\"", uploaded);
+            Assert.Matches("Serial=\"HA006402\"[^>]*Manualentered=\"Y\" DeliveryItemNumber=\"20\"", uploaded);
             Assert.Contains("<Returns Qty=\"2.000\">", uploaded);
             Assert.Single(Directory.GetFiles(Path.Combine(host.StoreFolder, "images"), "*_0080008101.png"));
         }
