@@ -641,6 +641,9 @@ namespace Draravo.LiMA_NG
                             SingleDeliveryInfo.Instance.DeliveryNumber = deliveryNumber;
                             if (ConfigurationController.ConfiguredBackendType.IsImpress)
                             {
+                                // The downloaded delivery's planned materials are its ADR products,
+                                // which the ADR report asked for next prints.
+                                AddMaterialToProductBarcodeForADR(process.GetUnUsedPlannedItems(dataAccessManager.GetDeliveryId(deliveryNumber)).Select(item => item.material_number).ToList());
                                 t = new LNGControllerResult();
                                 t.Result = LNGControllerResult.ResultCode.ShowMessage;
                                 t.Data = new Dictionary<string, object>

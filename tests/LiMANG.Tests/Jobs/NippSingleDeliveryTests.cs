@@ -87,8 +87,10 @@ namespace LiMANG.Tests.Jobs
         // On the third system, a NIPP Impress backend, the delivery comes through the GenFive
         // download with the synchronised products as its materials; its shortage opens the DIFOT
         // summary at finalise; the Submit without a receiver name is refused with the app's
-        // message; signed, the delivery note is printed on the chosen printer and the delivery,
-        // having no ADR items, is submitted.
+        // message; signed, the delivery note is printed on the chosen printer; the ADR products
+        // stored at the download for the planned materials (printed then, one unit each) lose the
+        // one not scanned and are printed with the delivered and returned quantities before the
+        // delivery is submitted; the due list's Print ADR prints them again.
         [Fact]
         public void ADriverOfTheImpressBackendPrintsTheDeliveryNoteAfterTheDifotSummary()
         {
@@ -101,19 +103,24 @@ namespace LiMANG.Tests.Jobs
                 "tap tvTripDeliveryHeaderTitle#2", "type etActualQty#1 2", "tap swConfirmation#1",
                 "tap btnReturn", "type etActualQty#1 2", "tap swConfirmation#1", "tap btnFinalize", "press OK", "tap btnContinue",
                 "tap finalise_btnSubmit", "press OK", "type finalise_tvReceiverName Uwe Krause", "tap finalise_signature", "tap finalise_btnSubmit",
-                "tap ButtonYes", "tap ButtonNo"
+                "tap ButtonYes", "tap ButtonNo", "tap ButtonYes", "tap ButtonYes", "tap ButtonNo", "tap Shipment", "tap menu_DD_Print_ADR"
             }).ToArray()).Skip(logIn.Length + 1).ToArray();
 
             Assert.Contains("ADR REPORT", host.BluetoothPrinted("00:22:58:01:63:01"));
+            Assert.Contains("ADR quantity: 3   Gross weight: 213", host.BluetoothPrinted("00:22:58:01:63:01"));
             Assert.Contains("tvMaterialNum: TextView \"100040\"", screens[13]);
             Assert.Contains("Please enter the DIFOT information.", screens[24]);
             Assert.Contains("masterCode: TextView \"100020\"", screens[25]);
             Assert.Contains("Please enter the name of the receiver.", screens[27]);
             Assert.Contains("Do you want to print the document?", screens[31]);
-            Assert.Contains("== HomeActivity ==", screens[33]);
+            Assert.Contains("planned items that were not scanned will be deleted", screens[33]);
+            Assert.Contains("== HomeActivity ==", screens[36]);
             var printed = host.BluetoothPrinted("00:22:58:01:63:01");
             Assert.Contains("DELIVERY NOTE", printed);
             Assert.Contains("Delivery: 0080630001", printed);
+            Assert.Contains("Do you want to print another copy?", screens[38]);
+            Assert.Equal(2, printed.Split("ADR quantity: 3   Gross weight: 225").Length - 1);
+            Assert.EndsWith("ADR quantity: 3   Gross weight: 225^FS\n^XZ\n", printed.Replace("\r", string.Empty));
 
             var database = Directory.GetFiles(host.AppFiles, "ng_global.db", SearchOption.AllDirectories).Single();
             using (var connection = new SQLite.SQLiteConnection(database))
@@ -121,6 +128,8 @@ namespace LiMANG.Tests.Jobs
                 Assert.Equal("100020:2:0,100010:2:1", string.Join(",", connection.QueryScalars<string>(
                     "select material_id || ':' || quantity_actual || ':' || is_return from DeliveryItemActual order by id")));
                 Assert.Equal("D", connection.ExecuteScalar<string>("select delivery_status from Delivery where delivery_number = '0080630001'"));
+                Assert.Equal("100020:0,100010:3.0000", string.Join(",", connection.QueryScalars<string>(
+                    "select product_code || ':' || adr_quantity from ProductBarcode order by id")));
             }
         }
     }
