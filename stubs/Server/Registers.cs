@@ -193,7 +193,9 @@ namespace LiMANG.StubServer
                 root.Add(ConfigurationSet());
             }
             Table reasons = data.Register("ReasonCode");
-            if (Wanted(request, reasons.Changed, "ComplaintReason"))
+            // The reason codes go out at every sync too (with the Menu): the app's NIPP request
+            // does not name ComplaintReason, yet its reader takes them.
+            if (Wanted(request, reasons.Changed, "ComplaintReason", "Menu"))
             {
                 root.Add(Set("ComplaintReason", reasons.Changed, Records(reasons)));
             }

@@ -151,7 +151,7 @@ namespace Draravo.LiMA_NG.Business.Others
 			List<Cylinder> lstCylinder = new List<Cylinder>();
 			List<Product> lstProduct = new List<Product>();
             XMLDataAccessNIPP xmlDataAccess = new XMLDataAccessNIPP();
-            Draravo.LiMA_NG.DataAccess.XMLDataAccessNIPP xmlDataAccessImpress = new Draravo.LiMA_NG.DataAccess.XMLDataAccessNIPP();
+            Draravo.LiMA_NG.DataAccess.XMLDataAccessGenFive xmlDataAccessImpress = new Draravo.LiMA_NG.DataAccess.XMLDataAccessGenFive();
 
 			// The language id from the device UI culture is stored on the user record.
 			int iDefaultLanguageID = await GetDeviceLanguage();
@@ -392,7 +392,7 @@ namespace Draravo.LiMA_NG.Business.Others
                             // configured backend type.
                             if (backend.IsImpress)
                             {
-                                xmlDataAccessImpress.processReasonCodeData(lstReasonCodeDB);
+                                xmlDataAccessImpress.processReasonCodeData(lstReasonCodeDB, "/storage/emulated/0/LiMA-NG/DB/ng_global.db");
                             }
                             else
                             {

@@ -86,11 +86,13 @@ namespace LiMANG.Tests.Jobs
 
         // On the third system, a NIPP Impress backend, the delivery comes through the GenFive
         // download with the synchronised products as its materials; its shortage opens the DIFOT
-        // summary at finalise; the Submit without a receiver name is refused with the app's
-        // message; signed, the delivery note is printed on the chosen printer; the ADR products
-        // stored at the download for the planned materials (printed then, one unit each) lose the
-        // one not scanned and are printed with the delivered and returned quantities before the
-        // delivery is submitted; the due list's Print ADR prints them again.
+        // summary at finalise, whose reason list holds the synchronised reason codes; "Customer
+        // not present" is given to all items; the Submit without a receiver name is refused with
+        // the app's message; signed, the delivery note is printed on the chosen printer; the ADR
+        // products stored at the download for the planned materials (printed then, one unit each)
+        // lose the one not scanned and are printed with the delivered and returned quantities
+        // before the delivery is submitted; the due list's Print ADR prints them again; the next
+        // start's synchronisation uploads it with the DIFOT code of the undelivered item.
         [Fact]
         public void ADriverOfTheImpressBackendPrintsTheDeliveryNoteAfterTheDifotSummary()
         {
@@ -101,7 +103,8 @@ namespace LiMANG.Tests.Jobs
                 "tap Single delivery", "type etDownloadNumber 0080630001", "tap btnDownload", "tap ButtonYes", "tap btnContinue", "press OK",
                 "tap menu_select_layout", "tap ADRLanguageText#1", "tap btnSubmit", "press OK",
                 "tap tvTripDeliveryHeaderTitle#2", "type etActualQty#1 2", "tap swConfirmation#1",
-                "tap btnReturn", "type etActualQty#1 2", "tap swConfirmation#1", "tap btnFinalize", "press OK", "tap btnContinue",
+                "tap btnReturn", "type etActualQty#1 2", "tap swConfirmation#1", "tap btnFinalize", "press OK",
+                "tap txtReasonCode#2", "tap SelectdifotCheckbox#2", "tap checkboxall", "tap deli_scan", "tap btnContinue",
                 "tap finalise_btnSubmit", "press OK", "type finalise_tvReceiverName Uwe Krause", "tap finalise_signature", "tap finalise_btnSubmit",
                 "tap ButtonYes", "tap ButtonNo", "tap ButtonYes", "tap ButtonYes", "tap ButtonNo", "tap Shipment", "tap menu_DD_Print_ADR"
             }).ToArray()).Skip(logIn.Length + 1).ToArray();
@@ -111,14 +114,16 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("tvMaterialNum: TextView \"100040\"", screens[13]);
             Assert.Contains("Please enter the DIFOT information.", screens[24]);
             Assert.Contains("masterCode: TextView \"100020\"", screens[25]);
-            Assert.Contains("Please enter the name of the receiver.", screens[27]);
-            Assert.Contains("Do you want to print the document?", screens[31]);
-            Assert.Contains("planned items that were not scanned will be deleted", screens[33]);
-            Assert.Contains("== HomeActivity ==", screens[36]);
+            Assert.Contains("SelectDifotreasonDescription: TextView \"Customer not present\"", screens[26]);
+            Assert.Contains("txtReasonCode: TextView \"01\"", screens[29]);
+            Assert.Contains("Please enter the name of the receiver.", screens[31]);
+            Assert.Contains("Do you want to print the document?", screens[35]);
+            Assert.Contains("planned items that were not scanned will be deleted", screens[37]);
+            Assert.Contains("== HomeActivity ==", screens[40]);
             var printed = host.BluetoothPrinted("00:22:58:01:63:01");
             Assert.Contains("DELIVERY NOTE", printed);
             Assert.Contains("Delivery: 0080630001", printed);
-            Assert.Contains("Do you want to print another copy?", screens[38]);
+            Assert.Contains("Do you want to print another copy?", screens[36]);
             Assert.Equal(2, printed.Split("ADR quantity: 3   Gross weight: 225").Length - 1);
             Assert.EndsWith("ADR quantity: 3   Gross weight: 225^FS\n^XZ\n", printed.Replace("\r", string.Empty));
 
@@ -131,6 +136,10 @@ namespace LiMANG.Tests.Jobs
                 Assert.Equal("100020:0,100010:3.0000", string.Join(",", connection.QueryScalars<string>(
                     "select product_code || ':' || adr_quantity from ProductBarcode order by id")));
             }
+
+            Assert.Contains("Synchronisation successful.", host.Launch("type passwordInput Cylinder#1", "tap buttonLogin", "tap Synchronize")[3]);
+            var uploaded = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2123_*.xml").Single());
+            Assert.Contains("<SingleDeliverQuantityDiscrepencies DeliveryItemNumber=\"20\" DIFOTCode=\"01\" QuantityNotDelivered=\"1.000\"", uploaded);
         }
     }
 }
