@@ -184,7 +184,9 @@ namespace LiMANG.StubServer
             {
                 root.Add(Menus("Menu", request, plant, user => user.menuId));
             }
-            if (Wanted(request, data.Changed("menus.xml"), "AuxillaryMenu", "AuxMenu"))
+            // The auxiliary menu goes out with the Menu too: the app's NIPP request never names it,
+            // yet its reader takes it, and the trip schedule's side menu reads the file it writes.
+            if (Wanted(request, data.Changed("menus.xml"), "AuxillaryMenu", "AuxMenu", "Menu"))
             {
                 root.Add(Menus("AuxillaryMenu", request, plant, user => user.auxillaryMenuId));
             }

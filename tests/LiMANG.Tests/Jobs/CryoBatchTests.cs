@@ -39,7 +39,9 @@ namespace LiMANG.Tests.Jobs
 
         // On the NIPP (Intouch) system a cylinder scanned in a trip delivery is checked against
         // the batch register: the expired batch is refused with the app's message and the driver
-        // goes on; the valid ones are delivered and uploaded when the trip is finalised.
+        // goes on; the valid ones are delivered and uploaded when the trip is finalised. The
+        // schedule's side menu holds the synchronised auxiliary menu; Finalise trip asks nothing on
+        // NIPP (straight to the end odometer) and the upload ends on the home screen.
         [Fact]
         public void ExpiredBatchIsRefusedInANippTripAndValidBatchesAreUploaded()
         {
@@ -54,10 +56,13 @@ namespace LiMANG.Tests.Jobs
                 "tap btnFinalize", "type driverName Uwe Krause", "tap trip_signaturePad", "tap resubmitBtn", "press No",
                 "tap btnFinalize", "type edtBarometer 12480", "type edtReconfirmOdometer 12480", "tap btnPageSubmit" }).ToArray()).Skip(login.Length + 1).ToArray();
 
+            Assert.Contains("item -: \"Trip Memos\"", screens[13]);
             Assert.Contains("This cylinder has expired.", screens[15]);
             Assert.DoesNotContain("-- dialog --", screens[16]);
             Assert.Contains("tvTripDeliveryHeaderTitle: TextView \"ICC 2/2\"", screens[18]);
             Assert.Contains("Do you want to print another copy?", screens[29]);
+            Assert.Contains("== BeginEndOdometer ==", screens[31]);
+            Assert.Contains("== HomeActivity ==", screens[34]);
             string delivery = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2123_*.xml").Single());
             Assert.Contains("DeliveryNbr=\"0080008401\"", delivery);
             Assert.Contains("Serial=\"HA008402\"", delivery);
