@@ -654,10 +654,6 @@ namespace Draravo.LiMA_NG
             var deliveryForUpload = dataAccessManager.GetSingleDeliveryDetailsForUpload(deliveryNumber);
             if (deliveryForUpload != null)
             {
-                // The upload matches planned lines to actual items by material number, which the
-                // planned items loaded for upload don't carry.
-                foreach (var plannedItem in deliveryForUpload.DeliveryItemPlanned)
-                    plannedItem.material_number = (await Product.GetProductById(plannedItem.material_id)).Code;
                 await TransactionManager.Instance.GenerateTransaction(TransactionManager.TransactionType.SendDelivery, deliveryForUpload);
             }
         }

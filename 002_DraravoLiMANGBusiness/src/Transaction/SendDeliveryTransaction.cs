@@ -276,6 +276,10 @@ namespace Draravo.LiMA_NG.Business.Transaction
             {
                 foreach (DeliveryItemPlanned item in d.DeliveryItemPlanned)
                 {
+                    // The planned items are loaded without their material number; it is read as the
+                    // first loop reads the actual items'.
+                    if (string.IsNullOrEmpty(item.material_number) && item.material_id != 0)
+                        item.material_number = ConfigurationManager.Instance.ConfiguredBackendType.IsNIPP ? (await Product.GetProductById(item.material_id)).Code : (await DataAccessManager.GetMaterialByIDAsync(item.material_id)).material_number;
                     // Sums actual quantities whose material number and return flag match the
                     // planned line; this relies on material_number having been filled by the first
                     // loop above. Example: planned 5, actuals 2 and 1, gives sum 3.

@@ -140,6 +140,7 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("Synchronisation successful.", host.Launch("type passwordInput Cylinder#1", "tap buttonLogin", "tap Synchronize")[3]);
             var uploaded = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2123_*.xml").Single());
             Assert.Contains("<SingleDeliverQuantityDiscrepencies DeliveryItemNumber=\"20\" DIFOTCode=\"01\" QuantityNotDelivered=\"1.000\"", uploaded);
+            Assert.Contains("<SingleDeliverQuantityDiscrepencies DeliveryItemNumber=\"10\" DIFOTCode=\"01\" QuantityNotDelivered=\"0.000\"", uploaded);
         }
     }
 }
