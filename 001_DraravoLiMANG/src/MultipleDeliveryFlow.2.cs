@@ -468,7 +468,7 @@ namespace Draravo.LiMA_NG
 
         public override void Enter(StateMachineEventArgs evt)
         {
-            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.PreviewNoteActivity", 19800);
+            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.PreviewNoteActivity", 19800, 7);
         }
 
         public override void Leave()

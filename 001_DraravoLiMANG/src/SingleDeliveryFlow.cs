@@ -453,7 +453,7 @@ namespace Draravo.LiMA_NG
         {
             // Cancelling the note preview always returns to processing. Other results go to the
             // base state.
-            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.PreviewNoteActivity", 8700);
+            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.PreviewNoteActivity", 8700, 7);
         }
 
         public override void Leave()

@@ -427,6 +427,9 @@ namespace LiMANG.Launcher
                     parts.Add(Quote(spinner.SelectedItemPosition >= 0 ? Text(spinner.GetChildAt(0)) : ""));
                     parts.Add("(rows: " + string.Join(" | ", options) + ")");
                     break;
+                case Android.Webkit.WebView page:
+                    parts.Add(Quote(page.LoadedData));
+                    break;
                 case CompoundButton check:
                     parts.Add((check.Checked ? "[x] " : "[ ] ") + Quote(check.Text));
                     break;

@@ -20,8 +20,9 @@ namespace LiMANG.Tests.Jobs
 
         // Trip 4711's three deliveries are downloaded; at the next start the due list shows them,
         // finalising with nothing confirmed is refused with the app's message, two deliveries are
-        // processed and submitted in one run (their notes kept as receipt images; the due list's
-        // ADR print finds no ADR items on LiMA5), and the due list's upload button sends both.
+        // processed and submitted in one run (the first one's note previewed; their notes kept as
+        // receipt images; the due list's ADR print finds no ADR items on LiMA5), and the due
+        // list's upload button sends both.
         [Fact]
         public void TwoDeliveriesDueAreProcessedInOneRun()
         {
@@ -29,7 +30,7 @@ namespace LiMANG.Tests.Jobs
             var screens = host.Launch(
                 "type passwordInput Cylinder#1", "tap buttonLogin", "tap Shipment", "tap btnDDForward", "tap btnFinalize", "press OK",
                 "tap swConfirmation#1", "tap swConfirmation#2", "tap btnReturn", "type etActualQty#1 3", "tap swConfirmation#1",
-                "tap btnFinalize", "type finalise_tvReceiverName Uwe Krause", "tap finalise_signature", "tap finalise_btnSubmit",
+                "tap btnFinalize", "tap btnPrintPreview", "back", "type finalise_tvReceiverName Uwe Krause", "tap finalise_signature", "tap finalise_btnSubmit",
                 "tap btnDDForward", "tap swConfirmation#1", "tap btnReturn", "type etActualQty#1 1", "tap swConfirmation#1",
                 "tap btnFinalize", "type finalise_tvReceiverName Jens Hansen", "tap finalise_signature", "tap finalise_btnSubmit",
                 "tap menu_DD_Print_ADR", "press OK", "tap btnRight");
@@ -38,10 +39,12 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("deliveryNumber: TextView \"0080001003\"", screens[3]);
             Assert.Contains("delivery_number: TextView \"0080001001\"", screens[4]);
             Assert.Contains("There is no material in the delivery.", screens[5]);
-            Assert.Contains("== DeliveryDueListActivity ==", screens[15]);
-            Assert.Contains("delivery_number: TextView \"0080001002\"", screens[16]);
-            Assert.Contains("The delivery has no ADR items.", screens[25]);
-            Assert.Contains("toast: The deliveries have been uploaded.", screens[27]);
+            Assert.Contains("PreviewWebView: WebView \"DELIVERY NOTE\\nDelivery: 0080001001", screens[13]);
+            Assert.Contains("finalise_btnSubmit", screens[14]);
+            Assert.Contains("== DeliveryDueListActivity ==", screens[17]);
+            Assert.Contains("delivery_number: TextView \"0080001002\"", screens[18]);
+            Assert.Contains("The delivery has no ADR items.", screens[27]);
+            Assert.Contains("toast: The deliveries have been uploaded.", screens[29]);
 
             var uploaded = Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*.xml").Select(File.ReadAllText).OrderBy(text => text).ToArray();
             Assert.Equal(2, uploaded.Length);

@@ -59,7 +59,7 @@ namespace LiMANG.Tests.Jobs
             Assert.DoesNotContain("-- dialog --", screens[25]);
             Assert.Contains("has a pending order", screens[32]);
             Assert.Contains("finalise_btnSubmit", screens[33]);
-            Assert.Contains("== PreviewNoteActivity ==", screens[34]);
+            Assert.Contains("PreviewWebView: WebView \"DELIVERY NOTE\\nDelivery: 0080008101", screens[34]);
             Assert.Contains("finalise_btnSubmit", screens[35]);
             Assert.DoesNotContain("-- dialog --", screens[35]);
             Assert.Contains("== HomeActivity ==", screens[38]);

@@ -43,6 +43,7 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("Invalid barcode.", screens[10]);
             Assert.Contains("tvFinalizeCounter: TextView \"6/9\"", screens[17]);
             Assert.Contains("== PreviewNoteActivity ==", screens[19]);
+            Assert.Contains("PreviewWebView: WebView \"DELIVERY NOTE\\nDelivery: 0080001001", screens[19]);
             Assert.Contains("finalise_btnSubmit", screens[20]);
             Assert.Contains("== HomeActivity ==", screens[23]);
 
