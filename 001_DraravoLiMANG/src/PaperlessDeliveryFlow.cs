@@ -27,6 +27,7 @@ namespace Draravo.LiMA_NG
             this.AddState(new PDirectDeliveryPrinterConfigurationState(this));
             this.AddState(new EndOdometerState(this));
             this.AddState(new PBeginOdometerState(this));
+            this.AddState(new PRSPEnterVehicleNumberState(this));
         }      
 
         public override bool DispatchEvent(int requestCode, actionResultCode resultCode, Object data)
@@ -178,6 +179,14 @@ namespace Draravo.LiMA_NG
                             SwitchToState("Draravo.LiMA_NG.PBeginOdometerState", null);
                             return true;
                         }
+
+                    // With no preloaded vehicle the trip's vehicle is typed first, as in the trip
+                    // delivery flow.
+                    case ProcessFlowConstants.actionResultCode.successWithRSPTrip:
+                        {
+                            SwitchToState("Draravo.LiMA_NG.PRSPEnterVehicleNumberState", null);
+                            return true;
+                        }
                 }
             }
             return base.ProcessEvent(requestCode, resultCode, data);
@@ -217,6 +226,64 @@ namespace Draravo.LiMA_NG
                 switch (resultCode)
                 {
                     case ProcessFlowConstants.actionResultCode.action_result_begin_odometer_ok:
+                        {
+                            SwitchToState("Draravo.LiMA_NG.PSchduleTripState", null);
+                            return true;
+                        }
+                }
+            }
+            return base.ProcessEvent(requestCode, resultCode, data);
+        }
+
+        public override void Leave()
+        {
+            // DO nothing
+        }
+    }
+
+    /// <summary>
+    /// The vehicle of a paperless trip started with no preloaded vehicle; once it is typed, the
+    /// begin odometer is asked or the trip is scheduled.
+    /// </summary>
+    internal class PRSPEnterVehicleNumberState : SimpleState
+    {
+        public PRSPEnterVehicleNumberState(IStateMachine ownerMachine) : base(ownerMachine)
+        {
+        }
+
+        public string Name { get => "PaperlessDeliveryFlow"; }
+
+        public override void Enter(StateMachineEventArgs arg)
+        {
+            base.Enter(arg);
+            try
+            {
+                Bundle bundle = new Bundle();
+                bundle.PutBoolean("IsPaperLessDelivery", true);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.RSPEnterVehicleNumber", (int)screenCodeTripDelivery.rspEnterVehicleNumber, (int)ActionBarModeConstants.CONTEXT_ACTION_MODE_CLOSE, bundle);
+            }
+            catch (Exception ex) { NGLog.Logger().Error(ex, "Exception"); }
+        }
+
+        public override bool ProcessEvent(int requestCode, ProcessFlowConstants.actionResultCode resultCode, Object data)
+        {
+            if (requestCode == (int)screenCodeTripDelivery.rspEnterVehicleNumber)
+            {
+                switch (resultCode)
+                {
+                    case ProcessFlowConstants.actionResultCode.Cancel:
+                        {
+                            SwitchToState("Draravo.LiMA_NG.PTripPreviewState", null);
+                            return true;
+                        }
+
+                    case ProcessFlowConstants.actionResultCode.BeginOdometerSubflow:
+                        {
+                            SwitchToState("Draravo.LiMA_NG.PBeginOdometerState", null);
+                            return true;
+                        }
+
+                    case ProcessFlowConstants.actionResultCode.ConfirmFinalSubFlow:
                         {
                             SwitchToState("Draravo.LiMA_NG.PSchduleTripState", null);
                             return true;

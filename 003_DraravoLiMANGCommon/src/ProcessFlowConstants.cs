@@ -473,8 +473,9 @@ namespace Draravo.LiMA_NG.Common
             Error,
             // The names the main flow and its screens use for the codes above.
             RESULT_OK = OK,
-            // A paperless (RSP) trip started from the trip preview goes on to its schedule.
-            RESULT_START_TRIP_SCHEDULING = successWithRSPTrip,
+            // A paperless (RSP) trip started from the trip preview with nothing more to ask (the
+            // trip controller's Success) goes on to its schedule.
+            RESULT_START_TRIP_SCHEDULING = Success,
             kSubMenuShipmentProcess = subMenu,
             ECK_MAINMENU_LOGOUT = login,
             kMainMenuDirectDelivery = directDelivery,

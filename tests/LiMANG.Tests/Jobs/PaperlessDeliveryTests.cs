@@ -13,11 +13,12 @@ namespace LiMANG.Tests.Jobs
     public sealed class PaperlessDeliveryTests : IDisposable
     {
         // The receiver signs at a paperless delivery's finalising where the configuration enables
-        // the signature; the trip's vehicle is preloaded, so starting it asks the begin odometer.
+        // the signature; the stand-in's LiMATrip settings (no preloaded vehicle, odometer asked)
+        // stay as they are.
         private readonly JobsHost host = new JobsHost(data =>
         {
             var configuration = Path.Combine(data, "configuration.json");
-            File.WriteAllText(configuration, File.ReadAllText(configuration).Replace("\"ProdCodeType\": \"Numeric\",", "\"ProdCodeType\": \"Numeric\", \"DirectDelSignatureEnabled\": \"Yes\",").Replace("\"DoesUsePreloadedVehicle\": \"No\"", "\"DoesUsePreloadedVehicle\": \"Yes\""));
+            File.WriteAllText(configuration, File.ReadAllText(configuration).Replace("\"ProdCodeType\": \"Numeric\",", "\"ProdCodeType\": \"Numeric\", \"DirectDelSignatureEnabled\": \"Yes\","));
         });
 
         public void Dispose()
@@ -28,12 +29,13 @@ namespace LiMANG.Tests.Jobs
         // An unknown trip number shows the app's message and the driver goes on; trip 7500 is
         // downloaded as a paperless (RSP) trip with its deliveries' planned items, a delivery's
         // details are opened from the preview and from the schedule, the trip is started with its
-        // begin odometer (0 is refused with the app's message) and scheduled, and the delivery
-        // chosen on the schedule starts as a paperless delivery of its number with its planned
-        // quantities. Both deliveries are finalised with the receiver's signature, printed by the
-        // Bluetooth printer chosen in the home screen's printer configuration, go back to the
-        // schedule and are uploaded at its synchronisation; finalising the trip with its end
-        // odometer uploads the trip's odometer readings, removes the trip and returns home.
+        // typed vehicle (none is refused with the app's message) and its begin odometer (0 is
+        // refused likewise) and scheduled, and the delivery chosen on the schedule starts as a
+        // paperless delivery of its number with its planned quantities. Both deliveries are
+        // finalised with the receiver's signature, printed by the Bluetooth printer chosen in the
+        // home screen's printer configuration, go back to the schedule and are uploaded at its
+        // synchronisation; finalising the trip with its end odometer uploads the trip's odometer
+        // readings (the start one with the vehicle), removes the trip and returns home.
         [Fact]
         public void APaperlessTripIsPreviewedStartedScheduledDeliveredAndUploaded()
         {
@@ -44,7 +46,7 @@ namespace LiMANG.Tests.Jobs
                 "type txtTripNumber 9999", "tap btnContinue",
                 "type txtTripNumber 7500", "tap btnContinue",
                 "tap ibtnInfoIndicatorBtn#2", "tap btnTripDeliveryDetailsBack",
-                "tap btnTripPreviewContinue", "press Yes",
+                "tap btnTripPreviewContinue", "press Yes", "tap btnVehicleSubmit", "type etVehicleCode tr 7501", "tap btnVehicleSubmit",
                 "type edtBarometer 0", "tap btnPageSubmit", "press OK", "type edtBarometer 12345", "tap btnPageSubmit",
                 "tap custInfo#1", "tap btnTripDeliveryDetailsBack",
                 "tap 0080007511", "tap startDelivery", "tap btnEnterRefContinue", "tap btn_next",
@@ -68,17 +70,19 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("tvSupplyCounter: TextView \"0/3\"", screens[5]);
             Assert.Contains("== TripPreview ==", screens[6]);
             Assert.Contains("ButtonYes", screens[7]);
-            Assert.Contains("== BeginEndOdometer ==", screens[8]);
-            Assert.Contains("popupmsg: TextView \"Please enter an odometer reading between 1 and 9999999.\"", screens[10]);
-            Assert.Contains("== SchduleTripActivity ==", screens[13]);
-            Assert.Contains("txt_delivery: TextView \"Deliveries: 2\"", screens[13]);
-            Assert.Contains("tvSupplyCounter: TextView \"0/5\"", screens[14]);
-            Assert.Contains("tvReturnCounter: TextView \"0/3\"", screens[14]);
-            Assert.Contains("== SchduleTripActivity ==", screens[15]);
-            Assert.Contains("edit_enterrefnumview_refNumValue: EditText \"0080007511\"", screens[17]);
-            Assert.Contains("et_quanSupply: EditText \"3\"", screens[18]);
-            Assert.Contains("== DirectDeliveryMainActivity ==", screens[19]);
-            Assert.Contains("StatusText: TextView \"D\"", screens[35]);
+            Assert.Contains("== RSPEnterVehicleNumber ==", screens[8]);
+            Assert.Contains("tvVehicleError: TextView \"Please enter the vehicle code.\"", screens[9]);
+            Assert.Contains("== BeginEndOdometer ==", screens[11]);
+            Assert.Contains("popupmsg: TextView \"Please enter an odometer reading between 1 and 9999999.\"", screens[13]);
+            Assert.Contains("== SchduleTripActivity ==", screens[16]);
+            Assert.Contains("txt_delivery: TextView \"Deliveries: 2\"", screens[16]);
+            Assert.Contains("tvSupplyCounter: TextView \"0/5\"", screens[17]);
+            Assert.Contains("tvReturnCounter: TextView \"0/3\"", screens[17]);
+            Assert.Contains("== SchduleTripActivity ==", screens[18]);
+            Assert.Contains("edit_enterrefnumview_refNumValue: EditText \"0080007511\"", screens[20]);
+            Assert.Contains("et_quanSupply: EditText \"3\"", screens[21]);
+            Assert.Contains("== DirectDeliveryMainActivity ==", screens[22]);
+            Assert.Contains("StatusText: TextView \"D\"", screens[38]);
             Assert.Contains("== SchduleTripActivity ==", screens[^5]);
             Assert.Contains("btnFinalize: Button \"Finalise\"", screens[^5]);
             Assert.Contains("Please enter the end odometer reading", screens[^3]);
@@ -92,6 +96,7 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains(uploads, u => u.Contains("DeliveryNbr=\"0080007510\"") && u.Contains("<Returns Qty=\"3.000\">"));
             Assert.Equal(2, Directory.GetFiles(Path.Combine(host.StoreFolder, "images"), "*_00800075*.png").Length);
             Assert.Contains("ShipmentNumber=\"0000007500\" OdometerStart=\"12345\"", File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2129_*.xml").Single()));
+            Assert.Contains("TruckId=\"TR 7501\"", File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2129_*.xml").Single()));
             Assert.Contains("ShipmentNumber=\"0000007500\" OdometerStart=\"0\" OdometerEnd=\"12480\"", File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2130_*.xml").Single()));
 
             using var db = new SQLiteConnection(Path.Combine(host.AppFiles, "DB", "ng_global.db"));
