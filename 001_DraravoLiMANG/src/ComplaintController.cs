@@ -219,6 +219,14 @@ internal class TripPrintPreviewFlowState : SimpleState
                 case ProcessFlowConstants.actionResultCode.ConfigFormFinalizeState:
                     this.SwitchToState("Draravo.LiMA_NG.ConfigFormFinaliseState", null);
                     return true;
+                // The preview screen's back answers where it was opened from (TDG, configuration
+                // forms, trip processing, or Back): it goes back to the screen that opened it.
+                case ProcessFlowConstants.actionResultCode.PreviewNote:
+                case ProcessFlowConstants.actionResultCode.PreviewConfigForms:
+                case ProcessFlowConstants.actionResultCode.PreviewTripProcessingNote:
+                case ProcessFlowConstants.actionResultCode.Back:
+                    this.SwitchToState(owner.PreviousState.Name, null);
+                    return true;
                 default:
                     return base.ProcessEvent(requestCode, resultCode, data);
             }

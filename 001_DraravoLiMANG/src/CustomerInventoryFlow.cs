@@ -378,7 +378,9 @@ namespace Draravo.LiMA_NG
             switch (resultCode)
             {
                 //Go back to FinalizeAuditState
+                // The preview screen's back answers Back.
                 case actionResultCode.RESULT_CANCEL:
+                case actionResultCode.Back:
                     {
                         SwitchToState("Draravo.LiMA_NG.FinalizeAuditState", null);
                         return true;

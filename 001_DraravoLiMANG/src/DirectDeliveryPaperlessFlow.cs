@@ -188,7 +188,7 @@ namespace Draravo.LiMA_NG
                     SwitchToState($"{typeof(PDirectDeliveryPrinterConfigurationState).FullName}", null);
                     return true;
                 }
-                else if (resultCode == ProcessFlowConstants.actionResultCode.TRUCK)
+                else if (resultCode == ProcessFlowConstants.actionResultCode.TRUCK || resultCode == ProcessFlowConstants.actionResultCode.WatermarkResult)
                 {
                     SwitchToState($"{typeof(PLPrintPreviewFlowState).FullName}", null);
                     return true;
@@ -237,7 +237,8 @@ namespace Draravo.LiMA_NG
 
             if (requestCode == (int)LNGUIManager.Screens.PreviewDocument)
             {
-                if (resultCode == ProcessFlowConstants.actionResultCode.BACK)
+                // The preview screen's back answers Back.
+                if (resultCode == ProcessFlowConstants.actionResultCode.BACK || resultCode == ProcessFlowConstants.actionResultCode.Back)
                 {
                     // The return target is taken from the owner's previous state instead of being
                     // fixed, so the preview can be reached from more than one place.

@@ -137,8 +137,9 @@ namespace Draravo.LiMA_NG.Droid
                 ChangeMenuItemFontSize();
 
                 // The text comes from the controller's rendering contexts when a controller exists,
-                // and otherwise from the "renderedText" intent extra.
-                string htmlString = (GetController() != null) ? RenderedText(GetController()) : Intent.GetStringExtra("renderedText");
+                // and otherwise from the "renderedText" intent extra (a screen started without a
+                // controller ID, as cross dock starts it, has no controller: GetController throws).
+                string htmlString = (Intent.HasExtra("controllerID") && GetController() != null) ? RenderedText(GetController()) : Intent.GetStringExtra("renderedText");
                 printPreviewWebviewControl = FindViewById<WebView>(Resource.Id.PreviewWebView);
                 // The note is loaded as text/plain, so it is shown as literal text rather than
                 // parsed as HTML.

@@ -186,7 +186,7 @@ namespace Draravo.LiMA_NG.Flows
                             SwitchToState(typeof(SelectPrintLayoutState).Name, null);
                             return true;
                         }
-                        else if (resultCode == ProcessFlowConstants.actionResultCode.PreviewADR)
+                        else if (resultCode == ProcessFlowConstants.actionResultCode.PreviewADR || resultCode == ProcessFlowConstants.actionResultCode.WatermarkResult)
                         {
                             SwitchToState(typeof(PrintPreviewState).Name, null);
                             return true;
@@ -262,7 +262,8 @@ namespace Draravo.LiMA_NG.Flows
                         // The preview flag is set for any event with this request code, even ones
                         // that are not handled below.
                         LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.DirectDelivery).SetContext(LNGControllerBase.DDPRINTPREVIEW, true);
-                        if (resultCode == ProcessFlowConstants.actionResultCode.Success || resultCode == ProcessFlowConstants.actionResultCode.Finished)
+                        // The preview screen's back answers Back.
+                        if (resultCode == ProcessFlowConstants.actionResultCode.Success || resultCode == ProcessFlowConstants.actionResultCode.Finished || resultCode == ProcessFlowConstants.actionResultCode.Back)
                         {
                  // go back to past state
                  SwitchToState(owner.PreviousState.Name, null);

@@ -1661,7 +1661,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
         {
             Value = (int)Constants.DirectDeliveryViews.MainView,
             GetReturnCodeData = (int)Constants.DirectDeliveryEvents.EnterManualSerialCancelClick,
-            GetPrintPreview = (int)Constants.DirectDeliveryEvents.PrintPreview,
+            GetPrintPreview = (int)Constants.DirectDeliveryEvents.PrintCommand,
             PrinterIP = (int)Constants.DirectDeliveryEvents.PrinterConfiguration,
             selectlayout = (int)Constants.DirectDeliveryEvents.SelectPrintLayout,
             SHOW_SUPPLY_TAB = (int)Constants.DirectDeliveryEvents.TabSupply,

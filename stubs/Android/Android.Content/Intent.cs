@@ -81,6 +81,11 @@ namespace Android.Content
             return this;
         }
 
+        public bool HasExtra(string name)
+        {
+            return extras.ContainsKey(name);
+        }
+
         public string GetStringExtra(string name)
         {
             return extras.GetString(name);

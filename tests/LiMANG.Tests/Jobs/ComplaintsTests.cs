@@ -35,7 +35,7 @@ namespace LiMANG.Tests.Jobs
                 "type etComplaintEntry1 999999", "tap btnComplaintAdd",
                 "type etComplaintEntry1 100010", "type etComplaintEntry2 2", "pick spComplaintCode 2", "tap btnComplaintAdd",
                 "type etComplaintEntry1 100020", "type etComplaintEntry2 1", "pick spComplaintCode 3", "tap btnComplaintAdd",
-                "tap btnComplaintNext", "tap btnComplaintAdd", "tap complaintSignaturePad", "tap btnComplaintNext", "screen"
+                "tap btnComplaintNext", "tap btnComplaintAdd", "tap complaintSignaturePad", "tap btnComplaintNext", "screen", "tap startDelivery", "tap btnPrintPreview", "back"
             }).ToArray()).Skip(JobsHost.LogIn().Length + 1).ToArray();
 
             Assert.Contains("== InitiateUnplannedComplaintActivity ==", screens[12]);
@@ -46,6 +46,8 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("== UnplannedComplaintFinalizeActivity ==", screens[28]);
             Assert.Contains("== UnplannedComplaintCustSignatureActivity ==", screens[29]);
             Assert.Contains("== SchduleTripActivity ==", screens[31]);
+            Assert.Contains("PreviewWebView: WebView \"TDG REPORT\\nDriver: Hans Becker", screens[34]);
+            Assert.Contains("== TripDeliveryProcessing ==", screens[35]);
 
             var upload = XDocument.Load(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2123_*.xml").Single());
             var header = upload.Descendants("DeliveryHeader").Single();

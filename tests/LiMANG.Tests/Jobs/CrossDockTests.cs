@@ -44,6 +44,7 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("\"HA000101\"", request);
             Assert.Contains("\"HA000102\"", request);
             Assert.Contains("== PreviewNoteActivity ==", screens[11]);
+            Assert.Contains("PreviewWebView: WebView \"TDG REPORT", screens[11]);
             Assert.Contains("TDG REPORT", host.BluetoothPrinted("00:11:22:33:44:78"));
             Assert.Contains("== CrossDockProcessingActivity ==", screens[13]);
             Assert.Contains("== HomeActivity ==", screens[16]);

@@ -29,14 +29,16 @@ namespace LiMANG.Tests.Jobs
             var login = JobsHost.LogIn("PLANTOP1", "Filling!7", "1000").Concat(JobsHost.ChoosePrinter(0, "00:11:22:33:44:78")).ToArray();
             var screens = host.Launch(login.Concat(new[] { "tap Customer inventory", "tap btnContinue",
                 "type txtCustomerNumber C-10001", "type txtCustomerName Metallbau Krause GmbH", "type txtCustomerAddress Billstrasse 88", "type txtPostalCode 20539", "tap btnContinue",
-                "scan HA000101", "scan HA000102", "scan XX999", "tap imgBtnContinue", "tap btnFinalize", "press No", "tap Synchronize" }).ToArray()).Skip(login.Length + 1).ToArray();
+                "scan HA000101", "scan HA000102", "scan XX999", "tap imgBtnContinue", "tap btnPrint", "back", "tap btnFinalize", "press No", "tap Synchronize" }).ToArray()).Skip(login.Length + 1).ToArray();
 
             Assert.Contains("Please enter the customer number.", screens[1]);
             Assert.Contains("== ProcessingGen5Audit ==", screens[6]);
             Assert.Contains("toast: The barcode must have 8 or 10 characters.", screens[9]);
             Assert.Contains("txtCustomerNumber: TextView \"C-10001\"", screens[10]);
-            Assert.Contains("Do you want to print another copy?", screens[11]);
-            Assert.Contains("== HomeActivity ==", screens[12]);
+            Assert.Contains("PreviewWebView: WebView \"CUSTOMER INVENTORY\\nCustomer: C-10001 Metallbau Krause GmbH", screens[11]);
+            Assert.Contains("== FinalizeAudit ==", screens[12]);
+            Assert.Contains("Do you want to print another copy?", screens[13]);
+            Assert.Contains("== HomeActivity ==", screens[14]);
             var note = host.BluetoothPrinted("00:11:22:33:44:78");
             Assert.Contains("Customer: C-10001 Metallbau Krause GmbH", note);
             Assert.Contains("Cylinders counted: 2", note);

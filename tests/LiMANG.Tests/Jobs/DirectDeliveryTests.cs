@@ -34,15 +34,18 @@ namespace LiMANG.Tests.Jobs
                 "tap btnSupply", "tap Non-ICC0",
                 "tap fab", "type enterMaterial 300010", "type enterQnty 2", "tap btnPageSubmit",
                 "tap fab", "type enterMaterial 400010", "type enterQnty 1", "tap btnPageSubmit",
+                "tap btnFinalize", "press Yes", "type inpRcvrName Hans Berger", "tap signatureView", "tap btnPrintPreview", "back",
                 "tap btnFinalize", "press Yes", "type inpRcvrName Hans Berger", "tap signatureView", "tap Finalise", "press Yes", "press No", "tap Synchronize"
             }).ToArray()).Skip(login.Length + 1).ToArray();
 
             Assert.Contains("Invalid delivery number.", screens[1]);
             Assert.Contains("== DirectDeliveryMainActivity ==", screens[7]);
             Assert.Contains("Return quantity 0 is less than the planned quantity 1.", screens[18]);
-            Assert.Contains("Do you want to print the document?", screens[22]);
-            Assert.Contains("Do you want to print another copy?", screens[23]);
-            Assert.Contains("== HomeActivity ==", screens[24]);
+            Assert.Matches("PreviewWebView: WebView \"RECEIPT.*Customer: Hans Berger.*Supplied: 300010 .* 2 Unit", screens[22]);
+            Assert.Contains("== DirectDeliveryMainActivity ==", screens[23]);
+            Assert.Contains("Do you want to print the document?", screens[28]);
+            Assert.Contains("Do you want to print another copy?", screens[29]);
+            Assert.Contains("== HomeActivity ==", screens[30]);
             var printed = host.BluetoothPrinted("00:22:58:01:77:01");
             Assert.Contains("Direct delivery: 0077010001   Driver: Hans Becker", printed);
             Assert.Matches("Delivery: 0077010001 .*\n.*Customer: Hans Berger.*\n.*Supplied: 300010 .* 2 Unit.*\n.*Supplied: 400010 .* 1 Unit", printed);

@@ -53,6 +53,7 @@ namespace LiMANG.Tests.Jobs
                 "tap btnSupply", "tap Non-ICC0",
                 "tap fab", "type enterMaterial 100050", "type enterQnty 1", "tap btnPageSubmit",
                 "tap fab", "type enterMaterial 100020", "type enterQnty 2", "tap btnPageSubmit",
+                "tap btnFinalize", "type inpRcvrName Maria Lindner", "tap signatureView", "tap btnPrintPreview", "back",
                 "tap btnFinalize", "type inpRcvrName Maria Lindner", "tap signatureView", "tap Finalise", "press Yes", "press No",
                 "tap 0080007510", "tap startDelivery", "tap btnEnterRefContinue", "tap btn_next", "tap btnSupply", "tap Non-ICC0",
                 "tap fab", "type enterMaterial 100010", "type enterQnty 3", "tap btnPageSubmit",
@@ -82,7 +83,9 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("edit_enterrefnumview_refNumValue: EditText \"0080007511\"", screens[20]);
             Assert.Contains("et_quanSupply: EditText \"3\"", screens[21]);
             Assert.Contains("== DirectDeliveryMainActivity ==", screens[22]);
-            Assert.Contains("StatusText: TextView \"D\"", screens[38]);
+            Assert.Matches("PreviewWebView: WebView \"RECEIPT\\\\nDelivery: 0080007511 .*Customer: Maria Lindner", screens[36]);
+            Assert.Contains("== DirectDeliveryMainActivity ==", screens[37]);
+            Assert.Contains("StatusText: TextView \"D\"", screens[43]);
             Assert.Contains("== SchduleTripActivity ==", screens[^5]);
             Assert.Contains("btnFinalize: Button \"Finalise\"", screens[^5]);
             Assert.Contains("Please enter the end odometer reading", screens[^3]);
