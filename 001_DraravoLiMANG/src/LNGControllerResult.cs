@@ -74,7 +74,8 @@ namespace Draravo.LiMA_NG
 			ResultComplete = FinishWithResult,
 			DataEntryDone = Ok,
 			BackendSuccess = Ok,
-			ResultAvailable = Ok,
+			// The shift and customer holding screens close with the Data of the controller's FinishWithResult.
+			ResultAvailable = FinishWithResult,
 			VIEW_TSN_LOADED = Ok,
 			Error = ShowError,
 			ERROR = ShowError,

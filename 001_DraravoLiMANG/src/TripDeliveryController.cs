@@ -49,7 +49,8 @@ namespace Draravo.LiMA_NG
             ServiceContinueTrip,
             ServiceRetainTrip,
             SHIFT,
-            TRIP_DELIVERY,
+            // The shift screen's name for the owner of a result that ends it with its Data.
+            TRIP_DELIVERY = Finish,
             // The odometer screen's name for the owner of a result that ends it with its Data.
             CommonView = Finish
         }

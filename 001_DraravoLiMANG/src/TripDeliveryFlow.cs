@@ -195,6 +195,8 @@ namespace Draravo.LiMA_NG
                             // event is still passed to base.ProcessEvent.
                             break;
                         }
+                    // The last trip is uploaded: the controller sends the driver to the main screen.
+                    case actionResultCode.MOVETOTRIPSELECTIONSCREEN:
                     case actionResultCode.ACTION_RESULT_TASK_FAILURE:
                         {
                             // A failure ends the flow without cancelling it, so Stop commits the

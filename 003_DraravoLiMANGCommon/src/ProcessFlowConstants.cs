@@ -334,7 +334,6 @@ namespace Draravo.LiMA_NG.Common
             ViewAllTrip,
             ViewShiftEndCapture,
             ViewDashboard,
-            ShowTripToDoListScreen,
             ShowTripDeliveryListScreen,
             ShowTripIntermediatePage,
             CheckIfSerialMaterialDownlaodReq,
@@ -538,6 +537,8 @@ namespace Draravo.LiMA_NG.Common
             action_result_begin_odometer_ok = ViewTrip,
             action_result_driver_stop_time = ViewShiftEndCapture,
             action_result_begin_odmemetr_cancel = Close,
+            // The shift start's result: the trip's to-do list (the schedule), as the shift states take it.
+            ShowTripToDoListScreen = ACTION_RESULT_TASK_DONE,
             // The trip schedule's start of a delivery: its processing screen.
             ActionResultHomeCareOrderList = TripDeliverySummarySubFlow,
             // The plant inventory controller's results, under the names its flow reads them.

@@ -8,7 +8,8 @@ namespace Draravo.LiMA_NG.Droid
         public enum ViewModes
         {
             View,
-            Edit
+            // The shift screens' ask for the trip: what the trip controller gives it under.
+            Edit = (int)TripDeliveryController.TripInteractions.DeliveryToSap
         }
     }
 }

@@ -19,9 +19,10 @@ namespace Draravo.LiMA_NG.Droid
 
         /// <summary>
         /// How the shift screen writes a date and time, in the order the picker's fields are put
-        /// together: day/month/year hour:minute.
+        /// together: day/month/year hour:minute, the month by its abbreviated name (as the picker
+        /// and the screen's current time give it), so the text reads back as the same date.
         /// </summary>
-        public const string TRIP_DATETIME_FORMAT = "dd/MM/yyyy HH:mm";
+        public const string TRIP_DATETIME_FORMAT = "d/MMM/yyyy HH:mm";
 
         public const string DIALOG_KEY = "dialog";
 

@@ -204,6 +204,14 @@ namespace LiMANG.Launcher
 
                     ActivityThread.Post(() => spinner.SetSelection(row));
                     return null;
+                case NumberPicker picker:
+                    if (row < picker.MinValue || row > picker.MaxValue)
+                    {
+                        return "(" + name + " has no value " + row + ")";
+                    }
+
+                    ActivityThread.Post(() => picker.TurnTo(row));
+                    return null;
                 case AbsListView list:
                     if (row < 0 || row >= list.Count)
                     {

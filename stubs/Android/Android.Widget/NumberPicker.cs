@@ -10,7 +10,17 @@ namespace Android.Widget
         public virtual int MaxValue { get; set; }
         public virtual int Value { get; set; }
         public virtual void SetDisplayedValues(string[] displayedValues) { }
-        public virtual void SetOnValueChangedListener(IOnValueChangeListener onValueChangedListener) { }
+        public virtual void SetOnValueChangedListener(IOnValueChangeListener onValueChangedListener) { valueChangedListener = onValueChangedListener; }
+
+        private IOnValueChangeListener valueChangedListener;
+
+        /// <summary>The user turns the picker to a value: the listener hears the change.</summary>
+        public void TurnTo(int value)
+        {
+            var old = Value;
+            Value = value;
+            valueChangedListener?.OnValueChange(this, old, value);
+        }
 
         public partial interface IOnValueChangeListener : Android.Runtime.IJavaObject
         {

@@ -69,5 +69,48 @@ namespace LiMANG.Tests.Jobs
             using var db = new SQLiteConnection(Path.Combine(host.AppFiles, "DB", "ng_global.db"));
             Assert.Equal(0, db.ExecuteScalar<int>("select count(*) from Trip where shipment_number = ?", "0000007301"));
         }
+
+        // With LiMATrip\CaptureShiftDateTime (and its validation) on, trip 5501's begin odometer
+        // leads to the shift start time, turned to the full hour on the date/time picker; the
+        // delivery is made and the trip finalised; after the end odometer the shift end time is
+        // asked: one in 2020 (before the trip started) shows the app's message, and Yes ends the
+        // shift now and uploads the trip. The trip start event carries the entered shift start,
+        // the trip complete event the shift end.
+        [Fact]
+        public void ShiftStartAndEndTimesAreCapturedAroundTheTrip()
+        {
+            using var shift = new JobsHost(data =>
+            {
+                var configuration = Path.Combine(data, "configuration.json");
+                File.WriteAllText(configuration, File.ReadAllText(configuration).Replace("\"CaptureDifot\"", "\"CaptureDifotOff\"")
+                    .Replace("\"ParagonEventCapturing\": \"No\"", "\"ParagonEventCapturing\": \"Yes\"")
+                    .Replace("\"AskForOdometer\": \"Yes\",", "\"AskForOdometer\": \"Yes\", \"CaptureShiftDateTime\": \"Yes\", \"CaptureShiftDateTimeValidation\": \"Yes\","));
+            });
+            Directory.CreateDirectory(shift.DeviceFolder);
+            File.WriteAllText(Path.Combine(shift.DeviceFolder, "device.properties"), "location=53.5461,9.9661\n");
+
+            var screens = shift.Launch(JobsHost.LogIn().Concat(new[]
+            {
+                "pick Gridview 0", "pick myGrid 1", "type txtTripNumber 5501", "tap btnContinue", "pick listTrips 0", "tap btnContinue", "tap btnTripPreviewContinue", "press Yes",
+                "tap btnVehicleSubmit", "type edtBarometer 12345", "type edtReconfirmOdometer 12345", "tap btnPageSubmit",
+                "tap shiftCaptureDateTimePicker", "pick minutePicker 0", "tap button1", "tap btnCustomerHoldingsContinue",
+                "tap startDelivery", "tap menu_printer_config", "pick spPrinterType 2", "type etPrinterAddress 00:11:22:33:55:01", "tap btnPrinterSave",
+                "pick expScanList 2", "type tv_actualQty 2", "press enter", "tap swToggle", "tap btnFinalize",
+                "type driverName Uwe Krause", "tap trip_signaturePad", "tap resubmitBtn", "press No",
+                "tap btnFinalize", "press Yes", "type edtBarometer 12480", "type edtReconfirmOdometer 12480", "tap btnPageSubmit",
+                "tap shiftCaptureDateTimePicker", "pick yearPicker 2020", "tap button1", "tap btnCustomerHoldingsContinue", "press Yes"
+            }).ToArray()).Skip(JobsHost.LogIn().Length + 1).ToArray();
+
+            Assert.Contains("== CaptureShiftDateTimeActivity ==", screens[11]);
+            Assert.Contains("== SchduleTripActivity ==", screens[15]);
+            Assert.Contains("tv_shift_start_time_title", screens[34]);
+            Assert.Contains("popupmsg: TextView \"The shift could not be ended.\"", screens[38]);
+            Assert.Contains("== HomeActivity ==", screens[39]);
+
+            Assert.Contains("DeliveryNbr=\"0080550001\"", File.ReadAllText(Directory.GetFiles(Path.Combine(shift.StoreFolder, "transactions"), "*_2123_*.xml").Single()));
+            var events = Directory.GetFiles(Path.Combine(shift.StoreFolder, "events")).Select(File.ReadAllText).ToArray();
+            Assert.Contains(events, sent => System.Text.RegularExpressions.Regex.IsMatch(sent, "\"Type\":1,.*\"ShiftDateTime\":\"[-0-9]+T[0-9]{2}:00:00Z\",\"Odometer\":12345"));
+            Assert.Contains(events, sent => System.Text.RegularExpressions.Regex.IsMatch(sent, "\"Type\":2,.*\"ShiftDateTime\":\"[-0-9]+T[0-9:]+Z\",\"Odometer\":12480"));
+        }
     }
 }

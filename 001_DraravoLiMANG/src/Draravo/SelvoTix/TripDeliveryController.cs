@@ -584,7 +584,7 @@ namespace Draravo.LiMA_NG
                                     .ToList());
                 return obj;
             }
-            else if (who == 1 || who == 3 || who == (int)StockDataCardUI.StockDataCardView || who == (int)StockDataCardUI.StockDeliveryOptionsView)
+            else if (who == 1 || who == 3 || who == (int)TripViews.ACT_SHIFT_DT || who == (int)TripViews.ACT_SHIFT_STATUS_DT || who == (int)StockDataCardUI.StockDataCardView || who == (int)StockDataCardUI.StockDeliveryOptionsView)
             {
                 // Several screens share this branch, and each gets the full trip record for the
                 // current trip.
