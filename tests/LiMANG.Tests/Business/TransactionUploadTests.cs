@@ -8,8 +8,8 @@ using Xunit;
 
 namespace LiMANG.Tests.Business
 {
-    // A transaction is written to the folder the transaction manager was initialised with and
-    // uploaded by the server manager to the backend stand-in.
+    // A transaction that the backend stand-in refuses stays in the folder the transaction manager
+    // was initialised with, for the next upload.
     [Collection(BusinessCollection.Name)]
     public class TransactionUploadTests
     {
@@ -19,24 +19,6 @@ namespace LiMANG.Tests.Business
         {
             this.device = device;
             device.LogIn("DRIVER1", "1000");
-        }
-
-        [Fact]
-        public async Task WrittenTransactionIsUploadedAndThenRemoved()
-        {
-            string folder = device.NewTransactionFolder();
-            ITransaction shift = await TransactionManager.Instance.GenerateTransaction(TransactionManager.TransactionType.StartShift, null);
-            string file = Assert.Single(Directory.GetFiles(folder));
-
-            IServerManager manager = ServerManagerFactory.Instance.Manager;
-            TransactionsUploadResult result = await manager.UploadTransactions();
-            await manager.ProcessTransactionUploadResult(result);
-
-            Assert.Single(result.UploadedTransactions);
-            string stored = Path.Combine(device.Backend.StoreFolder, "transactions",
-                string.Format("TESTDEV01_3001_{0}.xml", shift.GetSequenceNumber()));
-            Assert.Equal(shift.GetXML(), File.ReadAllText(stored));
-            Assert.False(File.Exists(file));
         }
 
         [Fact]

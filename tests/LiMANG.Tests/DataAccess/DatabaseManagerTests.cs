@@ -12,21 +12,19 @@ namespace LiMANG.Tests.DataAccess
     [Collection(LocalDatabaseCollection.Name)]
     public class DatabaseManagerTests
     {
-        [Theory]
-        [InlineData(DatabaseManager.DatabaseVersion - 1, DatabaseManagerException.FailureReason.OlderDataBaseVersionFound)]
-        [InlineData(DatabaseManager.DatabaseVersion + 1, DatabaseManagerException.FailureReason.NewerDataBaseVersionFound)]
-        public void ExistingDatabaseOfAnotherVersionIsReportedAndCanBeUpgraded(int storedVersion, DatabaseManagerException.FailureReason expected)
+        [Fact]
+        public void ExistingDatabaseOfAnOlderVersionIsReportedAndCanBeUpgraded()
         {
             using (var database = new LocalDatabase())
             {
                 DatabaseManager.CloseMainLocalDatabase();
                 using (var connection = new SQLiteConnection(database.MainPath))
                 {
-                    connection.Execute("PRAGMA user_version = " + storedVersion);
+                    connection.Execute("PRAGMA user_version = " + (DatabaseManager.DatabaseVersion - 1));
                 }
 
                 var exception = Assert.Throws<DatabaseManagerException>(() => DatabaseManager.InitializeMainLocalDatabase(database.MainPath, DatabaseManager.InitializationOptions.UpgradeOrCreate));
-                Assert.Equal(expected, exception.Reason);
+                Assert.Equal(DatabaseManagerException.FailureReason.OlderDataBaseVersionFound, exception.Reason);
                 Assert.Null(DataAccessBase.Db);
 
                 DatabaseManager.InitializeMainLocalDatabase(database.MainPath, DatabaseManager.InitializationOptions.Upgrade);

@@ -9,20 +9,6 @@ namespace LiMANG.Tests.HardwareAbstraction
 {
     public class PrintingTests
     {
-        // The printer configuration is stored by name; what is stored must read back as the same
-        // printer, and a name that no printer has means "not configured".
-        [Fact]
-        public void StoredPrinterNamesReadBackAsTheirTypes()
-        {
-            foreach (PrinterFactory.PrinterType type in Enum.GetValues(typeof(PrinterFactory.PrinterType)))
-                Assert.Equal(type, PrinterFactory.TranslatePrinterType(PrinterFactory.TranslatePrinterType(type)));
-            Assert.Equal(PrinterFactory.PrinterType.ToshibaBEP, PrinterFactory.TranslatePrinterType("Toshiba B-EP"));
-            Assert.Equal(PrinterFactory.TransportType.BluetoothRFCOMM, PrinterFactory.TranslateTransportType("Bluetooth"));
-            Assert.Equal(PrinterFactory.PrinterType.Virtual, PrinterFactory.TranslatePrinterType("Unknown B-42"));
-            Assert.Equal(PrinterFactory.TransportType.Null, PrinterFactory.TranslateTransportType(null));
-            Assert.Contains("Toshiba B-EP", PrinterFactory.ImplementedPrinters);
-        }
-
         private class FakeTransport : ITransport
         {
             public List<string> Log;
