@@ -317,6 +317,7 @@ namespace Draravo.LiMA_NG.Droid.Home_Screen_Supportfiles
                         DirectDeliveryBtnClick(activity);
                         break;
                     case Resource.Drawable.Button_Logout:
+                    case Resource.Drawable.home_logoff:
                         // The end-shift message is awaited before logout finishes the activity, so
                         // the upload is attempted while the session is still active.
                         await GenerateAndUploadEndShiftMsg();

@@ -40,15 +40,17 @@ namespace LiMANG.Tests.Jobs
             return screens.Skip(logIn.Length + 1).ToArray();
         }
 
-        // The log-out tile leads back to login; cancelling login and leaving the app closes the
-        // databases and the log.
+        // The log-off and log-out tiles lead back to login; cancelling login and leaving the app
+        // closes the databases and the log.
         [Fact]
         public void LogOutReturnsToLoginAndExitClosesTheApp()
         {
-            var screens = AtHome("tap Log out", "tap buttonCancel", "back");
+            var screens = AtHome("tap Log off", "type passwordInput Cylinder#1", "tap buttonLogin", "tap Log out", "tap buttonCancel", "back");
 
             Assert.Contains("== LoginActivity ==", screens[0]);
-            Assert.Contains("(the app has ended)", screens[2]);
+            Assert.Contains("== HomeActivity ==", screens[2]);
+            Assert.Contains("== LoginActivity ==", screens[3]);
+            Assert.Contains("(the app has ended)", screens[5]);
             var log = File.ReadAllText(Directory.GetFiles(Path.Combine(host.AppFiles, "Logs")).Single());
             Assert.Contains("Main local database closed", log);
             Assert.EndsWith("App terminating - close log file", log.TrimEnd());
