@@ -232,12 +232,10 @@ namespace Draravo.LiMA_NG.Droid
                     Finish();
                     break;
                 case Resource.Id.navigation_transaction:
-                    var controllerResult = await homeController.ProcessUserEvent((int)HomeController.InteractionCode.Local, (int)HomeController.EventCode.Local_TransactionWithType);         
-                    await ProcessResult(controllerResult);
+                    await new MenuIdentifier().AssignMenuCalls(Resource.Drawable.ViewTransaction, null, MenuType.SingleActivity, null, this);
                     break;
                 case Resource.Id.navigation_menu_sync:
-                    LNGControllerResult syncResult = await homeController.ProcessUserEvent((int)HomeController.InteractionCode.Transactions, (int)HomeController.EventCode.Transaction_Sync);
-                    await ProcessResult(syncResult);
+                    await new MenuIdentifier().AssignMenuCalls(Resource.Drawable.Button_Sync, null, MenuType.SingleActivity, null, this);
                     break;
                 case Resource.Id.navigation_menu_adr_languages:
                     SelectADRLanugaes();

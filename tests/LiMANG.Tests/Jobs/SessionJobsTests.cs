@@ -72,11 +72,14 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("== HomeActivity ==", screens[13]);
         }
 
-        // The sync tile downloads the registers into the local database.
+        // The sync tile downloads the registers into the local database; the drawer's Sync
+        // synchronises as well.
         [Fact]
         public void SynchronizeFillsTheRegisters()
         {
-            Assert.Contains(Text(nameof(Resource.String.sync_successful)), AtHome("tap Synchronize")[0]);
+            var screens = AtHome("tap Synchronize", "tap navigation_menu_sync");
+            Assert.Contains(Text(nameof(Resource.String.sync_successful)), screens[0]);
+            Assert.Contains("toast: " + Text(nameof(Resource.String.sync_successful)), screens[1]);
 
             // Every material of the server's register, with its descriptions in each language.
             var materials = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "data", "registers", "Material.csv")).Skip(1).Where(l => l.Length > 0).Select(l => l.Split(',')[0]).ToArray();
@@ -87,15 +90,16 @@ namespace LiMANG.Tests.Jobs
         }
 
         // The transaction list opens from its tile; print with nothing selected shows the app's
-        // message, and back returns to the home menu.
+        // message, and back returns to the home menu, whose drawer opens the list as well.
         [Fact]
         public void ViewTransactionsOpensAndReturnsHome()
         {
-            var screens = AtHome("tap View transactions", "tap BtnPrint", "press OK", "back");
+            var screens = AtHome("tap View transactions", "tap BtnPrint", "press OK", "back", "tap navigation_transaction");
 
             Assert.Contains("== ViewTransactionsActivity ==", screens[0]);
             Assert.Contains(Text(nameof(Resource.String.imv_txt_select_a_transcation)), screens[1]);
             Assert.Contains("== HomeActivity ==", screens[3]);
+            Assert.Contains("== ViewTransactionsActivity ==", screens[4]);
         }
 
         // With event capturing configured and the device at a position, the trips screen starts the
