@@ -40,15 +40,17 @@ namespace LiMANG.Tests.Jobs
             return screens.Skip(logIn.Length + 1).ToArray();
         }
 
-        // The log-out tile leads back to login; cancelling login and leaving the app closes the
-        // databases and the log.
+        // The log-off and log-out tiles lead back to login; cancelling login and leaving the app
+        // closes the databases and the log.
         [Fact]
         public void LogOutReturnsToLoginAndExitClosesTheApp()
         {
-            var screens = AtHome("tap Log out", "tap buttonCancel", "back");
+            var screens = AtHome("tap Log off", "type passwordInput Cylinder#1", "tap buttonLogin", "tap Log out", "tap buttonCancel", "back");
 
             Assert.Contains("== LoginActivity ==", screens[0]);
-            Assert.Contains("(the app has ended)", screens[2]);
+            Assert.Contains("== HomeActivity ==", screens[2]);
+            Assert.Contains("== LoginActivity ==", screens[3]);
+            Assert.Contains("(the app has ended)", screens[5]);
             var log = File.ReadAllText(Directory.GetFiles(Path.Combine(host.AppFiles, "Logs")).Single());
             Assert.Contains("Main local database closed", log);
             Assert.EndsWith("App terminating - close log file", log.TrimEnd());
@@ -70,11 +72,14 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("== HomeActivity ==", screens[13]);
         }
 
-        // The sync tile downloads the registers into the local database.
+        // The sync tile downloads the registers into the local database; the drawer's Sync
+        // synchronises as well.
         [Fact]
         public void SynchronizeFillsTheRegisters()
         {
-            Assert.Contains(Text(nameof(Resource.String.sync_successful)), AtHome("tap Synchronize")[0]);
+            var screens = AtHome("tap Synchronize", "tap navigation_menu_sync");
+            Assert.Contains(Text(nameof(Resource.String.sync_successful)), screens[0]);
+            Assert.Contains("toast: " + Text(nameof(Resource.String.sync_successful)), screens[1]);
 
             // Every material of the server's register, with its descriptions in each language.
             var materials = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "data", "registers", "Material.csv")).Skip(1).Where(l => l.Length > 0).Select(l => l.Split(',')[0]).ToArray();
@@ -85,15 +90,16 @@ namespace LiMANG.Tests.Jobs
         }
 
         // The transaction list opens from its tile; print with nothing selected shows the app's
-        // message, and back returns to the home menu.
+        // message, and back returns to the home menu, whose drawer opens the list as well.
         [Fact]
         public void ViewTransactionsOpensAndReturnsHome()
         {
-            var screens = AtHome("tap View transactions", "tap BtnPrint", "press OK", "back");
+            var screens = AtHome("tap View transactions", "tap BtnPrint", "press OK", "back", "tap navigation_transaction");
 
             Assert.Contains("== ViewTransactionsActivity ==", screens[0]);
             Assert.Contains(Text(nameof(Resource.String.imv_txt_select_a_transcation)), screens[1]);
             Assert.Contains("== HomeActivity ==", screens[3]);
+            Assert.Contains("== ViewTransactionsActivity ==", screens[4]);
         }
 
         // With event capturing configured and the device at a position, the trips screen starts the
