@@ -1067,11 +1067,6 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
                         ProcessSerialMaterial(result);
                     }
                 }
-                else if (result.Result == LNGControllerResult.ResultCode.BackendError)
-                {
-                    DisplayCounters();
-                    listAdapter.NotifyDataSetChanged();
-                }
                 else if (result.Result == LNGControllerResult.ResultCode.BackendHandled)
                 {
                     // Check if the backend has configured to show finalize button.

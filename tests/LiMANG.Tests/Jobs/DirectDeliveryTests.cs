@@ -19,8 +19,9 @@ namespace LiMANG.Tests.Jobs
         }
 
         // An empty reference number is refused with the app's message; the delivery then takes a
-        // reference number, planned quantities and two non-serialised materials, is finalised with
-        // the receiver's signature, printed by the Bluetooth printer chosen in the home screen's
+        // reference number, planned quantities and two non-serialised materials (an unknown one is
+        // refused with the app's message), is finalised with the receiver's name (none is refused)
+        // and signature, printed by the Bluetooth printer chosen in the home screen's
         // printer configuration and uploaded with the materials entered at the synchronisation.
         [Fact]
         public void ADriverDeliversMaterialsDirectlyAndTheDeliveryIsUploaded()
@@ -32,20 +33,24 @@ namespace LiMANG.Tests.Jobs
                 "type edit_enterrefnumview_refNumValue 0077010001", "tap btnEnterRefContinue",
                 "type et_quanSupply 3", "type et_quanReturn 1", "tap btn_next",
                 "tap btnSupply", "tap Non-ICC0",
+                "tap fab", "type enterMaterial 999999", "type enterQnty 1", "tap btnPageSubmit", "press OK", "tap lblCloseBtn",
                 "tap fab", "type enterMaterial 300010", "type enterQnty 2", "tap btnPageSubmit",
                 "tap fab", "type enterMaterial 400010", "type enterQnty 1", "tap btnPageSubmit",
-                "tap btnFinalize", "press Yes", "type inpRcvrName Hans Berger", "tap signatureView", "tap btnPrintPreview", "back",
+                "tap btnFinalize", "press Yes", "tap Finalise", "press OK", "type inpRcvrName Hans Berger", "tap signatureView", "tap btnPrintPreview", "back",
                 "tap btnFinalize", "press Yes", "type inpRcvrName Hans Berger", "tap signatureView", "tap Finalise", "press Yes", "press No", "tap Synchronize"
             }).ToArray()).Skip(login.Length + 1).ToArray();
 
             Assert.Contains("Invalid delivery number.", screens[1]);
             Assert.Contains("== DirectDeliveryMainActivity ==", screens[7]);
-            Assert.Contains("Return quantity 0 is less than the planned quantity 1.", screens[18]);
-            Assert.Matches("PreviewWebView: WebView \"RECEIPT.*Customer: Hans Berger.*Supplied: 300010 .* 2 Unit", screens[22]);
-            Assert.Contains("== DirectDeliveryMainActivity ==", screens[23]);
-            Assert.Contains("Do you want to print the document?", screens[28]);
-            Assert.Contains("Do you want to print another copy?", screens[29]);
-            Assert.Contains("== HomeActivity ==", screens[30]);
+            Assert.Contains("popupmsg: TextView \"Unknown materials are not allowed.\"", screens[13]);
+            Assert.Contains("Return quantity 0 is less than the planned quantity 1.", screens[24]);
+            Assert.Contains("inpRcvrName: EditText \"\" (hint: Inp rcvr name)\n", screens[25]);
+            Assert.Contains("popupmsg: TextView \"Please enter the name of the receiver.\"", screens[26]);
+            Assert.Matches("PreviewWebView: WebView \"RECEIPT.*Customer: Hans Berger.*Supplied: 300010 .* 2 Unit", screens[30]);
+            Assert.Contains("== DirectDeliveryMainActivity ==", screens[31]);
+            Assert.Contains("Do you want to print the document?", screens[36]);
+            Assert.Contains("Do you want to print another copy?", screens[37]);
+            Assert.Contains("== HomeActivity ==", screens[38]);
             var printed = host.BluetoothPrinted("00:22:58:01:77:01");
             Assert.Contains("Direct delivery: 0077010001   Driver: Hans Becker", printed);
             Assert.Matches("Delivery: 0077010001 .*\n.*Customer: Hans Berger.*\n.*Supplied: 300010 .* 2 Unit.*\n.*Supplied: 400010 .* 1 Unit", printed);

@@ -12,14 +12,7 @@ namespace LiMANG.Tests.Jobs
     /// </summary>
     public sealed class PaperlessDeliveryTests : IDisposable
     {
-        // The receiver signs at a paperless delivery's finalising where the configuration enables
-        // the signature; the stand-in's LiMATrip settings (no preloaded vehicle, odometer asked)
-        // stay as they are.
-        private readonly JobsHost host = new JobsHost(data =>
-        {
-            var configuration = Path.Combine(data, "configuration.json");
-            File.WriteAllText(configuration, File.ReadAllText(configuration).Replace("\"ProdCodeType\": \"Numeric\",", "\"ProdCodeType\": \"Numeric\", \"DirectDelSignatureEnabled\": \"Yes\","));
-        });
+        private readonly JobsHost host = new JobsHost();
 
         public void Dispose()
         {
@@ -51,9 +44,10 @@ namespace LiMANG.Tests.Jobs
                 "tap custInfo#1", "tap btnTripDeliveryDetailsBack",
                 "tap 0080007511", "tap startDelivery", "tap btnEnterRefContinue", "tap btn_next",
                 "tap btnSupply", "tap Non-ICC0",
+                "tap fab", "type enterMaterial 777777", "type enterQnty 1", "tap btnPageSubmit", "press OK", "tap lblCloseBtn",
                 "tap fab", "type enterMaterial 100050", "type enterQnty 1", "tap btnPageSubmit",
                 "tap fab", "type enterMaterial 100020", "type enterQnty 2", "tap btnPageSubmit",
-                "tap btnFinalize", "type inpRcvrName Maria Lindner", "tap signatureView", "tap btnPrintPreview", "back",
+                "tap btnFinalize", "tap Finalise", "press OK", "type inpRcvrName Maria Lindner", "tap signatureView", "tap btnPrintPreview", "back",
                 "tap btnFinalize", "type inpRcvrName Maria Lindner", "tap signatureView", "tap Finalise", "press Yes", "press No",
                 "tap 0080007510", "tap startDelivery", "tap btnEnterRefContinue", "tap btn_next", "tap btnSupply", "tap Non-ICC0",
                 "tap fab", "type enterMaterial 100010", "type enterQnty 3", "tap btnPageSubmit",
@@ -83,9 +77,11 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("edit_enterrefnumview_refNumValue: EditText \"0080007511\"", screens[20]);
             Assert.Contains("et_quanSupply: EditText \"3\"", screens[21]);
             Assert.Contains("== DirectDeliveryMainActivity ==", screens[22]);
-            Assert.Matches("PreviewWebView: WebView \"RECEIPT\\\\nDelivery: 0080007511 .*Customer: Maria Lindner", screens[36]);
-            Assert.Contains("== DirectDeliveryMainActivity ==", screens[37]);
-            Assert.Contains("StatusText: TextView \"D\"", screens[43]);
+            Assert.Contains("popupmsg: TextView \"Unknown materials are not allowed.\"", screens[28]);
+            Assert.Contains("popupmsg: TextView \"Please enter the name of the receiver.\"", screens[40]);
+            Assert.Matches("PreviewWebView: WebView \"RECEIPT\\\\nDelivery: 0080007511 .*Customer: Maria Lindner", screens[44]);
+            Assert.Contains("== DirectDeliveryMainActivity ==", screens[45]);
+            Assert.Contains("StatusText: TextView \"D\"", screens[51]);
             Assert.Contains("== SchduleTripActivity ==", screens[^5]);
             Assert.Contains("btnFinalize: Button \"Finalise\"", screens[^5]);
             Assert.Contains("Please enter the end odometer reading", screens[^3]);

@@ -11,7 +11,13 @@ namespace LiMANG.Tests.Jobs
     /// </summary>
     public sealed class VariableVolumeTests : IDisposable
     {
-        private readonly JobsHost host = new JobsHost();
+        // The delivery goes out unsigned: a signed NIPP direct delivery needs a print layout chosen
+        // first, which this job does not drive.
+        private readonly JobsHost host = new JobsHost(data =>
+        {
+            var configuration = Path.Combine(data, "configuration.json");
+            File.WriteAllText(configuration, File.ReadAllText(configuration).Replace("\"DirectDelSignatureEnabled\": \"Yes\"", "\"DirectDelSignatureEnabled\": \"No\""));
+        });
 
         public void Dispose()
         {
