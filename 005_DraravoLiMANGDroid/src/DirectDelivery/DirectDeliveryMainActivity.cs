@@ -1021,7 +1021,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
             }
             else
             {
-                if (result.Result == LNGControllerResult.ResultCode.BackendSuccess)
+                if (result.Result == LNGControllerResult.ResultCode.GetSerial)
                 {
                     if (result.Owner != null && result.Owner.Equals("SwitchToFinaliseTab"))
                     {
@@ -1067,7 +1067,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
                         ProcessSerialMaterial(result);
                     }
                 }
-                else if (result.Result == LNGControllerResult.ResultCode.BackendHandled)
+                else if (result.Result == LNGControllerResult.ResultCode.ReloadUI)
                 {
                     // Check if the backend has configured to show finalize button.
                     listAdapter.IsAllBarcodeResolved = directDeliveryMainContext.Delivery.RawDeliveryData.should_be_synchronized == 1 ? true : false;
@@ -1679,8 +1679,8 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
             ResetFullEmpty = (int)Constants.DirectDeliveryEvents.ToggleFullEmpty,
             APPLY_REASONCODE_TO_SELECTION = (int)Constants.DirectDeliveryEvents.SetReasonCode,
             APPLY_TO_SELECTION = (int)Constants.DirectDeliveryEvents.UpdateSelectedItems,
-            GET_SERIAL_YES = (int)Constants.DirectDeliveryEvents.TriggerGetSerialMaterials,
-            GET_SERIAL_NO = (int)Constants.DirectDeliveryEvents.CancelCommand,
+            GET_SERIAL_YES = (int)Constants.DirectDeliveryEvents.AnswerYes,
+            GET_SERIAL_NO = (int)Constants.DirectDeliveryEvents.AnswerNo,
             SERIAL_MATERIAL_NOT_REQUIRED = (int)Constants.DirectDeliveryEvents.SetSerial,
             changePlusIccQty = (int)Constants.DirectDeliveryEvents.OnSupplyReturnQuantityChange
         }
