@@ -199,10 +199,9 @@ namespace Draravo.LiMA_NG.Droid
 			}
 			else if (result.Result == LNGControllerResult.ResultCode.InvalidNetwork)
 			{
-				if ((UGCController.Owner)System.Enum.Parse(typeof(UGCController.Owner), result.Owner) == UGCController.Owner.NetworkFailureMessage)
-				{
-					HandleNetworkFailureMessage(result);
-				}
+				// The controller's ShowError: a barcode that is empty, invalid or not confirmed
+				// (owner Barcode). Its network failures come as ShowMessage, the branch above.
+				ShowUIValidation(result);
 			}
 			else if (result.Result == LNGControllerResult.ResultCode.FinishWithResult)
 			{
