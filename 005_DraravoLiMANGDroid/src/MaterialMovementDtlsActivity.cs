@@ -309,6 +309,10 @@ namespace Draravo.LiMA_NG.Droid
                     ContinueWithBarcodeScanning();
                 }
             }
+            catch (Business.BarcodeValidationException ex)
+            {
+                ShowPopupOk(ex.Message);
+            }
             catch (Exception ex)
             {
                 NGLog.Logger().Error(ex, "Exception");
@@ -539,7 +543,7 @@ namespace Draravo.LiMA_NG.Droid
 
             var result = await controller.ProcessUserEvent(1, 1, input);
 
-            if (result.Result == LNGControllerResult.ResultCode.CancelPossible)
+            if (result.Result == LNGControllerResult.ResultCode.ShowMessage)
             {
                 ShowPopupYesNo(result.Data as string,
                     (s, e) =>
@@ -731,7 +735,7 @@ namespace Draravo.LiMA_NG.Droid
                     });
                 }
             }
-            else if (result.Result == LNGControllerResult.ResultCode.CancelPossible)
+            else if (result.Result == LNGControllerResult.ResultCode.ShowMessage)
             {
                 if (result.Owner == "ValidateItem")
                 {

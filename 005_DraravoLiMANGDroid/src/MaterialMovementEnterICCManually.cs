@@ -276,7 +276,7 @@ namespace Draravo.LiMA_NG.Droid
 		private void ProcessResult(LNGControllerResult result)
 		{
 			
-			if (result.Result == LNGControllerResult.ResultCode.SoftError)
+			if (result.Result == LNGControllerResult.ResultCode.SoftError || result.Result == LNGControllerResult.ResultCode.Error)
 			{
 				if (result.Owner == "Barcode")
 				{

@@ -61,17 +61,25 @@ namespace LiMANG.Tests.Jobs
             Assert.Empty(Directory.GetFiles(Path.Combine(host.AppFiles, "Transactions")));
         }
 
-        // No type refused, a type chosen, two cylinders moved (the duplicate refused), uploaded.
+        // No type refused, a type chosen, nothing finalised, a barcode of the wrong length and a
+        // keyed one of invalid characters refused, two cylinders moved (the duplicate refused),
+        // leaving asked about, uploaded.
         [Fact]
         public void MaterialMovementIsRecordedAndUploaded()
         {
             var screens = AtHome("tap Material movement", "tap submitbutton", "press OK", "tap Free to maintenance", "tap submitbutton",
-                "scan HA000101", "scan HA000102", "scan HA000102", "press OK", "tap btnMoveMovementDtlsFinalize", "tap Synchronize");
+                "tap btnMoveMovementDtlsFinalize", "press OK", "scan QQ1", "press OK",
+                "tap fab", "type barcodeEntry HA-00101", "tap saveBtn", "tap closeBtn",
+                "scan HA000101", "scan HA000102", "scan HA000102", "press OK", "back", "press No", "tap btnMoveMovementDtlsFinalize", "tap Synchronize");
 
             Assert.Contains("Please select a material movement type.", screens[1]);
             Assert.Contains("== MaterialMovementDtlsActivity ==", screens[4]);
-            Assert.Contains("This barcode has already been scanned.", screens[7]);
-            Assert.Contains("== HomeActivity ==", screens[9]);
+            Assert.Contains("No barcode has been scanned for the material movement.", screens[5]);
+            Assert.Contains("popupmsg: TextView \"The barcode must have 8 or 10 characters.\"", screens[7]);
+            Assert.Contains("barcodeErrTxt: TextView \"Invalid barcode scanned.\"", screens[11]);
+            Assert.Contains("This barcode has already been scanned.", screens[15]);
+            Assert.Contains("Do you want to quit the material movement?", screens[17]);
+            Assert.Contains("== HomeActivity ==", screens[19]);
             var uploaded = Uploaded("_100_");
             Assert.Contains("Storageloc=\"FREE_MAINT\"", uploaded);
             Assert.Contains("Serial=\"HA000101\"", uploaded);
