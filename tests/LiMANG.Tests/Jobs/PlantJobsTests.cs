@@ -63,14 +63,17 @@ namespace LiMANG.Tests.Jobs
 
         // No type refused, a type chosen, nothing finalised, a barcode of the wrong length and a
         // keyed one of invalid characters refused, two cylinders moved (the duplicate refused),
-        // leaving asked about, uploaded.
+        // leaving asked about; the sync while the server is away fails with the app's message and
+        // the list shows the movement still on the device with its state; once the server is
+        // back, the next sync uploads it and the list is empty.
         [Fact]
         public void MaterialMovementIsRecordedAndUploaded()
         {
             var screens = AtHome("tap Material movement", "tap submitbutton", "press OK", "tap Free to maintenance", "tap submitbutton",
                 "tap btnMoveMovementDtlsFinalize", "press OK", "scan QQ1", "press OK",
                 "tap fab", "type barcodeEntry HA-00101", "tap saveBtn", "tap closeBtn",
-                "scan HA000101", "scan HA000102", "scan HA000102", "press OK", "back", "press No", "tap btnMoveMovementDtlsFinalize", "tap Synchronize");
+                "scan HA000101", "scan HA000102", "scan HA000102", "press OK", "back", "press No", "tap btnMoveMovementDtlsFinalize",
+                JobsHost.StopServer, "tap Synchronize", "tap View transactions", "back", JobsHost.StartServer, "tap Synchronize", "tap View transactions");
 
             Assert.Contains("Please select a material movement type.", screens[1]);
             Assert.Contains("== MaterialMovementDtlsActivity ==", screens[4]);
@@ -80,6 +83,11 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("This barcode has already been scanned.", screens[15]);
             Assert.Contains("Do you want to quit the material movement?", screens[17]);
             Assert.Contains("== HomeActivity ==", screens[19]);
+            Assert.Contains("toast: Synchronisation failed.", screens[20]);
+            Assert.Contains("lblTransactionType: TextView \"Material Movement\"", screens[21]);
+            Assert.Contains("lblStatus: TextView \"Approved\"", screens[21]);
+            Assert.Contains("toast: Synchronisation successful.", screens[23]);
+            Assert.DoesNotContain("lblTransactionType", screens[24]);
             var uploaded = Uploaded("_100_");
             Assert.Contains("Storageloc=\"FREE_MAINT\"", uploaded);
             Assert.Contains("Serial=\"HA000101\"", uploaded);

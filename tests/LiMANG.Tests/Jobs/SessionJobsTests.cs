@@ -128,25 +128,5 @@ namespace LiMANG.Tests.Jobs
             var preferences = Path.Combine(tracking.DeviceFolder, "data", "data", "com.draravo.limang", "shared_prefs", "AutoLogout.xml");
             Assert.Contains("name=\"LoggedInTime\"", File.ReadAllText(preferences));
         }
-
-        // A material movement recorded while the server is away: the sync fails with the app's
-        // message and the list shows the movement still on the device with its state; once the
-        // server is back, the next sync uploads it and the list is empty.
-        [Fact]
-        public void TransactionLeftByAFailedSyncIsListedAndSentByTheNextSync()
-        {
-            var screens = AtHome(JobsHost.LogIn("PLANTOP1", "Filling!7", "1000"), "tap Material movement", "tap Free to maintenance", "tap submitbutton",
-                "scan HA000101", "scan HA000102", "tap btnMoveMovementDtlsFinalize", JobsHost.StopServer, "tap Synchronize", "tap View transactions", "back",
-                JobsHost.StartServer, "tap Synchronize", "tap View transactions");
-
-            Assert.Contains("toast: " + Text(nameof(Resource.String.SyncFailed)), screens[6]);
-            Assert.Contains("lblTransactionType: TextView \"Material Movement\"", screens[7]);
-            Assert.Contains("lblStatus: TextView \"Approved\"", screens[7]);
-            Assert.Contains("toast: " + Text(nameof(Resource.String.sync_successful)), screens[9]);
-            Assert.DoesNotContain("lblTransactionType", screens[10]);
-            var uploaded = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_100_*.xml").Single());
-            Assert.Contains("Serial=\"HA000101\"", uploaded);
-            Assert.Contains("Serial=\"HA000102\"", uploaded);
-        }
     }
 }
