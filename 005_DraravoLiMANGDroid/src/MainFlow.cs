@@ -123,7 +123,10 @@ namespace Draravo.LiMA_NG.Droid
                         SwitchToState("Draravo.LiMA_NG.Droid.ShipmentControlState", null);
                         return true;
                     }
-                    else if (resultCode == ProcessFlowConstants.actionResultCode.kMainMenuChangePassword)
+                    // The home screen closes with CancelGoToAdrActivity at the OK of its notice that the
+                    // password must be changed: the change, as at login.
+                    else if (resultCode == ProcessFlowConstants.actionResultCode.kMainMenuChangePassword ||
+                        resultCode == ProcessFlowConstants.actionResultCode.CancelGoToAdrActivity)
                     {
                         SwitchToState("Draravo.LiMA_NG.Droid.ChangePasswordActivityState", null);
                         return true;

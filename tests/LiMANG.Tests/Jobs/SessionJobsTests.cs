@@ -57,19 +57,25 @@ namespace LiMANG.Tests.Jobs
         }
 
         // A confirmation that differs shows the app's message; the new password is then the only
-        // one the server stand-in takes.
+        // one the server stand-in takes. A user whose password must be changed and who goes back
+        // from the change is told so at home, and its OK opens the change again.
         [Fact]
         public void ChangedPasswordIsTheOneTheServerTakes()
         {
             var screens = AtHome("tap Change password", "type txtCurrentpswd Cylinder#1", "type txtNewPassword Cylinder#22", "type txtCNewPassword Cylinder#23",
                 "tap btnConfirmPage", "press OK", "type txtCNewPassword Cylinder#22", "tap btnConfirmPage",
-                "tap Log out", "type passwordInput Cylinder#1", "tap buttonLogin", "press OK", "type passwordInput Cylinder#22", "tap buttonLogin");
+                "tap Log out", "type passwordInput Cylinder#1", "tap buttonLogin", "press OK", "type passwordInput Cylinder#22", "tap buttonLogin",
+                "tap Log out", "type usernameInput DRIVER2", "type plantidInput 2000", "type passwordInput Valve-2024", "tap buttonLogin", "press OK",
+                "tap btnNavigatePasswordPage", "press OK");
 
             Assert.Contains(Text(nameof(Resource.String.PasswordMismatchErrorMsg)), screens[4]);
             Assert.Contains("== HomeActivity ==", screens[7]);
             Assert.Contains(Text(nameof(Resource.String.UpdatePasswordMsg)), screens[7]);
             Assert.Contains(Text(nameof(Resource.String.InvalidUserCredentials)), screens[10]);
             Assert.Contains("== HomeActivity ==", screens[13]);
+            Assert.Contains("== HomeActivity ==", screens[20]);
+            Assert.Contains(Text(nameof(Resource.String.ChangePassword)), screens[20]);
+            Assert.Contains("== ChangePasswordActivity ==", screens[21]);
         }
 
         // The sync tile downloads the registers into the local database; the drawer's Sync
