@@ -211,8 +211,10 @@ namespace Draravo.LiMA_NG.Droid
 
                 // Restart schedules this activity to be relaunched about 100 ms after the process
                 // exits, with ClearTask/NewTask so it becomes the sole root of a fresh task;
-                // Exit(0) means nothing after this line runs.
-                if (resultCode == (Result)ProcessFlowConstants.actionResultCode.ACTION_RESULT_RESTART)
+                // Exit(0) means nothing after this line runs. The home screen's Reset App asks for it
+                // with DeleteAppSettingsComplete once the data is deleted.
+                if (resultCode == (Result)ProcessFlowConstants.actionResultCode.ACTION_RESULT_RESTART ||
+                    resultCode == (Result)ProcessFlowConstants.actionResultCode.DeleteAppSettingsComplete)
                 {
                     var intent = new Intent(this, GetType());
                     intent.AddFlags(ActivityFlags.ClearTop |

@@ -78,6 +78,18 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("== ChangePasswordActivity ==", screens[21]);
         }
 
+        // The drawer's Reset App deletes the app's data but its log and ends the app, which then
+        // starts as on a new device.
+        [Fact]
+        public void ResetAppDeletesTheDataAndTheAppStartsAnew()
+        {
+            var screens = AtHome("tap navigation_reset_app", "press Yes");
+
+            Assert.Contains("(the app has ended)", screens[1]);
+            Assert.Equal(new[] { "Logs" }, Directory.GetDirectories(host.AppFiles).Select(Path.GetFileName));
+            Assert.Contains("== CountrySelectActivity ==", host.Launch()[0]);
+        }
+
         // The sync tile downloads the registers into the local database; the drawer's Sync
         // synchronises as well.
         [Fact]
