@@ -250,6 +250,8 @@ namespace Draravo.LiMA_NG
 				case ReqCodes.SelectDateView:
 					switch (resultCode)
 					{
+						// The trip controller ends the date screen with ok once the trips are downloaded.
+						case ProcessFlowConstants.actionResultCode.ok:
 						case ProcessFlowConstants.actionResultCode.OK:
 							SwitchToState(typeof(ViewTripsState).FullName);
 							return true;

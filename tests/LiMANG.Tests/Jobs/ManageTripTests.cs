@@ -70,6 +70,21 @@ namespace LiMANG.Tests.Jobs
             Assert.Equal(0, db.ExecuteScalar<int>("select count(*) from Trip where shipment_number = ?", "0000007301"));
         }
 
+        // Download my trip: the driver's trips of the chosen day are downloaded and listed, and
+        // the one picked goes on to its memos.
+        [Fact]
+        public void TheDriversTripsOfADayAreDownloadedAndListed()
+        {
+            var screens = host.Launch(JobsHost.LogIn().Concat(new[]
+            {
+                "pick Gridview 0", "pick myGrid 0", "tap txtTripNumber", "type datePicker 2025-06-04", "press OK", "tap btnContinue", "pick listTrips 0"
+            }).ToArray()).Skip(JobsHost.LogIn().Length + 1).ToArray();
+
+            Assert.Contains("== TripSelectionActivity ==", screens[5]);
+            Assert.Matches("txtshipmentnumber: TextView \"7401\"(.|\\n)*txtshipmentnumber: TextView \"7402\"(.|\\n)*txtshipmentnumber: TextView \"8001\"(.|\\n)*txtshipmentnumber: TextView \"6201\"", screens[5]);
+            Assert.Contains("== TripMemoView ==", screens[6]);
+        }
+
         // With LiMATrip\CaptureShiftDateTime (and its validation) on, trip 5501's begin odometer
         // leads to the shift start time, turned to the full hour on the date/time picker; the
         // delivery is made and the trip finalised; after the end odometer the shift end time is
