@@ -233,6 +233,8 @@ namespace Draravo.LiMA_NG
                         return true;
                     case ProcessFlowConstants.actionResultCode.ViewTrip:
                     case ProcessFlowConstants.actionResultCode.TripPreconditionCheckCancel:
+                    // The controller's ok once a downloaded stock delivery's direction is chosen.
+                    case ProcessFlowConstants.actionResultCode.ok:
                         SwitchToState("Draravo.LiMA_NG.SchduleTripState");
                         return true;
                     default:

@@ -258,6 +258,11 @@ namespace Draravo.LiMA_NG.Droid
             {
                 ShowErrorMessage(data["message"] as string);
             }
+            else if (result.Result == LNGControllerResult.ResultCode.FinishWithResult)
+            {
+                // The stock delivery's direction is set: the screen ends with the controller's code.
+                Finish((ProcessFlowConstants.actionResultCode)data["Data"]);
+            }
         }
 
         /// <summary>
