@@ -114,10 +114,10 @@ namespace Draravo.LiMA_NG.Droid
 
         private async Task ProcessResult(LNGControllerResult result)
         {
-            // Warning shows a message. Field asks whether to retry printing: yes prints again, no
-            // closes with RetryPrint. Navigate closes with the code from the result. Success
-            // starts printing.
-            if (result.Result == LNGControllerResult.ResultCode.Warning)
+            // Warning and Error (an unfilled page, a failed print) show a message. Field asks
+            // whether to retry printing: yes prints again, no closes with RetryPrint. Navigate
+            // closes with the code from the result. Success starts printing.
+            if (result.Result == LNGControllerResult.ResultCode.Warning || result.Result == LNGControllerResult.ResultCode.Error)
             {
                 CommonBase.playRumble(CommonBase.Sound.Error);
                 ShowPopupOk(Convert.ToString(result.Data));

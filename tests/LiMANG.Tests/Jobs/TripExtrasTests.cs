@@ -147,14 +147,15 @@ namespace LiMANG.Tests.Jobs
 
         // The trip's configurable form types are listed from the schedule's menu and the chosen
         // type's form page opens (its answers come from the page's script, which the stand-in's
-        // web view does not run).
+        // web view does not run); the page submitted unfilled shows the app's message.
         [Fact]
         public void TheTripsConfigurableFormsOpenFromTheSchedule()
         {
-            var screens = Launch("tap Forms", "pick lstConfigurableFormTypeList 0");
+            var screens = Launch("tap Forms", "pick lstConfigurableFormTypeList 0", "type configFormHtml false", "tap btnSubmit");
 
             Assert.Contains("txtCylSerialNumber: TextView \"Cylinder condition check\"", screens[0]);
             Assert.Contains("== ConfigFormActivity ==", screens[1]);
+            Assert.Contains("popupmsg: TextView \"Please fill in all details.\"", screens[3]);
         }
 
         // Trip 7402's only delivery is for a home-care patient (the server sends her patient
