@@ -49,8 +49,8 @@ namespace Draravo.LiMA_NG
 						{
 							if (!string.IsNullOrEmpty(Convert.ToString(odometerReading)))
 							{
-								// The end reading is stored before comparing, so a rejected
-								// reading stays in the trip table until the driver re-enters it.
+								// The end reading is stored before comparing; a rejected
+								// reading is taken out again below.
 								dataAccessManager.UpdateTripTable(Convert.ToString(odometerReading), false);
 								var updatedTrip = dataAccessManager.GetTripDetails(TripDeliveryInfo.Instance.TripId);
 								// Finishing requires a strictly larger end reading; equal readings
@@ -87,6 +87,7 @@ namespace Draravo.LiMA_NG
 									// through the end-odometer comparison path in
 									// ProcessBeginOdometer.
 									TripDeliveryInfo.Instance.isFromEndOdometer = true;
+									dataAccessManager.UpdateTripTable(null, false);
 									return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, TripOwner.EndOdometer.ToString(), LNGResourceManager.Instance.GetString("errorMessageEndOdoMeter"));
 								}
 							}

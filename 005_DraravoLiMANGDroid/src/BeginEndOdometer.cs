@@ -275,6 +275,13 @@ namespace Draravo.LiMA_NG.Droid
                         // Send back ActionResultCode, Redirect to next activity
                         Finish((ProcessFlowConstants.actionResultCode)result.Data, null);
                     }
+                    else if (result.Owner == TripOwner.EndOdometer.ToString() || result.Owner == TripOwner.ScheduleTrip.ToString())
+                    {
+                        // A message, not a code: the end reading is not above the begin reading,
+                        // or not all deliveries were uploaded. Shown as an error, and the driver
+                        // enters the reading again.
+                        goto case LNGControllerResult.ResultCode.Error;
+                    }
                     break;
 
                 default:

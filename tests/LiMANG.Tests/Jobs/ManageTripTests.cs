@@ -25,8 +25,9 @@ namespace LiMANG.Tests.Jobs
         // drawer, two propane cylinders are scanned (ICC), 2 of 3 oxygen cylinders delivered and
         // 2 empties taken back by quantity (non-ICC), DIFOT reason codes given, the customer signs,
         // the delivery note is printed, a memo and a (printed) form are written, and the trip is
-        // finalised with its end odometer: the delivery's, the memo's and the form's transactions
-        // are in the server's store with what was entered.
+        // finalised with its end odometer (one below the begin reading shows the app's message and
+        // is entered again): the delivery's, the memo's and the form's transactions are in the
+        // server's store with what was entered.
         [Fact]
         public void ATripIsDeliveredPrintedAndFinalised()
         {
@@ -43,7 +44,8 @@ namespace LiMANG.Tests.Jobs
                 "tap Write Memo", "pick custListSpinner 2", "pick memoSubjectSpinner 2", "type etMemoText Leave empties at the ramp", "tap BtnSubmit",
                 "tap Forms", "pick lstConfigurableFormTypeList 0", "type configFormHtml [[{\"question\":\"Valves closed and capped\",\"answer\":\"Yes\",\"print_label\":\"Valves\",\"print_value\":\"closed\"}]]",
                 "type txtInputComment one cylinder checked", "tap btnSubmit", "tap btnSubmitFinal", "press OK", "type txtRecieverName Uwe Krause", "tap signature_pad", "tap btnSubmitFinal", "back",
-                "tap btnFinalize", "press Yes", "type edtBarometer 12480", "type edtReconfirmOdometer 12480", "tap btnPageSubmit"
+                "tap btnFinalize", "press Yes", "type edtBarometer 12000", "type edtReconfirmOdometer 12000", "tap btnPageSubmit", "press OK",
+                "type edtBarometer 12480", "type edtReconfirmOdometer 12480", "tap btnPageSubmit"
             }).ToArray()).Skip(JobsHost.LogIn().Length + 1).ToArray();
 
             Assert.Matches("lblErrorMsg: TextView \"[^\"]+\"", screens[3]);
@@ -53,6 +55,8 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("ButtonNo: Button \"No\"", screens[41]);
             Assert.Contains("== SchduleTripActivity ==", screens[42]);
             Assert.Contains("Please enter the end odometer reading", screens[60]);
+            Assert.Contains("popupmsg: TextView \"The end odometer reading must be greater than the start reading.\"", screens[63]);
+            Assert.Contains("edtBarometer: EditText \"\"", screens[64]);
             Assert.Equal(2, Directory.GetFiles(Path.Combine(host.AppFiles, "Prints"), "*.png").Length);
 
             string delivery = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2123_*.xml").Single());

@@ -27,8 +27,9 @@ namespace LiMANG.Tests.Jobs
         // paperless delivery of its number with its planned quantities. Both deliveries are
         // finalised with the receiver's signature, printed by the Bluetooth printer chosen in the
         // home screen's printer configuration, go back to the schedule and are uploaded at its
-        // synchronisation; finalising the trip with its end odometer uploads the trip's odometer
-        // readings (the start one with the vehicle), removes the trip and returns home.
+        // synchronisation; finalising the trip with its end odometer (one below the begin reading
+        // shows the app's message and is entered again) uploads the trip's odometer readings (the
+        // start one with the vehicle), removes the trip and returns home.
         [Fact]
         public void APaperlessTripIsPreviewedStartedScheduledDeliveredAndUploaded()
         {
@@ -54,7 +55,7 @@ namespace LiMANG.Tests.Jobs
                 "tap fab", "type enterMaterial 100040", "type enterQnty 2", "tap btnPageSubmit",
                 "tap btnReturn", "tap Non-ICC0", "tap fab", "type enterMaterial 100010", "type enterQnty 3", "tap btnPageSubmit",
                 "tap btnFinalize", "type inpRcvrName Uwe Krause", "tap signatureView", "tap Finalise", "press Yes", "press No", "tap Synchronize",
-                "tap btnFinalize", "type edtBarometer 12480", "tap btnPageSubmit"
+                "tap btnFinalize", "type edtBarometer 12000", "tap btnPageSubmit", "press OK", "type edtBarometer 12480", "tap btnPageSubmit"
             }).ToArray()).Skip(login.Length + 1).ToArray();
 
             Assert.Contains("== EnterTripNumber ==", screens[0]);
@@ -82,8 +83,10 @@ namespace LiMANG.Tests.Jobs
             Assert.Matches("PreviewWebView: WebView \"RECEIPT\\\\nDelivery: 0080007511 .*Customer: Maria Lindner", screens[44]);
             Assert.Contains("== DirectDeliveryMainActivity ==", screens[45]);
             Assert.Contains("StatusText: TextView \"D\"", screens[51]);
-            Assert.Contains("== SchduleTripActivity ==", screens[^5]);
-            Assert.Contains("btnFinalize: Button \"Finalise\"", screens[^5]);
+            Assert.Contains("== SchduleTripActivity ==", screens[^8]);
+            Assert.Contains("btnFinalize: Button \"Finalise\"", screens[^8]);
+            Assert.Contains("popupmsg: TextView \"The end odometer reading must be greater than the start reading.\"", screens[^5]);
+            Assert.Contains("edtBarometer: EditText \"\"", screens[^4]);
             Assert.Contains("Please enter the end odometer reading", screens[^3]);
             Assert.Contains("txtPreviousOdometer: EditText \"12345\"", screens[^3]);
             Assert.Contains("== HomeActivity ==", screens[^2]);
