@@ -148,7 +148,7 @@ namespace Draravo.LiMA_NG.Droid
                     {
                         HideProgressBar(progressDialog);
                         LNGControllerResult res = await GetController().ProcessUserEvent((int)TripDeliveryController.State.EnterTripNo, (int)TripDeliveryController.EventDescription.ADRCheckForUnPrintedReport);
-                        if (res.Result == LNGControllerResult.ResultCode.fail)
+                        if (res.Result == LNGControllerResult.ResultCode.ShowMessage)
                         {
                             // Yes prints the report. No leaves with the validation result code and
                             // does not print.

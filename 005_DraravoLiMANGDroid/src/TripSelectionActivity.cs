@@ -158,7 +158,8 @@ namespace Draravo.LiMA_NG.Droid
             data.Add("TripNumber", tripNumber.PadLeft(10, '0'));
             LNGControllerResult result = await GetController().ProcessUserEvent((int)InteractionTypeCodes.TripSelectionActivity, (int)ProcessFlowConstants.actionResultCode.PrintADRReport, data);
 
-            if (result.Result == LNGControllerResult.ResultCode.ShowMessageInToast)
+            // The controller's ShowError: no ADR layout, or the printer failed.
+            if (result.Result == LNGControllerResult.ResultCode.Error)
             {
                 CommonBase.playRumble(CommonBase.Sound.alert);
                 ShowPopupOk(result.Data as string, new EventHandler((s, ev) =>
@@ -226,7 +227,9 @@ namespace Draravo.LiMA_NG.Droid
                     }));
                 }
             }
-            else if (result.Result == LNGControllerResult.ResultCode.ShowMessageInToast)
+            // The controller's ShowError: no network for the sync, or a trip that has delivered
+            // or cancelled deliveries and is not deleted.
+            else if (result.Result == LNGControllerResult.ResultCode.Error)
             {
                 //If sn is called from a session and it send a message then it will be shown as Toast.
                 if (owner == "sync")
