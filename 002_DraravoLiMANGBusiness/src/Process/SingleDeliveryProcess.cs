@@ -1069,8 +1069,8 @@ namespace Draravo.LiMA_NG.Business.Process
             deliveryPrintModel.CurrentDate = System.DateTime.Now.ToString(ConfigurationManager.Instance.GetKeyAsStringOrDefault("Common\\DateFormat", "dd.MM.yyyy"));
             deliveryPrintModel.CurrentTime = System.DateTime.Now.ToString(ConfigurationManager.Instance.GetKeyAsStringOrDefault("Common\\TimeFormat", "HH:mm"));
             deliveryPrintModel.DeliveryNbr = deliveryNumber;
-            deliveryPrintModel.CustomerName = delivery.customerInfo.name1;
-            deliveryPrintModel.CustomerNbr = delivery.customerInfo.number;
+            deliveryPrintModel.CustomerName = delivery.customerInfo?.name1;
+            deliveryPrintModel.CustomerNbr = delivery.customerInfo?.number;
             //// Drivers Code
             deliveryPrintModel.DriverName = ConfigurationManager.Instance.CurrentUser.FullUserName;
             deliveryPrintModel.UserId = ConfigurationManager.Instance.CurrentUser.userId;

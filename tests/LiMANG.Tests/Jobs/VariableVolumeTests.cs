@@ -11,13 +11,7 @@ namespace LiMANG.Tests.Jobs
     /// </summary>
     public sealed class VariableVolumeTests : IDisposable
     {
-        // The delivery goes out unsigned: a signed NIPP direct delivery needs a print layout chosen
-        // first, which this job does not drive.
-        private readonly JobsHost host = new JobsHost(data =>
-        {
-            var configuration = Path.Combine(data, "configuration.json");
-            File.WriteAllText(configuration, File.ReadAllText(configuration).Replace("\"DirectDelSignatureEnabled\": \"Yes\"", "\"DirectDelSignatureEnabled\": \"No\""));
-        });
+        private readonly JobsHost host = new JobsHost();
 
         public void Dispose()
         {
@@ -26,8 +20,9 @@ namespace LiMANG.Tests.Jobs
 
         // Each scanned cylinder of the batch-managed product asks for its variable volume; an
         // empty volume shows the app's message and the entry stays open; the entered volumes are
-        // kept with the delivered cylinders, and the finalised delivery is uploaded with both at the
-        // next synchronisation.
+        // kept with the delivered cylinders; the signed delivery asks for its receipt's layout, chosen
+        // in the drawer's Preferred Layout, and is uploaded with both and the signature at the next
+        // synchronisation.
         [Fact]
         public void EachScannedBatchCylinderTakesItsVariableVolume()
         {
@@ -38,7 +33,8 @@ namespace LiMANG.Tests.Jobs
                 "type et_quanSupply 2", "tap btn_next", "tap btnSupply",
                 "scan HA006701", "tap btnSubmit", "press OK", "type etVarVol 47.5", "tap btnSubmit",
                 "scan HA006702", "type etVarVol 52.25", "tap btnSubmit",
-                "tap btnFinalize", "tap Finalise", "press No"
+                "tap btnFinalize", "type inpRcvrName Hans Berger", "tap signatureView", "tap Finalise", "press OK",
+                "tap selectPrintlayout", "pick adr_recycler_view 0", "tap btnSubmit", "tap btnFinalize", "tap Finalise", "press No"
             }).ToArray()).Skip(logIn.Length + 1).ToArray();
 
             Assert.Contains("etVarVol: EditText", screens[7]);
@@ -46,7 +42,10 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("etVarVol: EditText", screens[9]);
             Assert.Contains("txtDialogMaterialNumber: TextView \"670010\"", screens[14]);
             Assert.Contains("tvSupplyCounter: TextView \"2/2\"", screens[14]);
-            Assert.Contains("== HomeActivity ==", screens[17]);
+            Assert.Contains("No language is configured for the delivery note.", screens[18]);
+            Assert.Contains("ADRLanguageText: TextView \"DirectDeliveryReceipt\"", screens[20]);
+            Assert.Contains("inpRcvrName: EditText \"Hans Berger\"", screens[23]);
+            Assert.Contains("== HomeActivity ==", screens[25]);
 
             var database = Directory.GetFiles(host.AppFiles, "ng_global.db", SearchOption.AllDirectories).Single();
             using (var connection = new SQLite.SQLiteConnection(database))
@@ -60,6 +59,7 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("DeliveryNbr=\"0080670001\"", upload);
             Assert.Contains("Serial=\"HA006701\"", upload);
             Assert.Contains("Serial=\"HA006702\"", upload);
+            Assert.Single(Directory.GetFiles(Path.Combine(host.StoreFolder, "images"), "*_0080670001.png"));
         }
     }
 }

@@ -1399,6 +1399,10 @@ namespace Draravo.LiMA_NG.Controllers.DirectDelivery
             {
                 return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, ProcessFlowConstants.actionResultCode.OpenConfiguration);
             }
+            if (what == (int)Constants.DirectDeliveryEvents.SelectPrintLayout)
+            {
+                return GetControllerResult(LNGControllerResult.ResultCode.PaperLessDelivery, null, ProcessFlowConstants.actionResultCode.PrepareADR);
+            }
             if(what == (int)Constants.DirectDeliveryEvents.BackButonInPreview)
             {
                 // Records whether preview was opened from the return tab, so that tab can be
