@@ -190,13 +190,14 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
             NGLog.Logger("ProcessControllerResult").Information($"Processing Controller result: Code=[{result.Result}] Owner=[{result.Owner}] Data=[{result.Data}]");
 
             // A scan fills the matching field and then goes straight to continue, marked as
-            // scanned.
-            if (result.Result == LNGControllerResult.ResultCode.ScanForDeliveryNumber)
+            // scanned: a delivery number (TakeOverCommand) the field it is read from (on LiMA the
+            // one shown), a reference number (SwitchViews) the reference field.
+            if (result.Result == LNGControllerResult.ResultCode.TakeOverCommand)
             {
-                etDeliveryNumber.Text = (result.Data as LNGBarcode).Content;
+                (context.DeliveryNumVisible ? etDeliveryNumber : etReferenceNumber).Text = (result.Data as LNGBarcode).Content;
                 await OnContinueClick(context, true);
             }
-            else if (result.Result == LNGControllerResult.ResultCode.ScanForRefNumber)
+            else if (result.Result == LNGControllerResult.ResultCode.SwitchViews)
             {
                 etReferenceNumber.Text = (result.Data as LNGBarcode).Content;
                 await OnContinueClick(context, true);

@@ -19,8 +19,8 @@ namespace LiMANG.Tests.Jobs
         }
 
         // An empty reference number is refused with the app's message; the delivery then takes a
-        // reference number, planned quantities and two non-serialised materials (an unknown one is
-        // refused with the app's message), is finalised with the receiver's name (none is refused)
+        // scanned reference number, planned quantities and two non-serialised materials (an unknown
+        // one is refused with the app's message), is finalised with the receiver's name (none is refused)
         // and signature, printed by the Bluetooth printer chosen in the home screen's
         // printer configuration and uploaded with the materials entered at the synchronisation.
         [Fact]
@@ -30,7 +30,7 @@ namespace LiMANG.Tests.Jobs
             var screens = host.Launch(login.Concat(new[]
             {
                 "tap Direct delivery", "tap btnEnterRefContinue", "press OK",
-                "type edit_enterrefnumview_refNumValue 0077010001", "tap btnEnterRefContinue",
+                "scan 0077010001",
                 "type et_quanSupply 3", "type et_quanReturn 1", "tap btn_next",
                 "tap btnSupply", "tap Non-ICC0",
                 "tap fab", "type enterMaterial 999999", "type enterQnty 1", "tap btnPageSubmit", "press OK", "tap lblCloseBtn",
@@ -41,16 +41,17 @@ namespace LiMANG.Tests.Jobs
             }).ToArray()).Skip(login.Length + 1).ToArray();
 
             Assert.Contains("Invalid delivery number.", screens[1]);
-            Assert.Contains("== DirectDeliveryMainActivity ==", screens[7]);
-            Assert.Contains("popupmsg: TextView \"Unknown materials are not allowed.\"", screens[13]);
-            Assert.Contains("Return quantity 0 is less than the planned quantity 1.", screens[24]);
-            Assert.Contains("inpRcvrName: EditText \"\" (hint: Inp rcvr name)\n", screens[25]);
-            Assert.Contains("popupmsg: TextView \"Please enter the name of the receiver.\"", screens[26]);
-            Assert.Matches("PreviewWebView: WebView \"RECEIPT.*Customer: Hans Berger.*Supplied: 300010 .* 2 Unit", screens[30]);
-            Assert.Contains("== DirectDeliveryMainActivity ==", screens[31]);
-            Assert.Contains("Do you want to print the document?", screens[36]);
-            Assert.Contains("Do you want to print another copy?", screens[37]);
-            Assert.Contains("== HomeActivity ==", screens[38]);
+            Assert.Contains("== EnterQuantityActivity ==", screens[3]);
+            Assert.Contains("== DirectDeliveryMainActivity ==", screens[6]);
+            Assert.Contains("popupmsg: TextView \"Unknown materials are not allowed.\"", screens[12]);
+            Assert.Contains("Return quantity 0 is less than the planned quantity 1.", screens[23]);
+            Assert.Contains("inpRcvrName: EditText \"\" (hint: Inp rcvr name)\n", screens[24]);
+            Assert.Contains("popupmsg: TextView \"Please enter the name of the receiver.\"", screens[25]);
+            Assert.Matches("PreviewWebView: WebView \"RECEIPT.*Customer: Hans Berger.*Supplied: 300010 .* 2 Unit", screens[29]);
+            Assert.Contains("== DirectDeliveryMainActivity ==", screens[30]);
+            Assert.Contains("Do you want to print the document?", screens[35]);
+            Assert.Contains("Do you want to print another copy?", screens[36]);
+            Assert.Contains("== HomeActivity ==", screens[37]);
             var printed = host.BluetoothPrinted("00:22:58:01:77:01");
             Assert.Contains("Direct delivery: 0077010001   Driver: Hans Becker", printed);
             Assert.Matches("Delivery: 0077010001 .*\n.*Customer: Hans Berger.*\n.*Supplied: 300010 .* 2 Unit.*\n.*Supplied: 400010 .* 1 Unit", printed);
