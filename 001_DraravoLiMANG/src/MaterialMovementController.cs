@@ -46,9 +46,8 @@ namespace Draravo.LiMA_NG
             Delete,
             GetMaterialMovementPrimaryKey,
             GetInventoryPrimaryKey,
-            // Modes the movement screens send besides the ones above.
-            CONFIRM,
             // The names the movement screens use for the members above.
+            CONFIRM = Delete,
             BARCODE = Barcode,
             Manual_Button = Barcode,
             INSERT = Material,

@@ -62,15 +62,17 @@ namespace LiMANG.Tests.Jobs
         }
 
         // No type refused, a type chosen, nothing finalised, a barcode of the wrong length and a
-        // keyed one of invalid characters refused, two cylinders moved (the duplicate refused),
-        // leaving asked about, uploaded.
+        // keyed one of invalid characters refused, two cylinders moved (the duplicate refused), a
+        // third deleted (the delete with none selected refused), leaving asked about, uploaded.
         [Fact]
         public void MaterialMovementIsRecordedAndUploaded()
         {
             var screens = AtHome("tap Material movement", "tap submitbutton", "press OK", "tap Free to maintenance", "tap submitbutton",
                 "tap btnMoveMovementDtlsFinalize", "press OK", "scan QQ1", "press OK",
                 "tap fab", "type barcodeEntry HA-00101", "tap saveBtn", "tap closeBtn",
-                "scan HA000101", "scan HA000102", "scan HA000102", "press OK", "back", "press No", "tap btnMoveMovementDtlsFinalize", "tap Synchronize");
+                "scan HA000101", "scan HA000102", "scan HA000102", "press OK",
+                "scan HA000103", "tap HA000103 long", "tap btnDelete", "press OK", "tap HA000103", "tap btnDelete", "press Yes",
+                "back", "press No", "tap btnMoveMovementDtlsFinalize", "tap Synchronize");
 
             Assert.Contains("Please select a material movement type.", screens[1]);
             Assert.Contains("== MaterialMovementDtlsActivity ==", screens[4]);
@@ -78,12 +80,17 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("popupmsg: TextView \"The barcode must have 8 or 10 characters.\"", screens[7]);
             Assert.Contains("barcodeErrTxt: TextView \"Invalid barcode scanned.\"", screens[11]);
             Assert.Contains("This barcode has already been scanned.", screens[15]);
-            Assert.Contains("Do you want to quit the material movement?", screens[17]);
-            Assert.Contains("== HomeActivity ==", screens[19]);
+            Assert.Contains("Please select a barcode to delete.", screens[19]);
+            Assert.Contains("Do you want to delete the selected barcodes?", screens[22]);
+            Assert.Contains("tvMaterialmovementDetails: TextView \"Units:2\"", screens[23]);
+            Assert.DoesNotContain("HA000103", screens[23]);
+            Assert.Contains("Do you want to quit the material movement?", screens[24]);
+            Assert.Contains("== HomeActivity ==", screens[26]);
             var uploaded = Uploaded("_100_");
             Assert.Contains("Storageloc=\"FREE_MAINT\"", uploaded);
             Assert.Contains("Serial=\"HA000101\"", uploaded);
             Assert.Contains("Serial=\"HA000102\"", uploaded);
+            Assert.DoesNotContain("HA000103", uploaded);
         }
 
         // Loading: the shipment sub-menu, an empty shipment number refused, cylinders checked
