@@ -113,7 +113,8 @@ namespace Draravo.LiMA_NG.Flows
                             SwitchToState(typeof(MainState).Name, stateMachineData);
                             return true;
                         }
-                        else if (resultCode == ProcessFlowConstants.actionResultCode.Finished)
+                        // The controller answers back with Cancel, which the screen ends with as ActionAborted.
+                        else if (resultCode == ProcessFlowConstants.actionResultCode.Finished || resultCode == ProcessFlowConstants.actionResultCode.ActionAborted)
                         {
                             // Finished steps back to the reference number screen and carries the
                             // current data, so nothing is cancelled.
@@ -157,7 +158,8 @@ namespace Draravo.LiMA_NG.Flows
                     if (requestCode == LNGDroidConstants.RequestCode.DirectDeliveryMain)
                     {
                     StateMachineEventArgs stateMachineData = new CreateBundleData().GetStateMachineEventArgs(data, StateMachineEventArgs.PaperlessString); 
-                    if (resultCode == ProcessFlowConstants.actionResultCode.Finished)
+                    // Back: the controller's Cancel, which the screen ends with as ActionAborted.
+                    if (resultCode == ProcessFlowConstants.actionResultCode.Finished || resultCode == ProcessFlowConstants.actionResultCode.ActionAborted)
                         {
                             // This mirrors the forward test in EnterReferenceNumberState, so going
                             // back lands on the screen the driver came from. If either copy

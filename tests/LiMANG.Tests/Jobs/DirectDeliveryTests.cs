@@ -19,10 +19,11 @@ namespace LiMANG.Tests.Jobs
         }
 
         // An empty reference number is refused with the app's message; the delivery then takes a
-        // scanned reference number, planned quantities and two non-serialised materials (an unknown
-        // one is refused with the app's message), is finalised with the receiver's name (none is refused)
-        // and signature, printed by the Bluetooth printer chosen in the home screen's
-        // printer configuration and uploaded with the materials entered at the synchronisation.
+        // scanned reference number, planned quantities (back from the delivery returns to them)
+        // and two non-serialised materials (an unknown one is refused with the app's message), is
+        // finalised with the receiver's name (none is refused) and signature, printed by the
+        // Bluetooth printer chosen in the home screen's printer configuration and uploaded with
+        // the materials entered at the synchronisation.
         [Fact]
         public void ADriverDeliversMaterialsDirectlyAndTheDeliveryIsUploaded()
         {
@@ -31,7 +32,7 @@ namespace LiMANG.Tests.Jobs
             {
                 "tap Direct delivery", "tap btnEnterRefContinue", "press OK",
                 "scan 0077010001",
-                "type et_quanSupply 3", "type et_quanReturn 1", "tap btn_next",
+                "type et_quanSupply 3", "type et_quanReturn 1", "tap btn_next", "back", "tap btn_next",
                 "tap btnSupply", "tap Non-ICC0",
                 "tap fab", "type enterMaterial 999999", "type enterQnty 1", "tap btnPageSubmit", "press OK", "tap lblCloseBtn",
                 "tap fab", "type enterMaterial 300010", "type enterQnty 2", "tap btnPageSubmit",
@@ -43,15 +44,17 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("Invalid delivery number.", screens[1]);
             Assert.Contains("== EnterQuantityActivity ==", screens[3]);
             Assert.Contains("== DirectDeliveryMainActivity ==", screens[6]);
-            Assert.Contains("popupmsg: TextView \"Unknown materials are not allowed.\"", screens[12]);
-            Assert.Contains("Return quantity 0 is less than the planned quantity 1.", screens[23]);
-            Assert.Contains("inpRcvrName: EditText \"\" (hint: Inp rcvr name)\n", screens[24]);
-            Assert.Contains("popupmsg: TextView \"Please enter the name of the receiver.\"", screens[25]);
-            Assert.Matches("PreviewWebView: WebView \"RECEIPT.*Customer: Hans Berger.*Supplied: 300010 .* 2 Unit", screens[29]);
-            Assert.Contains("== DirectDeliveryMainActivity ==", screens[30]);
-            Assert.Contains("Do you want to print the document?", screens[35]);
-            Assert.Contains("Do you want to print another copy?", screens[36]);
-            Assert.Contains("== HomeActivity ==", screens[37]);
+            Assert.Contains("et_quanSupply: EditText \"3\"", screens[7]);
+            Assert.Contains("== DirectDeliveryMainActivity ==", screens[8]);
+            Assert.Contains("popupmsg: TextView \"Unknown materials are not allowed.\"", screens[14]);
+            Assert.Contains("Return quantity 0 is less than the planned quantity 1.", screens[25]);
+            Assert.Contains("inpRcvrName: EditText \"\" (hint: Inp rcvr name)\n", screens[26]);
+            Assert.Contains("popupmsg: TextView \"Please enter the name of the receiver.\"", screens[27]);
+            Assert.Matches("PreviewWebView: WebView \"RECEIPT.*Customer: Hans Berger.*Supplied: 300010 .* 2 Unit", screens[31]);
+            Assert.Contains("== DirectDeliveryMainActivity ==", screens[32]);
+            Assert.Contains("Do you want to print the document?", screens[37]);
+            Assert.Contains("Do you want to print another copy?", screens[38]);
+            Assert.Contains("== HomeActivity ==", screens[39]);
             var printed = host.BluetoothPrinted("00:22:58:01:77:01");
             Assert.Contains("Direct delivery: 0077010001   Driver: Hans Becker", printed);
             Assert.Matches("Delivery: 0077010001 .*\n.*Customer: Hans Berger.*\n.*Supplied: 300010 .* 2 Unit.*\n.*Supplied: 400010 .* 1 Unit", printed);
