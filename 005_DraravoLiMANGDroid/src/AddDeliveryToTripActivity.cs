@@ -178,8 +178,8 @@ namespace Draravo.LiMA_NG.Droid
 
         /// <summary>
         /// Shows progress while fetching. Success asks whether the delivery is already loaded,
-        /// Warning closes with a precondition cancel, Error shows a popup, Cancelled shows the
-        /// message under the field.
+        /// Warning without a message closes with a precondition cancel, Error (and a Warning with
+        /// a message) shows a popup, Cancelled shows the message under the field.
         /// </summary>
         private async void DownloadDelivery(Dictionary<string, object> data)
         {
@@ -199,11 +199,12 @@ namespace Draravo.LiMA_NG.Droid
                     await ProcessDeliveryDirection(data, "No");
                 });
             }
-            else if (event1.Result == LNGControllerResult.ResultCode.Warning)
+            else if (event1.Result == LNGControllerResult.ResultCode.Warning && event1.Data == null)
             {
                 Finish(ProcessFlowConstants.actionResultCode.TripPreconditionCheckCancel);
             }
-            else if (event1.Result == LNGControllerResult.ResultCode.Error)
+            // The controller's ShowError, and its ShowMessage with the message of a download that threw.
+            else if (event1.Result == LNGControllerResult.ResultCode.Error || event1.Result == LNGControllerResult.ResultCode.Warning)
             {
                 HideProgressBar(dialog);
                 ShowPopupOk(event1.Data as string);

@@ -91,18 +91,21 @@ namespace LiMANG.Tests.Jobs
             Assert.Equal(new[] { "100010=5", "100020=2", "100030=1", "100040=1", "100050=2" }, load);
         }
 
-        // An Add without a delivery number shows the app's message; delivery 80074003 of the
-        // server's data is downloaded by its number into the trip and the schedule shows again.
+        // An Add without a delivery number shows the app's message, and so does a download that
+        // fails (the server is stopped); delivery 80074003 of the server's data is downloaded by
+        // its number into the trip and the schedule shows again.
         [Fact]
         public void ADeliveryIsAddedToTheTripByItsNumber()
         {
             var screens = Launch(
                 "tap Add Delivery", "tap LoadDelivery_Rbtn_Cloud", "tap LoadDeliveryTo_RB_Customer", "tap LoadDeliveryTo_ButtonSkip",
-                "type LoadDelivery_Txt_DeliveryNumber 80074003", "tap LoadDeliveryTo_ButtonSkip");
+                "type LoadDelivery_Txt_DeliveryNumber 80074003", JobsHost.StopServer, "tap LoadDeliveryTo_ButtonSkip", "press OK",
+                JobsHost.StartServer, "tap LoadDeliveryTo_ButtonSkip");
 
             Assert.Contains("== AddDeliveryToTripActivity ==", screens[0]);
             Assert.Contains("txtErrorMessage: TextView \"The delivery could not be processed.\"", screens[3]);
-            Assert.Contains("== SchduleTripActivity ==", screens[5]);
+            Assert.Matches("popupmsg: TextView \"Connection refused[^\"]*\"", screens[5]);
+            Assert.Contains("== SchduleTripActivity ==", screens[7]);
 
             using var db = Database();
             Assert.Equal(2, db.ExecuteScalar<int>("select count(*) from DeliveryItemPlanned i join Delivery d on i.delivery_id = d.id join Trip t on d.trip_id = t.id where d.delivery_number = '0080074003' and t.shipment_number = '0000007401'"));
