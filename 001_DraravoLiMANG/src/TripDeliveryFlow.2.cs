@@ -134,6 +134,8 @@ namespace Draravo.LiMA_NG
 							return true;
 
 						case ProcessFlowConstants.actionResultCode.UpdateDelivery:
+						// The form is kept unprinted: the driver said no to printing it.
+						case ProcessFlowConstants.actionResultCode.RetryPrint:
 						case ProcessFlowConstants.actionResultCode.ConfigFormSubflow:
 							SwitchToState(typeof(ConfigFormState).FullName);
 							return true;

@@ -323,6 +323,8 @@ namespace Draravo.LiMA_NG
                         SwitchToState("Draravo.LiMA_NG.ConfigFormTypeState");
                         return true;
                     case ProcessFlowConstants.actionResultCode.UpdateDelivery:
+                    // The form is kept unprinted: the driver said no to printing it.
+                    case ProcessFlowConstants.actionResultCode.RetryPrint:
                     case ProcessFlowConstants.actionResultCode.Flip:
                         SwitchToState("Draravo.LiMA_NG.ConfigFormState");
                         return true;

@@ -114,15 +114,15 @@ namespace Draravo.LiMA_NG.Droid
 
         private async Task ProcessResult(LNGControllerResult result)
         {
-            // Warning and Error (an unfilled page, a failed print) show a message. Field asks
-            // whether to retry printing: yes prints again, no closes with RetryPrint. Navigate
+            // Error (an unfilled page, a failed print) shows a message. Warning (the controller's
+            // question whether to print) asks: yes prints, no closes with RetryPrint. Navigate
             // closes with the code from the result. Success starts printing.
-            if (result.Result == LNGControllerResult.ResultCode.Warning || result.Result == LNGControllerResult.ResultCode.Error)
+            if (result.Result == LNGControllerResult.ResultCode.Error)
             {
                 CommonBase.playRumble(CommonBase.Sound.Error);
                 ShowPopupOk(Convert.ToString(result.Data));
             }
-            else if (result.Result == LNGControllerResult.ResultCode.Field)
+            else if (result.Result == LNGControllerResult.ResultCode.Warning)
             {
                 ShowPopupYesNo(Convert.ToString(result.Data),
                     async (s, e) => { await Print(); },

@@ -192,7 +192,8 @@ namespace Draravo.LiMA_NG.Droid
                 CommonBase.playRumble(CommonBase.Sound.Error);
                 ShowPopupOk(Convert.ToString(result.Data));
             }
-            else if (result.Result == LNGControllerResult.ResultCode.Field)
+            // The controller's question whether to print (PrintAfter Question).
+            else if (result.Result == LNGControllerResult.ResultCode.ShowMessage)
             {
                 ShowPopupYesNo(Convert.ToString(result.Data),
                     async (s, e) => { await Print(); },

@@ -84,11 +84,19 @@ namespace LiMANG.Tests.Jobs
 
         // The trip schedule's Forms item lists the registers' forms; the chosen page's answers and
         // comment are stored, the signed finalising asks for the name and signature first, then
-        // keeps the signature and prints the form on the Bluetooth printer chosen at home.
+        // keeps the signature and (PrintAfter Question, answered yes) prints the form on the
+        // Bluetooth printer chosen at home. A printed form without signature (Regulator handover,
+        // so changed in the data) asks the same on its page: answered no, it is stored unprinted.
         [Fact]
         public void AConfigurableFormOfTheTripIsStoredSignedAndPrinted()
         {
-            host = new JobsHost();
+            host = new JobsHost(data =>
+            {
+                var configuration = Path.Combine(data, "configuration.json");
+                File.WriteAllText(configuration, File.ReadAllText(configuration).Replace("\"PrintAfter\": \"Yes\"", "\"PrintAfter\": \"Question\""));
+                var forms = Path.Combine(data, "registers", "ConfigFormMetaData.csv");
+                File.WriteAllLines(forms, File.ReadAllLines(forms).Select(line => line.StartsWith("2,2,") ? line.Replace(",1,0,1,0,300010", ",0,1,1,0,300010") : line));
+            });
             var toSchedule = JobsHost.LogIn().Concat(new[] { "tap navigation_menu_settings", "pick spPrinterType 0", "type etPrinterAddress 00:11:22:33:44:0C", "tap btnPrinterSave" })
                 .Concat(ToFirstDelivery().Skip(JobsHost.LogIn().Length).SkipLast(1)).ToArray();
             var screens = host.Launch(toSchedule.Concat(new[]
@@ -96,7 +104,9 @@ namespace LiMANG.Tests.Jobs
                 "tap Forms", "pick lstConfigurableFormTypeList 0",
                 "type configFormHtml [[{\"question\":\"Valves closed and capped\",\"answer\":\"Yes\",\"print_label\":\"Valves\",\"print_value\":\"closed\"},{\"question\":\"Cylinders secured\",\"answer\":\"Yes\",\"print_label\":\"Secured\",\"print_value\":\"Yes\"}]]",
                 "type txtInputComment two cylinders checked", "tap btnSubmit", "tap btnSubmitFinal", "press OK",
-                "type txtRecieverName Maria Lindner", "tap signature_pad", "tap btnSubmitFinal", "back"
+                "type txtRecieverName Maria Lindner", "tap signature_pad", "tap btnSubmitFinal", "press Yes",
+                "pick lstConfigurableFormTypeList 1", "type configFormHtml [[{\"question\":\"Regulator handed over\",\"answer\":\"Handed\",\"print_label\":\"Regulator\",\"print_value\":\"handed\"}]]",
+                "tap btnSubmit", "press No", "back"
             }).ToArray()).Skip(toSchedule.Length).ToArray();
 
             Assert.Contains("== SchduleTripActivity ==", screens[0]);
@@ -104,8 +114,11 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("txtFormTitle: TextView \"Cylinder condition check\"", screens[2]);
             Assert.Contains("== ConfigFormFinalise ==", screens[5]);
             Assert.Contains("-- dialog --", screens[6]);
-            Assert.Contains("== ConfigureFormTypeActivity ==", screens[10]);
-            Assert.Contains("== SchduleTripActivity ==", screens[11]);
+            Assert.Contains("popupmsg: TextView \"Do you want to print the document?\"", screens[10]);
+            Assert.Contains("== ConfigureFormTypeActivity ==", screens[11]);
+            Assert.Contains("popupmsg: TextView \"Do you want to print the document?\"", screens[14]);
+            Assert.Contains("== ConfigureFormTypeActivity ==", screens[15]);
+            Assert.Contains("== SchduleTripActivity ==", screens[16]);
 
             using var db = new SQLiteConnection(Path.Combine(host.AppFiles, "DB", "ng_global.db"));
             Assert.Equal(1, db.ExecuteScalar<int>("select count(*) from ConfigurableForm where configurable_form_type_id = 1 and comment = 'two cylinders checked'"));
@@ -115,6 +128,8 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("CONFIGURABLE FORM", printed);
             Assert.Contains("Klinikum Nord Labor", printed);
             Assert.Contains("two cylinders checked", printed);
+            Assert.Equal(1, db.ExecuteScalar<int>("select count(*) from ConfigurableFormResponse where question = 'Regulator handed over'"));
+            Assert.DoesNotContain("Regulator", printed);
         }
 
         // Trip 6201's delivery has a questionnaire service (620010, material type 07, its form in
