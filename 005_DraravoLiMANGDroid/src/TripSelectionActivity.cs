@@ -452,8 +452,8 @@ namespace Draravo.LiMA_NG.Droid
                 CheckBox chkdelList = currentChild.FindViewById<CheckBox>(Resource.Id.chkDelTrip);
                 if (chkdelList.Checked)
                 {
-                    TextView text = currentChild.FindViewById<TextView>(Resource.Id.tripCount);
-                    // The trip number is taken from the tripCount text view in each checked row.
+                    TextView text = currentChild.FindViewById<TextView>(Resource.Id.txtshipmentnumber);
+                    // The trip number is taken from the row's shipment number, which TripAdapter sets.
                     tripToBeDeletd.Add(text.Text);
                 }
             }
@@ -469,7 +469,7 @@ namespace Draravo.LiMA_NG.Droid
                 CheckBox chkdelList = currentChild.FindViewById<CheckBox>(Resource.Id.chkDelTrip);
                 if (chkdelList.Checked)
                 {
-                    TextView text = currentChild.FindViewById<TextView>(Resource.Id.tripCount);
+                    TextView text = currentChild.FindViewById<TextView>(Resource.Id.txtshipmentnumber);
                     printTrip.Add(text.Text);
                 }
             }

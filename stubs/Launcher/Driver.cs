@@ -149,7 +149,10 @@ namespace LiMANG.Launcher
 
                 if (hold)
                 {
-                    view.PerformLongClick();
+                    if (!view.PerformLongClick())
+                    {
+                        HoldRowOf(view);
+                    }
                 }
                 else if (!view.PerformClick())
                 {
@@ -181,6 +184,25 @@ namespace LiMANG.Launcher
                 }
 
                 if (parent.PerformClick())
+                {
+                    return;
+                }
+            }
+        }
+
+        /// <summary>A view held down that does not take it passes it to its list's row, as a tap does.</summary>
+        private static void HoldRowOf(View view)
+        {
+            for (var child = view; child.Parent is View parent; child = parent)
+            {
+                if (parent is AbsListView list)
+                {
+                    int row = list.IndexOfChild(child);
+                    list.PerformItemLongClick(child, row, list.Adapter?.GetItemId(row) ?? row);
+                    return;
+                }
+
+                if (parent.PerformLongClick())
                 {
                     return;
                 }

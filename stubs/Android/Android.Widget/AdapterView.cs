@@ -117,6 +117,12 @@ namespace Android.Widget
             return handled;
         }
 
+        /// <summary>A row held down: the item-long-click listener runs.</summary>
+        public virtual bool PerformItemLongClick(View view, int position, long id)
+        {
+            return OnItemLongClickListener?.OnItemLongClick(this, view, position, id) ?? false;
+        }
+
         private sealed class Observer : Android.Database.DataSetObserver
         {
             private readonly AdapterView view;
