@@ -175,8 +175,10 @@ namespace LiMANG.StubServer
                     new XAttribute("Data", string.Join("~|", p.code, p.configId, p.clusterId, p.languageId))))));
             }
             // The handheld users go out with the Menu too: a NIPP full sync (the login's) names only
-            // Plant and Menu, and the users' rows carry the menu id the home screen picks by.
-            if (Wanted(request, data.Changed("users.json"), "HHC_User", "Hhc_User") || Wanted(request, data.Changed("menus.xml"), "Menu"))
+            // Plant and Menu, and the users' rows carry the menu id the home screen picks by. The
+            // other syncs name Menu with an empty stamp as well, but carry the last-sync stamp in
+            // HHC_User: the sets that ride with the Menu go out when they changed after it.
+            if (Wanted(request, data.Changed("users.json"), "HHC_User", "Hhc_User", "Menu"))
             {
                 root.Add(UserSet(plant));
             }
@@ -190,14 +192,15 @@ namespace LiMANG.StubServer
             {
                 root.Add(Menus("AuxillaryMenu", request, plant, user => user.auxillaryMenuId));
             }
-            if (Wanted(request, data.Changed("configuration.json"), "Configuration"))
+            // The configuration goes out with the Menu too: a NIPP full sync does not name it.
+            if (Wanted(request, data.Changed("configuration.json"), "Configuration", "Menu"))
             {
                 root.Add(ConfigurationSet());
             }
             Table reasons = data.Register("ReasonCode");
-            // The reason codes go out at every sync too (with the Menu): the app's NIPP request
-            // does not name ComplaintReason, yet its reader takes them.
-            if (Wanted(request, reasons.Changed, "ComplaintReason", "Menu"))
+            // The reason codes go out with the Menu too: the app's NIPP request does not name
+            // ComplaintReason, yet its reader takes them.
+            if (Wanted(request, reasons.Changed, "ComplaintReason", "HHC_User", "Menu"))
             {
                 root.Add(Set("ComplaintReason", reasons.Changed, Records(reasons)));
             }
@@ -212,14 +215,14 @@ namespace LiMANG.StubServer
                     new XElement("Gascode", gascodes.Columns.Select((column, i) => new XAttribute(column, row[i]))))));
             }
             Table barcodes = data.Register("Barcode");
-            if (Wanted(request, barcodes.Changed, "Barcode", "Menu"))
+            if (Wanted(request, barcodes.Changed, "Barcode", "HHC_User", "Menu"))
             {
                 root.Add(Set("Barcode", barcodes.Changed, Records(barcodes, row => new[] { barcodes.Value(row, "valid_barcode") })));
             }
             Table products = data.Register("Product");
-            // The product and barcode sets go out at every sync (the request names Menu each time,
-            // with an empty stamp); the app's NIPP request names neither, yet its reader takes them.
-            if (Wanted(request, products.Changed, "Product", "Menu"))
+            // The product and barcode sets go out with the Menu too; the app's NIPP request names
+            // neither, yet its reader takes them.
+            if (Wanted(request, products.Changed, "Product", "HHC_User", "Menu"))
             {
                 root.Add(Set("Product", products.Changed, Records(products, row => new[] { "productcode", "gascodetype", "tareweightflag", "quickcode", "description", "customerowned", "indfollowup" }
                     .Select(column => products.Value(row, column)))));

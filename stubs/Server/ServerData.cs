@@ -228,7 +228,17 @@ namespace LiMANG.StubServer
 
         public DateTime Changed(string name)
         {
-            return File.GetLastWriteTime(Path.Combine(Folder, name));
+            return LastWrite(Path.Combine(Folder, name));
+        }
+
+        /// <summary>
+        /// When the file last changed, to the whole second: the stamps the app sends back have no
+        /// fractions, so a file changed in the second of a sync would seem newer than it.
+        /// </summary>
+        private static DateTime LastWrite(string file)
+        {
+            DateTime time = File.GetLastWriteTime(file);
+            return time.AddTicks(-(time.Ticks % TimeSpan.TicksPerSecond));
         }
 
         public User FindUser(string userName)
@@ -251,7 +261,7 @@ namespace LiMANG.StubServer
                 return new Table(new string[0], new List<string[]>(), DateTime.MinValue);
             }
             string[] lines = File.ReadAllLines(file).Where(line => line.Trim().Length > 0).ToArray();
-            return new Table(lines[0].Split(','), lines.Skip(1).Select(line => line.Split(',')).ToList(), File.GetLastWriteTime(file));
+            return new Table(lines[0].Split(','), lines.Skip(1).Select(line => line.Split(',')).ToList(), LastWrite(file));
         }
 
         private T Read<T>(string name)
@@ -260,14 +270,20 @@ namespace LiMANG.StubServer
         }
 
         /// <summary>
-        /// The app's last-sync stamps are "yyyyMMdd hh:mm:ss" with a 12-hour clock and no AM/PM, so
-        /// the earlier reading is taken: nothing changed since then is missed. Unreadable or empty
-        /// means never synchronised.
+        /// The app's last-sync stamps are "yyyyMMdd hh:mm:ss" with a 12-hour clock and no AM/PM: a
+        /// stamp of a past sync, so the later reading is taken unless it is still to come (an
+        /// afternoon sync read as the morning's would send every register changed since again).
+        /// Unreadable or empty means never synchronised.
         /// </summary>
         public static DateTime ParseSyncStamp(string stamp)
         {
             DateTime value;
-            string[] formats = { "yyyyMMdd hh:mm:ss", "yyyyMMdd HH:mm:ss", "yyyyMMdd", "yyyy-MM-dd HH:mm:ss", "yyyy-MM-dd" };
+            if (!string.IsNullOrWhiteSpace(stamp)
+                && DateTime.TryParseExact(Uri.UnescapeDataString(stamp).Trim(), "yyyyMMdd hh:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out value))
+            {
+                return value.AddHours(12) <= DateTime.Now ? value.AddHours(12) : value;
+            }
+            string[] formats = { "yyyyMMdd HH:mm:ss", "yyyyMMdd", "yyyy-MM-dd HH:mm:ss", "yyyy-MM-dd" };
             if (!string.IsNullOrWhiteSpace(stamp)
                 && DateTime.TryParseExact(Uri.UnescapeDataString(stamp).Trim(), formats, CultureInfo.InvariantCulture, DateTimeStyles.None, out value))
             {

@@ -91,7 +91,7 @@ namespace LiMANG.Tests.Jobs
         }
 
         // The sync tile downloads the registers into the local database; the drawer's Sync
-        // synchronises as well.
+        // synchronises as well, and, the server's data unchanged, brings none of their rows again.
         [Fact]
         public void SynchronizeFillsTheRegisters()
         {
@@ -105,6 +105,11 @@ namespace LiMANG.Tests.Jobs
             Assert.All(materials, m => Assert.Equal(1, database.ExecuteScalar<int>("select count(*) from Material where id = ?", int.Parse(m))));
             Assert.Equal("Sauerstoff technisch 50L 200bar", database.ExecuteScalar<string>("select description from MaterialText where material_number = ? and language_code = ?", "100010", "DE"));
             Assert.True(database.ExecuteScalar<int>("select count(*) from PrinterLayout") > 1);
+            foreach (var (table, key) in new[] { ("Plant", "plant_code"), ("UserPlant", "user_id || '/' || plant_id"), ("NGUser", "user_name"), ("BarcodePrefix", "valid_barcode"),
+                ("Vehicle", "vehicle_code"), ("StorageLocation", "location_type"), ("Price", "surcharge_code") })
+            {
+                Assert.Equal(database.ExecuteScalar<int>($"select count(distinct {key}) from {table}"), database.ExecuteScalar<int>($"select count(*) from {table}"));
+            }
         }
 
         // The transaction list opens from its tile; print with nothing selected shows the app's
