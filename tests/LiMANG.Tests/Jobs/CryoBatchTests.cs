@@ -41,7 +41,8 @@ namespace LiMANG.Tests.Jobs
         // the batch register: the expired batch is refused with the app's message and the driver
         // goes on; the valid ones are delivered and uploaded when the trip is finalised. The
         // schedule's side menu holds the synchronised auxiliary menu; Finalise trip asks nothing on
-        // NIPP (straight to the end odometer) and the upload ends on the home screen.
+        // NIPP (straight to the end odometer) and the upload ends on the home screen. Trip 4711
+        // then opens past its memos to the preview: its materials are in the NIPP product register.
         [Fact]
         public void ExpiredBatchIsRefusedInANippTripAndValidBatchesAreUploaded()
         {
@@ -54,7 +55,8 @@ namespace LiMANG.Tests.Jobs
                 .Concat(JobsHost.ChoosePrinter(2, "00:11:22:33:66:01").Select(command => command.Replace("navigation_menu_settings", "menu_printer_config"))).Concat(new[] {
                 "tap menu_select_layout", "tap ADRLanguageText#1", "tap btnSubmit",
                 "tap btnFinalize", "type driverName Uwe Krause", "tap trip_signaturePad", "tap resubmitBtn", "press No",
-                "tap btnFinalize", "type edtBarometer 12480", "type edtReconfirmOdometer 12480", "tap btnPageSubmit" }).ToArray()).Skip(login.Length + 1).ToArray();
+                "tap btnFinalize", "type edtBarometer 12480", "type edtReconfirmOdometer 12480", "tap btnPageSubmit",
+                "pick Gridview 0", "pick myGrid 1", "type txtTripNumber 4711", "tap btnContinue", "pick listTrips 0", "tap btnContinue", "tap btnTripPreviewContinue" }).ToArray()).Skip(login.Length + 1).ToArray();
 
             Assert.Contains("item -: \"Trip Memos\"", screens[13]);
             Assert.Contains("This cylinder has expired.", screens[15]);
@@ -68,6 +70,11 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("Serial=\"HA008402\"", delivery);
             Assert.Contains("Serial=\"HA008403\"", delivery);
             Assert.DoesNotContain("HA008401", delivery);
+            Assert.Contains("tvListPreviewDeliveryNo: TextView \"0080001003\"", screens[40]);
+            Assert.Contains("Do you want to start the trip?", screens[41]);
+            using var db = new SQLite.SQLiteConnection(Path.Combine(host.AppFiles, "DB", "ng_global.db"));
+            Assert.Equal("100030,100020,300010", string.Join(",", db.QueryScalars<string>("select p.product_code from DeliveryItemPlanned i join Product p on p.id = i.material_id " +
+                "join Delivery d on d.id = i.delivery_id where d.delivery_number = ? order by i.id", "0080001003")));
         }
     }
 }
