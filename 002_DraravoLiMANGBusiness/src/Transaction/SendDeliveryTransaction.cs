@@ -188,13 +188,16 @@ namespace Draravo.LiMA_NG.Business.Transaction
                         List<string> listofbatches = batchNumber.Split(';').ToList();
                         if (listofbatches.Count > 0)
                         {
-                            // Each batch segment is built here but never passed to
-                            // ConstructNICCItem or added to a list, so items taking this path add
-                            // nothing to the message or the shipped total.
                             for (int m = 0; m < listofbatches.Count - 1; m++)
                             {
                                 batchItemData = new DeliveryItemActual();
                                 batchItemData = PrepareDataForBatch(Convert.ToString(listofbatches[m]), singleDeliveryItem);
+                                SingleDeliverShipsNonSerialsItem nsDeliverItem = await this.ConstructNICCItem(batchItemData, plannedItemDelivery);
+                                if (nsDeliverItem != null)
+                                {
+                                    nonSerialItems.Add(nsDeliverItem);
+                                    serialTotal = serialTotal + Convert.ToDouble(batchItemData.quantity_actual, CultureInfo.InvariantCulture);
+                                }
                             }
                         }
                     }
