@@ -42,7 +42,9 @@ namespace LiMANG.Tests.Jobs
         // goes on; the valid ones are delivered and uploaded when the trip is finalised. The
         // schedule's side menu holds the synchronised auxiliary menu; Finalise trip asks nothing on
         // NIPP (straight to the end odometer) and the upload ends on the home screen. Trip 4711
-        // then opens past its memos to the preview: its materials are in the NIPP product register.
+        // then opens past its memos to the preview: its materials are in the NIPP product register;
+        // its delivery 0080001003, confirmed and uploaded, ships the batch item 100030 (2 of batch
+        // B2025-061; the 2123 sends no batch numbers) with the others.
         [Fact]
         public void ExpiredBatchIsRefusedInANippTripAndValidBatchesAreUploaded()
         {
@@ -56,7 +58,9 @@ namespace LiMANG.Tests.Jobs
                 "tap menu_select_layout", "tap ADRLanguageText#1", "tap btnSubmit",
                 "tap btnFinalize", "type driverName Uwe Krause", "tap trip_signaturePad", "tap resubmitBtn", "press No",
                 "tap btnFinalize", "type edtBarometer 12480", "type edtReconfirmOdometer 12480", "tap btnPageSubmit",
-                "pick Gridview 0", "pick myGrid 1", "type txtTripNumber 4711", "tap btnContinue", "pick listTrips 0", "tap btnContinue", "tap btnTripPreviewContinue" }).ToArray()).Skip(login.Length + 1).ToArray();
+                "pick Gridview 0", "pick myGrid 1", "type txtTripNumber 4711", "tap btnContinue", "pick listTrips 0", "tap btnContinue", "tap btnTripPreviewContinue",
+                "press Yes", "type etVehicleCode HH-GS-101", "tap btnVehicleSubmit", "type edtBarometer 20455", "type edtReconfirmOdometer 20455", "tap btnPageSubmit", "tap frameLayout1#3", "tap startDelivery",
+                "pick expScanList 2", "tap swToggle#1", "tap swToggle#2", "tap swToggle#3", "tap btnFinalize", "type driverName Maria Lindner", "tap trip_signaturePad", "tap resubmitBtn", "press No", "tap imgUpload" }).ToArray()).Skip(login.Length + 1).ToArray();
 
             Assert.Contains("item -: \"Trip Memos\"", screens[13]);
             Assert.Contains("This cylinder has expired.", screens[15]);
@@ -65,7 +69,8 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("Do you want to print another copy?", screens[29]);
             Assert.Contains("== BeginEndOdometer ==", screens[31]);
             Assert.Contains("== HomeActivity ==", screens[34]);
-            string delivery = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2123_*.xml").Single());
+            var deliveries = Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2123_*.xml").Select(File.ReadAllText).ToArray();
+            string delivery = deliveries.Single(sent => sent.Contains("DeliveryNbr=\"0080008401\""));
             Assert.Contains("DeliveryNbr=\"0080008401\"", delivery);
             Assert.Contains("Serial=\"HA008402\"", delivery);
             Assert.Contains("Serial=\"HA008403\"", delivery);
@@ -75,6 +80,7 @@ namespace LiMANG.Tests.Jobs
             using var db = new SQLite.SQLiteConnection(Path.Combine(host.AppFiles, "DB", "ng_global.db"));
             Assert.Equal("100030,100020,300010", string.Join(",", db.QueryScalars<string>("select p.product_code from DeliveryItemPlanned i join Product p on p.id = i.material_id " +
                 "join Delivery d on d.id = i.delivery_id where d.delivery_number = ? order by i.id", "0080001003")));
+            Assert.Matches("<Ships Qty=\"4.000\">(.|\\n)*Qty=\"2.000\" GasCode=\"100030\"(.|\\n)*GasCode=\"100020\"(.|\\n)*GasCode=\"300010\"", deliveries.Single(sent => sent.Contains("DeliveryNbr=\"0080001003\"")));
         }
     }
 }
