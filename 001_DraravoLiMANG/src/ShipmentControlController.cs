@@ -743,7 +743,7 @@ namespace Draravo.LiMA_NG
 
             if (string.IsNullOrEmpty(materialNumber) || string.IsNullOrWhiteSpace(materialNumber))
             {
-                return GetControllerResult(LNGControllerResult.ResultCode.ShowError, LNGResourceManager.Instance.GetString("errMandTitle"), null);
+                return GetControllerResult(LNGControllerResult.ResultCode.ShowError, null, LNGResourceManager.Instance.GetString("errMandTitle"));
             }
 
             string result = string.Empty;

@@ -416,7 +416,7 @@ namespace Draravo.LiMA_NG.Droid
                     await OnlineContainerCheck(stockType, barcodeEntry.Text, "UNKNOWN", string.Empty, "1", 0, "0");
                 }
             }
-            else if (result.Result == LNGControllerResult.ResultCode.Interruption)
+            else if (result.Result == LNGControllerResult.ResultCode.ShowMessage)
             {
                 if (owner == "ShowAlertPopup")
                 {

@@ -63,7 +63,7 @@ namespace Draravo.LiMA_NG.Droid
         /// </summary>
         enum ShipmentControlProcessingUserEvents
         {
-            ParametersForUpdateControls = (int)ShipmentControlController.UserEvents.DisplayData,
+            ParametersForUpdateControls = (int)ShipmentControlController.UserEvents.GetDataforAddICCManual,
             ScannedData = (int)ShipmentControlController.UserEvents.Submit,
             SaveScannedShipmentData = (int)ShipmentControlController.UserEvents.DisplayScannedData,
             FinalizeShipment = (int)ShipmentControlController.UserEvents.SaveTransactionBeforeExit,
@@ -83,7 +83,7 @@ namespace Draravo.LiMA_NG.Droid
             ValidateOnlineBarcode = (int)ShipmentControlController.UserEvents.ValidateOnlineContainerCheck,
             ProcessOnlineContainerCheck = (int)ShipmentControlController.UserEvents.ProcessOnlineContainerCheck,
             SaveICC = (int)ShipmentControlController.UserEvents.SaveICC,
-            ValidateICCMaterial = (int)ShipmentControlController.UserEvents.GetDataforAddICCManual,
+            ValidateICCMaterial = (int)ShipmentControlController.UserEvents.AddMaterial,
             ValidateBarcode = (int)ShipmentControlController.UserEvents.ValidateBarcodeforAddICCManual,
             ValidateNiccHGMaterial = (int)ShipmentControlController.UserEvents.ValidateNiccHGMaterial,
             SaveNICCManualData = (int)ShipmentControlController.UserEvents.SaveNICC,
@@ -886,7 +886,7 @@ namespace Draravo.LiMA_NG.Droid
                 CommonBase.playRumble(CommonBase.Sound.Failure);
                 ShowPopupOk(result.Data as string, null);
             }
-            else if (result.Result == LNGControllerResult.ResultCode.InvalidState)
+            else if (result.Result == LNGControllerResult.ResultCode.ShowMessage)
             {
                 switch (result.Owner)
                 {
@@ -1001,7 +1001,7 @@ namespace Draravo.LiMA_NG.Droid
             {
                 Finish((ProcessFlowConstants.actionResultCode)result.Data);
             }
-            else if (result.Result == LNGControllerResult.ResultCode.UnAcceptedMaterial)
+            else if (result.Result == LNGControllerResult.ResultCode.ShowQuestion)
             {
                 AlertDialog dialog = null;
                 if (result.Owner.Equals("AcceptUnknownMaterial"))
