@@ -502,7 +502,7 @@ namespace Draravo.LiMA_NG
             float quantity;
             if (!float.TryParse(Convert.ToString(data["Quantity"]), out quantity) || quantity < 1f || quantity > 99999f)
             {
-                return GetControllerResult(LNGControllerResult.ResultCode.ShowError, null, new Dictionary<string, object> { { "ErrorMsg", LNGResourceManager.Instance.GetString("InvalidQuantity") } });
+                return GetControllerResult(LNGControllerResult.ResultCode.ShowError, "qntyEntry", new Dictionary<string, object> { { "ErrorMsg", LNGResourceManager.Instance.GetString("InvalidQuantity") } });
             }
             return GetControllerResult(LNGControllerResult.ResultCode.Ok, null, null);
         }

@@ -119,7 +119,7 @@ namespace Draravo.LiMA_NG.Droid
                 result = await (Activity as TripDeliveryProcessing).ValidateNICCMaterialInput(materialEntry.Text, qntyEntry.Text);
             }
             var response = result.Data as Dictionary<string, object>;
-            if (result.Result == LNGControllerResult.ResultCode.Info)
+            if (result.Result == LNGControllerResult.ResultCode.ShowError)
             {
 
                 // Both owner values are shown against the material field, which also clears the
@@ -199,14 +199,14 @@ namespace Draravo.LiMA_NG.Droid
                         result = await (Activity as TripDeliveryProcessing).ValidateNICCMaterialInput(materialEntry.Text);
                     }
                     var response = result.Data as Dictionary<string, object>;
-                    if (result.Result == LNGControllerResult.ResultCode.Info)
+                    if (result.Result == LNGControllerResult.ResultCode.ShowError)
                     {
                         CommonBase.playRumble(CommonBase.Sound.NoAccess);
                         // Convert.ToString is used here, so a null message shows as empty text; a
                         // missing key still throws and is caught below.
                         ShowMaterialEntryErrorMessage(Convert.ToString(response["ErrorMsg"]));
                     }
-                    else if (result.Result == LNGControllerResult.ResultCode.Warning)
+                    else if (result.Result == LNGControllerResult.ResultCode.ShowPopup)
                     {
                         // Answering the popup with the second choice clears the code; the first
                         // choice leaves it as entered.

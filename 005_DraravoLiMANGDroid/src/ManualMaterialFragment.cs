@@ -156,7 +156,7 @@ namespace Draravo.LiMA_NG.Droid
                     errorMaterialNumber.Visibility = ViewStates.Visible;
                     errorMaterialNumber.SetTextColor(Color.Black);
                 }
-                else if (validateResult.Result == LNGControllerResult.ResultCode.Warning)
+                else if (validateResult.Result == LNGControllerResult.ResultCode.ShowError)
                 {
                     // On a warning the entry is wiped so the unknown number cannot be saved by
                     // accident, and Data is the message string.
@@ -178,7 +178,7 @@ namespace Draravo.LiMA_NG.Droid
             // uppercase value passed on) see the cleaned number.
             txtMaterialNumber.Text = txtMaterialNumber.Text.Replace(",", string.Empty);
             var result = await activity.SaveMaterial(txtMaterialNumber.Text.Trim(), txtQuantity.Text);
-            if (result.Result == LNGControllerResult.ResultCode.Warning)
+            if (result.Result == LNGControllerResult.ResultCode.ShowError)
             {
                 CommonBase.playRumble(CommonBase.Sound.negative);
                 // Owner must name a UIViewHolder member; Enum.Parse throws otherwise, and since
@@ -224,7 +224,7 @@ namespace Draravo.LiMA_NG.Droid
                         txtMaterialNumber.RequestFocus();
                     }));
             }
-            else if (result.Result == LNGControllerResult.ResultCode.Completed)
+            else if (result.Result == LNGControllerResult.ResultCode.FinishWithResult)
             {
                 // The material number is uppercased when passed on; the description comes from the
                 // controller result.

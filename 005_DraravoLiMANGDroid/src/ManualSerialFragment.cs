@@ -231,7 +231,7 @@ namespace Draravo.LiMA_NG.Droid
             // The values are captured before the await, so the pop-up handlers below use them and
             // not later edits to the fields.
             var result = await activity.SaveSerial(serialNumber, materialNumber, quantity);
-            if (result.Result == LNGControllerResult.ResultCode.Warning)
+            if (result.Result == LNGControllerResult.ResultCode.ShowError)
             {
                 CommonBase.playRumble(CommonBase.Sound.negative);
                 switch ((CustomerBlindAuditController.UIViewHolder)Enum.Parse(typeof(CustomerBlindAuditController.UIViewHolder), result.Owner))
@@ -279,7 +279,7 @@ namespace Draravo.LiMA_NG.Droid
                     }));
 
             }
-            else if (result.Result == LNGControllerResult.ResultCode.Completed)
+            else if (result.Result == LNGControllerResult.ResultCode.FinishWithResult)
             {
                 activity.DisplayData(serialNumber, materialNumber.ToUpper(), result.Data as string, quantity, 0);
                 Finish(null);
