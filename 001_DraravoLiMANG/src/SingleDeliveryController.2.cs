@@ -383,7 +383,7 @@ namespace Draravo.LiMA_NG
                 }
                 if (!new ValidateController().IsLetterOrDigit(Convert.ToString(data["MaterialNumber"])))
                 {
-                    return GetControllerResult(LNGControllerResult.ResultCode.ShowError, null, new Dictionary<string, object>()
+                    return GetControllerResult(LNGControllerResult.ResultCode.ShowError, "MaterialNumber", new Dictionary<string, object>()
                         {
                             { "ErrorMsg",LNGResourceManager.Instance.GetString("InvalidCharacter")}
                         });

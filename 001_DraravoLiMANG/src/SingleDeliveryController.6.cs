@@ -349,13 +349,13 @@ namespace Draravo.LiMA_NG
                             // a size of "4" rejects "12345" and accepts "1234".
                             if (Convert.ToString(materialNumber).Length > Convert.ToInt32(prodCodeSize))
                             {
-                                return GetControllerResult(LNGControllerResult.ResultCode.ShowError, null, new Dictionary<string, object> { { "ErrorMsg", string.Format(LNGResourceManager.Instance.GetString("InvalidProductCodeSize"), prodCodeSize) } });
+                                return GetControllerResult(LNGControllerResult.ResultCode.ShowError, DeliveryUIVIewHolder.MaterialNumber.ToString(), string.Format(LNGResourceManager.Instance.GetString("InvalidProductCodeSize"), prodCodeSize));
                             }
 
                         }
                         else if (string.IsNullOrEmpty(Convert.ToString(materialNumber)) || (!new ValidateController().IsLetterOrDigit(Convert.ToString(materialNumber))))
                         {
-                            return GetControllerResult(LNGControllerResult.ResultCode.ShowError, null, new Dictionary<string, object> { { "ErrorMsg", LNGResourceManager.Instance.GetString("InvalidCharacter") } });
+                            return GetControllerResult(LNGControllerResult.ResultCode.ShowError, DeliveryUIVIewHolder.MaterialNumber.ToString(), LNGResourceManager.Instance.GetString("InvalidCharacter"));
                         }
                         Product productDetails = null;
                         // The asynchronous product lookup is blocked on, so this method returns

@@ -479,7 +479,7 @@ namespace Draravo.LiMA_NG.Droid
                             }
                         }
                     }
-                    else if (result.Result == LNGControllerResult.ResultCode.YESNO)
+                    else if (result.Result == LNGControllerResult.ResultCode.ShowPopup)
                     {
                         responseData = result.Data as Dictionary<string, object>;
                         AlertDialog dialog = null;
@@ -618,7 +618,7 @@ namespace Draravo.LiMA_NG.Droid
                 {
                     // Owner names the field at fault. Anything not matched, including a null
                     // owner, is shown as a batch error.
-                    if (TripDeliveryController.TripUIViewHolder.AddMaterial.ToString() == result.Owner)
+                    if (TripDeliveryController.TripUIViewHolder.AddMaterial.ToString() == result.Owner || "MaterialNumber" == result.Owner)
                     {
                         materialNumberErrMsg.Visibility = ViewStates.Visible;
                         materialNumberErrMsg.Text = responseData["ErrorMsg"] as string;

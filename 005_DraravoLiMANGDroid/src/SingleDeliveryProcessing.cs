@@ -3535,7 +3535,7 @@ namespace Draravo.LiMA_NG.Droid
             {
                 var data = new Dictionary<string, object>
                 {
-                    {"Mode",SingleDeliveryController.DeliveryUserEvent.Material.ToString()},
+                    {"Mode",SingleDeliveryController.DeliveryUserEvent.Submit.ToString()},
                     {"MaterialNumber",materialNumber},
                     { "SupplyQty",supplyQty},
                     { "ReturnQty",returnQty },
@@ -3619,7 +3619,7 @@ namespace Draravo.LiMA_NG.Droid
             {
                 var data = new Dictionary<string, object>
                     {
-                        {"Mode",SingleDeliveryController.DeliveryUserEvent.SubmitMode.ToString()},
+                        {"Mode",SingleDeliveryController.DeliveryUserEvent.OnFocuschangeMaterial.ToString()},
                         {"MaterialNumber",materialNumber},
                         { "ExpandedGroup",expandedGroup },
                     };
@@ -3687,7 +3687,7 @@ namespace Draravo.LiMA_NG.Droid
         {
             var data = new Dictionary<string, object>
                 {
-                    {"Mode",SingleDeliveryController.DeliveryUserEvent.ValidateDecimal.ToString()},
+                    {"Mode",SingleDeliveryController.DeliveryUserEvent.OnFocuschangeQuantity.ToString()},
                     {"Quantity",quantity},
                     {"IsSupply",IsSupplyquantity}
                 };
