@@ -37,7 +37,7 @@ namespace Draravo.LiMA_NG.Droid
         private static class PlantInventoryControllerInteractions
         {
             public const int ValidateBarcode = (int)PlantInventoryController.UserEvents.BarcodeFocusChange;
-            public const int ValidateSubmitBarcode = (int)PlantInventoryController.UserEvents.Submit;
+            public const int ValidateSubmitBarcode = (int)PlantInventoryController.UserEvents.ProcessManualData;
             public const int GetPlantInventoryInfo = (int)PlantInventoryController.UserEvents.PlantInventoryInfo;
             public const int UpdatePlantInventoryInfo = (int)PlantInventoryController.UserEvents.PlantInventoryInfo;
             public const int GetConnectivityStatus_PI = (int)PlantInventoryController.UserEvents.CheckConnectivity;
@@ -290,7 +290,7 @@ namespace Draravo.LiMA_NG.Droid
 
                 }
             }
-            else if (result.Result == LNGControllerResult.ResultCode.Success)
+            else if (result.Result == LNGControllerResult.ResultCode.FinishWithResult)
             {
                 if (result.Owner == "BarcodeFocusChange")
                 {

@@ -109,7 +109,7 @@ namespace Draravo.LiMA_NG.Droid
 
         private void ProcessResult(LNGControllerResult result)
         {
-            if (result.Result == LNGControllerResult.ResultCode.Warning)
+            if (result.Result == LNGControllerResult.ResultCode.ShowError)
             {
                 // Only results owned by "AddMaterial" are handled; any other owner is ignored
                 // silently.
@@ -122,7 +122,7 @@ namespace Draravo.LiMA_NG.Droid
 
                 }
             }
-            else if (result.Result == LNGControllerResult.ResultCode.ExceptionErrorDisplay)
+            else if (result.Result == LNGControllerResult.ResultCode.FinishMilestone)
             {
                 if (result.Owner == "AddMaterial")
                 {

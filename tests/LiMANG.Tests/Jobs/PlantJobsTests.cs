@@ -28,19 +28,25 @@ namespace LiMANG.Tests.Jobs
         }
 
         // Location, expected quantity (a wrong one refused), two scanned cylinders (the duplicate
-        // refused), a non-serialised count; approved against the expected quantity and uploaded.
+        // refused), a typed-in cylinder of a material that is no ICC material refused, a temporary
+        // tag's material dialog refusing an empty material, a non-serialised count; approved
+        // against the expected quantity and uploaded.
         [Fact]
         public void PlantInventoryIsCountedApprovedAndUploaded()
         {
             var screens = AtHome("tap Plant inventory", "pick spSearchLocation 2", "tap btnSearchLocationOk", "type editQuantity x", "tap submitqty",
-                "type editQuantity 5", "tap submitqty", "scan HA000101", "scan HA000102", "scan HA000101", "press OK", "scan 100020",
+                "type editQuantity 5", "tap submitqty", "scan HA000101", "scan HA000102", "scan HA000101", "press OK",
+                "tap fabManualAdd", "type scanBarcodeEntryPIIcc HA000103", "type ConfirmBarcodeEntryPIIcc HA000103", "type materialNumEntry 100010",
+                "tap submitManualPIIcc", "tap RegModelPopup_btnClose", "scan TT1234", "press Yes", "tap btnOk", "tap btnClose", "scan 100020",
                 "tap btnApprove", "press Yes", "tap Synchronize");
 
             Assert.Contains("The quantity must be greater than zero.", screens[3] + screens[4]);
             Assert.Contains("== PlantInventoryMainActivity ==", screens[6]);
             Assert.Contains("This barcode has already been scanned.", screens[9]);
-            Assert.Contains("3 were counted but the expected quantity is 5.", screens[12]);
-            Assert.Contains("== HomeActivity ==", screens[13]);
+            Assert.Contains("materialNumErrTxt: TextView \"Please enter a valid ICC material number.\"", screens[15]);
+            Assert.Contains("txtError: TextView \"This field is mandatory.\"", screens[19]);
+            Assert.Contains("3 were counted but the expected quantity is 5.", screens[22]);
+            Assert.Contains("== HomeActivity ==", screens[23]);
             var uploaded = Uploaded("_50_");
             Assert.Contains("Storageloc=\"E\"", uploaded);
             Assert.Contains("Serial=\"HA000102\"", uploaded);
