@@ -114,7 +114,7 @@ namespace Draravo.LiMA_NG
                     FinishFlow(true);
                     return true;
                 }
-                else if (resultCode == ProcessFlowConstants.actionResultCode.BACK)
+                else if (resultCode == ProcessFlowConstants.actionResultCode.BACK || resultCode == ProcessFlowConstants.actionResultCode.FailureOrCanceled)
                 {
                     // On BACK the processing screen's data goes back to the number screen, so what
                     // was entered survives the round trip.

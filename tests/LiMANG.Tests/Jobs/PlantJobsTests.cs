@@ -84,22 +84,24 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("Serial=\"HA000102\"", uploaded);
         }
 
-        // Loading: the shipment sub-menu, an empty shipment number refused, a temporary tag asked
-        // about (its material dialog refusing an empty material), cylinders checked (the duplicate
-        // refused), the shipment finalised and its transaction written.
+        // Loading: the shipment sub-menu, an empty shipment number refused, a shipment left without
+        // saving back at its number, a temporary tag asked about (its material dialog refusing an
+        // empty material), cylinders checked (the duplicate refused), the shipment finalised and
+        // its transaction written.
         [Fact]
         public void LoadIsCheckedAndFinalised()
         {
             var screens = AtHome("tap Loading", "tap Enter load", "tap btnSubmit", "type etShipmentNumber SH1002", "tap btnSubmit",
-                "scan TT1234", "press Yes", "tap ibtnMaterialAdd", "tap ibtnMaterialBack",
+                "scan HA000103", "back", "press No", "tap btnSubmit", "scan TT1234", "press Yes", "tap ibtnMaterialAdd", "tap ibtnMaterialBack",
                 "scan HA000101", "scan HA000102", "scan HA000101", "press OK", "tap btn_Finalize", "press Yes", "tap Synchronize");
 
             Assert.Contains("Invalid shipment number.", screens[2]);
             Assert.Contains("Shipment Control - SH1002", screens[4]);
-            Assert.Contains("Barcode TT1234 is a temporary tag. Do you want to continue?", screens[5]);
-            Assert.Contains("txtErrorMessage: TextView \"This field is mandatory.\"", screens[7]);
-            Assert.Contains("This barcode has already been scanned.", screens[11]);
-            Assert.Contains("== HomeActivity ==", screens[14]);
+            Assert.Contains("== EnterShipmentNumberActivity ==", screens[7]);
+            Assert.Contains("Barcode TT1234 is a temporary tag. Do you want to continue?", screens[9]);
+            Assert.Contains("txtErrorMessage: TextView \"This field is mandatory.\"", screens[11]);
+            Assert.Contains("This barcode has already been scanned.", screens[15]);
+            Assert.Contains("== HomeActivity ==", screens[18]);
             var uploaded = Uploaded("_80_");
             Assert.Contains("HA000101", uploaded);
             Assert.Contains("HA000102", uploaded);
