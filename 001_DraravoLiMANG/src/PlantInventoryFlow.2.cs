@@ -196,6 +196,7 @@ namespace Draravo.LiMA_NG
                             SwitchToState(STATE.PLANT_INVENTORY_MAIN_STATE, null);
                             return true;
                         }
+                    case actionResultCode.BackButton:
                     case actionResultCode.ACTION_RESULT_TASK_CANCEL:
                         {
                             // Going back has to retrace the forward path: on LiMA6 the step before
@@ -254,6 +255,7 @@ namespace Draravo.LiMA_NG
             {
                 switch (resultCode)
                 {
+                    case actionResultCode.actionUserDefaultBackNavigation:
                     case actionResultCode.ACTION_RESULT_TASK_CANCEL:
                         {
                             // Going back picks the step that came before this one: vendor number

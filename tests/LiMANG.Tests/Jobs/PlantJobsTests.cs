@@ -27,26 +27,30 @@ namespace LiMANG.Tests.Jobs
             return screens.Skip(logIn.Length + 1).ToArray();
         }
 
-        // Location, expected quantity (a wrong one refused), two scanned cylinders (the duplicate
-        // refused), a typed-in cylinder of a material that is no ICC material refused, a temporary
-        // tag's material dialog refusing an empty material, a non-serialised count; approved
-        // against the expected quantity and uploaded.
+        // Location, expected quantity (a wrong one refused; back from either screen returns to the
+        // step before), two scanned cylinders (the duplicate refused), a typed-in cylinder of a
+        // material that is no ICC material refused, a temporary tag's material dialog refusing an
+        // empty material, a non-serialised count; approved against the expected quantity and
+        // uploaded.
         [Fact]
         public void PlantInventoryIsCountedApprovedAndUploaded()
         {
-            var screens = AtHome("tap Plant inventory", "pick spSearchLocation 2", "tap btnSearchLocationOk", "type editQuantity x", "tap submitqty",
-                "type editQuantity 5", "tap submitqty", "scan HA000101", "scan HA000102", "scan HA000101", "press OK",
+            var screens = AtHome("tap Plant inventory", "pick spSearchLocation 2", "tap btnSearchLocationOk", "back", "tap btnSearchLocationOk",
+                "type editQuantity x", "tap submitqty", "type editQuantity 5", "tap submitqty", "back", "type editQuantity 5", "tap submitqty",
+                "scan HA000101", "scan HA000102", "scan HA000101", "press OK",
                 "tap fabManualAdd", "type scanBarcodeEntryPIIcc HA000103", "type ConfirmBarcodeEntryPIIcc HA000103", "type materialNumEntry 100010",
                 "tap submitManualPIIcc", "tap RegModelPopup_btnClose", "scan TT1234", "press Yes", "tap btnOk", "tap btnClose", "scan 100020",
                 "tap btnApprove", "press Yes", "tap Synchronize");
 
-            Assert.Contains("The quantity must be greater than zero.", screens[3] + screens[4]);
-            Assert.Contains("== PlantInventoryMainActivity ==", screens[6]);
-            Assert.Contains("This barcode has already been scanned.", screens[9]);
-            Assert.Contains("materialNumErrTxt: TextView \"Please enter a valid ICC material number.\"", screens[15]);
-            Assert.Contains("txtError: TextView \"This field is mandatory.\"", screens[19]);
-            Assert.Contains("3 were counted but the expected quantity is 5.", screens[22]);
-            Assert.Contains("== HomeActivity ==", screens[23]);
+            Assert.Contains("== SearchLocationActivity ==", screens[3]);
+            Assert.Contains("The quantity must be greater than zero.", screens[5] + screens[6]);
+            Assert.Contains("== PlantInventoryEnterQuantityActivity ==", screens[9]);
+            Assert.Contains("== PlantInventoryMainActivity ==", screens[11]);
+            Assert.Contains("This barcode has already been scanned.", screens[14]);
+            Assert.Contains("materialNumErrTxt: TextView \"Please enter a valid ICC material number.\"", screens[20]);
+            Assert.Contains("txtError: TextView \"This field is mandatory.\"", screens[24]);
+            Assert.Contains("3 were counted but the expected quantity is 5.", screens[27]);
+            Assert.Contains("== HomeActivity ==", screens[28]);
             var uploaded = Uploaded("_50_");
             Assert.Contains("Storageloc=\"E\"", uploaded);
             Assert.Contains("Serial=\"HA000102\"", uploaded);
