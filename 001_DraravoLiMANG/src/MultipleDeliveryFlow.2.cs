@@ -164,6 +164,8 @@ namespace Draravo.LiMA_NG
         {
             switch (resultCode)
             {
+                // The back key's result (the controller's NextStep) cancels as well.
+                case ProcessFlowConstants.actionResultCode.NextStep:
                 case ProcessFlowConstants.actionResultCode.resultCancelled:
                 case ProcessFlowConstants.actionResultCode.resultOK:
                 // The submitted delivery (the controller's "Done") goes back the same way.
@@ -241,9 +243,11 @@ namespace Draravo.LiMA_NG
             {
                 SwitchToState("Draravo.LiMA_NG.MultipleDeliveryDetailState");
             }
-            else if (resultCode == ProcessFlowConstants.actionResultCode.resultCancelled || resultCode == ProcessFlowConstants.actionResultCode.resultOK || resultCode == ProcessFlowConstants.actionResultCode.resultGoToDetails)
+            else if (resultCode == ProcessFlowConstants.actionResultCode.resultCancelled || resultCode == ProcessFlowConstants.actionResultCode.resultOK || resultCode == ProcessFlowConstants.actionResultCode.resultGoToDetails
+                || resultCode == ProcessFlowConstants.actionResultCode.CustomerPreviewInProgress || resultCode == ProcessFlowConstants.actionResultCode.OtherError)
             {
-                // Cancel, OK and resultGoToDetails all lead back to processing. The order matters
+                // Cancel (also the back key's CustomerPreviewInProgress or OtherError), OK and
+                // resultGoToDetails all lead back to processing. The order matters
                 // because the 8200 check has to run first.
                 SwitchToState("Draravo.LiMA_NG.MultipleDeliveryProcessingState");
             }

@@ -217,9 +217,10 @@ namespace Draravo.LiMA_NG
             {
                 SwitchToState("Draravo.LiMA_NG.SingleDeliveryDetailState");
             }
-            else if (resultCode == ProcessFlowConstants.actionResultCode.resultCancelled)
+            else if (resultCode == ProcessFlowConstants.actionResultCode.resultCancelled || resultCode == ProcessFlowConstants.actionResultCode.CustomerPreviewInProgress || resultCode == ProcessFlowConstants.actionResultCode.OtherError)
             {
-                // Cancelling the preview goes back to download, not to processing.
+                // Cancelling the preview (its back key gives CustomerPreviewInProgress or
+                // OtherError) goes back to download, not to processing.
                 SwitchToState("Draravo.LiMA_NG.SingleDeliveryDownloadState");
             }
             else if (resultCode == ProcessFlowConstants.actionResultCode.resultOK || resultCode == ProcessFlowConstants.actionResultCode.resultGoToDetails)
@@ -273,6 +274,8 @@ namespace Draravo.LiMA_NG
                     FinishFlow(false);
                     break;
 
+                // The back key's result (the controller's NextStep) cancels as well.
+                case ProcessFlowConstants.actionResultCode.NextStep:
                 case ProcessFlowConstants.actionResultCode.resultCancelled:
                 // Both cancel and resultGoToDetails go back to the customer preview.
                 case ProcessFlowConstants.actionResultCode.resultGoToDetails:
