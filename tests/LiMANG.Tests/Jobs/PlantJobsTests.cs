@@ -27,20 +27,30 @@ namespace LiMANG.Tests.Jobs
             return screens.Skip(logIn.Length + 1).ToArray();
         }
 
-        // Location, expected quantity (a wrong one refused), two scanned cylinders (the duplicate
-        // refused), a non-serialised count; approved against the expected quantity and uploaded.
+        // Location, expected quantity (a wrong one refused; back from either screen returns to the
+        // step before), two scanned cylinders (the duplicate refused), a typed-in cylinder of a
+        // material that is no ICC material refused, a temporary tag's material dialog refusing an
+        // empty material, a non-serialised count; approved against the expected quantity and
+        // uploaded.
         [Fact]
         public void PlantInventoryIsCountedApprovedAndUploaded()
         {
-            var screens = AtHome("tap Plant inventory", "pick spSearchLocation 2", "tap btnSearchLocationOk", "type editQuantity x", "tap submitqty",
-                "type editQuantity 5", "tap submitqty", "scan HA000101", "scan HA000102", "scan HA000101", "press OK", "scan 100020",
+            var screens = AtHome("tap Plant inventory", "pick spSearchLocation 2", "tap btnSearchLocationOk", "back", "tap btnSearchLocationOk",
+                "type editQuantity x", "tap submitqty", "type editQuantity 5", "tap submitqty", "back", "type editQuantity 5", "tap submitqty",
+                "scan HA000101", "scan HA000102", "scan HA000101", "press OK",
+                "tap fabManualAdd", "type scanBarcodeEntryPIIcc HA000103", "type ConfirmBarcodeEntryPIIcc HA000103", "type materialNumEntry 100010",
+                "tap submitManualPIIcc", "tap RegModelPopup_btnClose", "scan TT1234", "press Yes", "tap btnOk", "tap btnClose", "scan 100020",
                 "tap btnApprove", "press Yes", "tap Synchronize");
 
-            Assert.Contains("The quantity must be greater than zero.", screens[3] + screens[4]);
-            Assert.Contains("== PlantInventoryMainActivity ==", screens[6]);
-            Assert.Contains("This barcode has already been scanned.", screens[9]);
-            Assert.Contains("3 were counted but the expected quantity is 5.", screens[12]);
-            Assert.Contains("== HomeActivity ==", screens[13]);
+            Assert.Contains("== SearchLocationActivity ==", screens[3]);
+            Assert.Contains("The quantity must be greater than zero.", screens[5] + screens[6]);
+            Assert.Contains("== PlantInventoryEnterQuantityActivity ==", screens[9]);
+            Assert.Contains("== PlantInventoryMainActivity ==", screens[11]);
+            Assert.Contains("This barcode has already been scanned.", screens[14]);
+            Assert.Contains("materialNumErrTxt: TextView \"Please enter a valid ICC material number.\"", screens[20]);
+            Assert.Contains("txtError: TextView \"This field is mandatory.\"", screens[24]);
+            Assert.Contains("3 were counted but the expected quantity is 5.", screens[27]);
+            Assert.Contains("== HomeActivity ==", screens[28]);
             var uploaded = Uploaded("_50_");
             Assert.Contains("Storageloc=\"E\"", uploaded);
             Assert.Contains("Serial=\"HA000102\"", uploaded);
@@ -102,18 +112,24 @@ namespace LiMANG.Tests.Jobs
             Assert.DoesNotContain("HA000103", uploaded);
         }
 
-        // Loading: the shipment sub-menu, an empty shipment number refused, cylinders checked
-        // (the duplicate refused), the shipment finalised and its transaction written.
+        // Loading: the shipment sub-menu, an empty shipment number refused, a shipment left without
+        // saving back at its number, a temporary tag asked about (its material dialog refusing an
+        // empty material), cylinders checked (the duplicate refused), the shipment finalised and
+        // its transaction written.
         [Fact]
         public void LoadIsCheckedAndFinalised()
         {
             var screens = AtHome("tap Loading", "tap Enter load", "tap btnSubmit", "type etShipmentNumber SH1002", "tap btnSubmit",
+                "scan HA000103", "back", "press No", "tap btnSubmit", "scan TT1234", "press Yes", "tap ibtnMaterialAdd", "tap ibtnMaterialBack",
                 "scan HA000101", "scan HA000102", "scan HA000101", "press OK", "tap btn_Finalize", "press Yes", "tap Synchronize");
 
             Assert.Contains("Invalid shipment number.", screens[2]);
             Assert.Contains("Shipment Control - SH1002", screens[4]);
-            Assert.Contains("This barcode has already been scanned.", screens[7]);
-            Assert.Contains("== HomeActivity ==", screens[10]);
+            Assert.Contains("== EnterShipmentNumberActivity ==", screens[7]);
+            Assert.Contains("Barcode TT1234 is a temporary tag. Do you want to continue?", screens[9]);
+            Assert.Contains("txtErrorMessage: TextView \"This field is mandatory.\"", screens[11]);
+            Assert.Contains("This barcode has already been scanned.", screens[15]);
+            Assert.Contains("== HomeActivity ==", screens[18]);
             var uploaded = Uploaded("_80_");
             Assert.Contains("HA000101", uploaded);
             Assert.Contains("HA000102", uploaded);
