@@ -289,7 +289,8 @@ namespace Android.App
             }
 
             var caller = activity.Caller;
-            if (activity.RequestCode >= 0 && caller != null && Activities.Contains(caller))
+            // A caller that is finishing too (the task ends) gets no result, as on Android.
+            if (activity.RequestCode >= 0 && caller != null && Activities.Contains(caller) && !caller.IsFinishing)
             {
                 caller.PerformActivityResult(activity.RequestCode, activity.ResultCode, activity.ResultData?.Parcel());
             }
