@@ -3787,6 +3787,9 @@ namespace Draravo.LiMA_NG.Droid
 			// aapt resource value: 0x7F05040F
 			public const int btnComplaintNext = 2131035151;
 			
+			// aapt resource value: 0x7F050411
+			public const int rbComplaint = 2131035153;
+			
 			private Id()
 			{
 			}
