@@ -184,14 +184,14 @@ namespace Draravo.LiMA_NG.Droid
         private void StockType_CheckChange(object sender, CheckedChangeEventArgs e)
         {
             string type = view.FindViewById<RadioButton>(e.CheckedId).Tag.ToString();
-            // Each radio button's Tag has to hold the int value of a StockType. Any tag other than
-            // Blocked or QualityInspection maps to StockInTransit.
-            if (Convert.ToInt32(type) == (int)StockType.Blocked)
-                stockType = StockType.Blocked;
-            else if (Convert.ToInt32(type) == (int)StockType.QualityInspection)
-                stockType = StockType.QualityInspection;
+            // Each radio button's Tag has to hold the int value of a StockType, as the shipment
+            // screen's group does. Any tag other than Full or Empty maps to Complaint.
+            if (Convert.ToInt32(type) == (int)StockType.Full)
+                stockType = StockType.Full;
+            else if (Convert.ToInt32(type) == (int)StockType.Empty)
+                stockType = StockType.Empty;
             else
-                stockType = StockType.StockInTransit;
+                stockType = StockType.Complaint;
         }
 
         private async void MaterialEntry_FocusChange(object sender, View.FocusChangeEventArgs e)
@@ -211,22 +211,22 @@ namespace Draravo.LiMA_NG.Droid
         void ShowUIErrorMessage(string message)
         {
             // The target field is picked by looking for the English word "Material" or "Quantity"
-            // in the message. A message with neither word is not shown.
-            if (message.Contains("Material"))
+            // in the message, in either case. A message with neither word is not shown.
+            if (message.Contains("Material", StringComparison.OrdinalIgnoreCase))
             {
+                // The text is cleared first: clearing raises MaterialEntry_TextChanged, which hides
+                // the error while the field has focus.
+                materialEntry.Text = string.Empty;
                 materialErrTxt.Text = message;
                 materialErrTxt.SetTextColor(Resources.GetColor(Resource.Color.RedText));
                 materialErrTxt.Visibility = ViewStates.Visible;
-                // Clearing the text raises MaterialEntry_TextChanged, which hides the error again
-                // only if the field still has focus.
-                materialEntry.Text = string.Empty;
                 materialEntry.SetBackgroundResource(Resource.Drawable.edit_text_background_border_light_red);
             }
-            else if (message.Contains("Quantity"))
+            else if (message.Contains("Quantity", StringComparison.OrdinalIgnoreCase))
             {
+                qntyEntry.Text = string.Empty;
                 quntyErrtxt.Text = message;
                 quntyErrtxt.Visibility = ViewStates.Visible;
-                qntyEntry.Text = string.Empty;
                 qntyEntry.SetBackgroundResource(Resource.Drawable.edit_text_background_border_light_red);
             }
         }
@@ -337,8 +337,13 @@ namespace Draravo.LiMA_NG.Droid
                     quntyErrtxt.Text = result.Data as string;
                     quntyErrtxt.Visibility = ViewStates.Visible;
                 }
+                else
+                {
+                    string msg = result.Data as string;
+                    ShowUIErrorMessage(msg);
+                }
             }
-            else if (result.Result == LNGControllerResult.ResultCode.ActionError)
+            else if (result.Result == LNGControllerResult.ResultCode.ShowMessage)
             {
                 if (owner == "AcceptUnknownMaterial")
                 {
@@ -359,9 +364,9 @@ namespace Draravo.LiMA_NG.Droid
                                 { "MaterialNumber",  materialEntry.Text.Trim()}
                             };
                             LNGControllerResult insertResult = await activity.InsertUnknownMaterial(collToPost);
-                            // Only an ActionError result adds the item and closes the fragment.
+                            // Only a ShowMessage result adds the item and closes the fragment.
                             // Any other result leaves the popup open.
-                            if (insertResult.Result == LNGControllerResult.ResultCode.ActionError)
+                            if (insertResult.Result == LNGControllerResult.ResultCode.ShowMessage)
                             {
                                 // The material number is uppercased and a line number of 0 is
                                 // passed. The stock type used is the one selected at click time.
@@ -389,11 +394,6 @@ namespace Draravo.LiMA_NG.Droid
                     activity.DisplayData(stockType, null, materialEntry.Text.ToUpper(), Convert.ToString(materialDescription), qntyEntry.Text, 0, batchEntry.Text);
                     Finish();
 
-                }
-                else
-                {
-                    string msg = result.Data as string;
-                    ShowUIErrorMessage(msg);
                 }
             }
         }

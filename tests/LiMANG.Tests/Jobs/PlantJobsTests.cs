@@ -114,14 +114,17 @@ namespace LiMANG.Tests.Jobs
 
         // Loading: the shipment sub-menu, an empty shipment number refused, a shipment left without
         // saving back at its number, a temporary tag asked about (its material dialog refusing an
-        // empty material), cylinders checked (the duplicate refused), the shipment finalised and
-        // its transaction written.
+        // empty material), cylinders checked (the duplicate refused), a non-ICC material typed in (a
+        // quantity of 0 refused with the controller's message), the shipment finalised and its
+        // transaction written.
         [Fact]
         public void LoadIsCheckedAndFinalised()
         {
             var screens = AtHome("tap Loading", "tap Enter load", "tap btnSubmit", "type etShipmentNumber SH1002", "tap btnSubmit",
                 "scan HA000103", "back", "press No", "tap btnSubmit", "scan TT1234", "press Yes", "tap ibtnMaterialAdd", "tap ibtnMaterialBack",
-                "scan HA000101", "scan HA000102", "scan HA000101", "press OK", "tap btn_Finalize", "press Yes", "tap Synchronize");
+                "scan HA000101", "scan HA000102", "scan HA000101", "press OK", "pick elv_ShipmentControlProcessed 3", "tap fab_ManualAdd",
+                "type editMaterialNumber 100010", "type editQuantity 0", "tap btnSubmit", "type editQuantity 3", "tap btnSubmit",
+                "tap btn_Finalize", "press Yes", "tap Synchronize");
 
             Assert.Contains("Invalid shipment number.", screens[2]);
             Assert.Contains("Shipment Control - SH1002", screens[4]);
@@ -129,10 +132,14 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("Barcode TT1234 is a temporary tag. Do you want to continue?", screens[9]);
             Assert.Contains("txtErrorMessage: TextView \"This field is mandatory.\"", screens[11]);
             Assert.Contains("This barcode has already been scanned.", screens[15]);
-            Assert.Contains("== HomeActivity ==", screens[18]);
+            Assert.Contains("txtQntyError: TextView \"The quantity must be greater than zero.\"", screens[21]);
+            Assert.Contains("tvShipmentItemNumber: TextView \"100010\"", screens[23]);
+            Assert.Contains("== HomeActivity ==", screens[25]);
             var uploaded = Uploaded("_80_");
             Assert.Contains("HA000101", uploaded);
             Assert.Contains("HA000102", uploaded);
+            Assert.Contains("Qty=\"3\"", uploaded);
+            Assert.Contains("GasCode=\"100010\"", uploaded);
         }
 
         /// <summary>The upload the server stand-in stored whose file name holds the marker (the transaction type).</summary>
