@@ -40,9 +40,9 @@ namespace Draravo.LiMA_NG.Droid
         private enum Owner
         {
             Init = (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.Load,
-            InitData = (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.ReadItems,
-            MaterialRequest = (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.ProcessItem,
-            AddSerial = (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.CreateItems,
+            InitData = (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.ProcessItem,
+            MaterialRequest = (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.CreateItems,
+            AddSerial = (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.UpdateItems,
             DeleteSerials = (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.DeleteItems,
             ApproveProcess = (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.Submit,
             ConfirmationApprove = (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.AnswerYes
@@ -236,7 +236,7 @@ namespace Draravo.LiMA_NG.Droid
             {
                 // 20181009 US, to find row with same material number
                 var data = new Dictionary<string, object>();
-                data.Add("Mode", CustomerBlindAuditController.Owner.MaterialRequest);
+                data.Add("Mode", CustomerBlindAuditController.Owner.Material);
                 data.Add("MaterialNumber", matNumber);
 
                 LNGControllerResult result =
@@ -301,7 +301,7 @@ namespace Draravo.LiMA_NG.Droid
 
                 // Increase bean data
                 var data3 = new Dictionary<string, object>();
-                data3.Add("Mode", CustomerBlindAuditController.Owner.AddSerial);
+                data3.Add("Mode", CustomerBlindAuditController.Owner.Inventory);
                 data3.Add("Item", item);
 
                 await GetController().ProcessUserEvent((int)NGEventType.ProcessNippAudit, (int)Owner.AddSerial, data3);
@@ -341,7 +341,7 @@ namespace Draravo.LiMA_NG.Droid
                             Toast.MakeText(this, this.Resources.GetString(Resource.String.invalid_barcode), ToastLength.Long).Show();
                         }
                     }
-                    else if (result.Result == LNGControllerResult.ResultCode.confirmation)
+                    else if (result.Result == LNGControllerResult.ResultCode.ShowMessage)
                     {
                         string owner = result.Owner;
 
@@ -357,7 +357,7 @@ namespace Draravo.LiMA_NG.Droid
                                 ShowPopupYesNo(result.Data as string, async (sender, eventArgs) =>
                                 {
                                     data = new Dictionary<string, object>();
-                                    data.Add("Mode", CustomerBlindAuditController.Owner.MaterialRequest);
+                                    data.Add("Mode", CustomerBlindAuditController.Owner.Material);
                                     data.Add("MaterialNumber", barcode.Content);
 
                                     LNGControllerResult response = await GetController().ProcessUserEvent((int)NGEventType.ProcessNippAudit, (int)Owner.MaterialRequest, data);
@@ -445,7 +445,7 @@ namespace Draravo.LiMA_NG.Droid
             // Increase bean data
             
             var data3 = new Dictionary<string, object>();
-            data3.Add("Mode", CustomerBlindAuditController.Owner.AddSerial);
+            data3.Add("Mode", CustomerBlindAuditController.Owner.Inventory);
             data3.Add("Item", item);
 
             await GetController().ProcessUserEvent((int)NGEventType.ProcessNippAudit, (int)Owner.AddSerial, data3);
@@ -472,7 +472,7 @@ namespace Draravo.LiMA_NG.Droid
             if (listAdapter.SelectedICC.Count != 0)
             {
                 var data = new Dictionary<string, object>();
-                data.Add("Mode", CustomerBlindAuditController.Owner.Init);
+                data.Add("Mode", CustomerBlindAuditController.Owner.Barcode);
                 data.Add("Items", lstICC);
                 data.Add("SelectedItems", listAdapter.SelectedICC);
                 data.Add("InventoryItems", lstData);
@@ -485,7 +485,7 @@ namespace Draravo.LiMA_NG.Droid
             else if (listAdapter.SelectedNICC.Count != 0)
             {
                 var data = new Dictionary<string, object>();
-                data.Add("Mode", CustomerBlindAuditController.Owner.MaterialRequest);
+                data.Add("Mode", CustomerBlindAuditController.Owner.Material);
                 data.Add("Items", lstNICC);
                 data.Add("SelectedItems", listAdapter.SelectedNICC);
                 data.Add("InventoryItems", lstData);
@@ -597,7 +597,7 @@ namespace Draravo.LiMA_NG.Droid
             };
 
             var data = new Dictionary<string, object>();
-            data.Add("Mode", CustomerBlindAuditController.Owner.AddSerial);
+            data.Add("Mode", CustomerBlindAuditController.Owner.Inventory);
             data.Add("Item", item);
             data.Add("Key", primaryKey);
 
@@ -627,7 +627,7 @@ namespace Draravo.LiMA_NG.Droid
                     
                 }
             }
-            else if (result.Result == LNGControllerResult.ResultCode.confirmation)
+            else if (result.Result == LNGControllerResult.ResultCode.ShowMessage)
             {
                 string owner = result.Owner;
                 switch (owner)
@@ -673,7 +673,7 @@ namespace Draravo.LiMA_NG.Droid
                         break;
                 }
             }
-            else if (result.Result == LNGControllerResult.ResultCode.Released)
+            else if (result.Result == LNGControllerResult.ResultCode.FinishWithResult)
             {
                 // clear all data on finish
                 lstData.Clear();
@@ -684,13 +684,13 @@ namespace Draravo.LiMA_NG.Droid
 
                 var data = result.Data as Dictionary<string, object>;
 
-                if ((ProcessFlowConstants.actionResultCode)data["Data"] == ProcessFlowConstants.actionResultCode.Success)
+                if ((ProcessFlowConstants.actionResultCode)data["Data"] == ProcessFlowConstants.actionResultCode.RESULT_OK)
                 {
-                    this.Finish(ProcessFlowConstants.actionResultCode.Success);
+                    this.Finish(ProcessFlowConstants.actionResultCode.RESULT_OK);
                 }
                 else
                 {
-                    // If the result is anything other than Success, the caller also gets an
+                    // If the result is anything other than RESULT_OK, the caller also gets an
                     // AskQuantity flag as text.
                     LNGActivityResultBundle bundle = LNGActivityResultBundle.Create( null );
                     bundle["AskQuantity"] = Convert.ToBoolean(data["AskQuantity"]).ToString();
@@ -703,20 +703,20 @@ namespace Draravo.LiMA_NG.Droid
         {
             if (deleteResponse.Result == LNGControllerResult.ResultCode.Success)
             {
-                // Deletes are matched by owner. Init replaces the ICC list and MaterialRequest
+                // Deletes are matched by owner. Barcode replaces the ICC list and Material
                 // replaces the non-ICC list, and both replace the inventory rows with what the
                 // controller returned.
                 CustomerBlindAuditController.Owner owner = (CustomerBlindAuditController.Owner)Enum.Parse(typeof(CustomerBlindAuditController.Owner), deleteResponse.Owner);
 
                 switch (owner)
                 {
-                    case CustomerBlindAuditController.Owner.Init:
+                    case CustomerBlindAuditController.Owner.Barcode:
                         var data = deleteResponse.Data as Dictionary<string, object>;
                         lstICC = data["Items"] as List<string>;
                         lstData = data["InventoryItems"] as List<InventoryItem>;
                         break;
                     
-                    case CustomerBlindAuditController.Owner.MaterialRequest:
+                    case CustomerBlindAuditController.Owner.Material:
                         var data2 = deleteResponse.Data as Dictionary<string, object>;
                         lstNICC = data2["Items"] as List<string>;
                         lstData = data2["InventoryItems"] as List<InventoryItem>;
