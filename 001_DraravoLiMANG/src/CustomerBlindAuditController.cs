@@ -976,9 +976,9 @@ namespace Draravo.LiMA_NG
         private async Task GenerateTransaction()
         {
             // The inventory is picked from the sync candidates by the current id. It must still be
-            // set here, so this runs before ClearCurrentContextInfo.
-            var inventory = dataAccess.GetCustomerInventoriesForSync().FirstOrDefault(x => x.id == customerInventoryId);
+            // set here, so this runs before ClearCurrentContextInfo. NIPP audits are approved, not finalised.
             var isNipp = ConfigurationManager.Instance.ConfiguredBackendType.IsNIPP;
+            var inventory = (isNipp ? dataAccess.GetSyncCustomerInventoryData() : dataAccess.GetCustomerInventoriesForSync()).FirstOrDefault(x => x.id == customerInventoryId);
             var transactionType = isNipp ? TransactionManager.TransactionType.CustomerBlindAuditNIPP : TransactionManager.TransactionType.CustomerBlindAudit;
             var transaction = await TransactionManager.Instance.GenerateTransaction(transactionType, inventory);
             // The sequence number of the new transaction is stored against the CustomerInventory
@@ -1865,8 +1865,8 @@ namespace Draravo.LiMA_NG
                 {
                     case "Validation":
                         // After the quantity mismatch is accepted, approval is asked when
-                        // configured. Otherwise the audit is marked approved below without calling
-                        // GenerateTransaction.
+                        // configured. Otherwise the audit is marked approved and its transaction
+                        // queued below.
                         var allowQtyAfterRec = ConfigurationManager.Instance.checkByKeyInSection("Inventory", "AllowChgAfterReceipt", "Question");
                         if (allowQtyAfterRec)
                         {
@@ -1886,6 +1886,7 @@ namespace Draravo.LiMA_NG
                 }
 
                 dataAccess.FinalizeCustomerBlindAudit((int)customerInventoryId, "Approved");
+                await GenerateTransaction();
                 ClearCurrentContextInfo();
                 return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.RESULT_OK });
             }

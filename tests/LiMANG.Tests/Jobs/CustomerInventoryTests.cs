@@ -52,5 +52,27 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("Serial=\"HA000101\"", upload);
             Assert.Contains("Serial=\"HA000102\"", upload);
         }
+
+        // On the NIPP Intouch system a driver's scanned cylinders are counted (a second scan of one
+        // is refused with the controller's message), the count below the stack quantity is
+        // confirmed, and the approved audit arrives in the store at the synchronisation.
+        [Fact]
+        public void NippAuditCountsScansAndIsUploaded()
+        {
+            var login = new[] { "pick country_spinner 2" }.Concat(JobsHost.LogIn().Skip(1)).ToArray();
+            var screens = host.Launch(login.Concat(new[] { "tap Customer inventory", "type txtCustomerNumber C-10001", "tap btnSubmit", "type txtStackQuantity 3", "tap btnSubmit",
+                "scan HA000101", "scan HA000101", "scan HA000102", "tap ib_Approve", "press Yes", "tap Synchronize" }).ToArray()).Skip(login.Length + 1).ToArray();
+
+            Assert.Contains("== ProcessingNippAudit ==", screens[4]);
+            Assert.Contains("tvInventoryItemValue: TextView \"HA000101\"", screens[5]);
+            Assert.Contains("toast: This barcode has already been scanned.", screens[6]);
+            Assert.Contains("tvInventoryGroupCount: TextView \"2\"", screens[7]);
+            Assert.Contains("2 were counted but the expected quantity is 3.", screens[8]);
+            Assert.Contains("== HomeActivity ==", screens[9]);
+            var upload = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_51_*.xml").Single());
+            Assert.Contains("Loccustcode=\"C-10001\"", upload);
+            Assert.Contains("Serial=\"HA000101\"", upload);
+            Assert.Contains("Serial=\"HA000102\"", upload);
+        }
     }
 }
