@@ -379,6 +379,13 @@ namespace Draravo.LiMA_NG
                         SetContext(23, "Processing");
                         return GetControllerResult(LNGControllerResult.ResultCode.TRANSITION, null, ProcessFlowConstants.actionResultCode.resultSelectLangage);
                     }
+                case (int)SingleDeliveryUserEvent.CustomerInformation:
+                    {
+                        // The drawer's Customer Details goes back to the customer preview, as the
+                        // processing states take resultGoToDetails.
+                        return GetControllerResult(LNGControllerResult.ResultCode.TRANSITION, null,
+                            new Dictionary<string, object> { { "ResultCode", ProcessFlowConstants.actionResultCode.resultGoToDetails }, { "IsProcessing", isProcessing } });
+                    }
             }
             return null;
         }

@@ -20,7 +20,8 @@ namespace LiMANG.Tests.Jobs
 
         // The printer is chosen from the download screen; a number of the wrong length is refused
         // with the app's message; the right one is downloaded, previewed with its customer (back
-        // from the preview returns to the download) and processed: an unknown material typed in, an
+        // from the preview returns to the download) and processed (the drawer's Customer Details
+        // shows the preview again, back returns to the download): an unknown material typed in, an
         // added material without number and an unknown barcode are refused, supplies and a return
         // entered and confirmed, the note previewed, the delivery signed and submitted. Its rows
         // and receipt image are in the database; at the next start the synchronisation uploads the
@@ -32,7 +33,7 @@ namespace LiMANG.Tests.Jobs
             {
                 "tap Single delivery", "tap btnDownloadPrinter", "pick spPrinterType 1", "type etPrinterAddress 00:22:58:01:76:01", "tap btnPrinterSave",
                 "type etDownloadNumber 80001001", "tap btnDownload", "type etDownloadNumber 0080001001", "tap btnDownload", "back", "tap btnDownload",
-                "tap btnContinue",
+                "tap btnContinue", "tap menu_navigate_to_customer_details", "back", "tap btnDownload", "tap btnContinue",
                 "tap btnManualAdd", "type material_entry 999999", "type quantity_entry 1", "tap close",
                 "tap menu_add_icon", "tap submit", "tap btnClose", "scan ZZ999999", "press OK", "type etActualQty#1 3", "tap swConfirmation#1", "tap swConfirmation#2",
                 "tap btnReturn", "type etActualQty#1 2", "tap swConfirmation#1", "tap btnFinalize", "tap btnPrintPreview", "back",
@@ -45,14 +46,17 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("Metallbau Krause GmbH", screens[8]);
             Assert.Contains("== DeliveryDownload ==", screens[9]);
             Assert.Contains("delivery_number: TextView \"0080001001\"", screens[11]);
-            Assert.Contains("material_error: TextView \"Invalid material number.\"", screens[14]);
-            Assert.Contains("MaterialNumberErrMsg: TextView \"This field is mandatory.\"", screens[17]);
-            Assert.Contains("Invalid barcode.", screens[19]);
-            Assert.Contains("tvFinalizeCounter: TextView \"6/9\"", screens[26]);
-            Assert.Contains("== PreviewNoteActivity ==", screens[28]);
-            Assert.Contains("PreviewWebView: WebView \"DELIVERY NOTE\\nDelivery: 0080001001", screens[28]);
-            Assert.Contains("finalise_btnSubmit", screens[29]);
-            Assert.Contains("== HomeActivity ==", screens[32]);
+            Assert.Contains("tvCustomerDetails: TextView \"C-10001\\nMetallbau Krause GmbH", screens[12]);
+            Assert.Contains("== DeliveryDownload ==", screens[13]);
+            Assert.Contains("delivery_number: TextView \"0080001001\"", screens[15]);
+            Assert.Contains("material_error: TextView \"Invalid material number.\"", screens[18]);
+            Assert.Contains("MaterialNumberErrMsg: TextView \"This field is mandatory.\"", screens[21]);
+            Assert.Contains("Invalid barcode.", screens[23]);
+            Assert.Contains("tvFinalizeCounter: TextView \"6/9\"", screens[30]);
+            Assert.Contains("== PreviewNoteActivity ==", screens[32]);
+            Assert.Contains("PreviewWebView: WebView \"DELIVERY NOTE\\nDelivery: 0080001001", screens[32]);
+            Assert.Contains("finalise_btnSubmit", screens[33]);
+            Assert.Contains("== HomeActivity ==", screens[36]);
 
             var database = Directory.GetFiles(host.AppFiles, "ng_global.db", SearchOption.AllDirectories).Single();
             using (var connection = new SQLite.SQLiteConnection(database))
