@@ -14,12 +14,6 @@ namespace Draravo.LiMA_NG.Model
         // The stock types the screens offer besides the ones above; None is no type chosen yet.
         None = 0,
 
-        Used = 4,
-
-        Blocked = 5,
-
-        QualityInspection = 6,
-
-        StockInTransit = 7
+        Used = 4
     }
 }
