@@ -108,7 +108,10 @@ namespace Draravo.LiMA_NG.Droid
                 }
                 else if (requestCode == Convert.ToInt32(ProcessFlowConstants.activityRequestCode.kMainMenu) || requestCode == (int)LNGUIManager.Screens.Submenu)
                 {
-                    if (resultCode == ProcessFlowConstants.actionResultCode.ECK_MAINMENU_LOGOUT)
+                    // The home screen ends with LogoffFromAutologout when it comes back after the
+                    // auto-logout time: the login, as Log out.
+                    if (resultCode == ProcessFlowConstants.actionResultCode.ECK_MAINMENU_LOGOUT ||
+                        resultCode == ProcessFlowConstants.actionResultCode.LogoffFromAutologout)
                     {
                         SwitchToState(typeof(LoginActivityState).FullName, null);
                         return true;
