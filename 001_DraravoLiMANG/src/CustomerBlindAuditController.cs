@@ -363,6 +363,11 @@ namespace Draravo.LiMA_NG
                 var coreController = new CoreBusinessProcessNIPP();
                 return coreController.ValidateBarcode(barcode, isScanned, true);
             }
+            else if (ConfigurationManager.Instance.ConfiguredBackendType.IsIntouch)
+            {
+                var coreController = new CoreBusinessProcessNIPP();
+                return coreController.ValidateBarcodeOnly(barcode, isScanned);
+            }
             else
             {
                 var coreController = new CoreBusinessProcessGenFive();
@@ -1815,9 +1820,12 @@ namespace Draravo.LiMA_NG
                         }
 
                         // The product code is written back onto each loaded item so the screen can
-                        // show material numbers. Items with a barcode go to the ICC list and the
+                        // show material numbers and descriptions; a product that cannot be resolved
+                        // (an unknown cylinder's id 0) is shown as "UNKNOWN", as the plant
+                        // inventory's load does. Items with a barcode go to the ICC list and the
                         // rest go to the NICC list by material id.
-                        objItem.material_number = objProduct.Code;
+                        objItem.material_number = objProduct != null ? objProduct.Code : "UNKNOWN";
+                        objItem.material_text = objProduct != null ? objProduct.GetDescription(ConfigurationManager.Instance.LanguageID) : string.Empty;
 
                         if (!string.IsNullOrWhiteSpace(objItem.barcode))
                             lstICC.Add(objItem.barcode);

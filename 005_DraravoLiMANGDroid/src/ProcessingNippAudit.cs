@@ -418,6 +418,7 @@ namespace Draravo.LiMA_NG.Droid
                 lstICC.Add(matBarcode);
 
                 item = await SetInventoryItem(0, materialId, isICC, matBarcode, matQty, isScanned, 0, matNumber);
+                item.material_text = matDesc;
 
                 lstData.Add(item);
             }
@@ -459,6 +460,7 @@ namespace Draravo.LiMA_NG.Droid
             // 2 and 3 give 5. The ICC total is just the number of ICC barcodes held.
             float nicController = lstData.Where(item => item.is_icc == 0).Sum(item => item.quantity);
             listAdapter = new PlantInventoryListAdapter(this, listDataHeader, lstData, lstICC.Count, nicController, true);
+            listAdapter.plantActionSettings += (s, e) => btnDelete.Visibility = e.bEditableMode ? ViewStates.Visible : ViewStates.Gone;
             expListView.SetAdapter(listAdapter);
             // The adapter is rebuilt on every refresh, so the group that was open has to be
             // expanded again. Otherwise the list would reopen collapsed.

@@ -53,26 +53,44 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("Serial=\"HA000102\"", upload);
         }
 
-        // On the NIPP Intouch system a driver's scanned cylinders are counted (a second scan of one
-        // is refused with the controller's message), the count below the stack quantity is
-        // confirmed, and the approved audit arrives in the store at the synchronisation.
+        // On the NIPP Intouch system a driver's scanned cylinders are counted, a register cylinder
+        // with its material from the synchronised cylinder register, one the register does not
+        // know as UNKNOWN (a second scan of one is refused with the controller's message); a held
+        // row shows the delete button and the deleted cylinder leaves the list; back to the
+        // customer and quantity screens and submitted again, the counted cylinders are shown
+        // again, the count below the stack quantity is confirmed, and the approved audit arrives in
+        // the store at the synchronisation without the deleted cylinder.
         [Fact]
         public void NippAuditCountsScansAndIsUploaded()
         {
             var login = new[] { "pick country_spinner 2" }.Concat(JobsHost.LogIn().Skip(1)).ToArray();
             var screens = host.Launch(login.Concat(new[] { "tap Customer inventory", "type txtCustomerNumber C-10001", "tap btnSubmit", "type txtStackQuantity 3", "tap btnSubmit",
-                "scan HA000101", "scan HA000101", "scan HA000102", "tap ib_Approve", "press Yes", "tap Synchronize" }).ToArray()).Skip(login.Length + 1).ToArray();
+                "scan HA000101", "scan HA000101", "scan HA000102", "scan HA000199", "tap HA000102 long", "tap deleteButton", "press Yes",
+                "back", "back", "tap btnSubmit", "tap btnSubmit", "tap ib_Approve", "press Yes", "tap Synchronize" }).ToArray()).Skip(login.Length + 1).ToArray();
 
+            const string registerCylinder = "tvInventoryMaterialNumber: TextView \"100010\"\n      tvInventoryMaterialDescription: TextView \"Oxygen industrial 50L\"\n      tvInventoryItemValue: TextView \"HA000101\"";
+            const string unknownCylinder = "tvInventoryMaterialNumber: TextView \"UNKNOWN\"\n      tvInventoryMaterialDescription: TextView \"\"\n      tvInventoryItemValue: TextView \"HA000199\"";
             Assert.Contains("== ProcessingNippAudit ==", screens[4]);
-            Assert.Contains("tvInventoryItemValue: TextView \"HA000101\"", screens[5]);
+            Assert.Contains(registerCylinder, screens[5]);
             Assert.Contains("toast: This barcode has already been scanned.", screens[6]);
-            Assert.Contains("tvInventoryGroupCount: TextView \"2\"", screens[7]);
-            Assert.Contains("2 were counted but the expected quantity is 3.", screens[8]);
-            Assert.Contains("== HomeActivity ==", screens[9]);
+            Assert.Contains("tvInventoryMaterialNumber: TextView \"100010\"\n      tvInventoryMaterialDescription: TextView \"Oxygen industrial 50L\"\n      tvInventoryItemValue: TextView \"HA000102\"", screens[7]);
+            Assert.Contains(unknownCylinder, screens[8]);
+            Assert.Contains("deleteButton: ImageButton", screens[9]);
+            Assert.Contains("Do you want to delete the selected item?", screens[10]);
+            Assert.Contains("tvInventoryGroupCount: TextView \"2\"", screens[11]);
+            Assert.DoesNotContain("HA000102", screens[11]);
+            Assert.Contains("== EnterCustomerNumber ==", screens[13]);
+            Assert.Contains("header_label: TextView \"NIPP Processing\"", screens[15]);
+            Assert.Contains(registerCylinder, screens[15]);
+            Assert.Contains(unknownCylinder, screens[15]);
+            Assert.Contains("2 were counted but the expected quantity is 3.", screens[16]);
+            Assert.Contains("== HomeActivity ==", screens[17]);
             var upload = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_51_*.xml").Single());
             Assert.Contains("Loccustcode=\"C-10001\"", upload);
-            Assert.Contains("Serial=\"HA000101\"", upload);
-            Assert.Contains("Serial=\"HA000102\"", upload);
+            Assert.Contains("Serial=\"HA000101\" ", upload);
+            Assert.Contains("GasCode=\"100010\"", upload);
+            Assert.Contains("Serial=\"HA000199\"", upload);
+            Assert.DoesNotContain("HA000102", upload);
         }
     }
 }
