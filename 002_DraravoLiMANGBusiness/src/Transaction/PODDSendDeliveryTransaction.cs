@@ -569,6 +569,12 @@ namespace Draravo.LiMA_NG.Business.Transaction
                         {
                             detailAfterPrep = new DeliveryItemActual();
                             detailAfterPrep = this.PrepareDataForBatch(Convert.ToString(batchDetailsList[i]), singleDeliveryItem);
+                            SingleDeliverShipsNonSerialsItem nonSerialItem = await ConstructNICCItem(detailAfterPrep, plannedItemDelivery);
+                            if (nonSerialItem != null)
+                            {
+                                nonSerialsDelShips.Add(nonSerialItem);
+                                totalQsForShips = totalQsForShips + Convert.ToSingle(detailAfterPrep.quantity_actual, CultureInfo.InvariantCulture);
+                            }
                         }
                     }
                 }
