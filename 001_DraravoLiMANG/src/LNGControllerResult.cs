@@ -145,7 +145,7 @@ namespace Draravo.LiMA_NG
 			BatchMissing = EnterBatchNumber,
 			EnterReasoncode = EnterReasonCode,
 			VariableVol = EnterVarVol,
-			SUCCESSGETSERIALMATERIAL = GetSerial,
+			SUCCESSGETSERIALMATERIAL = ReloadUI,
 			VIEW_RLFD_UPDATED = RefreshUI,
 			VIEW_RLFD_RELOADED = ReloadUI
 		}

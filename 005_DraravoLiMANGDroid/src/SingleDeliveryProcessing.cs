@@ -2969,7 +2969,7 @@ namespace Draravo.LiMA_NG.Droid
                     });
                 }
             }
-            else if (response.Result == LNGControllerResult.ResultCode.ERROR)
+            else if (response.Result == LNGControllerResult.ResultCode.GetSerial)
             {
                 dialog = null;
                 // Errors without the FailureInSerialMaterial owner go to the serial-material
@@ -3159,7 +3159,7 @@ namespace Draravo.LiMA_NG.Droid
                 }
 
             }
-            else if (response.Result == LNGControllerResult.ResultCode.ERROR)
+            else if (response.Result == LNGControllerResult.ResultCode.GetSerial)
             {
                 HideProgressBar(progressDialog);
                 dialog = null;
