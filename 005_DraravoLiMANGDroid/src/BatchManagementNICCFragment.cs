@@ -235,7 +235,7 @@ namespace Draravo.LiMA_NG.Droid
                     this.callingActivity.CloseNICCBatchFragment(materialNumber, isReturnTabClicked, true);
                     Dismiss();
                 }
-                else if(batchSaveResult.Result == LNGControllerResult.ResultCode.Error)
+                else if(batchSaveResult.Result == LNGControllerResult.ResultCode.ShowMessage)
                 {
                     ShowPopupOk(batchSaveResult.Data as  string, null);
                 }
