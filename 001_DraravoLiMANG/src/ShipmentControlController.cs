@@ -1693,7 +1693,7 @@ namespace Draravo.LiMA_NG
                                    { "MaterialType", "ICC" }
                                 };
 
-                                return GetControllerResult(LNGControllerResult.ResultCode.ShowMessage, "SwitchToOfflineAlert", returnData);
+                                return GetControllerResult(LNGControllerResult.ResultCode.Ok, "SwitchToOfflineAlert", returnData);
                             }
                             else if (!isOnlineShipment && isOnline)
                             {
@@ -1709,7 +1709,7 @@ namespace Draravo.LiMA_NG
                                     { "MaterialType", "ICC" },
                                     { "shipmentType", shipmentType }
                                 };
-                                return GetControllerResult(LNGControllerResult.ResultCode.ShowMessage, "SwitchToOnlineineAlert", returnData);
+                                return GetControllerResult(LNGControllerResult.ResultCode.Ok, "SwitchToOnlineineAlert", returnData);
                             }
                             else if (isOnlineShipment && isOnline)
                             {
