@@ -167,7 +167,7 @@ namespace Draravo.LiMA_NG.Business
 
                                             await xmlDataAccess.ProcessNGUsers(new NGUser
                                             {
-                                                id = xmlDataAccess.GetPrimaryKeyValue(nameof(NGUser)) + 1,
+                                                id = xmlDataAccess.GetUserDatabyUserName(el3.Attribute("username").Value.ToUpper())?.id ?? xmlDataAccess.GetPrimaryKeyValue(nameof(NGUser)) + 1,
                                                 menu_id = Convert.ToInt32(el3.Attribute("menu_id")?.Value),
                                                 auxillary_menu_id = Convert.ToInt32(el3.Attribute("auxillarymenu_id")?.Value),
                                                 user_name = el3.Attribute("username")?.Value.ToUpper(),

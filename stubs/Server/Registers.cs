@@ -45,11 +45,13 @@ namespace LiMANG.StubServer
         }
 
         /// <summary>
-        /// &lt;NAME Timestamp=".."&gt;&lt;RS&gt;rows&lt;/RS&gt;&lt;/NAME&gt;: RS carries whole records.
+        /// &lt;NAME Timestamp=".."&gt;&lt;Del&gt;keys&lt;/Del&gt;&lt;RS&gt;rows&lt;/RS&gt;&lt;/NAME&gt;: RS carries whole records;
+        /// Del, where given, the keys of the same records, for the readers that store each RS row
+        /// under a new id and delete by key on Del, so a set sent again stands once.
         /// </summary>
-        private static XElement Set(string name, DateTime changed, IEnumerable<XElement> rows)
+        private static XElement Set(string name, DateTime changed, IEnumerable<XElement> rows, IEnumerable<XElement> keys = null)
         {
-            return new XElement(name, new XAttribute("Timestamp", Stamp(changed)), new XElement("RS", rows));
+            return new XElement(name, new XAttribute("Timestamp", Stamp(changed)), keys == null ? null : new XElement("Del", keys), new XElement("RS", rows));
         }
 
         /// <summary>
@@ -108,9 +110,10 @@ namespace LiMANG.StubServer
         private XElement StockSet()
         {
             Table stock = data.Register("Stock");
-            return Set("Stock", stock.Changed, stock.Rows.Select(row => new XElement("Location",
+            var locations = stock.Rows.Select(row => new XElement("Location",
                 new XAttribute("locationtype", stock.Value(row, "locationtype")),
-                new XAttribute("locationtypedesc", stock.Value(row, "locationtypedesc")))));
+                new XAttribute("locationtypedesc", stock.Value(row, "locationtypedesc")))).ToList();
+            return Set("Stock", stock.Changed, locations, locations);
         }
 
         /// <summary>
@@ -123,7 +126,8 @@ namespace LiMANG.StubServer
 
             if (Wanted(request, data.Changed("plants.json"), "Plant"))
             {
-                root.Add(Set("Plant", data.Changed("plants.json"), data.Plants().Select(p => new XElement("Row", new XAttribute("Code", p.code)))));
+                var plants = data.Plants().Select(p => new XElement("Row", new XAttribute("Code", p.code))).ToList();
+                root.Add(Set("Plant", data.Changed("plants.json"), plants, plants));
             }
             if (Wanted(request, data.Changed("users.json"), "HHC_User", "HHC_Users"))
             {
@@ -131,8 +135,9 @@ namespace LiMANG.StubServer
             }
             if (Wanted(request, data.Changed("users.json"), "UserPlant"))
             {
-                root.Add(Set("UserPlant", data.Changed("users.json"), UsersOfPlant(plant).SelectMany(user => user.plants.Select(p =>
-                    new XElement("Row", new XAttribute("user_id", user.userName), new XAttribute("plant_id", p))))));
+                var userPlants = UsersOfPlant(plant).SelectMany(user => user.plants.Select(p =>
+                    new XElement("Row", new XAttribute("user_id", user.userName), new XAttribute("plant_id", p)))).ToList();
+                root.Add(Set("UserPlant", data.Changed("users.json"), userPlants, userPlants));
             }
             if (Wanted(request, data.Changed("menus.xml"), "Menu"))
             {
@@ -146,12 +151,15 @@ namespace LiMANG.StubServer
             {
                 root.Add(ConfigurationSet());
             }
+            // The Del keys of the sets whose reader gives each RS row a new id: a vehicle capacity's
+            // and a surcharge's id, a barcode's whole record.
+            var keys = new Dictionary<string, Func<string[], IEnumerable<string>>> { { "VehicleCapacity", row => row.Take(1) }, { "Surcharge", row => row.Take(1) }, { "Barcode", row => row } };
             foreach (string name in new[] { "ReasonCode", "ConfigFormMetaData", "VehicleCapacity", "Surcharge", "SurchargeLabel", "Barcode", "MemoPhrase", "MemoSubject" })
             {
                 Table table = data.Register(name);
                 if (Wanted(request, table.Changed, name))
                 {
-                    root.Add(Set(name, table.Changed, Records(table)));
+                    root.Add(Set(name, table.Changed, Records(table), keys.ContainsKey(name) ? Records(table, keys[name]) : null));
                 }
             }
             if (Wanted(request, data.Register("Stock").Changed, "Stock"))
@@ -211,13 +219,15 @@ namespace LiMANG.StubServer
             Table gascodes = data.Register("Gascode");
             if (Wanted(request, gascodes.Changed, "Gascode"))
             {
-                root.Add(Set("Gascode", gascodes.Changed, gascodes.Rows.Select(row =>
-                    new XElement("Gascode", gascodes.Columns.Select((column, i) => new XAttribute(column, row[i]))))));
+                var gascodeRows = gascodes.Rows.Select(row =>
+                    new XElement("Gascode", gascodes.Columns.Select((column, i) => new XAttribute(column, row[i])))).ToList();
+                root.Add(Set("Gascode", gascodes.Changed, gascodeRows, gascodeRows));
             }
             Table barcodes = data.Register("Barcode");
             if (Wanted(request, barcodes.Changed, "Barcode", "HHC_User", "Menu"))
             {
-                root.Add(Set("Barcode", barcodes.Changed, Records(barcodes, row => new[] { barcodes.Value(row, "valid_barcode") })));
+                var barcodeRows = Records(barcodes, row => new[] { barcodes.Value(row, "valid_barcode") }).ToList();
+                root.Add(Set("Barcode", barcodes.Changed, barcodeRows, barcodeRows));
             }
             Table products = data.Register("Product");
             // The product and barcode sets go out with the Menu too; the app's NIPP request names

@@ -189,9 +189,10 @@ namespace Draravo.LiMA_NG.Business.Others
                                         if (currentUser.userId.ToUpper() == sUserName)
 										{
 											NGUser nguser = new NGUser();
-                                            // The new id is one more than the value returned by
-                                            // GetPrimaryKeyValue for NGUser.
-                                            nguser.id = xmlDataAccess.GetPrimaryKeyValue("NGUser") + 1;
+                                            // A stored user keeps its row's id, so the row is
+                                            // replaced; a new one takes one more than the value
+                                            // returned by GetPrimaryKeyValue for NGUser.
+                                            nguser.id = xmlDataAccess.GetUserDatabyUserName(sUserName)?.id ?? xmlDataAccess.GetPrimaryKeyValue("NGUser") + 1;
 											// A missing attribute gives null, which
 											// Convert.ToInt32 turns into 0.
 											nguser.menu_id = Convert.ToInt32(element1.Attribute("menu_id")?.Value);

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Xml.Linq;
 using Draravo.LiMA_NG.Droid;
 using Xunit;
@@ -92,24 +93,71 @@ namespace LiMANG.Tests.Jobs
 
         // The sync tile downloads the registers into the local database; the drawer's Sync
         // synchronises as well, and, the server's data unchanged, brings none of their rows again.
+        // Registers changed on the server after that come again at the next sync, on LIMA5 and on
+        // NIPP, and each of their rows stands once.
         [Fact]
         public void SynchronizeFillsTheRegisters()
         {
-            var screens = AtHome("tap Synchronize", "tap navigation_menu_sync");
+            string data = null;
+            using var lima = new JobsHost(copy => data = copy);
+            var screens = lima.Launch(JobsHost.LogIn().Concat(new[] { "tap Synchronize", "tap navigation_menu_sync" }).ToArray()).Skip(JobsHost.LogIn().Length + 1).ToArray();
             Assert.Contains(Text(nameof(Resource.String.sync_successful)), screens[0]);
             Assert.Contains("toast: " + Text(nameof(Resource.String.sync_successful)), screens[1]);
 
             // Every material of the server's register, with its descriptions in each language.
             var materials = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "data", "registers", "Material.csv")).Skip(1).Where(l => l.Length > 0).Select(l => l.Split(',')[0]).ToArray();
-            using var database = new SQLite.SQLiteConnection(Path.Combine(host.AppFiles, "DB", "ng_global.db"));
+            var database = new SQLite.SQLiteConnection(Path.Combine(lima.AppFiles, "DB", "ng_global.db"));
             Assert.All(materials, m => Assert.Equal(1, database.ExecuteScalar<int>("select count(*) from Material where id = ?", int.Parse(m))));
             Assert.Equal("Sauerstoff technisch 50L 200bar", database.ExecuteScalar<string>("select description from MaterialText where material_number = ? and language_code = ?", "100010", "DE"));
             Assert.True(database.ExecuteScalar<int>("select count(*) from PrinterLayout") > 1);
-            foreach (var (table, key) in new[] { ("Plant", "plant_code"), ("UserPlant", "user_id || '/' || plant_id"), ("NGUser", "user_name"), ("BarcodePrefix", "valid_barcode"),
-                ("Vehicle", "vehicle_code"), ("StorageLocation", "location_type"), ("Price", "surcharge_code") })
+            var keys = new[] { ("Plant", "plant_code"), ("UserPlant", "user_id || '/' || plant_id"), ("NGUser", "user_name"), ("BarcodePrefix", "valid_barcode"),
+                ("Vehicle", "vehicle_code"), ("StorageLocation", "location_type"), ("Price", "surcharge_code"), ("Cylinder", "gas_code_type") };
+            void EachRowOnce() => Assert.All(keys, k => Assert.Equal(database.ExecuteScalar<int>($"select count(distinct {k.Item2}) from {k.Item1}"), database.ExecuteScalar<int>($"select count(*) from {k.Item1}")));
+            EachRowOnce();
+            database.Dispose();
+
+            // A plant, a barcode, a location, a vehicle and a surcharge added, a plant given to
+            // DRIVER2 and DRIVER1's name changed, in a later second than the last sync's stamp.
+            void Change(string folder)
             {
-                Assert.Equal(database.ExecuteScalar<int>($"select count(distinct {key}) from {table}"), database.ExecuteScalar<int>($"select count(*) from {table}"));
+                Thread.Sleep(1000);
+                var plants = Path.Combine(folder, "plants.json");
+                File.WriteAllText(plants, File.ReadAllText(plants).TrimEnd().TrimEnd(']') + ",{ \"code\": \"3000\", \"name1\": \"Gas Plant Kiel\", \"configId\": 1, \"clusterId\": 1, \"languageId\": 1 }]");
+                var users = Path.Combine(folder, "users.json");
+                File.WriteAllText(users, File.ReadAllText(users).Replace("\"Becker\"", "\"Becker-Lange\"").Replace("[ \"2000\" ]", "[ \"2000\", \"1000\" ]"));
+                File.AppendAllText(Path.Combine(folder, "registers", "Barcode.csv"), "ZZ,C\n");
+                File.AppendAllText(Path.Combine(folder, "registers", "Stock.csv"), "Q,Quality inspection\n");
+                File.AppendAllText(Path.Combine(folder, "registers", "VehicleCapacity.csv"), "3,HK-GS-303,80,1000,40,40,0\n");
+                File.AppendAllText(Path.Combine(folder, "registers", "Surcharge.csv"), "3,ENV,0\n");
             }
+            Change(data);
+            Assert.Contains(Text(nameof(Resource.String.sync_successful)), lima.Launch("type passwordInput Cylinder#1", "tap buttonLogin", "tap Synchronize")[3]);
+            database = new SQLite.SQLiteConnection(Path.Combine(lima.AppFiles, "DB", "ng_global.db"));
+            Assert.Equal(new[] { "1000", "2000", "3000" }, database.QueryScalars<string>("select plant_code from Plant order by plant_code"));
+            Assert.Equal(new[] { "DRIVER1/1000", "DRIVER1/2000", "DRIVER2/1000", "DRIVER2/2000", "DRIVER3/1000", "PLANTOP1/1000" }, database.QueryScalars<string>("select user_id || '/' || plant_id from UserPlant order by 1"));
+            Assert.Equal("Becker-Lange", database.ExecuteScalar<string>("select group_concat(last_name) from NGUser"));
+            Assert.All(new[] { ("BarcodePrefix", "valid_barcode", "ZZ"), ("StorageLocation", "location_type", "Q"), ("Vehicle", "vehicle_code", "HK-GS-303"), ("Price", "surcharge_code", "ENV") },
+                added => Assert.Equal(1, database.ExecuteScalar<int>($"select count(*) from {added.Item1} where {added.Item2} = ?", added.Item3)));
+            EachRowOnce();
+            database.Dispose();
+
+            // NIPP (Intouch) stores the barcodes, gas codes and the user by readers of its own.
+            using var nipp = new JobsHost(copy => data = copy);
+            var logIn = JobsHost.LogIn();
+            logIn[0] = "pick country_spinner 2";
+            nipp.Launch(logIn.Append("tap Synchronize").ToArray());
+            Change(data);
+            File.AppendAllText(Path.Combine(data, "registers", "Gascode.csv"), "HE,1,1,1,0\n");
+            nipp.Launch("type passwordInput Cylinder#1", "tap buttonLogin", "tap Synchronize");
+            Thread.Sleep(1000);
+            File.SetLastWriteTime(Path.Combine(data, "registers", "Gascode.csv"), DateTime.Now);
+            nipp.Launch("type passwordInput Cylinder#1", "tap buttonLogin", "tap Synchronize");
+            database = new SQLite.SQLiteConnection(Path.Combine(nipp.AppFiles, "DB", "ng_global.db"));
+            Assert.Equal("Becker-Lange", database.ExecuteScalar<string>("select group_concat(last_name) from NGUser"));
+            Assert.Equal(6, database.ExecuteScalar<int>("select count(*) from BarcodePrefix"));
+            Assert.Equal(7, database.ExecuteScalar<int>("select count(*) from Cylinder"));
+            EachRowOnce();
+            database.Dispose();
         }
 
         // The transaction list opens from its tile; print with nothing selected shows the app's
