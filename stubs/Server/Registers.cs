@@ -25,7 +25,9 @@ namespace LiMANG.StubServer
 
         private static string Stamp(DateTime time)
         {
-            return time.ToString("yyyyMMdd HH:mm:ss");
+            string stamp = time.ToString("yyyyMMdd HH:mm:ss");
+            ServerData.IssuedStamps[stamp] = true;
+            return stamp;
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 // Stand-in for the LiMA NG backend server: its data folder (users, plants, registers, trips and
 // orders, read anew on every request) and its store folder (what the app uploads).
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -270,15 +271,23 @@ namespace LiMANG.StubServer
         }
 
         /// <summary>
+        /// The stamps the stand-in issued (the registers' Timestamp, "yyyyMMdd HH:mm:ss" with a
+        /// 24-hour clock).
+        /// </summary>
+        public static readonly ConcurrentDictionary<string, bool> IssuedStamps = new ConcurrentDictionary<string, bool>();
+
+        /// <summary>
         /// The app's last-sync stamps are "yyyyMMdd hh:mm:ss" with a 12-hour clock and no AM/PM: a
         /// stamp of a past sync, so the later reading is taken unless it is still to come (an
         /// afternoon sync read as the morning's would send every register changed since again).
-        /// Unreadable or empty means never synchronised.
+        /// A stamp the stand-in issued is read as it wrote it, on the 24-hour clock (a morning one
+        /// taken as the evening's would miss the changes made in between). Unreadable or empty
+        /// means never synchronised.
         /// </summary>
         public static DateTime ParseSyncStamp(string stamp)
         {
             DateTime value;
-            if (!string.IsNullOrWhiteSpace(stamp)
+            if (!string.IsNullOrWhiteSpace(stamp) && !IssuedStamps.ContainsKey(Uri.UnescapeDataString(stamp).Trim())
                 && DateTime.TryParseExact(Uri.UnescapeDataString(stamp).Trim(), "yyyyMMdd hh:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out value))
             {
                 return value.AddHours(12) <= DateTime.Now ? value.AddHours(12) : value;
