@@ -11,9 +11,9 @@ namespace Draravo.LiMA_NG.Model
         public int id { get; set; }
 
         /// <summary>
-        /// The column name ends in a space, and SQL must match that exact name.
+        /// The column name is serial_number, the name the SQL of the data access uses.
         /// </summary>
-        [Column("serial_number ")]
+        [Column("serial_number")]
         public string serial_number { get; set; }
 
         [Column("batch_number")]
@@ -26,7 +26,7 @@ namespace Draravo.LiMA_NG.Model
         public string material_number { get; set; }
 
         /// <summary>
-        /// The column name ends in a space, like serial_number.
+        /// The column name ends in a space.
         /// </summary>
         [Column("cylinder_owner_flag ")]
         public string cylinder_owner_flag { get; set; }
