@@ -10,11 +10,13 @@ namespace Draravo.LiMA_NG.Business
     {
         /// <summary>
         /// Checks a barcode as the GenFive process does; the NIPP backends have no temporary tags,
-        /// so a temp tag is not accepted. Returns the error text, empty when the barcode is valid.
+        /// so a temp tag is not accepted. A valid barcode comes back as "Valid" followed by the
+        /// serial, as the Impress callers read it (Substring(5)); otherwise the check's result.
         /// </summary>
         public string ValidateBarcode(string barcode, bool isScanned, bool isFromInventory = false, bool isFromDirectDelivery = false)
         {
-            return new CoreBusinessProcessGenFive().ValidateBarcode(barcode, false, isScanned, isFromDirectDelivery);
+            var result = new CoreBusinessProcessGenFive().ValidateBarcode(barcode, false, isScanned, isFromDirectDelivery);
+            return result == LNGResourceManager.Instance.GetString("Valid") ? result + barcode : result;
         }
 
         /// <summary>
