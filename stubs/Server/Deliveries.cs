@@ -456,7 +456,8 @@ namespace LiMANG.StubServer
         }
 
         /// <summary>
-        /// The known cylinders among the client XML's barcodes, as DT_CylinderResponse.
+        /// The known cylinders among the client XML's barcodes, as DT_CylinderResponse: dates as
+        /// yyyy-MM-dd, the container type as SAP's code of a cylinder (02), which the app maps to CYL.
         /// </summary>
         public Answer CylinderLookup(RequestParameters request)
         {
@@ -467,13 +468,13 @@ namespace LiMANG.StubServer
                     new XElement("SerialNumber", cylinders.Value(row, "serial")),
                     new XElement("MaterialNumber", cylinders.Value(row, "material")),
                     new XElement("BatchNumber", cylinders.Value(row, "batch")),
-                    new XElement("BatchExpiryDate", cylinders.Value(row, "batchExpiry")),
+                    new XElement("BatchExpiryDate", Date(cylinders.Value(row, "batchExpiry"))),
                     new XElement("CylinderOwnerFlag", cylinders.Value(row, "owner")),
                     new XElement("SubStatusCode", cylinders.Value(row, "status")),
                     new XElement("TechStatus", cylinders.Value(row, "techStatus")),
-                    new XElement("CylinderInspectionDateNext", cylinders.Value(row, "nextInspection")),
+                    new XElement("CylinderInspectionDateNext", Date(cylinders.Value(row, "nextInspection"))),
                     new XElement("StockType", cylinders.Value(row, "status") == "Full" ? "F" : "E"),
-                    new XElement("ContainerType", "CYL"))))));
+                    new XElement("ContainerType", "02"))))));
         }
 
         /// <summary>
