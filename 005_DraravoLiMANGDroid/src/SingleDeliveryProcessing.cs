@@ -480,7 +480,7 @@ namespace Draravo.LiMA_NG.Droid
 
         /// <summary>
         /// A SUCCESS result here means the lookup changed nothing, so only a toast is shown. Every
-        /// other result goes through ProcessResult.
+        /// other result goes through ProcessCylinderLookUpResult, as the lookup's other callers do.
         /// </summary>
         private async Task<bool> GetSerialMaterialCall()
         {
@@ -492,7 +492,7 @@ namespace Draravo.LiMA_NG.Droid
             }
             else
             {
-                ProcessResult(result);
+                await ProcessCylinderLookUpResult(result);
             }
 
             return true;
@@ -3176,6 +3176,7 @@ namespace Draravo.LiMA_NG.Droid
             }
             else if (response.Result == LNGControllerResult.ResultCode.FAILED)
             {
+                HideProgressBar(progressDialog);
                 ShowPopupOk(response.Data as string);
             }
         }

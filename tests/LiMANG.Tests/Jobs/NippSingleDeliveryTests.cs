@@ -92,7 +92,12 @@ namespace LiMANG.Tests.Jobs
         // products stored at the download for the planned materials (printed then, one unit each)
         // lose the one not scanned and are printed with the delivered and returned quantities
         // before the delivery is submitted; the due list's Print ADR prints them again; the next
-        // start's synchronisation uploads it with the DIFOT code of the undelivered item.
+        // start's synchronisation uploads it with the DIFOT code of the undelivered item. On a
+        // second delivery, scanned cylinders are listed as UNKNOWN under their serials; the
+        // finalise offers the SAP lookup, which finds nothing for HA000199, a serial the backend
+        // does not know, and says so; back on the supply tab, the drawer's lookup gives HA000105
+        // its material and leaves HA000199 unresolved, so the finalise asks for a manual
+        // resolution; with the server stopped the drawer's lookup fails with the app's message.
         [Fact]
         public void ADriverOfTheImpressBackendPrintsTheDeliveryNoteAfterTheDifotSummary()
         {
@@ -141,6 +146,26 @@ namespace LiMANG.Tests.Jobs
             var uploaded = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2123_*.xml").Single());
             Assert.Contains("<SingleDeliverQuantityDiscrepencies DeliveryItemNumber=\"20\" DIFOTCode=\"01\" QuantityNotDelivered=\"1.000\"", uploaded);
             Assert.Contains("<SingleDeliverQuantityDiscrepencies DeliveryItemNumber=\"10\" DIFOTCode=\"01\" QuantityNotDelivered=\"0.000\"", uploaded);
+
+            var lookup = host.Launch("type passwordInput Cylinder#1", "tap buttonLogin", "tap Single delivery", "type etDownloadNumber 0080550001",
+                "tap btnDownload", "tap ButtonYes", "tap btnContinue", "press OK", "scan HA000199", "tap btnFinalize", "tap ButtonYes", "press OK",
+                "tap btnSupply", "scan HA000105", "tap menu_getserial_material", "tap btnFinalize", "press OK", JobsHost.StopServer, "tap menu_getserial_material");
+            Assert.Contains("tvMaterialNum: TextView \"UNKNOWN\"", lookup[9]);
+            Assert.Contains("The barcodes will be resolved by SAP.", lookup[10]);
+            Assert.Contains("Failed to get the serial numbers from SAP.", lookup[11]);
+            Assert.DoesNotContain("-- dialog --", lookup[12]);
+            Assert.Contains("tvQuantity: TextView \"2/0\"", lookup[14]);
+            Assert.Contains("tvQuantity: TextView \"1/0\"", lookup[15]);
+            Assert.Contains("tvQuantity: TextView \"1/2\"", lookup[15]);
+            Assert.DoesNotContain("-- dialog --", lookup[15]);
+            Assert.Contains("Please resolve the barcodes manually.", lookup[16]);
+            Assert.Contains("Download failed: GetSerialMaterials interface call failed!", lookup[18]);
+            using (var connection = new SQLite.SQLiteConnection(database))
+            {
+                Assert.Equal("0:HA000199:,100040:HA000105:CYL", string.Join(",", connection.QueryScalars<string>(
+                    "select a.material_id || ':' || a.barcode || ':' || ifnull(a.uom, '') from DeliveryItemActual a join Delivery d on d.id = a.delivery_id " +
+                    "where d.delivery_number = '0080550001' order by a.id")));
+            }
         }
     }
 }
