@@ -304,9 +304,10 @@ namespace LiMANG.StubServer
                 return Answer.Text("Not found: " + context.Request.Path, 404);
             }
 
-            // A session token, when one is sent, must be one this server issued and still valid.
+            // A session token, when one is sent, must be one this server issued and still valid; the
+            // token endpoint itself goes by the password grant, whatever token comes with it.
             string authorization = context.Request.Headers["Authorization"].ToString();
-            if (authorization.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase))
+            if (!name.Equals("token", StringComparison.OrdinalIgnoreCase) && authorization.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase))
             {
                 SessionTokenEntry entry;
                 if (!tokens.TryGetValue(authorization.Substring(7).Trim(), out entry) || entry.ExpiresUtc <= DateTime.UtcNow)

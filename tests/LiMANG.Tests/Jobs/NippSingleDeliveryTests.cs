@@ -149,7 +149,8 @@ namespace LiMANG.Tests.Jobs
 
             var lookup = host.Launch("type passwordInput Cylinder#1", "tap buttonLogin", "tap Single delivery", "type etDownloadNumber 0080550001",
                 "tap btnDownload", "tap ButtonYes", "tap btnContinue", "press OK", "scan HA000199", "tap btnFinalize", "tap ButtonYes", "press OK",
-                "tap btnSupply", "scan HA000105", "tap menu_getserial_material", "tap btnFinalize", "press OK", JobsHost.StopServer, "tap menu_getserial_material");
+                "tap btnSupply", "scan HA000105", "tap menu_getserial_material", "tap btnFinalize", "press OK", JobsHost.StopServer, "tap menu_getserial_material",
+                "press OK", JobsHost.StartServer, "tap menu_getserial_material");
             Assert.Contains("tvMaterialNum: TextView \"UNKNOWN\"", lookup[9]);
             Assert.Contains("The barcodes will be resolved by SAP.", lookup[10]);
             Assert.Contains("Failed to get the serial numbers from SAP.", lookup[11]);
@@ -160,6 +161,9 @@ namespace LiMANG.Tests.Jobs
             Assert.DoesNotContain("-- dialog --", lookup[15]);
             Assert.Contains("Please resolve the barcodes manually.", lookup[16]);
             Assert.Contains("Download failed: GetSerialMaterials interface call failed!", lookup[18]);
+            // The server back (its earlier session tokens gone), the app gets a new one and the lookup
+            // answers again: HA000199 is unknown to SAP.
+            Assert.Contains("Failed to get the serial numbers from SAP.", lookup[20]);
             using (var connection = new SQLite.SQLiteConnection(database))
             {
                 Assert.Equal("0:HA000199:,100040:HA000105:CYL", string.Join(",", connection.QueryScalars<string>(
