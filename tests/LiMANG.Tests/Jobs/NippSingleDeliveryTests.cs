@@ -97,7 +97,8 @@ namespace LiMANG.Tests.Jobs
         // finalise offers the SAP lookup, which finds nothing for HA000199, a serial the backend
         // does not know, and says so; back on the supply tab, the drawer's lookup gives HA000105
         // its material and leaves HA000199 unresolved, so the finalise asks for a manual
-        // resolution; with the server stopped the drawer's lookup fails with the app's message.
+        // resolution; with the server stopped the drawer's lookup fails with the app's message; the
+        // unresolved serial, shown at the first tap on its expander, is ticked and deleted.
         [Fact]
         public void ADriverOfTheImpressBackendPrintsTheDeliveryNoteAfterTheDifotSummary()
         {
@@ -150,7 +151,8 @@ namespace LiMANG.Tests.Jobs
             var lookup = host.Launch("type passwordInput Cylinder#1", "tap buttonLogin", "tap Single delivery", "type etDownloadNumber 0080550001",
                 "tap btnDownload", "tap ButtonYes", "tap btnContinue", "press OK", "scan HA000199", "tap btnFinalize", "tap ButtonYes", "press OK",
                 "tap btnSupply", "scan HA000105", "tap menu_getserial_material", "tap btnFinalize", "press OK", JobsHost.StopServer, "tap menu_getserial_material",
-                "press OK", JobsHost.StartServer, "tap menu_getserial_material");
+                "press OK", JobsHost.StartServer, "tap menu_getserial_material",
+                "press OK", "tap btnExpandCollapse", "tap HA000199 long", "tap HA000199", "tap btnDelete", "press Yes");
             Assert.Contains("tvMaterialNum: TextView \"UNKNOWN\"", lookup[9]);
             Assert.Contains("The barcodes will be resolved by SAP.", lookup[10]);
             Assert.Contains("Failed to get the serial numbers from SAP.", lookup[11]);
@@ -164,9 +166,12 @@ namespace LiMANG.Tests.Jobs
             // The server back (its earlier session tokens gone), the app gets a new one and the lookup
             // answers again: HA000199 is unknown to SAP.
             Assert.Contains("Failed to get the serial numbers from SAP.", lookup[20]);
+            // The unresolved serial's rows open at the first tap on the expander; ticked, it is deleted.
+            Assert.Contains("TextView \"HA000199\"", lookup[22]);
+            Assert.DoesNotContain("UNKNOWN", lookup[26]);
             using (var connection = new SQLite.SQLiteConnection(database))
             {
-                Assert.Equal("0:HA000199:,100040:HA000105:CYL", string.Join(",", connection.QueryScalars<string>(
+                Assert.Equal("100040:HA000105:CYL", string.Join(",", connection.QueryScalars<string>(
                     "select a.material_id || ':' || a.barcode || ':' || ifnull(a.uom, '') from DeliveryItemActual a join Delivery d on d.id = a.delivery_id " +
                     "where d.delivery_number = '0080550001' order by a.id")));
             }
