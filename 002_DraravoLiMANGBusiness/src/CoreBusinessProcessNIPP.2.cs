@@ -12,9 +12,15 @@ namespace Draravo.LiMA_NG.Business
         /// Checks a barcode as the GenFive process does; the NIPP backends have no temporary tags,
         /// so a temp tag is not accepted. A valid barcode comes back as "Valid" followed by the
         /// serial, as the Impress callers read it (Substring(5)); otherwise the check's result.
+        /// An inventory reads the material as the Intouch check gives it ("#$#").
         /// </summary>
         public string ValidateBarcode(string barcode, bool isScanned, bool isFromInventory = false, bool isFromDirectDelivery = false)
         {
+            if (isFromInventory)
+            {
+                return ValidateBarcodeOnly(barcode, isScanned, isFromDirectDelivery);
+            }
+
             var result = new CoreBusinessProcessGenFive().ValidateBarcode(barcode, false, isScanned, isFromDirectDelivery);
             return result == LNGResourceManager.Instance.GetString("Valid") ? result + barcode : result;
         }

@@ -59,7 +59,9 @@ namespace LiMANG.Tests.Jobs
         // row shows the delete button and the deleted cylinder leaves the list; back to the
         // customer and quantity screens and submitted again, the counted cylinders are shown
         // again, the count below the stack quantity is confirmed, and the approved audit arrives in
-        // the store at the synchronisation without the deleted cylinder.
+        // the store at the synchronisation without the deleted cylinder. On the NIPP Impress system
+        // the scanned register cylinders come with their material from the cylinder register, one
+        // whose material is not followed up as ICC is refused, and the upload carries the GasCode.
         [Fact]
         public void NippAuditCountsScansAndIsUploaded()
         {
@@ -91,6 +93,23 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("GasCode=\"100010\"", upload);
             Assert.Contains("Serial=\"HA000199\"", upload);
             Assert.DoesNotContain("HA000102", upload);
+
+            using var impress = new JobsHost();
+            login = new[] { "pick country_spinner 3" }.Concat(JobsHost.LogIn().Skip(1)).ToArray();
+            screens = impress.Launch(login.Concat(new[] { "tap Synchronize", "tap Customer inventory", "type txtCustomerNumber C-10001", "tap btnSubmit", "type txtStackQuantity 3", "tap btnSubmit",
+                "scan HA008402", "scan HA006401", "scan HA000101", "press OK", "tap ib_Approve", "press Yes", "tap Synchronize" }).ToArray()).Skip(login.Length + 1).ToArray();
+
+            Assert.Contains("tvInventoryMaterialNumber: TextView \"100040\"\n      tvInventoryMaterialDescription: TextView \"Acetylene 40L\"\n      tvInventoryItemValue: TextView \"HA008402\"", screens[6]);
+            Assert.Contains("tvInventoryMaterialNumber: TextView \"100040\"\n      tvInventoryMaterialDescription: TextView \"Acetylene 40L\"\n      tvInventoryItemValue: TextView \"HA006401\"", screens[7]);
+            Assert.Contains("popupmsg: TextView \"Invalid ICC material number.\"", screens[8]);
+            Assert.DoesNotContain("HA000101", screens[9]);
+            Assert.Contains("2 were counted but the expected quantity is 3.", screens[10]);
+            Assert.Contains("== HomeActivity ==", screens[11]);
+            upload = File.ReadAllText(Directory.GetFiles(Path.Combine(impress.StoreFolder, "transactions"), "*_51_*.xml").Single());
+            Assert.Contains("Serial=\"HA008402\"", upload);
+            Assert.Contains("Serial=\"HA006401\"", upload);
+            Assert.Equal(2, upload.Split("GasCode=\"100040\"").Length - 1);
+            Assert.DoesNotContain("HA000101", upload);
         }
     }
 }
