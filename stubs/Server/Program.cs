@@ -221,7 +221,7 @@ namespace LiMANG.StubServer
         {
             this.data = data;
             this.store = store;
-            registers = new Registers(data);
+            registers = new Registers(data, store);
             deliveries = new Deliveries(data);
             handlers = new Dictionary<string, Func<RequestParameters, Answer>>(StringComparer.OrdinalIgnoreCase)
             {

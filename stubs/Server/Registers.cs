@@ -18,16 +18,17 @@ namespace LiMANG.StubServer
 
         private readonly ServerData data;
 
-        public Registers(ServerData data)
+        private readonly UploadStore store;
+
+        public Registers(ServerData data, UploadStore store)
         {
             this.data = data;
+            this.store = store;
         }
 
         private static string Stamp(DateTime time)
         {
-            string stamp = time.ToString("yyyyMMdd HH:mm:ss");
-            ServerData.IssuedStamps[stamp] = true;
-            return stamp;
+            return time.ToString("yyyyMMdd HH:mm:ss");
         }
 
         /// <summary>
@@ -48,12 +49,28 @@ namespace LiMANG.StubServer
 
         /// <summary>
         /// &lt;NAME Timestamp=".."&gt;&lt;Del&gt;keys&lt;/Del&gt;&lt;RS&gt;rows&lt;/RS&gt;&lt;/NAME&gt;: RS carries whole records;
-        /// Del, where given, the keys of the same records, for the readers that store each RS row
-        /// under a new id and delete by key on Del, so a set sent again stands once.
+        /// Del, where given, the keys of the same records in the form its reader deletes by, so a
+        /// set sent again stands once (Sent adds the keys sent before that the data no longer holds).
         /// </summary>
         private static XElement Set(string name, DateTime changed, IEnumerable<XElement> rows, IEnumerable<XElement> keys = null)
         {
             return new XElement(name, new XAttribute("Timestamp", Stamp(changed)), keys == null ? null : new XElement("Del", keys), new XElement("RS", rows));
+        }
+
+        /// <summary>
+        /// Adds to each Del the keys the device (the request's did) was sent for that set before
+        /// and the data no longer holds, so a row removed or whose key changed goes from the
+        /// device too; the keys sent now are kept in the store for the next sync.
+        /// </summary>
+        private XElement Sent(RequestParameters request, XElement root)
+        {
+            foreach (XElement del in root.Descendants("Del").ToList())
+            {
+                var keys = del.Elements().Select(key => key.ToString(SaveOptions.DisableFormatting)).ToList();
+                string set = string.Join(".", del.Ancestors().Reverse().Select(element => element.Name.LocalName));
+                del.Add(store.SwapSentKeys(request.Get("did"), set, keys).Except(keys).Select(XElement.Parse));
+            }
+            return root;
         }
 
         /// <summary>
@@ -91,7 +108,7 @@ namespace LiMANG.StubServer
             var set = new XElement("Configuration", new XAttribute("Timestamp", Stamp(data.Changed("configuration.json"))));
             foreach (var group in data.Configuration())
             {
-                set.Add(new XElement(group.Key, new XElement("RS",
+                set.Add(new XElement(group.Key, new XElement("Del", group.Value.Select(entry => new XElement("Cfg", new XAttribute("KeyCode", entry.Key)))), new XElement("RS",
                     group.Value.Select(entry => new XElement("Cfg", new XAttribute("KeyCode", entry.Key), new XAttribute("Cfg", entry.Value))))));
             }
             return set;
@@ -153,22 +170,21 @@ namespace LiMANG.StubServer
             {
                 root.Add(ConfigurationSet());
             }
-            // The Del keys of the sets whose reader gives each RS row a new id: a vehicle capacity's
-            // and a surcharge's id, a barcode's whole record.
-            var keys = new Dictionary<string, Func<string[], IEnumerable<string>>> { { "VehicleCapacity", row => row.Take(1) }, { "Surcharge", row => row.Take(1) }, { "Barcode", row => row } };
+            // The Del keys: a record's first field (its id or code), a barcode's whole record.
+            var keys = new Dictionary<string, Func<string[], IEnumerable<string>>> { { "Barcode", row => row } };
             foreach (string name in new[] { "ReasonCode", "ConfigFormMetaData", "VehicleCapacity", "Surcharge", "SurchargeLabel", "Barcode", "MemoPhrase", "MemoSubject" })
             {
                 Table table = data.Register(name);
                 if (Wanted(request, table.Changed, name))
                 {
-                    root.Add(Set(name, table.Changed, Records(table), keys.ContainsKey(name) ? Records(table, keys[name]) : null));
+                    root.Add(Set(name, table.Changed, Records(table), Records(table, keys.ContainsKey(name) ? keys[name] : row => row.Take(1))));
                 }
             }
             if (Wanted(request, data.Register("Stock").Changed, "Stock"))
             {
                 root.Add(StockSet());
             }
-            return Answer.Xml(root);
+            return Answer.Xml(Sent(request, root));
         }
 
         /// <summary>
@@ -212,7 +228,7 @@ namespace LiMANG.StubServer
             // ComplaintReason, yet its reader takes them.
             if (Wanted(request, reasons.Changed, "ComplaintReason", "HHC_User", "Menu"))
             {
-                root.Add(Set("ComplaintReason", reasons.Changed, Records(reasons)));
+                root.Add(Set("ComplaintReason", reasons.Changed, Records(reasons), Records(reasons, row => row.Take(1))));
             }
             if (Wanted(request, data.Register("Stock").Changed, "Stock"))
             {
@@ -237,9 +253,9 @@ namespace LiMANG.StubServer
             if (Wanted(request, products.Changed, "Product", "HHC_User", "Menu"))
             {
                 root.Add(Set("Product", products.Changed, Records(products, row => new[] { "productcode", "gascodetype", "tareweightflag", "quickcode", "description", "customerowned", "indfollowup" }
-                    .Select(column => products.Value(row, column)))));
+                    .Select(column => products.Value(row, column))), Records(products, row => new[] { products.Value(row, "productcode") })));
             }
-            return Answer.Xml(root);
+            return Answer.Xml(Sent(request, root));
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 // Stand-in for the LiMA NG backend server: its data folder (users, plants, registers, trips and
 // orders, read anew on every request) and its store folder (what the app uploads).
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -271,28 +270,15 @@ namespace LiMANG.StubServer
         }
 
         /// <summary>
-        /// The stamps the stand-in issued (the registers' Timestamp, "yyyyMMdd HH:mm:ss" with a
-        /// 24-hour clock).
-        /// </summary>
-        public static readonly ConcurrentDictionary<string, bool> IssuedStamps = new ConcurrentDictionary<string, bool>();
-
-        /// <summary>
-        /// The app's last-sync stamps are "yyyyMMdd hh:mm:ss" with a 12-hour clock and no AM/PM: a
-        /// stamp of a past sync, so the later reading is taken unless it is still to come (an
-        /// afternoon sync read as the morning's would send every register changed since again).
-        /// A stamp the stand-in issued is read as it wrote it, on the 24-hour clock (a morning one
-        /// taken as the evening's would miss the changes made in between). Unreadable or empty
-        /// means never synchronised.
+        /// The app's last-sync stamps are "yyyyMMdd hh:mm:ss" with a 12-hour clock and no AM/PM:
+        /// the earliest reading (the morning's; 12 as 0) is taken, so a set changed since may be
+        /// sent again (its Del keys go before its rows, so it stands once) but none is missed.
+        /// Unreadable or empty means never synchronised.
         /// </summary>
         public static DateTime ParseSyncStamp(string stamp)
         {
             DateTime value;
-            if (!string.IsNullOrWhiteSpace(stamp) && !IssuedStamps.ContainsKey(Uri.UnescapeDataString(stamp).Trim())
-                && DateTime.TryParseExact(Uri.UnescapeDataString(stamp).Trim(), "yyyyMMdd hh:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out value))
-            {
-                return value.AddHours(12) <= DateTime.Now ? value.AddHours(12) : value;
-            }
-            string[] formats = { "yyyyMMdd HH:mm:ss", "yyyyMMdd", "yyyy-MM-dd HH:mm:ss", "yyyy-MM-dd" };
+            string[] formats = { "yyyyMMdd hh:mm:ss", "yyyyMMdd HH:mm:ss", "yyyyMMdd", "yyyy-MM-dd HH:mm:ss", "yyyy-MM-dd" };
             if (!string.IsNullOrWhiteSpace(stamp)
                 && DateTime.TryParseExact(Uri.UnescapeDataString(stamp).Trim(), formats, CultureInfo.InvariantCulture, DateTimeStyles.None, out value))
             {
@@ -318,8 +304,8 @@ namespace LiMANG.StubServer
     }
 
     /// <summary>
-    /// The store folder: transactions/, images/, logs/, ugc/, events/ and passwords.json (the
-    /// passwords users changed, over those of the data folder).
+    /// The store folder: transactions/, images/, logs/, ugc/, events/, sent/ (the register keys
+    /// sent to each device) and passwords.json (the passwords users changed, over those of the data folder).
     /// </summary>
     public sealed class UploadStore
     {
@@ -431,6 +417,22 @@ namespace LiMANG.StubServer
                     history = history
                 };
                 File.WriteAllText(Path.Combine(Folder, "passwords.json"), JsonSerializer.Serialize(passwords, new JsonSerializerOptions { WriteIndented = true }));
+            }
+        }
+
+        /// <summary>
+        /// The register keys last sent to the device for a set (sent/DEVICE/SET.txt, one a line; no
+        /// device: sent/none): returns them and keeps the given ones instead.
+        /// </summary>
+        public string[] SwapSentKeys(string deviceId, string set, List<string> keys)
+        {
+            string file = Path.Combine(Folder, "sent", SafeName(deviceId), SafeName(set) + ".txt");
+            lock (sync)
+            {
+                string[] sent = File.Exists(file) ? File.ReadAllLines(file) : new string[0];
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                File.WriteAllLines(file, keys);
+                return sent;
             }
         }
 

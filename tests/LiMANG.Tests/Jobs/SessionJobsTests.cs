@@ -94,7 +94,8 @@ namespace LiMANG.Tests.Jobs
         // The sync tile downloads the registers into the local database; the drawer's Sync
         // synchronises as well, and, the server's data unchanged, brings none of their rows again.
         // Registers changed on the server after that come again at the next sync, on LIMA5 and on
-        // NIPP, and each of their rows stands once.
+        // NIPP, and each of their rows stands once; a renamed key leaves no row of the old one, and
+        // a change made in the afternoon after a morning sync comes too.
         [Fact]
         public void SynchronizeFillsTheRegisters()
         {
@@ -116,8 +117,9 @@ namespace LiMANG.Tests.Jobs
             EachRowOnce();
             database.Dispose();
 
-            // A plant, a barcode, a location, a vehicle and a surcharge added, a plant given to
-            // DRIVER2 and DRIVER1's name changed, in a later second than the last sync's stamp.
+            // A plant, a barcode, a location, a vehicle and a surcharge added, the barcode prefix BR
+            // renamed BX, a plant given to DRIVER2 and DRIVER1's name changed, in a later second
+            // than the last sync's stamp.
             void Change(string folder)
             {
                 Thread.Sleep(1000);
@@ -125,18 +127,26 @@ namespace LiMANG.Tests.Jobs
                 File.WriteAllText(plants, File.ReadAllText(plants).TrimEnd().TrimEnd(']') + ",{ \"code\": \"3000\", \"name1\": \"Gas Plant Kiel\", \"configId\": 1, \"clusterId\": 1, \"languageId\": 1 }]");
                 var users = Path.Combine(folder, "users.json");
                 File.WriteAllText(users, File.ReadAllText(users).Replace("\"Becker\"", "\"Becker-Lange\"").Replace("[ \"2000\" ]", "[ \"2000\", \"1000\" ]"));
-                File.AppendAllText(Path.Combine(folder, "registers", "Barcode.csv"), "ZZ,C\n");
+                var barcodes = Path.Combine(folder, "registers", "Barcode.csv");
+                File.WriteAllText(barcodes, File.ReadAllText(barcodes).Replace("BR,C", "BX,C") + "ZZ,C\n");
                 File.AppendAllText(Path.Combine(folder, "registers", "Stock.csv"), "Q,Quality inspection\n");
                 File.AppendAllText(Path.Combine(folder, "registers", "VehicleCapacity.csv"), "3,HK-GS-303,80,1000,40,40,0\n");
                 File.AppendAllText(Path.Combine(folder, "registers", "Surcharge.csv"), "3,ENV,0\n");
             }
             Change(data);
+            // The last sync was yesterday at 09:00 (the app's 12-hour stamp, which reads as 21:00
+            // too), the plant added at 15:00.
+            var persisted = Path.Combine(lima.AppFiles, "Configuration", "LiMA-NG-PersistData.xml");
+            var yesterday = DateTime.Today.AddDays(-1);
+            File.WriteAllText(persisted, System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(persisted), "<LastSyncTime>.*</LastSyncTime>", "<LastSyncTime>" + yesterday.ToString("yyyyMMdd") + " 09:00:01</LastSyncTime>"));
+            File.SetLastWriteTime(Path.Combine(data, "plants.json"), yesterday.AddHours(15));
             Assert.Contains(Text(nameof(Resource.String.sync_successful)), lima.Launch("type passwordInput Cylinder#1", "tap buttonLogin", "tap Synchronize")[3]);
             database = new SQLite.SQLiteConnection(Path.Combine(lima.AppFiles, "DB", "ng_global.db"));
             Assert.Equal(new[] { "1000", "2000", "3000" }, database.QueryScalars<string>("select plant_code from Plant order by plant_code"));
             Assert.Equal(new[] { "DRIVER1/1000", "DRIVER1/2000", "DRIVER2/1000", "DRIVER2/2000", "DRIVER3/1000", "PLANTOP1/1000" }, database.QueryScalars<string>("select user_id || '/' || plant_id from UserPlant order by 1"));
             Assert.Equal("Becker-Lange", database.ExecuteScalar<string>("select group_concat(last_name) from NGUser"));
-            Assert.All(new[] { ("BarcodePrefix", "valid_barcode", "ZZ"), ("StorageLocation", "location_type", "Q"), ("Vehicle", "vehicle_code", "HK-GS-303"), ("Price", "surcharge_code", "ENV") },
+            Assert.Equal(0, database.ExecuteScalar<int>("select count(*) from BarcodePrefix where valid_barcode = 'BR'"));
+            Assert.All(new[] { ("BarcodePrefix", "valid_barcode", "ZZ"), ("BarcodePrefix", "valid_barcode", "BX"), ("StorageLocation", "location_type", "Q"), ("Vehicle", "vehicle_code", "HK-GS-303"), ("Price", "surcharge_code", "ENV") },
                 added => Assert.Equal(1, database.ExecuteScalar<int>($"select count(*) from {added.Item1} where {added.Item2} = ?", added.Item3)));
             EachRowOnce();
             database.Dispose();
@@ -155,6 +165,7 @@ namespace LiMANG.Tests.Jobs
             database = new SQLite.SQLiteConnection(Path.Combine(nipp.AppFiles, "DB", "ng_global.db"));
             Assert.Equal("Becker-Lange", database.ExecuteScalar<string>("select group_concat(last_name) from NGUser"));
             Assert.Equal(6, database.ExecuteScalar<int>("select count(*) from BarcodePrefix"));
+            Assert.Equal(0, database.ExecuteScalar<int>("select count(*) from BarcodePrefix where valid_barcode = 'BR'"));
             Assert.Equal(7, database.ExecuteScalar<int>("select count(*) from Cylinder"));
             EachRowOnce();
             database.Dispose();
