@@ -230,7 +230,8 @@ namespace LiMANG.StubServer
             {
                 root.Add(Set("ComplaintReason", reasons.Changed, Records(reasons), Records(reasons, row => row.Take(1))));
             }
-            if (Wanted(request, data.Register("Stock").Changed, "Stock"))
+            // The storage locations go out with the Menu too: a NIPP full sync does not name Stock.
+            if (Wanted(request, data.Register("Stock").Changed, "Stock", "Menu"))
             {
                 root.Add(StockSet());
             }

@@ -58,9 +58,7 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("Serial=\"HA000102\"", uploaded);
             Assert.Contains("GasCode=\"100020\"", uploaded);
 
-            // The NIPP login's sync does not ask for the storage locations and the later ones ask
-            // only for the changes since, so the Stock register changes after the login.
-            using var impress = new JobsHost(data => File.SetLastWriteTime(Path.Combine(data, "registers", "Stock.csv"), DateTime.Now.AddDays(1)));
+            using var impress = new JobsHost();
             var logIn = new[] { "pick country_spinner 3" }.Concat(JobsHost.LogIn("PLANTOP1", "Filling!7", "1000").Skip(1)).ToArray();
             screens = impress.Launch(logIn.Concat(new[] { "tap Synchronize", "tap Plant inventory", "pick spSearchLocation 2", "tap btnSearchLocationOk", "type editQuantity 3", "tap submitqty",
                 "scan HA008402", "scan HA006401", "scan HA000101", "press OK", "tap btnApprove", "press Yes", "tap Synchronize" }).ToArray()).Skip(logIn.Length + 1).ToArray();
