@@ -28,8 +28,8 @@ namespace Draravo.LiMA_NG.Business.Transaction
         /// </summary>
         public enum DeliverTypes
         {
-            Discrete,
-            Bulk
+            Discrete = (int)CommonBase.DeliveryType.DirectDelivery,
+            Bulk = (int)CommonBase.DeliveryType.DirectDeliverySTO
         }
 
         /// <summary>
@@ -37,8 +37,8 @@ namespace Draravo.LiMA_NG.Business.Transaction
         /// </summary>
         public enum TransactionTypes
         {
-            Delivery,
-            Pickup
+            Delivery = (int)CommonBase.DeliveryType.DirectDelivery,
+            Pickup = (int)CommonBase.DeliveryType.DirectDeliverySTO
         }
 
         protected string Path { get; private set; }

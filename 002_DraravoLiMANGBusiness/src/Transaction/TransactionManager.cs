@@ -52,7 +52,7 @@ namespace Draravo.LiMA_NG.Business.Transaction
             ShipmentInventoryUnLoadAdd = UnLoadCylinderAdd,
             ShipmentInventoryUnLoadRemove = UnLoadCylinderRemove,
             StreetFillingReceipt = StreetFilling,
-            DirectDelivery = SendDelivery,
+            DirectDelivery = ShipReturn,
             DELIVERY_RECORD = SendDelivery,
             DELIVERY_CONFIRM = SendDelivery,
             StartOfTransaction = StartShift,

@@ -11,7 +11,9 @@ namespace LiMANG.Tests.Jobs
     /// </summary>
     public sealed class DirectDeliveryTests : IDisposable
     {
-        private readonly JobsHost host = new JobsHost();
+        // Finished direct deliveries may be deleted from View transactions.
+        private readonly JobsHost host = new JobsHost(data => File.WriteAllText(Path.Combine(data, "configuration.json"),
+            File.ReadAllText(Path.Combine(data, "configuration.json")).Replace("\"DeliverCylinder\": {", "\"DeliverCylinder\": { \"AllowChgAfterReceipt\": \"Yes\",")));
 
         public void Dispose()
         {
@@ -23,7 +25,9 @@ namespace LiMANG.Tests.Jobs
         // and two non-serialised materials (an unknown one is refused with the app's message), is
         // finalised with the receiver's name (none is refused) and signature, printed by the
         // Bluetooth printer chosen in the home screen's printer configuration and uploaded with
-        // the materials entered at the synchronisation.
+        // the materials entered at the synchronisation as a 2122. One finalised with the server
+        // stopped is counted and listed in View transactions, printed and deleted from there, and
+        // nothing more goes up at the next synchronisation.
         [Fact]
         public void ADriverDeliversMaterialsDirectlyAndTheDeliveryIsUploaded()
         {
@@ -38,7 +42,12 @@ namespace LiMANG.Tests.Jobs
                 "tap fab", "type enterMaterial 300010", "type enterQnty 2", "tap btnPageSubmit",
                 "tap fab", "type enterMaterial 400010", "type enterQnty 1", "tap btnPageSubmit",
                 "tap btnFinalize", "press Yes", "tap Finalise", "press OK", "type inpRcvrName Hans Berger", "tap signatureView", "tap btnPrintPreview", "back",
-                "tap btnFinalize", "press Yes", "type inpRcvrName Hans Berger", "tap signatureView", "tap Finalise", "press Yes", "press No", "tap Synchronize"
+                "tap btnFinalize", "press Yes", "type inpRcvrName Hans Berger", "tap signatureView", "tap Finalise", "press Yes", "press No", "tap Synchronize",
+                JobsHost.StopServer, "tap Direct delivery", "scan 0055123402", "type et_quanSupply 1", "tap btn_next", "tap btnSupply", "tap Non-ICC0",
+                "tap fab", "type enterMaterial 300010", "type enterQnty 1", "tap btnPageSubmit",
+                "tap btnFinalize", "type inpRcvrName Hans Berger", "tap signatureView", "tap Finalise", "press No", "tap View transactions",
+                "tap 0055123402", "tap BtnPrint", "tap 0055123402 long", "tap maincheck", "tap BtnDelete", "press Yes", "press OK", "back",
+                JobsHost.StartServer, "tap Synchronize"
             }).ToArray()).Skip(login.Length + 1).ToArray();
 
             Assert.Contains("Invalid delivery number.", screens[1]);
@@ -59,10 +68,16 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("Direct delivery: 0077010001   Driver: Hans Becker", printed);
             Assert.Matches("Delivery: 0077010001 .*\n.*Customer: Hans Berger.*\n.*Supplied: 300010 .* 2 Unit.*\n.*Supplied: 400010 .* 1 Unit", printed);
 
-            var upload = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2123_*.xml").Single());
+            Assert.Contains("tv_syncTransactions: TextView \"1/1\"", screens[55]);
+            Assert.Contains("lblDeliveryNumber: TextView \"0055123402\"", screens[56]);
+            Assert.Contains("Delivery: 0055123402", host.BluetoothPrinted("00:22:58:01:77:01"));
+            Assert.Contains("The transaction has been deleted.", screens[62]);
+
+            var upload = File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*.xml")));
+            Assert.Contains("Typeid=\"2122\"", upload);
             Assert.Contains("DeliveryNbr=\"0077010001\"", upload);
-            Assert.Contains("Qty=\"2.000\" GasCode=\"300010\"", upload);
-            Assert.Contains("Qty=\"1.000\" GasCode=\"400010\"", upload);
+            Assert.Matches("Qty=\"2\"[^>]*GasCode=\"300010\"", upload);
+            Assert.Matches("Qty=\"1\"[^>]*GasCode=\"400010\"", upload);
         }
     }
 }

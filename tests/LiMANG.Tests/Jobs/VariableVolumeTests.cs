@@ -55,7 +55,7 @@ namespace LiMANG.Tests.Jobs
             }
 
             host.Launch(JobsHost.LogIn().Skip(2).Concat(new[] { "tap Synchronize" }).ToArray());
-            var upload = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2123_*.xml").Single());
+            var upload = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2122_*.xml").Single());
             Assert.Contains("DeliveryNbr=\"0080670001\"", upload);
             Assert.Contains("Serial=\"HA006701\"", upload);
             Assert.Contains("Serial=\"HA006702\"", upload);
