@@ -313,11 +313,16 @@ namespace LiMANG.StubServer
 
         /// <summary>
         /// The printer layouts of printerlayouts.xml: an index (types and their layouts), the
-        /// separator, then each definition as &lt;ID&gt;&lt;lo&gt;...&lt;/lo&gt;&lt;/ID&gt;.
+        /// separator, then each definition as &lt;ID&gt;&lt;lo&gt;...&lt;/lo&gt;&lt;/ID&gt;. A layout marked
+        /// backend="NIPP" goes to the NIPP backends only (printerlayout.asp, api/PrinterLayout), in
+        /// place of the other layouts of its type: their print data names other fields.
         /// </summary>
-        public Answer PrinterLayouts(RequestParameters request)
+        public Answer PrinterLayouts(RequestParameters request, bool nipp)
         {
-            var layouts = data.Xml("printerlayouts.xml").Elements("Layout").ToList();
+            var all = data.Xml("printerlayouts.xml").Elements("Layout").ToList();
+            var nippTypes = all.Where(layout => (string)layout.Attribute("backend") == "NIPP").Select(layout => (string)layout.Attribute("typeid")).ToList();
+            var layouts = all.Where(layout => (string)layout.Attribute("backend") == "NIPP"
+                ? nipp : !(nipp && nippTypes.Contains((string)layout.Attribute("typeid")))).ToList();
             var index = new XElement("PrinterLayout", new XAttribute("Timestamp", Stamp(data.Changed("printerlayouts.xml"))));
             foreach (var type in layouts.GroupBy(layout => (string)layout.Attribute("typeid")))
             {

@@ -21,12 +21,13 @@ namespace LiMANG.Tests.Jobs
         // Each scanned cylinder of the batch-managed product asks for its variable volume; an
         // empty volume shows the app's message and the entry stays open; the entered volumes are
         // kept with the delivered cylinders; the signed delivery asks for its receipt's layout, chosen
-        // in the drawer's Preferred Layout, and is uploaded with both and the signature at the next
-        // synchronisation.
+        // in the drawer's Preferred Layout, its receipt (the NIPP backend's layout) is printed with
+        // the delivery number and the delivered cylinders on the chosen printer, and it is uploaded
+        // with both and the signature at the next synchronisation.
         [Fact]
         public void EachScannedBatchCylinderTakesItsVariableVolume()
         {
-            var logIn = new[] { "pick country_spinner 2" }.Concat(JobsHost.LogIn().Skip(1)).ToArray();
+            var logIn = new[] { "pick country_spinner 2" }.Concat(JobsHost.LogIn().Skip(1)).Concat(JobsHost.ChoosePrinter(1, "00:22:58:01:67:01")).ToArray();
             var screens = host.Launch(logIn.Concat(new[]
             {
                 "tap Synchronize", "tap Direct delivery", "type edit_enterrefnumview_deliveryNumValue 0080670001", "tap btnEnterRefContinue",
@@ -34,7 +35,7 @@ namespace LiMANG.Tests.Jobs
                 "scan HA006701", "tap btnSubmit", "press OK", "type etVarVol 47.5", "tap btnSubmit",
                 "scan HA006702", "type etVarVol 52.25", "tap btnSubmit",
                 "tap btnFinalize", "type inpRcvrName Hans Berger", "tap signatureView", "tap Finalise", "press OK",
-                "tap selectPrintlayout", "pick adr_recycler_view 0", "tap btnSubmit", "tap btnFinalize", "tap Finalise", "press No"
+                "tap selectPrintlayout", "pick adr_recycler_view 0", "tap btnSubmit", "tap btnFinalize", "tap Finalise", "press Yes", "press No"
             }).ToArray()).Skip(logIn.Length + 1).ToArray();
 
             Assert.Contains("etVarVol: EditText", screens[7]);
@@ -45,7 +46,11 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("No language is configured for the delivery note.", screens[18]);
             Assert.Contains("ADRLanguageText: TextView \"DirectDeliveryReceipt\"", screens[20]);
             Assert.Contains("inpRcvrName: EditText \"Hans Berger\"", screens[23]);
-            Assert.Contains("== HomeActivity ==", screens[25]);
+            Assert.Contains("Do you want to print another copy?", screens[25]);
+            Assert.Contains("== HomeActivity ==", screens[26]);
+            var printed = host.BluetoothPrinted("00:22:58:01:67:01");
+            Assert.Contains("Delivery: 0080670001", printed);
+            Assert.Matches("Supplied: 670010 .*2   Returned: 0.*\n.*Cylinders: HA006701 HA006702", printed);
 
             var database = Directory.GetFiles(host.AppFiles, "ng_global.db", SearchOption.AllDirectories).Single();
             using (var connection = new SQLite.SQLiteConnection(database))
