@@ -50,12 +50,20 @@ namespace LiMANG.StubServer
         /// <summary>
         /// &lt;NAME Timestamp=".."&gt;&lt;Del&gt;keys&lt;/Del&gt;&lt;RS&gt;rows&lt;/RS&gt;&lt;/NAME&gt;: RS carries whole records;
         /// Del, where given, the keys of the same records in the form its reader deletes by, so a
-        /// set sent again stands once (Sent adds the keys sent before that the data no longer holds).
+        /// set sent again stands once (Sent adds the keys sent before that the data no longer holds, and
+        /// keeps only those for the sets updated in place).
         /// </summary>
         private static XElement Set(string name, DateTime changed, IEnumerable<XElement> rows, IEnumerable<XElement> keys = null)
         {
             return new XElement(name, new XAttribute("Timestamp", Stamp(changed)), keys == null ? null : new XElement("Del", keys), new XElement("RS", rows));
         }
+
+        /// <summary>
+        /// The sets whose readers update a row in place by its key: a Del of a key sent with the
+        /// rows would delete the row and insert it under a new id, so their Del carries only the
+        /// keys the data no longer holds.
+        /// </summary>
+        private static readonly string[] UpdatedInPlace = { "Configuration", "ReasonCode", "ComplaintReason", "Product", "ConfigFormMetaData", "SurchargeLabel", "MemoPhrase", "MemoSubject" };
 
         /// <summary>
         /// Adds to each Del the keys the device (the request's did) was sent for that set before
@@ -68,6 +76,10 @@ namespace LiMANG.StubServer
             {
                 var keys = del.Elements().Select(key => key.ToString(SaveOptions.DisableFormatting)).ToList();
                 string set = string.Join(".", del.Ancestors().Reverse().Select(element => element.Name.LocalName));
+                if (del.Ancestors().Any(element => UpdatedInPlace.Contains(element.Name.LocalName)))
+                {
+                    del.RemoveNodes();
+                }
                 del.Add(store.SwapSentKeys(request.Get("did"), set, keys).Except(keys).Select(XElement.Parse));
             }
             return root;

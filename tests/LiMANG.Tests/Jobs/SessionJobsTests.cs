@@ -94,8 +94,9 @@ namespace LiMANG.Tests.Jobs
         // The sync tile downloads the registers into the local database; the drawer's Sync
         // synchronises as well, and, the server's data unchanged, brings none of their rows again.
         // Registers changed on the server after that come again at the next sync, on LIMA5 and on
-        // NIPP, and each of their rows stands once; a renamed key leaves no row of the old one, and
-        // a change made in the afternoon after a morning sync comes too.
+        // NIPP, and each of their rows stands once; a renamed key leaves no row of the old one, a
+        // reason (LIMA5) or product (NIPP) changed keeps its row id, and a change made in the
+        // afternoon after a morning sync comes too.
         [Fact]
         public void SynchronizeFillsTheRegisters()
         {
@@ -115,11 +116,12 @@ namespace LiMANG.Tests.Jobs
                 ("Vehicle", "vehicle_code"), ("StorageLocation", "location_type"), ("Price", "surcharge_code"), ("Cylinder", "gas_code_type") };
             void EachRowOnce() => Assert.All(keys, k => Assert.Equal(database.ExecuteScalar<int>($"select count(distinct {k.Item2}) from {k.Item1}"), database.ExecuteScalar<int>($"select count(*) from {k.Item1}")));
             EachRowOnce();
+            var reasonId = database.ExecuteScalar<int>("select id from ReasonCode where reason_code = '02'");
             database.Dispose();
 
             // A plant, a barcode, a location, a vehicle and a surcharge added, the barcode prefix BR
-            // renamed BX, a plant given to DRIVER2 and DRIVER1's name changed, in a later second
-            // than the last sync's stamp.
+            // renamed BX, a reason's and a product's text changed, a plant given to DRIVER2 and
+            // DRIVER1's name changed, in a later second than the last sync's stamp.
             void Change(string folder)
             {
                 Thread.Sleep(1000);
@@ -129,6 +131,10 @@ namespace LiMANG.Tests.Jobs
                 File.WriteAllText(users, File.ReadAllText(users).Replace("\"Becker\"", "\"Becker-Lange\"").Replace("[ \"2000\" ]", "[ \"2000\", \"1000\" ]"));
                 var barcodes = Path.Combine(folder, "registers", "Barcode.csv");
                 File.WriteAllText(barcodes, File.ReadAllText(barcodes).Replace("BR,C", "BX,C") + "ZZ,C\n");
+                var reasons = Path.Combine(folder, "registers", "ReasonCode.csv");
+                File.WriteAllText(reasons, File.ReadAllText(reasons).Replace("Cylinder damaged", "Cylinder dented"));
+                var products = Path.Combine(folder, "registers", "Product.csv");
+                File.WriteAllText(products, File.ReadAllText(products).Replace("Argon 4.6 50L,", "Argon 4.6 50L bottle,"));
                 File.AppendAllText(Path.Combine(folder, "registers", "Stock.csv"), "Q,Quality inspection\n");
                 File.AppendAllText(Path.Combine(folder, "registers", "VehicleCapacity.csv"), "3,HK-GS-303,80,1000,40,40,0\n");
                 File.AppendAllText(Path.Combine(folder, "registers", "Surcharge.csv"), "3,ENV,0\n");
@@ -148,6 +154,7 @@ namespace LiMANG.Tests.Jobs
             Assert.Equal(0, database.ExecuteScalar<int>("select count(*) from BarcodePrefix where valid_barcode = 'BR'"));
             Assert.All(new[] { ("BarcodePrefix", "valid_barcode", "ZZ"), ("BarcodePrefix", "valid_barcode", "BX"), ("StorageLocation", "location_type", "Q"), ("Vehicle", "vehicle_code", "HK-GS-303"), ("Price", "surcharge_code", "ENV") },
                 added => Assert.Equal(1, database.ExecuteScalar<int>($"select count(*) from {added.Item1} where {added.Item2} = ?", added.Item3)));
+            Assert.Equal("Cylinder dented", database.ExecuteScalar<string>("select description from ReasonCodeText where reason_code_id = ?", reasonId));
             EachRowOnce();
             database.Dispose();
 
@@ -156,6 +163,9 @@ namespace LiMANG.Tests.Jobs
             var logIn = JobsHost.LogIn();
             logIn[0] = "pick country_spinner 2";
             nipp.Launch(logIn.Append("tap Synchronize").ToArray());
+            database = new SQLite.SQLiteConnection(Path.Combine(nipp.AppFiles, "DB", "ng_global.db"));
+            var productId = database.ExecuteScalar<int>("select id from Product where product_code = '100030'");
+            database.Dispose();
             Change(data);
             File.AppendAllText(Path.Combine(data, "registers", "Gascode.csv"), "HE,1,1,1,0\n");
             nipp.Launch("type passwordInput Cylinder#1", "tap buttonLogin", "tap Synchronize");
@@ -167,6 +177,7 @@ namespace LiMANG.Tests.Jobs
             Assert.Equal(6, database.ExecuteScalar<int>("select count(*) from BarcodePrefix"));
             Assert.Equal(0, database.ExecuteScalar<int>("select count(*) from BarcodePrefix where valid_barcode = 'BR'"));
             Assert.Equal(7, database.ExecuteScalar<int>("select count(*) from Cylinder"));
+            Assert.Equal("Argon 4.6 50L bottle", database.ExecuteScalar<string>("select gas_code_description from Product where id = ?", productId));
             EachRowOnce();
             database.Dispose();
         }
