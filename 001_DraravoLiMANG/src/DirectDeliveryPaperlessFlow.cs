@@ -43,7 +43,8 @@ namespace Draravo.LiMA_NG
         {
             if (requestCode == (int)LNGUIManager.Screens.Enter_Ref_Num)
             {
-                if (resultCode == ProcessFlowConstants.actionResultCode.BACK)
+                // Back: the controller's Cancel, which the screen ends with as Cancel.
+                if (resultCode == ProcessFlowConstants.actionResultCode.BACK || resultCode == ProcessFlowConstants.actionResultCode.Cancel)
                 {
                     SwitchToState($"{typeof(PSchduleTripState).FullName}", null);
                     return true;

@@ -49,10 +49,10 @@ namespace Draravo.LiMA_NG.Flows
                     if (requestCode == LNGDroidConstants.RequestCode.EnterRefNum)
                     {
                         StateMachineEventArgs stateMachineData = new CreateBundleData().GetStateMachineEventArgs(data, StateMachineEventArgs.PaperlessString);
-                        if (resultCode == ProcessFlowConstants.actionResultCode.Finished)
+                        if (resultCode == ProcessFlowConstants.actionResultCode.Finished || resultCode == ProcessFlowConstants.actionResultCode.Cancel)
                         {
-                            // Finished here means the user backed out, so the flow ends as
-                            // cancelled and the transaction is rolled back.
+                            // Finished, or the controller's Cancel on back, means the user backed
+                            // out, so the flow ends as cancelled and the transaction is rolled back.
                             FinishFlow(true);
                             return true;
                         }

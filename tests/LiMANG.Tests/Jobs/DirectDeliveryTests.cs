@@ -27,7 +27,7 @@ namespace LiMANG.Tests.Jobs
         // Bluetooth printer chosen in the home screen's printer configuration and uploaded with
         // the materials entered at the synchronisation as a 2122. One finalised with the server
         // stopped is counted and listed in View transactions, printed and deleted from there, and
-        // nothing more goes up at the next synchronisation.
+        // nothing more goes up at the next synchronisation. Back from the number screen returns home.
         [Fact]
         public void ADriverDeliversMaterialsDirectlyAndTheDeliveryIsUploaded()
         {
@@ -47,7 +47,7 @@ namespace LiMANG.Tests.Jobs
                 "tap fab", "type enterMaterial 300010", "type enterQnty 1", "tap btnPageSubmit",
                 "tap btnFinalize", "type inpRcvrName Hans Berger", "tap signatureView", "tap Finalise", "press No", "tap View transactions",
                 "tap 0055123402", "tap BtnPrint", "tap 0055123402 long", "tap maincheck", "tap BtnDelete", "press Yes", "press OK", "back",
-                JobsHost.StartServer, "tap Synchronize"
+                JobsHost.StartServer, "tap Synchronize", "tap Direct delivery", "back"
             }).ToArray()).Skip(login.Length + 1).ToArray();
 
             Assert.Contains("Invalid delivery number.", screens[1]);
@@ -72,6 +72,7 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("lblDeliveryNumber: TextView \"0055123402\"", screens[56]);
             Assert.Contains("Delivery: 0055123402", host.BluetoothPrinted("00:22:58:01:77:01"));
             Assert.Contains("The transaction has been deleted.", screens[62]);
+            Assert.Contains("== HomeActivity ==", screens[67]);
 
             var upload = File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*.xml")));
             Assert.Contains("Typeid=\"2122\"", upload);
