@@ -1666,7 +1666,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
             PROCESS_FINALIZE = (int)Constants.DirectDeliveryEvents.Ok,
             NAVIGATE_BACK = (int)Constants.DirectDeliveryEvents.BackButtonPressed,
             BARCODE = (int)Constants.DirectDeliveryEvents.BarcodeScanned,
-            DELETE_ITEM = (int)Constants.DirectDeliveryEvents.DeleteItems,
+            DELETE_ITEM = (int)Constants.DirectDeliveryEvents.DeleteSelected,
             DISPLAY_BTN_DELETE = (int)Constants.DirectDeliveryEvents.EditMode,
             EIF_MATERIAL_SCANNED = (int)Constants.DirectDeliveryEvents.ICCEntered,
             EIF_DIALOG_CANCELED = (int)Constants.DirectDeliveryEvents.ICCCancelled,

@@ -27,7 +27,8 @@ namespace LiMANG.Tests.Jobs
         // Bluetooth printer chosen in the home screen's printer configuration and uploaded with
         // the materials entered at the synchronisation as a 2122. One finalised with the server
         // stopped is counted and listed in View transactions, printed and deleted from there, and
-        // nothing more goes up at the next synchronisation. Back from the number screen returns home.
+        // nothing more goes up at the next synchronisation. Back from the number screen returns home;
+        // of two serials scanned in a delivery, the one ticked is deleted.
         [Fact]
         public void ADriverDeliversMaterialsDirectlyAndTheDeliveryIsUploaded()
         {
@@ -47,7 +48,9 @@ namespace LiMANG.Tests.Jobs
                 "tap fab", "type enterMaterial 300010", "type enterQnty 1", "tap btnPageSubmit",
                 "tap btnFinalize", "type inpRcvrName Hans Berger", "tap signatureView", "tap Finalise", "press No", "tap View transactions",
                 "tap 0055123402", "tap BtnPrint", "tap 0055123402 long", "tap maincheck", "tap BtnDelete", "press Yes", "press OK", "back",
-                JobsHost.StartServer, "tap Synchronize", "tap Direct delivery", "back"
+                JobsHost.StartServer, "tap Synchronize", "tap Direct delivery", "back",
+                "tap Direct delivery", "scan 0055123409", "type et_quanSupply 2", "tap btn_next", "scan HA000101", "scan HA000102",
+                "tap btnShowScannedBarcodes", "tap HA000102 long", "tap btnDelete", "press Yes", "tap btnShowScannedBarcodes"
             }).ToArray()).Skip(login.Length + 1).ToArray();
 
             Assert.Contains("Invalid delivery number.", screens[1]);
@@ -73,6 +76,11 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("Delivery: 0055123402", host.BluetoothPrinted("00:22:58:01:77:01"));
             Assert.Contains("The transaction has been deleted.", screens[62]);
             Assert.Contains("== HomeActivity ==", screens[67]);
+            Assert.Contains("Do you want to delete the selected item?", screens[76]);
+            Assert.Contains("tvBarcode: TextView \"HA000101\"", screens[78]);
+            Assert.DoesNotContain("HA000102", screens[78]);
+            using (var db = new SQLite.SQLiteConnection(Path.Combine(host.AppFiles, "DB", "ng_global.db")))
+                Assert.Equal("HA000101", db.ExecuteScalar<string>("SELECT group_concat(barcode) FROM DeliveryItemActual WHERE barcode LIKE ?", "HA%"));
 
             var upload = File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*.xml")));
             Assert.Contains("Typeid=\"2122\"", upload);
