@@ -35,10 +35,11 @@ namespace Draravo.LiMA_NG.ControllerHelper
                 var loadingContexts = await deliveryData.ResolveBarcodeForCylinderLookUp(serialMaterials);
 
 
-                // Only the stored sync flag is written here; RawDeliveryData in memory is not
-                // changed by this method.
+                // The stored flag and the in-memory raw record are both set to 1, so the loaded
+                // delivery stays consistent with the database.
                 var dam = new DataAccess.DataAccessManager();
                 dam.UpdateSerialMaterialSync(deliveryData.RawDeliveryData.id, 1);                
+                deliveryData.RawDeliveryData.should_be_synchronized = 1;
 
                 return new LNGControllerResult
                 {

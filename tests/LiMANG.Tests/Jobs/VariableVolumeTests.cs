@@ -59,7 +59,11 @@ namespace LiMANG.Tests.Jobs
                     "select barcode || ':' || variable_volume from DeliveryItemActual where is_return = 0 order by id")));
             }
 
-            host.Launch(JobsHost.LogIn().Skip(2).Concat(new[] { "tap Synchronize" }).ToArray());
+            var next = host.Launch(JobsHost.LogIn().Skip(2).Concat(new[] { "tap Synchronize", "tap Direct delivery", "type edit_enterrefnumview_deliveryNumValue 0055123401",
+                "tap btnEnterRefContinue", "type et_quanReturn 1", "tap btn_next", "tap btnReturn", "scan HA000103", "tap btnFinalize", "press Yes", "tap btnFinalize" }).ToArray());
+            // A return the register does not know is looked up once; Finalize does not ask again.
+            Assert.Contains("The barcodes will be resolved by SAP.", next[14]);
+            Assert.Contains("inpRcvrName: EditText", next[16]);
             var upload = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2122_*.xml").Single());
             Assert.Contains("DeliveryNbr=\"0080670001\"", upload);
             Assert.Contains("Serial=\"HA006701\"", upload);
