@@ -178,8 +178,8 @@ namespace Draravo.LiMA_NG.Business.Transaction
             // Any setting other than "NO" (in any case) means Y. A null setting makes ToUpper
             // throw.
             deliver.AutoLU = autocreateLU.ToUpper() == "NO" ? "N" : "Y";
-            // A null or 0 flag gives N, and any other value gives Y.
-            deliver.DelNbrScanned = d.is_manually_entered == null || d.is_manually_entered == 0 ? "N" : "Y";
+            // Only a scanned number (flag 0) gives Y; a typed one (1) or none (null) gives N.
+            deliver.DelNbrScanned = d.is_manually_entered == 0 ? "Y" : "N";
             deliver.DeliveryNbr = string.IsNullOrEmpty(d.delivery_number) ? string.Empty : d.delivery_number;
             deliver.Plant = user.plantId;
             deliver.Reference = string.IsNullOrEmpty(d.reference_number) ? string.Empty : d.reference_number;

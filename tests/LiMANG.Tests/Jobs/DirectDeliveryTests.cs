@@ -76,6 +76,7 @@ namespace LiMANG.Tests.Jobs
             var upload = File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*.xml")));
             Assert.Contains("Typeid=\"2122\"", upload);
             Assert.Contains("DeliveryNbr=\"0077010001\"", upload);
+            Assert.Contains("DelNbrScanned=\"Y\"", upload);
             Assert.Matches("Qty=\"2\"[^>]*GasCode=\"300010\"", upload);
             Assert.Matches("Qty=\"1\"[^>]*GasCode=\"400010\"", upload);
         }
