@@ -119,7 +119,7 @@ namespace Draravo.LiMA_NG
             {
                 objDto.TripDelivery.DeliveryItemActual.Remove(item);
             }
-            objDto.lstDeliveryProcessingData.RemoveAll(row => row.is_return == isReturn && row.material_type == materialType && string.IsNullOrEmpty(row.barcode));
+            objDto.lstDeliveryProcessingData.RemoveAll(row => row.is_return == isReturn && row.material_type == materialType && string.IsNullOrEmpty(row.barcode) && row.actualitemId != -1);
             return objDto;
         }
 
