@@ -1939,7 +1939,9 @@ namespace Draravo.LiMA_NG
         {
             var nippController = new DirectDeliveryProcessNIPP();
             var barcode = input["Barcode"] as string;
-            var message = await ValidateBarcode(barcode, false, true);
+            // A product number the register knows is no cylinder barcode: it is counted as that
+            // material below instead of being refused by the barcode check.
+            var message = await Business.DataObjects.Product.GetProductByNumber(barcode) == null ? await ValidateBarcode(barcode, false, true) : string.Empty;
             if (!string.IsNullOrEmpty(message))
             {
                 // Validation messages from the NIPP backend pack several fields separated by

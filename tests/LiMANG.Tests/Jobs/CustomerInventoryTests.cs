@@ -58,17 +58,19 @@ namespace LiMANG.Tests.Jobs
         // know as UNKNOWN (a second scan of one is refused with the controller's message); a held
         // row shows the delete button and the deleted cylinder leaves the list; back to the
         // customer and quantity screens and submitted again, the counted cylinders are shown
-        // again, the count below the stack quantity is confirmed, and the approved audit arrives in
-        // the store at the synchronisation without the deleted cylinder. On the NIPP Impress system
-        // the scanned register cylinders come with their material from the cylinder register, one
-        // whose material is not followed up as ICC is refused, and the upload carries the GasCode.
+        // again, a scanned register material number is counted as a non-ICC material, the count
+        // below the stack quantity is confirmed, and the approved audit arrives in the store at the
+        // synchronisation without the deleted cylinder. On the NIPP Impress system the scanned
+        // register cylinders come with their material from the cylinder register, one whose
+        // material is not followed up as ICC is refused, a scanned register material number is
+        // counted as a non-ICC material, and the upload carries the GasCodes.
         [Fact]
         public void NippAuditCountsScansAndIsUploaded()
         {
             var login = new[] { "pick country_spinner 2" }.Concat(JobsHost.LogIn().Skip(1)).ToArray();
-            var screens = host.Launch(login.Concat(new[] { "tap Customer inventory", "type txtCustomerNumber C-10001", "tap btnSubmit", "type txtStackQuantity 3", "tap btnSubmit",
+            var screens = host.Launch(login.Concat(new[] { "tap Customer inventory", "type txtCustomerNumber C-10001", "tap btnSubmit", "type txtStackQuantity 4", "tap btnSubmit",
                 "scan HA000101", "scan HA000101", "scan HA000102", "scan HA000199", "tap HA000102 long", "tap deleteButton", "press Yes",
-                "back", "back", "tap btnSubmit", "tap btnSubmit", "tap ib_Approve", "press Yes", "tap Synchronize" }).ToArray()).Skip(login.Length + 1).ToArray();
+                "back", "back", "tap btnSubmit", "tap btnSubmit", "scan 100050", "tap ib_Approve", "press Yes", "tap Synchronize" }).ToArray()).Skip(login.Length + 1).ToArray();
 
             const string registerCylinder = "tvInventoryMaterialNumber: TextView \"100010\"\n      tvInventoryMaterialDescription: TextView \"Oxygen industrial 50L\"\n      tvInventoryItemValue: TextView \"HA000101\"";
             const string unknownCylinder = "tvInventoryMaterialNumber: TextView \"UNKNOWN\"\n      tvInventoryMaterialDescription: TextView \"\"\n      tvInventoryItemValue: TextView \"HA000199\"";
@@ -85,31 +87,35 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("header_label: TextView \"NIPP Processing\"", screens[15]);
             Assert.Contains(registerCylinder, screens[15]);
             Assert.Contains(unknownCylinder, screens[15]);
-            Assert.Contains("2 were counted but the expected quantity is 3.", screens[16]);
-            Assert.Contains("== HomeActivity ==", screens[17]);
+            Assert.Contains("tvInventoryMaterialNumber: TextView \"100050\"", screens[16]);
+            Assert.Contains("3 were counted but the expected quantity is 4.", screens[17]);
+            Assert.Contains("== HomeActivity ==", screens[18]);
             var upload = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_51_*.xml").Single());
             Assert.Contains("Loccustcode=\"C-10001\"", upload);
             Assert.Contains("Serial=\"HA000101\" ", upload);
             Assert.Contains("GasCode=\"100010\"", upload);
             Assert.Contains("Serial=\"HA000199\"", upload);
             Assert.DoesNotContain("HA000102", upload);
+            Assert.Contains("GasCode=\"100050\"", upload);
 
             using var impress = new JobsHost();
             login = new[] { "pick country_spinner 3" }.Concat(JobsHost.LogIn().Skip(1)).ToArray();
-            screens = impress.Launch(login.Concat(new[] { "tap Synchronize", "tap Customer inventory", "type txtCustomerNumber C-10001", "tap btnSubmit", "type txtStackQuantity 3", "tap btnSubmit",
-                "scan HA008402", "scan HA006401", "scan HA000101", "press OK", "tap ib_Approve", "press Yes", "tap Synchronize" }).ToArray()).Skip(login.Length + 1).ToArray();
+            screens = impress.Launch(login.Concat(new[] { "tap Synchronize", "tap Customer inventory", "type txtCustomerNumber C-10001", "tap btnSubmit", "type txtStackQuantity 4", "tap btnSubmit",
+                "scan HA008402", "scan HA006401", "scan HA000101", "press OK", "scan 100050", "tap ib_Approve", "press Yes", "tap Synchronize" }).ToArray()).Skip(login.Length + 1).ToArray();
 
             Assert.Contains("tvInventoryMaterialNumber: TextView \"100040\"\n      tvInventoryMaterialDescription: TextView \"Acetylene 40L\"\n      tvInventoryItemValue: TextView \"HA008402\"", screens[6]);
             Assert.Contains("tvInventoryMaterialNumber: TextView \"100040\"\n      tvInventoryMaterialDescription: TextView \"Acetylene 40L\"\n      tvInventoryItemValue: TextView \"HA006401\"", screens[7]);
             Assert.Contains("popupmsg: TextView \"Invalid ICC material number.\"", screens[8]);
             Assert.DoesNotContain("HA000101", screens[9]);
-            Assert.Contains("2 were counted but the expected quantity is 3.", screens[10]);
-            Assert.Contains("== HomeActivity ==", screens[11]);
+            Assert.Contains("tvInventoryMaterialNumber: TextView \"100050\"", screens[10]);
+            Assert.Contains("3 were counted but the expected quantity is 4.", screens[11]);
+            Assert.Contains("== HomeActivity ==", screens[12]);
             upload = File.ReadAllText(Directory.GetFiles(Path.Combine(impress.StoreFolder, "transactions"), "*_51_*.xml").Single());
             Assert.Contains("Serial=\"HA008402\"", upload);
             Assert.Contains("Serial=\"HA006401\"", upload);
             Assert.Equal(2, upload.Split("GasCode=\"100040\"").Length - 1);
             Assert.DoesNotContain("HA000101", upload);
+            Assert.Contains("GasCode=\"100050\"", upload);
         }
     }
 }
