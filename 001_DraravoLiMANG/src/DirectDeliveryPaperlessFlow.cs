@@ -111,7 +111,8 @@ namespace Draravo.LiMA_NG
                     SwitchToState($"{typeof(PDDMainState).FullName}", null);
                     return true;
                 }
-                else if (resultCode == ProcessFlowConstants.actionResultCode.BACK)
+                // Back: the controller's Cancel, which the screen ends with as ActionAborted.
+                else if (resultCode == ProcessFlowConstants.actionResultCode.BACK || resultCode == ProcessFlowConstants.actionResultCode.ActionAborted)
                 {
                     SwitchToState($"{typeof(PDDEnterReferenceState).FullName}", null);
                     return true;
@@ -147,7 +148,8 @@ namespace Draravo.LiMA_NG
         {
             if (requestCode == (int)LNGUIManager.Screens.Paperless_Delivery_Main_Screen)
             {
-                if (resultCode == ProcessFlowConstants.actionResultCode.BACK)
+                // Back: the controller's Cancel, which the screen ends with as ActionAborted.
+                if (resultCode == ProcessFlowConstants.actionResultCode.BACK || resultCode == ProcessFlowConstants.actionResultCode.ActionAborted)
                 {
                     // This repeats the test from PDDEnterReferenceState so that BACK reverses the
                     // forward path. If one copy changes, the other must change with it.
