@@ -433,7 +433,9 @@ namespace Draravo.LiMA_NG
                 if (!string.IsNullOrEmpty(barcode))
                 {
                     string iccInfo = string.Empty;
-                    if (!ConfigurationManager.Instance.ConfiguredBackendType.IsImpress || scanInput == "ICC")
+                    // A product number the register knows is no cylinder barcode: it is counted as
+                    // that material below instead of being refused by the barcode check.
+                    if ((!ConfigurationManager.Instance.ConfiguredBackendType.IsImpress || scanInput == "ICC") && await Draravo.LiMA_NG.Business.DataObjects.Product.GetProductByNumber(barcode) == null)
                     {
                         iccInfo = new ValidateController().ValidateBarcode(barcode, false, true, true, false);
                     }

@@ -33,7 +33,8 @@ namespace LiMANG.Tests.Jobs
         // empty material, a non-serialised count; approved against the expected quantity and
         // uploaded. On the NIPP Impress system the scanned register cylinders come with their
         // material from the cylinder register, one whose material is not followed up as ICC is
-        // refused, and the upload carries the GasCode.
+        // refused, a scanned material number is counted as that material, and the upload carries
+        // the GasCode.
         [Fact]
         public void PlantInventoryIsCountedApprovedAndUploaded()
         {
@@ -60,21 +61,23 @@ namespace LiMANG.Tests.Jobs
 
             using var impress = new JobsHost();
             var logIn = new[] { "pick country_spinner 3" }.Concat(JobsHost.LogIn("PLANTOP1", "Filling!7", "1000").Skip(1)).ToArray();
-            screens = impress.Launch(logIn.Concat(new[] { "tap Synchronize", "tap Plant inventory", "pick spSearchLocation 2", "tap btnSearchLocationOk", "type editQuantity 3", "tap submitqty",
-                "scan HA008402", "scan HA006401", "scan HA000101", "press OK", "tap btnApprove", "press Yes", "tap Synchronize" }).ToArray()).Skip(logIn.Length + 1).ToArray();
+            screens = impress.Launch(logIn.Concat(new[] { "tap Synchronize", "tap Plant inventory", "pick spSearchLocation 2", "tap btnSearchLocationOk", "type editQuantity 4", "tap submitqty",
+                "scan HA008402", "scan HA006401", "scan HA000101", "press OK", "scan 100050", "tap btnApprove", "press Yes", "tap Synchronize" }).ToArray()).Skip(logIn.Length + 1).ToArray();
 
             Assert.Contains("tvInventoryGroupCount: TextView \"2\"", screens[7]);
             Assert.Contains("tvInventoryMaterialNumber: TextView \"100040\"", screens[7]);
             Assert.DoesNotContain("UNKNOWN", screens[7]);
             Assert.Contains("popupmsg: TextView \"Invalid ICC material number.\"", screens[8]);
             Assert.DoesNotContain("HA000101", screens[9]);
-            Assert.Contains("2 were counted but the expected quantity is 3.", screens[10]);
-            Assert.Contains("== HomeActivity ==", screens[11]);
+            Assert.Contains("tvInventoryMaterialNumber: TextView \"100050\"", screens[10]);
+            Assert.Contains("3 were counted but the expected quantity is 4.", screens[11]);
+            Assert.Contains("== HomeActivity ==", screens[12]);
             uploaded = File.ReadAllText(Directory.GetFiles(Path.Combine(impress.StoreFolder, "transactions"), "*_50_*.xml").Single());
             Assert.Contains("Serial=\"HA008402\"", uploaded);
             Assert.Contains("Serial=\"HA006401\"", uploaded);
             Assert.Equal(2, uploaded.Split("GasCode=\"100040\"").Length - 1);
             Assert.DoesNotContain("HA000101", uploaded);
+            Assert.Matches("<NonSerials>\\s*<Item [^>]*Qty=\"1\"[^>]*GasCode=\"100050\"", uploaded);
         }
 
         // A delivery number of the wrong length is refused; the right one is sent at once.
