@@ -23,8 +23,8 @@ namespace LiMANG.Tests.Jobs
         // An unknown trip number shows the app's message and the driver goes on; trip 7301 is
         // started with its begin odometer, the image printer is configured from the delivery's
         // drawer, two propane cylinders are scanned (ICC; one deleted leaves the line 1/2 and is
-        // scanned again), 2 of 3 oxygen cylinders delivered and 2 empties taken back by quantity
-        // (non-ICC), DIFOT reason codes given, the customer signs,
+        // scanned again; a cylinder not on the truck is refused), 2 of 3 oxygen cylinders delivered
+        // and 2 empties taken back by quantity (non-ICC), DIFOT reason codes given, the customer signs,
         // the delivery note is printed, a memo and a (printed) form are written, and the trip is
         // finalised with its end odometer (one below the begin reading shows the app's message and
         // is entered again): the delivery's, the memo's and the form's transactions are in the
@@ -38,7 +38,7 @@ namespace LiMANG.Tests.Jobs
                 "pick listTrips 0", "tap btnContinue", "tap btnTripPreviewContinue", "press Yes",
                 "tap btnVehicleSubmit", "type edtBarometer 12345", "type edtReconfirmOdometer 12345", "tap btnPageSubmit", "tap startDelivery",
                 "tap menu_printer_config", "pick spPrinterType 2", "type etPrinterAddress 00:11:22:33:44:0A", "tap btnPrinterSave",
-                "scan HA007301", "scan HA007302", "tap btn_showBarcode", "tap HA007302 long", "tap HA007302", "tap btnDelete", "scan HA007302", "pick expScanList 2", "type tv_actualQty 2", "press enter", "tap swToggle",
+                "scan HA007301", "scan HA007302", "tap btn_showBarcode", "tap HA007302 long", "tap HA007302", "tap btnDelete", "scan HA007302", "scan HA000105", "press OK", "pick expScanList 2", "type tv_actualQty 2", "press enter", "tap swToggle",
                 "tap btnReturn", "type tv_actualQty 2", "press enter", "tap swToggle",
                 "tap btnFinalize", "press OK", "tap txtReasonCode#2", "pick diotlist 1", "pick diotlist 1", "tap SelectdifotCheckbox#2", "tap checkboxall", "tap deli_scan", "tap btnContinue",
                 "tap btnFinalize", "type driverName Uwe Krause", "tap trip_signaturePad", "tap resubmitBtn", "press No",
@@ -53,13 +53,15 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("tvTripDeliveryHeaderTitle: TextView \"ICC 2/2\"", screens[20]);
             Assert.Contains("tvIccQty: TextView \"1/2\"", screens[24]);
             Assert.Contains("tvTripDeliveryHeaderTitle: TextView \"ICC 2/2\"", screens[25]);
-            Assert.Contains("== DifotSummeryActivity ==", screens[35]);
-            Assert.Contains("txtReasonCode: TextView \"01\"", screens[41]);
-            Assert.Contains("ButtonNo: Button \"No\"", screens[46]);
-            Assert.Contains("== SchduleTripActivity ==", screens[47]);
-            Assert.Contains("Please enter the end odometer reading", screens[65]);
-            Assert.Contains("popupmsg: TextView \"The end odometer reading must be greater than the start reading.\"", screens[68]);
-            Assert.Contains("edtBarometer: EditText \"\"", screens[69]);
+            Assert.Contains("popupmsg: TextView \"The loaded quantities do not match the planned load.\"", screens[26]);
+            Assert.Contains("tvTripDeliveryHeaderTitle: TextView \"ICC 2/2\"", screens[27]);
+            Assert.Contains("== DifotSummeryActivity ==", screens[37]);
+            Assert.Contains("txtReasonCode: TextView \"01\"", screens[43]);
+            Assert.Contains("ButtonNo: Button \"No\"", screens[48]);
+            Assert.Contains("== SchduleTripActivity ==", screens[49]);
+            Assert.Contains("Please enter the end odometer reading", screens[67]);
+            Assert.Contains("popupmsg: TextView \"The end odometer reading must be greater than the start reading.\"", screens[70]);
+            Assert.Contains("edtBarometer: EditText \"\"", screens[71]);
             Assert.Equal(2, Directory.GetFiles(Path.Combine(host.AppFiles, "Prints"), "*.png").Length);
 
             string delivery = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2123_*.xml").Single());
