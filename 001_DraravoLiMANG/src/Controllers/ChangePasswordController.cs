@@ -120,6 +120,7 @@ namespace Draravo.LiMA_NG.Controllers
                                 {
                                     return new LNGControllerResult { Result = LNGControllerResult.ResultCode.ShowMessage, Data = LNGResourceManager.Instance.GetString("PasswordInHistory") };
                                 }
+                                return new LNGControllerResult { Result = LNGControllerResult.ResultCode.ShowMessage, Data = "Password update failed with answer [" + res + "]" };
                             }
 
                         }
