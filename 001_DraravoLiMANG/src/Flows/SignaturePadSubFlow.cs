@@ -95,11 +95,11 @@ namespace Draravo.LiMA_NG.Flows
         {
             switch (resultCode)
             {
-                // Finished returns to the previous state rather than cancelling; Success alone
+                // Finished returns to delivery number entry rather than cancelling; Success alone
                 // ends and commits.
                 case ProcessFlowConstants.actionResultCode.Finished:
                     {
-                        SwitchToState(owner.PreviousState.Name, null);
+                        SwitchToState(typeof(EnterDeliveryNumberSubState).FullName, null);
                         return true;
                     }
                 case ProcessFlowConstants.actionResultCode.Success:
