@@ -936,9 +936,9 @@ namespace Draravo.LiMA_NG
             }
             if (diInput["Nicc"] != null)
             {
-                // This call is not awaited, so deletions may still be running when the result is
-                // returned, and any exceptions are not observed.
-                RemoveNICCInventoryItem(diInput["Nicc"] as List<string>);
+                // This call blocks until the deletions finish, and any exception is passed on to
+                // the caller.
+                Task.Run(() => RemoveNICCInventoryItem(diInput["Nicc"] as List<string>)).GetAwaiter().GetResult();
             }
         }
 
@@ -1015,11 +1015,13 @@ namespace Draravo.LiMA_NG
                 }
                 var previousInventoryItem = inventoryItemData.Where(Id => Id.material_id == materialId && Id.is_icc == 0).FirstOrDefault();
                 string qty = Convert.ToString(diInputs["materialQuantity"]);
+                bool keepOldQty = false;
                 // An empty entry or "0" keeps the previous quantity. For example, "0" with an old
                 // value of 4 gives 4.
                 if (qty.Length == 0 || (qty.Length == 1 && qty.Equals("0")))
                 {
                     qty = oldQty;
+                    keepOldQty = true;
                 }
                 else if (qty.Length > 1)
                 {
@@ -1028,9 +1030,10 @@ namespace Draravo.LiMA_NG
                     // the previous quantity. Single-character entries other than "0" are used as
                     // they are.
                     qty = (stored == 0) ? oldQty : Convert.ToString(stored);
+                    keepOldQty = (stored == 0);
                 }
                 float nicctotal = Convert.ToSingle(diInputs["NiccTotal"]);
-                if (previousInventoryItem != null)
+                if (previousInventoryItem != null && !keepOldQty)
                 {
                     // The running NICC total swaps the old row quantity for the new one. For
                     // example, a total of 10 with a row changed from 4 to 6 gives 12.
