@@ -1385,7 +1385,7 @@ namespace Draravo.LiMA_NG
             {
                 if (shipmentInvData.shipmentItems.Where(s => s.is_icc == 1 && s.shipment_inventory_id == shipmentID).Count() > 0)
                 {
-                    return GetControllerResult(LNGControllerResult.ResultCode.Ok, "ConfirmAndReset", new Dictionary<string, object> { { "IsICC", "1" }, { "message", LNGResourceManager.Instance.GetString("ICCResetWarning") }, { "shipmentId", Convert.ToString(shipmentID) } });
+                    return GetControllerResult(LNGControllerResult.ResultCode.Ok, "ConfirmAndReset", new Dictionary<string, object> { { "IsICC", "1" }, { "message", LNGResourceManager.Instance.GetString("ICCResetWarning") }, { "shipmentId", shipmentID } });
                 }
                 else
                 {
