@@ -67,10 +67,10 @@ namespace Draravo.LiMA_NG
                     {
                         foreach (int actualId in actualItemIdLst)
                         {
-                            // Only "n" rows with the matching return flag are counted into the
-                            // total; other matches are still confirmed in storage but add nothing
-                            // to diffQty.
-                            var deliveryItemModel = deliveryModel.DeliveryItemActual.Where(item => item.material_type == Constants.n && item.id == actualId && item.is_return == isReturn).FirstOrDefault();
+                            // Only rows of the resolved type with the matching return flag are
+                            // counted into the total; other matches are still confirmed in storage
+                            // but add nothing to diffQty.
+                            var deliveryItemModel = deliveryModel.DeliveryItemActual.Where(item => item.material_type == matType && item.id == actualId && item.is_return == isReturn).FirstOrDefault();
                             if (deliveryItemModel != null)
                             {
                                 deliveryItemModel.is_confirmed = 1;
@@ -85,9 +85,9 @@ namespace Draravo.LiMA_NG
                             {
                                 foreach (DeliveryItemPlanned plannedItem in plannedItems)
                                 {
-                                    var plannedDeliveryItem = deliveryModel.DeliveryItemPlanned.Where(item => item.material_type == Constants.n && item.id == plannedItem.id && item.is_return == isReturn).FirstOrDefault();
+                                    var plannedDeliveryItem = deliveryModel.DeliveryItemPlanned.Where(item => item.material_type == matType && item.id == plannedItem.id && item.is_return == isReturn).FirstOrDefault();
                                     // This assumes every planned row returned by storage is also
-                                    // in the model as an "n" row; otherwise FirstOrDefault yields
+                                    // in the model with the resolved type; otherwise FirstOrDefault yields
                                     // null and this line throws.
                                     plannedDeliveryItem.is_quantity_confirmed = 1;
                                     batchNumber = plannedDeliveryItem.batchnumber;
@@ -500,7 +500,7 @@ namespace Draravo.LiMA_NG
             string matTypeAPI = string.Empty;
             String batchNumber = string.Empty;
             DeliveryItemActual deliveryItem = new DeliveryItemActual();
-            if (ConfigurationController.ConfiguredBackendType.IsNIPP)
+            if (ConfigurationController.ConfiguredBackendType.IsNIPP || ConfigurationController.ConfiguredBackendType.IsImpress)
             {
                 matTypeAPI = materialType == Constants.NICC || materialType == Constants.HG ? Constants.n : Constants.i;
 
