@@ -196,8 +196,8 @@ namespace Draravo.LiMA_NG
                 {
                     phoneNumber = "P: " + delivery.customerInfo.phone_number_extension + delivery.customerInfo.phone_number;
                 }
-                // name1 is trimmed without a null check, so a customer without name1 throws here.
-                var name = delivery.customerInfo.name1.Trim();
+                // name1 is trimmed; a customer without name1 gets an empty name.
+                var name = delivery.customerInfo.name1?.Trim() ?? string.Empty;
                 deliveryDueList.Add(new ItemModel()
                 {
                     Name = name,
