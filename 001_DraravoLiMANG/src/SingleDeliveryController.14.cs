@@ -194,9 +194,13 @@ namespace Draravo.LiMA_NG
                                 var plan = dataAccessManager.GetDeliveryItemPlannedByMaterialID(product.Id, dbMaterialID, isReturn);
                                 plan.is_quantity_confirmed = 1;
                                 selectedHU.singleDeliveryItemPlanned.Add(plan);
-                                // First throws when no processing row has materialNumberconverted
-                                // equal to isReturn.
-                                selectedHU.singlelstDeliveryProcessingData.First(x => x.materialNumberconverted == isReturn).isConfirmed = true;
+                                // The processing row for this material and direction is confirmed
+                                // when one is present.
+                                var processingRow = selectedHU.singlelstDeliveryProcessingData.FirstOrDefault(x => x.material_number != null && x.material_number.TrimStart('0') == materialNumber && x.is_return == isReturn);
+                                if (processingRow != null)
+                                {
+                                    processingRow.isConfirmed = true;
+                                }
                             }
 
                             // The planned line is marked confirmed in storage whether it was just
