@@ -574,7 +574,7 @@ namespace Draravo.LiMA_NG
                                 }
                                 else
                                 {
-                                    if (item.batch_expiry_date != null && !item.batch_expiry_date.Contains("0001-01-01") && Convert.ToDateTime(item.batch_expiry_date) <= DateTime.Now)
+                                    if (!string.IsNullOrEmpty(item.batch_expiry_date) && !item.batch_expiry_date.Contains("0001-01-01") && Convert.ToDateTime(item.batch_expiry_date) <= DateTime.Now)
                                     {
                                         expiryList.Add(item.material_number.TrimStart(new char[] { '0' }));
                                     }
@@ -710,7 +710,7 @@ namespace Draravo.LiMA_NG
                     }
                     else
                     {
-                        if (item.batch_expiry_date != null && !item.batch_expiry_date.Contains("0001-01-01") && Convert.ToDateTime(item.batch_expiry_date) <= System.DateTime.Now)
+                        if (!string.IsNullOrEmpty(item.batch_expiry_date) && !item.batch_expiry_date.Contains("0001-01-01") && Convert.ToDateTime(item.batch_expiry_date) <= System.DateTime.Now)
                         {
                             recallandExpiryList.Add(item.material_number.TrimStart(new char[] { '0' }));
                             // This break leaves the whole item loop, so items after a non-cylinder
