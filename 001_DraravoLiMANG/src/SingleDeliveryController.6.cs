@@ -42,7 +42,7 @@ namespace Draravo.LiMA_NG
                         // Iterating the copy lets matching items be removed from
                         // deliveryProcessingItems without changing the sequence being enumerated;
                         // removing from the list being enumerated would throw.
-                        foreach (var item in deliveryItemsClone.Where(q => q.barcode.Equals(word, StringComparison.OrdinalIgnoreCase)))
+                        foreach (var item in deliveryItemsClone.Where(q => string.Equals(q.barcode, word, StringComparison.OrdinalIgnoreCase)))
                         {
                             deliveryProcessingItems.Remove(item);
                             deletedBarcodeLists.Add(word);
