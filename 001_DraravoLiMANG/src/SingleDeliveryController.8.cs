@@ -68,11 +68,11 @@ namespace Draravo.LiMA_NG
 
 				// A "#$#"-separated result carries material data; index 1 is the material number
 				// and index 2 the serial used for the duplicate check, so at least three parts are
-				// needed, which the length check alone does not ensure.
+				// needed, which the length check below ensures.
 				if (!string.IsNullOrEmpty(QRCodeIsValid) && QRCodeIsValid.Contains("#$#"))
 				{
 					string[] materialArray = QRCodeIsValid.Split(new string[] { "#$#" }, StringSplitOptions.None);
-					if (materialArray != null && materialArray.Count() > 1)
+					if (materialArray != null && materialArray.Count() > 2)
 					{
 						foreach (SingleDeliveryModel deliveryModel in lstDeliveryProcessingData)
 						{
