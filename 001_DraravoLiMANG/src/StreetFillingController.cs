@@ -223,7 +223,7 @@ namespace Draravo.LiMA_NG
             {
                 // The delivery status is updated before the delivery is read for upload, so the
                 // uploaded record already carries it. Any exception here or in the queueing is
-                // only logged, and the caller still reports "Finalize".
+                // logged and passed on to the caller.
                 dataAccess.UpdateDeliveryStatus(this.DeliveryNumber);
                 var da = new DataAccessManager();
                 Delivery delivery = da.GetDirectDeliveryDetailsForUpload(this.DeliveryNumber, true);
@@ -234,6 +234,7 @@ namespace Draravo.LiMA_NG
             catch (Exception ex)
             {
                 NGLog.Logger().Error(ex, "Exception while GenerateTransaction for street filling");
+                throw;
             }
         }
 
@@ -342,7 +343,14 @@ namespace Draravo.LiMA_NG
                         return GetControllerResult(LNGControllerResult.ResultCode.ShowError, StreetFillingController.Owner.GenerateReceipt.ToString(), "Generate print receipt failed");
                     }
 
-                    await GenerateTransaction();
+                    try
+                    {
+                        await GenerateTransaction();
+                    }
+                    catch (Exception e)
+                    {
+                        return GetControllerResult(LNGControllerResult.ResultCode.ShowMessage, StreetFillingController.Owner.OkPopUp.ToString(), e.Message);
+                    }
                     return new LNGControllerResult() { Result = LNGControllerResult.ResultCode.FinishWithResult, Owner = "Finalize", Data = null };
                 }
                 else if (printAfter == "Yes"
