@@ -39,6 +39,10 @@ namespace Draravo.LiMA_NG
             // Picks the delivery whose id matches the selected DeliveryId. FirstOrDefault gives
             // null when none matches.
             deliveryData = TripDeliveryInfo.Instance.tripDeliveryDetails.Where(item => item.id == TripDeliveryInfo.Instance.DeliveryId).FirstOrDefault();
+            if (deliveryData == null)
+            {
+                return interactionDataResult;
+            }
             //Remove unknown and manually entered materials
             deliveryData.DeliveryItemPlanned = deliveryData != null ? deliveryData.DeliveryItemPlanned.Where(item => item.material_number != "UNKNOWN" && item.is_manually_entered != 1).ToList() : deliveryData.DeliveryItemPlanned;
 
