@@ -78,9 +78,9 @@ namespace Draravo.LiMA_NG
                 }
                 else
                 {
-                    // materialId is 0 when this branch is reached, so the -1 lookup by number does
-                    // not run here.
-                    if (materialId == -1)
+                    // materialId is 0 when this branch is reached, so the ID is looked up by
+                    // number here.
+                    if (materialId == 0)
                     {
                         materialId = dataAccessManager.GetMaterialIDByNumber(materialNumber);
                     }
