@@ -566,9 +566,9 @@ namespace Draravo.LiMA_NG
         LNGControllerResult GetMatrialType(string materialNumber)
         {
             var lof=Product.GetProductByNumber(materialNumber).Result;
-            // A product number that is not found gives a null lookup, and reading its type then
-            // throws.
-            return GetControllerResult(LNGControllerResult.ResultCode.Ok, "GetMatrialType", lof.MaterialType);
+            // A product number that is not found gives a null lookup, and the type is then
+            // passed on as null.
+            return GetControllerResult(LNGControllerResult.ResultCode.Ok, "GetMatrialType", lof?.MaterialType);
         }
 
         /// <summary>
