@@ -149,7 +149,14 @@ namespace Draravo.LiMA_NG
                     // Memo, config form and cancelled-delivery transactions must exist before
                     // UploadTransactions runs, which uploads all pending transactions in one
                     // batch.
-                    await GenerateTransactionOnFinalizingTrip();
+                    try
+                    {
+                        await GenerateTransactionOnFinalizingTrip();
+                    }
+                    catch (Exception)
+                    {
+                        return GetControllerResult(LNGControllerResult.ResultCode.ShowError, string.Empty, LNGResourceManager.Instance.GetString("ermsgTripUploading"));
+                    }
                     return await UploadFinalizedDeliveries(false);
                 }
             }
@@ -158,8 +165,8 @@ namespace Draravo.LiMA_NG
 
         private async Task GenerateTransactionOnFinalizingTrip()
         {
-            // A failure here is only logged. Finalizing goes on and uploads whatever transactions
-            // were already generated.
+            // A failure here is logged and passed on to the caller, so finalizing stops before
+            // anything is uploaded.
             try
             {
                 await GenerateTransactionForMemoAndConfigForm();
@@ -170,6 +177,7 @@ namespace Draravo.LiMA_NG
             catch (Exception ex)
             {
                 NGLog.Logger("GenerateTransactionOnFinalizingTrip").Error(ex,ex.Message);
+                throw;
             }
         }
 
