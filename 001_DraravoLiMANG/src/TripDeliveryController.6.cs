@@ -172,8 +172,8 @@ namespace Draravo.LiMA_NG
                         {
                             // For a priority above 0 the flag text is prefixed only when the
                             // priority appears in the ";"-separated configured list, e.g. "1;3"
-                            // flags priorities 1 and 3. If the setting is blank, no name is added
-                            // at all, so the item shows an empty name.
+                            // flags priorities 1 and 3. If the setting is blank, the name is added
+                            // without the flag.
                             if (record.priority > 0)
                             {
                                 string priorityValue = ConfigurationManager.Instance.checkByKeyInSection("LiMATrip", "DeliveryPriorityFlag");
@@ -187,6 +187,10 @@ namespace Draravo.LiMA_NG
                                     {
                                         name.AppendFormat("{0}", record.customerInfo.name1);
                                     }
+                                }
+                                else
+                                {
+                                    name.AppendFormat("{0}", record.customerInfo.name1);
                                 }
                             }
                             else
@@ -507,12 +511,12 @@ namespace Draravo.LiMA_NG
                     string updateddeliveryHeaderId = t.GetTransactionId();
                     tripUploadDetails.DeliveryId.Add(Convert.ToInt32(updateddeliveryHeaderId));
                     dataAccessManager.UpdateDeliverStatus(Convert.ToInt32(updateddeliveryHeaderId), "S");
+                    // Both counters grow only for the delivery types above, and failed ones add to
+                    // the total only for those types too. For example, 3 delivery uploads and 1
+                    // failed 2123 give uploaded 3 and total 4.
+                    tripUploadDetails.UploadedDeliveryCount++;
+                    tripUploadDetails.TotalDeliveryCount++;
                 }
-                // Both counters grow for every uploaded transaction of any type, while failed ones
-                // add to the total only for the delivery types above. For example, 3 uploads and 1
-                // failed 2123 give uploaded 3 and total 4.
-                tripUploadDetails.UploadedDeliveryCount++;
-                tripUploadDetails.TotalDeliveryCount++;
             }
             foreach (var t1 in tur.FailedTransactions)
             {
