@@ -851,8 +851,9 @@ namespace Draravo.LiMA_NG.Business
                     }
                     else
                     {
-                        section[part] = new Tuple<object, IConfigProvider>(value, e.Item2);
-                        e.Item2.IsModified = true;
+                        var owner = e.Item2.IsReadOnly ? this.localConfigProvider : e.Item2;
+                        section[part] = new Tuple<object, IConfigProvider>(value, owner);
+                        owner.IsModified = true;
                     }
                 }
                 else
@@ -949,7 +950,7 @@ namespace Draravo.LiMA_NG.Business
             foreach (var key in keysToRemove)
             {
                 var item = section[key];
-                if (item.Item2 != null)
+                if (!(item.Item1 is SortedDictionary<string, Tuple<object, IConfigProvider>>))
                 {
                     // key with values
                     if (item.Item2 == configurationProvider)
