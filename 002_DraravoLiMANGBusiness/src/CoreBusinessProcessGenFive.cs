@@ -1253,7 +1253,7 @@ namespace Draravo.LiMA_NG.Business
                     }
                     // Everything after the answer_print_label field is rejoined with commas,
                     // restoring print values that contained commas.
-                    formRespData.print_value = Convert.ToString(qfeildArray[answerPrintIndex].Split(new char[] { ':' })[1]) + string.Join(",", qfeildArray.Skip(answerPrintIndex + 1));
+                    formRespData.print_value = string.Join(",", new[] { Convert.ToString(qfeildArray[answerPrintIndex].Split(new char[] { ':' })[1]) }.Concat(qfeildArray.Skip(answerPrintIndex + 1)));
                     formRespData.print_value = formRespData.print_value.Replace("\\n", " ").TrimStart(new char[] { });
                     lstFormResponse.Add(formRespData);
                 }
@@ -1374,7 +1374,7 @@ namespace Draravo.LiMA_NG.Business
         /// <summary>
         /// Splits value into chunks of (60 - totalQuestionLength) characters so each printed line,
         /// label included, fits in 60 columns. Example: a 50-character value with a 20-character
-        /// label gives a chunk size of 40, so the array holds 50/40+1 = 2 entries, "40 chars" and
+        /// label gives a chunk size of 40, so the array holds 2 entries, "40 chars" and
         /// "10 chars". The chunk size must be above zero, so a label of 60 or more characters
         /// cannot be split here.
         /// </summary>
@@ -1382,9 +1382,8 @@ namespace Draravo.LiMA_NG.Business
         {
             string[] split = value.ToCharArray().Select(c => c.ToString()).ToArray();
             var length = 60 - totalQuestionLength;
-            // The array holds totalAnswerLength / length + 1 slots. When the value is an exact
-            // multiple of the chunk size, the last slot stays null.
-            string[] strs = new string[(totalAnswerLength / length) + 1];
+            // The array holds one slot per chunk, rounding up for a shorter last chunk.
+            string[] strs = new string[(totalAnswerLength + length - 1) / length];
 
             // The first chunk always takes a full chunk size, so value must be at least that long.
             // Callers only reach this when label plus value exceeds 60, which guarantees it.
