@@ -147,16 +147,16 @@ public class CoreDeliveryProcess : BusinessBase
         switch (resourceType)
         {
             case "Image":
-                // ImageData is Base64 text appended without URL encoding, so '+' and '/'
-                // characters in it reach the server as they are. It is the last field and has no
+                // ImageData is Base64 text that is URL encoded, so '+' and '/' characters in it
+                // survive form decoding on the server. It is the last field and has no
                 // trailing '&'.
-                sb.Append(string.Format("{0}={1}", "ImageData", imageUploadData.ImageData));
+                sb.Append(string.Format("{0}={1}", "ImageData", WebUtility.UrlEncode(imageUploadData.ImageData)));
                 break;
             case "ReceiptImage":
-                sb.Append(string.Format("{0}={1}", "ImageData", imageUploadData.ReceiptImageData));
+                sb.Append(string.Format("{0}={1}", "ImageData", WebUtility.UrlEncode(imageUploadData.ReceiptImageData)));
                 break;
             default:
-                sb.Append(string.Format("{0}={1}", "ImageData", imageUploadData.ImageData));
+                sb.Append(string.Format("{0}={1}", "ImageData", WebUtility.UrlEncode(imageUploadData.ImageData)));
                 break;
         }
 
@@ -623,10 +623,10 @@ public class CoreDeliveryProcess : BusinessBase
         sb.Append(string.Format("{0}={1}&", "didpwd", ""));
         sb.Append(string.Format("{0}={1}&", "userId", userDecriptor.userId));
         sb.Append(string.Format("{0}={1}&", "plantId", userDecriptor.plantId));
-        sb.Append(string.Format("{0}={1}&", "fileName", fileName));
+        sb.Append(string.Format("{0}={1}&", "fileName", WebUtility.UrlEncode(fileName)));
         // isReset is sent as 1 or 0.
         sb.Append(string.Format("{0}={1}&", "isReset", Convert.ToInt32(isReset)));
-        sb.Append(string.Format("{0}={1}&", "fileData", fileText));
+        sb.Append(string.Format("{0}={1}&", "fileData", WebUtility.UrlEncode(fileText)));
 
         return new StringContent(sb.ToString(), Encoding.UTF8, "application/x-www-form-urlencoded");
     }
