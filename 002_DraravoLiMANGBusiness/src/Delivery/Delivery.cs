@@ -253,8 +253,8 @@ namespace Draravo.LiMA_NG.Business.Delivery
                 else
                 {
                     double qty = 0d;
-                    // This parse uses the current culture, while AdjustQuantity parses with the
-                    // invariant culture, so the same text can be read differently.
+                    // This parse uses the current culture, as AdjustQuantity does, so the same text
+                    // is read the same way.
                     if (double.TryParse(ln.quantity_actual, out qty))
                     {
                         if (ln.is_return == 1)
@@ -482,7 +482,7 @@ namespace Draravo.LiMA_NG.Business.Delivery
             if (i != null)
             {
                 double qty;
-                if (double.TryParse(i.quantity_actual, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out qty))
+                if (double.TryParse(i.quantity_actual, out qty))
                     qty += quantity;
                 else
                 {
@@ -492,8 +492,8 @@ namespace Draravo.LiMA_NG.Business.Delivery
                     NGLog.Logger().Warning(string.Format("Failed to parse quantity of DeliveryItemActual instance for material {0}, instance id {1}, delivery id {2}. The quantity is set to {3}", i.material_number, i.id, i.delivery_id, qty));
                 }
 
-                // ToString uses the current culture while the parse above uses the invariant
-                // culture, so the stored text must stay readable by both.
+                // ToString uses the current culture, as does the parse above, so the stored text
+                // is read back the same way.
                 i.quantity_actual = qty.ToString();
                 DataAccessManager.Update<DeliveryItemActual>(i);
 
@@ -682,9 +682,8 @@ namespace Draravo.LiMA_NG.Business.Delivery
                         it.uom = contentType;
                         it.batch_id = batchId;
                         it.batch_number = batchNumber;
-                        // The whole matching list is added once per matching line, so a barcode
-                        // held by two lines puts each of them into the update list twice.
-                        needToBeUpdated.AddRange(item);
+                        // Each resolved line is added once to the update list.
+                        needToBeUpdated.Add(it);
                     }
                 }                
             }            
