@@ -191,15 +191,14 @@ namespace Draravo.LiMA_NG.Business
                     var tempResult = CommonBase.RemoveEscapeCharachters(result);
 
                     HazardousMaterialDescDA objDA = new HazardousMaterialDescDA();
-                    // No empty-row filter here, unlike the other parsers: an empty row gives no
-                    // parseable first column, so Convert.ToInt32 throws FormatException and the
-                    // whole description sync fails.
+                    // Empty rows are filtered out, as in the other parsers, before the first
+                    // column is converted with Convert.ToInt32.
                     var resultHazardousMaterialDesc = (from response in tempResult
                                                        select new
                                                        {
                                                            row = response,
                                                            columns = response.Split(',')
-                                                       })
+                                                       }).Where(lstrow => lstrow.row != string.Empty)
                                              .Select(a => new HazardousGoodTextModel
                                              {
                                                  HazardousGoodTextID = Convert.ToInt32(a.columns[0]),
