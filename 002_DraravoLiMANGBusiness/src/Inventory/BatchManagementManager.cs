@@ -56,15 +56,13 @@ namespace Draravo.LiMA_NG.Business.Inventory
                     {
                         if (strBathLengthChecklist.Count > 1)
                         {
-                            // Contains is a substring test on the configured text, not an equality
-                            // test. For "10", a 1-character batch also passes, because "10"
-                            // contains "1", and an empty batch (length 0) passes as well.
-                            if (!strBathLengthChecklist[0].Contains(batchNumber.Length.ToString()))
+                            // The batch length must equal a configured length exactly.
+                            if (strBathLengthChecklist[0].Trim() != batchNumber.Length.ToString())
                             {
                                 // Only the first two entries are checked; a third length after a
                                 // second ';' is ignored. The error message still lists all of
                                 // them, e.g. "6;10;12" becomes "6 or 10 or 12".
-                                if (!strBathLengthChecklist[1].Contains(batchNumber.Length.ToString()))
+                                if (strBathLengthChecklist[1].Trim() != batchNumber.Length.ToString())
                                 {
                                     string availableBatchLenghts = blnBatchMaxLength.ToString().Replace(";", " or ");
                                     throw new Exception(LNGResourceManager.Instance.GetString("BatchNumberLength") + availableBatchLenghts);
@@ -73,7 +71,7 @@ namespace Draravo.LiMA_NG.Business.Inventory
                         }
                         else
                         {
-                            if (!strBathLengthChecklist[0].Contains(batchNumber.Length.ToString()))
+                            if (strBathLengthChecklist[0].Trim() != batchNumber.Length.ToString())
                             {
                                 string availableBatchLenghts = blnBatchMaxLength.ToString().Replace(";", " or ");
                                 throw new Exception(LNGResourceManager.Instance.GetString("BatchNumberLength") + availableBatchLenghts);
