@@ -113,10 +113,9 @@ namespace Draravo.LiMA_NG.Business.Inventory
 
 
         /// <summary>
-        /// The method is async void with no await, so it runs synchronously, and exceptions cannot
-        /// be awaited by the caller.
+        /// The method runs synchronously, and exceptions propagate to the caller.
         /// </summary>
-        public async void UpsertShipmentInventory(ShipmentInventory shipment)
+        public void UpsertShipmentInventory(ShipmentInventory shipment)
         {
             this.shipmentControlDA.UpsertShipmentInventory(shipment);
         }
