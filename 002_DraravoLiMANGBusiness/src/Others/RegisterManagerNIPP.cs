@@ -221,7 +221,7 @@ namespace Draravo.LiMA_NG.Business.Others
 											syncResult.AddRegister(new RegisterSyncInfo("Handheld Users", "OK"));
 
 											ConfigurationManager.Instance.SetKeyValue("PersistDataModel\\LastSync\\HHCUsers", 
-                                                                                      DateTime.UtcNow.ToString("yyyyMMdd hh:mm:ss", System.Globalization.CultureInfo.InvariantCulture),
+                                                                                      DateTime.UtcNow.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture),
                                                                                       true);
 											// This leaves the inner loop only. The outer loop over
 											// record groups still continues.
@@ -254,7 +254,7 @@ namespace Draravo.LiMA_NG.Business.Others
 						NGLog.Logger().Information("User menu processed");
 
 						syncResult.AddRegister(new RegisterSyncInfo("Menu", "OK"));
-						ConfigurationManager.Instance.SetKeyValue("PersistDataModel\\LastSync\\Menu", DateTime.UtcNow.ToString("yyyyMMdd hh:mm:ss", System.Globalization.CultureInfo.InvariantCulture), true);
+						ConfigurationManager.Instance.SetKeyValue("PersistDataModel\\LastSync\\Menu", DateTime.UtcNow.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), true);
 						break;
 
 					case "AuxillaryMenu":
@@ -282,7 +282,7 @@ namespace Draravo.LiMA_NG.Business.Others
 						NGLog.Logger().Information("User auxilliary menu processed");
 
 						syncResult.AddRegister(new RegisterSyncInfo("Auxillary Menu", "OK"));
-						ConfigurationManager.Instance.SetKeyValue("PersistDataModel\\LastSync\\AuxillaryMenu", DateTime.UtcNow.ToString("yyyyMMdd hh:mm:ss", System.Globalization.CultureInfo.InvariantCulture), true);
+						ConfigurationManager.Instance.SetKeyValue("PersistDataModel\\LastSync\\AuxillaryMenu", DateTime.UtcNow.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), true);
 						break;
 
 					case "Configuration":
@@ -328,7 +328,7 @@ namespace Draravo.LiMA_NG.Business.Others
 							{
 								NGLog.Logger().Information(string.Format("Processed configuration records: added={0}, deleted={1}", toAdd.Count, toDel.Count));
 								ConfigurationManager.Instance.SetKeyValue("PersistDataModel\\LastSync\\Configuration",
-                                                                          DateTime.UtcNow.ToString("yyyyMMdd hh:mm:ss", System.Globalization.CultureInfo.InvariantCulture),
+                                                                          DateTime.UtcNow.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture),
                                                                           true);
                                 await ConfigurationManager.Instance.ReloadGlobalConfig();
                                 syncResult.AddRegister(new RegisterSyncInfo("Configuration", "OK"));
@@ -411,7 +411,7 @@ namespace Draravo.LiMA_NG.Business.Others
 						{
                             NGLog.Logger().Information(string.Format("Processed {0} reason code records", lstReasonCodeDB.Count));
 							syncResult.AddRegister(new RegisterSyncInfo("Complaint Reasons", "OK"));
-							ConfigurationManager.Instance.SetKeyValue("PersistDataModel\\LastSync\\ComplaintReason", DateTime.UtcNow.ToString("yyyyMMdd hh:mm:ss", System.Globalization.CultureInfo.InvariantCulture), true);
+							ConfigurationManager.Instance.SetKeyValue("PersistDataModel\\LastSync\\ComplaintReason", DateTime.UtcNow.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), true);
 						}
 						break;
 
@@ -461,7 +461,7 @@ namespace Draravo.LiMA_NG.Business.Others
 						{
                             NGLog.Logger().Information(string.Format("Processed {0} stock records", lstStorageLocationDB.Count));
 							syncResult.AddRegister(new RegisterSyncInfo("Stock", "OK"));
-							ConfigurationManager.Instance.SetKeyValue("PersistDataModel\\LastSync\\Stock", DateTime.UtcNow.ToString("yyyyMMdd hh:mm:ss", System.Globalization.CultureInfo.InvariantCulture), true);
+							ConfigurationManager.Instance.SetKeyValue("PersistDataModel\\LastSync\\Stock", DateTime.UtcNow.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), true);
 						}
 						break;
 
@@ -515,7 +515,7 @@ namespace Draravo.LiMA_NG.Business.Others
 						{
                             NGLog.Logger().Information(string.Format("Processed {0} gascode records", lstCylinder.Count));
 							syncResult.AddRegister(new RegisterSyncInfo("Gascodes", "OK"));
-							ConfigurationManager.Instance.SetKeyValue("PersistDataModel\\LastSync\\Gascodes", DateTime.UtcNow.ToString("yyyyMMdd hh:mm:ss", System.Globalization.CultureInfo.InvariantCulture), true);
+							ConfigurationManager.Instance.SetKeyValue("PersistDataModel\\LastSync\\Gascodes", DateTime.UtcNow.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), true);
 						}
 						break;
 
@@ -555,7 +555,7 @@ namespace Draravo.LiMA_NG.Business.Others
 						{
                             NGLog.Logger().Information(string.Format("Processed {0} barcode records", lstBarcodeDB.Count));
 							syncResult.AddRegister(new RegisterSyncInfo("Barcodes", "OK"));
-							ConfigurationManager.Instance.SetKeyValue("PersistDataModel\\LastSync\\Barcode", DateTime.UtcNow.ToString("yyyyMMdd hh:mm:ss", System.Globalization.CultureInfo.InvariantCulture), true);
+							ConfigurationManager.Instance.SetKeyValue("PersistDataModel\\LastSync\\Barcode", DateTime.UtcNow.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), true);
 						}
 						break;
 
@@ -622,7 +622,7 @@ namespace Draravo.LiMA_NG.Business.Others
                                 NGLog.Logger().Information(string.Format("Processed {0} product records", lstProduct.Count));
                                 syncResult.AddRegister(new RegisterSyncInfo("Products", "OK"));
 
-                                ConfigurationManager.Instance.SetKeyValue("PersistDataModel\\LastSync\\Products", DateTime.UtcNow.ToString("yyyyMMdd hh:mm:ss", System.Globalization.CultureInfo.InvariantCulture), true);
+                                ConfigurationManager.Instance.SetKeyValue("PersistDataModel\\LastSync\\Products", DateTime.UtcNow.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), true);
                             }
                         }
 						break;
@@ -874,7 +874,7 @@ namespace Draravo.LiMA_NG.Business.Others
 					{
 						NGLog.Logger().Information(string.Format("Processed {0} plants records", (toAdd.Count + toDel.Count)));
 						rsr.AddRegister(new RegisterSyncInfo("Plant", "OK"));
-						ConfigurationManager.Instance.SetKeyValue("PersistDataModel\\LastSync\\Plant", DateTime.UtcNow.ToString("yyyyMMdd hh:mm:ss", System.Globalization.CultureInfo.InvariantCulture), true);
+						ConfigurationManager.Instance.SetKeyValue("PersistDataModel\\LastSync\\Plant", DateTime.UtcNow.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), true);
 					}
 				}
 			}
