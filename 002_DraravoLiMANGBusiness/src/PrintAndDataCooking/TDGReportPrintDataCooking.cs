@@ -94,6 +94,7 @@ namespace Draravo.LiMA_NG.Business.PrintAndDataCooking
                     obj.TotalTransportUnits = "0";
                     obj.TripId = string.IsNullOrEmpty(groupmaterial.TripId) ? "" : groupmaterial.TripId;
                     obj.VehicleId = string.IsNullOrEmpty(groupmaterial.VehicleId) ? "" : groupmaterial.VehicleId;
+                    obj.TunnelCode = groupmaterial.TunnelCode;
                     obj.TotalRukWeight = groupmaterial.TotalRukWeight;
                     sumAndSeggregateTdgReportModel.Add(obj);
                 }
