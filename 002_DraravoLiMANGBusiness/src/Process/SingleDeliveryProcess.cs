@@ -1100,10 +1100,10 @@ namespace Draravo.LiMA_NG.Business.Process
                     float qtyRetNonICC = delivery.DeliveryItemActual.Where(s => s.is_return == 1 && s.material_type == "n" && s.material_id == data.material_id).Sum(s => Convert.ToSingle(s.quantity_actual, CultureInfo.InvariantCulture));
                     float qtyRet = delivery.DeliveryItemActual.Where(s => s.is_return == 1 && s.material_id == data.material_id).Sum(s => Convert.ToSingle(s.quantity_actual, CultureInfo.InvariantCulture));
                     float qtyShip = delivery.DeliveryItemActual.Where(s => s.is_return == 0 && s.material_id == data.material_id).Sum(s => Convert.ToSingle(s.quantity_actual, CultureInfo.InvariantCulture));
-                    // Returned rows whose barcode contains "UNKNOWN" are also counted as non-ICC
+                    // Returned ICC rows whose barcode contains "UNKNOWN" are also counted as non-ICC
                     // returns, because they have no usable serial. They are left out of the
                     // returned serial list below.
-                    qtyRetNonICC = qtyRetNonICC + delivery.DeliveryItemActual.Where(s => s.is_return == 1 && s.barcode.Contains("UNKNOWN") && s.material_id == data.material_id).Sum(s => Convert.ToSingle(s.quantity_actual, CultureInfo.InvariantCulture));
+                    qtyRetNonICC = qtyRetNonICC + delivery.DeliveryItemActual.Where(s => s.is_return == 1 && s.barcode.Contains("UNKNOWN") && s.material_type == "i" && s.material_id == data.material_id).Sum(s => Convert.ToSingle(s.quantity_actual, CultureInfo.InvariantCulture));
                     // The full or empty flag is taken from the first actual row of the material.
                     itemsByProduct.Full = data.is_empty == 1 ? "E" : "F";
                     itemsByProduct.QtyShp = Convert.ToString(qtyShip);
