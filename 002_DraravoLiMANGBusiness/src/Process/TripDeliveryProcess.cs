@@ -594,12 +594,11 @@ namespace Draravo.LiMA_NG.Business.Process
                         if (adrItemModel.Content != "0" || (adrItemModel.UnNO != "0" && adrItemModel.Content != "0"))
                         {
                             print.Items.Add(adrItemModel);
-                            // These running totals parse with the current culture, unlike the
-                            // invariant-culture parsing above. Items whose content rounds to 0 are
-                            // left out of the totals.
-                            total_adrQtyValue = total_adrQtyValue + Convert.ToSingle(item.adr_quantity);
-                            total_grossWeightValue = total_grossWeightValue + Convert.ToSingle(item.gross_weight);
-                            total_netWeightValue = total_netWeightValue + Convert.ToSingle(item.net_weight);
+                            // These running totals also parse with the invariant culture. Items
+                            // whose content rounds to 0 are left out of the totals.
+                            total_adrQtyValue = total_adrQtyValue + Convert.ToSingle(item.adr_quantity, CultureInfo.InvariantCulture);
+                            total_grossWeightValue = total_grossWeightValue + Convert.ToSingle(item.gross_weight, CultureInfo.InvariantCulture);
+                            total_netWeightValue = total_netWeightValue + Convert.ToSingle(item.net_weight, CultureInfo.InvariantCulture);
                         }
                     }
 
@@ -618,9 +617,9 @@ namespace Draravo.LiMA_NG.Business.Process
 
                         // Merged items still add their quantity and weights to the totals, even
                         // though only the content of the merged line changes.
-                        total_adrQtyValue = total_adrQtyValue + Convert.ToSingle(item.adr_quantity);
-                        total_grossWeightValue = total_grossWeightValue + Convert.ToSingle(item.gross_weight);
-                        total_netWeightValue = total_netWeightValue + Convert.ToSingle(item.net_weight);
+                        total_adrQtyValue = total_adrQtyValue + Convert.ToSingle(item.adr_quantity, CultureInfo.InvariantCulture);
+                        total_grossWeightValue = total_grossWeightValue + Convert.ToSingle(item.gross_weight, CultureInfo.InvariantCulture);
+                        total_netWeightValue = total_netWeightValue + Convert.ToSingle(item.net_weight, CultureInfo.InvariantCulture);
                     }
                     string deliveryNumber = data.Where(s => s.id == item.delivery_id).FirstOrDefault().delivery_number;
                     if (print.DeliveryNbrList.Where(s => s == deliveryNumber).Count() <= 0)
