@@ -1014,6 +1014,7 @@ namespace Draravo.LiMA_NG.Business
             // The method returns an empty string on success and a fixed message on any exception.
             // Response status codes are not examined.
             string ret = string.Empty;
+            bool logClosed = false;
 
             try
             {
@@ -1033,6 +1034,7 @@ namespace Draravo.LiMA_NG.Business
                     {
                         //Flush and close the log file
                         NGLog.Close();
+                        logClosed = true;
                         
                         // Get data of the log file
                         string data = LNGFileManager.Instance.ReadFile(f.AbsolutePath);
@@ -1056,10 +1058,15 @@ namespace Draravo.LiMA_NG.Business
 
                     //Reopening new log file with new version.
                     NGLog.Init();
+                    logClosed = false;
                 }
             }
             catch (Exception e)
             {
+                if (logClosed)
+                {
+                    NGLog.Init();
+                }
                 ret = "Error occured while sending log file(s)!";
                 NGLog.Logger().Error(e, ret);
             }
@@ -1113,12 +1120,12 @@ namespace Draravo.LiMA_NG.Business
         protected HttpContent GenerateImageHTTPContent(IReceiptImage image)
         {
             UserDecriptor user = ConfigurationManager.Instance.CurrentUser;
-            // The image data is appended as returned by GetEncodedStream.
+            // The image data is URL encoded, so '+' and '/' of base 64 survive form decoding.
             string httpData = "DeviceId=" + ConfigurationManager.Instance.DeviceID
                                    + "&DeliveryNumber=" + image.GetDeliveryNumber()
                                    + "&userId=" + user.userId
                                    + "&plantId=" + user.plantId
-                                   + "&ImageData=" + image.GetEncodedStream();
+                                   + "&ImageData=" + WebUtility.UrlEncode(image.GetEncodedStream());
 
             return new StringContent(httpData, Encoding.UTF8, "application/x-www-form-urlencoded");
         }
@@ -1130,7 +1137,7 @@ namespace Draravo.LiMA_NG.Business
                                    + "&DeliveryNumber=" + image.GetDeliveryNumber()
                                    + "&userId=" + user.userId
                                    + "&plantId=" + user.plantId
-                                   + "&ImageData=" + image.GetEncodedStream()
+                                   + "&ImageData=" + WebUtility.UrlEncode(image.GetEncodedStream())
                                    + "&MaterialNumber=" + image.GetMaterialNumber()
                                    + "&TypeID=" + image.GetTypeID();
 
