@@ -54,7 +54,7 @@ namespace Draravo.LiMA_NG.Business
             RegisterManagerGenFive.ProcessTransportUnit();
 
             DateTime sNow = DateTime.Now;
-            ConfigurationManager.Instance.LastSyncTime = sNow.ToString("yyyyMMdd hh:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+            ConfigurationManager.Instance.LastSyncTime = sNow.ToString("yyyyMMdd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 
             // save dates that matters to configManager
             await ConfigurationManager.Instance.Serialize();
