@@ -195,7 +195,7 @@ namespace Draravo.LiMA_NG.Business.Transaction
             {
                 // The variable volume is formatted with three decimals, the same as non-serialized
                 // lines.
-                deliverShipsItem.VariableVolume = Convert.ToSingle(variableVolume).ToString("F3");
+                deliverShipsItem.VariableVolume = Convert.ToSingle(variableVolume, CultureInfo.InvariantCulture).ToString("F3", CultureInfo.InvariantCulture);
             }
             if (string.IsNullOrEmpty(item.delivery_item_number))
             {
@@ -342,7 +342,7 @@ namespace Draravo.LiMA_NG.Business.Transaction
                 }
                 else
                 {
-                    ret.variable_volume = Convert.ToSingle(batchDetailsList[0].ToString());
+                    ret.variable_volume = Convert.ToSingle(batchDetailsList[0].ToString(), CultureInfo.InvariantCulture);
                 }
                 ret.volume = deliveryItem.volume;
             }
@@ -590,8 +590,8 @@ namespace Draravo.LiMA_NG.Business.Transaction
                         //check if nonSerialsDelReturns contains an item with the same gascode then only update the qty else add a new record
                         if (nonSerialsDelReturns.FirstOrDefault(x => { return x.GasCode == deliverShipsNonSerialsItem.GasCode; }) != null)
                         {
-                            float presentQty = Convert.ToSingle(nonSerialsDelReturns.FirstOrDefault(x => { return x.GasCode == deliverShipsNonSerialsItem.GasCode; }).Qty);
-                            nonSerialsDelReturns.FirstOrDefault(x => { return x.GasCode == deliverShipsNonSerialsItem.GasCode; }).Qty = (presentQty + Convert.ToSingle(deliverShipsNonSerialsItem.Qty)).ToString();
+                            float presentQty = Convert.ToSingle(nonSerialsDelReturns.FirstOrDefault(x => { return x.GasCode == deliverShipsNonSerialsItem.GasCode; }).Qty, CultureInfo.InvariantCulture);
+                            nonSerialsDelReturns.FirstOrDefault(x => { return x.GasCode == deliverShipsNonSerialsItem.GasCode; }).Qty = (presentQty + Convert.ToSingle(deliverShipsNonSerialsItem.Qty, CultureInfo.InvariantCulture)).ToString(CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -605,8 +605,8 @@ namespace Draravo.LiMA_NG.Business.Transaction
                         //check if nonSerialsDelShips contains an item with the same gascode then only update the qty else add a new record
                         if (nonSerialsDelShips.FirstOrDefault(x => { return x.GasCode == deliverShipsNonSerialsItem.GasCode; }) != null)
                         {
-                            float presentQty = Convert.ToSingle(nonSerialsDelShips.FirstOrDefault(x => { return x.GasCode == deliverShipsNonSerialsItem.GasCode; }).Qty);
-                            nonSerialsDelShips.FirstOrDefault(x => { return x.GasCode == deliverShipsNonSerialsItem.GasCode; }).Qty = (presentQty + Convert.ToSingle(deliverShipsNonSerialsItem.Qty)).ToString();
+                            float presentQty = Convert.ToSingle(nonSerialsDelShips.FirstOrDefault(x => { return x.GasCode == deliverShipsNonSerialsItem.GasCode; }).Qty, CultureInfo.InvariantCulture);
+                            nonSerialsDelShips.FirstOrDefault(x => { return x.GasCode == deliverShipsNonSerialsItem.GasCode; }).Qty = (presentQty + Convert.ToSingle(deliverShipsNonSerialsItem.Qty, CultureInfo.InvariantCulture)).ToString(CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -787,7 +787,7 @@ namespace Draravo.LiMA_NG.Business.Transaction
                                                                    }).Sum(
                                                                            (x) =>
                                                                            {
-                                                                               return Convert.ToSingle(x.quantity_actual);
+                                                                               return Convert.ToSingle(x.quantity_actual, CultureInfo.InvariantCulture);
                                                                            }));
 
                             // Only planned items with a DIFOT reason are reported. The shortfall
