@@ -264,10 +264,10 @@ namespace Draravo.LiMA_NG.Business.Transaction
                 foreach (DeliveryItemPlanned item in d.DeliveryItemPlanned)
                 {
                     // Sums the actual quantities already recorded for this planned line, matching
-                    // on material_number against the planned material_id and on the same return
+                    // on material_id against the planned material_id and on the same return
                     // flag. Example: planned 10, actuals 4 and 3 give sum 7. Without a match the
                     // sum stays 0.
-                    float sum = d.DeliveryItemActual.FirstOrDefault(x => x.material_number == item.material_id.ToString() && x.is_return == item.is_return) == null ? 0 : Convert.ToSingle(d.DeliveryItemActual.Where(x => x.material_number == item.material_id.ToString() && x.is_return == item.is_return).Sum(x => Convert.ToSingle(x.quantity_actual)));
+                    float sum = d.DeliveryItemActual.FirstOrDefault(x => x.material_id.ToString() == item.material_id.ToString() && x.is_return == item.is_return) == null ? 0 : Convert.ToSingle(d.DeliveryItemActual.Where(x => x.material_id.ToString() == item.material_id.ToString() && x.is_return == item.is_return).Sum(x => Convert.ToSingle(x.quantity_actual)));
                     if (item.difot_reason_code_id > 0)
                     {
                         // The quantity reported as not delivered never goes below zero. Example:
