@@ -381,7 +381,7 @@ namespace Draravo.LiMA_NG.Business.Utilities
                     {
                         startPos = Convert.ToInt32(tempProductCodeForPosition[0]);
                         endPos = Convert.ToInt32(tempProductCodeForPosition[1]);
-                        if (barcode.Length < (startPos + endPos))
+                        if (barcode.Length < (startPos - 1 + endPos))
                         {
                             NGLog.Logger().Warning("Barcode is shorter than configured barcode + product code length! Product code cannot be extracted!");
                             return new Tuple<string, string>(string.Empty, barcode);
@@ -402,7 +402,7 @@ namespace Draravo.LiMA_NG.Business.Utilities
                             return new Tuple<string, string>(string.Empty, barcode);
                         }
                         sequenceToCheck = barcode.Substring(0, (startPos - 1));
-                        return new Tuple<string, string>(barcode.Substring((startPos - 1), (barcode.Length - sequenceToCheck.Length - 1)), sequenceToCheck);
+                        return new Tuple<string, string>(barcode.Substring((startPos - 1), (barcode.Length - sequenceToCheck.Length)), sequenceToCheck);
                     }
                 }
 
