@@ -1095,8 +1095,9 @@ namespace Draravo.LiMA_NG.Common
          	  AudioTrack audioTrack = new AudioTrack(Android.Media.Stream.Music, NumberOfSeconds,ChannelOut.Stereo, Android.Media.Encoding.Pcm16bit, count, AudioTrackMode.Static);  
 			  audioTrack.Write(generatedSound, 0, count);  
 
+			  audioTrack.MarkerReached += (s, e) => audioTrack.Release();
+			  audioTrack.SetNotificationMarkerPosition(count / 4);
 			  audioTrack.Play();  	
-			  audioTrack.Release();
 
 			}
 			catch(Exception ex) {

@@ -1,4 +1,6 @@
 // Stand-in for the Android host (Mono.Android): Android.Media.AudioTrack.
+using System;
+
 namespace Android.Media
 {
     public partial class AudioTrack : Java.Lang.Object
@@ -10,6 +12,12 @@ namespace Android.Media
         public virtual int Write(byte[] audioData, int offsetInBytes, int sizeInBytes)
         {
             return 0;
+        }
+
+        public event EventHandler MarkerReached;
+
+        public virtual void SetNotificationMarkerPosition(int markerInFrames)
+        {
         }
 
         public virtual void Play()
