@@ -399,11 +399,11 @@ namespace Draravo.LiMA_NG.Common
                         {
                             for (var j = 0; j < arrAux.Length; j++)
                             {
-                                if (!string.IsNullOrWhiteSpace(arrAux[j]))
+                                if (j % 2 == 1 && !string.IsNullOrWhiteSpace(arrAux[j]))
                                 {
                                     string blockNameAux = arrAux[j];
-                                    // Drops the leading '$'. Unknown fields become empty, and
-                                    // non-placeholder pieces are also looked up and replaced.
+                                    // Drops the leading '$'. Unknown fields become empty; the
+                                    // literal pieces between placeholders stay as they are.
                                     string blockNameAux2 = blockNameAux.Substring(1, blockNameAux.Length - 1);
 
                                     if (null != fv[blockNameAux2])
@@ -563,9 +563,8 @@ namespace Draravo.LiMA_NG.Common
         {
             // Split begin ... end
             string regAux = @"^([\S\s]+?)\.\.\.([\S\s]+)";
-            // Escapes the template before scanning; the same escaped text is what gets sliced into
+            // The template is scanned unescaped; the same text is what gets sliced into
             // blocks.
-            str = this.escape(str);
             string[] arrFormat = Regex.Split(format, regAux);
             string start = arrFormat[1];
             string end = arrFormat[2];
