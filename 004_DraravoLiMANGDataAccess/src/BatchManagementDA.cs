@@ -86,7 +86,7 @@ namespace Draravo.LiMA_NG.DataAccess
         public string GetBatchDetailForMaterial(string materialNumber)
         {
             string batchNumber = string.Empty;
-            string sqlQuery = "Select * From DeliveryItemActual Where id = ? AND batch_number is not null ";
+            string sqlQuery = "Select * From DeliveryItemActual Where material_id = (Select id from material Where material_number = ?) AND batch_number is not null ";
             DeliveryItemActual batchDetail = Db.Query<DeliveryItemActual>(sqlQuery, materialNumber).FirstOrDefault();
             if (batchDetail != null && !string.IsNullOrEmpty(batchDetail.batch_number))
             {
