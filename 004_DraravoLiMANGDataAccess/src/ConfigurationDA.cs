@@ -127,6 +127,10 @@ namespace Draravo.LiMA_NG.DataAccess
                     string group;
                     string channel;
                     ParseKeyName(key, out group, out channel);
+                    if (value != null && !(value is string))
+                    {
+                        throw new InvalidOperationException("Cannot save configuration! String is expected as the configuration value; found " + value.GetType());
+                    }
                     Db.InsertOrReplace(new Configuration()
                         {
                             group_code = group,
