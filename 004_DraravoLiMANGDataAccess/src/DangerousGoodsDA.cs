@@ -24,6 +24,11 @@ namespace Draravo.LiMA_NG.DataAccess
 
             // The whole list becomes one multi-row INSERT OR REPLACE, so it goes to the database
             // as a single statement rather than one per item.
+            if (dangerousGoodsModel.Count == 0)
+            {
+                return true;
+            }
+
             string sqlDangerousGoodsUpsertQuery = GenerateDangerousGoodsUpsertScript(dangerousGoodsModel);
 
             DataAccessManager dataAccess = new DataAccessManager(dbPath);
