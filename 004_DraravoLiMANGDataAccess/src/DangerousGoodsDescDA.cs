@@ -19,6 +19,10 @@ namespace Draravo.LiMA_NG.DataAccess
 
 		public bool UpsertDangerousGoodsDescData(string dbPath, List<DangerousGoodTextModel> dangerousGoodsDescModel)
 		{
+			if (dangerousGoodsDescModel.Count == 0)
+			{
+				return true;
+			}
 			var sql = GenerateDangerousGoodsDescUpsertScript(dangerousGoodsDescModel);
 			DataAccessManager dataAccessManager = new DataAccessManager(dbPath);
 			dataAccessManager.ExecuteSQL(sql);
