@@ -20,6 +20,10 @@ namespace Draravo.LiMA_NG.DataAccess
         /// </summary>
         public bool UpsertDangerousGoodsDescData(string dbPath,List<Model.DangerousGoodTextModel> dangerousGoodsDescModel)
         {
+            if (dangerousGoodsDescModel.Count == 0)
+            {
+                return true;
+            }
             string sqlcomd = GenerateDangerousGoodsDescUpsertScript(dangerousGoodsDescModel);
             DataAccessManager dataManager = new DataAccessManager(dbPath);
             dataManager.ExecuteSQL  (sqlcomd);
@@ -40,7 +44,7 @@ namespace Draravo.LiMA_NG.DataAccess
             StringBuilder productBuilder = new StringBuilder();
             int index = 0;
             int totalItemcount = dangerousGoodsDescModel.Count;
-            productBuilder.Append("INSERT OR REPLACE INTO DangerousGoodText (id, dangerous_good_id, un_number, language_code, un_proper_shipping_name)");
+            productBuilder.Append("INSERT OR REPLACE INTO DangerousGoodText (id, dangerous_good_id, un_number, language_code, un_proper_shipping_name, safety_phrase)");
             // No space is needed before VALUES because the column list ends with ")".
             productBuilder.Append("VALUES");
 
@@ -50,7 +54,8 @@ namespace Draravo.LiMA_NG.DataAccess
                 productBuilder.Append("\"" + item.DangerousGoodsId.ToString() + "\",");
                 productBuilder.Append("\"" + EscapeValue(item.UNNUmber) + "\",");
                 productBuilder.Append("\"" + EscapeValue(item.Language_Code) + "\",");
-                productBuilder.Append("\"" + EscapeValue(item.UNProperShippingName) + "\")");
+                productBuilder.Append("\"" + EscapeValue(item.UNProperShippingName) + "\",");
+                productBuilder.Append("(SELECT safety_phrase FROM DangerousGoodText WHERE id = \"" + item.DangerousGoodsDescId.ToString() + "\"))");
                 index = index + 1;
                 // A separator goes between tuples only, so none follows the last one.
                 if (index != totalItemcount)
