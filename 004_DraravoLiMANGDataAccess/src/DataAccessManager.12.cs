@@ -108,8 +108,8 @@ namespace Draravo.LiMA_NG.DataAccess
 
         public List<CustomerHoldingItem> GetCustomerHoldingItem(int customerId)
         {
-            string SQL = " Select * from CustomerHoldingItem";
-            return Db.Query<CustomerHoldingItem>(SQL);
+            string SQL = " Select * from CustomerHoldingItem where customer_id = ?";
+            return Db.Query<CustomerHoldingItem>(SQL, customerId);
         }
 
         public bool IsValidCustomerMatNum(int matId, int deliveryId)
@@ -520,8 +520,10 @@ namespace Draravo.LiMA_NG.DataAccess
         {
             await Task.Run(() =>
             {
-                // The whole sync runs in one transaction that is committed at the end. There is no
-                // catch here, so an exception reaches the awaiting caller.
+                // The whole sync runs in one transaction that is committed at the end. On an
+                // exception it is rolled back and the exception reaches the awaiting caller.
+                try
+                {
                 BeginDBTransaction();
                 if (toDel.Count > 0)
                     Db.Execute("DELETE FROM Configuration where LOWER(key_code) in (" + string.Join(",", toDel.Select(config => "?")) + ")", toDel.Select(config => (object)config.key_code?.ToLower()).ToArray());
@@ -553,6 +555,12 @@ namespace Draravo.LiMA_NG.DataAccess
                     Db.InsertOrReplaceAll(fromDB);
                 }
                 CommitDB();
+                }
+                catch
+                {
+                    RollBackDB();
+                    throw;
+                }
             });
         }
 
