@@ -477,7 +477,10 @@ namespace Draravo.LiMA_NG.DataAccess
             result.descriptions = new Dictionary<string, string>();
             foreach (Product p in products)
             {
-                result.descriptions.Add(languageCode, p.gas_code_description);
+                if (!result.descriptions.ContainsKey(languageCode))
+                {
+                    result.descriptions.Add(languageCode, p.gas_code_description);
+                }
             }
 
             return result;
@@ -574,14 +577,14 @@ namespace Draravo.LiMA_NG.DataAccess
         }
 
         /// <summary>
-        /// The sum is read as an int before it is returned as a float, so fractional quantities are
-        /// cut off; for example 2.5 plus 1.25 gives 3.
+        /// The sum is read as a float, so fractional quantities are kept; for example 2.5 plus 1.25
+        /// gives 3.75.
         /// </summary>
         public float GetLoadItemQuantity(int matId)
         {
             string query = string.Format("Select sum(quantity) as quantity from LoadItem where material_id = '{0}'", matId);
 
-            return Db.ExecuteScalar<int>(query);
+            return Db.ExecuteScalar<float>(query);
         }
     }
 }
