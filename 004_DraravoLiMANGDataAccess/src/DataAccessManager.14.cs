@@ -61,11 +61,11 @@ namespace Draravo.LiMA_NG.DataAccess
 
                 foreach (var item in cmplntCodeList)
                 {
-                    // If a code has no text row, complaintItem is null and reading its description
-                    // throws.
+                    // If a code has no text row, complaintItem is null and the description is left
+                    // null.
                     var complaintItem = complaintText.Where(t => t.reason_code_id == item.id).FirstOrDefault();
 
-                    complaintData.Add(new ReasonCodeModel() { reasonCode = item.reason_code, description = complaintItem.description });
+                    complaintData.Add(new ReasonCodeModel() { reasonCode = item.reason_code, description = complaintItem != null ? complaintItem.description : null });
 
                 }
                 return complaintData;
