@@ -74,9 +74,8 @@ namespace Draravo.LiMA_NG.DataAccess
 
 		public void DeleteQuestionnaires(int deliveryId)
 		{
-			var configurableFormId = Db.ExecuteScalar<int>("select id from ConfigurableForm where delivery_id = ?", deliveryId);
 			// Responses are deleted before their form, while the form id is still known.
-			Db.Execute("delete from ConfigurableFormResponse where configurable_form_id = ?", configurableFormId);
+			Db.Execute("delete from ConfigurableFormResponse where configurable_form_id in (select id from ConfigurableForm where delivery_id = ?)", deliveryId);
 			Db.Execute("delete from ConfigurableForm where delivery_id = ?", deliveryId);
 		}
 
