@@ -126,7 +126,7 @@ namespace Draravo.LiMA_NG.DataAccess
 
                 // A quantity of 1 or less leaves actual as the source row itself. The branch below
                 // then relabels that row in place rather than splitting it.
-                if ((double.TryParse(actual.quantity_actual, NumberStyles.Any, CultureInfo.InvariantCulture, out quantity) ? quantity : 0) > 1)
+                if ((double.TryParse(actual?.quantity_actual, NumberStyles.Any, CultureInfo.InvariantCulture, out quantity) ? quantity : 0) > 1)
                 {
                     // The split-off row gets the next id after the current maximum. For example, a
                     // max of 57 gives id 58, so InsertOrReplace adds a new row instead of
@@ -150,9 +150,9 @@ namespace Draravo.LiMA_NG.DataAccess
                 }
 
                 double val;
-                // Reads the source quantity again, this time without the delivery_id or >= 1
-                // filters. The choice between decrementing and relabelling depends on this value.
-                Double.TryParse(Db.Table<DeliveryItemActual>().ToList().Where(recrd => recrd.material_id == material_ID && (recrd.reason_code_id == selectedReasonId && recrd.barcode == selectedBarcode && recrd.is_return == 1 && recrd.is_empty == is_empty)).Select(recrd => recrd.quantity_actual).FirstOrDefault() ?? "0", NumberStyles.Any, CultureInfo.InvariantCulture, out val);
+                // Reads the source quantity again, this time without the >= 1
+                // filter. The choice between decrementing and relabelling depends on this value.
+                Double.TryParse(Db.Table<DeliveryItemActual>().ToList().Where(recrd => recrd.material_id == material_ID && (recrd.delivery_id == delivery_id && recrd.reason_code_id == selectedReasonId && recrd.barcode == selectedBarcode && recrd.is_return == 1 && recrd.is_empty == is_empty)).Select(recrd => recrd.quantity_actual).FirstOrDefault() ?? "0", NumberStyles.Any, CultureInfo.InvariantCulture, out val);
 
                 if (val > 1)
                 {
@@ -287,14 +287,11 @@ namespace Draravo.LiMA_NG.DataAccess
                 args2 = new object[] { delNum };
                 status = "U";
             }
-            // The status change in sql2 runs only when sql1 touched at least one row. If nothing
-            // is shifted, for example cancelling the last delivery in the order, the status is
-            // left unchanged.
-            if (Db.Execute(sql1, delNum) != 0)
-            { 
-                Db.Execute(sql2, args2);
-                NGLog.Logger().Information("Delivery with Number " + delNum + " status updated to " + status);
-            }
+            // The status change in sql2 runs after sql1, even when sql1 shifted no rows, for
+            // example cancelling the last delivery in the order.
+            Db.Execute(sql1, delNum);
+            Db.Execute(sql2, args2);
+            NGLog.Logger().Information("Delivery with Number " + delNum + " status updated to " + status);
 
         }
     }
