@@ -425,7 +425,7 @@ namespace Draravo.LiMA_NG.DataAccess
             if (string.IsNullOrEmpty(materialNumber))
             {
 
-                query = string.Format("Insert into LoadItem (trip_id,material_id,quantity)  values ('{0}' , '{1}'  , '{2}' ) ",
+                query = string.Format(CultureInfo.InvariantCulture, "Insert into LoadItem (trip_id,material_id,quantity)  values ('{0}' , '{1}'  , '{2}' ) ",
                 TripDeliveryInfo.Instance.TripId, materialId, quantity
                 );
             }
@@ -434,7 +434,7 @@ namespace Draravo.LiMA_NG.DataAccess
 
                 // The material is matched case-insensitively because both sides are upper-cased.
                 // LIMIT 1 inserts at most one row, and an unknown material number inserts nothing.
-                query = string.Format("Insert into LoadItem (trip_id,material_id,quantity)  Select '{0}' as trip_id,ID,'{1}' as quantity from Material WHERE Upper(material_number) = ? LIMIT 1",
+                query = string.Format(CultureInfo.InvariantCulture, "Insert into LoadItem (trip_id,material_id,quantity)  Select '{0}' as trip_id,ID,'{1}' as quantity from Material WHERE Upper(material_number) = ? LIMIT 1",
          TripDeliveryInfo.Instance.TripId, quantity
          );
                 queryArgs = new object[] { materialNumber.ToUpper() };
@@ -493,7 +493,7 @@ namespace Draravo.LiMA_NG.DataAccess
             foreach (var ammendData in ammendLoadDataLst)
             {
                 // Returns are updated here
-                query = string.Format(@"Update LoadItem set quantity = '{0}' where material_id ='{1}' and trip_id ='{2}'",
+                query = string.Format(CultureInfo.InvariantCulture, @"Update LoadItem set quantity = '{0}' where material_id ='{1}' and trip_id ='{2}'",
                 ammendData.LoadQuantity, ammendData.MaterialId, TripDeliveryInfo.Instance.TripId
                 );
                 Db.Execute(query);
@@ -506,7 +506,7 @@ namespace Draravo.LiMA_NG.DataAccess
 
             // The amount is added to the existing quantity. For example, 4 plus 2.5 gives 6.5. If
             // no row exists for the current trip, nothing changes.
-            query = string.Format(@"Update LoadItem set quantity = quantity + '{0}' where material_id ='{1}' and trip_id ='{2}'",
+            query = string.Format(CultureInfo.InvariantCulture, @"Update LoadItem set quantity = quantity + '{0}' where material_id ='{1}' and trip_id ='{2}'",
             quantity, material_id, TripDeliveryInfo.Instance.TripId
             );
 
