@@ -145,7 +145,7 @@ namespace Draravo.LiMA_NG.DataAccess
             // The outer SELECT has no FROM and a single row to count. The subquery yields the
             // barcode or NULL, so the count is 1 when the barcode exists in DeliveryItemActual and
             // 0 otherwise, however many rows carry it.
-            string existingBarcode = @" SELECT COUNT(*) as barcodeCount  WHERE
+            string existingBarcode = @" SELECT COUNT(*) as barcodeCount  WHERE EXISTS
                         (
                             SELECT DeliveryItemActual.barcode FROM DeliveryItemActual  WHERE DeliveryItemActual.barcode = ?
                         )";
@@ -281,7 +281,7 @@ namespace Draravo.LiMA_NG.DataAccess
         public int GetDDItemByBarcode(string barcode)
         {
             return (from a in Db.Query<DeliveryItemActual>("SELECT * FROM DeliveryItemActual WHERE barcode = ?", barcode)
-                    select a).FirstOrDefault().id;
+                    select a.id).FirstOrDefault();
         }
 
         /// <summary>
@@ -486,7 +486,7 @@ namespace Draravo.LiMA_NG.DataAccess
         {
             return Task.Run(() =>
             {
-                return Db.ExecuteScalar<PrinterLayout>("select * from PrinterLayout where layout_type=? and language_code=?", type, languageCode);
+                return Db.Query<PrinterLayout>("select * from PrinterLayout where layout_type=? and language_code=?", type, languageCode).FirstOrDefault();
             });
         }
 
