@@ -29,7 +29,7 @@ namespace Draravo.LiMA_NG.DataAccess
                     {
                         // quantity is nullable; null values are left as null rather than parsed.
                         if (planneditem.quantity != null)
-                        planneditem.quantity = float.Parse(ToTrimmedString(planneditem.quantity.ToString()), CultureInfo.InvariantCulture);
+                        planneditem.quantity = float.Parse(ToTrimmedString(planneditem.quantity.Value.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
                     }
                     // Copies the filtered items into a list so the delivery holds the edited item
                     // objects, not a query that would filter again later.
