@@ -575,8 +575,9 @@ namespace Draravo.LiMA_NG.DataAccess
                     quanUpdte = string.Format(@"UPDATE DeliveryItemActual set reason_code_id = '{0}'  WHERE material_id = '{1}' and reason_code_id = -1", reasonCodeId, material_id);
                 }
 
-                // record is an instance field. When no row is updated, it keeps whatever an
-                // earlier call stored, and the exception below is thrown only if that is null.
+                // record is an instance field. It is cleared first, so when no row is updated
+                // the exception below is thrown.
+                record = null;
                 if (Db.Execute(quanUpdte, queryArgs) != 0)
                 {
                     record = Db.Table<DeliveryItemActual>().ToList().Where((recrd) =>
@@ -630,8 +631,9 @@ namespace Draravo.LiMA_NG.DataAccess
                 }
 
                 // The split row is inserted only when the decrement changed a row, so the total
-                // quantity stays the same. success is an instance field, so a skipped insert is
-                // judged by the value an earlier call left.
+                // quantity stays the same. success is an instance field and is cleared first, so
+                // a skipped insert counts as a failure.
+                success = 0;
                 if (updated != 0)
                 {
                     success = Db.Insert(record);
