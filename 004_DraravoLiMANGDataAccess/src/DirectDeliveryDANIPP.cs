@@ -55,25 +55,26 @@ namespace Draravo.LiMA_NG.DataAccess
                     // id of 41 the new row is 42.
                     int maxID = DataAccessBase.Db.ExecuteScalar<int>("SELECT max(id) FROM DeliveryItemActual ORDER BY id DESC LIMIT 1");
                     itemActual.id = maxID + 1;
+                    itemActual.delivery_id = delivery_id;
+                    itemActual.quantity_actual = "1";
+                    itemActual.quantity_planned = "1";
+                    itemActual.reason_code_id = reasonCode;
+                    itemActual.is_return = 1;
+                    itemActual.is_empty = is_empty;
                     Product prod = GetProductByID(material_ID, languageCode, isImpress);
                     if (prod != null)
                     {
-                        itemActual.delivery_id = delivery_id;
-                        itemActual.quantity_actual = "1";
-                        itemActual.quantity_planned = "1";
                         itemActual.material_number = prod.product_code ?? string.Empty;
                         itemActual.material_description = prod.gas_code_description == null ? "UNKNOWN" : prod.gas_code_description;
-                        itemActual.reason_code_id = reasonCode;
-                        itemActual.is_return = 1;
-                        itemActual.is_empty = is_empty;
                     }
                 }
 
                 double itemActualQuantity;
-                // This lookup does not filter by delivery_id or by minimum quantity, so it reads
-                // the first matching row from any delivery.
+                // This lookup does not filter by minimum quantity, so it reads the first matching
+                // row of this delivery.
                 double.TryParse(DataAccessBase.Db.Table<DeliveryItemActual>().ToList().Where(recrd =>
                                                         recrd.material_id == material_ID
+                                                        && recrd.delivery_id == delivery_id
                                                         && recrd.reason_code_id == selectedReasonId
                                                         && recrd.barcode == selectedBarcode
                                                         && recrd.is_return == 1 && recrd.is_empty == is_empty).Select(recrd => recrd.quantity_actual).FirstOrDefault() ?? "0", NumberStyles.Any, CultureInfo.InvariantCulture, out itemActualQuantity);
@@ -127,6 +128,7 @@ namespace Draravo.LiMA_NG.DataAccess
                 double itemActualQuantity;
                 double.TryParse(DataAccessBase.Db.Table<DeliveryItemActual>().ToList().Where(recrd =>
                                                         recrd.material_id == material_ID
+                                                        && recrd.delivery_id == delivery_id
                                                         && recrd.reason_code_id == selectedReasonId
                                                         && recrd.barcode == selectedBarcode
                                                         && recrd.is_return == 1 && recrd.is_empty == is_empty).Select(recrd => recrd.quantity_actual).FirstOrDefault() ?? "0", NumberStyles.Any, CultureInfo.InvariantCulture, out itemActualQuantity);
@@ -144,8 +146,14 @@ namespace Draravo.LiMA_NG.DataAccess
                 }
                 else
                 {
-                    // When the source has one unit or fewer, nothing is saved and the in-memory
-                    // increment is discarded.
+                    // When the source has a single unit left, that row is removed and the target
+                    // row is saved; otherwise nothing is saved.
+                    string deleteQuery = "DELETE FROM DeliveryItemActual WHERE material_id = ? and reason_code_id = ? and quantity_actual = 1 and barcode = ? and delivery_id = ? and is_return = '1' and is_empty = ?";
+                    int result = DataAccessBase.Db.Execute(deleteQuery, material_ID, selectedReasonId, selectedBarcode, delivery_id, is_empty);
+                    if (result != 0)
+                    {
+                        DataAccessBase.Db.InsertOrReplace(localDeliveryItemActualReturn);
+                    }
                     return localDeliveryItemActualReturn;
                 }
             }
