@@ -25,6 +25,10 @@ namespace Draravo.LiMA_NG.DataAccess
 		/// <param name="hazardousMaterialModel">Hazardous material model.</param>
 		public bool UpsertHazardousMaterialData(string dbPath, List<HazardousGood> hazardousMaterialModel)
 		{
+			if (hazardousMaterialModel.Count == 0)
+			{
+				return true;
+			}
 			var sql = GenerateHazardousMaterialUpsertScript(hazardousMaterialModel);
 			DataAccessManager dataAccessManager = new DataAccessManager(dbPath);
 			dataAccessManager.ExecuteSQL (sql);
