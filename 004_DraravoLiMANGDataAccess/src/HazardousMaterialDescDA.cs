@@ -19,6 +19,8 @@ namespace Draravo.LiMA_NG.DataAccess
 
 		public bool UpsertHazardousMaterialDescData(string dbPath, List<HazardousGoodTextModel> hazardousMaterialDescModel)
 		{
+			if (hazardousMaterialDescModel.Count == 0)
+				return true;
 			var sql = GenerateHazardousMaterialDescUpsertScript(hazardousMaterialDescModel);
 			DataAccessManager dataAccessManager = new DataAccessManager(dbPath);
 			dataAccessManager.ExecuteSQL(sql);
