@@ -15,6 +15,11 @@ namespace Draravo.LiMA_NG.DataAccess
         /// </summary>
         public bool UpsertHazardousMaterialDescData(List<HazardousGoodTextModel> hazardousMaterialDescModel)
         {
+            if (hazardousMaterialDescModel.Count == 0)
+            {
+                return true;
+            }
+
             string upsertscript = this.GenerateHazardousMaterialDescUpsertScript(hazardousMaterialDescModel);
             var datamanager = new DataAccessManager();
             datamanager.ExecuteSQL(upsertscript);
