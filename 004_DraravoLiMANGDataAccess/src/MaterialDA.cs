@@ -22,6 +22,11 @@ namespace Draravo.LiMA_NG.DataAccess
         public bool UpsertMaterialData(string dbPath, List<Material> materialModel)
         {
 
+            if (materialModel.Count == 0)
+            {
+                return true;
+            }
+
             // All materials are written in one INSERT OR REPLACE statement with one row per item.
             string sqlMaterialUpsertQuery = GenerateMaterialUpsertScript(materialModel);
 
