@@ -22,6 +22,11 @@ namespace Draravo.LiMA_NG.DataAccess
         public bool UpsertMaterialDescData(string dbPath, List<MaterialDescriptionModel> materialDescModel)
         {
 
+            if (materialDescModel.Count == 0)
+            {
+                return true;
+            }
+
             // All descriptions are sent as one multi-row INSERT OR REPLACE statement.
             string sqlDangerousGoodsUpsertQuery = GenerateMaterialDescUpsertScript(materialDescModel);
 
