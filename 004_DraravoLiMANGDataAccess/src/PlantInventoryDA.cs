@@ -88,7 +88,7 @@ namespace Draravo.LiMA_NG.DataAccess
 
 		public string GetMaterialNumber(int id)
 		{
-			string materialNumber = Db.ExecuteScalar<string>(string.Format("SELECT Material_Number FROM Material where MaterialId = '{0}'", id));
+			string materialNumber = Db.ExecuteScalar<string>("SELECT Material_Number FROM Material where id = ?", id);
 			return materialNumber;
 		}
 
