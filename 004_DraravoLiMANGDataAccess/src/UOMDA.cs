@@ -18,6 +18,10 @@ namespace Draravo.LiMA_NG.DataAccess
 
 		public bool UpsertUOMData(string dbPath, List<UOMModel> uomModel)
 		{
+			if (uomModel.Count == 0)
+			{
+				return true;
+			}
 			var sql = GenerateUOMUpsertScript(uomModel);
 			DataAccessManager dataAccessManager = new DataAccessManager(dbPath);
 			dataAccessManager.ExecuteSQL(sql);
