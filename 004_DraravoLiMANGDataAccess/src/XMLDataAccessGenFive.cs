@@ -33,10 +33,8 @@ namespace Draravo.LiMA_NG.DataAccess
 
             int primaryKey = dbMgr.GetPrimaryKeyValue("Configuration");
 
-            // A returned 0 is left as is, so an empty table starts at id 0 while a filled one
-            // starts at its key value plus one.
-            if (primaryKey != 0)
-            { primaryKey = primaryKey + 1; }
+            // The counter always starts at the returned key value plus one.
+            primaryKey = primaryKey + 1;
 
             foreach (ConfigurationDBModel configData in listData)
             {
@@ -73,8 +71,7 @@ namespace Draravo.LiMA_NG.DataAccess
 
             int primaryKey = dbMgr.GetPrimaryKeyValue("Plant");
 
-            if (primaryKey != 0)
-            { primaryKey = primaryKey + 1; }
+            primaryKey = primaryKey + 1;
 
             foreach (Plant configData in listData)
             {
@@ -106,8 +103,7 @@ namespace Draravo.LiMA_NG.DataAccess
 
             int primaryKey = dbMgr.GetPrimaryKeyValue("UserPlant");
 
-            if (primaryKey != 0)
-            { primaryKey = primaryKey + 1; }
+            primaryKey = primaryKey + 1;
 
             foreach (UserPlantModel configData in listData)
             {
@@ -167,8 +163,7 @@ namespace Draravo.LiMA_NG.DataAccess
 
             int primaryKey = dbMgr.GetPrimaryKeyValue("Price");
             
-            if (primaryKey != 0)
-            { primaryKey = primaryKey + 1; }
+            primaryKey = primaryKey + 1;
 
             foreach (PriceModel priceData in listData)
             {
@@ -228,8 +223,7 @@ namespace Draravo.LiMA_NG.DataAccess
 
             int primaryKey = dbMgr.GetPrimaryKeyValue("Vehicle");
             
-            if (primaryKey != 0)
-            { primaryKey = primaryKey + 1; }
+            primaryKey = primaryKey + 1;
             
             foreach (Vehicle vehicleData in listData)
             {
@@ -321,8 +315,7 @@ namespace Draravo.LiMA_NG.DataAccess
             // A "Del" removes every row with the same valid_barcode.
             int primaryKey = dbMgr.GetPrimaryKeyValue("BarcodePrefix");
                 
-            if (primaryKey != 0)
-            { primaryKey = primaryKey + 1; }
+            primaryKey = primaryKey + 1;
 
             foreach (BarcodePrefixModel barcodeData in listData)
             {
@@ -356,8 +349,7 @@ namespace Draravo.LiMA_NG.DataAccess
 			// A "Del" removes all rows of one location_type.
 			int primaryKey = dbMgr.GetPrimaryKeyValue("StorageLocation");
             
-            if (primaryKey != 0)
-            { primaryKey = primaryKey + 1; }
+            primaryKey = primaryKey + 1;
 
 			foreach (StorageLocation storageData in listData)
 			{
@@ -389,8 +381,8 @@ namespace Draravo.LiMA_NG.DataAccess
 			string cmdReasonCodeText = string.Empty;
             var dbMgr = new DataAccessManager(dbPath);
 
-            // Both counters are always raised by one here, even when the table key value is 0,
-            // unlike the other imports. Each record takes one code id and one text id.
+            // Both counters are always raised by one here, even when the table key value is 0.
+            // Each record takes one code id and one text id.
             int primaryKeyReasonCode = dbMgr.GetPrimaryKeyValue("ReasonCode");
             int primaryKeyReasonCodeText = dbMgr.GetPrimaryKeyValue("ReasonCodeText");
             
@@ -399,9 +391,9 @@ namespace Draravo.LiMA_NG.DataAccess
 
 			foreach (ReasonCodeModel reasonCodeData in listData)
 			{
-                // This looks the code up through the reason code alone. A match in any
-                // reason_code_type counts as existing, and 0 means not found.
-                int reasonCodeId = dbMgr.getReasonCodeData().Where(reasonCode => reasonCode.reason_code.Equals(reasonCodeData.reasonCode)).Select(reasonCode => reasonCode.id).FirstOrDefault();
+                // This looks the code up by reason code and, when the record names one (a "Del"
+                // names none), by reason_code_type; 0 means not found.
+                int reasonCodeId = dbMgr.getReasonCodeData().Where(reasonCode => reasonCode.reason_code.Equals(reasonCodeData.reasonCode) && (reasonCodeData.reasonCodetype == null || reasonCode.reason_code_type.Equals(reasonCodeData.reasonCodetype))).Select(reasonCode => reasonCode.id).FirstOrDefault();
                 
                 if (reasonCodeData.OprFlag == "RS")
 				{
