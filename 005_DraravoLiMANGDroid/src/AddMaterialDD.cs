@@ -20,6 +20,7 @@ namespace Draravo.LiMA_NG.Droid
     {
         protected TextView txtErrorMsg;
         protected EditText edMatNum;
+        private string validatedMaterial;
 
 		/// <summary>
 		/// Plain factory; null is returned only if construction throws.
@@ -120,7 +121,9 @@ namespace Draravo.LiMA_NG.Droid
         {
             try
             {
-                var result = await (Activity as DirectDeliveryMainActivity).ValidateICCMaterial(edMatNum.Text.ToUpper().Trim());
+                var material = edMatNum.Text.ToUpper().Trim();
+                var result = await (Activity as DirectDeliveryMainActivity).ValidateICCMaterial(material);
+                validatedMaterial = material;
                 ProcessResult(result);
             }
             catch (Exception ence)
@@ -142,11 +145,10 @@ namespace Draravo.LiMA_NG.Droid
             else if (result.Result == LNGControllerResult.ResultCode.Success)
             {
                 var data = result.Data as Dictionary<string, string>;
-                // The field is normalised again the same way, so the returned material matches the
-                // validated value as long as the text did not change in between.
+                // The returned material is the normalised value that was sent for validation.
                 Finish(new AddMaterialDDResultPack
                 {
-                    Material = edMatNum.Text.ToUpper().Trim(),
+                    Material = validatedMaterial,
                     MaterialDescription = data["MaterialDescription"]
                 });
             }
