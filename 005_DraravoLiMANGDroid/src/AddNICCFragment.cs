@@ -67,8 +67,8 @@ namespace Draravo.LiMA_NG.Droid
             {
                 fragment = new AddNICCFragment();
                 fragment.Arguments = bundle;
-                // The stock type is held only in a field and not in the bundle, so a fragment
-                // recreated by the system starts with the default value.
+                // The stock type is held in a field and kept in the saved instance state, so a
+                // fragment recreated by the system gets it back in OnCreate.
                 fragment.stockType = stType;
             }
             catch (Exception ex)
@@ -92,6 +92,8 @@ namespace Draravo.LiMA_NG.Droid
             try
             {
                 base.OnCreate(savedInstanceState);
+                if (savedInstanceState != null && savedInstanceState.ContainsKey("stockType"))
+                    stockType = (StockType)savedInstanceState.GetInt("stockType");
                 // NoFrame together with the MATCH_PARENT layout set in OnStart makes the dialog
                 // fill the screen.
                 SetStyle(DialogFragmentStyle.NoFrame, Resource.Style.CustomDialogFragment);
@@ -101,6 +103,12 @@ namespace Draravo.LiMA_NG.Droid
             {
                 NGLog.Logger().Error(ex, "Exception");
             }
+        }
+
+        public override void OnSaveInstanceState(Bundle outState)
+        {
+            base.OnSaveInstanceState(outState);
+            outState.PutInt("stockType", (int)stockType);
         }
 
         /// <summary>
@@ -299,7 +307,7 @@ namespace Draravo.LiMA_NG.Droid
                 bool isValidHGMaterial = resultResponse["isValidHGMaterial"] == "T" ? true : false;
                 // The description and batch state are applied only once per material entry, while
                 // descriptionEmpty is still true. A repeat validation with the description already
-                // shown disables the batch entry instead.
+                // shown leaves the batch entry as it is.
                 if (descriptionEmpty && !string.IsNullOrEmpty(materialCompleteDesc))
                 {
                     materialErrTxt.SetText(Convert.ToString(materialCompleteDesc), TextView.BufferType.Normal);
@@ -313,7 +321,7 @@ namespace Draravo.LiMA_NG.Droid
                     //To receive numeric batch number
                     ManageBatchVisibility(materialEntry.Text.Trim(), isBatchManagedMaterial, isBatchNumeric);
                 }
-                else
+                else if (descriptionEmpty)
                     DisableBatchEntry();
             }
             else if (result.Result == LNGControllerResult.ResultCode.ValidationError)
