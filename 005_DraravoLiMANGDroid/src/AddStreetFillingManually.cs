@@ -159,11 +159,11 @@ namespace Draravo.LiMA_NG.Droid
             }
             // checking for empty and zero quantities
             string strQuantity = txtQty.Text.Trim();
-            // The literal "0" and "." checks come before Convert.ToSingle, so a bare "." never
+            // The literal "0" and "." checks come before float.TryParse, so a bare "." never
             // reaches the parse. Accepted range is greater than 0 up to 99999 inclusive. Text that
-            // still fails to parse throws before the try below, so it is not caught here.
+            // fails to parse is rejected as an invalid quantity.
             if (string.IsNullOrEmpty(strQuantity) || strQuantity == "0" || strQuantity == "."                   // rejecting zeros & decimal points
-                                || Convert.ToSingle(strQuantity) <= 0 || Convert.ToSingle(strQuantity) > 99999) // as quantity and greater than 99999
+                                || !float.TryParse(strQuantity, out float qty) || qty <= 0 || qty > 99999) // as quantity and greater than 99999
             {
                 ShowErrorMessage(txtQty, errorQuantity, Resource.String.Error_InvalidQuantity);
                 CommonBase.playRumble(CommonBase.Sound.ERROR);
