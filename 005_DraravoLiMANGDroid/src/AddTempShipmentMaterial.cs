@@ -19,6 +19,7 @@ namespace Draravo.LiMA_NG.Droid
     public class AddTempShipmentMaterial : AddMaterialDD
     {
         private ShipmentControlProcessingActivity activity;
+        private string validatedMaterial;
 
         public static AddTempShipmentMaterial NewInstance()
         {
@@ -85,7 +86,9 @@ namespace Draravo.LiMA_NG.Droid
         {
             try
             {
-                var response = await this.activity.ValidateICCMaterial(this.edMatNum.Text.Trim());
+                var material = this.edMatNum.Text.Trim();
+                var response = await this.activity.ValidateICCMaterial(material);
+                validatedMaterial = material;
 
                 ProcessResult(response);
             }
@@ -115,7 +118,7 @@ namespace Draravo.LiMA_NG.Droid
 
                 Finish(new AddTempShipmentMaterialResultPack()
                 {
-                    Material = this.edMatNum.Text.Trim(),
+                    Material = validatedMaterial,
                     MaterialDescription = receivedObj["MaterialDescription"]
                 });
             }
@@ -129,7 +132,7 @@ namespace Draravo.LiMA_NG.Droid
         {
             NGLog.Logger().Error(errMsg, "Exception");
 
-            CommonBase.playRumble(CommonBase.Sound.Error);
+            CommonBase.playRumble(CommonBase.Sound.ERROR);
             this.txtErrorMsg.Text = errMsg;
             txtErrorMsg.Visibility = ViewStates.Visible;
             edMatNum.SetBackgroundResource(Resource.Drawable.edittext_borderline);
