@@ -225,6 +225,7 @@ namespace Draravo.LiMA_NG.Droid
                 tvMaterialQty.LongClick += TvMaterialNum_LongClick;
                 tvMaterialUnits.LongClick += TvMaterialNum_LongClick;
 
+                cbSelection1.Checked = selectLoadItems.Contains(tvMaterialNum.Text);
                 cbSelection1.Click += (object sender, EventArgs e) =>
                 {
                     if (bEditMode)
@@ -290,6 +291,10 @@ namespace Draravo.LiMA_NG.Droid
                 tvMaterialQty.EditorAction += (sender, e) =>
                 {
                     var data = lstAmendVehicleLoad.Where(s => s.MaterialNumber == tvMaterialNum.Text).FirstOrDefault();
+                    if (data == null)
+                    {
+                        return;
+                    }
                     // oldQty must be read here, before the loop below overwrites LoadQuantity.
                     // setData subtracts it from the group total, so reading it later would make
                     // the change always zero.
@@ -368,7 +373,7 @@ namespace Draravo.LiMA_NG.Droid
                 }
                 // The weight update receives whole-number old and new quantities and the combined
                 // total of both groups.
-                activity.UpdateTotalWeight(Convert.ToInt32(newQuantity), materialNumber, iccTotalCount + niccTotalCount, Convert.ToInt32(oldQty));
+                activity.UpdateTotalWeight(Convert.ToInt32(Convert.ToSingle(newQuantity)), materialNumber, iccTotalCount + niccTotalCount, Convert.ToInt32(Convert.ToSingle(oldQty)));
             }
         }
 
