@@ -153,12 +153,19 @@ namespace Draravo.LiMA_NG.Droid
         {
             // async void: exceptions here are not caught by OnCreate's try block, because it
             // resumes after OnCreate returns.
-            var odometerControllerResult = await GetController().GetInteractionData(null, (int)currentTripView, (int)TripInteractions.DeliveryToSap);
-            var currentTrip = odometerControllerResult["TripDeliveryDetails"] as Trip;
-            defaultOdometer.Text = currentTrip.odometer_start.HasValue ? Convert.ToString(currentTrip.odometer_start) : string.Empty;
-            // Setting this text raises etBarometer_TextChanged, which resets the field style and
-            // hides the error label.
-            currentScreenOdometer.Text = currentTrip.odometer_end.HasValue ? Convert.ToString(currentTrip.odometer_end) : string.Empty;
+            try
+            {
+                var odometerControllerResult = await GetController().GetInteractionData(null, (int)currentTripView, (int)TripInteractions.DeliveryToSap);
+                var currentTrip = odometerControllerResult["TripDeliveryDetails"] as Trip;
+                defaultOdometer.Text = currentTrip.odometer_start.HasValue ? Convert.ToString(currentTrip.odometer_start) : string.Empty;
+                // Setting this text raises etBarometer_TextChanged, which resets the field style and
+                // hides the error label.
+                currentScreenOdometer.Text = currentTrip.odometer_end.HasValue ? Convert.ToString(currentTrip.odometer_end) : string.Empty;
+            }
+            catch (Exception ex)
+            {
+                NGLog.Logger("SetExistingOdometerReading").Error(ex, "Exception");
+            }
         }
 
         private async System.Threading.Tasks.Task BtnContinue_Click(object sender, EventArgs e)
