@@ -52,7 +52,7 @@ namespace Draravo.LiMA_NG.Droid.Common
 
             // The month is stored as a name, not a number. Its picker value comes from its
             // position in lstMonth.
-            String monthNm = CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(_selectedDate.Date.Month).Substring(0,3);
+            String monthNm = lstMonth[_selectedDate.Date.Month - 1];
              day = _selectedDate.Day;
              year = _selectedDate.Year;
              hour = _selectedDate.Hour;
