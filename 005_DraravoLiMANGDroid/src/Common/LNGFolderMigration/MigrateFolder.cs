@@ -25,21 +25,30 @@ namespace Draravo.LiMA_NG.Droid.Common.LNGFolderMigration
                 {
 
                     // Each entry is taken as a subfolder whose name picks the target directory. A
-                    // plain file at this level makes ListFiles return null.
+                    // plain file at this level makes ListFiles return null; it is not moved, and
+                    // the old root is kept.
                     File[] filelist = previousPath.ListFiles();
+                    bool allMoved = true;
                     foreach (var file in filelist)
                     {
                         File[] dirfilelist = file.ListFiles();
+                        if (dirfilelist == null)
+                        {
+                            allMoved = false;
+                            continue;
+                        }
                         foreach (var dirfile in dirfilelist)
                         {
-                            // The RenameTo result is not checked. A failed move leaves the file in
-                            // place, and it is then removed by the delete below.
-                            dirfile.RenameTo(new Java.IO.File(Draravo.LiMA_NG.Common.LNGFileManager.Instance.GetDirectoryPath(file.Name).AbsolutePath+"/"+dirfile.Name));
+                            // A failed move leaves the file in place, and the old root is then
+                            // kept so that the file is not removed.
+                            if (!dirfile.RenameTo(new Java.IO.File(Draravo.LiMA_NG.Common.LNGFileManager.Instance.GetDirectoryPath(file.Name).AbsolutePath+"/"+dirfile.Name)))
+                                allMoved = false;
                         }
                     }
                         // Recursive delete of the old root after moving; it runs only when that
-                        // folder existed.
-                        System.IO.Directory.Delete(previousAppPath, true);
+                        // folder existed and every move succeeded.
+                        if (allMoved)
+                            System.IO.Directory.Delete(previousAppPath, true);
                 }
             }
             catch(Exception ex)
