@@ -21,10 +21,11 @@ namespace Draravo.LiMA_NG.Droid.Common
         private Typeface customFontTypeMed = Typeface.CreateFromAsset(Android.App.Application.Context.Assets, "fonts/ARIALBD.TTF");
 
         /// <summary>
-        /// Row index of the last checked child, or -1 before any pick. The group is not stored, so
-        /// the same index in the other group counts as the same row.
+        /// Row index of the last checked child, or -1 before any pick. The group of that pick is
+        /// kept in lastSelectedGroup.
         /// </summary>
         private int lastSelectedRow = -1;
+        private int lastSelectedGroup = -1;
         SelectDifotLayout selectDifotLayout;
 
         public SelectDIFOTListAdapter(SelectDifotLayout context, List<string> listDataHeader, List<ReasonCodeModel> allDifotCodes,
@@ -116,9 +117,10 @@ namespace Draravo.LiMA_NG.Droid.Common
                         // Cleared before restore so that a recycled row does not keep the checked
                         // state of the row it showed before.
                         reasonDecisionCheckbox.Checked = false;
-                        // A handler is added every time the row is bound. A recycled checkbox
-                        // therefore gathers more than one handler and runs the click logic once
-                        // for each.
+                        // Both handlers are removed before one is added, so a recycled checkbox
+                        // keeps a single handler and runs the click logic once.
+                        reasonDecisionCheckbox.Click -= MostUsedChildCheckBox_Click;
+                        reasonDecisionCheckbox.Click -= AllDIFOTChildCheckBox_Click;
                         reasonDecisionCheckbox.Click += MostUsedChildCheckBox_Click;
 
                         DifotitemViewHolder difotViewHolder = new DifotitemViewHolder();
@@ -131,9 +133,9 @@ namespace Draravo.LiMA_NG.Droid.Common
                         reasonHolder.Description = reasonDescription;
                         convertView.Tag = reasonHolder;
 
-                        // Restores the check only when this index matches the last pick and that
-                        // checkbox is still checked.
-                        if (LastChildCheckBox != null && lastSelectedRow != -1 && lastSelectedRow == childPosition && LastChildCheckBox.Checked)
+                        // Restores the check only when this group and index match the last pick and
+                        // that checkbox is still checked.
+                        if (LastChildCheckBox != null && lastSelectedRow != -1 && lastSelectedRow == childPosition && lastSelectedGroup == groupPosition && LastChildCheckBox.Checked)
                         {
                             reasonDecisionCheckbox.Checked = true;
                         }
@@ -170,6 +172,8 @@ namespace Draravo.LiMA_NG.Droid.Common
 
                         reasonDecisionCheckbox.Visibility = ViewStates.Visible;
                         reasonDecisionCheckbox.Checked = false;
+                        reasonDecisionCheckbox.Click -= MostUsedChildCheckBox_Click;
+                        reasonDecisionCheckbox.Click -= AllDIFOTChildCheckBox_Click;
                         reasonDecisionCheckbox.Click += AllDIFOTChildCheckBox_Click;
 
                         DifotitemViewHolder difotViewHolder = new DifotitemViewHolder();
@@ -182,7 +186,7 @@ namespace Draravo.LiMA_NG.Droid.Common
                         reasonHolder.Description = reasonDescription;
                         convertView.Tag = reasonHolder;
 
-                        if (LastChildCheckBox != null && lastSelectedRow != -1 && lastSelectedRow == childPosition && LastChildCheckBox.Checked)
+                        if (LastChildCheckBox != null && lastSelectedRow != -1 && lastSelectedRow == childPosition && lastSelectedGroup == groupPosition && LastChildCheckBox.Checked)
                         {
                             reasonDecisionCheckbox.Checked = true;
                         }
@@ -257,16 +261,16 @@ namespace Draravo.LiMA_NG.Droid.Common
         }
 
         /// <summary>
-        /// Unchecks the earlier pick when a different row index is clicked, then passes the code of
+        /// Unchecks the earlier pick when a different row is clicked, then passes the code of
         /// group 1 at this row to the layout.
         /// </summary>
         void AllDIFOTChildCheckBox_Click(object sender, EventArgs e)
         {
             DifotitemViewHolder difotitemViewHolder = (DifotitemViewHolder)((CheckBox)sender).Tag;
 
-            // Compares indices only. A click on the same index in the other group leaves the
-            // earlier checkbox checked.
-            if (lastSelectedRow != -1 && lastSelectedRow != difotitemViewHolder.DifotPosition)
+            // Compares index and group, so the same index in the other group counts as a
+            // different row.
+            if (lastSelectedRow != -1 && (lastSelectedRow != difotitemViewHolder.DifotPosition || lastSelectedGroup != 1))
             {
                 LastChildCheckBox.Checked = false;
             }
@@ -274,6 +278,8 @@ namespace Draravo.LiMA_NG.Droid.Common
             LastChildCheckBox = difotitemViewHolder.convertView.FindViewById<CheckBox>(Resource.Id.SelectdifotCheckbox);
 
             lastSelectedRow = difotitemViewHolder.DifotPosition;
+
+            lastSelectedGroup = 1;
 
             selectDifotLayout.UpdateReasonCode(Convert.ToString(GetChild(1, lastSelectedRow)));
 
@@ -286,13 +292,15 @@ namespace Draravo.LiMA_NG.Droid.Common
         {
             DifotitemViewHolder difotitemViewHolder = (DifotitemViewHolder)((CheckBox)sender).Tag;
 
-            if (lastSelectedRow != -1 && lastSelectedRow != difotitemViewHolder.DifotPosition)
+            if (lastSelectedRow != -1 && (lastSelectedRow != difotitemViewHolder.DifotPosition || lastSelectedGroup != 0))
             {
                 LastChildCheckBox.Checked = false;
             }
 
             LastChildCheckBox = difotitemViewHolder.convertView.FindViewById<CheckBox>(Resource.Id.SelectdifotCheckbox);            
             lastSelectedRow = difotitemViewHolder.DifotPosition;
+
+            lastSelectedGroup = 0;
 
             selectDifotLayout.UpdateReasonCode(Convert.ToString(GetChild(0, lastSelectedRow)));
         }
