@@ -61,15 +61,14 @@ namespace Draravo.LiMA_NG.Droid
                 configFormHtml.Settings.LoadWithOverviewMode = true;
                 configFormHtml.Settings.SetTextSize(WebSettings.TextSize.Larger);
 
-                // EvaluateJavascript returns before its callback runs, so the button is re-enabled
-                // at once. It does not prevent a second submit while one is in progress.
+                // EvaluateJavascript returns before its callback runs, so the button stays disabled
+                // until HandleConfigForm has processed the response.
                 btnSubmit.Click += (s, e) =>
                 {
                     btnSubmit.Enabled = false;
                     EditText txtComments = FindViewById<EditText>(Resource.Id.txtInputComment);
                     // The comment text is captured now, so later edits are not sent.
                     configFormHtml.EvaluateJavascript("javascript:renderResponse();", new ConfigForm(this, txtComments.Text));
-                    btnSubmit.Enabled = true;
                 };
             }
             catch (Exception ex)
@@ -98,8 +97,15 @@ namespace Draravo.LiMA_NG.Droid
                 {ProcessFlowConstants.Comment, comment }
             };
 
-            LNGControllerResult userEventResult = await GetController().ProcessUserEvent(ConfigFormTaskID, TripDeliveryController.TripUserEvents.HandleConfigForm, csAttr);
-            await ProcessResult(userEventResult);
+            try
+            {
+                LNGControllerResult userEventResult = await GetController().ProcessUserEvent(ConfigFormTaskID, TripDeliveryController.TripUserEvents.HandleConfigForm, csAttr);
+                await ProcessResult(userEventResult);
+            }
+            finally
+            {
+                FindViewById<Button>(Resource.Id.btnSubmit).Enabled = true;
+            }
         }
 
         private async Task Print()
