@@ -21,9 +21,9 @@ namespace Draravo.LiMA_NG.Droid
         {
             try
             {
-                // Only request code 10000 with an OK result stops the flow; everything else
+                // Only request code 13000 with an OK result stops the flow; everything else
                 // returns false as not handled.
-                if ((requestCode == 10000) && (resultCode == ProcessFlowConstants.actionResultCode.ActionResultOK))
+                if ((requestCode == 13000) && (resultCode == ProcessFlowConstants.actionResultCode.ActionResultOK))
                 {
                     this.Stop(false);
                     return true;
