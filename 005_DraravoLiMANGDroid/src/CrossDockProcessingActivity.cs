@@ -932,11 +932,11 @@ namespace Draravo.LiMA_NG.Droid
                 {
                     foreach (var item in objCrossDockProcessingLineItem)
                     {
-                        // ICC selections are matched with Contains, not equality, so a selected
-                        // value also removes every line whose barcode contains it. The list is
+                        // ICC selections are matched by case-insensitive equality, so a selected
+                        // value removes only the line with that barcode. The list is
                         // iterated over a copy so lines can be removed from lstICC during the
                         // loop.
-                        if (item.Barcode.Contains(itemICC))
+                        if (item.Barcode != null && item.Barcode.Equals(itemICC, StringComparison.InvariantCultureIgnoreCase))
                         {
                             lstICC.Remove(item);
                             listDataChild.Remove(listDataHeader[0]);
@@ -1047,7 +1047,17 @@ namespace Draravo.LiMA_NG.Droid
             var validateController = new ValidateController();
             if (validateController.CheckForConnectivity())
             {
-                SerialMaterialResponse serialMaterialResponse = await controller.GetSerialMaterial(request);
+                SerialMaterialResponse serialMaterialResponse = null;
+                try
+                {
+                    serialMaterialResponse = await controller.GetSerialMaterial(request);
+                }
+                catch (Exception ex)
+                {
+                    NGLog.Logger().Error(ex, "Exception");
+                    CommonBase.playRumble(CommonBase.Sound.Error);
+                    Toast.MakeText(this, ex.Message, ToastLength.Long).Show();
+                }
                 // When the request returns null, no message is shown. The flag stays false and the
                 // screen is simply refreshed.
                 LoadResponse loadResponse = serialMaterialResponse?.Response;
