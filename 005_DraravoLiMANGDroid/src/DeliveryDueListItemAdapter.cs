@@ -54,10 +54,9 @@ namespace Draravo.LiMA_NG.Droid
             try
             {
                 viewHolder = (itemViewHolder)holder;
-                // This reads the status text the recycled row view still holds from its previous
-                // binding, before the new status is assigned further down. Any status longer than
-                // one character then locks the completion button.
-                var deliveryStatus = viewHolder.ItemView.FindViewById<TextView>(Resource.Id.Status).Text.ToCharArray();
+                // This reads the status of the delivery being bound. Any status longer than one
+                // character then locks the completion button.
+                var deliveryStatus = (deliveryItems[position].Status ?? string.Empty).ToCharArray();
                 viewHolder.ItemView.SetBackgroundColor(SelectedPosition == position ? CommonBase.ColorCodes.BackgroundSelected : Color.White);
                 // The completion button sits outside the row, so it is found through the root
                 // view. Every bind resets it to enabled before the status checks run.
@@ -85,13 +84,7 @@ namespace Draravo.LiMA_NG.Droid
                 }
                 // The handler captures the bound position and indexes deliveryItems when tapped.
                 // If the list is replaced with a shorter one, the index can fall outside it.
-                viewHolder.infoBtn.Click += (a, b) =>
-                    {
-                        if (!string.IsNullOrEmpty(viewHolder.DeliveryNo.Text))
-                        {
-                            parentActivity.NavigatetoCustomerPreview(deliveryItems[position].DeliveryNo);
-                        }
-                    };
+                viewHolder.infoBtn.SetOnClickListener(new InfoClickListener(this, viewHolder, position));
                 viewHolder.CustName.Text = deliveryItems[position].Name;
                 viewHolder.CustAddress.Text = deliveryItems[position].Address;
                 viewHolder.PhoneNo.Text = Convert.ToString(deliveryItems[position].PhoneNo);
@@ -138,6 +131,28 @@ namespace Draravo.LiMA_NG.Droid
             catch (Exception ex)
             {
                 this.Logger().Error(ex, "Exception");
+            }
+        }
+
+        private class InfoClickListener : Java.Lang.Object, View.IOnClickListener
+        {
+            private readonly DeliveryDueListItemAdapter adapter;
+            private readonly itemViewHolder holder;
+            private readonly int position;
+
+            public InfoClickListener(DeliveryDueListItemAdapter adapter, itemViewHolder holder, int position)
+            {
+                this.adapter = adapter;
+                this.holder = holder;
+                this.position = position;
+            }
+
+            public void OnClick(View v)
+            {
+                if (!string.IsNullOrEmpty(holder.DeliveryNo.Text))
+                {
+                    adapter.parentActivity.NavigatetoCustomerPreview(adapter.deliveryItems[position].DeliveryNo);
+                }
             }
         }
 
