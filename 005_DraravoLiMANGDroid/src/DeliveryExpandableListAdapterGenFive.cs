@@ -72,9 +72,9 @@ namespace Draravo.LiMA_NG.Droid
         /// </summary>
         private double TotalNICCCount => NonICCItems?.Sum(x => Convert.ToDouble(x.Quantity)) ?? 0;
         /// <summary>
-        /// Only the first ICC group is counted. Items with material_id &lt;= 0 count as unresolved.
+        /// All ICC rows are counted. Items with material_id &lt;= 0 count as unresolved.
         /// </summary>
-        private int UnresolvedICCCount => ICCItems.Count > 0 && ICCItems[0] != null ? ICCItems[0].DeliveryItems.Count(x => x.material_id <= 0) : 0;
+        private int UnresolvedICCCount => ICCItems?.Where(g => g != null).Sum(g => g.DeliveryItems.Count(x => x.material_id <= 0)) ?? 0;
 
         private Color clrGery = Color.Rgb(245, 245, 245);
         private Color clrLightGery = Color.Rgb(228, 236, 238);
@@ -1031,7 +1031,7 @@ namespace Draravo.LiMA_NG.Droid
                 lblReasonCode.Click += (s, e) => {
                     if (this.EditMode)
                     {
-                        cbBarcodeSelected.Checked = !cbBarcodeSelected.Checked;
+                        this.ToggleItemSelection(cbBarcodeSelected, item);
                         return;
                     }
 
