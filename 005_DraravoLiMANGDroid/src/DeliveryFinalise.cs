@@ -274,7 +274,7 @@ namespace Draravo.LiMA_NG.Droid
 				{ "signLayoutIsBlank", signLayout.IsBlank },
 				{ "IsUpsert", isUpsert },
                 { "ReceiverName", txtReceiverName.Text },
-				{"signModelBitmap", signLayout.GetImage(Android.Graphics.Color.Black, Android.Graphics.Color.White, true) },
+				{"signModelBitmap", signModel.Bitmap[0] },
 				{"Bitmap", signLayout.GetImage(Android.Graphics.Color.Black, Android.Graphics.Color.White, false)},
 				{"logoBitmap", BitmapFactory.DecodeResource(Resources, Resource.Drawable.Lima_logo_437x259) },
 				{ "Delivery", SingleDeliveryProcessing.deliveryModel },
