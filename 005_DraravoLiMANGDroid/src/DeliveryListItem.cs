@@ -110,14 +110,15 @@ namespace Draravo.LiMA_NG.Droid
         }
 
         /// <summary>
-        /// Builds a row without delivery items; the quantity argument is not stored, so Quantity
-        /// reads the backing field, which stays 0 until set.
+        /// Builds a row without delivery items; the quantity argument is stored, so Quantity
+        /// reports it until items are added.
         /// </summary>
         public static async Task<DeliveryListItem> Create(string materialNumber, int quantity = 1)
         {
             return new DeliveryListItem 
             {
-                Product = await Product.GetProductByNumber(materialNumber)
+                Product = await Product.GetProductByNumber(materialNumber),
+                Quantity = quantity
             };
         }
 
