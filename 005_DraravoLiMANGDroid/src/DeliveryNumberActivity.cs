@@ -113,9 +113,18 @@ namespace Draravo.LiMA_NG.Droid
                         {
                             // Barcode registration is dropped only after confirming an existing
                             // delivery. Saving through the other path leaves it registered.
-                            await ProcessSaveDeliveryNumber(isScanned, barcode);
-                            alert.Dismiss();
-                            DeregisterForBarcodes();
+                            try
+                            {
+                                await ProcessSaveDeliveryNumber(isScanned, barcode);
+                                alert.Dismiss();
+                                DeregisterForBarcodes();
+                            }
+                            catch (Exception exSave)
+                            {
+                                CommonBase.playRumble(CommonBase.Sound.ERROR);
+
+                                NGLog.Logger().Error(exSave, "Exception");
+                            }
                         },
                         (s, ev) =>
                         {
