@@ -98,9 +98,8 @@ namespace Draravo.LiMA_NG.Droid
                 masterCode.SetText(item.MaterialNumber, TextView.BufferType.Editable);
                 TextView Plannedqty = view.FindViewById(Resource.Id.Plannedqty) as TextView;
                 Plannedqty.Typeface = FontTypeBold;
-                // Shows actual / planned quantity. Convert.ToSingle fails on a non-numeric value;
-                // the exception is caught and a null view is returned.
-                Plannedqty.SetText(string.Format("{0} / {1}", Convert.ToSingle(item.ActualQuantity), Convert.ToSingle(item.PlannedQuantity)), TextView.BufferType.Editable);
+                // Shows actual / planned quantity. A value that is not numeric is shown as it is.
+                Plannedqty.SetText(string.Format("{0} / {1}", FormatQuantity(item.ActualQuantity), FormatQuantity(item.PlannedQuantity)), TextView.BufferType.Editable);
                 TextView txtReasonCode = view.FindViewById(Resource.Id.txtReasonCode) as TextView;
                 txtReasonCode.Typeface = FontTypeBold;
                 txtReasonCode.Click += TxtReasonCode_Click;
@@ -166,6 +165,18 @@ namespace Draravo.LiMA_NG.Droid
             catch (Exception Ex)
             {
                 NGLog.Logger().Error(Ex, "Exception");
+            }
+        }
+
+        private static string FormatQuantity(object value)
+        {
+            try
+            {
+                return Convert.ToSingle(value).ToString();
+            }
+            catch (Exception)
+            {
+                return Convert.ToString(value);
             }
         }
 
