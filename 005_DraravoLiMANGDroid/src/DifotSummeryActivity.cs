@@ -103,9 +103,9 @@ namespace Draravo.LiMA_NG.Droid
 
                 if (prev != null)
                 {
-                    // The removal is committed on its own, so the returned transaction only
-                    // carries the back stack entry.
-                    transaction.Remove(prev).Commit();
+                    // The removal is carried by the returned transaction and committed with the
+                    // dialog when it is shown.
+                    transaction.Remove(prev);
                 }
                 transaction.AddToBackStack("ReasonCodeDialog");
                 return transaction;
