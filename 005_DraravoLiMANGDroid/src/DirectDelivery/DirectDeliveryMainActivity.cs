@@ -686,7 +686,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
                     }
                     else
                     {
-                        ProcessControllerResult(result);
+                        RunOnUiThread(() => ProcessControllerResult(result));
                     }
                 }
                 // A null result means validation failed, and the error has already been shown, or
@@ -1041,7 +1041,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
                         }
 
                     }
-                    if (result.Owner != null && result.Owner.Equals("SwitchToSupplyTab"))
+                    else if (result.Owner != null && result.Owner.Equals("SwitchToSupplyTab"))
                     {
                         listAdapter.IsAllBarcodeResolved = directDeliveryMainContext.Delivery.RawDeliveryData.should_be_synchronized == 1 ? true : false;
                         await SwitchToSupplyTab();                      
@@ -1370,19 +1370,18 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
             var main = FindViewById<RelativeLayout>(Resource.Id.ExandListviewBg);
             if (main != null)
             {
-                // When hide is false, every control ends up visible. When hide is true, a control
-                // that is currently visible becomes Gone, and one that is not visible becomes
-                // Visible. So this hides only controls that were showing when it is called.
-                main.Visibility = (main.Visibility == ViewStates.Visible && hide) ? ViewStates.Gone : ViewStates.Visible;
+                // When hide is false, every control ends up visible. When hide is true, every
+                // control ends up Gone.
+                main.Visibility = hide ? ViewStates.Gone : ViewStates.Visible;
             }
             var bottom = FindViewById<RelativeLayout>(Resource.Id.lnrBottomButtons);
             if (bottom != null)
             {
-                bottom.Visibility = (bottom.Visibility == ViewStates.Visible && hide) ? ViewStates.Gone : ViewStates.Visible;
+                bottom.Visibility = hide ? ViewStates.Gone : ViewStates.Visible;
             }
             if (fabManualAdd != null )
             {
-                fabManualAdd.Visibility = (fabManualAdd.Visibility == ViewStates.Visible && hide) ? ViewStates.Gone : ViewStates.Visible;
+                fabManualAdd.Visibility = hide ? ViewStates.Gone : ViewStates.Visible;
             }
         }
 
