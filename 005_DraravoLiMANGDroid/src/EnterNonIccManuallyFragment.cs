@@ -28,12 +28,20 @@ namespace Draravo.LiMA_NG.Droid
         protected bool isReturn;
         protected bool isSingleDelivery;
         /// <summary>
-        /// Instances are built only through this factory because the constructor is private and
-        /// takes the host Activity.
+        /// Instances are built through this factory, which also stores the flags in the
+        /// arguments so they are kept when the system recreates the fragment.
         /// </summary>
         public static EnterNonIccManuallyFragment NewInstance(Activity context, bool isReturn, bool isSingleDelivery)
         {
-            return new EnterNonIccManuallyFragment(context, isReturn, isSingleDelivery);
+            var fragment = new EnterNonIccManuallyFragment(context, isReturn, isSingleDelivery);
+            var args = new Bundle();
+            args.PutBoolean("isReturn", isReturn);
+            args.PutBoolean("isSingleDelivery", isSingleDelivery);
+            fragment.Arguments = args;
+            return fragment;
+        }
+        public EnterNonIccManuallyFragment()
+        {
         }
         private EnterNonIccManuallyFragment(Activity context, bool isReturn, bool isSingleDelivery)
         {
@@ -44,6 +52,11 @@ namespace Draravo.LiMA_NG.Droid
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            if (Arguments != null)
+            {
+                isReturn = Arguments.GetBoolean("isReturn");
+                isSingleDelivery = Arguments.GetBoolean("isSingleDelivery");
+            }
             SetStyle(Android.App.DialogFragmentStyle.NoFrame, Resource.Style.FullScreenDialogStyle);
         }
         public override void OnStart()
