@@ -180,6 +180,12 @@ namespace Draravo.LiMA_NG.Droid
                         }            
                         Finish((ProcessFlowConstants.actionResultCode)controllerResult.Data);
                     }
+                    else
+                    {
+                        HideProgressBar(progressDialog);
+                        CommonBase.playRumble(CommonBase.Sound.Error);
+                        ShowErrorMessage(Convert.ToString(controllerResult.Data));
+                    }
 
 
                 }
@@ -189,6 +195,12 @@ namespace Draravo.LiMA_NG.Droid
                     CommonBase.playRumble(CommonBase.Sound.Error);
                     ShowErrorMessage(Resources.GetString(Resource.String.InternalTripNotReady));
                 }
+            }
+            else
+            {
+                HideProgressBar(progressDialog);
+                CommonBase.playRumble(CommonBase.Sound.Error);
+                ShowErrorMessage(Resources.GetString(Resource.String.InternalTripNotReady));
             }
         }
 
