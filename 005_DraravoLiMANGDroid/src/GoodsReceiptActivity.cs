@@ -33,9 +33,8 @@ namespace Draravo.LiMA_NG.Droid
         private TextView lblBarcode, title, errMsgBarcode;
         private ILNGController goodsReceiptController = LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.GoodsRecepit);
         /// <summary>
-        /// Set to true by a hardware or camera scan and sent as IsScanned on upload; nothing shown
-        /// here resets it, so once a scan has happened, later typed entries are still sent as
-        /// scanned.
+        /// Set to true by a hardware or camera scan and sent as IsScanned on upload; a successful
+        /// upload resets it.
         /// </summary>
         string firstEnteredBarcode;
         private bool IsScannedInput;
@@ -191,6 +190,7 @@ namespace Draravo.LiMA_NG.Droid
                 // Uploaded: the message is shown and the field cleared for the next receipt.
                 Toast.MakeText(this, result.Data as string, ToastLength.Long).Show();
                 txtBarcode.Text = string.Empty;
+                IsScannedInput = false;
             }
         }
         private void HandleNetworkFailureMessage(LNGControllerResult result)
