@@ -14,8 +14,8 @@ using static Draravo.LiMA_NG.Common.NGLog;
 namespace Draravo.LiMA_NG.Droid
 {
     /// <summary>
-    /// Home menu grid page; the items and the activity come in through the constructor, so the
-    /// fragment has no parameterless constructor.
+    /// Home menu grid page; the items and the activity come in through the constructor. The
+    /// parameterless constructor lets the system recreate the fragment, leaving the grid empty.
     /// </summary>
     public class GridFragment : Android.Support.V4.App.Fragment
     {
@@ -23,6 +23,9 @@ namespace Draravo.LiMA_NG.Droid
         GridAdapter mGridAdapter;
         Activity activity;
         GridItems[] gridItems = new GridItems[] { };
+        public GridFragment()
+        {
+        }
         public GridFragment(GridItems[] gridItems, Activity activity)
         {
             this.gridItems = gridItems;
