@@ -18,6 +18,7 @@ namespace Draravo.LiMA_NG.Droid
 
         private SchduleTripActivity context;
         internal Button btnDelivery;
+        private readonly Dictionary<itemViewHolder, EventHandler> infoHandlers = new Dictionary<itemViewHolder, EventHandler>();
 
         public ItemAdapter(Activity ctx, List<ItemModel> deliveryDa)
         {
@@ -37,14 +38,13 @@ namespace Draravo.LiMA_NG.Droid
             try
             {
                 var viewHolder = holder as itemViewHolder;
-                // This reads the status the recycled view showed before this bind, not the status
-                // of the item at this position, because StatusText is only set further down.
-                string status = viewHolder.ItemView.FindViewById<TextView>(Resource.Id.StatusText).Text;
+                // The status is taken from the item at this position, not from the recycled view.
+                string status = deliveryData[position].Status;
 
                 viewHolder.ItemView.SetBackgroundColor(SelectedPosition == position ? CommonBase.ColorCodes.BackgroundSelected : Color.White);
-                // RootView reaches the activity's StartDelivery button, so every bound row sets
-                // that one shared button again and the last row bound decides its state.
-                Button startDevBtn = viewHolder.ItemView.RootView.FindViewById<Button>(Resource.Id.StartDelivery);
+                // RootView reaches the activity's StartDelivery button; only the selected row sets
+                // that one shared button, other rows pass null and are skipped.
+                Button startDevBtn = position == SelectedPosition ? viewHolder.ItemView.RootView.FindViewById<Button>(Resource.Id.StartDelivery) : null;
                 if (status.Equals("U") || status.Equals("P"))
                 {
                     SetStartButton(startDevBtn, true, CommonBase.ColorCodes.Blue);
@@ -54,9 +54,14 @@ namespace Draravo.LiMA_NG.Droid
                     SetStartButton(startDevBtn, false, CommonBase.ColorCodes.DeliveredDelivery);
                 }
 
-                // Each bind adds one more handler to the same recycled view, so one tap can call
-                // NavigateToDeliveryDetails once for every earlier bind of that view.
-                viewHolder.infoBtn.Click += async (a, b) =>
+                // Each bind replaces the handler of the earlier bind of the same recycled view, so
+                // one tap calls NavigateToDeliveryDetails once.
+                EventHandler oldInfoHandler;
+                if (infoHandlers.TryGetValue(viewHolder, out oldInfoHandler))
+                {
+                    viewHolder.infoBtn.Click -= oldInfoHandler;
+                }
+                EventHandler infoHandler = async (a, b) =>
                 {
                     // DeliveryNo.Text is read when the tap happens, but the navigation uses the
                     // position captured at bind time.
@@ -65,6 +70,8 @@ namespace Draravo.LiMA_NG.Droid
                         await context.NavigateToDeliveryDetails(deliveryData[position].DeliveryNo);
                     }
                 };
+                infoHandlers[viewHolder] = infoHandler;
+                viewHolder.infoBtn.Click += infoHandler;
                 viewHolder.CustName.Text = deliveryData[position].Name;
 
                 viewHolder.CustAddress.Text = deliveryData[position].AddressLine1;
