@@ -38,11 +38,15 @@ namespace Draravo.LiMA_NG.Droid
 
                 view.SetBackgroundColor(CommonBase.ColorCodes.BackgroundSelected);
                 // The previous highlight is reset through GetChildAt, which counts visible
-                // children only; once the list has scrolled, the old position can name a different
-                // row or none, and a null child ends up in the catch below.
+                // children only; the old position is offset by the first visible position,
+                // and a row that is not on screen is skipped.
                 if (position != viewTransactionsActivity.LastSelectedposition)
                 {
-                    ((Android.Views.ViewGroup)parent).GetChildAt(viewTransactionsActivity.LastSelectedposition).SetBackgroundColor(Android.Graphics.Color.White);
+                    var previousRow = ((Android.Views.ViewGroup)parent).GetChildAt(viewTransactionsActivity.LastSelectedposition - parent.FirstVisiblePosition);
+                    if (previousRow != null)
+                    {
+                        previousRow.SetBackgroundColor(Android.Graphics.Color.White);
+                    }
                 }
                 // Stored after the reset so the next tap clears this row.
                 viewTransactionsActivity.LastSelectedposition = position;

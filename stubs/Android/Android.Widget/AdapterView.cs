@@ -10,6 +10,7 @@ namespace Android.Widget
         public AdapterView(Context context) : base(context) { }
         public virtual int Count => RawAdapter?.Count ?? 0;
         public virtual int SelectedItemPosition => selectedPosition;
+        public virtual int FirstVisiblePosition => 0;
         public virtual Java.Lang.Object SelectedItem => selectedPosition >= 0 && selectedPosition < Count ? RawAdapter.GetItem(selectedPosition) : null;
         public virtual Java.Lang.Object GetItemAtPosition(int position) { return RawAdapter?.GetItem(position); }
         public virtual IOnItemClickListener OnItemClickListener { get; set; }
