@@ -49,16 +49,17 @@ namespace Draravo.LiMA_NG.Droid
                 viewTransactionsActivity.Position = -1;
                 viewTransactionsActivity.ActionBar.SetHomeAsUpIndicator(Resource.Drawable.icons_cancel);
                 // Only the rows currently attached to the list view are visited, so x indexes
-                // visible children and lines up with transactionList only while the list is
-                // scrolled to the top.
+                // visible children and is offset by the first visible position to reach
+                // transactionList.
                 for (var x = 0; x < parent.Count; x++)
                 {
                     View convertView = ((ViewGroup)parent).GetChildAt(x);
                     convertView.SetBackgroundColor(Android.Graphics.Color.White);
                     CheckBox chkview = convertView.FindViewById<CheckBox>(Resource.Id.maincheck);
                     chkview.Visibility = ViewStates.Visible;
-                    // The handler is added on every long press, so a row long-pressed more than
-                    // once runs CheckBox_Click once per subscription.
+                    // The handler is detached before being added, so a row long-pressed more than
+                    // once still runs CheckBox_Click once per click.
+                    chkview.Click -= CheckBox_Click;
                     chkview.Click += CheckBox_Click;
                     TextView lblId = convertView.FindViewById<TextView>(Resource.Id.lblId);
                     TextView lblTransactionType = convertView.FindViewById<TextView>(Resource.Id.lblTransactionType);
@@ -71,7 +72,7 @@ namespace Draravo.LiMA_NG.Droid
                     viewTransactionsHolder.Id = Convert.ToInt32(lblId.Text);
                     // The type comes from the list, not the label, because the label holds the
                     // translated text rather than the raw transaction type.
-                    viewTransactionsHolder.Type = transactionList[x].TransactionType;
+                    viewTransactionsHolder.Type = transactionList[parent.FirstVisiblePosition + x].TransactionType;
                     viewTransactionsHolder.SequenceNumber = lblSequenceNumber.Text;
                     viewTransactionsHolder.status = lblStatus.Text;
                     viewTransactionsHolder.TSN = lblTsn.Text;
