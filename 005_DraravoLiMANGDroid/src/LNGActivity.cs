@@ -482,7 +482,14 @@ namespace Draravo.LiMA_NG.Droid
 
                     // Pending controller work is committed before the screen closes with
                     // ActionCanceled.
-                    GetController().CommitTransaction();
+                    try
+                    {
+                        GetController().CommitTransaction();
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        //try catch bcz this flow is not applicable for all activities
+                    }
 
                     Finish(actionResultCode.ActionCanceled, null);
                 }
@@ -827,20 +834,29 @@ namespace Draravo.LiMA_NG.Droid
             }
 
             // Posting to the looper lets this click event return first, so the disabled state and
-            // the progress dialog are drawn before the handler starts. The view is only re-enabled
-            // if the handler completes without throwing.
+            // the progress dialog are drawn before the handler starts. The view is re-enabled and
+            // the dialog dismissed even if the handler throws.
             new Handler().Post(async () =>
             {
-                await handler(s, e);
-
-                if (s is View)
+                try
                 {
-                    (s as View).Enabled = true;
+                    await handler(s, e);
                 }
-
-                if (pd != null)
+                catch (Exception ex)
                 {
-                    pd.Dismiss();
+                    NGLog.Logger().Error(ex, "Exception while processing click");
+                }
+                finally
+                {
+                    if (s is View)
+                    {
+                        (s as View).Enabled = true;
+                    }
+
+                    if (pd != null)
+                    {
+                        pd.Dismiss();
+                    }
                 }
             });
         }
