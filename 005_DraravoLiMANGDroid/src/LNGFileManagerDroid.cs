@@ -162,9 +162,9 @@ namespace Draravo.LiMA_NG.Droid
         /// <param name="newName">New name (with extension).</param>
         public override void RenameFile(Java.IO.File fileToRename, string newName)
         {
-            // newName is used as the full target path, not as a name within the source folder;
+            // newName is taken within the source folder (an absolute path is used as is);
             // File.Move throws if the target exists.
-            System.IO.File.Move(fileToRename.AbsolutePath, newName);
+            System.IO.File.Move(fileToRename.AbsolutePath, Path.Combine(fileToRename.Parent, newName));
         }
 
         public override void DeleteDirectory(Java.IO.File directoryName)
@@ -189,8 +189,8 @@ namespace Draravo.LiMA_NG.Droid
         {
             using (Stream destination = File.Create(destFile))
             {
-                // Copies by re-encoding the text as UTF-8, so it suits text files only.
-                var encodedText = new UTF8Encoding(true).GetBytes(File.ReadAllText(sourceFile));
+                // Copies the raw bytes, so it suits text and binary files alike.
+                var encodedText = File.ReadAllBytes(sourceFile);
                 destination.Write(encodedText, 0, encodedText.Length);
             }
         }
