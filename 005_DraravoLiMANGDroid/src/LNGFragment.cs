@@ -420,7 +420,10 @@ namespace Draravo.LiMA_NG.Droid
                     returnFromBarcodeScannerUI = false;
                     return;
                 }
-                RegisterForBarcodes();
+                if (!popupActive)
+                {
+                    RegisterForBarcodes();
+                }
             }
             catch (Exception ex)
             {
@@ -521,11 +524,18 @@ namespace Draravo.LiMA_NG.Droid
             }
 
             // The handler is posted to the current looper, so the click returns first and the
-            // spinner can draw. If the handler throws, the view stays disabled and the spinner is
-            // not dismissed.
+            // spinner can draw. If the handler throws, the exception is logged and the view and
+            // spinner are restored as usual.
             new Handler().Post(async () =>
             {
-                await handler(s, e);
+                try
+                {
+                    await handler(s, e);
+                }
+                catch (Exception ex)
+                {
+                    NGLog.Logger().Error(ex, "Exception");
+                }
                 if (s is View)
                 {
                     (s as View).Enabled = true;
