@@ -43,12 +43,12 @@ namespace Draravo.LiMA_NG.Droid
         public override async void OnRequestPermissionsResult(int requestCode, string[] permissions,
             [GeneratedEnum] Permission[] grantResults)
         {
-            // 4711 is the request code used by CheckAppPermissions. Only the first result entry is
-            // checked, so initialization continues as long as the first requested permission was
-            // granted, even if later ones were denied.
+            // 4711 is the request code used by CheckAppPermissions. Every result entry is
+            // checked, so initialization continues only when all requested permissions were
+            // granted.
             if (requestCode == 4711)
             {
-                if (grantResults.Length > 0 && grantResults[0] == Permission.Granted)
+                if (grantResults.Length > 0 && grantResults.All(r => r == Permission.Granted))
                 {
                     await ContinueInitializationAfterPermissionCheck();
                 }
@@ -609,10 +609,15 @@ namespace Draravo.LiMA_NG.Droid
             else
             {
                 // Before API 29 the ID comes from the telephony device ID, parsed as a decimal
-                // long and rendered in hex; an ID with non-digit characters or one that overflows
-                // a long throws FormatException or OverflowException here, so callers doing
-                // logging or hardware setup fail on such devices.
-                return long.Parse((GetSystemService(TelephonyService) as Android.Telephony.TelephonyManager).DeviceId).ToString("X");
+                // long and rendered in hex; an ID that is missing or cannot be parsed as a decimal
+                // long falls back to ANDROID_ID.
+                var telephonyDeviceId = (GetSystemService(TelephonyService) as Android.Telephony.TelephonyManager)?.DeviceId;
+                if (long.TryParse(telephonyDeviceId, out var numericDeviceId))
+                {
+                    return numericDeviceId.ToString("X");
+                }
+
+                return Android.Provider.Settings.Secure.GetString(ContentResolver, Android.Provider.Settings.Secure.AndroidId);
 
             }
 
