@@ -160,6 +160,8 @@ namespace Draravo.LiMA_NG.Droid
 			}
 			else
 			{
+				try
+				{
 				if (!string.IsNullOrEmpty(txtBarcode.Text))
 				{
 					var res = await ((MaterialMovementDtlsActivity)Activity).ValidateBarcode(txtBarcode.Text.Trim());
@@ -177,6 +179,11 @@ namespace Draravo.LiMA_NG.Droid
 						this.barcodeEntry.TransformationMethod = PasswordTransformationMethod.Instance;
 					}
 
+				}
+				}
+				catch (Exception ex)
+				{
+					NGLog.Logger().Error(ex, "Exception");
 				}
 			}
 		}
@@ -256,6 +263,8 @@ namespace Draravo.LiMA_NG.Droid
 		/// </summary>
 		private async void SaveManualData()
 		{
+			try
+			{
 			MaterialMovementDtlsActivity parentActivity = (MaterialMovementDtlsActivity)this.Activity;
 			Dictionary<string, object> inputData = new Dictionary<string, object>()
 			{
@@ -266,6 +275,11 @@ namespace Draravo.LiMA_NG.Droid
 			LNGControllerResult res = await parentActivity.ValidateUserInput(inputData);
 			ProcessResult(res);
 			inputData.Clear();
+			}
+			catch (Exception ex)
+			{
+				NGLog.Logger().Error(ex, "Exception");
+			}
 		}
 
 
