@@ -55,7 +55,7 @@ namespace Draravo.LiMA_NG.Droid
 			{
 				Typeface face = Typeface.CreateFromAsset(Android.App.Application.Context.Assets, "fonts/LINDEDAXOMED.TTF");
 				// A new row is inflated on every call and convertView is never reused, so checkbox
-				// and highlight state is not carried over when the list redraws.
+				// and highlight state is set again below from SelectionListICC when the list redraws.
 				view = context.LayoutInflater.Inflate(Resource.Layout.movement_icclist_row, parent, false);
 				var tvNoData = view.FindViewById<TextView>(Resource.Id.tvNoData);
 				var UILinearLayout = view.FindViewById<LinearLayout>(Resource.Id.ui_linear_layout);
@@ -102,6 +102,11 @@ namespace Draravo.LiMA_NG.Droid
 						cbSelection1.Visibility = ViewStates.Visible;
 					else
 						cbSelection1.Visibility = ViewStates.Invisible;
+					if (bEditableMode && SelectionListICC.Contains(item.barcode))
+					{
+						childlayout.SetBackgroundColor(CommonBase.ColorCodes.BackgroundSelected);
+						cbSelection1.Checked = true;
+					}
 
 					TextView tvBarcode = new TextView(context);
 					tvBarcode.TextSize = 17;
