@@ -53,8 +53,8 @@ namespace Draravo.LiMA_NG.Droid
 			{
 				
 				MaterialMovementType mType = ListMMType[position];
-				// A new row is inflated on every call, and the selection highlight is not
-				// reapplied, so a redrawn row shows white even when it is selected.
+				// A new row is inflated on every call, so the selection highlight is
+				// reapplied below when this row is the selected one.
 				view = context.LayoutInflater.Inflate(Resource.Layout.movementtypes, parent, false);
 				var MMTxtViewItem = view.FindViewById<TextView>(Resource.Id.textMMType);
 				MMTxtViewItem.SetPadding(25, 0, 0, 0);
@@ -66,6 +66,11 @@ namespace Draravo.LiMA_NG.Droid
 				MMTxtViewItem.Tag = viewHolder;
 				viewHolder.MMdescription = MMTxtViewItem;
 				((ViewHolder)MMTxtViewItem.Tag).MMdescription.SetText(mType.label_translation_key, TextView.BufferType.Normal);
+				if (position == lastSelectedRow)
+				{
+					LastChildTv = MMTxtViewItem;
+					LastChildTv.SetBackgroundColor(CommonBase.ColorCodes.LightGery);
+				}
 			}
 			catch (System.Exception ex)
 			{
