@@ -685,7 +685,7 @@ namespace Draravo.LiMA_NG.Droid
             string warning = warningMsgList != null && warningMsgList.Count() > 0 ? warningMsgList[0] : Resources.GetString(Resource.String.PI_ProceedScanning);
             dialog = ShowPopupYesNo(string.Format("{0} : {1}", Resources.GetString(Resource.String.Warning), warning), (s, e) =>
             {
-                if (warningMsgList.Count == 0)
+                if (warningMsgList == null || warningMsgList.Count == 0)
                 {
                     DismissDialog(dialog);
                     var parent = Activity as PlantInventoryMainActivity;
