@@ -229,8 +229,8 @@ namespace Draravo.LiMA_NG.Droid
                 else if (result.Owner == "Display")
                 {
                     Dictionary<string, object> data = (Dictionary<string, object>)result.Data;
-                    // Convert.ToInt32 throws on an empty or decimal quantity; nothing here catches
-                    // it.
+                    // Convert.ToInt32 throws on an empty or decimal quantity; the submit and focus
+                    // handlers catch it.
                     if (!isCustomerInventory)
                     {
                         ((PlantInventoryMainActivity)(this.Activity)).DisplayData(null, Convert.ToString(data["MaterialNumber"]), Convert.ToString(data["MaterialDescription"]), 0, Convert.ToInt32(qntyEntry.Text.Trim()), 0);
@@ -333,21 +333,28 @@ namespace Draravo.LiMA_NG.Droid
         }
 
         /// <summary>
-        /// async void: an exception here is not caught, unlike the other handlers.
+        /// async void: an exception here is caught and logged, like the other handlers.
         /// </summary>
         private async void saveManualData()
         {
-            var request = new Dictionary<string, object>
+            try
             {
-                { "MaterialNumber",materialEntry.Text.Trim() },
-                { "IsICC", 0 },
-                { "Quantity",qntyEntry.Text }
-            };
+                var request = new Dictionary<string, object>
+                {
+                    { "MaterialNumber",materialEntry.Text.Trim() },
+                    { "IsICC", 0 },
+                    { "Quantity",qntyEntry.Text }
+                };
 
-            LNGControllerResult result = await plantController.ProcessUserEvent(
-                (int)ProcessFlowConstants.InteractionName.EnterMaterialNumber, (int)ProcessFlowConstants.ActionName.ManualSubmit, request);
+                LNGControllerResult result = await plantController.ProcessUserEvent(
+                    (int)ProcessFlowConstants.InteractionName.EnterMaterialNumber, (int)ProcessFlowConstants.ActionName.ManualSubmit, request);
 
-            await ProcessResult(result);
+                await ProcessResult(result);
+            }
+            catch (Exception ex)
+            {
+                NGLog.Logger("saveManualData").Error(ex, "Exception");
+            }
         }
 
         private void ValidateNiccInputs(string message)
@@ -395,9 +402,10 @@ namespace Draravo.LiMA_NG.Droid
         private void QntyEntry_TextChanged(object sender, Android.Text.TextChangedEventArgs e)
         {
             EditText et = sender as EditText;
-            // float.Parse throws on text that cannot be parsed, such as a lone "." or "-". Values
+            // Text that cannot be parsed, such as a lone "." or "-", skips the limit check. Values
             // above 99999, e.g. 100000, clear the field.
-            if (!string.IsNullOrEmpty(qntyEntry.Text) && float.Parse(qntyEntry.Text) > 99999)
+            float qntyValue;
+            if (!string.IsNullOrEmpty(qntyEntry.Text) && float.TryParse(qntyEntry.Text, out qntyValue) && qntyValue > 99999)
             {
                 ShowNiccQuantityError(GetString(Resource.String.pla_NiccQuantityLimit));
                 return;
