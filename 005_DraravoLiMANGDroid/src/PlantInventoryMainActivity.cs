@@ -877,7 +877,7 @@ namespace Draravo.LiMA_NG.Droid
                                                                                   && s.is_icc == 0).Select(s=>s.material_id).FirstOrDefault().ToString()); 
                                 lstData.Remove(lstData.Where(s => string.Equals(s.material_number,
                                                       selectedMaterial, StringComparison.OrdinalIgnoreCase)
-                                                      && s.is_icc == 0).First());
+                                                      && s.is_icc == 0).FirstOrDefault());
                             }
                         }
                     }
@@ -1024,7 +1024,7 @@ namespace Draravo.LiMA_NG.Droid
                      {
                          // Choosing No stops the chain and the entry is not added. Choosing Yes on
                          // every warning adds it.
-                         if (warningMsgList.Count == 0)
+                         if (warningMsgList == null || warningMsgList.Count == 0)
                          {
                              DismissDialog(dialog);
                              DisplayScannedData(matBarcode, matNumber, matDesc, matQty,
