@@ -38,8 +38,9 @@ namespace Draravo.LiMA_NG.Droid
         private ILNGController controller;
 
         /// <summary>
-        /// Picks the result from where the preview was opened, checked in the order shown. Because
-        /// there is no return after each branch, execution always goes on to set
+        /// Picks the result from where the preview was opened, checked in the order shown. The
+        /// cross-dock branch answers on its own, after its pop-up when one is shown; for the
+        /// others there is no return after each branch, so execution always goes on to set
         /// IsReturnFromPrintPreview and call Finish with Back as well.
         /// </summary>
         public override void OnBackPressed()
@@ -60,7 +61,10 @@ namespace Draravo.LiMA_NG.Droid
                 }
                 else if (tripDeliveryInfo.IsFromCrossDock)
                 {
+                    tripDeliveryInfo.IsFromCrossDock = false;
                     NavigateToCrossDockScreen();
+                    CommonBase.IsReturnFromPrintPreview = true;
+                    return;
                 }
                 else if (tripDeliveryInfo.IsFromUnplannedComplaint)
                 {
