@@ -118,7 +118,10 @@ namespace Draravo.LiMA_NG.Droid
             }
             catch (Exception ex)
             {
-                // An exception here is only logged; the busy dialog is not hidden on this path.
+                // An exception here hides the busy dialog, is shown to the user and is logged.
+                if (progressDialog != null)
+                    HideProgressBar(progressDialog);
+                ShowPopupOk($"Exception '{ex.GetType()}' while finalizing - {ex.Message}", null);
                 NGLog.Logger().Error(ex, "Exception while finalizing street filling processing activity");
             }
         }
@@ -518,8 +521,16 @@ namespace Draravo.LiMA_NG.Droid
                     float Quantity = Convert.ToSingle(NewQuantityvalue);                    
                     StreetFillingLineItems data = lstItems.FirstOrDefault(s => s.Id == item.Id);
                     // Not awaited, so the local quantity is updated before the controller has
-                    // stored it, and any failure there goes unobserved.
-                    ProcessUpdateQuantity(data, Quantity.ToString());
+                    // stored it; a failure there is logged and the previous quantity restored.
+                    ProcessUpdateQuantity(data, Quantity.ToString()).ContinueWith(t =>
+                    {
+                        if (t.IsFaulted)
+                        {
+                            NGLog.Logger().Error(t.Exception, "Exception while updating quantity");
+                            data.Quantity = lastquantityvalue;
+                            etQuantity.Text = lastquantityvalue;
+                        }
+                    }, TaskScheduler.FromCurrentSynchronizationContext());
                     // The float is formatted back to a string, so "010" is stored as "10".
                     data.Quantity = Quantity.ToString();
                 }
@@ -581,8 +592,9 @@ namespace Draravo.LiMA_NG.Droid
                     CheckBox chkDelete = itemview.FindViewById<CheckBox>(Resource.Id.chkDelete);
 
                     chkDelete.Visibility = ViewStates.Visible;
-                    // Each long click adds another Click handler to the same checkbox, so a later
-                    // click runs CheckBox_Click once per handler.
+                    // The handler is detached before it is attached, so repeated long clicks leave
+                    // a single CheckBox_Click on the checkbox.
+                    chkDelete.Click -= CheckBox_Click;
                     chkDelete.Click += CheckBox_Click;
                     TextView idTextViewHolder = itemview.FindViewById(Resource.Id.id_item) as TextView;
                     TextView tankidTextViewHolder = itemview.FindViewById(Resource.Id.tankid_item) as TextView;
