@@ -130,13 +130,10 @@ namespace Draravo.LiMA_NG.Droid
                 // under the loading indicator.
                 HideProgressBar(dialog);
 
-                // SetRecyclerView looks up views and assigns the adapter from a pool thread here.
+                // SetRecyclerView looks up views and assigns the adapter on the UI thread here.
                 // The adapter must already exist, which SetTripData guarantees when it creates it
                 // on first load.
-                await Task.Run(() =>
-                {
-                    SetRecyclerView();
-                });
+                SetRecyclerView();
 
                 if (deliveryData.Count != 0)
                 {
@@ -345,7 +342,7 @@ namespace Draravo.LiMA_NG.Droid
             {
                 { "MenuFlow", menuFlow },
                 { "Count", GetDeliveryCount(menuFlow) },
-                { "DeliveryNumber" , menuFlow == RouteConstants.TDGPREVIEW ? deliveryNumber : adapter.deliveryData[selecteditemPos].DeliveryNo },
+                { "DeliveryNumber" , menuFlow == RouteConstants.TDGPREVIEW || adapter.deliveryData.Count == 0 ? deliveryNumber : adapter.deliveryData[selecteditemPos].DeliveryNo },
                 { "TripNumber", tripNumber },
                 { "DeliveredItems", adapter?.deliveryData?.Where(d => d.Status == Draravo.LiMA_NG.Common.DeliveryConstants.DELIVERED_OR_COMPLETED_DELIVERY_STATUS || d.isCanceld == 1).ToList() },
                 { "IsPaperLessDelivery", isPaperLessDelivery }
@@ -420,7 +417,17 @@ namespace Draravo.LiMA_NG.Droid
                     {
                         base.ShowPopupYesNo(Resource.String.FinalizeTripMessage, async delegate (object s, EventArgs args)
                         {
-                           progressDialog = await UploadTripAfterMsg(progressDialog);
+                            try
+                            {
+                                progressDialog = await UploadTripAfterMsg(progressDialog);
+                            }
+                            catch (Exception exc)
+                            {
+                                HideProgressBar(progressDialog);
+                                NGLog.Logger("FinalizeTrip_Click").Error(exc, "Exception");
+                                isFinaliseProcess = true;
+                                finalizeTrip.Enabled = true;
+                            }
                         });
                     }
                 }
@@ -1084,11 +1091,9 @@ namespace Draravo.LiMA_NG.Droid
             if (!isPaperLessDelivery && !ConfigurationManager.Instance.ConfiguredBackendType.IsIntouch)
             {
                 string selectedStatus = adapter.deliveryData[selecteditemPos].Status;
-                // Reason codes are asked only for deliveries that are in progress or otherwise not
-                // finished. Delivered, not started and uploaded deliveries are skipped without any
-                // message.
+                // Reason codes are asked only for deliveries that are not finished. Delivered and
+                // uploaded deliveries are skipped without any message.
                 if (selectedStatus.Equals(Draravo.LiMA_NG.Common.DeliveryConstants.DELIVERED_OR_COMPLETED_DELIVERY_STATUS) || 
-                    selectedStatus.Equals(Draravo.LiMA_NG.Common.DeliveryConstants.NOT_STARTED_DELIVERY_STATUS)|| 
                     selectedStatus.Equals(Draravo.LiMA_NG.Common.DeliveryConstants.UPLOADED_DELIVERY_STATUS))
                 {
                     return;
