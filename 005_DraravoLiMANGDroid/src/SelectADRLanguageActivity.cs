@@ -172,19 +172,19 @@ namespace Draravo.LiMA_NG.Droid
         private void AdrLanguageRecyclerView_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
             ListView listView = (ListView)sender;
-            // GetChildAt counts only visible child views, so e.Position matches the child index
-            // only while the list is not scrolled.
-            View child = listView.GetChildAt(e.Position);
+            // GetChildAt counts only visible child views, so the index is offset by the first
+            // visible position.
+            View child = e.View;
             if (previousPosition != -1)
             {
-                View previouschild = listView.GetChildAt(previousPosition);
-                previouschild.SetBackgroundColor(CommonBase.ColorCodes.SolidWhiteText);
+                View previouschild = listView.GetChildAt(previousPosition - listView.FirstVisiblePosition);
+                previouschild?.SetBackgroundColor(CommonBase.ColorCodes.SolidWhiteText);
             }
             child.SetBackgroundColor(CommonBase.ColorCodes.BackgroundSelected);
             previousPosition = e.Position;
-            // The tapped row's text is read back. The adapter puts "*" in front of the stored
-            // default, so that prefix ends up in selectedLanguage.
-            selectedLanguage = child.FindViewById<TextView>(Resource.Id.ADRLanguageText).Text;
+            // The tapped row's language name is read from the list, without the "*" marker the
+            // adapter puts in front of the stored default.
+            selectedLanguage = languagesList[e.Position].layout_name;
 
         }
     }
