@@ -99,7 +99,7 @@ namespace Draravo.LiMA_NG.Droid
         /// list. InitializeSCDetails must run before the title and SetAdapter, because both read
         /// what it loads.
         /// </summary>
-        protected override void OnCreate(Bundle savedInstanceState)
+        protected override async void OnCreate(Bundle savedInstanceState)
         {
             try
             {
@@ -136,7 +136,7 @@ namespace Draravo.LiMA_NG.Droid
                 btn_Delete.Visibility = ViewStates.Gone;
 
                 btn_Delete.Click += Delete_Click;
-                InitializeSCDetails();
+                await InitializeSCDetails();
 
                 tvScreenTitle.Text = Resources.GetString(Resource.String.titleShipmentControl) + " - " + shipmentNumber;
                 expandedGroup = Expanded.Icc;
@@ -377,7 +377,8 @@ namespace Draravo.LiMA_NG.Droid
                     // the UI has been updated.
                     if (valuesToValidate.ContainsKey("ShowPopupOk"))
                     {
-                        ShowPopupOk(valuesToValidate["ShowPopupOk"] as string, new EventHandler(CancelDialog));
+                        AlertDialog popupOk = null;
+                        popupOk = ShowPopupOk(valuesToValidate["ShowPopupOk"] as string, new EventHandler((s, e) => DismissDialog(popupOk)));
                     }
                 }
             }
@@ -781,7 +782,7 @@ namespace Draravo.LiMA_NG.Droid
         /// Full; every other flow starts on Empty. The counters are then set from the controller's
         /// stored totals.
         /// </summary>
-        async void InitializeSCDetails() ////*** UpdateControls ***////
+        async Task InitializeSCDetails() ////*** UpdateControls ***////
         {
             try
             {
@@ -1078,6 +1079,7 @@ namespace Draravo.LiMA_NG.Droid
             foreach (InventoryItem item in items)
             {
                 ManageStatusCount((StockType)item.stock_type, item.quantity, false);
+                totalCount = totalCount - item.quantity;
             }
 
             expandedGroup = Expanded.Icc;
@@ -1216,11 +1218,10 @@ namespace Draravo.LiMA_NG.Droid
         /// </summary>
         private async Task OnlineContainerCheck(string matBarcode, string matNumber, string matDesc, string matQty, int isScanned, bool isICC, MaterialType materialType, string flowType, int stocktype = (int)StockType.Full)
         {
+            // This local hides the progressDialog field, so the catch block hides this dialog.
+            ProgressDialog progressDialog = null;
             try
             {
-                // This local hides the progressDialog field. The catch block hides the field, not
-                // this dialog.
-                ProgressDialog progressDialog = null;
                 ShowProgressBar(ref progressDialog, Resources.GetString(Resource.String.Title_CheckOnline));
 
                 Dictionary<string, object> dictionayValues = new Dictionary<string, object>();
@@ -1328,7 +1329,7 @@ namespace Draravo.LiMA_NG.Droid
                     {
                         ShowPopupYesNo(string.Format("{0} : {1}", Resources.GetString(Resource.String.cap_warning), warningMsg), new EventHandler(async (s, e) =>
                         {
-                            if (warningMsgList.Count == 0)
+                            if (warningMsgList == null || warningMsgList.Count == 0)
                             {
                                 await DisplayScannedData(matBarcode, matNumber, matDesc, matQty, isScanned, isICC, materialType);
                                 eventSlim.Set();
