@@ -667,10 +667,9 @@ namespace Draravo.LiMA_NG.Droid
                             // decimal value such as "2.5" becomes "3.5".
                             etActualQty.Text = (Convert.ToSingle(etActualQty.Text, CultureInfo.InvariantCulture) + 1).ToString();
 
-                            // The quantity limit is 99999; int.Parse throws on a non-integer text
-                            // such as "3.5", and that exception is caught by the row's outer
-                            // handler.
-                            if (int.Parse(etActualQty.Text) > 99999)
+                            // The quantity limit is 99999; the text is compared as a decimal
+                            // value, so a value such as "3.5" is accepted.
+                            if (Convert.ToSingle(etActualQty.Text, CultureInfo.InvariantCulture) > 99999)
                             {
                                 ((IPopUpDisplayService)context).ShowPopupOk(context.GetString(Resource.String.Qty_value_not_allowed), null);
                                 etActualQty.Text = (Convert.ToSingle(etActualQty.Text) - 1).ToString();
@@ -724,9 +723,13 @@ namespace Draravo.LiMA_NG.Droid
                         InputMethodManager InputMethod = (InputMethodManager)context.GetSystemService(Context.InputMethodService);
                         InputMethod.HideSoftInputFromWindow(etActualQty.WindowToken, 0);
 
-                        // An empty entry makes int.Parse throw; the value is then neither reverted
-                        // nor saved.
-                        if (int.Parse(etActualQty.Text) > 99999)
+                        // An empty entry is taken as 0; a text that is not a number is reverted
+                        // like a value over the limit.
+                        if (string.IsNullOrEmpty(etActualQty.Text))
+                        {
+                            etActualQty.Text = "0";
+                        }
+                        if (!float.TryParse(etActualQty.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out float enteredQty) || enteredQty > 99999)
                         {
                             ((IPopUpDisplayService)context).ShowPopupOk(context.GetString(Resource.String.Qty_value_not_allowed), null);
                             etActualQty.Text = prevActualVal;
@@ -1246,14 +1249,15 @@ namespace Draravo.LiMA_NG.Droid
         }
 
         /// <summary>
-        /// The group view is reused, so the header switch gets one more handler each time it is
-        /// drawn.
+        /// The group view is reused, so the header switch gets its handler only when the view is
+        /// first inflated.
         /// </summary>
         public override View GetGroupView(int groupPosition, bool isExpanded, View convertView, ViewGroup parent)
         {
             try
             {
                 string headerTitle = (string)GetGroup(groupPosition);
+                bool bNewView = convertView == null;
                 if (convertView == null)
                 {
                     convertView = context.LayoutInflater.Inflate(Resource.Layout.activity_singledeliveryLvGroup, null);
@@ -1292,10 +1296,14 @@ namespace Draravo.LiMA_NG.Droid
                     swScndHdrConfirmation.Checked = true;
                 }
 
-                swScndHdrConfirmation.CheckedChange += (a, b) =>
+                swScndHdrConfirmation.Tag = headerTitle;
+                if (bNewView)
                 {
-                    ToggleOnHeaderCheckedChangeEvent(headerTitle, tvTripDeliveryHeaderTitle, swScndHdrConfirmation);
-                };
+                    swScndHdrConfirmation.CheckedChange += (a, b) =>
+                    {
+                        ToggleOnHeaderCheckedChangeEvent(swScndHdrConfirmation.Tag.ToString(), tvTripDeliveryHeaderTitle, swScndHdrConfirmation);
+                    };
+                }
 
                 if (groupPosition == 0)
                 {
@@ -1372,10 +1380,10 @@ namespace Draravo.LiMA_NG.Droid
                     {
                         if (!isConfimed)
                         {
-                            // When the tab has any batch-managed materials, the first unconfirmed
-                            // one opens the batch dialog and the loop stops; other materials are
-                            // not confirmed in this pass.
-                            if (batchManagedNICCItems.Count > 0)
+                            // The first unconfirmed batch-managed material on delivery opens the
+                            // batch dialog and the loop stops; later materials are not confirmed
+                            // in this pass.
+                            if (batchManagedNICCItems.Contains(itemNumber) && isReturn == 0)
                             {
                                 if (batchManagedNICCItems.Contains(itemNumber) && isReturn == 0)
                                 {
