@@ -96,6 +96,8 @@ namespace Draravo.LiMA_NG.Droid
        /// </summary>
        async void SetPagerView()
         {
+            try
+            {
             pageView = (Android.Support.V4.View.ViewPager)FindViewById(Resource.Id.pager);
             mIndicator = (CirclePageIndicator)FindViewById(Resource.Id.indicator);
             
@@ -151,6 +153,11 @@ namespace Draravo.LiMA_NG.Droid
             pageAdaptor = new MyAdapter(this.SupportFragmentManager, null, gridFragmentsList);
             pageView.Adapter = pageAdaptor;
             mIndicator.SetViewPager(pageView);
+            }
+            catch (Exception ex)
+            {
+                NGLog.Logger("SetPagerView").Error(ex, "Exception");
+            }
         }
         /// <summary>
         /// Reads the "Item" property by reflection, so the descriptor must expose an Item property
