@@ -74,7 +74,7 @@ namespace Draravo.LiMA_NG.Droid
                 {
                     //Materials
                     materialID = tripDelivery.DeliveryItemPlanned.Where(s => (s.material_type == "n" || s.material_type == "h" || s.material_type == "c")
-                     && s.is_return == isReturn).ToList()[childPosition].material_id.ToString();
+                     && s.is_return == isReturn).GroupBy(t => t.material_number).ToList()[childPosition].First().material_id.ToString();
                 }
                 if (groupPosition == 2)
                 {
@@ -112,10 +112,9 @@ namespace Draravo.LiMA_NG.Droid
                 }
                 if (groupPosition == 1)
                 {
-                    // Materials are counted as distinct material_number groups, while GetChild
-                    // indexes the ungrouped filtered list. Two planned rows with the same number
-                    // give one row here, and child N maps to the Nth raw item rather than the Nth
-                    // group.
+                    // Materials are counted as distinct material_number groups, and GetChild
+                    // indexes the same groups. Two planned rows with the same number give one
+                    // row here, and child N maps to the Nth group.
                     count = tripDelivery.DeliveryItemPlanned.Where(x => ((x.material_type == "n" || x.material_type == "h" || x.material_type == "c")
                      && x.is_return == isReturn)).GroupBy(t => t.material_number).Count();
                 }
