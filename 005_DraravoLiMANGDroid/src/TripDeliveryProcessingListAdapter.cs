@@ -67,6 +67,7 @@ namespace Draravo.LiMA_NG.Droid
         bool bBatchItemsFound;
         public List<string> batchManagedNICCItems = new List<string>();
         Dictionary<int, string> reasonCodesDictionary = new Dictionary<int, string>();
+        Dictionary<Switch, EventHandler<CheckedChangeEventArgs>> headerSwitchHandlers = new Dictionary<Switch, EventHandler<CheckedChangeEventArgs>>();
         Typeface customFontTypeMed = Typeface.CreateFromAsset(Android.App.Application.Context.Assets, "fonts/ARIALBD.TTF");
         /// <summary>
         /// Remembers the isReturn value that ICC was built for, together with the list itself.
@@ -604,7 +605,13 @@ namespace Draravo.LiMA_NG.Droid
                     // the last value typed is restored and the switch is turned off.
                     swConfirmation.CheckedChange += async (object sender, CheckedChangeEventArgs args) =>
                         {
-                            if (Convert.ToSingle(tvActualQty.Text) > 99999)
+                            float enteredQty;
+                            if (!float.TryParse(tvActualQty.Text, out enteredQty))
+                            {
+                                swConfirmation.Checked = false;
+                                return;
+                            }
+                            if (enteredQty > 99999)
                             {
                                 context.ShowPopupOk(context.GetString(Resource.String.label_max_digit_error));
                                 tvActualQty.Text = prevActualVal;
@@ -710,9 +717,12 @@ namespace Draravo.LiMA_NG.Droid
                         {
                             var imm = (InputMethodManager)context.GetSystemService(Context.InputMethodService);
                             imm.HideSoftInputFromWindow(tvActualQty.WindowToken, 0);
-                            // Same 99999 limit as the switch and the plus button. Convert.ToSingle
-                            // throws on empty or non-numeric text.
-                            if (Convert.ToSingle(tvActualQty.Text) > 99999)
+                            // Same 99999 limit as the switch and the plus button. Empty or
+                            // non-numeric text is not saved.
+                            float enteredQty;
+                            if (!float.TryParse(tvActualQty.Text, out enteredQty))
+                                return;
+                            if (enteredQty > 99999)
                             {
                                 context.ShowPopupOk(context.GetString(Resource.String.label_max_digit_error));
                                 tvActualQty.Text = prevActualVal;
@@ -1127,8 +1137,8 @@ namespace Draravo.LiMA_NG.Droid
         public override long GetGroupId(int groupPosition) => groupPosition;
 
         /// <summary>
-        /// Header views are reused, so the confirm-all switch gets one more CheckedChange handler
-        /// each time the header is redrawn. Checked is set before the new handler is attached, so
+        /// Header views are reused, so the confirm-all switch's previous CheckedChange handler is
+        /// removed each time the header is redrawn. Checked is set before the new handler is attached, so
         /// that step does not trigger the handler being added on this call.
         /// </summary>
         public override View GetGroupView(int groupPosition, bool isExpanded, View convertView, ViewGroup parent)
@@ -1152,6 +1162,9 @@ namespace Draravo.LiMA_NG.Droid
                 orderLayout.Visibility = ViewStates.Gone;
                 Color colorOrange = new Color(167, 180, 183);
                 Color colorGreen = new Color(228, 236, 238);
+                EventHandler<CheckedChangeEventArgs> oldHeaderHandler;
+                if (headerSwitchHandlers.TryGetValue(swScndHdrConfirmation, out oldHeaderHandler))
+                    swScndHdrConfirmation.CheckedChange -= oldHeaderHandler;
                 // The header switch shows as on only when every goods item on this side is
                 // confirmed.
                 var isItemToConfirm = lstDeliveryProcessingData.Where(s => !s.isConfirmed && (s.material_type == "n" || s.material_type == "h" || s.material_type == "c") && s.is_return == isReturn).ToList();
@@ -1172,7 +1185,7 @@ namespace Draravo.LiMA_NG.Droid
                     context.UpadateDeliveryStatus("U", TripDelivery.delivery_number);
                 }
 
-                swScndHdrConfirmation.CheckedChange += async (object sender, CheckedChangeEventArgs args) =>
+                EventHandler<CheckedChangeEventArgs> headerCheckedHandler = async (object sender, CheckedChangeEventArgs args) =>
                 {
                     var objData = new TripDeliveryProcessingDto();
                     objData.IsConfirmed = swScndHdrConfirmation.Checked;
@@ -1272,6 +1285,8 @@ namespace Draravo.LiMA_NG.Droid
                     }
                     NotifyDataSetChanged();
                 };
+                swScndHdrConfirmation.CheckedChange += headerCheckedHandler;
+                headerSwitchHandlers[swScndHdrConfirmation] = headerCheckedHandler;
                 // Header text is the title followed by "actual/planned" for that group. Example: a
                 // title followed by 12/15.
                 tvTripDeliveryHeaderTitle.Text = headerTitle + $"{(groupPosition == 1 ? niccActTotalCount : (groupPosition == 0) ? iccActTotalCount : serviceActTotalCount)}" + "/" + $"{(groupPosition == 1 ? niccPlnTotalCount : (groupPosition == 0) ? iccPlnTotalCount : servicePlnTotalCount)}";
