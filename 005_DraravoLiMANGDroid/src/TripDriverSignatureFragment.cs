@@ -21,7 +21,7 @@ namespace Draravo.LiMA_NG.Droid
 	{
 		/// <summary>
 		/// Static, so every instance shares the last controller passed to NewInstance; the submit
-		/// handler and progress dialog use this reference rather than the hosting activity.
+		/// handler prefers the hosting activity and falls back to this reference.
 		/// </summary>
 		private static TripDeliveryProcessing activity;
 		Button btnFinalise;
@@ -179,7 +179,7 @@ namespace Draravo.LiMA_NG.Droid
 		private async void BtnSubmit(object sender, EventArgs e)
 		{
 			OnHiddenChanged(true);
-			TripDeliveryProcessing controller = activity;
+			TripDeliveryProcessing controller = Activity as TripDeliveryProcessing ?? activity;
 
 			// Keys must match what DriverSignatureSave's validation reads; a blank or hidden pad
 			// is reported to it rather than checked here.
@@ -199,7 +199,7 @@ namespace Draravo.LiMA_NG.Droid
 			else
 				if (result.Result == LNGControllerResult.ResultCode.OK)
 			{
-				ShowProgressBar(activity, ref progressDialog, Resources.GetString(Resource.String.strLodingFinalizeTripDelivery));
+				ShowProgressBar(controller, ref progressDialog, Resources.GetString(Resource.String.strLodingFinalizeTripDelivery));
 
 				// Two images are captured: the default call and one with the third argument false,
 				// for the two save keys.
@@ -216,7 +216,7 @@ namespace Draravo.LiMA_NG.Droid
 				// the await resumes on the UI thread.
 				var task = Task.Factory.StartNew(() =>
 				{
-					return activity.DriverSignatureSave(Data);
+					return controller.DriverSignatureSave(Data);
 				});
 
 				LNGControllerResult saveResult = await task;
