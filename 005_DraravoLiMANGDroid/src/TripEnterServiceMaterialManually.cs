@@ -322,6 +322,7 @@ namespace Draravo.LiMA_NG.Droid
 
                         previousMeterReading.Text = await activity.GetPreviousMeterReading(barcode);
                     }
+                    isScanClicked = false;
                 }
                 else if (response.Result == LNGControllerResult.ResultCode.ValidationError)
                 {
