@@ -670,6 +670,10 @@ namespace Draravo.LiMA_NG.Droid
                     }
                 );
             }
+            else if (PrintDataResultData.Result == LNGControllerResult.ResultCode.Success)
+            {
+                await this.ShowAlertDialogueNo();
+            }
         }
     }
 }
