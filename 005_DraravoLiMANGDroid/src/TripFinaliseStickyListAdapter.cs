@@ -86,8 +86,8 @@ namespace Draravo.LiMA_NG.Droid
 
         /// <summary>
         /// The service total is only shown when either service count is positive. Otherwise the
-        /// layout without a service field is used. A recycled convertView is kept even if the
-        /// service condition has changed since it was inflated.
+        /// layout without a service field is used. A recycled convertView is replaced when its
+        /// layout does not match the current service condition.
         /// </summary>
         public View GetHeaderView(int position, View convertView, ViewGroup parent)
         {
@@ -96,7 +96,7 @@ namespace Draravo.LiMA_NG.Droid
 
                 if (plannedServiceCount > 0 || actualServiceCount > 0)
                 {
-                    if (convertView == null)
+                    if (convertView == null || convertView.FindViewById(Resource.Id.txt_Service) == null)
                     {
                         convertView = View.Inflate(context, Resource.Layout.trip_delivery_finalise_sticky_list_header, null);
                     }
@@ -107,7 +107,7 @@ namespace Draravo.LiMA_NG.Droid
                 }
                 else
                 {
-                    if (convertView == null)
+                    if (convertView == null || convertView.FindViewById(Resource.Id.txt_Service) != null)
                     {
                         convertView = View.Inflate(context, Resource.Layout.trip_delivery_finalise_sticky_list_header_1, null);
                     }
