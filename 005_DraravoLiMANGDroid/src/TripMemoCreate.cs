@@ -102,8 +102,9 @@ namespace Draravo.LiMA_NG.Droid
 
                 custListSpinner.Adapter = GetSpinAdapter(Resource.Layout.spinner_dropdown_item, lstcust);
                 // If the preselected customer id is not in the list, FindIndex leaves
-                // customerIndex at -1. With no preset it stays at its default of 0.
-                custListSpinner.SetSelection(customerIndex);
+                // customerIndex at -1, and the first customer is selected instead. With no preset
+                // it stays at its default of 0.
+                custListSpinner.SetSelection(Math.Max(customerIndex, 0));
 
                 memoSubjectSpinner = FindViewById<Spinner>(Resource.Id.memoSubjectSpinner);
                 memoSubjectSpinner.ItemSelected += (s, e) => { Spinner_ItemSelected(errMsgMemoSubSpinner); };
@@ -263,8 +264,8 @@ namespace Draravo.LiMA_NG.Droid
                 dctValues.Add("CustomerId", selectedCustomer.GetId());
                 dctValues.Add("selectedMemoSubject", selectedMemoSubject.GetName());
                 dctValues.Add("MemoSubjectId", selectedMemoSubject.GetId());
-                dctValues.Add("selectedMemoPhrase", selectedMemoPhrase.GetName());
-                dctValues.Add("MemoPharseId", selectedMemoPhrase.GetId());
+                dctValues.Add("selectedMemoPhrase", selectedMemoPhrase?.GetName());
+                dctValues.Add("MemoPharseId", selectedMemoPhrase?.GetId());
                 dctValues.Add("etMemoText", etMemoText.Text);
 
                 result = await GetController().ProcessUserEvent((int)TripDeliveryController.TripViews.MemoCreate, (int)ViewManager.RESPONSE_CODE.ON_SUBMIT_CLICKED, (object)dctValues);
