@@ -334,7 +334,10 @@ namespace Draravo.LiMA_NG.Droid
                 // Header views are reused when convertView is not null, so every image set below
                 // must cover all cases.
                 if (convertView == null)
+                {
                     convertView = activity.LayoutInflater.Inflate(Resource.Layout.TripMemoViewHeader, null);
+                    convertView.FindViewById<ImageButton>(Resource.Id.alertMemo).Click += AlertMemo_Click;
+                }
                 TextView tvCustomerName = convertView.FindViewById<TextView>(Resource.Id.customerName);
                 tvCustomerName.Text = item.customerInfo.name1;
                 TextView tvPostalCode = convertView.FindViewById<TextView>(Resource.Id.postalCode);
@@ -367,18 +370,8 @@ namespace Draravo.LiMA_NG.Droid
                     infoMemo.SetImageResource(Resource.Drawable.Info);
                 }
 
-                // A reused header gets one more handler on each bind, so a single tap can call
-                // btnInfoClick several times, each with the memo from an older bind.
-                alertMemo.Click += (object s, EventArgs e) =>
-                {
-                    Dictionary<string, object> itemData = new Dictionary<string, object>
-                    {
-                        {"action_flag", item.action_flag},
-                        {"itemId", item.id}
-                    };
-
-                    activity.btnInfoClick(itemData);
-                };
+                // The handler is attached once at inflate; the tag carries the currently bound group.
+                alertMemo.Tag = groupPosition;
             }
             catch (System.Exception ex)
             {
@@ -390,6 +383,18 @@ namespace Draravo.LiMA_NG.Droid
         public override bool IsChildSelectable(int groupPosition, int childPosition)
         {
             return true;
+        }
+
+        private void AlertMemo_Click(object sender, EventArgs e)
+        {
+            var item = tripMemoInfo.Where(s => s.id == (int)GetGroup((int)((View)sender).Tag)).FirstOrDefault();
+            Dictionary<string, object> itemData = new Dictionary<string, object>
+            {
+                {"action_flag", item.action_flag},
+                {"itemId", item.id}
+            };
+
+            activity.btnInfoClick(itemData);
         }
     }
 }
