@@ -64,13 +64,10 @@ namespace Draravo.LiMA_NG.Droid
                 isPaperLessDelivery = CommonBase.isRspTrip;
                 ProgressDialog dlg = null;
                 ShowProgressBar(ref dlg, base.Resources.GetString(Resource.String.stPleaseWait));
-                // GetTripDeliveryDetails is async void, so this task ends at its first await and
-                // not when the data arrives. The code after it relies on ProcessResult having
-                // filled lstTripDeliveryDetails by then; if it has not, the Count below throws
-                // into the catch.
-                Task task = new Task(() => GetTripDeliveryDetails());
-                task.Start();
-                await task;
+                // GetTripDeliveryDetails ends when the controller answers and ProcessResult has run,
+                // before the list is built. If the result did not fill lstTripDeliveryDetails, the
+                // Count below throws into the catch.
+                await GetTripDeliveryDetails();
                 HideProgressBar(dlg);
 
                 elvTripPreview = FindViewById<ExpandableListView>(Resource.Id.elvTripPreview);
@@ -166,7 +163,7 @@ namespace Draravo.LiMA_NG.Droid
             }
         }
 
-        private async void GetTripDeliveryDetails()
+        private async Task GetTripDeliveryDetails()
         {
             this.ProcessResult(await GetController().ProcessUserEvent((int)LNGController.PROCESS.TRIP_PREVIEW, (int)TripPreviewTileloader.USEREVENT.INITIALIZE, null));
         }
@@ -354,6 +351,7 @@ namespace Draravo.LiMA_NG.Droid
                 int trip_delivery_id = (int)GetGroup(groupPosition);
 
                 Delivery item = tripDelivery.Where(s => s.id == trip_delivery_id).FirstOrDefault();
+                bool isNewView = convertView == null;
                 if (convertView == null)
                     convertView = context.LayoutInflater.Inflate(Resource.Layout.ExpandableListPreviewHeader, null);
 
@@ -424,11 +422,16 @@ namespace Draravo.LiMA_NG.Droid
                 {
                     inActiveSpecialInstructionBtn.Visibility = ViewStates.Visible;
                 }
-                // As in the memo list, each rebind of a reused header adds another click handler.
-                infoBtn.Click += (s, e) =>
+                // The info handler is added once per inflated header and reads the delivery id
+                // from the button's tag, which each rebind updates.
+                infoBtn.Tag = item.id;
+                if (isNewView)
                 {
-                    infoActionSettings?.Invoke(this, new EventArgsHandlerForFragment { Id = item.id });
-                };
+                    infoBtn.Click += (s, e) =>
+                    {
+                        infoActionSettings?.Invoke(this, new EventArgsHandlerForFragment { Id = (int)((View)s).Tag });
+                    };
+                }
 
                 tvCustomerName.Click += (s, e) =>
                 {
