@@ -36,10 +36,10 @@ namespace Draravo.LiMA_NG.Droid
 
                 InitializeBurgerMenu(Resource.Id.mToolbar);
 
-                // The task is read with .Result on the UI thread, which blocks until the
-                // controller answers.
-                var result = ChekKeyEnabledForPrintTripADR();
-                if (TripDeliveryController.IsImpress && result.Result)
+                // The task is awaited, so the UI thread is not blocked while the controller
+                // answers.
+                var result = await ChekKeyEnabledForPrintTripADR();
+                if (TripDeliveryController.IsImpress && result)
                 {
                     Dictionary<int, int> keyValuePairs = new Dictionary<int, int>();
                     keyValuePairs.Add(Resource.Id.miADR, Resource.String.adr_options);
@@ -151,6 +151,8 @@ namespace Draravo.LiMA_NG.Droid
         private async System.Threading.Tasks.Task PrintADRReport(string tripNumber)
         {
             ProgressDialog progressDialog = null;
+            try
+            {
             ShowProgressBar(ref progressDialog, Resources.GetString(Resource.String.printingADR));
             Dictionary<string, string> data = new Dictionary<string, string>();
             // Trip numbers are left-padded with zeros to 10 characters, so "123" becomes
@@ -188,6 +190,12 @@ namespace Draravo.LiMA_NG.Droid
             // This runs right after a popup is shown without waiting for an answer, so the
             // progress dialog is usually closed before the user replies.
             HideProgressBar(progressDialog);
+            }
+            catch (Exception ex)
+            {
+                HideProgressBar(progressDialog);
+                NGLog.Logger().Error(ex, "Exception");
+            }
         }
 
         /// <summary>
@@ -312,12 +320,20 @@ namespace Draravo.LiMA_NG.Droid
                     ShowPopupYesNo(Resource.String.qAreYouSureYouWantToDel,
                       new EventHandler(async (s, argument) =>
                       {
+                          try
+                          {
                           ShowProgressBar(ref progressDialog, Resources.GetString(Resource.String.deletingTrip));
                           // Event code 6 deletes the trips; the progress bar stays up until
                           // ProcessResult has handled the reply.
                           LNGControllerResult result = await GetController().ProcessUserEvent((int)InteractionTypeCodes.TripSelectionActivity, 6, tripToBeDeletd);
                           ProcessResult(result);
                           HideProgressBar(progressDialog);
+                          }
+                          catch (Exception ex)
+                          {
+                              HideProgressBar(progressDialog);
+                              NGLog.Logger().Error(ex, "Exception");
+                          }
                       }),
                       new EventHandler(async (s, e) =>
                       {
@@ -401,6 +417,8 @@ namespace Draravo.LiMA_NG.Droid
     class OnListViewLongClick : Java.Lang.Object, AdapterView.IOnItemLongClickListener
     {
         private TripSelectionActivity tripSelection;
+        private EventHandler deleteTripClick;
+        private EventHandler printADRClick;
 
         public OnListViewLongClick(TripSelectionActivity tripSelection)
         {
@@ -416,12 +434,8 @@ namespace Draravo.LiMA_NG.Droid
                 ImageButton delTrip = tripSelection.FindViewById<ImageButton>(Resource.Id.btnDeleteTrip);
                 delTrip.Visibility = ViewStates.Visible;
                 ImageButton printADR = tripSelection.FindViewById<ImageButton>(Resource.Id.btnPrintADR);
-                // The enabled check is read with .Result, which blocks the UI thread.
-                var result = tripSelection.ChekKeyEnabledForPrintTripADR();
-                if (result.Result)
-                {
-                    printADR.Visibility = ViewStates.Visible;
-                }
+                // The enabled check is awaited in a helper, so the UI thread is not blocked.
+                ShowPrintADRIfEnabled(printADR);
                 tripSelection.ActionBar.SetHomeAsUpIndicator(Resource.Drawable.back);
 
                 // Only the child views currently on screen are visited, so rows scrolled out of
@@ -433,14 +447,35 @@ namespace Draravo.LiMA_NG.Droid
                     chkdelList.Visibility = ViewStates.Visible;
                 }
                 //Handle Select All items and delete onClick of delete icon
-                delTrip.Click += (s, ev) => { OnDeleteTripClick(parent); };
-                printADR.Click += (s, ev) => { OnPrintTripADRClick(parent); };
+                if (deleteTripClick != null)
+                    delTrip.Click -= deleteTripClick;
+                if (printADRClick != null)
+                    printADR.Click -= printADRClick;
+                deleteTripClick = (s, ev) => { OnDeleteTripClick(parent); };
+                printADRClick = (s, ev) => { OnPrintTripADRClick(parent); };
+                delTrip.Click += deleteTripClick;
+                printADR.Click += printADRClick;
             }
             catch (Exception ex)
             {
                 NGLog.Logger().Error(ex, "Exception");
             }
             return true;
+        }
+
+        private async void ShowPrintADRIfEnabled(ImageButton printADR)
+        {
+            try
+            {
+                if (await tripSelection.ChekKeyEnabledForPrintTripADR())
+                {
+                    printADR.Visibility = ViewStates.Visible;
+                }
+            }
+            catch (Exception ex)
+            {
+                NGLog.Logger().Error(ex, "Exception");
+            }
         }
 
         private void OnDeleteTripClick(AdapterView parent)
