@@ -133,6 +133,8 @@ namespace Draravo.LiMA_NG.Droid
         /// </summary>
         async void BtnSubmit_Click(object sender, EventArgs e)
         {
+            try
+            {
             Dictionary<string, string> HealthcareData = new Dictionary<string, string>();
             // Only collect the form data when something has been filled in
             if (CheckHealthCareFilled())
@@ -186,6 +188,11 @@ namespace Draravo.LiMA_NG.Droid
             if (result.Result == LNGControllerResult.ResultCode.CheckFinished)
             {
                 Finish((ProcessFlowConstants.actionResultCode)result.Data, null);
+            }
+            }
+            catch (System.Exception ex)
+            {
+                NGLog.Logger().Error(ex, "Exception");
             }
         }
 
