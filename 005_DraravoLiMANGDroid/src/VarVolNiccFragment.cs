@@ -207,9 +207,11 @@ namespace Draravo.LiMA_NG.Droid
             VarVolNiccItem volItem = new VarVolNiccItem() { };
 
             volItem = varVolList.Where(s => s.varVolume == batchID && s.quantity == Convert.ToSingle(oldQty)).FirstOrDefault();
-            // Updates both the item and oldQty. If no item matched, volItem is null and this line
-            // throws.
-            oldQty = volItem.quantity = Convert.ToSingle(e.View.FindViewById<EditText>(Resource.Id.txtQuantityVarvol).Text.Trim());
+            // Updates both the item and oldQty. If no item matched, nothing is updated.
+            if (volItem != null)
+            {
+                oldQty = volItem.quantity = Convert.ToSingle(e.View.FindViewById<EditText>(Resource.Id.txtQuantityVarvol).Text.Trim());
+            }
 
             UpdateQuantiyInView(e);
         }
@@ -234,8 +236,8 @@ namespace Draravo.LiMA_NG.Droid
         }
 
         /// <summary>
-        /// Removes every item equal in both volume and quantity to the tapped row, so duplicate
-        /// rows are all removed from varVolList at once.
+        /// Removes one item equal in both volume and quantity to the tapped row, so duplicate
+        /// rows are removed from varVolList one at a time.
         /// </summary>
         private void Adapter_deleteListner(object sender, VarVolListAdapter.VarVolAdapterArguments e)
         {
@@ -245,12 +247,13 @@ namespace Draravo.LiMA_NG.Droid
                 var selectedWeight = e.View.FindViewById<TextView>(Resource.Id.txtWeightVarvol);
                 float batchID = Convert.ToSingle(selectedWeight.Text.ToString());
                 float volQuantity = Convert.ToSingle(e.View.FindViewById<EditText>(Resource.Id.txtQuantityVarvol).Text.ToString());
-                // Except builds a new list, so the adapter still holds the old list, and
+                // A new list is built, so the adapter still holds the old list, and
                 // RemoveItem below then removes that row by position.
-                varVolList = varVolList.Except(varVolList.Where(a => a.varVolume == batchID && a.quantity == volQuantity)).ToList();
+                VarVolNiccItem removedItem = varVolList.FirstOrDefault(a => a.varVolume == batchID && a.quantity == volQuantity);
+                varVolList = varVolList.Where(a => !ReferenceEquals(a, removedItem)).ToList();
 
                 UpdateQuantiyInView(e);
-                listbatchtype.RemoveViewAt(e.Position);
+                listbatchtype.RemoveView(e.View);
                 adapter.RemoveItem(e.Position);
                 adapter.NotifyItemRemoved(e.Position);
             }

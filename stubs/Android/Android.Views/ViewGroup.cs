@@ -29,7 +29,7 @@ namespace Android.Views
             children.Insert(index < 0 || index > children.Count ? children.Count : index, child);
         }
         public virtual void AddView(View child, LayoutParams @params) { child.LayoutParameters = @params; AddView(child); }
-        internal void RemoveView(View view) { if (children.Remove(view)) view.Parent = null; }
+        public virtual void RemoveView(View view) { if (children.Remove(view)) view.Parent = null; }
         public virtual void RemoveViewAt(int index) { RemoveView(GetChildAt(index)); }
         internal void RemoveAllViews() { foreach (var child in children) child.Parent = null; children.Clear(); }
         public virtual void RemoveAllViewsInLayout() { RemoveAllViews(); }
