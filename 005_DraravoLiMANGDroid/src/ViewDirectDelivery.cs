@@ -180,8 +180,8 @@ namespace Draravo.LiMA_NG.Droid
         }
 
         /// <summary>
-        /// Restores the burger icon and hides the action buttons. The selected items list is not
-        /// cleared here, so earlier selections remain in SelectedItems.
+        /// Restores the burger icon and hides the action buttons. The adapter clears the selected
+        /// items list when it leaves edit mode.
         /// </summary>
         private void CancelEditMode()
         {
@@ -374,6 +374,11 @@ namespace Draravo.LiMA_NG.Droid
                 view = context.LayoutInflater.Inflate(Resource.Layout.DirectDeliveryRow, parent, false);
                 view.FindViewById<CheckBox>(Resource.Id.checkbox).Visibility = IsInEditMode ?
                     ViewStates.Visible : ViewStates.Invisible;
+                if (this.selectedItems.Contains(delivery))
+                {
+                    view.SetBackgroundColor(Android.Graphics.Color.ParseColor("#BFE4F3"));
+                    view.FindViewById<CheckBox>(Resource.Id.checkbox).Checked = true;
+                }
 
                 if (view.FindViewById(Resource.Id.text1) is TextView text1 &&
                     view.FindViewById(Resource.Id.text2) is TextView text2)
@@ -526,6 +531,7 @@ namespace Draravo.LiMA_NG.Droid
         internal void CancelEditMode()
         {
             this.IsInEditMode = false;
+            this.selectedItems.Clear();
             NotifyDataSetChanged();
         }
 
