@@ -35,11 +35,12 @@ namespace Draravo.LiMA_NG.HardwareAbstraction.Droid
 
         public void Disable()
         {
-            // Refuses to disable while a scan is flagged, so the receiver stays registered; the
-            // enabled flag keeps register and unregister paired once each.
-            if (enabled && !scanning)
+            // Disabling clears any flagged scan; the enabled flag keeps register and
+            // unregister paired once each.
+            if (enabled)
             {
                 enabled = false;
+                scanning = false;
                 Android.App.Application.Context.UnregisterReceiver(broadCastReceiver);
                 broadCastReceiver.OnBroadCastRecive -= BroadCastReceiver_OnBroadCastRecive;
                 dataWedgeApi.DisableScanner();
@@ -75,7 +76,7 @@ namespace Draravo.LiMA_NG.HardwareAbstraction.Droid
         }
 
         /// <summary>
-        /// Raises OnBarcode without a null check, so a scan arriving with no subscriber throws.
+        /// Raises OnBarcode when a handler is subscribed; a scan with no subscriber is dropped.
         /// </summary>
         private void BroadCastReceiver_OnBroadCastRecive(object sender, EventArgs e)
         {
@@ -86,7 +87,7 @@ namespace Draravo.LiMA_NG.HardwareAbstraction.Droid
             string decodedData = intent.GetStringExtra("com.symbol.datawedge.data_string");
             string decoded_label_type = intent.GetStringExtra("com.symbol.datawedge.label_type");
 
-            OnBarcode.Invoke(this, new LNGBarcodeAvailableEventArgs(new LNGBarcode(decodedData, TranslateZebraBarcodeSymbology(decoded_label_type))));
+            OnBarcode?.Invoke(this, new LNGBarcodeAvailableEventArgs(new LNGBarcode(decodedData, TranslateZebraBarcodeSymbology(decoded_label_type))));
         }
 
         /// <summary>
