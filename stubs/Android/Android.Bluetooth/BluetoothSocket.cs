@@ -26,7 +26,7 @@ namespace Android.Bluetooth
             var folder = Path.Combine(Environment.GetEnvironmentVariable("LIMANG_DEVICE_DIR") ?? "device", "bluetooth");
             Directory.CreateDirectory(folder);
             OutputStream = new FileStream(Path.Combine(folder, RemoteDevice.Address.Replace(':', '-') + ".bin"), FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
-            InputStream = new MemoryStream(new byte[0], false);
+            InputStream = new Android.Runtime.InputStreamInvoker(new Java.IO.InputStream());
             IsConnected = true;
         }
 

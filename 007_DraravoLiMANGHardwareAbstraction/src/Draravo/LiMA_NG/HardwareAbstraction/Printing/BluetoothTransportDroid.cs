@@ -62,7 +62,7 @@ namespace Draravo.LiMA_NG.HardwareAbstraction.Printing
         {
             return Task.Run(() =>
             {
-                // An existing socket is reused, so calling Connect again retries the same socket.
+                // An existing socket is reused. A socket whose connect failed is discarded.
                 // Disconnect clears it so the next Connect builds a new one.
                 if (this.Socket == null)
                 {
@@ -76,6 +76,16 @@ namespace Draravo.LiMA_NG.HardwareAbstraction.Printing
                 catch (Java.IO.IOException e)
                 {
                     NGLog.Logger().Error(e, "BluetoothTransport:Connect() Failed to connect " + this.Descriptor);
+                    // A failed socket cannot be connected again, so it is dropped and the next
+                    // Connect builds a new one.
+                    try
+                    {
+                        this.Socket.Close();
+                    }
+                    catch (Java.IO.IOException)
+                    {
+                    }
+                    this.Socket = null;
                     // Java IO failures are logged and rethrown as TransportException, so callers
                     // only need to handle one error type.
                     throw new TransportException(TransportException.FailureReason.ConnectionFailed, "Failed to connect " + this.Descriptor);
@@ -101,9 +111,14 @@ namespace Draravo.LiMA_NG.HardwareAbstraction.Printing
         {
             try
             {
-                // This flushes the socket's input stream. The call goes through Socket with no
-                // null check, so Connect must have succeeded first.
-                await this.Socket.InputStream.FlushAsync();
+                // This discards the bytes waiting in the socket's input stream. The call goes
+                // through Socket with no null check, so Connect must have succeeded first.
+                Java.IO.InputStream input = ((Android.Runtime.InputStreamInvoker)this.Socket.InputStream).BaseInputStream;
+                int available;
+                while ((available = input.Available()) > 0)
+                {
+                    await this.Socket.InputStream.ReadAsync(new byte[available], 0, available);
+                }
             }
             catch (IOException e)
             {
