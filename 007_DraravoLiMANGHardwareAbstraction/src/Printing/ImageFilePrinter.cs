@@ -141,9 +141,10 @@ namespace Draravo.LiMA_NG.HardwareAbstraction.Droid.Printing
                                     // full line of height.
                                     totalHeight += (int)(p.Descent() - p.Ascent());
 
-                                    if (maxLineWidthInPixels < textbounds.Width())
+                                    var lineWidth = (int)Math.Ceiling(p.MeasureText(line));
+                                    if (maxLineWidthInPixels < lineWidth)
                                     {
-                                        maxLineWidthInPixels = textbounds.Width();
+                                        maxLineWidthInPixels = lineWidth;
                                     }
                                 }
                             }
@@ -197,7 +198,7 @@ namespace Draravo.LiMA_NG.HardwareAbstraction.Droid.Printing
                             {
                                 foreach (var line in NormalizeLineEnding(c.Item2 as String).Split('\n'))
                                 {
-                                    canvas.DrawText(line, 6, y, paint);
+                                    canvas.DrawText(line, 6, y - p.Ascent(), paint);
                                     // The advance uses the metrics of the measuring paint, so the
                                     // drawn height matches the totalHeight computed above.
                                     y += (int)(p.Descent() - p.Ascent());

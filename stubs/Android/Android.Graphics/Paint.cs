@@ -20,6 +20,8 @@ namespace Android.Graphics
 
         public float Descent() { return 0.24f * TextSize; }
 
+        public float MeasureText(string text) { return text.Length * 0.6f * TextSize; }
+
         public void GetTextBounds(string text, int start, int end, Rect bounds)
         {
             bounds.Set(0, (int)Ascent(), (int)((end - start) * 0.6f * TextSize), (int)Descent());
