@@ -141,6 +141,8 @@ namespace Draravo.LiMA_NG.HardwareAbstraction.Droid
 
         public void OnClosed()
         {
+            BarcodeEngine = null;
+            ScanAndPairEngine = null;
             EMDKEngine = null;
         }
 
