@@ -557,9 +557,7 @@ namespace Draravo.LiMA_NG.Integration.Communication
 			var myUriBuilder = GetUriBuilder ();
 			myUriBuilder.Path += "/api/RegisterMediator";
 
-			// The pattern "hh" is a 12-hour clock with no AM/PM marker, so 1 PM and 1 AM format
-			// the same way.
-			String zeroDate = DateTime.Now.ToString ("yyyyMMdd hh:mm:ss");
+			String zeroDate = DateTime.Now.ToString ("yyyyMMdd HH:mm:ss");
 			var requestBody = new Dictionary<string,string> (22) {
 				{ "CurrentPlant", paramsPack.CurrentPlant},
 				{ "Plant", zeroDate },
@@ -728,9 +726,8 @@ namespace Draravo.LiMA_NG.Integration.Communication
 				{ "Protocol", configurationPack.Get("Protocol", "")}
 			};
 
-			// Passes null as the body, so the request is a POST with no content. The dictionary
-			// above is not sent.
-			return await SendRequestForString (myUriBuilder.Uri, null);
+			// Sends the dictionary above as the POST body.
+			return await SendRequestForString (myUriBuilder.Uri, requestBody);
 		}
 
 		public async Task<String> SendChangePasswordRequest(string userID, string oldPwd, string newPwd)
