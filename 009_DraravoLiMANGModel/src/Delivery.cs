@@ -15,7 +15,7 @@ namespace Draravo.LiMA_NG.Model
         [PrimaryKey, Column("id")]
         public int? id_pk { get; set; }
         [Ignore]
-        public int id { get { return id_pk.Value; } set { id_pk = value; } }
+        public int id { get { return id_pk.GetValueOrDefault(); } set { id_pk = value; } }
         [Column("trip_id")]
         public int trip_id { get; set; }
         [Column("customer_id")]
