@@ -69,6 +69,7 @@ namespace Draravo.LiMA_NG.Model
         /// <summary>
         /// Each list entry is written as a DeliveryItem element inside DeliveryItems.
         /// </summary>
+        [System.Xml.Serialization.XmlElementAttribute("DeliveryItem")]
         public List<DirectDeliveryDeliveryItem> DeliveryItem { get; set; }
     }
 
