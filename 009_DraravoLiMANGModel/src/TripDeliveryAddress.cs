@@ -12,10 +12,10 @@ namespace Draravo.LiMA_NG.Model
         DeliveryAddressDetails address;
 
         /// <summary>
-        /// XmlArrayItem here sits on a single object rather than a collection, so the element name
-        /// comes from the property name "Item".
+        /// XmlElement here sits on a single object rather than a collection, so the element name
+        /// is "Item".
         /// </summary>
-        [XmlArrayItem(ElementName = "Item", IsNullable = false)]
+        [XmlElement(ElementName = "Item", IsNullable = false)]
         public DeliveryAddressDetails Item
         {
             get
