@@ -1059,14 +1059,15 @@ namespace DraveLix.Android {
                 DraveLix.Android.Ocr.ITextRecognitionListenerImplementor impl = ImplTextRecognition;
                 if (impl == null) {
                     ImplTextRecognition = impl = new DraveLix.Android.Ocr.ITextRecognitionListenerImplementor ();
+                    SetTextRecognitionListener (impl);
                 }
                 impl.Handler = value;
             }
         }
 
         /// <summary>
-        /// The only reference this class keeps to the text-recognition implementor. It is weak, so
-        /// the implementor can be collected.
+        /// The only reference this class keeps to the text-recognition implementor. It is weak; the
+        /// Java side keeps the registered implementor alive.
         /// </summary>
         System.WeakReference weak_implementor_TextRecognition;
     }
