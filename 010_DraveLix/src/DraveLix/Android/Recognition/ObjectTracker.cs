@@ -57,6 +57,7 @@ namespace DraveLix.Android.Recognition {
 						JNIEnv.StartCreateInstance (GetType (), "(Lcom/evsanix/recognition/RecognitionContext;)V", __args),
 						JniHandleOwnership.TransferLocalRef);
 				JNIEnv.FinishCreateInstance (Handle, "(Lcom/evsanix/recognition/RecognitionContext;)V", __args);
+				GC.KeepAlive (p0);
 				return;
 			}
 
