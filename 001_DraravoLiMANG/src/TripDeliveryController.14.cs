@@ -123,7 +123,7 @@ namespace Draravo.LiMA_NG
                                 else
                                 {
                                     // Expiry Message: Check for bundle items expiry  
-                                    if (unitMapping.batch_expiry_date != null && !unitMapping.batch_expiry_date.Contains("0001-01-01") && (Convert.ToDateTime(unitMapping.batch_expiry_date) <= DateTime.Now))
+                                    if (!string.IsNullOrEmpty(unitMapping.batch_expiry_date) && !unitMapping.batch_expiry_date.Contains("0001-01-01") && (Convert.ToDateTime(unitMapping.batch_expiry_date) <= DateTime.Now))
                                     {
                                         // Bundle items are reported by material number, not serial
                                         // number. The "0001-01-01" test excludes the default date
@@ -295,7 +295,7 @@ namespace Draravo.LiMA_NG
                     else
                     {
                         // Expiry Message: Check for bundle items expiry   
-                        if (huMapping.batch_expiry_date != null && !huMapping.batch_expiry_date.Contains("0001-01-01") && (Convert.ToDateTime(huMapping.batch_expiry_date) <= DateTime.Now))
+                        if (!string.IsNullOrEmpty(huMapping.batch_expiry_date) && !huMapping.batch_expiry_date.Contains("0001-01-01") && (Convert.ToDateTime(huMapping.batch_expiry_date) <= DateTime.Now))
                         {
                             isRecallOrExpiry = true;
                             // Unlike the cylinder breaks, this break ends the loop over child
