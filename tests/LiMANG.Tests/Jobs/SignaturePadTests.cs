@@ -46,5 +46,23 @@ namespace LiMANG.Tests.Jobs
             var receipt = Assert.Single(Directory.GetFiles(Path.Combine(host.StoreFolder, "images"), "*_0080007501.png"));
             Assert.Equal(0x89, File.ReadAllBytes(receipt)[0]);
         }
+
+        // After the receipt layout is chosen, going back from the signature leads to the delivery
+        // number entry, and back from there to the home menu.
+        [Fact]
+        public void BackFromTheSignatureAfterTheLayoutLeadsToTheDeliveryNumber()
+        {
+            var screens = host.Launch(JobsHost.LogIn("DRIVER3", "Signpad#3").Concat(new[]
+            {
+                "tap Signature pad",
+                "type edit_enterrefnumview_deliveryNumValue 0080007501", "tap btnContinue",
+                "tap selectPrintlayout", "pick adr_recycler_view 0", "tap btnSubmit",
+                "back", "back"
+            }).ToArray()).Skip(JobsHost.LogIn().Length + 1).ToArray();
+
+            Assert.Contains("== SignaturePadCaptureSignatureActivity ==", screens[5]);
+            Assert.Contains("== SignaturePadEnterDeliveryNumberActivity ==", screens[6]);
+            Assert.Contains("== HomeActivity ==", screens[7]);
+        }
     }
 }
