@@ -64,7 +64,7 @@ namespace Draravo.LiMA_NG.Business
             await registerManagerNIPP.ProcessPrinterLayoutMediator(fullSync, defaultLanugageId);
 
             DateTime sNow = DateTime.Now;
-            ConfigurationManager.Instance.LastSyncTime = sNow.ToString("yyyyMMdd hh:mm:ss", CultureInfo.InvariantCulture);
+            ConfigurationManager.Instance.LastSyncTime = sNow.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture);
 
             // save dates that matters to configManager
             await ConfigurationManager.Instance.Serialize(); 
