@@ -63,13 +63,12 @@ namespace Draravo.LiMA_NG.Business
                 try
                 {
                     // A missing Timestamp attribute throws here and falls back to the current UTC
-                    // time. Note that "hh" is the 12-hour clock without an AM/PM marker, so 15:30
-                    // is written as "03:30".
+                    // time.
                     timestamp = el.Attribute("Timestamp").Value;
                 }
                 catch
                 {
-                    timestamp = DateTime.UtcNow.ToString("yyyyMMdd hh:mm:ss");
+                    timestamp = DateTime.UtcNow.ToString("yyyyMMdd HH:mm:ss");
                 }
 
                 switch (el.Name.LocalName)
