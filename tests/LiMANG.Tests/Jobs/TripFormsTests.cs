@@ -169,6 +169,32 @@ namespace LiMANG.Tests.Jobs
             Assert.Single(Directory.GetFiles(Path.Combine(host.StoreFolder, "images"), "*_0080620001-620010-62.png"));
         }
 
+        // A comment of two full print lines (53 characters each) is stored and uploaded as well.
+        [Fact]
+        public void AQuestionnaireWithACommentOfTwoFullLinesIsUploaded()
+        {
+            host = new JobsHost(WithoutDifot);
+            var toDelivery = JobsHost.LogIn().Concat(JobsHost.ChoosePrinter(0, "00:11:22:33:44:62")).Concat(new[]
+            {
+                "pick Gridview 0", "pick myGrid 1", "type txtTripNumber 6201", "tap btnContinue",
+                "pick listTrips 0", "tap btnContinue", "tap btnTripPreviewContinue", "press Yes",
+                "tap btnVehicleSubmit", "type edtBarometer 12345", "type edtReconfirmOdometer 12345", "tap btnPageSubmit", "tap startDelivery"
+            }).ToArray();
+            const string comment = "filter replaced and tubing cleaned on site while the flow meter was checked against the new reference unit";
+            host.Launch(toDelivery.Concat(new[]
+            {
+                "pick expScanList 3", "tap tvIccMaterialNum#2", "tap btnManualAdd",
+                "type configFormHtml [[{\"question\":\"Filter cleaned\",\"answer\":\"Yes\",\"print_label\":\"Filter\",\"answer_print_label\":\"cleaned\"},{\"question\":\"Flow rate checked\",\"answer\":\"No\",\"print_label\":\"Flow rate\",\"answer_print_label\":\"not checked\"}]]",
+                "type txtInputComment " + comment, "tap btnSubmit",
+                "pick expScanList 2", "type tv_actualQty 2", "press enter", "tap swToggle",
+                "tap btnFinalize", "type driverName Uwe Krause", "tap trip_signaturePad", "tap resubmitBtn", "press No",
+                "tap btnFinalize", "press Yes", "type edtBarometer 12480", "type edtReconfirmOdometer 12480", "tap btnPageSubmit"
+            }).ToArray());
+
+            var transactions = Path.Combine(host.StoreFolder, "transactions");
+            Assert.Contains("Comment=\"" + comment + "\"", File.ReadAllText(Directory.GetFiles(transactions, "*_2126_*.xml").Single()));
+        }
+
         private sealed class Text
         {
             public string text_line { get; set; }
