@@ -15,6 +15,10 @@ namespace Draravo.LiMA_NG.DataAccess
         /// </summary>
         public bool UpsertMaterialDescData(List<MaterialDescriptionModel> materialDescModel)
         {
+            if (materialDescModel.Count == 0)
+            {
+                return true;
+            }
             string upsertscript = this.GenerateMaterialDescUpsertScript(materialDescModel);
             var datamanager = new DataAccessManager();
             datamanager.ExecuteSQL(upsertscript);
