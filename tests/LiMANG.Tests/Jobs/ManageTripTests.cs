@@ -79,6 +79,24 @@ namespace LiMANG.Tests.Jobs
             Assert.Equal(0, db.ExecuteScalar<int>("select count(*) from Trip where shipment_number = ?", "0000007301"));
         }
 
+        // With LiMATrip\AllowMultipleTripScans at No, a cylinder of trip 7301 scanned a second time
+        // is refused with the app's message and counted once.
+        [Fact]
+        public void ACylinderScannedTwiceInATripIsCountedOnce()
+        {
+            var screens = host.Launch(JobsHost.LogIn().Concat(new[]
+            {
+                "pick Gridview 0", "pick myGrid 1", "type txtTripNumber 7301", "tap btnContinue",
+                "pick listTrips 0", "tap btnContinue", "tap btnTripPreviewContinue", "press Yes",
+                "tap btnVehicleSubmit", "type edtBarometer 12345", "type edtReconfirmOdometer 12345", "tap btnPageSubmit", "tap startDelivery",
+                "scan HA007301", "scan HA007301", "press OK"
+            }).ToArray()).Skip(JobsHost.LogIn().Length + 1).ToArray();
+
+            Assert.Contains("tvIccQty: TextView \"1/2\"", screens[13]);
+            Assert.Contains("popupmsg: TextView \"This barcode has already been scanned.\"", screens[14]);
+            Assert.Contains("tvIccQty: TextView \"1/2\"", screens[15]);
+        }
+
         // Download my trip: the driver's trips of the chosen day are downloaded and listed; one
         // held down, ticked and deleted leaves the list and the database, and the one picked goes
         // on to its memos.
