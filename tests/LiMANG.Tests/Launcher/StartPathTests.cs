@@ -23,14 +23,21 @@ namespace LiMANG.Tests.Launcher
 
         // Country selection, login with a wrong then the right password, the home menu's tiles as
         // the server's menu configuration names them for the user; the second start remembers the
-        // country.
+        // country. The old app's folder on the device (a folder of files and a plain file) does not
+        // stop the start: the folder's files move into the app's folder, the plain file stays.
         [Fact]
         public void ADriverChoosesTheCountryLogsInAndSeesTheHomeMenu()
         {
+            var oldFolder = Path.Combine(host.DeviceFolder, "storage", "emulated", "0", "LiMA-NG");
+            Directory.CreateDirectory(Path.Combine(oldFolder, "Transactions"));
+            File.WriteAllText(Path.Combine(oldFolder, "Transactions", "notes.txt"), "old transactions");
+            File.WriteAllText(Path.Combine(oldFolder, "readme.txt"), "old app");
             var screens = host.Launch("pick country_spinner 1", "tap deviceIdSubmitBtn", "type usernameInput DRIVER1", "type plantidInput 1000",
                 "pick spinner1 1", "type passwordInput Wrong#Pass1", "tap buttonLogin", "press OK", "type passwordInput Cylinder#1", "tap buttonLogin");
 
             Assert.Contains("== CountrySelectActivity ==", screens[0]);
+            Assert.True(File.Exists(Path.Combine(host.AppFiles, "Transactions", "notes.txt")));
+            Assert.True(File.Exists(Path.Combine(oldFolder, "readme.txt")));
             Assert.Contains("== LoginActivity ==", screens[2]);
             Assert.Contains("== LoginActivity ==", screens[7]);
             Assert.Contains(Text("InvalidUserCredentials"), screens[7]);
