@@ -817,7 +817,7 @@ namespace Draravo.LiMA_NG.Droid
             dialog = base.ShowPopupYesNo(string.Format("{0} : {1}", Resources.GetString(Resource.String.saveConfirmationMsg), warning),
             (s, e) =>
             {
-                if (warningMsgList.Count == 0)
+                if (warningMsgList == null || warningMsgList.Count == 0)
                 {
                     ProcessBarcodeAfterWarning(materialNumber, barcode, isScanned);
                 }
