@@ -94,6 +94,20 @@ namespace LiMANG.Tests.Jobs
             Assert.Empty(Directory.GetFiles(Path.Combine(host.AppFiles, "Transactions")));
         }
 
+        // A scanned delivery number is sent as scanned; the next one, typed in after that upload,
+        // is sent as typed.
+        [Fact]
+        public void GoodsReceiptTypedAfterAScanIsSentAsTyped()
+        {
+            var screens = AtHome("tap Goods receipt", "scan 8000012346", "tap btnGotoContinue", "type graBarcode 8000012347", "tap btnGotoContinue");
+
+            Assert.Contains("Transactions uploaded successfully.", screens[2]);
+            Assert.Contains("Transactions uploaded successfully.", screens[4]);
+            var uploaded = Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2131_*.xml").Select(File.ReadAllText).ToArray();
+            Assert.Contains("DelNbrScanned=\"True\"", uploaded.Single(u => u.Contains("DeliveryNbr=\"8000012346\"")));
+            Assert.Contains("DelNbrScanned=\"False\"", uploaded.Single(u => u.Contains("DeliveryNbr=\"8000012347\"")));
+        }
+
         // No type refused, a type chosen, nothing finalised, a barcode of the wrong length and a
         // keyed one of invalid characters refused, two cylinders moved (the duplicate refused), a
         // third deleted (the delete with none selected refused), leaving asked about; the sync
