@@ -97,6 +97,24 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("tvIccQty: TextView \"1/2\"", screens[15]);
         }
 
+        // Trip 7301 started, its not-started delivery is cancelled from the trip screen: after Yes
+        // the reason codes for the cancellation are offered.
+        [Fact]
+        public void CancellingANotStartedDeliveryAsksForAReasonCode()
+        {
+            var screens = host.Launch(JobsHost.LogIn().Concat(new[]
+            {
+                "pick Gridview 0", "pick myGrid 1", "type txtTripNumber 7301", "tap btnContinue",
+                "pick listTrips 0", "tap btnContinue", "tap btnTripPreviewContinue", "press Yes",
+                "tap btnVehicleSubmit", "type edtBarometer 12345", "type edtReconfirmOdometer 12345", "tap btnPageSubmit",
+                "tap imgCancel", "press Yes"
+            }).ToArray()).Skip(JobsHost.LogIn().Length + 1).ToArray();
+
+            Assert.Contains("StatusText: TextView \"U\"", screens[11]);
+            Assert.Contains("popupmsg: TextView \"Are you sure?\"", screens[12]);
+            Assert.Contains("lm_actv_list: ListView", screens[13]);
+        }
+
         // Download my trip: the driver's trips of the chosen day are downloaded and listed; one
         // held down, ticked and deleted leaves the list and the database, and the one picked goes
         // on to its memos.
