@@ -335,13 +335,13 @@ namespace Draravo.LiMA_NG.Business
 						// give a 350 pixel tall image.
 						maxHeight += ((int)(textPaint.Descent() - textPaint.Ascent()));
 
-						if(maxWidth < bounds.Width())
+						if(maxWidth < (int)Math.Ceiling(textPaint.MeasureText(s)))
 						{
 							// The 25 pixel margin is added only when a line sets a new maximum, so
 							// after a wider line the stored width already includes it. An empty
 							// list leaves both sizes at zero, and CreateBitmap then fails and is
 							// reported as InvalidInputException.
-							maxWidth = bounds.Width()+25;
+							maxWidth = (int)Math.Ceiling(textPaint.MeasureText(s))+25;
 						}
 					}
 					bitmap = Bitmap.CreateBitmap(maxWidth+12, maxHeight, Android.Graphics.Bitmap.Config.Argb8888);
