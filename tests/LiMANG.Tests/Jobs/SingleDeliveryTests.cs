@@ -73,5 +73,19 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("<Returns Qty=\"2.000\">", uploaded);
             Assert.Single(Directory.GetFiles(Path.Combine(host.StoreFolder, "images"), "*_0080001001.png"));
         }
+
+        // A quantity cleared and confirmed with enter without typing is taken as 0; the app goes on.
+        [Fact]
+        public void AClearedQuantityIsTakenAsZero()
+        {
+            var screens = host.Launch(JobsHost.LogIn().Concat(new[]
+            {
+                "tap Single delivery", "type etDownloadNumber 0080001001", "tap btnDownload", "tap btnContinue", "type etActualQty#1", "press enter"
+            }).ToArray()).Skip(JobsHost.LogIn().Length + 1).ToArray();
+
+            Assert.Contains("etActualQty: EditText \"4\"", screens[3]);
+            Assert.DoesNotContain("the app threw", screens[5]);
+            Assert.Contains("etActualQty: EditText \"0\"", screens[5]);
+        }
     }
 }
