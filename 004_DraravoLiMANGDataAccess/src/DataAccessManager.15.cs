@@ -280,7 +280,7 @@ namespace Draravo.LiMA_NG.DataAccess
             var query = "Update ParagonEvent set latitude=? , longitude =? where (latitude = 0.00 and longitude = 0.00)";
             DataAccessBase.Db.Execute(query, latitude, longitude);
         }
-        // BDM-34 Delete Master UNKNOWN Material
+        // Delete Master UNKNOWN Material
         public void DeleteUnknownMaterial()
         {
             try

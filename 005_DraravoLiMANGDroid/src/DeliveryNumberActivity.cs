@@ -42,7 +42,7 @@ namespace Draravo.LiMA_NG.Droid
                 //standard burger menu...
                 InitializeBurgerMenu(Resource.Id.toolbar, Resource.Id.streetfilling_deliverynumber_drawer_layout, Resource.Id.nav_view);
 
-                FindViewById<TextView>(Resource.Id.logoScanBarcode).Visibility = Android.Views.ViewStates.Invisible;  // UC-4273-C.7.1.B
+                FindViewById<TextView>(Resource.Id.logoScanBarcode).Visibility = Android.Views.ViewStates.Invisible;
 
                 //apply header
                 TextView lblActivityTitle = FindViewById<TextView>(Resource.Id.textView_pageIdentifier_stp);
@@ -209,7 +209,6 @@ namespace Draravo.LiMA_NG.Droid
             // The menuItems argument is ignored, and null is always passed to the base.
             base.InitializeBurgerMenu(toolbarResourceID, drawerResourceID, navigationResourceID, null);
 
-            // UC-4273-D.2
             if (ConfigurationController.ConfiguredBackendType.IsLiMA)
             {
                 // remove LOGS under Draravo GOA

@@ -169,17 +169,17 @@ namespace Draravo.LiMA_NG.Droid
         {
             EditText qntyEntry = sender as EditText;
 
-            // GM-9222 Check if quantity entry is not empty
+            // Check if quantity entry is not empty
             if (!string.IsNullOrEmpty(qntyEntry.Text))
             {
-                // GM-9222 Check if entry is less than 1
+                // Check if entry is less than 1
                 if (string.IsNullOrEmpty(qntyEntry.Text.Split('.')[0]))
                 {
                     ShowNiccQuantityError(GetString(Resource.String.ErrQntyTooLow));
                     return;
                 }
 
-                // GM-9222 Check if entry exceeds max quantity value
+                // Check if entry exceeds max quantity value
                 double qntyEntryInput;
                 // On parse failure this gives 0, which passes the upper check.
                 double.TryParse(qntyEntry.Text, out qntyEntryInput);

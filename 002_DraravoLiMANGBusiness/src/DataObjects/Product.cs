@@ -11,7 +11,7 @@ using System.Threading.Tasks;
 namespace Draravo.LiMA_NG.Business.DataObjects
 {
     /// <summary>
-    /// DEPRECATION : NGOS-9282: 
+    /// DEPRECATION : 
     /// Product class is obsolete. For backward compatibility, attributes are not changed.
     /// For any new development, please use Material model class!
     /// </summary>
@@ -68,7 +68,7 @@ namespace Draravo.LiMA_NG.Business.DataObjects
                 {
                     // A product code of "000000" is shown as "UNKNOWN"; GetProductByNumber maps
                     // "UNKNOWN" back to "000000" for the same backend.
-                    if (productImpress.productcode == "000000") // NGOS-4162 - show UNKNOWN instead of 000000 
+                    if (productImpress.productcode == "000000")
                         return "UNKNOWN";
                     else
                         return productImpress.productcode;
@@ -653,7 +653,7 @@ namespace Draravo.LiMA_NG.Business.DataObjects
         /// <returns></returns>
         public async static Task<Product> GetProductById(int key)
         {
-            // NGOS-9126 Material number 000000 now assigned to Medical Gases 
+            // Material number 000000 now assigned to Medical Gases 
             string keyAsString = (key == 0) ? "000000" : key.ToString();
 
             lock (materialIdCache)
@@ -720,12 +720,12 @@ namespace Draravo.LiMA_NG.Business.DataObjects
                     createdProduct.productImpress = new DataAccessManager().LoadProductImpress(key);
                     // The flag is forced false on every load, so only CreateUnknownProduct marks a
                     // product unknown.
-                    createdProduct.productImpress.IsUnknown = false; // NGOS-2632: Fixing the issue where Product was marked unknown sometimes
+                    createdProduct.productImpress.IsUnknown = false;
                 }
                 else if (ConfigurationManager.Instance.ConfiguredBackendType.IsIntouch)
                 {
                     createdProduct.productIntouch = DataAccessManager.LoadProductIntouch(key, keyIsID);
-                    createdProduct.productIntouch.IsUnknown = false; // NGOS-2632: Fixing the issue where Product was marked unknown sometimes
+                    createdProduct.productIntouch.IsUnknown = false;
                     // The description map holds only the default language, so GetDescription
                     // returns the gas code description for any language.
                     createdProduct.productIntouch.descriptions = new Dictionary<string, string> { { ConfigurationManager.Instance.DefaultLanguageID, createdProduct.productIntouch.gas_code_description } };
@@ -814,7 +814,7 @@ namespace Draravo.LiMA_NG.Business.DataObjects
                 };
 
 
-                // NGOS-3196: Added for the subsequent DB updates which expect a MaterialText object to be available
+                // Added for the subsequent DB updates which expect a MaterialText object to be available
                 createdProduct.materialDesc = new MaterialText
                 {
                     material_number = key,
@@ -866,7 +866,6 @@ namespace Draravo.LiMA_NG.Business.DataObjects
                 new DataAccessManager().DeleteUnknownMaterial();
             }
 
-            // NGOS-3329
             // Cache should not be deleted - else the cases where products need a cylinder type assigned won't be re-usable without another app restart
         }
         #endregion

@@ -212,7 +212,6 @@ namespace Draravo.LiMA_NG.Business.Process
                 }
 
                 // The following statement sorts the result set in ascending order of the description column
-                // The sorting preference is done as per NG-460, point 19 from the NGUIGuidlines Document
                 return reasonCodeData.OrderBy(t => t.description).ToList();
 
             }
@@ -252,7 +251,6 @@ namespace Draravo.LiMA_NG.Business.Process
                 }
 
                 // The following statement sorts the result set in ascending order of the description column
-                // The sorting preference is done as per NG-460, point 19 from the NGUIGuidlines Document
                 return reasonCodeData.OrderBy(t => t.description).ToList();
 
             }

@@ -6,7 +6,7 @@ using Xunit;
 namespace LiMANG.Tests.Jobs
 {
     /// <summary>
-    /// Issue 14's customer inventory (customer blind audit) job, driven at the launcher from the
+    /// The customer inventory (customer blind audit) job, driven at the launcher from the
     /// home menu of a plant operator logged in on a new device.
     /// </summary>
     public sealed class CustomerInventoryTests : IDisposable

@@ -7,7 +7,7 @@ using Xunit;
 namespace LiMANG.Tests.Jobs
 {
     /// <summary>
-    /// Issue 12's manage trip job, driven at the launcher from the home menu of a driver logged in
+    /// The manage trip job, driven at the launcher from the home menu of a driver logged in
     /// on a new device: the Trips folder, a trip downloaded by its number from the server stand-in,
     /// its delivery processed, finalised and printed, and the trip finalised.
     /// </summary>

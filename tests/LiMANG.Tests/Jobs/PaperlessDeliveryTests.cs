@@ -7,7 +7,7 @@ using Xunit;
 namespace LiMANG.Tests.Jobs
 {
     /// <summary>
-    /// Issue 12's paperless delivery job, driven at the launcher from the home menu's Paperless
+    /// The paperless delivery job, driven at the launcher from the home menu's Paperless
     /// delivery tile of a driver logged in on a new device.
     /// </summary>
     public sealed class PaperlessDeliveryTests : IDisposable

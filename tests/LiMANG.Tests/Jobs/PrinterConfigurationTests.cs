@@ -8,7 +8,7 @@ using Xunit;
 namespace LiMANG.Tests.Jobs
 {
     /// <summary>
-    /// Issue 11's set-up jobs from the home screen's drawer of a driver logged in on a new device:
+    /// The set-up jobs from the home screen's drawer of a driver logged in on a new device:
     /// the printer configuration and the ADR language selection.
     /// </summary>
     public sealed class PrinterConfigurationTests : IDisposable

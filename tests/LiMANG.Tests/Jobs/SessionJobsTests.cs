@@ -9,7 +9,7 @@ using Xunit;
 namespace LiMANG.Tests.Jobs
 {
     /// <summary>
-    /// Issue 11's session jobs, driven at the launcher from the home menu of a driver logged in on
+    /// The session jobs, driven at the launcher from the home menu of a driver logged in on
     /// a new device.
     /// </summary>
     public sealed class SessionJobsTests : IDisposable

@@ -6,7 +6,7 @@ using Xunit;
 namespace LiMANG.Tests.Jobs
 {
     /// <summary>
-    /// Issue 12's mobile signature pad job, driven at the launcher from the home menu's Signature
+    /// The mobile signature pad job, driven at the launcher from the home menu's Signature
     /// pad tile of a driver logged in on a new device.
     /// </summary>
     public sealed class SignaturePadTests : IDisposable

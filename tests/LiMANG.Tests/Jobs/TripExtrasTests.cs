@@ -7,7 +7,7 @@ using Xunit;
 namespace LiMANG.Tests.Jobs
 {
     /// <summary>
-    /// Issue 12's jobs within a trip, driven at the launcher from the trip schedule of trip 7401
+    /// The jobs within a trip, driven at the launcher from the trip schedule of trip 7401
     /// (downloaded by number and started with its vehicle and begin odometer) through the entries
     /// of the schedule's burger menu.
     /// </summary>

@@ -7,7 +7,7 @@ using Xunit;
 namespace LiMANG.Tests.Jobs
 {
     /// <summary>
-    /// Issue 12's forms within a trip, driven at the launcher: trip 8001 of the server's data is
+    /// The forms within a trip, driven at the launcher: trip 8001 of the server's data is
     /// downloaded and started, and its first delivery (a prescription text, PrescriptionInformation
     /// on) opened for processing.
     /// </summary>

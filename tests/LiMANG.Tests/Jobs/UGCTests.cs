@@ -6,7 +6,7 @@ using Xunit;
 namespace LiMANG.Tests.Jobs
 {
     /// <summary>
-    /// Issue 14's UGC job, driven at the launcher from the home menu of a plant operator logged in
+    /// The UGC job, driven at the launcher from the home menu of a plant operator logged in
     /// on a new device.
     /// </summary>
     public sealed class UGCTests : IDisposable

@@ -6,7 +6,7 @@ using Xunit;
 namespace LiMANG.Tests.Jobs
 {
     /// <summary>
-    /// Issue 14's variable volume job: the variable-volume entry the direct delivery opens for a
+    /// The variable volume job: the variable-volume entry the direct delivery opens for a
     /// batch-managed cylinder, driven at the launcher by a driver of the NIPP Intouch system.
     /// </summary>
     public sealed class VariableVolumeTests : IDisposable
