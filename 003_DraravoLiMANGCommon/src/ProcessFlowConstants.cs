@@ -503,7 +503,7 @@ namespace Draravo.LiMA_NG.Common
             kGlobalCallbackGoBack = ACTION_COMPLETE,
             // The trip controller's "trip downloaded" result, which the trip flow takes as OK.
             action_result_ok = OK,
-            // The trip selection's results (TripDeliveryController.8), as the trip flow's trip list
+            // The trip selection's results (TripDeliveryController.CustomerInfoAndTripSelection), as the trip flow's trip list
             // state takes them: ADR report, back to the date, the home menu or the trip number,
             // the list after a delete, begin odometer, the running trip's deliveries, the trip's
             // memos, the trip preview.
