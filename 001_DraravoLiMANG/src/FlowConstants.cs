@@ -56,7 +56,7 @@ namespace Draravo.LiMA_NG
     /// </summary>
     public static class LNGDataConstants
     {
-        public const int LanguageContentID = (int)LNGControllerFactory.Controllers.TripDelivery;
+        public const int TripDeliveryControllerID = (int)LNGControllerFactory.Controllers.TripDelivery;
     }
 
     /// <summary>

@@ -487,14 +487,14 @@ namespace Draravo.LiMA_NG
             {
                 // The context keys record the origin screen and the layout to print, so the
                 // printer selection flow knows what to print afterwards.
-                this.SetContext(Constants.contextKeyFish, "DueList");
-                this.SetContext(Constants.contextKeyStopReached, "ADRReportNG");
+                this.SetContext(Constants.contextKeyOriginScreen, "DueList");
+                this.SetContext(Constants.contextKeyPrintLayout, "ADRReportNG");
                 return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, ProcessFlowConstants.actionResultCode.SelectPrinter);
             }
             else if (what == (int)Constants.actionResultCode.PrintTripDelivery)
             {
-                this.SetContext(Constants.contextKeyFish, "DueList");
-                this.SetContext(Constants.contextKeyStopReached, "TripDeliveryNG");
+                this.SetContext(Constants.contextKeyOriginScreen, "DueList");
+                this.SetContext(Constants.contextKeyPrintLayout, "TripDeliveryNG");
                 return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, ProcessFlowConstants.actionResultCode.SelectPrinter);
             }
             else if (what == (int)Constants.actionResultCode.UploadTripDeliveries)

@@ -38,7 +38,7 @@ namespace Draravo.LiMA_NG
 				// receives null rather than an exception being raised.
 				LNGUIManager.Instance.DisplayScreen(typeof(TripCustomerDetails).FullName,
 					ReqCodes.TripCustomerDetailsView,
-					LNGDataConstants.LanguageContentID, (arg != null) ? arg.args : null);
+					LNGDataConstants.TripDeliveryControllerID, (arg != null) ? arg.args : null);
 			}
 			catch (Exception ex)
 			{
@@ -107,7 +107,7 @@ namespace Draravo.LiMA_NG
 			{
 				LNGUIManager.Instance.DisplayScreen(typeof(ConfigFormActivity).FullName,
 					ReqCodes.ConfigFormType,
-					LNGDataConstants.LanguageContentID,
+					LNGDataConstants.TripDeliveryControllerID,
 					(arg != null) ? arg.args : null);
 			}
 			catch (Exception ex)
@@ -176,7 +176,7 @@ namespace Draravo.LiMA_NG
 			{
 				LNGUIManager.Instance.DisplayScreen(typeof(DifotSummeryActivity).FullName,
 					ReqCodes.DifotSummerySubmitView,
-					LNGDataConstants.LanguageContentID, (arg != null) ? arg.args : null);
+					LNGDataConstants.TripDeliveryControllerID, (arg != null) ? arg.args : null);
 			}
 			catch (Exception ex)
 			{
@@ -236,7 +236,7 @@ namespace Draravo.LiMA_NG
 			{
 				LNGUIManager.Instance.DisplayScreen(typeof(SelectDate).FullName,
 					ReqCodes.SelectDateView,
-					LNGDataConstants.LanguageContentID,
+					LNGDataConstants.TripDeliveryControllerID,
 					(arg != null) ? arg.args : null);
 			}
 			catch (Exception ex)
@@ -297,7 +297,7 @@ namespace Draravo.LiMA_NG
 			{
 				LNGUIManager.Instance.DisplayScreen(typeof(EnterTripNumber).FullName,
 					ReqCodes.EnterTripNumberView,
-					LNGDataConstants.LanguageContentID, null);
+					LNGDataConstants.TripDeliveryControllerID, null);
 			}
 			catch (Exception ex)
 			{
@@ -368,7 +368,7 @@ namespace Draravo.LiMA_NG
 			{
 				LNGUIManager.Instance.DisplayScreen(typeof(SelectVehicleActivity).FullName,
 					ReqCodes.SelectVehicleView,
-					LNGDataConstants.LanguageContentID, (arg != null) ? arg.args : null);
+					LNGDataConstants.TripDeliveryControllerID, (arg != null) ? arg.args : null);
 			}
 			catch (Exception ex)
 			{
@@ -438,7 +438,7 @@ namespace Draravo.LiMA_NG
 			{
 				LNGUIManager.Instance.DisplayScreen(typeof(RSPEnterVehicleNumber).FullName,
 					ReqCodes.RSPEnterVehicleNumberView,
-					LNGDataConstants.LanguageContentID, (arg != null) ? arg.args : null);
+					LNGDataConstants.TripDeliveryControllerID, (arg != null) ? arg.args : null);
 			}
 			catch (Exception ex)
 			{
@@ -507,7 +507,7 @@ namespace Draravo.LiMA_NG
 				// The list screen always gets null arguments, even if Enter was called with some.
 				LNGUIManager.Instance.DisplayScreen(typeof(TripSelectionActivity).FullName,
 					ReqCodes.ViewTripsView,
-					LNGDataConstants.LanguageContentID, null);
+					LNGDataConstants.TripDeliveryControllerID, null);
 			}
 			catch (Exception ex)
 			{
@@ -607,7 +607,7 @@ namespace Draravo.LiMA_NG
 			{
 				LNGUIManager.Instance.DisplayScreen(typeof(TripPreview).FullName,
 					ReqCodes.TripPreview,
-					LNGDataConstants.LanguageContentID, null);
+					LNGDataConstants.TripDeliveryControllerID, null);
 			}
 			catch (Exception ex)
 			{
@@ -697,7 +697,7 @@ namespace Draravo.LiMA_NG
 			// here is not logged by this state and goes on to the caller.
 			LNGUIManager.Instance.DisplayScreen(typeof(SchduleTripActivity).FullName,
 				ReqCodes.SchduleTripView,
-				LNGDataConstants.LanguageContentID, null);
+				LNGDataConstants.TripDeliveryControllerID, null);
 		}
 
 		public override void Leave()
@@ -831,7 +831,7 @@ namespace Draravo.LiMA_NG
 			{
 				LNGUIManager.Instance.DisplayScreen(typeof(TripDeliveryDetails).FullName,
 					ReqCodes.TripDeliveryDetailsView,
-					LNGDataConstants.LanguageContentID, null);
+					LNGDataConstants.TripDeliveryControllerID, null);
 			}
 			catch (Exception ex)
 			{
@@ -884,7 +884,7 @@ namespace Draravo.LiMA_NG
 			{
 				LNGUIManager.Instance.DisplayScreen(typeof(TripMemoView).FullName,
 					ReqCodes.TripMemoViewView,
-					LNGDataConstants.LanguageContentID,
+					LNGDataConstants.TripDeliveryControllerID,
 					(arg != null) ? arg.args : null);
 			}
 			catch (Exception ex)

@@ -1105,8 +1105,8 @@ namespace Draravo.LiMA_NG.Common
         public const int FragmentVisibility = 9102;
         public const int PreviousActiveScreenTab = 9103;
         public const int SwitchViews = 9104;
-        public const int contextKeyFish = 9105;
-        public const int contextKeyStopReached = 9106;
+        public const int contextKeyOriginScreen = 9105;
+        public const int contextKeyPrintLayout = 9106;
 
         public enum ApprovalStatus
         {
