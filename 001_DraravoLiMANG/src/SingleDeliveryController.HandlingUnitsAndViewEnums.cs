@@ -27,9 +27,9 @@ namespace Draravo.LiMA_NG
             {
                 // The dictionary must hold PalletID, SelectedHU, ToBreak, DeliveryId and IsReturn;
                 // a missing key throws and ends in the catch below.
-                Dictionary<string, object> stsw = data as Dictionary<string, object>;
-                string palletID = stsw["PalletID"] as string;
-                HandlingUnitMapping selectedHU = stsw["SelectedHU"] as HandlingUnitMapping;
+                Dictionary<string, object> input = data as Dictionary<string, object>;
+                string palletID = input["PalletID"] as string;
+                HandlingUnitMapping selectedHU = input["SelectedHU"] as HandlingUnitMapping;
 
                 // Both lists are replaced on every call, so the returned actual and planned lists
                 // hold only what this call adds.
@@ -54,9 +54,9 @@ namespace Draravo.LiMA_NG
                 // only the selected unit get booked.
                 int IsHuBroken = actualItems.First(x => x.internal_hu_number == palletID).is_broken;
 
-                bool isHuBroken = Convert.ToBoolean(stsw["ToBreak"]);
-                string deliveryId = stsw["DeliveryId"] as string;
-                int isReturn = Convert.ToInt32(stsw["IsReturn"]);
+                bool isHuBroken = Convert.ToBoolean(input["ToBreak"]);
+                string deliveryId = input["DeliveryId"] as string;
+                int isReturn = Convert.ToInt32(input["IsReturn"]);
                 bool unknown = false;
                 List<HandlingUnitMapping> selectedHUs = new List<HandlingUnitMapping>();
                 // A broken pallet books only the selected unit, not its whole contents.
@@ -210,8 +210,8 @@ namespace Draravo.LiMA_NG
 
                         }
                         // The new ID is the current key value plus one, e.g. 41 gives 42.
-                        int pkm = this.dataAccessManager.GetPrimaryKeyValue("DeliveryItemActual");
-                        int actualId = ++pkm;
+                        int maxActualId = this.dataAccessManager.GetPrimaryKeyValue("DeliveryItemActual");
+                        int actualId = ++maxActualId;
                         var newActualItem = new DeliveryItemActual();
                         newActualItem.id = actualId;
                         newActualItem.material_number = materialNumber;

@@ -488,14 +488,14 @@ namespace Draravo.LiMA_NG
         /// </summary>
         private LNGControllerResult ProcessDeliveryQuantityCount(List<SingleDeliveryModel> items)
         {
-            var plannedICCOut =
+            var actualICCOut =
                 items.Where(
                     x =>
                         x.material_type == "i" &&
                         x.is_return == 0 &&
                         !string.IsNullOrWhiteSpace(x.barcode))
                     .Sum(s => Convert.ToSingle(s.quantityActual));
-            var plannedICCIn =
+            var actualICCIn =
                 items.Where(
                     x =>
                         x.material_type == "i" &&
@@ -508,34 +508,32 @@ namespace Draravo.LiMA_NG
             var actualNICCIn =
                 items.Where(x => (x.material_type == "n" || x.material_type == "h") && x.is_return == 1 &&
                                  x.isConfirmed == true).Sum(s => Convert.ToSingle(s.quantityActual));
-            var plannedICCOutICCIn =
+            var plannedICCOut =
                 items.Where(x => x.material_type == "i" && x.is_return == 0).Sum(s => Convert.ToSingle(s.quantityPlanned));
-            var plannedICCInICCIn =
+            var plannedICCIn =
                 items.Where(x => x.material_type == "i" && x.is_return == 1).Sum(s => Convert.ToSingle(s.quantityPlanned));
-            var plannedICCOutNICCOut =
+            var plannedNICCOut =
                 items.Where(x => (x.material_type == "n" || x.material_type == "h") && x.is_return == 0).Sum(s => Convert.ToSingle(s.quantityPlanned));
-            var plannedICCInNICCIn =
+            var plannedNICCIn =
                 items.Where(x => (x.material_type == "n" || x.material_type == "h") && x.is_return == 1).Sum(s => Convert.ToSingle(s.quantityPlanned));
 
             // Grand totals add the ICC and non-ICC figures. With ICC supply planned 3 and non-ICC
             // planned 2, PlannedSupply is 5.
-            var plannedSupplyGrandtotal = plannedICCOutICCIn + plannedICCOutNICCOut;
-            var plannedReturnGrandtotal = plannedICCInICCIn + plannedICCInNICCIn;
+            var plannedSupplyGrandtotal = plannedICCOut + plannedNICCOut;
+            var plannedReturnGrandtotal = plannedICCIn + plannedNICCIn;
 
-            var actualSupplyGrandtotal = actualNICCOut + plannedICCOut;
-            var actualReturnGrandtotal = actualNICCIn + plannedICCIn;
-            // The ActualSupplyICC and ActualReturnICC keys hold the barcode-based actual ICC sums,
-            // despite the planned names of the variables.
+            var actualSupplyGrandtotal = actualNICCOut + actualICCOut;
+            var actualReturnGrandtotal = actualNICCIn + actualICCIn;
             var deliveryQuantity = new Dictionary<string, object>()
             {
-                {"ActualSupplyICC", plannedICCOut},
-                {"ActualReturnICC", plannedICCIn},
-                { "PlannedSupplyICC", plannedICCOutICCIn },
-                { "PlannedReturnICC", plannedICCInICCIn },
+                {"ActualSupplyICC", actualICCOut},
+                {"ActualReturnICC", actualICCIn},
+                { "PlannedSupplyICC", plannedICCOut },
+                { "PlannedReturnICC", plannedICCIn },
                 {"ActualSupplyNICC", actualNICCOut},
                 {"ActualReturnNICC", actualNICCIn},
-                {"PlannedSupplyNICC", plannedICCOutNICCOut},
-                {"PlannedReturnNICC", plannedICCInNICCIn},
+                {"PlannedSupplyNICC", plannedNICCOut},
+                {"PlannedReturnNICC", plannedNICCIn},
                 {"ActualSupply", actualSupplyGrandtotal},
                 {"PlannedSupply", plannedSupplyGrandtotal},
                 {"ActualReturn", actualReturnGrandtotal},
