@@ -52,10 +52,10 @@ namespace Draravo.LiMA_NG
 					// Only one CryoBatch row is kept: an existing key is reused so the upsert
 					// overwrites it, otherwise a new key one above the current Batch key value is
 					// taken.
-					var cpk = batchMgmntDA.GetBatchPrimaryKeyFromBatchType("CryoBatch");
-					if(cpk > 0)
+					var cryoBatchId = batchMgmntDA.GetBatchPrimaryKeyFromBatchType("CryoBatch");
+					if(cryoBatchId > 0)
 					{
-						batchVS.id = cpk;
+						batchVS.id = cryoBatchId;
 					}
 					else
 					{

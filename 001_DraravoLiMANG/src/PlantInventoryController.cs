@@ -1140,11 +1140,11 @@ namespace Draravo.LiMA_NG
             {
                 return GetControllerResult(LNGControllerResult.ResultCode.ShowError, "QuantityErrorText", LNGResourceManager.Instance.GetString("errMandTitle"));
             }
-            int i1 = 0;
+            int quantity = 0;
             // Values that do not parse, including decimals like "1.5", become 0 here and are
             // reported as zero, not as malformed.
-            Int32.TryParse(Convert.ToString(diResult["Quantity"]), out i1);
-            if (i1 == 0)
+            Int32.TryParse(Convert.ToString(diResult["Quantity"]), out quantity);
+            if (quantity == 0)
             {
                 return GetControllerResult(LNGControllerResult.ResultCode.ShowError, "QuantityErrorText", LNGResourceManager.Instance.GetString("QuantityGreatherThanZero"));
             }
@@ -1444,11 +1444,11 @@ namespace Draravo.LiMA_NG
             {
                 return GetControllerResult(LNGControllerResult.ResultCode.ShowError, "Quantity", LNGResourceManager.Instance.GetString("ErrQuantity"));
             }
-            int i1 = 0;
+            int quantity = 0;
             // Non-numeric and decimal input parse to 0 and are rejected the same way as zero or
             // negative values.
-            Int32.TryParse(plantQuantity, out i1);
-            if (i1 <= 0)
+            Int32.TryParse(plantQuantity, out quantity);
+            if (quantity <= 0)
             {
                 return GetControllerResult(LNGControllerResult.ResultCode.ShowError, "Quantity", LNGResourceManager.Instance.GetString("QuantityGreatherThanZero"));
             }

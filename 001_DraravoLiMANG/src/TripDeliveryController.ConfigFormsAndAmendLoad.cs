@@ -565,10 +565,10 @@ namespace Draravo.LiMA_NG
 
         LNGControllerResult GetMatrialType(string materialNumber)
         {
-            var lof=Product.GetProductByNumber(materialNumber).Result;
+            var product=Product.GetProductByNumber(materialNumber).Result;
             // A product number that is not found gives a null lookup, and the type is then
             // passed on as null.
-            return GetControllerResult(LNGControllerResult.ResultCode.Ok, "GetMatrialType", lof?.MaterialType);
+            return GetControllerResult(LNGControllerResult.ResultCode.Ok, "GetMatrialType", product?.MaterialType);
         }
 
         /// <summary>

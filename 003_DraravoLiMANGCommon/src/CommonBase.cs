@@ -1219,8 +1219,8 @@ namespace Draravo.LiMA_NG.Common
 		public static string GetCypherDBValue(string data) {
 				// The input must be valid Base64. Invalid input throws FormatException and null
 				// throws ArgumentNullException.
-				byte[] mybyt = Convert.FromBase64String (data);
-				return System.Text.Encoding.UTF8.GetString (mybyt, 0, mybyt.Length);
+				byte[] bytes = Convert.FromBase64String (data);
+				return System.Text.Encoding.UTF8.GetString (bytes, 0, bytes.Length);
 		}
 		public static string GetFormatedQuantity(string quantity)
 		{

@@ -304,11 +304,11 @@ namespace Draravo.LiMA_NG.Controllers
             switch (what)
             {
                 case (int)EnterReferenceNumberView.TargetID.BarcodeScan:
-                    LNGControllerResult vbres = ValidateBarcode(0, data);
+                    LNGControllerResult validationResult = ValidateBarcode(0, data);
 
                     // A valid scan moves to the next step and passes the barcode on as the result
                     // data.
-                    if (vbres.Result == LNGControllerResult.ResultCode.OK)
+                    if (validationResult.Result == LNGControllerResult.ResultCode.OK)
                     {
                         return new LNGControllerResult()
                         {
@@ -316,7 +316,7 @@ namespace Draravo.LiMA_NG.Controllers
                             Data = data
                         };
                     }
-                    return vbres;
+                    return validationResult;
 
                 case (int)EnterReferenceNumberView.TargetID.Back:
                     // Back from the entry view cancels the whole flow.
@@ -348,13 +348,13 @@ namespace Draravo.LiMA_NG.Controllers
                 // today's date in the current culture's short date pattern.
                 if (ConfigurationManager.Instance.ConfiguredBackendType.IsNIPP)
                 {
-                    DeliveryPrintReportModel dumm = await new DirectDeliveryProcessNIPP().GetDeliveryPrintModel(delivery.DeliveryNumber);
-                    dumm.DeliveryNbr = delivery.DeliveryNumber;
-                    dumm.Reference = delivery.DeliveryNumber;
-                    dumm.CurrentDate = DateTime.Now.ToString(CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern, CultureInfo.CurrentCulture);
-                    dumm.CustName = c.SignerName;
-                    dumm.CustomerName = c.SignerName;
-                    dataForLayoutParser["dataobject"] = dumm;
+                    DeliveryPrintReportModel printModel = await new DirectDeliveryProcessNIPP().GetDeliveryPrintModel(delivery.DeliveryNumber);
+                    printModel.DeliveryNbr = delivery.DeliveryNumber;
+                    printModel.Reference = delivery.DeliveryNumber;
+                    printModel.CurrentDate = DateTime.Now.ToString(CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern, CultureInfo.CurrentCulture);
+                    printModel.CustName = c.SignerName;
+                    printModel.CustomerName = c.SignerName;
+                    dataForLayoutParser["dataobject"] = printModel;
                 }
                 else
                 {
