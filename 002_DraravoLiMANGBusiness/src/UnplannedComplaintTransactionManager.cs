@@ -218,17 +218,13 @@ namespace Draravo.LiMA_NG.Business
             }
         }
 
-        /// <summary>
-        /// deliveryID holds the delivery id, even though the constructor parameter is named
-        /// customerInventoryId.
-        /// </summary>
         public struct UnplannedComplaintUploadData
         {
-            public UnplannedComplaintUploadData(string unplannedComplaintUploadXMLData, int customerInventoryId, string typeId,string seqnum)
+            public UnplannedComplaintUploadData(string unplannedComplaintUploadXMLData, int deliveryId, string typeId,string seqnum)
                 : this()
             {
                 UnplannedComplaintUploadXMLData = unplannedComplaintUploadXMLData;
-                deliveryID = customerInventoryId;
+                deliveryID = deliveryId;
                 TypeId = typeId;
                 SeqNum = seqnum;
             }

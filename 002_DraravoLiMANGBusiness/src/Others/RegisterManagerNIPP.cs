@@ -68,17 +68,15 @@ namespace Draravo.LiMA_NG.Business.Others
             try
             {
                 StringBuilder sb = new StringBuilder();
-                // Despite its name, this flag is true only before the first pair is written, so no
-                // "&" goes in front of the first pair.
-                bool bNotFirstParam = true;
+                bool isFirstParam = true;
 
                 foreach (var parameter in nvc)
                 {
-                    if (!bNotFirstParam)
+                    if (!isFirstParam)
                     { sb.Append("&"); }
 
                     sb.AppendFormat("{0}={1}", parameter.Key, parameter.Value);
-					bNotFirstParam = false;
+					isFirstParam = false;
                 }
 
                 // The trailing separator is added even when the list is empty.

@@ -40,10 +40,10 @@ namespace Draravo.LiMA_NG.Business.Transaction
             var d = new Deliver();
 
             d.Sequence = SequenceNumber;
-            var temp = ConfigurationManager.Instance.checkByKeyInSection("DeliverCylinder", "AutoCreateLU");
+            var autoCreateLU = ConfigurationManager.Instance.checkByKeyInSection("DeliverCylinder", "AutoCreateLU");
             // Only an explicit "NO" (any case) disables automatic LU creation; any other setting
             // value means "Y". A null setting throws.
-            d.AutoLU = (temp.ToUpper()) == "NO" ? "N" : "Y";
+            d.AutoLU = (autoCreateLU.ToUpper()) == "NO" ? "N" : "Y";
             // The dictionary must hold "Barcode" and "IsScanned"; a missing key throws
             // KeyNotFoundException and a null value throws on ToString.
             d.DeliveryNbr = delivery["Barcode"].ToString();
