@@ -204,15 +204,15 @@ namespace Draravo.LiMA_NG.Droid
                     alert = ShowPopupYesNo(Convert.ToString(resultData1["message"]), async (s, e) =>
                     {
                         Material isocontainer = new Material();
-                        var temp = resultData1["Data"] as Dictionary<string, object>;
+                        var materialData = resultData1["Data"] as Dictionary<string, object>;
                         // ExpandedGroup is converted to an int here; a value Convert.ToInt32
                         // cannot parse throws inside the async handler.
-                        isocontainer.icc_container = Convert.ToInt32(temp["ExpandedGroup"]);
+                        isocontainer.icc_container = Convert.ToInt32(materialData["ExpandedGroup"]);
                         isocontainer.sales_uom = string.Empty;
                         isocontainer.volume_uom = string.Empty;
                         isocontainer.material_type = "01";
 
-                        await Product.GetProductByNumber(Convert.ToString(temp["MaterialNumber"]), true, false, isocontainer, false);
+                        await Product.GetProductByNumber(Convert.ToString(materialData["MaterialNumber"]), true, false, isocontainer, false);
                         alert.Dismiss();
                      
                     }, (s, e) => {

@@ -77,7 +77,7 @@ namespace Draravo.LiMA_NG.Droid
 
         Drawable userNmSt;
         Drawable userPdSt;
-        Drawable PlntSt;
+        Drawable plantIdBackground;
        
         EditText etUserID;
         EditText etPassword;
@@ -124,7 +124,7 @@ namespace Draravo.LiMA_NG.Droid
                 // an error style has replaced them.
                 userNmSt = etUserID.Background;
                 userPdSt = etPassword.Background;
-                PlntSt = etPlantID.Background;
+                plantIdBackground = etPlantID.Background;
 
                 etPassword.SetCompoundDrawablesRelativeWithIntrinsicBounds(0, 0, Resource.Drawable.ic_visibility_grey_700_36dp, 0);
                 etPassword.SetOnTouchListener(new OnDrawableTouchListener());
@@ -419,7 +419,7 @@ namespace Draravo.LiMA_NG.Droid
             loginErrorView.Visibility = ViewStates.Gone;
             etUserID.SetBackgroundDrawable(userNmSt);
             etPassword.SetBackgroundDrawable(userPdSt);
-            etPlantID.SetBackgroundDrawable(PlntSt);
+            etPlantID.SetBackgroundDrawable(plantIdBackground);
            
         }
        

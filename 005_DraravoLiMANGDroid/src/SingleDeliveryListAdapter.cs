@@ -201,13 +201,13 @@ namespace Draravo.LiMA_NG.Droid
                 {
                     // Counts distinct ICC material numbers for the current tab, to compare with
                     // the cached list.
-                    int iCct= lstDeliveryProcessingData.Where(x => x.material_type == "i" && x.is_return == isReturn).
+                    int iccCount= lstDeliveryProcessingData.Where(x => x.material_type == "i" && x.is_return == isReturn).
                             GroupBy(g => g.material_number).Count();
                     // The ICC child list is rebuilt only when a serial fetch just completed, the
                     // number of distinct ICC materials changed, or the tab switched between
                     // delivery and return; otherwise the cached order is kept so rows do not jump
                     // while the driver works.
-                    if (isFromGetSerial || (iCct != kvpIccDirMapping.Value.Count() || kvpIccDirMapping.Key != isReturn))
+                    if (isFromGetSerial || (iccCount != kvpIccDirMapping.Value.Count() || kvpIccDirMapping.Key != isReturn))
                     {
 
 

@@ -215,16 +215,16 @@ namespace Draravo.LiMA_NG.Droid
                 var MatDesc = iccSupplyList.Select(s => s.material_description).FirstOrDefault();
                 List<string> barcodes = new List<string>();
 
-                foreach (var itemss in iccSupplyList)
+                foreach (var supplyItem in iccSupplyList)
                 {
 
-                    barcodes.Add(itemss.barcode);
-                    float qut;
+                    barcodes.Add(supplyItem.barcode);
+                    float quantity;
                     // A quantity that does not parse is skipped and adds nothing. Convert.ToInt32
                     // rounds half to even, so 2.5 adds 2 and 3.5 adds 4.
-                    if (float.TryParse(itemss.quantity_actual, out qut))
+                    if (float.TryParse(supplyItem.quantity_actual, out quantity))
                     {
-                        ICCSum = ICCSum + Convert.ToInt32(qut);
+                        ICCSum = ICCSum + Convert.ToInt32(quantity);
                     }
 
 
@@ -250,7 +250,7 @@ namespace Draravo.LiMA_NG.Droid
                 
                 TextView descTv = new TextView(_Context);
                 descTv.LayoutParameters = packetQauntityLParamsICC;
-                TextView tv1 = new TextView(_Context); 
+                TextView iccSumTv = new TextView(_Context); 
                
                 descTv.Clickable = true;
                 // The description is a single line cut off with an ellipsis, so tapping it shows
@@ -295,7 +295,7 @@ namespace Draravo.LiMA_NG.Droid
                     dialog.Create();
                     dialog.Show();
                 };
-                tv1.LayoutParameters = textViewLParamsICC;
+                iccSumTv.LayoutParameters = textViewLParamsICC;
                 TextView serialNo = new TextView(_Context);
                 serialNo.LayoutParameters = textViewLParamSNonIccUnique;
                 // The placeholder material number "UNKNOWN" is replaced with the memo label text.
@@ -309,10 +309,10 @@ namespace Draravo.LiMA_NG.Droid
                 }
 
                 // Pads to two digits: 7 shows as "07".
-                tv1.Text = string.Format("{0:00}", ICCSum);
+                iccSumTv.Text = string.Format("{0:00}", ICCSum);
 
                 descTv.Gravity = GravityFlags.Center;
-                tv1.Gravity = GravityFlags.Center;
+                iccSumTv.Gravity = GravityFlags.Center;
                 
                
                 descTv.Text = MatDesc;
@@ -324,15 +324,15 @@ namespace Draravo.LiMA_NG.Droid
                 descTv.SetSingleLine();
                
                 descTv.SetTextSize(Android.Util.ComplexUnitType.Sp, 14.0f);
-                tv1.SetTextSize(Android.Util.ComplexUnitType.Sp, 14.0f);
+                iccSumTv.SetTextSize(Android.Util.ComplexUnitType.Sp, 14.0f);
                 tv.SetTextSize(Android.Util.ComplexUnitType.Sp, 14.0f);
 
 
-                tv1.SetTypeface(customFontTypeMed, TypefaceStyle.Bold);
+                iccSumTv.SetTypeface(customFontTypeMed, TypefaceStyle.Bold);
                 tv.SetTypeface(customFontTypeMed, TypefaceStyle.Bold);
                 
                 descTv.SetTextColor(Color.Black);
-                tv1.SetTextColor(Color.Black);
+                iccSumTv.SetTextColor(Color.Black);
                 tv.SetTextColor(Color.Black);
                 serialNo.SetTextColor(Color.Black);
 
@@ -343,7 +343,7 @@ namespace Draravo.LiMA_NG.Droid
 
                 descRow.AddView(tv);
                 descRow.AddView(descTv);
-                descRow.AddView(tv1);
+                descRow.AddView(iccSumTv);
                 serialNoRow.AddView(serialNo);
                 // The separator line goes into serialNumbersRow, but that row is never added to
                 // the table, so no line is drawn.

@@ -400,19 +400,17 @@ namespace Draravo.LiMA_NG.Droid
                 }
 
                 LinearLayout linearLayout = (LinearLayout)convertView.FindViewById(Resource.Id.trip_delivery_detail_header_background);
-                Android.Graphics.Color backgroundColor = new Android.Graphics.Color(167, 180, 183);
-                Android.Graphics.Color backgroundColorExpand = new Android.Graphics.Color(228, 236, 238);
-                // The darker colour marks an expanded group and the lighter one a collapsed group,
-                // whatever the variable names suggest.
+                Android.Graphics.Color backgroundColorExpanded = new Android.Graphics.Color(167, 180, 183);
+                Android.Graphics.Color backgroundColorCollapsed = new Android.Graphics.Color(228, 236, 238);
                 if (isExpanded)
                 {
 
-                    linearLayout.SetBackgroundColor(backgroundColor);
+                    linearLayout.SetBackgroundColor(backgroundColorExpanded);
                 }
                 else
                 {
 
-                    linearLayout.SetBackgroundColor(backgroundColorExpand);
+                    linearLayout.SetBackgroundColor(backgroundColorCollapsed);
                 }
 
             }

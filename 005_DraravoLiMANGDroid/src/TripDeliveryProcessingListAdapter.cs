@@ -272,8 +272,8 @@ namespace Draravo.LiMA_NG.Droid
                     TextView tvIccUOM = convertView.FindViewById<TextView>(Resource.Id.tvIccUOM);
                     TextView tvReasonCode = convertView.FindViewById<TextView>(Resource.Id.tvIccReasonCode);
                     ImageButton btnShowBarcodes = convertView.FindViewById<ImageButton>(Resource.Id.btn_showBarcode);
-                    bool isReasonCodeEmpty = false;
-                    bool isUOMEmpty = false;
+                    bool hasReasonCode = false;
+                    bool hasUOM = false;
 
                     // Placeholder row for an empty group. It gets no click handler and no barcode
                     // list.
@@ -350,17 +350,14 @@ namespace Draravo.LiMA_NG.Droid
                         else
                             tvReasonCode.Text = string.Empty;
 
-                        // Despite the name, this is true when a reason code exists. The same
-                        // inverted meaning applies to isUOMEmpty. The weight branches below rely
-                        // on these inverted meanings.
-                        isReasonCodeEmpty = icc_reason_code_id != null ? true : false;
+                        hasReasonCode = icc_reason_code_id != null ? true : false;
                         // A UOM of BUN is shown as CYL in the row header. The barcode rows still
                         // show BUN.
                         if (items.FirstOrDefault().uom == "BUN")
                             tvIccUOM.Text = "CYL";
                         else
                             tvIccUOM.Text = items.FirstOrDefault().uom;
-                        isUOMEmpty = !string.IsNullOrEmpty(tvIccUOM.Text) ? true : false;
+                        hasUOM = !string.IsNullOrEmpty(tvIccUOM.Text) ? true : false;
 
                         // Shown as "actual/planned" summed over every record of the material.
                         // Example: three scans of 1 against a plan of 5 gives "3/5".
@@ -370,11 +367,11 @@ namespace Draravo.LiMA_NG.Droid
                         // Gives the description the space the hidden UOM and reason code views
                         // would have used. When both are present, no weight is set and the layout
                         // defaults apply.
-                        if (!isUOMEmpty && !isReasonCodeEmpty)
+                        if (!hasUOM && !hasReasonCode)
                             SetLayoutWeight(8.5, tvMaterialDesc, tvIccUOM, tvReasonCode);
-                        else if (!isReasonCodeEmpty && isUOMEmpty)
+                        else if (!hasReasonCode && hasUOM)
                             SetLayoutWeight(7.3, tvMaterialDesc, tvIccUOM, tvReasonCode);
-                        else if (isReasonCodeEmpty && !isUOMEmpty)
+                        else if (hasReasonCode && !hasUOM)
                             SetLayoutWeight(7.0, tvMaterialDesc, tvIccUOM, tvReasonCode);
                         btnShowBarcodes.Click += (object s, EventArgs evArgs) =>
                         {
@@ -744,8 +741,8 @@ namespace Draravo.LiMA_NG.Droid
                     TextView tvIccUOM = convertView.FindViewById<TextView>(Resource.Id.tvIccUOM);
                     TextView tvReasonCode = convertView.FindViewById<TextView>(Resource.Id.tvIccReasonCode);
                     ImageButton btnShowBarcodes = convertView.FindViewById<ImageButton>(Resource.Id.btn_showBarcode);
-                    bool isReasonCodeEmptyS = false;
-                    bool isEmpty = false;
+                    bool hasServiceReasonCode = false;
+                    bool hasServiceUOM = false;
                     if (SERVICE.Count == 0)
                     {
                         tvMaterialNum.SetText(Resource.String.txt_service_nothing_found, TextView.BufferType.Normal);
@@ -809,18 +806,18 @@ namespace Draravo.LiMA_NG.Droid
                         else
                             tvReasonCode.Text = string.Empty;
 
-                        isReasonCodeEmptyS = service_reason_code_id != null ? true : false;
+                        hasServiceReasonCode = service_reason_code_id != null ? true : false;
                         tvIccUOM.Text = items.FirstOrDefault().uom;
-                        isEmpty = string.IsNullOrEmpty(tvIccUOM.Text) ? false : true;
+                        hasServiceUOM = string.IsNullOrEmpty(tvIccUOM.Text) ? false : true;
 
                         tvServiceTripQty.Text = $"{items.Sum(s => Convert.ToSingle(s.quantityActual))}/{items.Sum(s => Convert.ToSingle(s.quantityPlanned))}";
                         tvServiceTripQty.SetTextSize(Android.Util.ComplexUnitType.Sp, 13);
                         tvServiceTripQty.Typeface = customFontTypeMed;
-                        if (!isEmpty && !isReasonCodeEmptyS)
+                        if (!hasServiceUOM && !hasServiceReasonCode)
                             SetLayoutWeight(8.5, tvMaterialDesc, tvIccUOM, tvReasonCode);
-                        else if (!isReasonCodeEmptyS && isEmpty)
+                        else if (!hasServiceReasonCode && hasServiceUOM)
                             SetLayoutWeight(7.3, tvMaterialDesc, tvIccUOM, tvReasonCode);
-                        else if (isReasonCodeEmptyS && !isEmpty)
+                        else if (hasServiceReasonCode && !hasServiceUOM)
                             SetLayoutWeight(7.0, tvMaterialDesc, tvIccUOM, tvReasonCode);
                         btnShowBarcodes.Click += (object s, EventArgs evArgs) =>
                         {

@@ -310,12 +310,12 @@ namespace Draravo.LiMA_NG.Droid
 					if (!string.IsNullOrEmpty(s))
 					{
 						// Each non-empty title is enlarged by 1.2 and given the home icon.
-						var sss = new SpannableString(s);
-						sss.SetSpan(new CustomTypefaceSpan(""), 0, sss.Length(), SpanTypes.InclusiveExclusive);
-						sss.SetSpan(new RelativeSizeSpan(1.2f), 0, sss.Length(), SpanTypes.InclusiveExclusive);
-						menuItem.SetTitle(sss);
+						var title = new SpannableString(s);
+						title.SetSpan(new CustomTypefaceSpan(""), 0, title.Length(), SpanTypes.InclusiveExclusive);
+						title.SetSpan(new RelativeSizeSpan(1.2f), 0, title.Length(), SpanTypes.InclusiveExclusive);
+						menuItem.SetTitle(title);
 						menuItem.SetIcon(iconID);
-						navigationView.Menu.GetItem(i).SetTitle(sss);
+						navigationView.Menu.GetItem(i).SetTitle(title);
 					}
 				}
 			}

@@ -125,8 +125,8 @@ namespace Draravo.LiMA_NG.Droid
 
         reasonCodeLayout reasonCodeLayout;
 
-        SchduleTripActivity _ctcx;
-        public ItemClickLstner(Activity cntxt,string delivId, ItemAdapter adapter, RecyclerView _cycler, reasonCodeLayout reasonCodeLayout)
+        SchduleTripActivity scheduleTripActivity;
+        public ItemClickLstner(Activity activity,string delivId, ItemAdapter adapter, RecyclerView _cycler, reasonCodeLayout reasonCodeLayout)
         {
             this.delivId = delivId;
 
@@ -134,7 +134,7 @@ namespace Draravo.LiMA_NG.Droid
 
             this.reasonCodeLayout = reasonCodeLayout;
 
-            _ctcx = (SchduleTripActivity)cntxt;
+            scheduleTripActivity = (SchduleTripActivity)activity;
             
         }
 
@@ -152,9 +152,9 @@ namespace Draravo.LiMA_NG.Droid
                 // The code is read from the row's text view, not from the adapter item, so it is
                 // whatever text ReasonAdapter shows for the code.
                 var selectedReasonCode = view.FindViewById<TextView>(Resource.Id.lyt_delete_hmburgrref).Text;
-                var result = await _ctcx.HandleRestoreAndReasonCode(selectedReasonCode, true);
+                var result = await scheduleTripActivity.HandleRestoreAndReasonCode(selectedReasonCode, true);
 
-                await _ctcx.ProcessResult(result);
+                await scheduleTripActivity.ProcessResult(result);
 
                 this.reasonCodeLayout.Dismiss();
             }

@@ -923,12 +923,12 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
                 }
                 else if (result.Data is DeliveryItemActual)
                 {
-                    var tmp2 = result.Data as DeliveryItemActual;
+                    var actualItem = result.Data as DeliveryItemActual;
 
-                    await listAdapter.AddItem(tmp2).ConfigureAwait(true);
+                    await listAdapter.AddItem(actualItem).ConfigureAwait(true);
                     // An item with material number UNKNOWN enables the serial lookup menu action.
                     // That action checks isUnknown.
-                    if (tmp2.material_number == "UNKNOWN")
+                    if (actualItem.material_number == "UNKNOWN")
                     {
                         isUnknown = true;
                     }
@@ -937,7 +937,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
                     // An item without a barcode belongs to the non-ICC group (1). Otherwise it
                     // goes in the ICC group (0), which is expanded so the new row is visible.
                     int groupListIndex = 0;
-                    if (string.IsNullOrEmpty(tmp2.barcode))
+                    if (string.IsNullOrEmpty(actualItem.barcode))
                     {
                         groupListIndex = 1;
                     }
@@ -1569,8 +1569,8 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
 
             if (result.Result == LNGControllerResult.ResultCode.Success)
             {
-                var tmp2 = result.Data as DeliveryItemActual;
-                await listAdapter.AddItem(tmp2).ConfigureAwait(true);
+                var actualItem = result.Data as DeliveryItemActual;
+                await listAdapter.AddItem(actualItem).ConfigureAwait(true);
 
                 listAdapter.IsAllBarcodeResolved = false;
                 // After the item is added, the current tab is rebuilt so that the counters and
