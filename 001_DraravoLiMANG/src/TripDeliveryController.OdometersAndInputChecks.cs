@@ -577,7 +577,7 @@ namespace Draravo.LiMA_NG
 			{
 				return FinaliseBtnClickValidation(what as Dictionary<string, object>);
 			}
-			else if (who == (int)Common.Constants.DriverSubmitSelected)
+			else if (who == Common.Constants.DriverSubmitSelected)
 			{
 				return DriverSubmitBtnClickValidation(what as Dictionary<string, object>);
 			}

@@ -61,8 +61,8 @@ namespace Draravo.LiMA_NG.Droid
                 if (this.Dialog != null)
                 {
                     // Full screen width, with 260 pixels taken off the height.
-                    this.Dialog.Window.SetLayout((int)this.Resources.DisplayMetrics.WidthPixels,
-                          (int)this.Resources.DisplayMetrics.HeightPixels - 260);
+                    this.Dialog.Window.SetLayout(this.Resources.DisplayMetrics.WidthPixels,
+                          this.Resources.DisplayMetrics.HeightPixels - 260);
                 }
             }
             catch (Exception Err)

@@ -576,7 +576,7 @@ namespace Draravo.LiMA_NG.Droid
             bundle.PutString("MaterialNumber", materialNumber);
             bundle.PutString("barcodeEntry", barcode);
             bundle.PutString("parentDelivery", "SingleDelivery");
-            bundle.PutInt("isBarcodeScaned", (int)isScanned);
+            bundle.PutInt("isBarcodeScaned", isScanned);
             bundle.PutString("deliveryNumberForBatch", deliveryNumber);
             var fragment = BatchManagementFragment.NewInstance(bundle, returnClicked, this);
             fragment.Cancelable = false;

@@ -181,7 +181,7 @@ namespace Draravo.LiMA_NG.Droid
              TableRow.LayoutParams textViewLParamSNonIccUnique = new TableRow.LayoutParams(0, ViewGroup.LayoutParams.WrapContent, 1f);
 
              // Height of 3 pixels, used for the separator line.
-             TableRow.LayoutParams dashLine = new TableRow.LayoutParams(ViewGroup.LayoutParams.MatchParent, (int)3);
+             TableRow.LayoutParams dashLine = new TableRow.LayoutParams(ViewGroup.LayoutParams.MatchParent, 3);
 
             dashLine.Column = 0;
                 textViewLParamSNonIccUnique.SetMargins(60, 0, 0, 30);

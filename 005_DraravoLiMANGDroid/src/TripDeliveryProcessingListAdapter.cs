@@ -541,7 +541,7 @@ namespace Draravo.LiMA_NG.Droid
                                     }
                                     fragTransaction.AddToBackStack("DifotNDialog");
                                     reasonTripDialog dialog = new reasonTripDialog();
-                                    dialog.NewInstance(this, (string)tvMaterialNum.Text, string.Empty, context);
+                                    dialog.NewInstance(this, tvMaterialNum.Text, string.Empty, context);
                                     dialog.Cancelable = false;
                                     dialog.Show(fragTransaction, "DifotNDialog");
                                 }
@@ -1540,7 +1540,7 @@ namespace Draravo.LiMA_NG.Droid
                                     }
                                     fragTransaction.AddToBackStack("DifotIReasonCode");
                                     reasonTripDialog dialog = new reasonTripDialog();
-                                    dialog.NewInstance(this, (string)item.material_number, (string)item.barcode, context);
+                                    dialog.NewInstance(this, item.material_number, item.barcode, context);
                                     dialog.Cancelable = false;
                                     dialog.Show(fragTransaction, "DifotIReasonCode");
                                 }
@@ -1679,7 +1679,7 @@ namespace Draravo.LiMA_NG.Droid
         string GetReasonCodeText(int reasonCodeId)
         {
             string reasoncode;
-            reasonCodesDictionary.TryGetValue((int)reasonCodeId, out reasoncode);
+            reasonCodesDictionary.TryGetValue(reasonCodeId, out reasoncode);
             if (!string.IsNullOrEmpty(reasoncode))
             {
                 return reasoncode;

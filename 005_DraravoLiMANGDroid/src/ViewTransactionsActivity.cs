@@ -238,7 +238,7 @@ namespace Draravo.LiMA_NG.Droid
                     {
                         // The receipt screen is chosen through this context key before finishing
                         // with its result code.
-                        GetController().SetContext((int)Common.LNGDataConstants.CONTEXT_KEY_DISPLATERECEIPTDELIVERY, "DirectDeliveryReceiptNG");
+                        GetController().SetContext(Common.LNGDataConstants.CONTEXT_KEY_DISPLATERECEIPTDELIVERY, "DirectDeliveryReceiptNG");
                         Finish(ProcessFlowConstants.actionResultCode.DisplatchReceiptDelivery);
                         return await Task.Run(() => { return true; });
                     }

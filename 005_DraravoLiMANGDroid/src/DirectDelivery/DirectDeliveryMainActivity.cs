@@ -853,7 +853,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
                 // Expanding one group collapses the other, so at most one of the ICC (0) and
                 // non-ICC (1) groups is open at a time. The floating add button reads this to
                 // decide which entry dialog to show.
-                expListView.CollapseGroup((int)e.GroupPosition == 0 ? 1 : 0);
+                expListView.CollapseGroup(e.GroupPosition == 0 ? 1 : 0);
                 btnScan.Enabled = true;
                 fabManualAdd.Enabled = true;
                 if (e.GroupPosition == 1)

@@ -1417,9 +1417,9 @@ namespace Draravo.LiMA_NG.Controllers.DirectDelivery
             if (what == (int)Constants.DirectDeliveryEvents.NextCommand)
             {
                 // Set view for next step - finalize view
-                this.SetContext((int)Constants.SwitchViews, "DirectDeliveyFinalize");
-                this.SetContext((int)Constants.FragmentVisibility, Constants.ResDirectDeliveryReceiptLayout);
-                this.SetContext((int)Constants.PreviousActiveScreenTab, this.mainViewContext.ActiveScreenTab);
+                this.SetContext(Constants.SwitchViews, "DirectDeliveyFinalize");
+                this.SetContext(Constants.FragmentVisibility, Constants.ResDirectDeliveryReceiptLayout);
+                this.SetContext(Constants.PreviousActiveScreenTab, this.mainViewContext.ActiveScreenTab);
                 return GetControllerResult(
                               LNGControllerResult.ResultCode.FinishWithResult, null, ProcessFlowConstants.actionResultCode.Finalize);
             }
