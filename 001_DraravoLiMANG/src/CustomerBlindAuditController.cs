@@ -772,8 +772,7 @@ namespace Draravo.LiMA_NG
             }
             ClearCurrentContextInfo();
             // The flag returned to the caller comes from the trip state, not from isFromTrip.
-            var tipInfo = TripDeliveryInfo.Instance.isFromTripSchedule || TripDeliveryInfo.Instance.IsHomeCareTrip;
-            return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.RESULT_CANCEL, ["IsFromTrip"] = tipInfo });
+            return GetControllerResult(LNGControllerResult.ResultCode.FinishWithResult, null, new Dictionary<string, object> { ["Data"] = ProcessFlowConstants.actionResultCode.RESULT_CANCEL, ["IsFromTrip"] = TripDeliveryInfo.Instance.isFromTripSchedule || TripDeliveryInfo.Instance.IsHomeCareTrip });
         }
 
         private LNGControllerResult ProcessInitiateOnSubmit(object data)

@@ -217,8 +217,7 @@ namespace Draravo.LiMA_NG
                 // arrive without one.
                 input.Add("ExpandedGroup", expandedGroup);
             }
-            var result = GetControllerResult(LNGControllerResult.ResultCode.Ok, data: input);
-            return result;
+            return GetControllerResult(LNGControllerResult.ResultCode.Ok, data: input);
         }
 
         /// <summary>
@@ -539,8 +538,7 @@ namespace Draravo.LiMA_NG
                 {"ActualReturn", actualReturnGrandtotal},
                 {"PlannedReturn", plannedReturnGrandtotal},
             };
-            var result = GetControllerResult(LNGControllerResult.ResultCode.Ok, data: deliveryQuantity);
-            return result;
+            return GetControllerResult(LNGControllerResult.ResultCode.Ok, data: deliveryQuantity);
         }
     }
 }

@@ -43,25 +43,21 @@ namespace Draravo.LiMA_NG
                     if (deliveredItems != null && deliveredItems.Count > 0)
                     {
                         TripDeliveryUploadDetails tripDeliveryUploadDetails = await CreateUploadDetails();
-                        var result = GetControllerResult(LNGControllerResult.ResultCode.Ok, "TripCompleteFlowCtrl", tripDeliveryUploadDetails);
-                        return result;
+                        return GetControllerResult(LNGControllerResult.ResultCode.Ok, "TripCompleteFlowCtrl", tripDeliveryUploadDetails);
                     }
                     else
                     {
-                        var controllerResult = GetControllerResult(LNGControllerResult.ResultCode.ShowError, string.Empty, LNGResourceManager.Instance.GetString("NoTripDelivery"));
-                        return controllerResult;
+                        return GetControllerResult(LNGControllerResult.ResultCode.ShowError, string.Empty, LNGResourceManager.Instance.GetString("NoTripDelivery"));
                     }
                 }
                 // Reached only when there is no connectivity. No transaction is generated in that
                 // case.
-                var result1 = GetControllerResult(LNGControllerResult.ResultCode.ShowError, string.Empty, LNGResourceManager.Instance.GetString("NetworkFailureMessage"));
-                return result1;
+                return GetControllerResult(LNGControllerResult.ResultCode.ShowError, string.Empty, LNGResourceManager.Instance.GetString("NetworkFailureMessage"));
             }
             catch (Exception ex)
             {
                 NGLog.Logger().Error(ex,"Exception");
-                var result1 = GetControllerResult(LNGControllerResult.ResultCode.ShowError, string.Empty, LNGResourceManager.Instance.GetString("TripDeliveryUploadfailed"));
-                return result1;
+                return GetControllerResult(LNGControllerResult.ResultCode.ShowError, string.Empty, LNGResourceManager.Instance.GetString("TripDeliveryUploadfailed"));
             }
         }
 

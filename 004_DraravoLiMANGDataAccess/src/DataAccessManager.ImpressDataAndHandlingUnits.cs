@@ -191,8 +191,7 @@ namespace Draravo.LiMA_NG.DataAccess
         }
         public List<HandlingUnitItem> GetHandlingUnitItems()
         {
-            var query = DataAccessBase.Db.Table<HandlingUnitItem>().ToList();
-            return query;
+            return DataAccessBase.Db.Table<HandlingUnitItem>().ToList();
         }
         /// <summary>
         /// Any exception during the query yields null instead of a list.

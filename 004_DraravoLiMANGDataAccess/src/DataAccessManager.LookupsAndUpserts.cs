@@ -503,8 +503,7 @@ namespace Draravo.LiMA_NG.DataAccess
             }
             else
             {
-                var resourceURL = Db.Table<PrinterLayout>().Where(s => s.layout_type == type && s.is_selected == 1).FirstOrDefault();
-                return resourceURL;
+                return Db.Table<PrinterLayout>().Where(s => s.layout_type == type && s.is_selected == 1).FirstOrDefault();
 
             }
 

@@ -173,8 +173,7 @@ namespace Draravo.LiMA_NG.DataAccess
 
         public List<MemoPhrase> GetMemoPhrases()
         {
-            var getmemophrase = Db.Table<MemoPhrase>().ToList();
-            return getmemophrase;
+            return Db.Table<MemoPhrase>().ToList();
         }
 
         //This method is used to get customer information by name.

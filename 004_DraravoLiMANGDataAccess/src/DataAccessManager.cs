@@ -36,8 +36,7 @@ namespace Draravo.LiMA_NG.DataAccess
 
         public int ExecuteSQL(string qryString)
         {
-            int param = Db.Execute(qryString);
-            return param;
+            return Db.Execute(qryString);
         }
         /// <summary>
         /// Checks if the entered number matches with the delivery number in the Delivery table, therefore indicating whether the past delivery has even been completed or not

@@ -1060,11 +1060,10 @@ namespace Draravo.LiMA_NG.Droid
             var result = new LNGControllerResult();
             // The cancel request runs on a pool thread. The result is read after awaiting it and
             // is then handled on the calling context.
-            var t1 = Task.Run(async () =>
+            await Task.Run(async () =>
             {
                 result = await HandleRestoreAndReasonCode("C", true);
             });
-            await t1;
             HideProgressBar(progressDialog);
             await ProcessResult(result);
          
