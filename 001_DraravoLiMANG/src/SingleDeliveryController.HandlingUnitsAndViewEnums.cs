@@ -164,7 +164,6 @@ namespace Draravo.LiMA_NG
                         // is confirmed.
                         if (huitem.material_type == "n")
                         {
-                            int deliveryItemPlannedId = -1;
                             var product = await Product.GetProductByNumber(materialNumber, true, true, new Material() { icc_container = 0, material_type = "01" }, false);
                             var dbMaterialID = dataAccessManager.GetDeliveryId(deliveryNumber);
                             var plandItemId = dataAccessManager.GetDeliveryItemPlannedIdByMaterialID(product.Id, dbMaterialID, isReturn, "n");

@@ -270,7 +270,6 @@ namespace Draravo.LiMA_NG
             // isReturn is true; otherwise this returns false.
             if (isTempTagEnabled && isReturn)
             {
-                List<string> tempTagDefaultPrefix = new List<string>();
                 List<string> tempTagDefaultPrefix1 = dataAccessManager.GetTempTagDefaultPrefixes();
                 // The barcode is lower-cased before the prefix match, so stored prefixes must be
                 // lower-case to match.
@@ -467,7 +466,6 @@ namespace Draravo.LiMA_NG
 
         private bool ValidateLDBBarcode(string barcode)
         {
-            List<string> ldbDefaultPrefix = new List<string>();
             List<string> ldbDefaultPrefix1 = dataAccessManager.GetLDBDefaultPrefixes();
             barcode = barcode.ToLower();
             if (ldbDefaultPrefix1.Any(barcode.StartsWith))

@@ -460,7 +460,6 @@ namespace Draravo.LiMA_NG.Business
         {
             try
             {
-                var addressList = new List<KeyValuePair<string, string>>();
                 var elements = from el in xElement.Elements() select el;
                 foreach (var e1 in elements)
                 {
@@ -1105,9 +1104,6 @@ namespace Draravo.LiMA_NG.Business
             try
             {
                 NGLog.Logger().Information("Downloading languages");
-                String url_clean = string.Empty;
-                String url_shared = string.Empty;
-                var Status = Enumerable.Empty<XElement>();
 
                 IntegrationManager integrationManager = new IntegrationManager();
                 var languageUri = MakeLanguageURL();

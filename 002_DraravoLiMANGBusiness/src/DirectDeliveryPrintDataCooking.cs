@@ -148,7 +148,6 @@ namespace Draravo.LiMA_NG.Business
             
             DataAccessManager objDataAccessManager = new DataAccessManager("/storage/emulated/0/LiMA-NG/DB/ng_global.db");
             Material materialObj = new Material();
-            DangerousGood objDangerousGood = new DangerousGood();
             // Carriage returns are stripped and the key upper-cased so tokens read from templates
             // with CRLF endings or mixed case still match.
             item = item.Replace("\r", "");

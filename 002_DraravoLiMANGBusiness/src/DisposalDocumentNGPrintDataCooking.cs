@@ -81,9 +81,6 @@ namespace Draravo.LiMA_NG.Business
 
         private string GetItemValue(string item, UnplannedComplaintDeliveryItem delivery, DeliveryItemActual materialItem)
         {
-            Material material = new Material();
-            DangerousGood dangerousGood = new DangerousGood();
-
             item = item.Replace("\r", "");
             // Matching is case-insensitive after carriage returns are stripped, so "$CustName1"
             // from the mapping above matches "$CUSTNAME1". Unknown placeholders fall through to an

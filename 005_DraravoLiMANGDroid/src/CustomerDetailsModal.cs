@@ -64,7 +64,6 @@ namespace Draravo.LiMA_NG.Droid
                 base.OnCreate(savedInstanceState);
 
                 SetStyle(DialogFragmentStyle.NoTitle, Resource.Style.noAnimationDialog);
-                var dialog = Dialog;
             }
             catch (Exception ex)
             {

@@ -287,9 +287,7 @@ namespace Draravo.LiMA_NG.Droid
             //Set Label texts
             nicHeader.Text = context.Resources.GetString(Resource.String.nicc) + string.Format("{0}/{1}", actualNICCCount, plannedNICCCount);
             nicHeader.SetTypeface(customFontTypeMed, TypefaceStyle.Bold);
-            // tr1 is created here but never added to the table.
             TableRow tr = new TableRow(context);
-            TableRow tr1 = new TableRow(context);
             TextView matNum = new TextView(context);
             TextView matDesc = new TextView(context);
             TextView quantity = new TextView(context);

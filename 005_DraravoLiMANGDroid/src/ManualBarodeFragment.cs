@@ -47,7 +47,6 @@ namespace Draravo.LiMA_NG.Droid
                 // is only logged and activity stays null.
                 activity = (ProcessingGen5Audit)Activity;
                 SetStyle(DialogFragmentStyle.NoFrame, Resource.Style.Dialog);
-                var dialog = Dialog;
             }
             catch (Exception ex)
             {

@@ -151,7 +151,6 @@ namespace Draravo.LiMA_NG.Droid
 		private async void BarcodeEntry_FocusChange(object sender, Android.Views.View.FocusChangeEventArgs e)
 		{
 			EditText txtBarcode = sender as EditText;
-			string validSc = string.Empty;
 			if (e.HasFocus)
 			{
 				// Shows the text unmasked again on refocus, undoing the password masking applied

@@ -68,7 +68,6 @@ namespace Draravo.LiMA_NG.Droid
                 // SetStyle has to be called in OnCreate, before the dialog is created, for the
                 // style to take effect.
                 SetStyle(DialogFragmentStyle.NoFrame, Resource.Style.LNGDialog);
-                var dlg = Dialog;
             }
             catch (Exception ex)
             {

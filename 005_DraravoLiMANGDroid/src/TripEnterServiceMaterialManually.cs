@@ -99,8 +99,6 @@ namespace Draravo.LiMA_NG.Droid
             {
                 base.OnCreate(savedInstanceState);
                 SetStyle(DialogFragmentStyle.NoFrame, Resource.Style.CoolDialog);
-
-                var dialog = Dialog;
             }
             catch (Exception Ex)
             {

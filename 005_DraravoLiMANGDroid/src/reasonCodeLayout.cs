@@ -62,8 +62,6 @@ namespace Draravo.LiMA_NG.Droid
 
                 SetStyle(Android.App.DialogFragmentStyle.NoFrame, Resource.Style.lge_theme_fragment);
 
-                var abc = Dialog;
-
             }
             catch (Exception ex)
             {

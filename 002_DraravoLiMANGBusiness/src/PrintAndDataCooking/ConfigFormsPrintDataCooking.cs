@@ -148,8 +148,6 @@ namespace Draravo.LiMA_NG.Business.PrintAndDataCooking
         {
             DataAccessManager dbmanager = new DataAccessManager(@"/storage/emulated/0/LiMA-NG/DB/ng_global.db");           
             string value = string.Empty;
-            Model.Material objMaterial = new Model.Material();
-            Model.DangerousGood objDangerousGoodMaterial = new Model.DangerousGood();
 
             //In NG, control characters are getting added at the end - need to remove
             item = item.Replace("\r", "");

@@ -298,7 +298,6 @@ namespace Draravo.LiMA_NG.Business.PrintAndDataCooking
         {
             //declare a variable of type material,delivery and dangerous good
             Material material = new Material();
-            DangerousGood dg = new DangerousGood();
             // Carriage returns are stripped and case is ignored, so "$quantity\r" matches
             // "$QUANTITY"; unknown tags return an empty string.
             item = item.Replace("\r", "");
@@ -897,7 +896,6 @@ namespace Draravo.LiMA_NG.Business.PrintAndDataCooking
                 {
                     string checkValue = @"X";
                     TripLifeLine objTripLifeLine = new TripLifeLine();
-                    ConfigurableFormResponse configRespObj = new ConfigurableFormResponse();
                     objTripLifeLine = GetUkLifeLineCylinder(checkValue, objTripLifeLine, lstConfigFormResponse);
                     objTripLifeLine = GetUkLifeLineGeneral(checkValue, objTripLifeLine, lstConfigFormResponse);
                     objTripLifeLine = GetUkLifeLineIP(checkValue, objTripLifeLine, lstConfigFormResponse);

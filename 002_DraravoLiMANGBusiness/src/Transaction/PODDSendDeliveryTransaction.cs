@@ -52,7 +52,6 @@ namespace Draravo.LiMA_NG.Business.Transaction
         {
             string date = string.Empty;
             string time = string.Empty;
-            string invoice = string.Empty;
             SingleDeliverShipsNonSerialsItem deliverShipsNonSerialsItem = new SingleDeliverShipsNonSerialsItem();
             DataObjects.Product product;
             product = await DataObjects.Product.GetProductById(ddItem.material_id);
@@ -480,12 +479,6 @@ namespace Draravo.LiMA_NG.Business.Transaction
             DeliverConcentrator concentratorCustomerItem = new DeliverConcentrator();
             DeliverQuestionnaire questionnaireItem = new DeliverQuestionnaire();
             List<SingleDeliverQuantityDiscrepencies> quantityDiscrepanciesList = new List<SingleDeliverQuantityDiscrepencies>();
-
-            ShipmentHeader shlinefree = new ShipmentHeader();
-            DeliveryHeaders header = new DeliveryHeaders();
-            DeliveryHeader shtmp = new DeliveryHeader();
-            DeliveryItems delTItem = new DeliveryItems();
-            List<DeliveryItem> dilvitemList = new List<DeliveryItem>();
 
             foreach (DeliveryItemActual singleDeliveryItem in d.DeliveryItemActual)
             {

@@ -66,8 +66,6 @@ namespace Draravo.LiMA_NG.Droid.CustomerBlindAudit
         {
             try
             {
-                string retValue = string.Empty;
-
                 if (groupPosition == 0)
                 {
                     // The field is being set here; the local parameter of the same name is the
