@@ -270,11 +270,11 @@ namespace Draravo.LiMA_NG
             // isReturn is true; otherwise this returns false.
             if (isTempTagEnabled && isReturn)
             {
-                List<string> tempTagDefaultPrefix1 = dataAccessManager.GetTempTagDefaultPrefixes();
+                List<string> tempTagDefaultPrefix = dataAccessManager.GetTempTagDefaultPrefixes();
                 // The barcode is lower-cased before the prefix match, so stored prefixes must be
                 // lower-case to match.
                 barcode = barcode.ToLower();
-                if (tempTagDefaultPrefix1.Any(barcode.StartsWith))
+                if (tempTagDefaultPrefix.Any(barcode.StartsWith))
                 {
                     return true;
                 }
@@ -466,9 +466,9 @@ namespace Draravo.LiMA_NG
 
         private bool ValidateLDBBarcode(string barcode)
         {
-            List<string> ldbDefaultPrefix1 = dataAccessManager.GetLDBDefaultPrefixes();
+            List<string> ldbDefaultPrefix = dataAccessManager.GetLDBDefaultPrefixes();
             barcode = barcode.ToLower();
-            if (ldbDefaultPrefix1.Any(barcode.StartsWith))
+            if (ldbDefaultPrefix.Any(barcode.StartsWith))
             {
                 return true;
             }
