@@ -68,7 +68,7 @@ namespace Draravo.LiMA_NG
 
             // Request code 8100. The extra argument 7 is passed the same way by other single
             // delivery screens.
-            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.DeliveryDownload", 8100, 7, bundle);
+            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.DeliveryDownload", (int)ProcessFlowConstants.ScreenCodeSingleDelivery.Download, (int)LNGControllerFactory.Controllers.SingleDelivery, bundle);
         }
 
         public override void Leave()
@@ -135,7 +135,7 @@ namespace Draravo.LiMA_NG
             {
                 // The null-conditional operator passes null arguments when the state is entered
                 // without event args.
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.DifotSummeryActivity", 8800, 7, arg?.args);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.DifotSummeryActivity", (int)ProcessFlowConstants.ScreenCodeSingleDelivery.SingleDifot, (int)LNGControllerFactory.Controllers.SingleDelivery, arg?.args);
             }
             catch (Exception ex)
             {
@@ -162,7 +162,7 @@ namespace Draravo.LiMA_NG
             // Only results from request code 8800 are handled here. A cancel or OK from another
             // screen goes to the base state.
             // The controller closes the summary with Ok once the reason codes are given.
-            if (requestCode == 8800 && (resultCode == ProcessFlowConstants.actionResultCode.resultCancelled || resultCode == ProcessFlowConstants.actionResultCode.resultOK || resultCode == ProcessFlowConstants.actionResultCode.Ok))
+            if (requestCode == (int)ProcessFlowConstants.ScreenCodeSingleDelivery.SingleDifot && (resultCode == ProcessFlowConstants.actionResultCode.resultCancelled || resultCode == ProcessFlowConstants.actionResultCode.resultOK || resultCode == ProcessFlowConstants.actionResultCode.Ok))
             {
                 SwitchToState("Draravo.LiMA_NG.SingleDeliveryProcessingState");
             }
@@ -187,7 +187,7 @@ namespace Draravo.LiMA_NG
         {
             try
             {
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.DeliveryCustomerPreview", 8400, 7, arg?.args);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.DeliveryCustomerPreview", (int)ProcessFlowConstants.ScreenCodeSingleDelivery.CustomerDetails, (int)LNGControllerFactory.Controllers.SingleDelivery, arg?.args);
             }
             catch (Exception ex)
             {
@@ -211,9 +211,9 @@ namespace Draravo.LiMA_NG
         /// <returns>True if the event is handled, otherwise return flase</returns>
         public override bool ProcessEvent(int requestCode, ProcessFlowConstants.actionResultCode resultCode, Object data)
         {
-            // The raw value 8200 matches the detail screen's request code and opens the detail
+            // The value 8200 matches the detail screen's request code and opens the detail
             // state.
-            if ((int)resultCode == 8200)
+            if ((int)resultCode == (int)ProcessFlowConstants.ScreenCodeSingleDelivery.DeliveryDetails)
             {
                 SwitchToState("Draravo.LiMA_NG.SingleDeliveryDetailState");
             }
@@ -246,7 +246,7 @@ namespace Draravo.LiMA_NG
         /// </summary>
         public override void Enter(StateMachineEventArgs arg)
         {
-            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.SingleDeliveryProcessing", 8300, 7);
+            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.SingleDeliveryProcessing", (int)ProcessFlowConstants.ScreenCodeSingleDelivery.Processing, (int)LNGControllerFactory.Controllers.SingleDelivery);
         }
 
         /// <summary>
@@ -321,7 +321,7 @@ namespace Draravo.LiMA_NG
         public override void Enter(StateMachineEventArgs arg)
         {
             // Request code 8200 is the same value that the preview states check as a result code.
-            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.DeliveryDetails", 8200, 7);
+            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.DeliveryDetails", (int)ProcessFlowConstants.ScreenCodeSingleDelivery.DeliveryDetails, (int)LNGControllerFactory.Controllers.SingleDelivery);
         }
 
         public override void Leave()
@@ -355,7 +355,7 @@ namespace Draravo.LiMA_NG
         {
             try
             {
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.SelectADRLanguageActivity", 8500, 7, arg?.args);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.SelectADRLanguageActivity", (int)ProcessFlowConstants.ScreenCodeSingleDelivery.SelectLanguage, (int)LNGControllerFactory.Controllers.SingleDelivery, arg?.args);
             }
             catch (Exception ex)
             {
@@ -408,7 +408,7 @@ namespace Draravo.LiMA_NG
         {
             try
             {
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.PrinterConfiguration", 8600);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.PrinterConfiguration", (int)ProcessFlowConstants.ScreenCodeSingleDelivery.ConfigurePrinter);
             }
             catch (Exception ex)
             {
@@ -456,7 +456,7 @@ namespace Draravo.LiMA_NG
         {
             // Cancelling the note preview always returns to processing. Other results go to the
             // base state.
-            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.PreviewNoteActivity", 8700, 7);
+            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.PreviewNoteActivity", (int)ProcessFlowConstants.ScreenCodeSingleDelivery.PrintPreview, (int)LNGControllerFactory.Controllers.SingleDelivery);
         }
 
         public override void Leave()
