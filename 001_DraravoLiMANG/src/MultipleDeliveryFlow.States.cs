@@ -34,7 +34,7 @@ namespace Draravo.LiMA_NG
                 // 19200 is the request code for this screen. Every state in this flow uses its own
                 // code in the 19xxx range, so results can be told apart from the single delivery
                 // codes in the 8xxx range.
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.DeliveryDueListActivity", 19200, 7);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.DeliveryDueListActivity", (int)ProcessFlowConstants.ScreenCodeMultipleDeliveries.DueList, (int)LNGControllerFactory.Controllers.SingleDelivery);
             }
             catch (Exception ex)
             {
@@ -138,7 +138,7 @@ namespace Draravo.LiMA_NG
         {
             try
             {
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.SingleDeliveryProcessing", 19400, 7);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.SingleDeliveryProcessing", (int)ProcessFlowConstants.ScreenCodeMultipleDeliveries.Processing, (int)LNGControllerFactory.Controllers.SingleDelivery);
             }
             catch (Exception ex)
             {
@@ -213,7 +213,7 @@ namespace Draravo.LiMA_NG
         {
             try
             {
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.DeliveryCustomerPreview", 19500, 7);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.DeliveryCustomerPreview", (int)ProcessFlowConstants.ScreenCodeMultipleDeliveries.CustomerDetails, (int)LNGControllerFactory.Controllers.SingleDelivery);
             }
             catch (Exception ex)
             {
@@ -237,9 +237,9 @@ namespace Draravo.LiMA_NG
         /// <returns>True if the event is handled, otherwise return flase</returns>
         public override bool ProcessEvent(int requestCode, ProcessFlowConstants.actionResultCode resultCode, Object data)
         {
-            // The raw value 8200 is compared instead of an enum member. It matches the request
-            // code of the single delivery detail screen, and here it leads to the detail state.
-            if ((int)resultCode == 8200)
+            // The value 8200 is the request code of the single delivery detail screen, and here it
+            // leads to the detail state.
+            if ((int)resultCode == (int)ProcessFlowConstants.ScreenCodeSingleDelivery.DeliveryDetails)
             {
                 SwitchToState("Draravo.LiMA_NG.MultipleDeliveryDetailState");
             }
@@ -275,7 +275,7 @@ namespace Draravo.LiMA_NG
         {
             try
             {
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.DeliveryDetails", 19300, 7);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.DeliveryDetails", (int)ProcessFlowConstants.ScreenCodeMultipleDeliveries.DeliveryDetails, (int)LNGControllerFactory.Controllers.SingleDelivery);
             }
             catch (Exception ex)
             {
@@ -341,7 +341,7 @@ namespace Draravo.LiMA_NG
         {
             try
             {
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.SelectADRLanguageActivity", 19600, 7);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.SelectADRLanguageActivity", (int)ProcessFlowConstants.ScreenCodeMultipleDeliveries.SelectLanguage, (int)LNGControllerFactory.Controllers.SingleDelivery);
             }
             catch (Exception ex)
             {
@@ -407,7 +407,7 @@ namespace Draravo.LiMA_NG
         {
             try
             {
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.PrinterConfiguration", 19700);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.PrinterConfiguration", (int)ProcessFlowConstants.ScreenCodeMultipleDeliveries.ConfigurePrinter);
             }
             catch (Exception ex)
             {
@@ -433,7 +433,7 @@ namespace Draravo.LiMA_NG
         {
             // Only a cancel from the printer screen's own request code 19700 is handled here.
             // Every other result, including OK, falls through to the base state.
-            if (requestCode == 19700 && resultCode == ProcessFlowConstants.actionResultCode.resultCancelled)
+            if (requestCode == (int)ProcessFlowConstants.ScreenCodeMultipleDeliveries.ConfigurePrinter && resultCode == ProcessFlowConstants.actionResultCode.resultCancelled)
             {
                 var context = LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.SingleDelivery).GetContext((int)ProcessFlowConstants.actionResultCode.resultConfigurePrinter);
                 var state = context as string;
@@ -472,7 +472,7 @@ namespace Draravo.LiMA_NG
 
         public override void Enter(StateMachineEventArgs evt)
         {
-            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.PreviewNoteActivity", 19800, 7);
+            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.PreviewNoteActivity", (int)ProcessFlowConstants.ScreenCodeMultipleDeliveries.PrintPreview, (int)LNGControllerFactory.Controllers.SingleDelivery);
         }
 
         public override void Leave()
