@@ -20,7 +20,7 @@ namespace Draravo.LiMA_NG
             base.Enter(arg);
             // Unlike most states here, this call is not wrapped in a try block, so a failure to
             // display the screen propagates to the caller.
-            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.TripDeliveryProcessing", 7800, 6, arg != null ? arg.args : null);
+            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.TripDeliveryProcessing", (int)ProcessFlowConstants.screenCodeTripDelivery.tripDeliveryProcess, (int)LNGControllerFactory.Controllers.TripDelivery, arg != null ? arg.args : null);
         }
         public override void Leave()
         {
@@ -29,7 +29,7 @@ namespace Draravo.LiMA_NG
 
         public override bool ProcessEvent(int requestCode, ProcessFlowConstants.actionResultCode resultCode, object data)
         {
-            if (requestCode == 7800)
+            if (requestCode == (int)ProcessFlowConstants.screenCodeTripDelivery.tripDeliveryProcess)
             {
                 switch (resultCode)
                 {
@@ -113,12 +113,12 @@ namespace Draravo.LiMA_NG
             // Reads the "PrintLayout" value packed by the delivery processing state; the two keys
             // must match.
             var bundle = new CreateBundleData().GetBundleData(arg, "PrintLayout");
-            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.SelectADRLanguageActivity", 14000, 6, bundle as Bundle);
+            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.SelectADRLanguageActivity", (int)ProcessFlowConstants.activityRequestCode.selectAdrLanguageActivity, (int)LNGControllerFactory.Controllers.TripDelivery, bundle as Bundle);
         }
 
         public override bool ProcessEvent(int requestCode, ProcessFlowConstants.actionResultCode resultCode, object data)
         {
-            if (requestCode == 14000)
+            if (requestCode == (int)ProcessFlowConstants.activityRequestCode.selectAdrLanguageActivity)
             {
                 // The layout screen ends with Success once a layout is chosen.
                 if (resultCode == ProcessFlowConstants.actionResultCode.Close || resultCode == ProcessFlowConstants.actionResultCode.Submit || resultCode == ProcessFlowConstants.actionResultCode.Success)
@@ -149,7 +149,7 @@ namespace Draravo.LiMA_NG
         {
             base.Enter(arg);
 
-            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.AmendVehicleLoadActivity", 7650, 6, arg != null ? arg.args : null);
+            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.AmendVehicleLoadActivity", (int)ProcessFlowConstants.screenCodeTripDelivery.amendLoad, (int)LNGControllerFactory.Controllers.TripDelivery, arg != null ? arg.args : null);
         }
         public override void Leave()
         {
@@ -157,7 +157,7 @@ namespace Draravo.LiMA_NG
         }
         public override bool ProcessEvent(int requestCode, ProcessFlowConstants.actionResultCode resultCode, object data)
         {
-            if (requestCode == 7650)
+            if (requestCode == (int)ProcessFlowConstants.screenCodeTripDelivery.amendLoad)
             {
                 switch (resultCode)
                 {
@@ -199,7 +199,7 @@ namespace Draravo.LiMA_NG
             base.Enter(arg);
             try
             {
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.AddDeliveryToTripActivity", 7910, 6, arg != null ? arg.args : null);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.AddDeliveryToTripActivity", (int)ProcessFlowConstants.screenCodeTripDelivery.addDeliveryToTrip, (int)LNGControllerFactory.Controllers.TripDelivery, arg != null ? arg.args : null);
             }
             catch (Exception e)
             {
@@ -212,7 +212,7 @@ namespace Draravo.LiMA_NG
         }
         public override bool ProcessEvent(int requestCode, ProcessFlowConstants.actionResultCode resultCode, object data)
         {
-            if (requestCode == 7910)
+            if (requestCode == (int)ProcessFlowConstants.screenCodeTripDelivery.addDeliveryToTrip)
             {
                 switch (resultCode)
                 {
@@ -261,7 +261,7 @@ namespace Draravo.LiMA_NG
             base.Enter(arg);
             try
             {
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.PrinterConfiguration", 7630, 6, arg != null ? arg.args : null);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.PrinterConfiguration", (int)ProcessFlowConstants.screenCodeTripDelivery.printerConfiguration, (int)LNGControllerFactory.Controllers.TripDelivery, arg != null ? arg.args : null);
             }
             catch (Exception e)
             {
@@ -300,7 +300,7 @@ namespace Draravo.LiMA_NG
             base.Enter(arg);
             try
             {
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.ConfigFormFinalise", 7640, 6, arg != null ? arg.args : null);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.ConfigFormFinalise", (int)ProcessFlowConstants.screenCodeTripDelivery.configformFinalise, (int)LNGControllerFactory.Controllers.TripDelivery, arg != null ? arg.args : null);
             }
             catch (Exception e)
             {
@@ -313,7 +313,7 @@ namespace Draravo.LiMA_NG
         }
         public override bool ProcessEvent(int requestCode, ProcessFlowConstants.actionResultCode resultCode, object data)
         {
-            if (requestCode == 7640)
+            if (requestCode == (int)ProcessFlowConstants.screenCodeTripDelivery.configformFinalise)
             {
                 switch (resultCode)
                 {
@@ -358,7 +358,7 @@ namespace Draravo.LiMA_NG
             base.Enter(arg);
             try
             {
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.SelectMaterialActivity", 7940, 6, arg != null ? arg.args : null);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.SelectMaterialActivity", (int)ProcessFlowConstants.screenCodeTripDelivery.selectMaterialState, (int)LNGControllerFactory.Controllers.TripDelivery, arg != null ? arg.args : null);
             }
             catch (Exception e)
             {
@@ -391,7 +391,7 @@ namespace Draravo.LiMA_NG
                 bundle.PutBoolean("BeginOdometer", true);
                 // Request code 7510 tells begin results apart from end results (7520), even though
                 // both come from the same screen.
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.BeginEndOdometer", 7510, 6, bundle);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.BeginEndOdometer", (int)ProcessFlowConstants.screenCodeTripDelivery.beginOdometer, (int)LNGControllerFactory.Controllers.TripDelivery, bundle);
             }
             catch (Exception e)
             {
@@ -405,7 +405,7 @@ namespace Draravo.LiMA_NG
 
         public override bool ProcessEvent(int requestCode, ProcessFlowConstants.actionResultCode resultCode, object data)
         {
-            if (requestCode == 7510)
+            if (requestCode == (int)ProcessFlowConstants.screenCodeTripDelivery.beginOdometer)
             {
                 switch (resultCode)
                 {
@@ -459,7 +459,7 @@ namespace Draravo.LiMA_NG
             {
                 var bundle = new Bundle();
                 bundle.PutBoolean("BeginOdometer", false);
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.BeginEndOdometer", 7520, 6, bundle);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.BeginEndOdometer", (int)ProcessFlowConstants.screenCodeTripDelivery.endOdometer, (int)LNGControllerFactory.Controllers.TripDelivery, bundle);
             }
             catch (Exception e)
             {
@@ -473,7 +473,7 @@ namespace Draravo.LiMA_NG
 
         public override bool ProcessEvent(int requestCode, ProcessFlowConstants.actionResultCode resultCode, object data)
         {
-            if (requestCode == 7520)
+            if (requestCode == (int)ProcessFlowConstants.screenCodeTripDelivery.endOdometer)
             {
                 switch (resultCode)
                 {
@@ -529,7 +529,7 @@ namespace Draravo.LiMA_NG
                 // both see the delivery type flag.
                 LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.TripDelivery).SetContext(7920, arg != null ? arg.args : null);
 
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.CreateManualDeliveryActivity", 7920, 6, arg != null ? arg.args : null);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.CreateManualDeliveryActivity", (int)ProcessFlowConstants.screenCodeTripDelivery.createManualDelivery, (int)LNGControllerFactory.Controllers.TripDelivery, arg != null ? arg.args : null);
             }
             catch (Exception e)
             {
@@ -539,7 +539,7 @@ namespace Draravo.LiMA_NG
 
         public override bool ProcessEvent(int requestCode, ProcessFlowConstants.actionResultCode resultCode, object data)
         {
-            if (requestCode == 7920)
+            if (requestCode == (int)ProcessFlowConstants.screenCodeTripDelivery.createManualDelivery)
             {
                 switch (resultCode)
                 {
@@ -582,7 +582,7 @@ namespace Draravo.LiMA_NG
             base.Enter(arg);
             try
             {
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.UkLifeLineActivity", 7960, 6, arg != null ? arg.args : null);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.UkLifeLineActivity", (int)ProcessFlowConstants.screenCodeTripDelivery.ukLifeLine, (int)LNGControllerFactory.Controllers.TripDelivery, arg != null ? arg.args : null);
             }
             catch (Exception e)
             {
@@ -596,7 +596,7 @@ namespace Draravo.LiMA_NG
 
         public override bool ProcessEvent(int requestCode, ProcessFlowConstants.actionResultCode resultCode, object data)
         {
-            if (requestCode == 7960)
+            if (requestCode == (int)ProcessFlowConstants.screenCodeTripDelivery.ukLifeLine)
             {
                 switch (resultCode)
                 {
@@ -637,7 +637,7 @@ namespace Draravo.LiMA_NG
             base.Enter(arg);
             try
             {
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.UshealthCareActivity", 7970, 6, arg != null ? arg.args : null);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.UshealthCareActivity", (int)ProcessFlowConstants.screenCodeTripDelivery.usHealthCare, (int)LNGControllerFactory.Controllers.TripDelivery, arg != null ? arg.args : null);
             }
             catch (Exception e)
             {
@@ -651,7 +651,7 @@ namespace Draravo.LiMA_NG
 
         public override bool ProcessEvent(int requestCode, ProcessFlowConstants.actionResultCode resultCode, object data)
         {
-            if (requestCode == 7970)
+            if (requestCode == (int)ProcessFlowConstants.screenCodeTripDelivery.usHealthCare)
             {
                 switch (resultCode)
                 {
