@@ -17,7 +17,7 @@ namespace Draravo.LiMA_NG
             base.Enter(arg);
             try
             {
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.TripMemoCreate", 7310, 6, arg != null ? arg.args : null);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.TripMemoCreate", (int)ProcessFlowConstants.screenCodeTripDelivery.memoCreate, (int)LNGControllerFactory.Controllers.TripDelivery, arg != null ? arg.args : null);
             }
             catch (Exception e)
             {
@@ -28,7 +28,7 @@ namespace Draravo.LiMA_NG
         {
             // Only results tagged with this screen's request code are routed here; anything else,
             // and any unlisted result, goes to the base handler.
-            if (requestCode == 7310)
+            if (requestCode == (int)ProcessFlowConstants.screenCodeTripDelivery.memoCreate)
             {
                 switch (resultCode)
                 {

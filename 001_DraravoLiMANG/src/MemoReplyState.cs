@@ -16,7 +16,7 @@ namespace Draravo.LiMA_NG
             base.Enter(arg);
             try
             {
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.TripMemoReply", 7320, 6, arg != null ? arg.args : null);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.TripMemoReply", (int)ProcessFlowConstants.screenCodeTripDelivery.memoReply, (int)LNGControllerFactory.Controllers.TripDelivery, arg != null ? arg.args : null);
             }
             catch (Exception e)
             {
@@ -25,7 +25,7 @@ namespace Draravo.LiMA_NG
         }
         public override bool ProcessEvent(int requestCode, ProcessFlowConstants.actionResultCode resultCode, object data)
         {
-            if (requestCode == 7320)
+            if (requestCode == (int)ProcessFlowConstants.screenCodeTripDelivery.memoReply)
             {
                 // Close and Submit lead to the same state, so a reply never moves the flow forward
                 // past the memo view.
