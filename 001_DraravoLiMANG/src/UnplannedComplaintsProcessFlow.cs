@@ -20,7 +20,7 @@ namespace Draravo.LiMA_NG
             base.Enter(arg);
             try
             {
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.InitiateUnplannedComplaintActivity", 17100, 6, arg != null ? arg.args : null);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.InitiateUnplannedComplaintActivity", (int)ProcessFlowConstants.ScreenCodeUnplannedcomplaintProcess.InitiateUnplannedComplaint, (int)LNGControllerFactory.Controllers.TripDelivery, arg != null ? arg.args : null);
             }
             catch (Exception e)
             {
@@ -30,7 +30,7 @@ namespace Draravo.LiMA_NG
         public override bool ProcessEvent(int requestCode, ProcessFlowConstants.actionResultCode resultCode, object data)
         {
             // The complaint screens' results lead through the complaint: items, finalizing, the customer's signature, back to the trip.
-            if (requestCode == 17100)
+            if (requestCode == (int)ProcessFlowConstants.ScreenCodeUnplannedcomplaintProcess.InitiateUnplannedComplaint)
             {
                 switch (resultCode)
                 {
@@ -66,7 +66,7 @@ namespace Draravo.LiMA_NG
             base.Enter(arg);
             try
             {
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.UnplannedComplaintsProcessingActivity", 17200, 6, arg != null ? arg.args : null);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.UnplannedComplaintsProcessingActivity", (int)ProcessFlowConstants.ScreenCodeUnplannedcomplaintProcess.UnplannedComplaintProcessing, (int)LNGControllerFactory.Controllers.TripDelivery, arg != null ? arg.args : null);
             }
             catch (Exception e)
             {
@@ -76,7 +76,7 @@ namespace Draravo.LiMA_NG
         public override bool ProcessEvent(int requestCode, ProcessFlowConstants.actionResultCode resultCode, object data)
         {
             // The complaint screens' results lead through the complaint: items, finalizing, the customer's signature, back to the trip.
-            if (requestCode == 17200)
+            if (requestCode == (int)ProcessFlowConstants.ScreenCodeUnplannedcomplaintProcess.UnplannedComplaintProcessing)
             {
                 switch (resultCode)
                 {
