@@ -224,13 +224,13 @@ namespace Draravo.LiMA_NG
             base.Enter(arg);
             // 9700 is the request code that ProcessEvent below checks for; both places have to be
             // changed together.
-            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.SelectADRLanguageActivity", 9700, (int)LNGUIManager.Tags.LoadingStreetFilling, null);
+            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.SelectADRLanguageActivity", (int)ScreenCodeStreetFilling.SelectAdrLanguageActivity, (int)LNGUIManager.Tags.LoadingStreetFilling, null);
 
         }
 
         public override bool ProcessEvent(int requestCode, ProcessFlowConstants.actionResultCode resultCode, object data)
         {
-            if (requestCode == 9700
+            if (requestCode == (int)ScreenCodeStreetFilling.SelectAdrLanguageActivity
                 && (resultCode == actionResultCode.ACTION_RESULT_TASK_SUCCESS
                    || resultCode == actionResultCode.ACTION_RESULT_TASK_CANCEL || resultCode == actionResultCode.Success || resultCode == actionResultCode.Cancel))
             {
