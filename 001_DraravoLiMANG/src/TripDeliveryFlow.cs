@@ -155,7 +155,7 @@ namespace Draravo.LiMA_NG
                 // false makes the shared date and time screen capture the shift end;
                 // CaptureShiftStartState passes true.
                 bundleData.PutBoolean(Constants.INTENT_CAPTURE_SHIFT_DATETIME, false);
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.CaptureShiftDateTimeActivity", (int)REQUEST_CODE.CAPTURE_SHIFT_DATETIME, 6, bundleData);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.CaptureShiftDateTimeActivity", (int)REQUEST_CODE.CAPTURE_SHIFT_DATETIME, (int)LNGControllerFactory.Controllers.TripDelivery, bundleData);
             }
             catch (Exception e)
             {
@@ -236,7 +236,7 @@ namespace Draravo.LiMA_NG
                 // true marks this as the shift start capture on the same screen that the end state
                 // uses.
                 bundleData.PutBoolean(Constants.INTENT_CAPTURE_SHIFT_DATETIME, true);
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.CaptureShiftDateTimeActivity", (int)REQUEST_CODE.CAPTURE_SHIFT_DATETIME, 6, bundleData);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.CaptureShiftDateTimeActivity", (int)REQUEST_CODE.CAPTURE_SHIFT_DATETIME, (int)LNGControllerFactory.Controllers.TripDelivery, bundleData);
             }
             catch (Exception e)
             {
@@ -300,7 +300,7 @@ namespace Draravo.LiMA_NG
             {
                 // The request code CONFIG_FORM_MASTERCARD is the one this state's ProcessEvent
                 // listens for.
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.ConfigureFormTypeActivity", (int)REQUEST_CODE.CONFIG_FORM_MASTERCARD, 6, arg?.args);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.ConfigureFormTypeActivity", (int)REQUEST_CODE.CONFIG_FORM_MASTERCARD, (int)LNGControllerFactory.Controllers.TripDelivery, arg?.args);
             }
             catch (Exception e)
             {
@@ -367,7 +367,7 @@ namespace Draravo.LiMA_NG
             base.Enter(arg);
             try
             {
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.questionnairesFormActivity", (int)REQUEST_CODE.QUESTIONNAIRES_FORM, 6, arg?.args);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.questionnairesFormActivity", (int)REQUEST_CODE.QUESTIONNAIRES_FORM, (int)LNGControllerFactory.Controllers.TripDelivery, arg?.args);
             }
             catch (Exception e)
             {
