@@ -37,7 +37,7 @@ namespace Draravo.LiMA_NG
                 base.Enter(arg);
                 // The screen reports back under SEARCH_LOCATION_INVENTORY, so ProcessEvent below
                 // only reacts to that request code.
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.SearchLocationActivity", (int)REQUEST_CODE.SEARCH_LOCATION_INVENTORY, 11, arg?.args);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.SearchLocationActivity", (int)REQUEST_CODE.SEARCH_LOCATION_INVENTORY, (int)LNGControllerFactory.Controllers.PlantInventory, arg?.args);
             }
             catch (Exception e)
             {
@@ -111,7 +111,7 @@ namespace Draravo.LiMA_NG
             try
             {
                 base.Enter(arg);
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.PlantInventoryVendorNoActivity", (int)REQUEST_CODE.VENDOR_NUMBER_INVENTORY, 11, arg?.args);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.PlantInventoryVendorNoActivity", (int)REQUEST_CODE.VENDOR_NUMBER_INVENTORY, (int)LNGControllerFactory.Controllers.PlantInventory, arg?.args);
             }
             catch (Exception e)
             {
@@ -176,7 +176,7 @@ namespace Draravo.LiMA_NG
             try
             {
                 base.Enter(arg);
-                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.PlantInventoryEnterQuantityActivity", (int)REQUEST_CODE.ENTER_QUANTITY, 11, arg?.args);
+                LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.PlantInventoryEnterQuantityActivity", (int)REQUEST_CODE.ENTER_QUANTITY, (int)LNGControllerFactory.Controllers.PlantInventory, arg?.args);
             }
             catch (Exception e)
             {
@@ -246,7 +246,7 @@ namespace Draravo.LiMA_NG
         public override void Enter(StateMachineEventArgs arg)
         {
             base.Enter(arg);
-            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.PlantInventoryMainActivity", (int)REQUEST_CODE.PLANT_INVENTORY, 11, arg?.args);
+            LNGUIManager.Instance.DisplayScreen("Draravo.LiMA_NG.Droid.PlantInventoryMainActivity", (int)REQUEST_CODE.PLANT_INVENTORY, (int)LNGControllerFactory.Controllers.PlantInventory, arg?.args);
         }
 
         public override bool ProcessEvent(int requestCode, actionResultCode resultCode, object data)
