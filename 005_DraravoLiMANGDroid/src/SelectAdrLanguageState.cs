@@ -27,7 +27,7 @@ namespace Draravo.LiMA_NG.Droid
                 LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.Home).SetContext((int)ProcessFlowConstants.actionResultCode.AdrLanguagePrint, "ADRReportNG");
                 // The screen opens only after the controller context has been set to the ADR
                 // reference-dock flow.
-                LNGUIManager.Instance.DisplayScreen(typeof(SelectADRLanguageActivity).FullName, (int)ProcessFlowConstants.activityRequestCode.selectAdrLanguageActivity, 2, arg?.args);
+                LNGUIManager.Instance.DisplayScreen(typeof(SelectADRLanguageActivity).FullName, (int)ProcessFlowConstants.activityRequestCode.selectAdrLanguageActivity, (int)LNGControllerFactory.Controllers.Home, arg?.args);
 
             }
 
