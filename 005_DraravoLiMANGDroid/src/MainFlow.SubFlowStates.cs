@@ -278,7 +278,7 @@ namespace Draravo.LiMA_NG.Droid
                 controller.BeginTransaction ();
 
                 // Launch main UGC Activity
-                LNGUIManager.Instance.DisplayScreen ("Draravo.LiMA_NG.Droid.UGCActivity", 21000, (int)LNGControllerFactory.Controllers.UGC, arg?.args);
+                LNGUIManager.Instance.DisplayScreen ("Draravo.LiMA_NG.Droid.UGCActivity", (int)ProcessFlowConstants.activityRequestCode.ugcActivity, (int)LNGControllerFactory.Controllers.UGC, arg?.args);
             }
             catch (Exception ex)
             {
@@ -290,7 +290,7 @@ namespace Draravo.LiMA_NG.Droid
         {
             // OK and Cancel both lead back to the main menu. Any other result code, or any other
             // request code, goes to the base handler.
-            if (requestCode == 21000 && ((resultCode == ProcessFlowConstants.actionResultCode.Cancel) || (resultCode == ProcessFlowConstants.actionResultCode.OK)))
+            if (requestCode == (int)ProcessFlowConstants.activityRequestCode.ugcActivity && ((resultCode == ProcessFlowConstants.actionResultCode.Cancel) || (resultCode == ProcessFlowConstants.actionResultCode.OK)))
             {
                 SwitchToState ("Draravo.LiMA_NG.MainMenuState");
                 return true;
@@ -590,7 +590,7 @@ namespace Draravo.LiMA_NG.Droid
                 controller.BeginTransaction ();
 
                 // Launch cryo batch Activity
-                LNGUIManager.Instance.DisplayScreen ("Draravo.LiMA_NG.Droid.CryoBatchActivity", 24000, (int)LNGControllerFactory.Controllers.CryoBatch, arg?.args);
+                LNGUIManager.Instance.DisplayScreen ("Draravo.LiMA_NG.Droid.CryoBatchActivity", (int)ProcessFlowConstants.activityRequestCode.CryoBatchActivity, (int)LNGControllerFactory.Controllers.CryoBatch, arg?.args);
             }
             catch (Exception ex)
             {
@@ -608,7 +608,7 @@ namespace Draravo.LiMA_NG.Droid
         {
             // Both Cancel and OK end the state and return to the main menu. All other codes fall
             // through to the base handler.
-            if (requestCode == 24000 && ((resultCode == ProcessFlowConstants.actionResultCode.Cancel) || (resultCode == ProcessFlowConstants.actionResultCode.OK)))
+            if (requestCode == (int)ProcessFlowConstants.activityRequestCode.CryoBatchActivity && ((resultCode == ProcessFlowConstants.actionResultCode.Cancel) || (resultCode == ProcessFlowConstants.actionResultCode.OK)))
             {
                 SwitchToState ("Draravo.LiMA_NG.MainMenuState");
                 return true;
