@@ -23,7 +23,7 @@ namespace Draravo.LiMA_NG.Droid
             {
                 // Only request code 13000 with an OK result stops the flow; everything else
                 // returns false as not handled.
-                if ((requestCode == 13000) && (resultCode == ProcessFlowConstants.actionResultCode.ActionResultOK))
+                if ((requestCode == (int)ProcessFlowConstants.activityRequestCode.configurePrinter) && (resultCode == ProcessFlowConstants.actionResultCode.ActionResultOK))
                 {
                     this.Stop(false);
                     return true;
@@ -68,7 +68,7 @@ namespace Draravo.LiMA_NG.Droid
             try {
                 (this.owner.context as Activity).StartActivityForResult(
                     typeof(PrinterConfiguration),
-                    13000); }
+                    (int)ProcessFlowConstants.activityRequestCode.configurePrinter); }
             catch (Exception ex)
             {
                 NGLog.Logger().Error(ex, "Exception");

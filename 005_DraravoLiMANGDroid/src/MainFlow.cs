@@ -295,7 +295,7 @@ namespace Draravo.LiMA_NG.Droid
                         return true;
                     }
                 }
-                else if (requestCode == 13000)
+                else if (requestCode == (int)ProcessFlowConstants.activityRequestCode.configurePrinter)
                 {
                     // The printer configuration that ConfigurePrinterState shows, saved or left.
                     SwitchToState(typeof(MainMenuState).FullName, null);
