@@ -67,7 +67,7 @@ namespace Draravo.LiMA_NG.Droid
             {
                 // Result code 5 is returned both from the toolbar up button and from the back key,
                 // so the caller sees one outcome for either.
-                SetResult((Result)5);
+                SetResult((Result)ProcessFlowConstants.actionResultCode.kSubMenuReturnToMainMenu);
                     Finish();
             }
             catch (Exception ex)
@@ -83,7 +83,7 @@ namespace Draravo.LiMA_NG.Droid
         {
             try
             {
-                    SetResult((Result)5);
+                    SetResult((Result)ProcessFlowConstants.actionResultCode.kSubMenuReturnToMainMenu);
                     Finish();             
             }
             catch (Exception ex)
