@@ -401,7 +401,7 @@ namespace Draravo.LiMA_NG.Controllers
                                 NGLog.Logger().Information("Pending transactions uploaded");
 
                                 //Indicate the caller to process the login again
-                                return await ProcessUserEvent(0, (int)UserEvents.Login, Credentials);
+                                return await ProcessUserEvent((int)Views.Login, (int)UserEvents.Login, Credentials);
                             } //end of if - online
                             else
                             {
@@ -435,7 +435,7 @@ namespace Draravo.LiMA_NG.Controllers
 
                         NGLog.Logger().Warning("Pending transactions deleted!");
                         //Indicate the caller to process the login again
-                        return await ProcessUserEvent(0, (int)UserEvents.Login, Credentials);
+                        return await ProcessUserEvent((int)Views.Login, (int)UserEvents.Login, Credentials);
                     } //end of if - Transaction deletion confirmation response
 
                     if (confirmationIdYes.Equals(ownerIDNewerDataBaseVersionFound))
@@ -731,12 +731,12 @@ namespace Draravo.LiMA_NG.Controllers
                 }
                 else if (exc.Reason == DatabaseManagerException.FailureReason.NewerDataBaseVersionFound)
                 {
-                    return await ProcessUserEvent(0, (int)UserEvents.AnswerYes, ownerIDNewerDataBaseVersionFound);
+                    return await ProcessUserEvent((int)Views.Login, (int)UserEvents.AnswerYes, ownerIDNewerDataBaseVersionFound);
                 }
                 else if (exc.Reason == DatabaseManagerException.FailureReason.OlderDataBaseVersionFound)
                 {
 
-                    return await ProcessUserEvent(0, (int)UserEvents.AnswerYes, ownerIDOlderDataBaseVersionFound);
+                    return await ProcessUserEvent((int)Views.Login, (int)UserEvents.AnswerYes, ownerIDOlderDataBaseVersionFound);
                 }
                 else if (exc.Reason == DatabaseManagerException.FailureReason.CanNotReadDBVersion)
                 {
