@@ -129,11 +129,11 @@ namespace Draravo.LiMA_NG.Droid
         {
             // Position 0 is taken as meaning no country, so a null country is sent for validation.
             CountrySelectionDataPack ccp = new CountrySelectionDataPack(spinner.SelectedItemPosition > 0 ? adapter.GetItem(spinner.SelectedItemPosition) : null, etDeviceId.Text);
-            LNGControllerResult r = GetController().ValidateUserInput(0,ccp);
+            LNGControllerResult r = GetController().ValidateUserInput((int)CountryController.Views.CountrySelection,ccp);
             if (r.Result == LNGControllerResult.ResultCode.Success)
             {
-                ProcessControllerResult(await GetController().ProcessUserEvent(0,
-                    0, ccp));            
+                ProcessControllerResult(await GetController().ProcessUserEvent((int)CountryController.Views.CountrySelection,
+                    (int)CountryController.UserEvents.Submit, ccp));            
             }
             else
             {
