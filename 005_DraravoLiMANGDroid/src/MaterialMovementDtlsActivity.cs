@@ -108,7 +108,7 @@ namespace Draravo.LiMA_NG.Droid
             };
 
             var result = await controller.ProcessUserEvent(
-                1, 8, input);
+                (int)MaterialMovementController.Views.Details, (int)MaterialMovementController.UserEvents.FinalizeItem, input);
             ProcessResult(result);
         }
 
@@ -123,7 +123,7 @@ namespace Draravo.LiMA_NG.Droid
             };
 
             var result = await controller.ProcessUserEvent(
-                1, 9, input);
+                (int)MaterialMovementController.Views.Details, (int)MaterialMovementController.UserEvents.UIValidation, input);
             ProcessResult(result);
         }
 
@@ -143,7 +143,7 @@ namespace Draravo.LiMA_NG.Droid
                 };
 
                 var result = await controller.ProcessUserEvent(
-                    1, 4, input);
+                    (int)MaterialMovementController.Views.Details, (int)MaterialMovementController.UserEvents.ValidateItem, input);
                 return result;
             }
             catch (Exception ex)
@@ -168,7 +168,7 @@ namespace Draravo.LiMA_NG.Droid
             {
                     {"Mode",MaterialMovementController.Owner.CREATE},
             };
-            LNGControllerResult result = await controller.ProcessUserEvent(1, 6, input);
+            LNGControllerResult result = await controller.ProcessUserEvent((int)MaterialMovementController.Views.Details, (int)MaterialMovementController.UserEvents.CreateItem, input);
             if (result.Result == LNGControllerResult.ResultCode.Success)
             {
                 // If Data is not a MaterialMovement, this is null and the insert below receives
@@ -182,7 +182,7 @@ namespace Draravo.LiMA_NG.Droid
                     { "Items", materialMovement }
                 };
 
-                LNGControllerResult result1 = await controller.ProcessUserEvent(1, 6, input1);
+                LNGControllerResult result1 = await controller.ProcessUserEvent((int)MaterialMovementController.Views.Details, (int)MaterialMovementController.UserEvents.CreateItem, input1);
                 if (result1.Result == LNGControllerResult.ResultCode.Success)
                 {
                     // Set only when the create step and the insert step both succeed. On any other
@@ -237,7 +237,7 @@ namespace Draravo.LiMA_NG.Droid
                             {"MaterialMovementId",MaterialMovementId}
                     };
 
-                    LNGControllerResult result = await controller.ProcessUserEvent(1, 7, input);
+                    LNGControllerResult result = await controller.ProcessUserEvent((int)MaterialMovementController.Views.Details, (int)MaterialMovementController.UserEvents.DeleteItems, input);
                     ProcessResult(result);
 
                     // input is cleared after the call has completed, so the controller has already
@@ -276,7 +276,7 @@ namespace Draravo.LiMA_NG.Droid
             };
 
             LNGControllerResult vResult = await controller.ProcessUserEvent(
-                1, 9, validationInput);
+                (int)MaterialMovementController.Views.Details, (int)MaterialMovementController.UserEvents.UIValidation, validationInput);
 
             return vResult;
         }
@@ -293,7 +293,7 @@ namespace Draravo.LiMA_NG.Droid
                     { "CurrentItems", lstICC }
                 };
                 LNGControllerResult vResult = await controller.ProcessUserEvent(
-                    1, 5, input);
+                    (int)MaterialMovementController.Views.Details, (int)MaterialMovementController.UserEvents.ProcessItem, input);
                 // On a rejected barcode the popup is shown and scanning is not resumed here.
                 if (vResult.Result == LNGControllerResult.ResultCode.Error)
                 {
@@ -362,7 +362,7 @@ namespace Draravo.LiMA_NG.Droid
                             {"Mode",MaterialMovementController.Owner.INVENTORY},
                             {"InventoryData",inventoryItem}
                     };
-                    LNGControllerResult result = await controller.ProcessUserEvent(1, 6, input);
+                    LNGControllerResult result = await controller.ProcessUserEvent((int)MaterialMovementController.Views.Details, (int)MaterialMovementController.UserEvents.CreateItem, input);
                     ProcessResult(result);
                     input.Clear();
                 }
@@ -395,7 +395,7 @@ namespace Draravo.LiMA_NG.Droid
             };
 
             LNGControllerResult result = await controller.ProcessUserEvent(
-                1, 6, input);
+                (int)MaterialMovementController.Views.Details, (int)MaterialMovementController.UserEvents.CreateItem, input);
             if (result.Result == LNGControllerResult.ResultCode.Success)
             {
                 // A Success result whose Data is not an InventoryItem also yields null.
@@ -441,7 +441,7 @@ namespace Draravo.LiMA_NG.Droid
 
         protected async void DisplayMaterialMovementType()
         {
-            var result = await controller.ProcessUserEvent(1, 3, null);
+            var result = await controller.ProcessUserEvent((int)MaterialMovementController.Views.Details, (int)MaterialMovementController.UserEvents.Load, null);
             ProcessResult(result);
             
         }
@@ -463,7 +463,7 @@ namespace Draravo.LiMA_NG.Droid
                 };
 
                 LNGControllerResult result = await controller.ProcessUserEvent(
-                    1, 9, input);
+                    (int)MaterialMovementController.Views.Details, (int)MaterialMovementController.UserEvents.UIValidation, input);
                 ProcessResult(result);
             }
             catch (Exception ex)
@@ -489,7 +489,7 @@ namespace Draravo.LiMA_NG.Droid
                             {"MaterialMovementId",MaterialMovementId}
                     };
 
-                    LNGControllerResult result = await controller.ProcessUserEvent(1, 7, input);
+                    LNGControllerResult result = await controller.ProcessUserEvent((int)MaterialMovementController.Views.Details, (int)MaterialMovementController.UserEvents.DeleteItems, input);
                     ProcessResult(result);
 
                     input.Clear();
@@ -541,7 +541,7 @@ namespace Draravo.LiMA_NG.Droid
                     { "MaterialMovementId", MaterialMovementId }
                 };
 
-            var result = await controller.ProcessUserEvent(1, 1, input);
+            var result = await controller.ProcessUserEvent((int)MaterialMovementController.Views.Details, (int)MaterialMovementController.UserEvents.Cancel, input);
 
             if (result.Result == LNGControllerResult.ResultCode.ShowMessage)
             {
@@ -584,7 +584,7 @@ namespace Draravo.LiMA_NG.Droid
                     Dictionary<string, int> input = new Dictionary<string, int>(){
                             {"MaterialMovementId",MaterialMovementId}};
 
-                    var result = await controller.ProcessUserEvent(1, 2, input);
+                    var result = await controller.ProcessUserEvent((int)MaterialMovementController.Views.Details, (int)MaterialMovementController.UserEvents.AnswerYes, input);
 
                     if (result.Result == LNGControllerResult.ResultCode.IsFinished)
                     {
