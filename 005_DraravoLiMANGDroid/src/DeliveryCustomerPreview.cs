@@ -25,7 +25,7 @@ namespace Draravo.LiMA_NG.Droid
             try
             {
                 // Back is sent as event 1/1; continue uses 1/0 and instructions 1/25.
-                ProcessControllerResult(await GetController().ProcessUserEvent(1, 1));
+                ProcessControllerResult(await GetController().ProcessUserEvent((int)SingleDeliveryController.Interaction.ProcessCustomerPreview, 1));
             }
             catch (Exception ex)
             {
@@ -79,12 +79,12 @@ namespace Draravo.LiMA_NG.Droid
                         {
                             this.ShowPopupOk(Resource.String.MessageNoPalletsForLoad, async (a, b) =>
                             {
-                                ProcessControllerResult(await GetController().ProcessUserEvent(1, 0));
+                                ProcessControllerResult(await GetController().ProcessUserEvent((int)SingleDeliveryController.Interaction.ProcessCustomerPreview, 0));
                             });
                         }
                         else
                         {
-                            ProcessControllerResult(await GetController().ProcessUserEvent(1, 0));
+                            ProcessControllerResult(await GetController().ProcessUserEvent((int)SingleDeliveryController.Interaction.ProcessCustomerPreview, 0));
                         }
                     };
 
@@ -92,7 +92,7 @@ namespace Draravo.LiMA_NG.Droid
                 //Get Data
                 ProgressDialog progress = null;
                 ShowProgressBar(ref progress, LNGResourceManager.Instance.GetString("TripWaitMessage"));
-                Dictionary<string, object> dicGetDeliveriesResult = await GetController().GetInteractionData(null, 1, 0);
+                Dictionary<string, object> dicGetDeliveriesResult = await GetController().GetInteractionData(null, (int)SingleDeliveryController.ControllerInteraction.LoadCustomerPreview, 0);
 
                 //--Set List adapter
                 DeliveryPreviewListAdapter objDeliveryListAdapter = new DeliveryPreviewListAdapter(this, dicGetDeliveriesResult["Delivery"] as List<Delivery>, true);
@@ -126,7 +126,7 @@ namespace Draravo.LiMA_NG.Droid
             {
                 // Result blocks the calling thread until the controller answers; an Ok result
                 // whose data is not a string dictionary comes back as null, not empty.
-                var Data = GetController().ProcessUserEvent(1, 25, objDelivery).Result;
+                var Data = GetController().ProcessUserEvent((int)SingleDeliveryController.Interaction.ProcessCustomerPreview, 25, objDelivery).Result;
                 if (Data.Result == LNGControllerResult.ResultCode.Ok)
                 {
                     return Data.Data as Dictionary<string, string>;
