@@ -409,7 +409,7 @@ namespace Draravo.LiMA_NG
                 iccItemData.Add("Material", iccData["MaterialNumber"]);
                 iccItemData.Add("Barcode", iccData["Barcode"]);
                 iccItemData.Add("IsICC", "true");
-                LNGControllerResult result = await this.batchController.ProcessUserEvent(1, 1, iccItemData);
+                LNGControllerResult result = await this.batchController.ProcessUserEvent((int)BatchControlUI.BatchManagementView, (int)BatchManagementController.BatchManagementUserEvents.ReadBatchInformation, iccItemData);
                 return GetControllerResult(LNGControllerResult.ResultCode.Ok, string.Empty, Convert.ToString(result.Data));
             }
             else if (what == (int)ProcessFlowConstants.processAction.processActionCreateOrUpdateDelivery)

@@ -478,7 +478,7 @@ namespace Draravo.LiMA_NG
             batchData.Add("MaterialNumber", objData.MaterialNumber);
             // When the batch controller says "BatchRequired", the batch page is shown. Otherwise
             // accuracy-check mode returns the material ID so the material can be added.
-            LNGControllerResult controllerResult = await batchController.ProcessUserEvent(1, 0, batchData);
+            LNGControllerResult controllerResult = await batchController.ProcessUserEvent((int)BatchControlUI.BatchManagementView, (int)BatchManagementController.BatchManagementUserEvents.ValidateBatch, batchData);
             if ((controllerResult.Owner == "BatchRequired"))
             {
                 return GetControllerResult(LNGControllerResult.ResultCode.ShowMessage, "Batch", objData);
