@@ -557,13 +557,12 @@ namespace Draravo.LiMA_NG.Business
 
         public string HashAndUriEscapeUserPasword(string pwd)
         {
-            // The same default salt is used for every password, and its base64 form is sent along
-            // inside the result.
-            byte[] salt = Cryptography.Instance.DefaultSalt;
+            // A new random salt for every hash, and its base64 form is sent along inside the result.
+            byte[] salt = System.Security.Cryptography.RandomNumberGenerator.GetBytes(16);
             // The result has the form "<iterations>:<base64 salt>:<hash>". The iteration count is
-            // 1000 and the hash length is 32. The whole string is URI-escaped so it can be placed
-            // into a query.
-            return Uri.EscapeUriString(string.Format("{0}:{1}:{2}",1000, Convert.ToBase64String(salt), Cryptography.Instance.HashAndBase64Encode(pwd, salt, 1000, 32)));
+            // 10000 and the hash length is 32. The whole string is URI-escaped so it can be sent
+            // as a request parameter.
+            return Uri.EscapeUriString(string.Format("{0}:{1}:{2}",10000, Convert.ToBase64String(salt), Cryptography.Instance.HashAndBase64Encode(pwd, salt, 10000, 32)));
         }
 
         #region URI methods

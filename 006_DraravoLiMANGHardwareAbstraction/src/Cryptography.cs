@@ -7,8 +7,8 @@ namespace Draravo.LiMA_NG.HardwareAbstraction
     public abstract class Cryptography
     {
         /// <summary>
-        /// Salt used for every password, so one password always gives the same hash; it travels
-        /// in Base64 beside the hash, so the server can check it.
+        /// A fixed salt, the same on every call, so one password always gives the same hash with it;
+        /// the password hashes sent to the server take a new random salt each instead.
         /// </summary>
         private static readonly byte[] defaultSalt =
         {

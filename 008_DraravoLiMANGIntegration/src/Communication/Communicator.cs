@@ -86,15 +86,15 @@ namespace Draravo.LiMA_NG.Integration.Communication
             // Configure must have been called first.
             if (this.communicationConfig != null)
             {
-                // Password:1000:base64salt:hashedpassword, stored in WebUtility encoded form
-                byte[] salt = Draravo.LiMA_NG.HardwareAbstraction.Cryptography.Instance.DefaultSalt;
+                // Password:10000:base64salt:hashedpassword, stored in WebUtility encoded form
+                byte[] salt = System.Security.Cryptography.RandomNumberGenerator.GetBytes(16);
                 this.communicationConfig.AddOrReplace("User", user); // Set user
-                // Stored as "1000:<base64 salt>:<hash>", where 1000 is the iteration count passed
+                // Stored as "10000:<base64 salt>:<hash>", where 10000 is the iteration count passed
                 // to the hash and 32 is the output length. The whole string is URL-encoded, so the
-                // colons become %3A, and '+', '/' and '=' from base64 are escaped too. DefaultSalt
-                // is used every time, so one password always gives the same stored value.
-                this.communicationConfig.AddOrReplace("Password", WebUtility.UrlEncode("1000:" + Convert.ToBase64String(salt) + ":" + 
-                    Draravo.LiMA_NG.HardwareAbstraction.Cryptography.Instance.HashAndBase64Encode(pwd, salt, 1000, 32)));
+                // colons become %3A, and '+', '/' and '=' from base64 are escaped too. A new random
+                // salt is taken every time, so one password never gives the same stored value twice.
+                this.communicationConfig.AddOrReplace("Password", WebUtility.UrlEncode("10000:" + Convert.ToBase64String(salt) + ":" + 
+                    Draravo.LiMA_NG.HardwareAbstraction.Cryptography.Instance.HashAndBase64Encode(pwd, salt, 10000, 32)));
                 // Update protocols:
                 foreach (var e in this.protocolCache)
                 {

@@ -154,12 +154,12 @@ namespace Draravo.LiMA_NG.Integration.Communication
 
         public async Task<string> SendUserAthenticateRequest(string userID, string plantID, string pwd)
         {
-            var salt = Cryptography.Instance.DefaultSalt;
+            var salt = System.Security.Cryptography.RandomNumberGenerator.GetBytes(16);
             return await Post("UserAuthenticate.aspx", new Dictionary<string, string>
             {
                 { "Plant", plantID },
                 { "UserName", userID },
-                { "Password", 1000 + ":" + Convert.ToBase64String(salt) + ":" + Cryptography.Instance.HashAndBase64Encode(pwd, salt, 1000, 32) }
+                { "Password", 10000 + ":" + Convert.ToBase64String(salt) + ":" + Cryptography.Instance.HashAndBase64Encode(pwd, salt, 10000, 32) }
             });
         }
 

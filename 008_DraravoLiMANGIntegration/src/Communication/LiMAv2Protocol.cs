@@ -308,11 +308,11 @@ namespace Draravo.LiMA_NG.Integration.Communication
 
 		public async Task<String> SendUserAthenticateRequest(String userID, String plantID, String pwd)
 		{
-            var salt = Cryptography.Instance.DefaultSalt;
-            // The password is sent as "1000:<base64 salt>:<base64 hash>". The first part is the
+            var salt = System.Security.Cryptography.RandomNumberGenerator.GetBytes(16);
+            // The password is sent as "10000:<base64 salt>:<base64 hash>". The first part is the
             // iteration count also passed to the hash call, and 32 is the length argument.
-            var hashPassword = Uri.EscapeUriString(1000 + ":" + Convert.ToBase64String(salt) + ":" 
-                + Cryptography.Instance.HashAndBase64Encode (pwd, salt, 1000, 32));
+            var hashPassword = Uri.EscapeUriString(10000 + ":" + Convert.ToBase64String(salt) + ":" 
+                + Cryptography.Instance.HashAndBase64Encode (pwd, salt, 10000, 32));
             var myUriBuilder = GetUriBuilder ();
 			myUriBuilder.Path += "/api/UserAuthenticate";
 
