@@ -148,13 +148,13 @@ namespace Draravo.LiMA_NG.Business
         {
             Uri uriUpdate = GenerateURI(URIGenerator.QueryType.SysInfo);
             UriBuilder uriBuilder = new UriBuilder(uriUpdate);
-            uriBuilder.Query = string.Format("did={0}&userId={1}&currentplant={2}&pwd={3}", 
-                Uri.EscapeDataString(ConfigurationManager.Instance.DeviceID), Uri.EscapeDataString(userID), Uri.EscapeDataString(plantID), Uri.EscapeDataString(pwd));
+            uriBuilder.Query = string.Format("did={0}&userId={1}&currentplant={2}", 
+                Uri.EscapeDataString(ConfigurationManager.Instance.DeviceID), Uri.EscapeDataString(userID), Uri.EscapeDataString(plantID));
 
             string strRes;
             try
             {
-                strRes = await (new IntegrationManager()).LaunchURLForUpdate(uriBuilder.Uri);
+                strRes = await (new IntegrationManager()).LaunchURLForUpdate(uriBuilder.Uri, false, new FormUrlEncodedContent(new Dictionary<string, string> { { "pwd", pwd } }));
             }
             catch (Exception e)
             {

@@ -77,13 +77,13 @@ namespace Draravo.LiMA_NG.Business
         {
             Uri uriUpdate = GenerateURI(URIGenerator.QueryType.UserValidation, "", "");
             UriBuilder uriBuilder = new UriBuilder(uriUpdate);
-            uriBuilder.Query = string.Format("UserName={0}&Password={1}&Plant={2}",
-                Uri.EscapeDataString(userID), WebUtility.UrlEncode(HashAndUriEscapeUserPasword(pwd)), Uri.EscapeDataString(plantID));
+            uriBuilder.Query = string.Format("UserName={0}&Plant={1}",
+                Uri.EscapeDataString(userID), Uri.EscapeDataString(plantID));
 
             string strRes;
             try
             {
-                strRes = await (new IntegrationManager()).LaunchURLForUpdate(uriBuilder.Uri);
+                strRes = await (new IntegrationManager()).LaunchURLForUpdate(uriBuilder.Uri, false, new FormUrlEncodedContent(new Dictionary<string, string> { { "Password", HashAndUriEscapeUserPasword(pwd) } }));
             }
             catch (Exception e)
             {

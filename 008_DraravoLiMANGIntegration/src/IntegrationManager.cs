@@ -48,7 +48,7 @@ namespace Draravo.LiMA_NG.Integration
         /// Named entities are transferred in UTF8 encoding, so the server response
         /// can optionally be converted from UTF8 to 1252 before it is read as 1252 text.
         /// </summary>
-        public Task<string> LaunchURLForUpdate(Uri targetUrl, bool convertServerResponseFromUTF8To1252 = false)
+        public Task<string> LaunchURLForUpdate(Uri targetUrl, bool convertServerResponseFromUTF8To1252 = false, HttpContent postData = null)
         {
             // Runs on the thread pool, so the awaited network calls and the conversion leave the
             // caller's context.
@@ -57,7 +57,7 @@ namespace Draravo.LiMA_NG.Integration
             // The proxy is switched off for update calls only; the other calls use default handler
             // settings.
             HttpClient client = new HttpClient(new HttpClientHandler() { Proxy = null, UseProxy = false });
-            response = await client.GetAsync(targetUrl);
+            response = postData == null ? await client.GetAsync(targetUrl) : await client.PostAsync(targetUrl, postData);
             if (response.IsSuccessStatusCode) {
                 byte[] respose = null;
                 if (convertServerResponseFromUTF8To1252)
