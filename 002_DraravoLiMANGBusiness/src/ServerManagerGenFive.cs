@@ -137,10 +137,10 @@ namespace Draravo.LiMA_NG.Business
             Uri uriUpdate = GenerateURI(URIGenerator.QueryType.PasswordChange);
             UriBuilder uriBuilder = new UriBuilder(uriUpdate);
 
-            uriBuilder.Query = string.Format("userId={0}&oldpassword={1}&newpassword={2}", 
-                Uri.EscapeDataString(ud.userId), Uri.EscapeDataString(ud.userpwd), Uri.EscapeDataString(newPwd));
+            uriBuilder.Query = string.Format("userId={0}", Uri.EscapeDataString(ud.userId));
 
-            return await (new IntegrationManager()).LaunchURLForUpdate(uriBuilder.Uri); 
+            return await (new IntegrationManager()).LaunchURLForUpdate(uriBuilder.Uri, false,
+                new FormUrlEncodedContent(new Dictionary<string, string> { { "oldpassword", ud.userpwd }, { "newpassword", newPwd } })); 
         }
 
         /// <inheritdoc/>
