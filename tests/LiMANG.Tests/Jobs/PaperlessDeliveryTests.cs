@@ -25,7 +25,8 @@ namespace LiMANG.Tests.Jobs
         // typed vehicle (none is refused with the app's message) and its begin odometer (0 is
         // refused likewise) and scheduled, and the delivery chosen on the schedule starts as a
         // paperless delivery of its number with its planned quantities (back from its screens
-        // steps to the quantities, the number and the schedule). Both deliveries are
+        // steps to the quantities, the number and the schedule; a number typed in that is not on
+        // the device goes on to the quantities). Both deliveries are
         // finalised with the receiver's signature, printed by the Bluetooth printer chosen in the
         // home screen's printer configuration, go back to the schedule and are uploaded at its
         // synchronisation; finalising the trip with its end odometer (one below the begin reading
@@ -51,7 +52,8 @@ namespace LiMANG.Tests.Jobs
                 "tap fab", "type enterMaterial 100020", "type enterQnty 2", "tap btnPageSubmit",
                 "tap btnFinalize", "tap Finalise", "press OK", "type inpRcvrName Maria Lindner", "tap signatureView", "tap btnPrintPreview", "back",
                 "tap btnFinalize", "type inpRcvrName Maria Lindner", "tap signatureView", "tap Finalise", "press Yes", "press No",
-                "tap 0080007510", "tap startDelivery", "tap btnEnterRefContinue", "tap btn_next", "back", "back", "back",
+                "tap 0080007510", "tap startDelivery", "tap btnEnterRefContinue", "tap btn_next", "back", "back",
+                "type edit_enterrefnumview_refNumValue 0080007599", "tap btnEnterRefContinue", "back", "back",
                 "tap 0080007510", "tap startDelivery", "tap btnEnterRefContinue", "tap btn_next", "tap btnSupply", "tap Non-ICC0",
                 "tap fab", "type enterMaterial 100010", "type enterQnty 3", "tap btnPageSubmit",
                 "tap fab", "type enterMaterial 100040", "type enterQnty 2", "tap btnPageSubmit",
@@ -87,7 +89,9 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("StatusText: TextView \"D\"", screens[51]);
             Assert.Contains("== EnterQuantityActivity ==", screens[56]);
             Assert.Contains("== EnterRefNumActivity ==", screens[57]);
-            Assert.Contains("== SchduleTripActivity ==", screens[58]);
+            Assert.Contains("== EnterQuantityActivity ==", screens[59]);
+            Assert.Contains("et_quanSupply: EditText \"\"", screens[59]);
+            Assert.Contains("== SchduleTripActivity ==", screens[61]);
             Assert.Contains("== SchduleTripActivity ==", screens[^8]);
             Assert.Contains("btnFinalize: Button \"Finalise\"", screens[^8]);
             Assert.Contains("popupmsg: TextView \"The end odometer reading must be greater than the start reading.\"", screens[^5]);

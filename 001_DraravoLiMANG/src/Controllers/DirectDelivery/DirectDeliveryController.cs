@@ -616,15 +616,9 @@ namespace Draravo.LiMA_NG.Controllers.DirectDelivery
                 }
                 else
                 {
-                    // No existing delivery: paperless takes its quantities from the planned items,
-                    // and a manual delivery starts at 0.
-                    if (isPaperLesDelivery)
-                    {
-                        // This runs before CreateNew and reads mainViewContext.Delivery, which is
-                        // null on this branch.
-                        this.SetPlannedItemCounters(out plannedSupplyQuantity, out plannedReturnQuantity);
-                    }
-                    else
+                    // No existing delivery: a manual delivery starts at 0, and paperless takes its
+                    // quantities from the planned items once the delivery is created below.
+                    if (!isPaperLesDelivery)
                     {
                         this.enterQuantityContext.ReturnQuantity = 0;
                         this.enterQuantityContext.SupplyQuantity = 0;
@@ -644,6 +638,11 @@ namespace Draravo.LiMA_NG.Controllers.DirectDelivery
                             Result = LNGControllerResult.ResultCode.ShowError,
                             Data = LNGResourceManager.Instance.GetString("FailedToCreateNewDeliveryDB")
                         };
+                    }
+
+                    if (isPaperLesDelivery)
+                    {
+                        this.SetPlannedItemCounters(out plannedSupplyQuantity, out plannedReturnQuantity);
                     }
 
                     return new LNGControllerResult
