@@ -521,10 +521,10 @@ namespace Draravo.LiMA_NG.Droid
                 else
                 {
                     await ProcessSwitchToActivity();
+                    // Only this path unregisters the scanner; the selection-mode exit above
+                    // keeps it, as the screen stays open.
+                    DeregisterForBarcodes();
                 }
-                // Runs on both paths, including after the selection-mode exit, so the scanner is
-                // unregistered in either case.
-                DeregisterForBarcodes();
             }
             catch (Exception ex)
             {

@@ -110,10 +110,10 @@ namespace LiMANG.Tests.Jobs
 
         // No type refused, a type chosen, nothing finalised, a barcode of the wrong length and a
         // keyed one of invalid characters refused, two cylinders moved (the duplicate refused), a
-        // third deleted (the delete with none selected refused), leaving asked about; the sync
-        // while the server is away fails with the app's message and the list shows the movement
-        // still on the device with its state; once the server is back, the next sync uploads it
-        // and the list is empty.
+        // third deleted (the delete with none selected refused), leaving asked about, a fourth
+        // scanned after back has left the selection of a row; the sync while the server is away
+        // fails with the app's message and the list shows the movement still on the device with
+        // its state; once the server is back, the next sync uploads it and the list is empty.
         [Fact]
         public void MaterialMovementIsRecordedAndUploaded()
         {
@@ -122,7 +122,7 @@ namespace LiMANG.Tests.Jobs
                 "tap fab", "type barcodeEntry HA-00101", "tap saveBtn", "tap closeBtn",
                 "scan HA000101", "scan HA000102", "scan HA000102", "press OK",
                 "scan HA000103", "tap HA000103 long", "tap btnDelete", "press OK", "tap HA000103", "tap btnDelete", "press Yes",
-                "back", "press No", "tap btnMoveMovementDtlsFinalize",
+                "back", "press No", "tap HA000101 long", "back", "scan HA000104", "tap btnMoveMovementDtlsFinalize",
                 JobsHost.StopServer, "tap Synchronize", "tap View transactions", "back", JobsHost.StartServer, "tap Synchronize", "tap View transactions");
 
             Assert.Contains("Please select a material movement type.", screens[1]);
@@ -136,16 +136,18 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("tvMaterialmovementDetails: TextView \"Units:2\"", screens[23]);
             Assert.DoesNotContain("HA000103", screens[23]);
             Assert.Contains("Do you want to quit the material movement?", screens[24]);
-            Assert.Contains("== HomeActivity ==", screens[26]);
-            Assert.Contains("toast: Synchronisation failed.", screens[27]);
-            Assert.Contains("lblTransactionType: TextView \"Material Movement\"", screens[28]);
-            Assert.Contains("lblStatus: TextView \"Approved\"", screens[28]);
-            Assert.Contains("toast: Synchronisation successful.", screens[30]);
-            Assert.DoesNotContain("lblTransactionType", screens[31]);
+            Assert.Contains("tvMaterialmovementDetails: TextView \"Units:3\"", screens[28]);
+            Assert.Contains("== HomeActivity ==", screens[29]);
+            Assert.Contains("toast: Synchronisation failed.", screens[30]);
+            Assert.Contains("lblTransactionType: TextView \"Material Movement\"", screens[31]);
+            Assert.Contains("lblStatus: TextView \"Approved\"", screens[31]);
+            Assert.Contains("toast: Synchronisation successful.", screens[33]);
+            Assert.DoesNotContain("lblTransactionType", screens[34]);
             var uploaded = Uploaded("_100_");
             Assert.Contains("Storageloc=\"FREE_MAINT\"", uploaded);
             Assert.Contains("Serial=\"HA000101\"", uploaded);
             Assert.Contains("Serial=\"HA000102\"", uploaded);
+            Assert.Contains("Serial=\"HA000104\"", uploaded);
             Assert.DoesNotContain("HA000103", uploaded);
         }
 
