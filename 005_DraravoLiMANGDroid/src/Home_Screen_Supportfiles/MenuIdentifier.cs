@@ -247,9 +247,7 @@ namespace Draravo.LiMA_NG.Droid.Home_Screen_Supportfiles
                         else if (param == "Option=Order")
                         {
                             gridItem.label = label;
-                            // This shares the by-number icon, so tapping it runs the
-                            // single-delivery action and request type, not a multiple delivery.
-                            gridItem.imageIcon = Resource.Drawable.Download_Delivery_By_Number;
+                            gridItem.imageIcon = Resource.Drawable.DirectDelivery_Order;
                         }
                         else
                         {

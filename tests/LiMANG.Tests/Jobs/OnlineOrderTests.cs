@@ -51,5 +51,18 @@ namespace LiMANG.Tests.Jobs
             Assert.Matches("<Ships Qty=\"4.000\">[\\s\\S]*Qty=\"3.000\" GasCode=\"100020\"[\\s\\S]*Qty=\"1.000\" GasCode=\"100040\"", upload);
             Assert.Matches("<Returns Qty=\"2.000\">[\\s\\S]*Qty=\"2.000\" GasCode=\"100020\"", upload);
         }
+
+        // A menu's delivery order tile for orders downloads the order's deliveries as the Online
+        // order tile does.
+        [Fact]
+        public void TheDeliveryOrderTileForOrdersDownloadsTheOrder()
+        {
+            using var orders = new JobsHost(data => File.WriteAllText(Path.Combine(data, "menus.xml"), File.ReadAllText(Path.Combine(data, "menus.xml"))
+                .Replace("<Item Label=\"Shipment\"", "<Item Label=\"Order delivery\" Image=\"14\" Flow=\"GetDeliveryOrderFlowCtrl\" Param=\"Option=Order\" />\n    <Item Label=\"Shipment\"")));
+            var login = JobsHost.LogIn();
+            var screens = orders.Launch(login.Concat(new[] { "tap Order delivery", "type etDownloadNumber 0068000001", "tap btnDownload" }).ToArray()).Skip(login.Length + 1).ToArray();
+
+            Assert.Contains("2 deliveries downloaded.", screens[2]);
+        }
     }
 }
