@@ -291,14 +291,14 @@ namespace Draravo.LiMA_NG.DataAccess
                 List<DeliveryItemPlanned> deliveryItemsPlanned = GetDeliveryPlannedItems(obj.id);
                 foreach (var item in deliveryItemsPlanned)
                 {
-                    // GetProductByID can return null when the id is in neither store, and the next
-                    // lines dereference it without a check.
+                    // GetProductByID returns null when the id is in neither store; the item then
+                    // keeps the material it was stored with.
                     Product productObject = GetProductByID(item.material_id, languageCode, isImpress);
-                    item.material_description = productObject.product_name;
-                    item.material_number = productObject.product_code;
+                    item.material_description = productObject == null ? item.material_description : productObject.product_name;
+                    item.material_number = productObject == null ? item.material_number : productObject.product_code;
                     item.material_type = item.type;
-                    item.material_uom = productObject.unit;
-                    item.gascode_type = productObject.gascode_type;
+                    item.material_uom = productObject == null ? item.material_uom : productObject.unit;
+                    item.gascode_type = productObject == null ? item.gascode_type : productObject.gascode_type;
                     obj.DeliveryItemPlanned.Add(item);
                 }
 
@@ -311,13 +311,13 @@ namespace Draravo.LiMA_NG.DataAccess
                     if ((item.material_id > 0 || isImpress))
                     {
                         Product productObject = GetProductByID(item.material_id, languageCode, isImpress);
-                        item.material_description = productObject.product_name;
-                        item.material_number = productObject.product_code;
+                        item.material_description = productObject == null ? item.material_description : productObject.product_name;
+                        item.material_number = productObject == null ? item.material_number : productObject.product_code;
                         // Keeps the material type the actual item already has. Planned items take
                         // theirs from item.type instead.
                         item.material_type = item.material_type;
-                        item.material_uom = productObject.unit;
-                        item.gascode_type = productObject.gascode_type;
+                        item.material_uom = productObject == null ? item.material_uom : productObject.unit;
+                        item.gascode_type = productObject == null ? item.gascode_type : productObject.gascode_type;
                         obj.DeliveryItemActual.Add(item);
                     }
                     else

@@ -84,6 +84,19 @@ namespace LiMANG.Tests.Jobs
             Assert.Single(Directory.GetFiles(Path.Combine(host.StoreFolder, "images"), "*_0080008101.png"));
         }
 
+        // A delivery with a planned material that the synchronised products do not know opens
+        // for processing; the material keeps what the download gave it.
+        [Fact]
+        public void ADeliveryWithAnUnknownPlannedMaterialOpens()
+        {
+            using var unknown = new JobsHost(data => File.WriteAllText(Path.Combine(data, "orders.json"), File.ReadAllText(Path.Combine(data, "orders.json")).Replace(
+                "\"100020\", \"quantity\": 2 }, { \"material\": \"100040\", \"quantity\": 2 }", "\"100020\", \"quantity\": 2 }, { \"material\": \"999999\", \"quantity\": 1 }, { \"material\": \"100040\", \"quantity\": 2 }")));
+            var logIn = new[] { "pick country_spinner 2" }.Concat(JobsHost.LogIn().Skip(1)).ToArray();
+            var screens = unknown.Launch(logIn.Concat(new[] { "tap Synchronize", "tap Single delivery", "type etDownloadNumber 0080008101", "tap btnDownload", "tap ButtonYes", "tap btnContinue" }).ToArray());
+            Assert.Contains("== SingleDeliveryProcessing ==", screens[logIn.Length + 6]);
+            Assert.Contains("tvSupplyCounter: TextView \"0/5\"", screens[logIn.Length + 6]);
+        }
+
         // On the third system, a NIPP Impress backend, the delivery comes through the GenFive
         // download with the synchronised products as its materials; its shortage opens the DIFOT
         // summary at finalise, whose reason list holds the synchronised reason codes; "Customer
