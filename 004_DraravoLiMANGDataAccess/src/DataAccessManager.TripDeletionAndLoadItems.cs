@@ -126,8 +126,10 @@ namespace Draravo.LiMA_NG.DataAccess
                     //statement for deleting trip
                     NGLog.Logger("deleteTrip").Information("Deleted RECALL Table for Trip " + contactperson);
 
+                    // Memos of customers who also have deliveries on trips that are kept stay.
                     query = string.Format(@"DELETE FROM Memo where customer_id in (SELECT  D.customer_id  FROM Trip T INNER JOIN Delivery D ON T.id = D.trip_id
-                            WHERE T.shipment_number in ({0}))", contactperson);
+                            WHERE T.shipment_number in ({0})) and customer_id not in (SELECT  D.customer_id  FROM Trip T INNER JOIN Delivery D ON T.id = D.trip_id
+                            WHERE T.shipment_number NOT in ({0}))", contactperson);
 
                     Db.Execute(query);
                     //statement for deleting trip

@@ -115,27 +115,29 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("lm_actv_list: ListView", screens[13]);
         }
 
-        // Download my trip: the driver's trips of the chosen day are downloaded and listed; one
-        // held down, ticked and deleted leaves the list and the database, and the one picked goes
-        // on to its memos.
+        // Download my trip: the driver's trips of the chosen day are downloaded and listed; two
+        // ticked (after a hold) and deleted leave the list and the database, and the one picked goes
+        // on to its memos, kept as its customers are also on the deleted 8001.
         [Fact]
         public void TheDriversTripsOfADayAreDownloadedAndListed()
         {
             var screens = host.Launch(JobsHost.LogIn().Concat(new[]
             {
                 "pick Gridview 0", "pick myGrid 0", "tap txtTripNumber", "type datePicker 2025-06-04", "press OK", "tap btnContinue",
-                "tap txtshipmentnumber#2 long", "tap chkDelTrip#2", "tap btnDeleteTrip", "press Yes", "pick listTrips 0"
+                "tap txtshipmentnumber#2 long", "tap chkDelTrip#2", "tap chkDelTrip#3", "tap btnDeleteTrip", "press Yes", "pick listTrips 0"
             }).ToArray()).Skip(JobsHost.LogIn().Length + 1).ToArray();
 
             Assert.Contains("== TripSelectionActivity ==", screens[5]);
             Assert.Matches("txtshipmentnumber: TextView \"7401\"(.|\\n)*txtshipmentnumber: TextView \"7402\"(.|\\n)*txtshipmentnumber: TextView \"8001\"(.|\\n)*txtshipmentnumber: TextView \"6201\"", screens[5]);
-            Assert.Contains("popupmsg: TextView \"Are you sure you want to delete?\"", screens[8]);
-            Assert.Matches("txtshipmentnumber: TextView \"7401\"(.|\\n)*txtshipmentnumber: TextView \"8001\"(.|\\n)*txtshipmentnumber: TextView \"6201\"", screens[9]);
-            Assert.DoesNotContain("7402", screens[9]);
-            Assert.Contains("== TripMemoView ==", screens[10]);
+            Assert.Contains("popupmsg: TextView \"Are you sure you want to delete?\"", screens[9]);
+            Assert.Matches("txtshipmentnumber: TextView \"7401\"(.|\\n)*txtshipmentnumber: TextView \"6201\"", screens[10]);
+            Assert.DoesNotContain("7402", screens[10]);
+            Assert.DoesNotContain("8001", screens[10]);
+            Assert.Contains("== TripMemoView ==", screens[11]);
 
             using var db = new SQLiteConnection(Path.Combine(host.AppFiles, "DB", "ng_global.db"));
             Assert.Equal(0, db.ExecuteScalar<int>("select count(*) from Trip where shipment_number = ?", "0000007402"));
+            Assert.Equal(2, db.ExecuteScalar<int>("select count(*) from Memo"));
         }
 
         // With LiMATrip\CaptureShiftDateTime (and its validation) on, trip 5501's begin odometer
