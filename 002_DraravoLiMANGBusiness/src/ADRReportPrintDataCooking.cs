@@ -41,13 +41,24 @@ namespace Draravo.LiMA_NG.Business
                 TotalGrossWeight = item.TotalGrossWeight,
                 TotalNetWeight = item.TotalNetWeight
             };
-            // Each item is added by reference, so the appended unit also changes the caller's
-            // item; e.g. Content "20" with Unit "kg" becomes "20kg", and a second run would give
-            // "20kgkg".
+            // Each item is copied with the unit appended to its content, e.g. Content "20" with
+            // Unit "kg" prints "20kg"; the caller's item stays as it was.
             foreach (ADRItemModel itm in item.Items)
             {
-                itm.Content = itm.Content + itm.Unit;
-                objADReportItem.Items.Add(itm);
+                objADReportItem.Items.Add(new ADRItemModel
+                {
+                    ProductCode = itm.ProductCode,
+                    UnNO = itm.UnNO,
+                    UnDescription = itm.UnDescription,
+                    NOS = itm.NOS,
+                    NosDesc = itm.NosDesc,
+                    AdrLabel = itm.AdrLabel,
+                    Content = itm.Content + itm.Unit,
+                    ADRQuantity = itm.ADRQuantity,
+                    GrossWeight = itm.GrossWeight,
+                    NetWeight = itm.NetWeight,
+                    Unit = itm.Unit
+                });
             }
             ADRReportDataCookingModel objADRReportData = new ADRReportDataCookingModel
             {
