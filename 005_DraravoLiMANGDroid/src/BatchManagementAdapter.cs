@@ -134,9 +134,9 @@ namespace Draravo.LiMA_NG.Droid
         }
 
         /// <summary>
-        /// The old value is the serial when one is set, otherwise the quantity. An empty entry or a
-        /// single "0" restores the old value. Longer entries lose their leading zeros; for example,
-        /// "007" becomes "7".
+        /// The old value is the serial when one is set, otherwise the quantity. An empty entry or one
+        /// of zeros only restores the old value. Longer entries lose their leading zeros; for
+        /// example, "007" becomes "7".
         /// </summary>
         private void UpdateBatchQuantity(EditText tvBatchQty, BatchManagementNICCItems batchItem)
         {
@@ -144,21 +144,22 @@ namespace Draravo.LiMA_NG.Droid
 
             string newval = tvBatchQty.Text;
 
-            if (newval.Length == 0 || (newval.Length == 1 && newval.Equals("0", StringComparison.Ordinal)))
+            if (newval.TrimStart('0').Length == 0)
             {
                 tvBatchQty.Text = oldQty;
             }
-            if (newval.Length > 1)
+            else if (newval.Length > 1)
             {
                 tvBatchQty.Text = newval.TrimStart('0');
             }
 
             if (string.IsNullOrEmpty(batchItem.Serial))
             {
-                // The entry is found by batch number and the old quantity. Text that is not
-                // numeric makes Convert.ToInt32 throw, and no matching entry makes FirstOrDefault
-                // return null, which throws when Qty is assigned.
-                BatchManagementNICCFragment.batchItemsList.FirstOrDefault(s => s.Batch_Number == batchItem.Batch_Number && s.Qty == Convert.ToInt32(oldQty)).Qty = Convert.ToInt32(tvBatchQty.Text.Trim());
+                // The entry is found by batch number and the old quantity; the rows are the
+                // fragment's own entries, so it is there. Text that is no whole number keeps the
+                // old quantity.
+                int newQty;
+                BatchManagementNICCFragment.batchItemsList.FirstOrDefault(s => s.Batch_Number == batchItem.Batch_Number && s.Qty == Convert.ToInt32(oldQty)).Qty = int.TryParse(tvBatchQty.Text.Trim(), out newQty) ? newQty : Convert.ToInt32(oldQty);
             }
             else
             {
