@@ -71,13 +71,6 @@ namespace Draravo.LiMA_NG.Droid
                 batchManagementController = new BatchManagementController();
 
                 ImageButton btnClose = view.FindViewById<ImageButton>(Resource.Id.btnClose);
-                // This handler and the second one attached below both run on Close, so the owner
-                // gets result code 1 twice, first with null data and then with a pack holding
-                // null.
-                btnClose.Click += async (s, e) =>
-                {
-                    await owner.ProcessFragmentResult(0, 1, null);
-                };
 
 
                 if (barcode.Product.IsVendorBatch)
