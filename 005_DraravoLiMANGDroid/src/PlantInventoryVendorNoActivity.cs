@@ -57,7 +57,16 @@ namespace Draravo.LiMA_NG.Droid
 
                 btnOK.Click += async (a, b) =>
                 {
-                    ProcessResult(await controller.ProcessUserEvent((int)PlantInventoryController.Views.VendorNumber, (int)PlantInventoryController.UserEvents.Submit, txtVendorNo.Text), txtVendorNo.Text);
+                    try
+                    {
+                        ProcessResult(await controller.ProcessUserEvent((int)PlantInventoryController.Views.VendorNumber, (int)PlantInventoryController.UserEvents.Submit, txtVendorNo.Text), txtVendorNo.Text);
+                    }
+                    catch (Exception e)
+                    {
+                        NGLog.Logger().Error(e, "Exception");
+                        Toast.MakeText(this, e.Message, ToastLength.Long).Show();
+                        CommonBase.playRumble(CommonBase.Sound.ERROR);
+                    }
                 };
                 // Prefills the field with the vendor number the controller already holds, so
                 // returning to this screen shows the last value. A missing "VendorNumber" key
