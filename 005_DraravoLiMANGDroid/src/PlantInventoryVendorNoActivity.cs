@@ -108,7 +108,7 @@ namespace Draravo.LiMA_NG.Droid
                 txtVendorNo.SetBackgroundResource(Resource.Color.SecurityMatIssueID);
                 txtVendorNo.Focusable = true;
             }
-            else if (result.Result == LNGControllerResult.ResultCode.ACT_CONTINUE_PROCESSING)
+            else if (result.Result == LNGControllerResult.ResultCode.FinishWithResult)
             {
                 // Writes the scanned value back into the field, because the scan path never puts
                 // it there itself.
