@@ -51,7 +51,7 @@ namespace Draravo.LiMA_NG.Droid
                 // Only the rows currently attached to the list view are visited, so x indexes
                 // visible children and is offset by the first visible position to reach
                 // transactionList.
-                for (var x = 0; x < parent.Count; x++)
+                for (var x = 0; x < parent.ChildCount; x++)
                 {
                     View convertView = ((ViewGroup)parent).GetChildAt(x);
                     convertView.SetBackgroundColor(Android.Graphics.Color.White);

@@ -582,9 +582,9 @@ namespace Draravo.LiMA_NG.Droid
                 processingActivity.Parent = parent;
                 processingActivity.View = view;
                 processingActivity.ActionBar.SetHomeAsUpIndicator(Resource.Drawable.ABC_ic_ab_back_b_material);
-                // Only rows currently created by the ListView are covered; GetChildAt returns null
-                // past the visible rows, which throws and leaves the rest unmarked.
-                for (int i = 0; i < parent.Count; i++)
+                // Only rows currently created by the ListView are covered: GetChildAt indexes the
+                // shown rows, not the list's items.
+                for (int i = 0; i < parent.ChildCount; i++)
                 {
                     View itemview = parent.GetChildAt(i);
 
