@@ -596,16 +596,16 @@ namespace Draravo.LiMA_NG.Droid
                     // a single CheckBox_Click on the checkbox.
                     chkDelete.Click -= CheckBox_Click;
                     chkDelete.Click += CheckBox_Click;
-                    TextView idTextViewHolder = itemview.FindViewById(Resource.Id.id_item) as TextView;
-                    TextView tankidTextViewHolder = itemview.FindViewById(Resource.Id.tankid_item) as TextView;
-                    TextView materialTextViewHolder = itemview.FindViewById(Resource.Id.material_item) as TextView;
-                    EditText quantityTextViewHolder = itemview.FindViewById(Resource.Id.quantity_item) as EditText;
+                    TextView idTextViewHolder = itemview.FindViewById(Resource.Id.StreetFilling_Lbl_Position) as TextView;
+                    TextView tankidTextViewHolder = itemview.FindViewById(Resource.Id.StreetFilling_Lbl_TankId) as TextView;
+                    TextView materialTextViewHolder = itemview.FindViewById(Resource.Id.StreetFilling_Lbl_Material) as TextView;
+                    EditText quantityTextViewHolder = itemview.FindViewById(Resource.Id.StreetFilling_Txt_Quantity) as EditText;
 
                     StreetFillingDataHolder Holder = new StreetFillingDataHolder();
                     // The position counts up from the long-pressed row, not from the first visible
                     // row, so it does not match the row's index in the list.
                     Holder.Position = position++;
-                    // The Id is parsed from the row's hidden id text, which must hold an integer.
+                    // The Id is parsed from the row's id text, which the adapter fills with the line's Id.
                     Holder.Id = Convert.ToInt32(idTextViewHolder.Text);
                     Holder.TankId = tankidTextViewHolder.Text;
                     Holder.Material = materialTextViewHolder.Text;
