@@ -875,7 +875,7 @@ namespace Draravo.LiMA_NG.Droid
                 { "MaterialNumber", materialNumber }
             };
 
-            ProcessResult(await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Processing, (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.ReadItems, CustomerBlindAuditController.Owner.Material));
+            ProcessResult(await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.Processing, (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.ReadItems, arguments));
 
             if (materialInfo != null)
             {
