@@ -928,12 +928,9 @@ namespace Draravo.LiMA_NG.Droid
             {
                 if (deliveryModel.DeliveryItemActual.FirstOrDefault(s => s.material_id == 0) != null)
                 {
-                    // Runs the lookup on a worker thread and blocks the caller until it has
-                    // finished.
-                    Task.Run(async () =>
-                    {
-                        await CheckForGetSerialMaterial();
-                    }).Wait();
+                    // The lookup starts here on the UI thread, where it shows its progress, and
+                    // finishes on its own; the caller does not wait for it.
+                    _ = CheckForGetSerialMaterial();
                 }
             }
         }
