@@ -1949,7 +1949,7 @@ namespace Draravo.LiMA_NG
                 var items = message.Split(new string[] { "#$#" }, StringSplitOptions.None);
 
                 var selectedItems = input["SelectedItems"] as List<string>;
-                if (items.Length >= 2)
+                if (items.Length > 2)
                 {
                     if (selectedItems != null && selectedItems.Count > 0 && selectedItems.Contains(items[2]))
                     {
