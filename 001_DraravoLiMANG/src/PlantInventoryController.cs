@@ -442,10 +442,10 @@ namespace Draravo.LiMA_NG
                     if (!string.IsNullOrEmpty(iccInfo))
                     {
                         // The validator returns fields joined by "#$#". Index 1 is used as the
-                        // material number and index 2 as the cylinder barcode, so any reply with
-                        // more than one field must have at least three, or indexing throws.
+                        // material number and index 2 as the cylinder barcode, so only a reply
+                        // with at least three fields is read as such.
                         string[] items = iccInfo.Split(new string[] { "#$#" }, StringSplitOptions.None);
-                        if (items != null && items.Count() > 1)
+                        if (items != null && items.Count() > 2)
                         {
                             // The duplicate check uses the barcode parsed from the validator
                             // reply, not the raw scan.
