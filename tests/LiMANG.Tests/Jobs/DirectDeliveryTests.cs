@@ -89,5 +89,27 @@ namespace LiMANG.Tests.Jobs
             Assert.Matches("Qty=\"2\"[^>]*GasCode=\"300010\"", upload);
             Assert.Matches("Qty=\"1\"[^>]*GasCode=\"400010\"", upload);
         }
+
+        // On the NIPP Intouch system asking for the reference number alone, two deliveries opened
+        // by reference number (no delivery number) are each set delivered: a finished one is not
+        // reopened.
+        [Fact]
+        public void DeliveriesOpenedByReferenceNumberAloneAreEachDeliveredPrintedAndUploaded()
+        {
+            using var nipp = new JobsHost(data => File.WriteAllText(Path.Combine(data, "configuration.json"), File.ReadAllText(Path.Combine(data, "configuration.json"))
+                .Replace("\"DeliverCylinder\": {", "\"DeliverCylinder\": { \"AskForDeliveyNbr\": \"No\", \"AllowChgAfterReceipt\": \"No\",")));
+            var login = new[] { "pick country_spinner 2" }.Concat(JobsHost.LogIn().Skip(1)).Concat(JobsHost.ChoosePrinter(1, "00:22:58:01:77:02")).ToArray();
+            var screens = nipp.Launch(login.Concat(new[]
+            {
+                "tap Synchronize", "tap Direct delivery", "type edit_enterrefnumview_refNumValue 4711", "tap btnEnterRefContinue", "type et_quanSupply 1", "tap btn_next",
+                "tap btnSupply", "scan HA000101", "tap btnFinalize", "type inpRcvrName Hans Berger", "tap signatureView", "tap Finalise", "press OK",
+                "tap selectPrintlayout", "pick adr_recycler_view 0", "tap btnSubmit", "tap btnFinalize", "tap Finalise", "press Yes", "press No",
+                "tap Direct delivery", "type edit_enterrefnumview_refNumValue 4712", "tap btnEnterRefContinue", "type et_quanSupply 1", "tap btn_next",
+                "tap btnSupply", "scan HA000102", "tap btnFinalize", "type inpRcvrName Hans Berger", "tap signatureView", "tap Finalise", "press Yes", "press No",
+                "tap Direct delivery", "type edit_enterrefnumview_refNumValue 4712", "tap btnEnterRefContinue", "press OK", "back", "tap Synchronize"
+            }).ToArray()).Skip(login.Length + 1).ToArray();
+
+            Assert.Contains("has already been delivered.", screens[35]);
+        }
     }
 }

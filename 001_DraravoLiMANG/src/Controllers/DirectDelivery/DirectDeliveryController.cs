@@ -3792,8 +3792,8 @@ namespace Draravo.LiMA_NG.Controllers.DirectDelivery
         /// </summary>
         private void UpdateDeliveryStatus()
         {
-            // Looks the delivery up by number. With no match, the status is left unchanged.
-            int deliveryId = (new DataAccessManager()).GetDeliveryId(this.enterRefNumContext.DeliveryNumber);
+            // The delivery's own id: one opened by reference number alone has no number to look up.
+            int deliveryId = this.mainViewContext.Delivery.RawDeliveryData.id;
 
             if (deliveryId > 0)
             {
