@@ -205,20 +205,21 @@ namespace Draravo.LiMA_NG.DataAccess
         /// <summary>
         /// With getCanceledDelivery false, the first match is flagged is_canceled in memory only;
         /// nothing is written back. An unknown number then throws on the index. With true, an
-        /// unknown number returns null.
+        /// unknown number returns null. A deliveryId other than 0 picks that delivery among those
+        /// of the number (deliveries opened by reference number alone all have an empty number).
         /// </summary>
-        public Delivery GetDirectDeliveryDetailsForUpload(string deliveryNumber, bool getCanceledDelivery = true)
+        public Delivery GetDirectDeliveryDetailsForUpload(string deliveryNumber, bool getCanceledDelivery = true, int deliveryId = 0)
         {
             List<Delivery> deliveryDetails;
             if (!getCanceledDelivery)
             {
-                deliveryDetails = Db.Table<Delivery>().Where(x => x.delivery_number == deliveryNumber).ToList();
+                deliveryDetails = Db.Table<Delivery>().Where(x => x.delivery_number == deliveryNumber).ToList().Where(x => deliveryId == 0 || x.id == deliveryId).ToList();
 
                 deliveryDetails[0].is_canceled = 1;
             }
             else
             {
-                deliveryDetails = Db.Table<Delivery>().ToList().Where(x => x.delivery_number == deliveryNumber).ToList();
+                deliveryDetails = Db.Table<Delivery>().ToList().Where(x => x.delivery_number == deliveryNumber && (deliveryId == 0 || x.id == deliveryId)).ToList();
             }
 
             // Actual items are loaded first, since GetComplaintResasonCode walks

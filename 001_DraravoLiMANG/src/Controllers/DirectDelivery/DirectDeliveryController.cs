@@ -2848,7 +2848,7 @@ namespace Draravo.LiMA_NG.Controllers.DirectDelivery
             }
                 // Fetch last updated delivery data object...
                 var deliveryData = new DataAccessManager().GetDirectDeliveryDetailsForUpload(this.mainViewContext.Delivery.DeliveryNumber,
-                                                                                             deliveryStatusUpdate);
+                                                                                             deliveryStatusUpdate, this.mainViewContext.Delivery.RawDeliveryData.id);
 
                 var transactionType = this.mainViewContext.isPaperLessDelivery ? TransactionManager.TransactionType.PaperlessDelivery : TransactionManager.TransactionType.DirectDelivery;
                 await TransactionManager.Instance.GenerateTransaction(transactionType, deliveryData);
