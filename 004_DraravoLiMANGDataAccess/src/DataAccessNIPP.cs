@@ -271,14 +271,15 @@ namespace Draravo.LiMA_NG.DataAccess
         /// <summary>
         /// Returns null when no delivery matches. Otherwise it fills in the customer, shipment
         /// number and planned and actual items, resolving product names in the requested language.
+        /// A deliveryId other than 0 picks that delivery among those of the number.
         /// </summary>
-        public Delivery GetDeliveryDataforNIPP(string deliverynumber, string languageCode, bool isImpress)
+        public Delivery GetDeliveryDataforNIPP(string deliverynumber, string languageCode, bool isImpress, int deliveryId = 0)
         {
             Delivery obj = new Delivery();
             // Leading zeros are trimmed on both sides, so "0080012345" and "80012345" find the
             // same delivery. The first match wins if several rows trim to the same value.
-            string queryString = "Select * From Delivery Where ltrim(delivery_number,'0') = ltrim(?,'0')";
-            obj = Db.Query<Delivery>(queryString, deliverynumber).FirstOrDefault();
+            string queryString = "Select * From Delivery Where ltrim(delivery_number,'0') = ltrim(?,'0') and (? = 0 or id = ?)";
+            obj = Db.Query<Delivery>(queryString, deliverynumber, deliveryId, deliveryId).FirstOrDefault();
 
             if (obj != null)
             {

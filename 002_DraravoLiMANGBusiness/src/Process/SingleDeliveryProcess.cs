@@ -461,12 +461,13 @@ namespace Draravo.LiMA_NG.Business.Process
         /// This functionality is to Get Delivery Items From Delivery_Item_Planned and Delivery_Item_Actual for a particular Delivery 
         /// </summary>
         /// <param name="number">Delivery Number</param>
+        /// <param name="deliveryId">delivery Id among those of the number, 0 for the first</param>
         /// <returns>returns the delivery</returns>
-        public Delivery GetDeliveryDataforNIPP(string number, string selectedLanguageCode = "")
+        public Delivery GetDeliveryDataforNIPP(string number, string selectedLanguageCode = "", int deliveryId = 0)
         {
             // This needs dataAccess to be a DataAccessNIPP; any other type makes the cast throw.
             // selectedLanguageCode is not used, and the user's language id is used instead.
-            return ((DataAccessNIPP)this.dataAccess).GetDeliveryDataforNIPP(number, ConfigurationManager.Instance.CurrentUser.language.id.ToString(), ConfigurationManager.Instance.ConfiguredBackendType.IsImpress);
+            return ((DataAccessNIPP)this.dataAccess).GetDeliveryDataforNIPP(number, ConfigurationManager.Instance.CurrentUser.language.id.ToString(), ConfigurationManager.Instance.ConfiguredBackendType.IsImpress, deliveryId);
         }
 
 
@@ -1048,8 +1049,9 @@ namespace Draravo.LiMA_NG.Business.Process
         /// This functionality is to get Delivery print model
         /// </summary>
         /// <param name="deliveryNumber">delivery Number</param>
+        /// <param name="deliveryId">delivery Id among those of the number, 0 for the first</param>
         /// <returns>delivery print model</returns>
-        public DeliveryPrintReportModel GetDeliveryPrintModel(string deliveryNumber)
+        public DeliveryPrintReportModel GetDeliveryPrintModel(string deliveryNumber, int deliveryId = 0)
         {
             // This builds the report for one delivery. NIPP reads both planned and actual items
             // through the NIPP data access; other backends use GetSingleDelivery. Both need
@@ -1058,7 +1060,7 @@ namespace Draravo.LiMA_NG.Business.Process
             Delivery delivery = new Delivery();
             if(ConfigurationManager.Instance.ConfiguredBackendType.IsNIPP)
             {
-                delivery = this.GetDeliveryDataforNIPP(deliveryNumber, this.GetSelectedLanguageCode());
+                delivery = this.GetDeliveryDataforNIPP(deliveryNumber, this.GetSelectedLanguageCode(), deliveryId);
             }
             else
             {

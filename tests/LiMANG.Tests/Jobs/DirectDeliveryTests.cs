@@ -92,7 +92,7 @@ namespace LiMANG.Tests.Jobs
 
         // On the NIPP Intouch system asking for the reference number alone, two deliveries opened
         // by reference number (no delivery number) are each set delivered (a finished one is not
-        // reopened) and uploaded with their own cylinder.
+        // reopened), printed and uploaded with their own cylinder.
         [Fact]
         public void DeliveriesOpenedByReferenceNumberAloneAreEachDeliveredPrintedAndUploaded()
         {
@@ -110,6 +110,7 @@ namespace LiMANG.Tests.Jobs
             }).ToArray()).Skip(login.Length + 1).ToArray();
 
             Assert.Contains("has already been delivered.", screens[35]);
+            Assert.Matches("Cylinders: HA000101 (.|\n)*Cylinders: HA000102 ", nipp.BluetoothPrinted("00:22:58:01:77:02"));
             var uploads = Directory.GetFiles(Path.Combine(nipp.StoreFolder, "transactions"), "*_2122_*.xml").Select(File.ReadAllText).ToArray();
             Assert.Equal(2, uploads.Length);
             Assert.Contains(uploads, upload => upload.Contains("Reference=\"4712\"") && upload.Contains("Serial=\"HA000102\""));

@@ -1370,7 +1370,7 @@ namespace Draravo.LiMA_NG.Controllers.DirectDelivery
                
                 if (ConfigurationManager.Instance.ConfiguredBackendType.IsNIPP)
                 {
-                    var printReportModel = await new DirectDeliveryProcessNIPP().GetDeliveryPrintModel(this.mainViewContext.Delivery.DeliveryNumber);
+                    var printReportModel = await new DirectDeliveryProcessNIPP().GetDeliveryPrintModel(this.mainViewContext.Delivery.DeliveryNumber, this.mainViewContext.Delivery.RawDeliveryData.id);
                     dataForLayoutParser["dataobject"] = printReportModel;
 
                 }
@@ -2606,7 +2606,7 @@ namespace Draravo.LiMA_NG.Controllers.DirectDelivery
                     {
                         var printReportModel =
                             await new DirectDeliveryProcessNIPP().
-                                GetDeliveryPrintModel(this.mainViewContext.Delivery.DeliveryNumber);
+                                GetDeliveryPrintModel(this.mainViewContext.Delivery.DeliveryNumber, this.mainViewContext.Delivery.RawDeliveryData.id);
                         dataForLayoutParser["dataobject"] = printReportModel;
                     }
                     else
@@ -3733,7 +3733,7 @@ namespace Draravo.LiMA_NG.Controllers.DirectDelivery
                     var dataForLayoutParser = new Dictionary<string, object>(2);
                     if (ConfigurationManager.Instance.ConfiguredBackendType.IsNIPP)
                     {
-                        dataForLayoutParser["dataobject"] = await new DirectDeliveryProcessNIPP().GetDeliveryPrintModel(this.mainViewContext.Delivery.DeliveryNumber);
+                        dataForLayoutParser["dataobject"] = await new DirectDeliveryProcessNIPP().GetDeliveryPrintModel(this.mainViewContext.Delivery.DeliveryNumber, this.mainViewContext.Delivery.RawDeliveryData.id);
                     }
                     else
                     {
