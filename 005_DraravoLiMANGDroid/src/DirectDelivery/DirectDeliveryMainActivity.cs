@@ -1676,7 +1676,7 @@ namespace Draravo.LiMA_NG.Droid.DirectDelivery
             cancelDelivery = (int)Constants.DirectDeliveryEvents.CancelDelivery,
             AddTempTagMaterial = (int)Constants.DirectDeliveryEvents.AddTempTagMaterial,
             ResetFullEmpty = (int)Constants.DirectDeliveryEvents.ToggleFullEmpty,
-            APPLY_REASONCODE_TO_SELECTION = (int)Constants.DirectDeliveryEvents.SetReasonCode,
+            APPLY_REASONCODE_TO_SELECTION = (int)Constants.DirectDeliveryEvents.ComplaintReasonCodeItemClick,
             APPLY_TO_SELECTION = (int)Constants.DirectDeliveryEvents.UpdateSelectedItems,
             GET_SERIAL_YES = (int)Constants.DirectDeliveryEvents.AnswerYes,
             GET_SERIAL_NO = (int)Constants.DirectDeliveryEvents.AnswerNo,

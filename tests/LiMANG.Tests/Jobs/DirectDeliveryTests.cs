@@ -28,7 +28,8 @@ namespace LiMANG.Tests.Jobs
         // the materials entered at the synchronisation as a 2122. One finalised with the server
         // stopped is counted and listed in View transactions, printed and deleted from there, and
         // nothing more goes up at the next synchronisation. Back from the number screen returns home;
-        // of two serials scanned in a delivery, the one ticked is deleted.
+        // of two serials scanned in a delivery, the one ticked is deleted; a returned cylinder's
+        // complaint reason is changed from its row.
         [Fact]
         public void ADriverDeliversMaterialsDirectlyAndTheDeliveryIsUploaded()
         {
@@ -88,6 +89,12 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("DelNbrScanned=\"Y\"", upload);
             Assert.Matches("Qty=\"2\"[^>]*GasCode=\"300010\"", upload);
             Assert.Matches("Qty=\"1\"[^>]*GasCode=\"400010\"", upload);
+
+            var returned = host.Launch(JobsHost.LogIn().Skip(2).Concat(new[] { "tap Direct delivery", "scan 0055123410", "type et_quanReturn 1", "tap btn_next",
+                "tap btnReturn", "tap setComplaintReason", "pick lm_actv_list 1", "scan HA000103", "tap btnShowScannedBarcodes", "tap lblReasonCode", "pick lm_actv_list 2",
+                "tap btnShowScannedBarcodes" }).ToArray());
+            Assert.Contains("lblReasonCode: TextView \"02\"", returned[14]);
+            Assert.Contains("lblReasonCode: TextView \"03\"", returned[17]);
         }
 
         // On the NIPP Intouch system asking for the reference number alone, two deliveries opened
