@@ -2213,12 +2213,10 @@ namespace Draravo.LiMA_NG
                             {
                                 foreach (var materialIdText in materialIds)
                                 {
-                                    if (storedItems.Where(item => item.material_id == Convert.ToInt32(materialIdText.Trim()) && item.is_icc == 0).FirstOrDefault() != null)
+                                    var storedItem = storedItems.Where(item => item.material_id == Convert.ToInt32(materialIdText.Trim()) && item.is_icc == 0).FirstOrDefault();
+                                    if (storedItem != null)
                                     {
-                                        if (input["Mode"].ToString() == Owner.Inventory.ToString())
-                                        {
-                                            dataAccess.DeleteInventoryItem((InventoryItem)input["Item"]);
-                                        }
+                                        dataAccess.DeleteInventoryItem(storedItem);
                                     }
                                 }
                             }

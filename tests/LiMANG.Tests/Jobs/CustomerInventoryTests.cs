@@ -64,7 +64,8 @@ namespace LiMANG.Tests.Jobs
         // synchronisation without the deleted cylinder. On the NIPP Impress system the scanned
         // register cylinders come with their material from the cylinder register, one whose
         // material is not followed up as ICC is refused, a scanned register material number is
-        // counted as a non-ICC material, and the upload carries the GasCodes.
+        // counted as a non-ICC material (deleted and counted again, it is uploaded once), and the
+        // upload carries the GasCodes.
         [Fact]
         public void NippAuditCountsScansAndIsUploaded()
         {
@@ -102,21 +103,23 @@ namespace LiMANG.Tests.Jobs
             using var impress = new JobsHost();
             login = new[] { "pick country_spinner 3" }.Concat(JobsHost.LogIn().Skip(1)).ToArray();
             screens = impress.Launch(login.Concat(new[] { "tap Synchronize", "tap Customer inventory", "type txtCustomerNumber C-10001", "tap btnSubmit", "type txtStackQuantity 4", "tap btnSubmit",
-                "scan HA008402", "scan HA006401", "scan HA000101", "press OK", "scan 100050", "tap ib_Approve", "press Yes", "tap Synchronize" }).ToArray()).Skip(login.Length + 1).ToArray();
+                "scan HA008402", "scan HA006401", "scan HA000101", "press OK", "scan 100050", "tap 100050 long", "tap deleteButton", "press Yes", "scan 100050", "tap ib_Approve", "press Yes", "tap Synchronize" }).ToArray()).Skip(login.Length + 1).ToArray();
 
             Assert.Contains("tvInventoryMaterialNumber: TextView \"100040\"\n      tvInventoryMaterialDescription: TextView \"Acetylene 40L\"\n      tvInventoryItemValue: TextView \"HA008402\"", screens[6]);
             Assert.Contains("tvInventoryMaterialNumber: TextView \"100040\"\n      tvInventoryMaterialDescription: TextView \"Acetylene 40L\"\n      tvInventoryItemValue: TextView \"HA006401\"", screens[7]);
             Assert.Contains("popupmsg: TextView \"Invalid ICC material number.\"", screens[8]);
             Assert.DoesNotContain("HA000101", screens[9]);
             Assert.Contains("tvInventoryMaterialNumber: TextView \"100050\"", screens[10]);
-            Assert.Contains("3 were counted but the expected quantity is 4.", screens[11]);
-            Assert.Contains("== HomeActivity ==", screens[12]);
+            Assert.DoesNotContain("100050", screens[13]);
+            Assert.Contains("tvInventoryMaterialNumber: TextView \"100050\"", screens[14]);
+            Assert.Contains("3 were counted but the expected quantity is 4.", screens[15]);
+            Assert.Contains("== HomeActivity ==", screens[16]);
             upload = File.ReadAllText(Directory.GetFiles(Path.Combine(impress.StoreFolder, "transactions"), "*_51_*.xml").Single());
             Assert.Contains("Serial=\"HA008402\"", upload);
             Assert.Contains("Serial=\"HA006401\"", upload);
             Assert.Equal(2, upload.Split("GasCode=\"100040\"").Length - 1);
             Assert.DoesNotContain("HA000101", upload);
-            Assert.Contains("GasCode=\"100050\"", upload);
+            Assert.Equal(1, upload.Split("GasCode=\"100050\"").Length - 1);
         }
     }
 }
