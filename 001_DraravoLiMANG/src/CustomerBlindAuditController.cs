@@ -2193,10 +2193,9 @@ namespace Draravo.LiMA_NG
 
                             foreach (var entry in allItems)
                             {
-                                // The entry is matched on the material id as text. Contains also
-                                // matches ids that have this id as a substring, for example 12
-                                // inside 112.
-                                if (entry.Contains(materialId.ToString()))
+                                // The entry is matched on the material id as text, whole, so 12
+                                // does not match 112.
+                                if (entry == materialId.ToString())
                                 {
                                     items.Remove(entry);
                                     materialIds.Add(materialId.ToString());

@@ -59,8 +59,9 @@ namespace LiMANG.Tests.Jobs
         // know as UNKNOWN (a second scan of one is refused with the controller's message); a held
         // row shows the delete button and the deleted cylinder leaves the list; back to the
         // customer and quantity screens and submitted again, the counted cylinders are shown
-        // again, a scanned register material number is counted as a non-ICC material, the count
-        // below the stack quantity is confirmed, and the approved audit arrives in the store at the
+        // again, a scanned register material number is counted as a non-ICC material (two more,
+        // 100010 and 620010, are counted and deleted one after the other), the count below the
+        // stack quantity is confirmed, and the approved audit arrives in the store at the
         // synchronisation without the deleted cylinder. On the NIPP Impress system the scanned
         // register cylinders come with their material from the cylinder register, one whose
         // material is not followed up as ICC is refused, a scanned register material number is
@@ -72,7 +73,8 @@ namespace LiMANG.Tests.Jobs
             var login = new[] { "pick country_spinner 2" }.Concat(JobsHost.LogIn().Skip(1)).ToArray();
             var screens = host.Launch(login.Concat(new[] { "tap Customer inventory", "type txtCustomerNumber C-10001", "tap btnSubmit", "type txtStackQuantity 4", "tap btnSubmit",
                 "scan HA000101", "scan HA000101", "scan HA000102", "scan HA000199", "tap HA000102 long", "tap deleteButton", "press Yes",
-                "back", "back", "tap btnSubmit", "tap btnSubmit", "scan 100050", "tap ib_Approve", "press Yes", "tap Synchronize" }).ToArray()).Skip(login.Length + 1).ToArray();
+                "back", "back", "tap btnSubmit", "tap btnSubmit", "scan 100050", "scan 100010", "scan 620010", "tap 100010 long", "tap deleteButton", "press Yes",
+                "tap 620010 long", "tap deleteButton", "press Yes", "tap ib_Approve", "press Yes", "tap Synchronize" }).ToArray()).Skip(login.Length + 1).ToArray();
 
             const string registerCylinder = "tvInventoryMaterialNumber: TextView \"100010\"\n      tvInventoryMaterialDescription: TextView \"Oxygen industrial 50L\"\n      tvInventoryItemValue: TextView \"HA000101\"";
             const string unknownCylinder = "tvInventoryMaterialNumber: TextView \"UNKNOWN\"\n      tvInventoryMaterialDescription: TextView \"\"\n      tvInventoryItemValue: TextView \"HA000199\"";
@@ -90,8 +92,9 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains(registerCylinder, screens[15]);
             Assert.Contains(unknownCylinder, screens[15]);
             Assert.Contains("tvInventoryMaterialNumber: TextView \"100050\"", screens[16]);
-            Assert.Contains("3 were counted but the expected quantity is 4.", screens[17]);
-            Assert.Contains("== HomeActivity ==", screens[18]);
+            Assert.DoesNotContain("620010", screens[24]);
+            Assert.Contains("3 were counted but the expected quantity is 4.", screens[25]);
+            Assert.Contains("== HomeActivity ==", screens[26]);
             var upload = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_51_*.xml").Single());
             Assert.Contains("Loccustcode=\"C-10001\"", upload);
             Assert.Contains("Serial=\"HA000101\" ", upload);
