@@ -356,16 +356,20 @@ namespace Draravo.LiMA_NG.Droid
                                 // using the material id the controller returns.
                                 ShowPopupYesNo(result.Data as string, async (sender, eventArgs) =>
                                 {
-                                    data = new Dictionary<string, object>();
-                                    data.Add("Mode", CustomerBlindAuditController.Owner.Material);
-                                    data.Add("MaterialNumber", barcode.Content);
-
-                                    LNGControllerResult response = await GetController().ProcessUserEvent((int)NGEventType.ProcessNippAudit, (int)Owner.MaterialRequest, data);
-
-                                    if (response.Result == LNGControllerResult.ResultCode.Success)
+                                    try
                                     {
-                                        DisplayScannedData(null, barcode.Content.ToUpper(), "UNKNOWN", 1, 1, 0, Convert.ToInt32(response.Data), MaterialType.NonICC);
+                                        data = new Dictionary<string, object>();
+                                        data.Add("Mode", CustomerBlindAuditController.Owner.Material);
+                                        data.Add("MaterialNumber", barcode.Content);
+
+                                        LNGControllerResult response = await GetController().ProcessUserEvent((int)NGEventType.ProcessNippAudit, (int)Owner.MaterialRequest, data);
+
+                                        if (response.Result == LNGControllerResult.ResultCode.Success)
+                                        {
+                                            DisplayScannedData(null, barcode.Content.ToUpper(), "UNKNOWN", 1, 1, 0, Convert.ToInt32(response.Data), MaterialType.NonICC);
+                                        }
                                     }
+                                    catch (Exception ex) { Serilog_NG.NGLog.Logger().Error(ex, "Exception"); }
                                 });
                                 break;
                             default:
@@ -408,50 +412,54 @@ namespace Draravo.LiMA_NG.Droid
         /// </summary>
         private async void DisplayScannedData(string matBarcode, string matNumber, string matDesc, int matQty, int isScanned, int isICC, int materialId, MaterialType materialType)
         {
-            var item = new InventoryItem();
-
-            if (materialType == MaterialType.ICC)
+            try
             {
-                isICC = 1;
-                expandedGroup = 0;
+                var item = new InventoryItem();
 
-                lstICC.Add(matBarcode);
-
-                item = await SetInventoryItem(0, materialId, isICC, matBarcode, matQty, isScanned, 0, matNumber);
-                item.material_text = matDesc;
-
-                lstData.Add(item);
-            }
-            else if (materialType == MaterialType.NonICC || materialType == MaterialType.NonICCSerial)
-            {
-                isICC = 0;
-                expandedGroup = 1;
-
-                // Non ICCs
-                if (lstData.Any(mat => mat.material_id == materialId && mat.is_icc == isICC))
+                if (materialType == MaterialType.ICC)
                 {
-                    lstData.FirstOrDefault(mat => mat.material_id == materialId && mat.is_icc == isICC).quantity += matQty;
-                    var data = lstData.FirstOrDefault(mat => mat.material_id == materialId && mat.is_icc == isICC);
-                    item = await SetInventoryItem(data.id, materialId, isICC, matBarcode, data.quantity, isScanned, 0, matNumber);
-                }
-                else
-                {
+                    isICC = 1;
+                    expandedGroup = 0;
+
+                    lstICC.Add(matBarcode);
+
                     item = await SetInventoryItem(0, materialId, isICC, matBarcode, matQty, isScanned, 0, matNumber);
+                    item.material_text = matDesc;
 
                     lstData.Add(item);
-                    lstNICC.Add(Convert.ToString(materialId));
                 }
-            }
+                else if (materialType == MaterialType.NonICC || materialType == MaterialType.NonICCSerial)
+                {
+                    isICC = 0;
+                    expandedGroup = 1;
 
-            // Increase bean data
+                    // Non ICCs
+                    if (lstData.Any(mat => mat.material_id == materialId && mat.is_icc == isICC))
+                    {
+                        lstData.FirstOrDefault(mat => mat.material_id == materialId && mat.is_icc == isICC).quantity += matQty;
+                        var data = lstData.FirstOrDefault(mat => mat.material_id == materialId && mat.is_icc == isICC);
+                        item = await SetInventoryItem(data.id, materialId, isICC, matBarcode, data.quantity, isScanned, 0, matNumber);
+                    }
+                    else
+                    {
+                        item = await SetInventoryItem(0, materialId, isICC, matBarcode, matQty, isScanned, 0, matNumber);
+
+                        lstData.Add(item);
+                        lstNICC.Add(Convert.ToString(materialId));
+                    }
+                }
+
+                // Increase bean data
             
-            var data3 = new Dictionary<string, object>();
-            data3.Add("Mode", CustomerBlindAuditController.Owner.Inventory);
-            data3.Add("Item", item);
+                var data3 = new Dictionary<string, object>();
+                data3.Add("Mode", CustomerBlindAuditController.Owner.Inventory);
+                data3.Add("Item", item);
 
-            await GetController().ProcessUserEvent((int)NGEventType.ProcessNippAudit, (int)Owner.AddSerial, data3);
+                await GetController().ProcessUserEvent((int)NGEventType.ProcessNippAudit, (int)Owner.AddSerial, data3);
 
-            SetAdapter();
+                SetAdapter();
+            }
+            catch (Exception ex) { Serilog_NG.NGLog.Logger().Error(ex, "Exception"); }
         }
 
         private void SetAdapter()
