@@ -477,38 +477,42 @@ namespace Draravo.LiMA_NG.Droid
 
         private async void DeleteSelectedItems()
         {
-            // Only one group's selection is deleted per call. The ICC selection takes priority if
-            // both groups have items selected.
-            if (listAdapter.SelectedICC.Count != 0)
+            try
             {
-                var data = new Dictionary<string, object>();
-                data.Add("Mode", CustomerBlindAuditController.Owner.Barcode);
-                data.Add("Items", lstICC);
-                data.Add("SelectedItems", listAdapter.SelectedICC);
-                data.Add("InventoryItems", lstData);
+                // Only one group's selection is deleted per call. The ICC selection takes priority if
+                // both groups have items selected.
+                if (listAdapter.SelectedICC.Count != 0)
+                {
+                    var data = new Dictionary<string, object>();
+                    data.Add("Mode", CustomerBlindAuditController.Owner.Barcode);
+                    data.Add("Items", lstICC);
+                    data.Add("SelectedItems", listAdapter.SelectedICC);
+                    data.Add("InventoryItems", lstData);
 
 
-                LNGControllerResult result = await GetController().ProcessUserEvent((int)NGEventType.ProcessNippAudit, (int)Owner.DeleteSerials, data);
+                    LNGControllerResult result = await GetController().ProcessUserEvent((int)NGEventType.ProcessNippAudit, (int)Owner.DeleteSerials, data);
 
-                ProcessDelete(result);
+                    ProcessDelete(result);
+                }
+                else if (listAdapter.SelectedNICC.Count != 0)
+                {
+                    var data = new Dictionary<string, object>();
+                    data.Add("Mode", CustomerBlindAuditController.Owner.Material);
+                    data.Add("Items", lstNICC);
+                    data.Add("SelectedItems", listAdapter.SelectedNICC);
+                    data.Add("InventoryItems", lstData);
+
+                    LNGControllerResult result = await GetController().ProcessUserEvent((int)NGEventType.ProcessNippAudit, (int)Owner.DeleteSerials, data);
+
+                    ProcessDelete(result);                                    
+                }
+
+                // The screen leaves edit mode after a delete, whichever branch ran.
+                listAdapter.bEditableMode = false;
+                listAdapter.SelectedNICC.Clear();
+                SetAdapter();
             }
-            else if (listAdapter.SelectedNICC.Count != 0)
-            {
-                var data = new Dictionary<string, object>();
-                data.Add("Mode", CustomerBlindAuditController.Owner.Material);
-                data.Add("Items", lstNICC);
-                data.Add("SelectedItems", listAdapter.SelectedNICC);
-                data.Add("InventoryItems", lstData);
-
-                LNGControllerResult result = await GetController().ProcessUserEvent((int)NGEventType.ProcessNippAudit, (int)Owner.DeleteSerials, data);
-
-                ProcessDelete(result);                                    
-            }
-
-            // The screen leaves edit mode after a delete, whichever branch ran.
-            listAdapter.bEditableMode = false;
-            listAdapter.SelectedNICC.Clear();
-            SetAdapter();
+            catch (Exception ex) { Serilog_NG.NGLog.Logger().Error(ex, "Exception"); }
         }
 
         private void OnManualAddClick(object sender, EventArgs eventArgs)
