@@ -676,12 +676,11 @@ namespace Draravo.LiMA_NG.Business.PrintAndDataCooking
                         }
                         totalSerials.Quantity = (material.material_type == "i" || material.material_type == "l" || (material.material_type == "s" && !material.isquestionnaire)) ? serialData1.Count().ToString() : totalSerials.Quantity;
                         // For an unplanned complaint return with no serial captured, quantity is
-                        // the summed quantity_actual of the material's n and c rows, and this sum
-                        // includes both supplied and returned rows.
+                        // the summed quantity_actual of the material's returned n and c rows.
                         if (objTripDelivery.IsFromUnplannedComplaint && String.IsNullOrEmpty(totalSerials.HasSerial)) 
                         { 
                             //Assigning actual quantity if complaint direct return has cracked or leaking serial with out adding serial information
-                            totalSerials.Quantity =  Convert.ToSingle( objTripDelivery.DeliveryItemActual.Where(s => s.material_id == material.material_id && 
+                            totalSerials.Quantity =  Convert.ToSingle( objTripDelivery.DeliveryItemActual.Where(s => s.material_id == material.material_id && s.is_return == 1 &&
                                         
                                         (s.material_type == "n" ||
                                         s.material_type == "c")).Sum(s => Convert.ToSingle(s.quantity_actual))).ToString(); 
