@@ -1101,8 +1101,8 @@ namespace Draravo.LiMA_NG.Business
         /// <summary>
         /// Parses a printer layout response made of two parts joined by a fixed separator: an XML
         /// index of layouts and a block of raw layout definitions. The stored print layouts are
-        /// deleted before anything is parsed, so a response that fails to parse leaves the device
-        /// with no layouts at all. Returns the number of layouts handed to the data access layer.
+        /// deleted only once the whole response is parsed, so a response that fails to parse
+        /// keeps them. Returns the number of layouts handed to the data access layer.
         /// </summary>
         public static int ProcessPrinterLayoutMediator(string dataString)
         {
@@ -1110,7 +1110,6 @@ namespace Draravo.LiMA_NG.Business
 
             var xmlDataAccess = new XMLDataAccessGenFive();
             var dataAccessManager = new DataAccessManager();
-            dataAccessManager.DeletePrintLayout();
             // The separator is listed in two spellings, one of them as its text looks after a
             // wrong decoding, so the split works either way. If neither is present, the split
             // yields one part and reading the second part throws.
@@ -1179,6 +1178,7 @@ namespace Draravo.LiMA_NG.Business
                 }
             }
 
+            dataAccessManager.DeletePrintLayout();
             xmlDataAccess.processPrinterLayoutMediatorData(printerLayoutList);
 
             NGLog.Logger().Information($"Processed {printerLayoutList.Count} printer layouts");

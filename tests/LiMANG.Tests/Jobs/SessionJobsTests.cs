@@ -156,6 +156,16 @@ namespace LiMANG.Tests.Jobs
                 added => Assert.Equal(1, database.ExecuteScalar<int>($"select count(*) from {added.Item1} where {added.Item2} = ?", added.Item3)));
             Assert.Equal("Cylinder dented", database.ExecuteScalar<string>("select description from ReasonCodeText where reason_code_id = ?", reasonId));
             EachRowOnce();
+            var layouts = database.ExecuteScalar<int>("select count(*) from PrinterLayout");
+            database.Dispose();
+
+            // A printer layout download that does not parse (a layout id that is no number) fails
+            // the sync and keeps the stored layouts.
+            var layoutFile = Path.Combine(data, "printerlayouts.xml");
+            File.WriteAllText(layoutFile, File.ReadAllText(layoutFile).Replace("<Layout id=\"11\"", "<Layout id=\"11a\""));
+            Assert.Contains(Text(nameof(Resource.String.sync_failed)), lima.Launch("type passwordInput Cylinder#1", "tap buttonLogin", "tap Synchronize")[3]);
+            database = new SQLite.SQLiteConnection(Path.Combine(lima.AppFiles, "DB", "ng_global.db"));
+            Assert.Equal(layouts, database.ExecuteScalar<int>("select count(*) from PrinterLayout"));
             database.Dispose();
 
             // NIPP (Intouch) stores the barcodes, gas codes and the user by readers of its own.
