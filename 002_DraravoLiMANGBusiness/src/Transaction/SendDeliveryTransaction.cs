@@ -264,9 +264,8 @@ namespace Draravo.LiMA_NG.Business.Transaction
                 delivery.Ships = ships;
 
                 // Every non-return planned line is reported as not delivered with the delivery
-                // status as its code; this loop throws if DeliveryItemPlanned is null, unlike the
-                // check in the branch below.
-                foreach (DeliveryItemPlanned singleDeliveryItemPlanned in d.DeliveryItemPlanned)
+                // status as its code; a delivery without planned items reports none.
+                foreach (DeliveryItemPlanned singleDeliveryItemPlanned in d.DeliveryItemPlanned ?? new List<DeliveryItemPlanned>())
                 {
                     if (singleDeliveryItemPlanned.is_return != 1)
                     {
