@@ -322,7 +322,7 @@ namespace Draravo.LiMA_NG.DataAccess
                 {
                     if (!string.IsNullOrEmpty(Convert.ToString(batchItem.variable_volume)))
                     {
-                        variableVolumeString = variableVolumeString + batchItem.variable_volume.ToString() + "," + batchItem.quantity_actual + ";";
+                        variableVolumeString = variableVolumeString + batchItem.variable_volume.Value.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + batchItem.quantity_actual + ";";
                     }
                     else
                     {

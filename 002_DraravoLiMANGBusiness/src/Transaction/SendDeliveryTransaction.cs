@@ -448,9 +448,9 @@ namespace Draravo.LiMA_NG.Business.Transaction
             }
             else
             {
-                // Unlike the non-serial path, this conversion uses the current culture, so "40.5"
-                // and "40,5" may parse differently per device.
-                deliverShipsItem.VariableVolume = Convert.ToSingle(variablevolume).ToString("F3");
+                // The stored volume is read and sent with the invariant culture, as on the
+                // non-serial path, e.g. "40.5" becomes "40.500".
+                deliverShipsItem.VariableVolume = Convert.ToSingle(variablevolume, CultureInfo.InvariantCulture).ToString("F3", CultureInfo.InvariantCulture);
             }
 
             if (string.IsNullOrEmpty(item.delivery_item_number))
@@ -524,7 +524,7 @@ namespace Draravo.LiMA_NG.Business.Transaction
                     prepareBatchItem.variable_volume = deliveryItem.variable_volume;
                 }
                 else
-                    prepareBatchItem.variable_volume = Convert.ToSingle(Convert.ToString(batchAndVolume[0]));
+                    prepareBatchItem.variable_volume = Convert.ToSingle(Convert.ToString(batchAndVolume[0]), CultureInfo.InvariantCulture);
                 prepareBatchItem.volume = deliveryItem.volume;
             }
             catch (Exception ex)
