@@ -501,25 +501,29 @@ namespace Draravo.LiMA_NG.Droid
 
                         var confirmedQty = item.Where(x => x.isConfirmed).Sum(s => Convert.ToSingle(s.quantityActual, CultureInfo.InvariantCulture));
                         var isconfirmed = item.Select(s => s.isConfirmed).FirstOrDefault();
+                        // The quantity the user already entered and has not confirmed yet, if any.
+                        var enteredQty = item.Where(s => s.actualitemId == 0 && !s.isConfirmed).Select(s => s.quantityActual).FirstOrDefault();
                         // An unconfirmed item with no confirmed quantity starts with the planned
                         // quantity, on delivery or with the Impress backend, and that value is
-                        // saved at once. For example, planned 6 pre-fills 6.
+                        // saved at once. For example, planned 6 pre-fills 6. A quantity the user
+                        // entered is kept when the row is drawn again.
                         if ((isReturn == 0 || ConfigurationManager.Instance.ConfiguredBackendType.IsImpress) &&
                             confirmedQty == 0 && !isconfirmed)
                         {
-                            etActualQty.Text = tvPlannedQty.Text;
+                            etActualQty.Text = enteredQty ?? tvPlannedQty.Text;
                             CreateOrUpdateDeliveryProcessingData(tvMaterialNum.Text, tvMaterialDesc.Text, etActualQty.Text, isReturn, material_type);
                         }
                         //changes for non palletizied unit items for inb
                         else if (SingleDeliveryProcessing.deliveryModel.DeliveryItemPlanned.Where(s => s.material_number == material_number && s.is_return == isReturn).Select(s => s.is_manually_entered).FirstOrDefault() == 1 && !isconfirmed)
                         {
-                            etActualQty.Text = tvPlannedQty.Text;
+                            etActualQty.Text = enteredQty ?? tvPlannedQty.Text;
                             CreateOrUpdateDeliveryProcessingData(tvMaterialNum.Text, tvMaterialDesc.Text, etActualQty.Text, isReturn, material_type);
                         }
                         else
                         {
-                            // Otherwise only the quantities of confirmed entries are shown.
-                            etActualQty.Text = confirmedQty.ToString();
+                            // Otherwise the quantity the user entered and has not confirmed
+                            // yet is shown, else the quantities of confirmed entries.
+                            etActualQty.Text = enteredQty ?? confirmedQty.ToString();
                         }
                         tvUOM.Text = item.Select(s => s.uom).FirstOrDefault();
                         convertView.Click += ConvertView_Click;

@@ -87,5 +87,20 @@ namespace LiMANG.Tests.Jobs
             Assert.DoesNotContain("the app threw", screens[5]);
             Assert.Contains("etActualQty: EditText \"0\"", screens[5]);
         }
+
+        // A supply and a return quantity changed with the plus button keep their value when the
+        // list is drawn again after a change of tab, and the return is confirmed with it.
+        [Fact]
+        public void AChangedQuantityIsKeptWhenTheListIsDrawnAgain()
+        {
+            var screens = host.Launch(JobsHost.LogIn().Concat(new[]
+            {
+                "tap Single delivery", "type etDownloadNumber 0080001001", "tap btnDownload", "tap btnContinue", "tap btnAddQty#1", "tap btnReturn", "tap btnSupply",
+                "tap btnReturn", "tap btnAddQty#1", "tap btnAddQty#1", "tap btnSupply", "tap btnReturn", "tap swConfirmation#1"
+            }).ToArray()).Skip(JobsHost.LogIn().Length + 1).ToArray();
+
+            Assert.Contains("etActualQty: EditText \"5\"", screens[6]);
+            Assert.Contains("etActualQty: EditText \"2\" (disabled)", screens[12]);
+        }
     }
 }
