@@ -1381,7 +1381,7 @@ namespace Draravo.LiMA_NG.Droid
             {
                 var resultHUdata = result.Data as Dictionary<string, object>;
                 lstDeliveryProcessingData = resultHUdata["Items"] as List<SingleDeliveryModel>;
-                deliveryModel = resultHUdata["DeliveryModel"] as Delivery;
+                SingleDeliveryProcessing.deliveryModel = resultHUdata["DeliveryModel"] as Delivery;
                 ResetLayoutAfterDelete();
                 UpdateQuantityField();
 
