@@ -23,10 +23,10 @@ namespace Draravo.LiMA_NG
             ProcessUnknownBarcode = InputType.MANUALINPUT,
             DeleteItems = InputType.SINGLEDELIVERY_DELETE,
             DeleteBarcodes = InputType.SINGLE_DELETE,
-            DeleteHandlingUnitBarcodes = InputType.CYLINDER_DELETE,
+            DeleteHandlingUnitBarcodes = InputType.PALLET_DELETE,
             AddChildOrBreakHandlingUnit = InputType.PALLET_BREAK,
             AddChild = InputType.PALLET_BREAK,
-            CheckHUBarcodes = InputType.CYLINDERINFO_DATACHECK,
+            CheckHUBarcodes = InputType.CYLINDER_DELETE,
             ProcessHUBarcode = InputType.BATCH_RESULT,
             // The delivery's status is set finished under the "Delivery" mode of saved items.
             FinalizeData = InputType.CLEARSAVEDITEM,
