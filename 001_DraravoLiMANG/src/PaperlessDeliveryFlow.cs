@@ -105,9 +105,10 @@ namespace Draravo.LiMA_NG
                         }
 
                     case ProcessFlowConstants.actionResultCode.RESULT_CANCEL:
+                    case ProcessFlowConstants.actionResultCode.Cancel:
                         {
-                            // Cancelling trip entry ends the flow with cancel set, which rolls
-                            // back both transactions.
+                            // Cancelling trip entry (its Back) ends the flow with cancel set, which
+                            // rolls back both transactions.
                             FinishFlow(true);
                             return true;
                         }

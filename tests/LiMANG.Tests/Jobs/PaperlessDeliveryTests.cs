@@ -19,6 +19,17 @@ namespace LiMANG.Tests.Jobs
             host.Dispose();
         }
 
+        // Back on the paperless delivery's trip number leaves the job and returns to the home menu.
+        [Fact]
+        public void BackOnThePaperlessTripNumberReturnsHome()
+        {
+            var login = JobsHost.LogIn("DRIVER3", "Signpad#3");
+            var screens = host.Launch(login.Concat(new[] { "tap Paperless delivery", "back" }).ToArray()).Skip(login.Length + 1).ToArray();
+
+            Assert.Contains("== EnterTripNumber ==", screens[0]);
+            Assert.Contains("== HomeActivity ==", screens[1]);
+        }
+
         // An unknown trip number shows the app's message and the driver goes on; trip 7500 is
         // downloaded as a paperless (RSP) trip with its deliveries' planned items, a delivery's
         // details are opened from the preview and from the schedule, the trip is started with its
