@@ -64,6 +64,9 @@ namespace Draravo.LiMA_NG
                 LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.TripDelivery).CommitTransaction();
                 LNGControllerFactory.Instance.GetController(LNGControllerFactory.Controllers.DirectDelivery).CommitTransaction();
             }
+            // The RSP flag set by the Paperless tile is reset, so a later ordinary trip is not
+            // taken for a paperless one.
+            CommonBase.isRspTrip = false;
             base.Stop(cancel);
         }
 

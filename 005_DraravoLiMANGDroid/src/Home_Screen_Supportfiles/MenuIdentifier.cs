@@ -28,8 +28,8 @@ namespace Draravo.LiMA_NG.Droid.Home_Screen_Supportfiles
         static bool bIsSynchronizing;
 
         /// <summary>
-        /// Static and only ever set to true in the code shown. Once any Paperless tile has been
-        /// built, every later trip-number tap is marked as an RSP trip.
+        /// Static and never set: the Paperless tile has its own icon and action, which marks its
+        /// trip as RSP, so a trip-number tap is not marked as an RSP trip.
         /// </summary>
         static bool isRsp = false;
 
@@ -257,9 +257,6 @@ namespace Draravo.LiMA_NG.Droid.Home_Screen_Supportfiles
                         break;
                     case "PaperlessFlowCtrl":
                         gridItem.label = label;
-                        // Side effect while building tiles: it marks the session so that later
-                        // trip-by-number taps are treated as RSP trips.
-                        isRsp = true;
                         // Its own icon, so the tap runs PaperlessDeliveryBtnClick.
                         gridItem.imageIcon = Resource.Drawable.PaperlessDelivery;
                         break;
@@ -419,7 +416,7 @@ namespace Draravo.LiMA_NG.Droid.Home_Screen_Supportfiles
                         UGCProcessBtnClick(activity);
                         break;
                     // Only the Paperless action reaches this case; the tile built for Paperless
-                    // uses the download_trip icon.
+                    // uses this icon.
                     case Resource.Drawable.PaperlessDelivery:
                         PaperlessDeliveryBtnClick(activity);
                         break;

@@ -79,6 +79,24 @@ namespace LiMANG.Tests.Jobs
             Assert.Equal(0, db.ExecuteScalar<int>("select count(*) from Trip where shipment_number = ?", "0000007301"));
         }
 
+        // After a driver with the paperless delivery in the menu opened it, went back and logged
+        // out, trip 7301 downloaded by number by the next driver is an ordinary trip: its vehicle
+        // is selected, not typed as a paperless trip's.
+        [Fact]
+        public void ATripByNumberAfterAPaperlessDriverIsAnOrdinaryTrip()
+        {
+            var screens = host.Launch(JobsHost.LogIn("DRIVER3", "Signpad#3").Concat(new[]
+            {
+                "tap Paperless delivery", "back", "tap Log out",
+                "type usernameInput DRIVER1", "type passwordInput Cylinder#1", "tap buttonLogin",
+                "pick Gridview 0", "pick myGrid 1", "type txtTripNumber 7301", "tap btnContinue",
+                "pick listTrips 0", "tap btnContinue", "tap btnTripPreviewContinue", "press Yes"
+            }).ToArray()).Skip(JobsHost.LogIn().Length + 1).ToArray();
+
+            Assert.Contains("== HomeActivity ==", screens[1]);
+            Assert.Contains("== SelectVehicleActivity ==", screens[13]);
+        }
+
         // With LiMATrip\AllowMultipleTripScans at No, a cylinder of trip 7301 scanned a second time
         // is refused with the app's message and counted once.
         [Fact]
