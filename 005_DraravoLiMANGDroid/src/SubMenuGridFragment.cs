@@ -20,6 +20,12 @@ namespace Draravo.LiMA_NG.Droid
         GridItems[] gridItems = new GridItems[] { };
         Activity activity;
         /// <summary>
+        /// The parameterless constructor lets the system recreate the fragment, leaving the grid empty.
+        /// </summary>
+        public SubMenuGridFragment()
+        {
+        }
+        /// <summary>
         /// Items and the host activity come in through the constructor and are not saved in
         /// arguments, so a fragment the system recreates later has no items.
         /// </summary>
