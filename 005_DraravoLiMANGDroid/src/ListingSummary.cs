@@ -51,9 +51,16 @@ namespace Draravo.LiMA_NG.Droid
 
                 FindViewById<Button>(Resource.Id.btnContinue).Click += async delegate (object sender, EventArgs eventArgs)
                 {
-                    ProcessControllerResult(await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.ListingSummary,
-                                                                                   (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.Submit,
-                                                                                   null));
+                    try
+                    {
+                        ProcessControllerResult(await GetController().ProcessUserEvent((int)CustomerBlindAuditController.CustomerBlindAuditViews.ListingSummary,
+                                                                                       (int)CustomerBlindAuditController.CustomerBlindAuditUserEvents.Submit,
+                                                                                       null));
+                    }
+                    catch (Exception ex)
+                    {
+                        NGLog.Logger().Error(ex, "Exception");
+                    }
                 };
                 // "HoldingItems" is the customer's recorded stock and "InventoryItems" is the
                 // counted stock; both totals use three decimals, e.g. 12 becomes "12.000".
