@@ -52,6 +52,7 @@ namespace Draravo.LiMA_NG.Droid
 
         protected async override void OnCreate(Bundle savedInstanceState)
         {
+            ProgressDialog progress = null;
             try
             {
                 base.OnCreate(savedInstanceState);
@@ -90,7 +91,6 @@ namespace Draravo.LiMA_NG.Droid
 
 
                 //Get Data
-                ProgressDialog progress = null;
                 ShowProgressBar(ref progress, LNGResourceManager.Instance.GetString("TripWaitMessage"));
                 Dictionary<string, object> dicGetDeliveriesResult = await GetController().GetInteractionData(null, (int)SingleDeliveryController.ControllerInteraction.LoadCustomerPreview, 0);
 
@@ -98,7 +98,8 @@ namespace Draravo.LiMA_NG.Droid
                 DeliveryPreviewListAdapter objDeliveryListAdapter = new DeliveryPreviewListAdapter(this, dicGetDeliveriesResult["Delivery"] as List<Delivery>, true);
                 listView.SetAdapter(objDeliveryListAdapter);
                 // Group 0 is opened on arrival, which assumes the adapter has at least one group;
-                // an empty delivery list makes this call throw into the catch.
+                // an empty delivery list makes this call throw into the catch, which closes the
+                // progress dialog.
                 listView.ExpandGroup(0);
                 objDeliveryListAdapter.infoActionSettings += (s, e) =>
                 {
@@ -117,6 +118,7 @@ namespace Draravo.LiMA_NG.Droid
             catch (Exception ex)
             {
                 NGLog.Logger().Error(ex, "Exception");
+                HideProgressBar(progress);
             }
         }
 
