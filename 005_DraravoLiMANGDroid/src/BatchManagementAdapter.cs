@@ -135,8 +135,8 @@ namespace Draravo.LiMA_NG.Droid
 
         /// <summary>
         /// The old value is the serial when one is set, otherwise the quantity. An empty entry or one
-        /// of zeros only restores the old value. Longer entries lose their leading zeros; for
-        /// example, "007" becomes "7".
+        /// of zeros only restores the old value. Longer quantities lose their leading zeros; for
+        /// example, "007" becomes "7". A serial keeps its leading zeros.
         /// </summary>
         private void UpdateBatchQuantity(EditText tvBatchQty, BatchManagementNICCItems batchItem)
         {
@@ -148,7 +148,7 @@ namespace Draravo.LiMA_NG.Droid
             {
                 tvBatchQty.Text = oldQty;
             }
-            else if (newval.Length > 1)
+            else if (newval.Length > 1 && string.IsNullOrEmpty(batchItem.Serial))
             {
                 tvBatchQty.Text = newval.TrimStart('0');
             }
