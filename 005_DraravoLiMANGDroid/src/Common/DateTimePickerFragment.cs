@@ -191,8 +191,8 @@ namespace Draravo.LiMA_NG.Droid.Common
 
 
         /// <summary>
-        /// Only February's maximum depends on the year. In a non-leap year the day is reset to 1
-        /// whatever the month.
+        /// Only February's maximum depends on the year. In a non-leap year a February day beyond
+        /// the 28th is reset to 1; other days and months keep the chosen day.
         /// </summary>
         private void OnYearChange(int newVal)
         {
@@ -208,12 +208,14 @@ namespace Draravo.LiMA_NG.Droid.Common
                 if (dtPickerDictionary["month"].Equals(lstMonth[1]))
                 {
                     dayPicker.MaxValue = 28;
+
+                    if (Convert.ToInt32(dtPickerDictionary["day"]) > 28)
+                    {
+                        dayPicker.Value = 1;
+
+                        UpsertDay(-1, 1);
+                    }
                 }
-
-         
-                    dayPicker.Value = 1;
-
-                UpsertDay(-1, 1);
             }
    
         }

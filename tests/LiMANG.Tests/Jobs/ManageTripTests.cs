@@ -161,9 +161,9 @@ namespace LiMANG.Tests.Jobs
         // With LiMATrip\CaptureShiftDateTime (and its validation) on, trip 5501's begin odometer
         // leads to the shift start time, turned to the full hour on the date/time picker; the
         // delivery is made and the trip finalised; after the end odometer the shift end time is
-        // asked: one in 2020 (before the trip started) shows the app's message, and Yes ends the
-        // shift now and uploads the trip. The trip start event carries the entered shift start,
-        // the trip complete event the shift end.
+        // asked: one on the 15th in 2021 (before the trip started; the day stays on the change of
+        // year) shows the app's message, and Yes ends the shift now and uploads the trip. The trip
+        // start event carries the entered shift start, the trip complete event the shift end.
         [Fact]
         public void ShiftStartAndEndTimesAreCapturedAroundTheTrip()
         {
@@ -186,14 +186,15 @@ namespace LiMANG.Tests.Jobs
                 "pick expScanList 2", "type tv_actualQty 2", "press enter", "tap swToggle", "tap btnFinalize",
                 "type driverName Uwe Krause", "tap trip_signaturePad", "tap resubmitBtn", "press No",
                 "tap btnFinalize", "press Yes", "type edtBarometer 12480", "type edtReconfirmOdometer 12480", "tap btnPageSubmit",
-                "tap shiftCaptureDateTimePicker", "pick yearPicker 2020", "tap button1", "tap btnCustomerHoldingsContinue", "press Yes"
+                "tap shiftCaptureDateTimePicker", "pick dayPicker 15", "pick yearPicker 2021", "tap button1", "tap btnCustomerHoldingsContinue", "press Yes"
             }).ToArray()).Skip(JobsHost.LogIn().Length + 1).ToArray();
 
             Assert.Contains("== CaptureShiftDateTimeActivity ==", screens[11]);
             Assert.Contains("== SchduleTripActivity ==", screens[15]);
             Assert.Contains("tv_shift_start_time_title", screens[34]);
-            Assert.Contains("popupmsg: TextView \"The shift could not be ended.\"", screens[38]);
-            Assert.Contains("== HomeActivity ==", screens[39]);
+            Assert.Matches("tv_shift_start_time: TextView \"15/[A-Za-z]+/2021 ", screens[38]);
+            Assert.Contains("popupmsg: TextView \"The shift could not be ended.\"", screens[39]);
+            Assert.Contains("== HomeActivity ==", screens[40]);
 
             Assert.Contains("DeliveryNbr=\"0080550001\"", File.ReadAllText(Directory.GetFiles(Path.Combine(shift.StoreFolder, "transactions"), "*_2123_*.xml").Single()));
             var events = Directory.GetFiles(Path.Combine(shift.StoreFolder, "events")).Select(File.ReadAllText).ToArray();
