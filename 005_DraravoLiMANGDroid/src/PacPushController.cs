@@ -10,7 +10,8 @@ namespace Draravo.LiMA_NG.Droid
     {
         public enum ActionResultCode
         {
-            /// <summary>The driver entered a volume; the data is the text.</summary>
+            /// <summary>The driver entered a volume; the data is the text (ICC) or the list of
+            /// volume/quantity rows (NICC).</summary>
             VarVolSubmitted = ProcessFlowConstants.fragmentResultCode.ACCEPTED,
             /// <summary>The dialog was closed without a volume.</summary>
             VarVolClosed = ProcessFlowConstants.fragmentResultCode.REJECTED

@@ -54,7 +54,7 @@ namespace Draravo.LiMA_NG.Droid
 
             btnSubmit.Click += async delegate (object s, EventArgs e)
             {
-                await owner.ProcessFragmentResult((int)LNGController.ControllerIDConstants.PacPushController, (int)PacPushController.ActionResultCode.VarVolSubmitted, inputVarVol.Text);
+                await owner.ProcessFragmentResult((int)LNGController.ControllerIDConstants.PacPushController, (int)PacPushController.ActionResultCode.VarVolSubmitted, varVolList);
             };
 
             btnClose.Click += async delegate (object s, EventArgs e)
