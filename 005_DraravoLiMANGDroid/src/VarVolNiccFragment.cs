@@ -33,7 +33,7 @@ namespace Draravo.LiMA_NG.Droid
         Android.App.Activity _context;
         private List<VarVolNiccItem> varVolList;
         private VarVolListAdapter adapter;
-        private VarVolController valController;
+        private VarVolController valController = new VarVolController();
         RecyclerView listbatchtype;
         /// <summary>
         /// Holds the quantity of the row being edited. It is used to find that row in varVolList
@@ -44,6 +44,7 @@ namespace Draravo.LiMA_NG.Droid
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             view = inflater.Inflate(Resource.Layout.varvol_form_nicc, container, false);
+            _context = Activity;
 
             // Obtain references to UI elements
             ImageButton btnClose = view.FindViewById<ImageButton>(Resource.Id.btnClose);
