@@ -11,9 +11,10 @@ namespace LiMANG.Tests.Jobs
     /// </summary>
     public sealed class DirectDeliveryTests : IDisposable
     {
-        // Finished direct deliveries may be deleted from View transactions.
+        // Finished direct deliveries may be deleted from View transactions; temp tags are taken in
+        // deliveries of a ten-digit range.
         private readonly JobsHost host = new JobsHost(data => File.WriteAllText(Path.Combine(data, "configuration.json"),
-            File.ReadAllText(Path.Combine(data, "configuration.json")).Replace("\"DeliverCylinder\": {", "\"DeliverCylinder\": { \"AllowChgAfterReceipt\": \"Yes\",")));
+            File.ReadAllText(Path.Combine(data, "configuration.json")).Replace("\"DeliverCylinder\": {", "\"DeliverCylinder\": { \"AllowChgAfterReceipt\": \"Yes\", \"TempTagDirectDeliveryRanges\": \"0055000000-9999999999\",")));
 
         public void Dispose()
         {
@@ -29,7 +30,7 @@ namespace LiMANG.Tests.Jobs
         // stopped is counted and listed in View transactions, printed and deleted from there, and
         // nothing more goes up at the next synchronisation. Back from the number screen returns home;
         // of two serials scanned in a delivery, the one ticked is deleted; a returned cylinder's
-        // complaint reason is changed from its row.
+        // complaint reason is changed from its row; a temp tag scanned there asks to be confirmed.
         [Fact]
         public void ADriverDeliversMaterialsDirectlyAndTheDeliveryIsUploaded()
         {
@@ -51,7 +52,7 @@ namespace LiMANG.Tests.Jobs
                 "tap 0055123402", "tap BtnPrint", "tap 0055123402 long", "tap maincheck", "tap BtnDelete", "press Yes", "press OK", "back",
                 JobsHost.StartServer, "tap Synchronize", "tap Direct delivery", "back",
                 "tap Direct delivery", "scan 0055123409", "type et_quanSupply 2", "tap btn_next", "scan HA000101", "scan HA000102",
-                "tap btnShowScannedBarcodes", "tap HA000102 long", "tap btnDelete", "press Yes", "tap btnShowScannedBarcodes"
+                "tap btnShowScannedBarcodes", "tap HA000102 long", "tap btnDelete", "press Yes", "tap btnShowScannedBarcodes", "scan TT000001"
             }).ToArray()).Skip(login.Length + 1).ToArray();
 
             Assert.Contains("Invalid delivery number.", screens[1]);
@@ -80,6 +81,7 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("Do you want to delete the selected item?", screens[76]);
             Assert.Contains("tvBarcode: TextView \"HA000101\"", screens[78]);
             Assert.DoesNotContain("HA000102", screens[78]);
+            Assert.Contains("Barcode {TT000001} is a temporary tag. Do you want to continue?", screens[79]);
             using (var db = new SQLite.SQLiteConnection(Path.Combine(host.AppFiles, "DB", "ng_global.db")))
                 Assert.Equal("HA000101", db.ExecuteScalar<string>("SELECT group_concat(barcode) FROM DeliveryItemActual WHERE barcode LIKE ?", "HA%"));
 

@@ -2164,9 +2164,9 @@ namespace Draravo.LiMA_NG.Controllers.DirectDelivery
 
                             if (deliveryTempTagRange != null && deliveryTempTagRange.Count >= 2)
                             {
-                                // The bounds go through Convert.ToInt32, so values larger than
-                                // Int32 throw. NIPP backends always refuse here.
-                                if (IsDeliveryNumberBetween(deliveryNumber, Convert.ToInt32(deliveryTempTagRange[0]), Convert.ToInt32(deliveryTempTagRange[1])))
+                                // The bounds go through Convert.ToInt64, as the delivery number
+                                // does. NIPP backends always refuse here.
+                                if (IsDeliveryNumberBetween(deliveryNumber, Convert.ToInt64(deliveryTempTagRange[0]), Convert.ToInt64(deliveryTempTagRange[1])))
                                 {
                                     // Every '0' in the message template is replaced by the
                                     // upper-cased barcode, including zeros that are part of the
@@ -4038,7 +4038,7 @@ namespace Draravo.LiMA_NG.Controllers.DirectDelivery
             return !ConfigurationManager.Instance.checkByKeyInSection(Constants.CfgDeliverCylinderSection, Constants.CfgAllowChgAfterReceiptKey, Constants.CfgValueNo);
         }
 
-        private bool IsDeliveryNumberBetween(long val, int min, int max)
+        private bool IsDeliveryNumberBetween(long val, long min, long max)
         {
             // Both bounds are inclusive.
             return val >= min && val <= max;
