@@ -398,8 +398,7 @@ namespace Draravo.LiMA_NG.DataAccess
 
         /// <summary>
         /// An empty shipment number returns the deliveries of every trip, grouped by trip. An
-        /// unknown shipment number throws NullReferenceException because FirstOrDefault returns
-        /// null.
+        /// unknown shipment number returns an empty list.
         /// </summary>
         public List<Delivery> GetDeliveryItems(string shipmentNumber)
         {
@@ -416,7 +415,12 @@ namespace Draravo.LiMA_NG.DataAccess
             }
             else
             {
-                int trip_id = Db.Table<Trip>().Where(td => td.shipment_number == shipmentNumber).FirstOrDefault().id;
+                Trip trip = Db.Table<Trip>().Where(td => td.shipment_number == shipmentNumber).FirstOrDefault();
+                if (trip == null)
+                {
+                    return new List<Delivery>();
+                }
+                int trip_id = trip.id;
                 return Db.Table<Delivery>().Where(d => d.trip_id == trip_id).ToList();
             }
         }

@@ -60,5 +60,15 @@ namespace LiMANG.Tests.DataAccess
                 Assert.False(DataAccessManager.TransactionExist().Result);
             }
         }
+
+        [Fact]
+        public void AShipmentWithNoTripHasNoNippDeliveries()
+        {
+            using (new LocalDatabase())
+            {
+                new DataAccessManager().UpsertTrips(new Trip { id = 1, shipment_number = "4711" });
+                Assert.Empty(new DataAccessNIPP().GetDeliveryItems("4712"));
+            }
+        }
     }
 }
