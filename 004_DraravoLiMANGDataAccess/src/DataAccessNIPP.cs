@@ -207,10 +207,11 @@ namespace Draravo.LiMA_NG.DataAccess
             foreach (var productNumber in lstKnownMaterials)
             {
                 // The stored code is the resolved main code, so a material given by its alternate
-                // code never matches here and is looked up again on every call.
-                if (Db.Table<ProductBarcode>().FirstOrDefault(s => s.delivery_id == delvieryId && s.product_code == productNumber.ToUpper()) == null)
+                // code is resolved first and matched by its main code.
+                Product product = GetProduct(productNumber, languageCode, isImpress);
+                string storedCode = product != null ? product.product_code : productNumber.ToUpper();
+                if (Db.Table<ProductBarcode>().FirstOrDefault(s => s.delivery_id == delvieryId && s.product_code == storedCode) == null)
                 {
-                    Product product = GetProduct(productNumber, languageCode, isImpress);
                     if (product != null)
                     {
                         // The next id is computed by hand as the current key value plus 1.

@@ -38,5 +38,21 @@ namespace LiMANG.Tests.DataAccess
                 Assert.False(singleDelivery.CheckforADRInfo("800100"));
             }
         }
+
+        // A planned material given by its alternate code is stored under its main code once.
+        [Fact]
+        public void AdrDataOfAMaterialGivenByItsAlternateCodeIsAddedOnce()
+        {
+            using (new LocalDatabase())
+            {
+                new SingleDeliveryDA().UpsertDelivery(new Delivery { id = 5, delivery_number = "800100", delivery_status = "U" });
+                DataAccessBase.Db.InsertOrReplace(new Product { pk_id = 11, product_code = "OXY50", alternate_product_code = "OX50" });
+                var nipp = new DataAccessNIPP();
+                nipp.AddMaterialToProductBarcodeForADR("800100", new[] { "OX50" }.ToList(), "1", false);
+                nipp.AddMaterialToProductBarcodeForADR("800100", new[] { "OX50" }.ToList(), "1", false);
+
+                Assert.Equal(new[] { "OXY50" }, nipp.getADRProductsByDeliveryID(5).Select(product => product.product_code));
+            }
+        }
     }
 }
