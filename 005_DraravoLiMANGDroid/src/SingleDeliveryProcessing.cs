@@ -213,7 +213,15 @@ namespace Draravo.LiMA_NG.Droid
             {
                 RunOnUiThread(async () =>
                 {
-                    await ProcessScannedBarcode(barcode.Content, (int)BarcodeScanTypes.Scanned);
+                    try
+                    {
+                        await ProcessScannedBarcode(barcode.Content, (int)BarcodeScanTypes.Scanned);
+                    }
+                    catch (Exception ex)
+                    {
+                        NGLog.Logger().Error(ex, "Exception");
+                        HideProgressBar(progressDialog);
+                    }
                 });
             }
             catch(Exception ex)
