@@ -808,6 +808,8 @@ namespace Draravo.LiMA_NG.Droid
                 Resources.GetString(Resource.String.ErrorMessage), message), (s, e) =>
                 {
                     DismissDialog(dialog);
+                    if (errorMsgList == null || errorMsgList.Count == 0)
+                        return;
                     errorMsgList.RemoveAt(0);
                     if (errorMsgList.Count > 0)
                         OnlineContainerErrorMessage(errorMsgList);
