@@ -926,22 +926,29 @@ namespace Draravo.LiMA_NG.Droid
         /// has reached the configured threshold and some actual item still has material_id 0, the
         /// serial-material lookup runs.
         /// </summary>
-        private void ActualQtyExceedsPlannedQty(string materialNumber, string barcode, int isScanned, string batchNumber = "")
+        private async void ActualQtyExceedsPlannedQty(string materialNumber, string barcode, int isScanned, string batchNumber = "")
         {
-            CreateDeliveryItemActual(materialNumber, barcode, isScanned, returnClicked ? (int)Action.Return : (int)Action.Supply, batchNumber);
-            BindExpandableListView(returnClicked ? (int)Action.Return : (int)Action.Supply);
-            lastAddedBarcodeMaterialNumber = materialNumber;
-            listAdapter.selectedICCmaterial = string.Empty;
-            listAdapter.NotifyDataSetChanged();
-
-            if (configSerialMaterialBarcodesCount > 0 && SingleDeliveryInfo.Instance.ScannedBarcodeCount >= configSerialMaterialBarcodesCount)
+            try
             {
-                if (deliveryModel.DeliveryItemActual.FirstOrDefault(s => s.material_id == 0) != null)
+                await CreateDeliveryItemActual(materialNumber, barcode, isScanned, returnClicked ? (int)Action.Return : (int)Action.Supply, batchNumber);
+                BindExpandableListView(returnClicked ? (int)Action.Return : (int)Action.Supply);
+                lastAddedBarcodeMaterialNumber = materialNumber;
+                listAdapter.selectedICCmaterial = string.Empty;
+                listAdapter.NotifyDataSetChanged();
+
+                if (configSerialMaterialBarcodesCount > 0 && SingleDeliveryInfo.Instance.ScannedBarcodeCount >= configSerialMaterialBarcodesCount)
                 {
-                    // The lookup starts here on the UI thread, where it shows its progress, and
-                    // finishes on its own; the caller does not wait for it.
-                    _ = CheckForGetSerialMaterial();
+                    if (deliveryModel.DeliveryItemActual.FirstOrDefault(s => s.material_id == 0) != null)
+                    {
+                        // The lookup starts here on the UI thread, where it shows its progress, and
+                        // finishes on its own; the caller does not wait for it.
+                        _ = CheckForGetSerialMaterial();
+                    }
                 }
+            }
+            catch (Exception ex)
+            {
+                NGLog.Logger().Error(ex, "Exception");
             }
         }
 
@@ -1487,10 +1494,10 @@ namespace Draravo.LiMA_NG.Droid
         }
 
         /// <summary>
-        /// async void: callers such as ActualQtyExceedsPlannedQty go on, and rebind the list,
-        /// before this update has finished.
+        /// Callers such as ActualQtyExceedsPlannedQty await this update before they rebind the
+        /// list.
         /// </summary>
-        private async void CreateDeliveryItemActual(string materialNumber, string barcode, int isScanned, int isReturn, string batchNumber = "")
+        private async Task CreateDeliveryItemActual(string materialNumber, string barcode, int isScanned, int isReturn, string batchNumber = "")
         {
             var data = new Dictionary<string, object>();
 
