@@ -2416,7 +2416,7 @@ namespace Draravo.LiMA_NG.Droid
                         data.Add("IsReturn", returnClicked ? (int)Action.Return : (int)Action.Supply);
                         ShowPopupBreakCancel(string.Format(Resources.GetString(Resource.String.containsRecallandExpiryMsg), body, barcode), async (s, e) =>
                         {
-                            result = await GetController().ProcessUserEvent((int)LNGAppAreaContext.AppAreaContextSingleDelivery, (int)SingleDeliveryController.SingleDeliveryUserEvent.AddChildOrBreakHandlingUnit, data);
+                            await UpdateProceesingData(palletID, hu_data, false, true);
                         }, null);
                     }
                     else if (countRecall.Count > 0 && !returnClicked)
@@ -2437,7 +2437,7 @@ namespace Draravo.LiMA_NG.Droid
                         data.Add("IsReturn", returnClicked ? (int)Action.Return : (int)Action.Supply);
                         ShowPopupBreakCancel(string.Format(Resources.GetString(Resource.String.containsRecallMsg), body, barcode), async (s, e) =>
                         {
-                            result = await GetController().ProcessUserEvent((int)LNGAppAreaContext.AppAreaContextSingleDelivery, (int)SingleDeliveryController.SingleDeliveryUserEvent.AddChildOrBreakHandlingUnit, data);
+                            await UpdateProceesingData(palletID, hu_data, false, true);
                         }, null);
                     }
                     else if (countexpiry.Count > 0 && !returnClicked)
@@ -2458,7 +2458,7 @@ namespace Draravo.LiMA_NG.Droid
                         data.Add("IsReturn", returnClicked ? (int)Action.Return : (int)Action.Supply);
                         ShowPopupBreakCancel(string.Format(Resources.GetString(Resource.String.containsExpiryMsg), body, barcode), async (s, e) =>
                         {
-                            result = await GetController().ProcessUserEvent((int)LNGAppAreaContext.AppAreaContextSingleDelivery, (int)SingleDeliveryController.SingleDeliveryUserEvent.AddChildOrBreakHandlingUnit, data);
+                            await UpdateProceesingData(palletID, hu_data, false, true);
                         }, null);
                     }
                     else if (cylinderExpiry.Count > 0 && !returnClicked)
@@ -2479,7 +2479,7 @@ namespace Draravo.LiMA_NG.Droid
                         data.Add("IsReturn", returnClicked ? (int)Action.Return : (int)Action.Supply);
                         ShowPopupBreakCancel(string.Format(Resources.GetString(Resource.String.expiredCylinder), body, barcode), async (s, e) =>
                         {
-                            result = await GetController().ProcessUserEvent((int)LNGAppAreaContext.AppAreaContextSingleDelivery, (int)SingleDeliveryController.SingleDeliveryUserEvent.AddChildOrBreakHandlingUnit, data);
+                            await UpdateProceesingData(palletID, hu_data, false, true);
                         }, null);
                     }
 
