@@ -2036,7 +2036,7 @@ namespace Draravo.LiMA_NG.Droid
             if (result.Result == LNGControllerResult.ResultCode.MESSAGE)
             {
                 var data = result.Data as Tuple<string, List<string>>;
-                switch (data.Item1)
+                switch (data?.Item1)
                 {
                     case "E":
                         OnlineContainerErrorMessage(data.Item2);
