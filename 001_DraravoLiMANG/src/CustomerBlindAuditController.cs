@@ -921,8 +921,8 @@ namespace Draravo.LiMA_NG
         private async Task<LNGControllerResult> ProcessFinalizeOnSubmit(object data)
         {
             var newData = data as Dictionary<string, string>;
-            var contactName = newData["ContactName"];
-            var contactPhone = newData["ContactPhone"];
+            contactName = newData["ContactName"];
+            contactPhone = newData["ContactPhone"];
 
             // we should load every time to facilitate the config changes
             var PrintAfter = ConfigurationManager.Instance.checkByKeyInSection("CustomerInventory", "PrintAfter");
@@ -994,7 +994,7 @@ namespace Draravo.LiMA_NG
         {
             var newData = data as Dictionary<string, string>;
             // Contact details are kept in the controller fields so the preview layout prints them.
-            // The submit handler reads them into locals instead.
+            // The submit handler keeps them there too, for the printed report.
             contactName = newData["ContactName"];
             contactPhone = newData["ContactPhone"];
             TripDeliveryInfo.Instance.IsFromCustomerBlindAudit = true;

@@ -11,7 +11,8 @@ namespace LiMANG.Tests.Jobs
     /// </summary>
     public sealed class CustomerInventoryTests : IDisposable
     {
-        private readonly JobsHost host = new JobsHost();
+        private readonly JobsHost host = new JobsHost(data => File.WriteAllText(Path.Combine(data, "printerlayouts.xml"), File.ReadAllText(Path.Combine(data, "printerlayouts.xml"))
+            .Replace("Cylinders counted: {$TotalIccQty}\n", "Cylinders counted: {$TotalIccQty}\nContact: {$ContactName}\n")));
 
         public void Dispose()
         {
@@ -22,8 +23,8 @@ namespace LiMANG.Tests.Jobs
         // material typed in is asked about and taken (a tap on its quantity looks up its type); the
         // typed customer's scanned cylinders are counted, the finalised audit's note is printed on
         // the printer chosen in the printer configuration of the home screen's drawer (a Bluetooth
-        // printer: its bytes under device/bluetooth) and the audit arrives in the server
-        // stand-in's store at the synchronisation.
+        // printer: its bytes under device/bluetooth) with the contact typed after the preview, and
+        // the audit arrives in the server stand-in's store at the synchronisation.
         [Fact]
         public void FinalisedAuditIsPrintedAndUploaded()
         {
@@ -31,7 +32,7 @@ namespace LiMANG.Tests.Jobs
             var screens = host.Launch(login.Concat(new[] { "tap Customer inventory", "tap btnContinue",
                 "type txtCustomerNumber C-10001", "type txtCustomerName Metallbau Krause GmbH", "type txtCustomerAddress Billstrasse 88", "type txtPostalCode 20539", "tap btnContinue",
                 "pick exp_detailed_info_list 3", "tap fabAdd", "tap btnCreateMaterial", "type txtMaterialNo 999999", "type txtQuantity 1", "tap btnCreateMaterial", "press Yes", "tap tvICCBarcodesMaterialQty",
-                "scan HA000101", "scan HA000102", "scan XX999", "tap imgBtnContinue", "tap btnPrint", "back", "tap btnFinalize", "press No", "tap Synchronize" }).ToArray()).Skip(login.Length + 1).ToArray();
+                "scan HA000101", "scan HA000102", "scan XX999", "tap imgBtnContinue", "tap btnPrint", "back", "type txtContactName Anna Berg", "tap btnFinalize", "press No", "tap Synchronize" }).ToArray()).Skip(login.Length + 1).ToArray();
 
             Assert.Contains("Please enter the customer number.", screens[1]);
             Assert.Contains("== ProcessingGen5Audit ==", screens[6]);
@@ -43,11 +44,12 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("txtCustomerNumber: TextView \"C-10001\"", screens[18]);
             Assert.Contains("PreviewWebView: WebView \"CUSTOMER INVENTORY\\nCustomer: C-10001 Metallbau Krause GmbH", screens[19]);
             Assert.Contains("== FinalizeAudit ==", screens[20]);
-            Assert.Contains("Do you want to print another copy?", screens[21]);
-            Assert.Contains("== HomeActivity ==", screens[22]);
+            Assert.Contains("Do you want to print another copy?", screens[22]);
+            Assert.Contains("== HomeActivity ==", screens[23]);
             var note = host.BluetoothPrinted("00:11:22:33:44:78");
             Assert.Contains("Customer: C-10001 Metallbau Krause GmbH", note);
             Assert.Contains("Cylinders counted: 2", note);
+            Assert.Contains("Contact: Anna Berg", note);
             var upload = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_54_*.xml").Single());
             Assert.Contains("CustomerNumber=\"C-10001\"", upload);
             Assert.Contains("Serial=\"HA000101\"", upload);
