@@ -298,7 +298,7 @@ namespace Draravo.LiMA_NG
             }
 
             // A missing or "UNKNOWN" serial means the row counts a quantity, so a positive
-            // quantity becomes mandatory. Convert.ToSingle throws on text that is not numeric.
+            // quantity becomes mandatory. Text that is not numeric is refused as invalid.
             if (serial == null || serial.Equals("UNKNOWN", StringComparison.OrdinalIgnoreCase))
             {
                 if (string.IsNullOrEmpty(quantity))
@@ -307,7 +307,14 @@ namespace Draravo.LiMA_NG
                         LNGResourceManager.Instance.GetString("errMandTitle"));
                 }
 
-                if (Convert.ToSingle(quantity) <= 0)
+                var quantityAsNumber = 0f;
+                if (!float.TryParse(quantity, out quantityAsNumber))
+                {
+                    return GetControllerResult(LNGControllerResult.ResultCode.ShowError, UIViewHolder.EnterQuantity.ToString(),
+                        LNGResourceManager.Instance.GetString("InvalidQuantity"));
+                }
+
+                if (quantityAsNumber <= 0)
                 {
                     return GetControllerResult(LNGControllerResult.ResultCode.ShowError, UIViewHolder.EnterQuantity.ToString(),
                         LNGResourceManager.Instance.GetString("QuantityGreatherThanZero"));

@@ -19,8 +19,9 @@ namespace LiMANG.Tests.Jobs
             host.Dispose();
         }
 
-        // No customer number, no material and an unknown barcode show the app's messages; an unknown
-        // material typed in is asked about and taken (a tap on its quantity looks up its type); the
+        // No customer number, no material, a quantity that is not a number for a cylinder without
+        // serial and an unknown barcode show the app's messages; an unknown material typed in is
+        // asked about and taken (a tap on its quantity looks up its type); the
         // typed customer's scanned cylinders are counted, the finalised audit's note is printed on
         // the printer chosen in the printer configuration of the home screen's drawer (a Bluetooth
         // printer: its bytes under device/bluetooth) with the contact typed after the preview, and
@@ -31,21 +32,23 @@ namespace LiMANG.Tests.Jobs
             var login = JobsHost.LogIn("PLANTOP1", "Filling!7", "1000").Concat(JobsHost.ChoosePrinter(0, "00:11:22:33:44:78")).ToArray();
             var screens = host.Launch(login.Concat(new[] { "tap Customer inventory", "tap btnContinue",
                 "type txtCustomerNumber C-10001", "type txtCustomerName Metallbau Krause GmbH", "type txtCustomerAddress Billstrasse 88", "type txtPostalCode 20539", "tap btnContinue",
+                "pick exp_detailed_info_list 2", "tap fabAdd", "type txtSerialNo UNKNOWN", "type txtMaterialNo 730010", "type txtQuantity 2x", "tap btnCreateMaterial", "tap btnCloseDialog",
                 "pick exp_detailed_info_list 3", "tap fabAdd", "tap btnCreateMaterial", "type txtMaterialNo 999999", "type txtQuantity 1", "tap btnCreateMaterial", "press Yes", "tap tvICCBarcodesMaterialQty",
                 "scan HA000101", "scan HA000102", "scan XX999", "tap imgBtnContinue", "tap btnPrint", "back", "type txtContactName Anna Berg", "tap btnFinalize", "press No", "tap Synchronize" }).ToArray()).Skip(login.Length + 1).ToArray();
 
             Assert.Contains("Please enter the customer number.", screens[1]);
             Assert.Contains("== ProcessingGen5Audit ==", screens[6]);
-            Assert.Contains("errorMaterialNumber: TextView \"This field is mandatory.\"", screens[9]);
-            Assert.Contains("The material is unknown. Do you want to accept it anyway?", screens[12]);
-            Assert.Contains("Non-ICC materials1", screens[13]);
-            Assert.DoesNotContain("the app threw", screens[14]);
-            Assert.Contains("toast: The barcode must have 8 or 10 characters.", screens[17]);
-            Assert.Contains("txtCustomerNumber: TextView \"C-10001\"", screens[18]);
-            Assert.Contains("PreviewWebView: WebView \"CUSTOMER INVENTORY\\nCustomer: C-10001 Metallbau Krause GmbH", screens[19]);
-            Assert.Contains("== FinalizeAudit ==", screens[20]);
-            Assert.Contains("Do you want to print another copy?", screens[22]);
-            Assert.Contains("== HomeActivity ==", screens[23]);
+            Assert.Contains("errQuantity: TextView \"Invalid quantity.\"", screens[12]);
+            Assert.Contains("errorMaterialNumber: TextView \"This field is mandatory.\"", screens[16]);
+            Assert.Contains("The material is unknown. Do you want to accept it anyway?", screens[19]);
+            Assert.Contains("Non-ICC materials1", screens[20]);
+            Assert.DoesNotContain("the app threw", screens[21]);
+            Assert.Contains("toast: The barcode must have 8 or 10 characters.", screens[24]);
+            Assert.Contains("txtCustomerNumber: TextView \"C-10001\"", screens[25]);
+            Assert.Contains("PreviewWebView: WebView \"CUSTOMER INVENTORY\\nCustomer: C-10001 Metallbau Krause GmbH", screens[26]);
+            Assert.Contains("== FinalizeAudit ==", screens[27]);
+            Assert.Contains("Do you want to print another copy?", screens[29]);
+            Assert.Contains("== HomeActivity ==", screens[30]);
             var note = host.BluetoothPrinted("00:11:22:33:44:78");
             Assert.Contains("Customer: C-10001 Metallbau Krause GmbH", note);
             Assert.Contains("Cylinders counted: 2", note);
