@@ -844,14 +844,14 @@ namespace Draravo.LiMA_NG.Droid
                     foreach (var item in listAdapter.SelectedNICC)
                     {
                         // On the NIPP backend the selected entries are material numbers. Each one
-                        // is turned into a material ID through the controller before it is matched
-                        // against the non-serialized list.
+                        // is turned into a material ID through the controller before it is matched,
+                        // whole, against the non-serialized list, so 1 does not match 10.
                         Dictionary<string, object> dict = await controller.GetInteractionData(item,
                                        (int)Apps.PLANTINVENTORY, (int)BIAppStates.PIMGetMaterialByID);
                         materialId = Convert.ToInt32(dict["MaterialId"]);
                         foreach (var scannedValue in lstNICC_Clone)
                         {
-                            if (scannedValue.Contains(materialId.ToString()))
+                            if (scannedValue == materialId.ToString())
                             {
                                 lstNICC.Remove(scannedValue);
                                 lstNICCDelete.Add(materialId.ToString());
@@ -863,13 +863,14 @@ namespace Draravo.LiMA_NG.Droid
                 }
                 else
                 {
-                    // Matching ignores case. The material ID is read from lstData before the item
-                    // is removed, because reading it afterwards would give the default ID of 0.
+                    // Matching is whole and ignores case. The material ID is read from lstData
+                    // before the item is removed, because reading it afterwards would give the
+                    // default ID of 0.
                     foreach (var selectedMaterial in listAdapter.SelectedNICC)
                     {
                         foreach (var item in lstNICC_Clone)
                         {
-                            if (item.ToUpper().Contains(selectedMaterial.ToUpper()))
+                            if (string.Equals(item, selectedMaterial, StringComparison.OrdinalIgnoreCase))
                             {
                                 lstNICC.Remove(item);
                                 

@@ -33,8 +33,8 @@ namespace LiMANG.Tests.Jobs
         // empty material, a non-serialised count; approved against the expected quantity and
         // uploaded. On the NIPP Impress system the scanned register cylinders come with their
         // material from the cylinder register, one whose material is not followed up as ICC is
-        // refused, a scanned material number is counted as that material, and the upload carries
-        // the GasCode.
+        // refused, a scanned material number is counted as that material (two more, 100010 and
+        // 1000, are counted and deleted one after the other), and the upload carries the GasCode.
         [Fact]
         public void PlantInventoryIsCountedApprovedAndUploaded()
         {
@@ -59,19 +59,21 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("Serial=\"HA000102\"", uploaded);
             Assert.Contains("GasCode=\"100020\"", uploaded);
 
-            using var impress = new JobsHost();
+            using var impress = new JobsHost(data => File.AppendAllText(Path.Combine(data, "registers", "Product.csv"), "1000,,RG02,Pressure regulator small,0,0,0,1.0,1.0,1,PC,,,,0,,,0\n"));
             var logIn = new[] { "pick country_spinner 3" }.Concat(JobsHost.LogIn("PLANTOP1", "Filling!7", "1000").Skip(1)).ToArray();
             screens = impress.Launch(logIn.Concat(new[] { "tap Synchronize", "tap Plant inventory", "pick spSearchLocation 2", "tap btnSearchLocationOk", "type editQuantity 4", "tap submitqty",
-                "scan HA008402", "scan HA006401", "scan HA000101", "press OK", "scan 100050", "tap btnApprove", "press Yes", "tap Synchronize" }).ToArray()).Skip(logIn.Length + 1).ToArray();
+                "scan HA008402", "scan HA006401", "scan HA000101", "press OK",
+                "scan 100010", "scan 1000", "tap 1000 long", "tap btnDelete", "press Yes", "tap 100010 long", "tap btnDelete", "press Yes", "scan 100050", "tap btnApprove", "press Yes", "tap Synchronize" }).ToArray()).Skip(logIn.Length + 1).ToArray();
 
             Assert.Contains("tvInventoryGroupCount: TextView \"2\"", screens[7]);
             Assert.Contains("tvInventoryMaterialNumber: TextView \"100040\"", screens[7]);
             Assert.DoesNotContain("UNKNOWN", screens[7]);
             Assert.Contains("popupmsg: TextView \"Invalid ICC material number.\"", screens[8]);
             Assert.DoesNotContain("HA000101", screens[9]);
-            Assert.Contains("tvInventoryMaterialNumber: TextView \"100050\"", screens[10]);
-            Assert.Contains("3 were counted but the expected quantity is 4.", screens[11]);
-            Assert.Contains("== HomeActivity ==", screens[12]);
+            Assert.DoesNotContain("100010", screens[17]);
+            Assert.Contains("tvInventoryMaterialNumber: TextView \"100050\"", screens[18]);
+            Assert.Contains("3 were counted but the expected quantity is 4.", screens[19]);
+            Assert.Contains("== HomeActivity ==", screens[20]);
             uploaded = File.ReadAllText(Directory.GetFiles(Path.Combine(impress.StoreFolder, "transactions"), "*_50_*.xml").Single());
             Assert.Contains("Serial=\"HA008402\"", uploaded);
             Assert.Contains("Serial=\"HA006401\"", uploaded);
