@@ -195,14 +195,11 @@ namespace Draravo.LiMA_NG.Droid
         }
 
         /// <summary>
-        /// An empty or null code is ignored, so an earlier choice is kept.
+        /// A null code (the pick unchecked) clears the choice, so Apply asks for a reason again.
         /// </summary>
         public void UpdateReasonCode(string selctdCode)
         {
-            if (!string.IsNullOrEmpty(selctdCode))
-            {
-                SelctdCode = selctdCode;
-            }
+            SelctdCode = selctdCode;
         }
     }
 }

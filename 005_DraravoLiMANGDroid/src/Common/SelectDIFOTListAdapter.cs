@@ -262,7 +262,7 @@ namespace Draravo.LiMA_NG.Droid.Common
 
         /// <summary>
         /// Unchecks the earlier pick when a different row is clicked, then passes the code of
-        /// group 1 at this row to the layout.
+        /// group 1 at this row to the layout, or null when the click unchecked the row.
         /// </summary>
         void AllDIFOTChildCheckBox_Click(object sender, EventArgs e)
         {
@@ -281,7 +281,7 @@ namespace Draravo.LiMA_NG.Droid.Common
 
             lastSelectedGroup = 1;
 
-            selectDifotLayout.UpdateReasonCode(Convert.ToString(GetChild(1, lastSelectedRow)));
+            selectDifotLayout.UpdateReasonCode(LastChildCheckBox.Checked ? Convert.ToString(GetChild(1, lastSelectedRow)) : null);
 
         }
 
@@ -302,7 +302,7 @@ namespace Draravo.LiMA_NG.Droid.Common
 
             lastSelectedGroup = 0;
 
-            selectDifotLayout.UpdateReasonCode(Convert.ToString(GetChild(0, lastSelectedRow)));
+            selectDifotLayout.UpdateReasonCode(LastChildCheckBox.Checked ? Convert.ToString(GetChild(0, lastSelectedRow)) : null);
         }
     }
 }
