@@ -170,10 +170,11 @@ namespace Draravo.LiMA_NG.Droid
         /// <summary>
         /// ICC and NICC selections are sent as two separate controller events, ICC first. When both
         /// groups have selections, both results are processed in turn before the progress bar and
-        /// dialog are closed.
+        /// dialog are closed. The NICC selection is taken first, as the ICC result rebuilds the adapter.
         /// </summary>
         async void ProcessDelete(object sender, EventArgs e)
         {
+            List<string> selectionListNICC = listAdapter.selectionListNICC;
             if (listAdapter.selectionListICC.Count != 0)
             {
                 Dictionary<string, object> values = new Dictionary<string, object>
@@ -193,11 +194,11 @@ namespace Draravo.LiMA_NG.Droid
 
             }
 
-            if (listAdapter.selectionListNICC.Count > 0)
+            if (selectionListNICC.Count > 0)
             {
                 Dictionary<string, object> values = new Dictionary<string, object>
                 {
-                    { "selectionListNICC", listAdapter.selectionListNICC },
+                    { "selectionListNICC", selectionListNICC },
                     { "lstNICC", lstNICC },
                      { "totalCount", totalCount },
                     { "shipmentInventoryData", shipmentData }
