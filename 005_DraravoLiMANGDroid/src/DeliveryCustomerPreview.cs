@@ -73,19 +73,33 @@ namespace Draravo.LiMA_NG.Droid
 
                 btnContinue.Click += async (s, e) =>
                     {
-                        // On the Impress backend a load without pallet data is warned about first,
-                        // and the same continue event is sent only after the driver confirms the
-                        // popup.
-                        if (ConfigurationManager.Instance.ConfiguredBackendType.IsImpress && !SingleDeliveryInfo.Instance.DeliveryHasPalletInfo)
+                        try
                         {
-                            this.ShowPopupOk(Resource.String.MessageNoPalletsForLoad, async (a, b) =>
+                            // On the Impress backend a load without pallet data is warned about first,
+                            // and the same continue event is sent only after the driver confirms the
+                            // popup.
+                            if (ConfigurationManager.Instance.ConfiguredBackendType.IsImpress && !SingleDeliveryInfo.Instance.DeliveryHasPalletInfo)
+                            {
+                                this.ShowPopupOk(Resource.String.MessageNoPalletsForLoad, async (a, b) =>
+                                {
+                                    try
+                                    {
+                                        ProcessControllerResult(await GetController().ProcessUserEvent((int)SingleDeliveryController.Interaction.ProcessCustomerPreview, 0));
+                                    }
+                                    catch (Exception ex)
+                                    {
+                                        NGLog.Logger().Error(ex, "Exception");
+                                    }
+                                });
+                            }
+                            else
                             {
                                 ProcessControllerResult(await GetController().ProcessUserEvent((int)SingleDeliveryController.Interaction.ProcessCustomerPreview, 0));
-                            });
+                            }
                         }
-                        else
+                        catch (Exception ex)
                         {
-                            ProcessControllerResult(await GetController().ProcessUserEvent((int)SingleDeliveryController.Interaction.ProcessCustomerPreview, 0));
+                            NGLog.Logger().Error(ex, "Exception");
                         }
                     };
 
