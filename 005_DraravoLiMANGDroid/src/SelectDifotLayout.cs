@@ -113,6 +113,8 @@ namespace Draravo.LiMA_NG.Droid
                 expListView.DescendantFocusability = DescendantFocusability.AfterDescendants;
                 // Must run before ExpandGroup below, which reads expandedGroup.
                 ExpandSection();
+                // The item adapter shows this same fragment each time; its new list has no pick.
+                SelctdCode = string.Empty;
                 listAdapter = new  Common.SelectDIFOTListAdapter(this, listDataHeader, reasonCodeModel, mostUsed, activity);
                 listAdapter.NotifyDataSetChanged();
                 expListView.SetAdapter(listAdapter);

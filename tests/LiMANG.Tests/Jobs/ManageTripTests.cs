@@ -25,7 +25,7 @@ namespace LiMANG.Tests.Jobs
         // drawer, two propane cylinders are scanned (ICC; one deleted leaves the line 1/2 and is
         // scanned again; a cylinder not on the truck is refused), 2 of 3 oxygen cylinders delivered
         // and 2 empties taken back by quantity (non-ICC), DIFOT reason codes given (a code checked and
-        // unchecked again is no choice at Apply), the customer signs,
+        // unchecked again, or one given at an earlier opening, is no choice at Apply), the customer signs,
         // the delivery note is printed, a memo and a (printed) form are written, and the trip is
         // finalised with its end odometer (one below the begin reading shows the app's message and
         // is entered again): the delivery's, the memo's and the form's transactions are in the
@@ -41,7 +41,7 @@ namespace LiMANG.Tests.Jobs
                 "tap menu_printer_config", "pick spPrinterType 2", "type etPrinterAddress 00:11:22:33:44:0A", "tap btnPrinterSave",
                 "scan HA007301", "scan HA007302", "tap btn_showBarcode", "tap HA007302 long", "tap HA007302", "tap btnDelete", "scan HA007302", "scan HA000105", "press OK", "pick expScanList 2", "type tv_actualQty 2", "press enter", "tap swToggle",
                 "tap btnReturn", "type tv_actualQty 2", "press enter", "tap swToggle",
-                "tap btnFinalize", "press OK", "tap txtReasonCode#2", "pick diotlist 1", "pick diotlist 1", "tap SelectdifotCheckbox#2", "tap SelectdifotCheckbox#2", "tap deli_scan", "press OK", "tap SelectdifotCheckbox#2", "tap checkboxall", "tap deli_scan", "tap btnContinue",
+                "tap btnFinalize", "press OK", "tap txtReasonCode#2", "pick diotlist 1", "pick diotlist 1", "tap SelectdifotCheckbox#2", "tap SelectdifotCheckbox#2", "tap deli_scan", "press OK", "tap SelectdifotCheckbox#2", "tap checkboxall", "tap deli_scan", "tap txtReasonCode#1", "tap deli_scan", "press OK", "tap deli_close", "tap btnContinue",
                 "tap btnFinalize", "type driverName Uwe Krause", "tap trip_signaturePad", "tap resubmitBtn", "press No",
                 "tap Write Memo", "pick custListSpinner 2", "pick memoSubjectSpinner 2", "type etMemoText Leave empties at the ramp", "tap BtnSubmit",
                 "tap Forms", "pick lstConfigurableFormTypeList 0", "type configFormHtml [[{\"question\":\"Valves closed and capped\",\"answer\":\"Yes\",\"print_label\":\"Valves\",\"print_value\":\"closed\"}]]",
@@ -59,11 +59,12 @@ namespace LiMANG.Tests.Jobs
             Assert.Contains("== DifotSummeryActivity ==", screens[37]);
             Assert.Contains("Please select a reason.", screens[43]);
             Assert.Contains("txtReasonCode: TextView \"01\"", screens[47]);
-            Assert.Contains("ButtonNo: Button \"No\"", screens[52]);
-            Assert.Contains("== SchduleTripActivity ==", screens[53]);
-            Assert.Contains("Please enter the end odometer reading", screens[71]);
-            Assert.Contains("popupmsg: TextView \"The end odometer reading must be greater than the start reading.\"", screens[74]);
-            Assert.Contains("edtBarometer: EditText \"\"", screens[75]);
+            Assert.Contains("Please select a reason.", screens[49]);
+            Assert.Contains("ButtonNo: Button \"No\"", screens[56]);
+            Assert.Contains("== SchduleTripActivity ==", screens[57]);
+            Assert.Contains("Please enter the end odometer reading", screens[75]);
+            Assert.Contains("popupmsg: TextView \"The end odometer reading must be greater than the start reading.\"", screens[78]);
+            Assert.Contains("edtBarometer: EditText \"\"", screens[79]);
             Assert.Equal(2, Directory.GetFiles(Path.Combine(host.AppFiles, "Prints"), "*.png").Length);
 
             string delivery = File.ReadAllText(Directory.GetFiles(Path.Combine(host.StoreFolder, "transactions"), "*_2123_*.xml").Single());
