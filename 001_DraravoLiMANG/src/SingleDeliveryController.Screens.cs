@@ -25,9 +25,11 @@ namespace Draravo.LiMA_NG
             DeleteBarcodes = InputType.SINGLE_DELETE,
             DeleteHandlingUnitBarcodes = InputType.PALLET_DELETE,
             AddChildOrBreakHandlingUnit = InputType.PALLET_BREAK,
-            AddChild = InputType.PALLET_BREAK,
+            // A child (PalletID, SelectedHU, ToBreak, DeliveryId, IsReturn) is added to the actual items.
+            AddChild = InputType.BATCH_RESULT,
             CheckHUBarcodes = InputType.CYLINDER_DELETE,
-            ProcessHUBarcode = InputType.BATCH_RESULT,
+            // A scanned unit (SelectedHU, IsScanned, Section, Items) gets the HU data accuracy check.
+            ProcessHUBarcode = InputType.CYLINDERINFO_DATACHECK,
             // The delivery's status is set finished under the "Delivery" mode of saved items.
             FinalizeData = InputType.CLEARSAVEDITEM,
             // The finalise tab's case answers the delivery's should_be_synchronized flag.

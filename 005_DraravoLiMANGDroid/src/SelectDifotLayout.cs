@@ -201,7 +201,14 @@ namespace Draravo.LiMA_NG.Droid
         /// </summary>
         public void UpdateReasonCode(string selctdCode)
         {
-            SelctdCode = selctdCode;
+            if (!string.IsNullOrEmpty(selctdCode))
+            {
+                SelctdCode = selctdCode;
+            }
+            else
+            {
+                SelctdCode = string.Empty;
+            }
         }
     }
 }
